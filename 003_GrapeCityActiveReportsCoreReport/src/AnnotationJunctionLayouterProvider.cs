@@ -1,0 +1,28 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+	internal class AnnotationJunctionLayouterProvider
+	{
+		public static JunctionLayouter _build(AnnotationOption _definition, IShapeGeometry _element)
+		{
+			bool flag = _element is ChartTextItem;
+			JunctionLayouter result;
+			if (flag)
+			{
+				result = new ShapeAnnotationJunctionLayouter(_definition, _element as ChartTextItem);
+			}
+			else
+			{
+				bool flag2 = _element is BubblePointerShape;
+				if (flag2)
+				{
+					result = new TextAnnotationJunctionLayouter(_definition, _element as BubblePointerShape);
+				}
+				else
+				{
+					result = null;
+				}
+			}
+			return result;
+		}
+	}
+}

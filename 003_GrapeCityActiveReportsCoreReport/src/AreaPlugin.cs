@@ -1,0 +1,76 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+    /// <summary>
+    /// Plugin that builds power trendline overlays for stock series.
+    /// </summary>
+    internal class AreaPlugin : IOverlayDefinitionFactory, IInterfaceQuery, IPlugin
+    {
+        /// <summary>
+        /// Gets or sets name.
+        /// </summary>
+        public string Name { get; private set; }
+        /// <summary>
+        /// Gets or sets type.
+        /// </summary>
+        public string Type { get; private set; }
+        /// <summary>
+        /// Gets or sets priority.
+        /// </summary>
+        public double priority { get; private set; }
+
+        public AreaPlugin()
+        {
+            Name = TextResources.DecodeText("守", 57563);
+            Type = TextResources.DecodeText("", 57563);
+            priority = ChartDataLoader.GetDoubleValue(1);
+        }
+
+        /// <summary>
+        /// Builds the overlay definition for the given owner and option.
+        /// </summary>
+        /// <param name="owner"></param>
+        /// <param name="definition"></param>
+        /// <param name="environment"></param>
+        /// <returns></returns>
+        public IOverlayDefinition _buildOverlayDefinition(IPlotDefinition2 owner, IChartOption definition, IPluginConfig environment)
+        {
+            if (!(owner is IOhlcSeriesDefinition) && !(owner is IHiLoSeriesDefinition))
+            {
+                return null;
+            }
+            if (definition is AverageOption average)
+            {
+                return new TrendlineOverlayBuilder(owner, average);
+            }
+            if (definition is ConditionOption option && option.type == TextResources.DecodeText("", 61111))
+            {
+                bool? strictMode = null;
+                if (option is IStrictModeOption strictOption)
+                {
+                    strictMode = strictOption._strictMode;
+                }
+                return new TrendlineOverlayBuilder(owner, new PowerTrendline2(definition.option(), strictMode));
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Returns this plugin when it supports the requested interface.
+        /// </summary>
+        /// <param name="name"></param>
+        /// <returns></returns>
+        public IInterfaceQuery queryInterface(string name)
+        {
+            if (name == TextResources.DecodeText("\u597d", 57795) || name == TextResources.DecodeText("\u597e", 63047))
+            {
+                return this;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The shared plugin instance.
+        /// </summary>
+        public static readonly AreaPlugin _defaultPlugin = new AreaPlugin();
+    }
+}

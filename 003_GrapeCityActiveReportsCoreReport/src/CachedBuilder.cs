@@ -1,0 +1,15 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+	internal class CachedBuilder : ExpressionEvaluator
+	{
+		public CachedBuilder(string name, Dictionary2<string, IEvaluableExpression> dictionary)
+			: base(name, dictionary)
+		{
+		}
+
+		protected override IValueAccessor<object> CreateValueNode(string path)
+		{
+			return new DataPathNavigator(path);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+    internal class ChartContext : ChartItemListBase<PointLegendItem>
+    {
+        public ChartContext(ILegend from, ILegend to) : base(from, to)
+        {
+        }
+
+        public ISymbolDefinitionEnumerator __symbolDefinitionIterator { get; set; }
+    }
+}

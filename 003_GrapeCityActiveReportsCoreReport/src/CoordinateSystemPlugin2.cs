@@ -1,0 +1,34 @@
+using GrapeCity.DataVisualization.Options;
+
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+	internal class CoordinateSystemPlugin2 : ICoordinateSystemDefinitionBuilder, IInterfaceQuery, IPlugin
+	{
+		public static readonly CoordinateSystemPlugin2 _defaultPlugin = new CoordinateSystemPlugin2();
+
+		public string Name { get; private set; }
+		public string Type { get; private set; }
+		public double priority { get; private set; }
+
+		public CoordinateSystemPlugin2()
+		{
+			Name = "overlayXy";
+			priority = 1;
+			Type = "overlayXyCoordinateSystemDefinition";
+		}
+
+		public IInterfaceQuery queryInterface(string pluginType)
+		{
+			if (pluginType == "coordinateSystemDefinition" || pluginType == "xyGeometryDefinition")
+				return this;
+			return null;
+		}
+
+		public ICoordinateSystemDefinition _buildCoordinateSystemDefinition(IPlotAreaDefinition plotAreaDefinition, string coordinateSystemDefinitionType, HAlign? contentOrientation, VAlign? textOrientation)
+		{
+			if (coordinateSystemDefinitionType == XyCoordinateSystem._type)
+				return new XyCoordinateSystem(plotAreaDefinition, contentOrientation, textOrientation);
+			return null;
+		}
+	}
+}

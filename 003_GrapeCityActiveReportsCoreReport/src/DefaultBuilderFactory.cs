@@ -1,0 +1,22 @@
+using System.Runtime.CompilerServices;
+
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+	internal class DefaultBuilderFactory : TemplateBuilder
+	{
+		private static DefaultBuilderFactory _instance;
+
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		public static DefaultBuilderFactory _defaultBuilder()
+		{
+			if (_instance == null)
+				_instance = new DefaultBuilderFactory();
+			return _instance;
+		}
+
+		protected override IEvaluableExpression CreateNew(string name, Dictionary2<string, IEvaluableExpression> parameters)
+		{
+			return new CachedBuilder(name, parameters);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legacy.Definition
+{
+  /// <summary>
+  /// Group is 0.
+  /// </summary>
+  internal enum DetailLevel
+  {
+    Group,
+    Total
+  }
+}

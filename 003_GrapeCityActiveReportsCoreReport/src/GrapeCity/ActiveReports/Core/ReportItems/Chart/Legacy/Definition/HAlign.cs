@@ -1,0 +1,12 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legacy.Definition
+{
+  /// <summary>
+  /// Center is 0, not Left.
+  /// </summary>
+  internal enum HAlign
+  {
+    Center,
+    Left,
+    Right
+  }
+}

@@ -1,0 +1,17 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legacy.Definition
+{
+  /// <summary>
+  /// Auto is 0.
+  /// </summary>
+  internal enum SymbolShape
+  {
+    Auto,
+    Dot,
+    Box,
+    Diamond,
+    Triangle,
+    X,
+    Dash,
+    Plus
+  }
+}

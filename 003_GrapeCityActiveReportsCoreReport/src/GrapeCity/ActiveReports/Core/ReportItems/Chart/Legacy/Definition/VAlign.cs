@@ -1,0 +1,12 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legacy.Definition
+{
+  /// <summary>
+  /// Bottom is 0.
+  /// </summary>
+  internal enum VAlign
+  {
+    Bottom,
+    Middle,
+    Top
+  }
+}

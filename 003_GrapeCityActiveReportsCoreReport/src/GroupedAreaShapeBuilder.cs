@@ -1,0 +1,58 @@
+using GrapeCity.ActiveReports.Core.ReportItems.Chart_;
+using GrapeCity.ActiveReports.Core.ReportItems.Chart_.I;
+using GrapeCity.Data.Preservation;
+using GrapeCity.DataVisualization.Chart;
+using GrapeCity.DataVisualization.Options;
+using GrapeCity.DataVisualization.Toolkit;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+    internal class GroupedAreaShapeBuilder : IAreaShapeLineBuilder
+    {
+        public ISegmentsProvider _buildAreaShapeSegmentedLine<TLocation>(IAreaPieceView area, List<TLocation> locations, IPoint prePoint, IPoint nextPoint) where TLocation : IPosition
+        {
+            if (locations.Count <= ChartDataLoader.GetIntValue(0))
+            {
+                return new PolylineSegments(new List<List<double>>(), new List<List<double>>());
+            }
+            List<double> xs = new List<double>();
+            List<double> ys = new List<double>();
+            locations.ForEach(delegate (TLocation loc)
+            {
+                double? x = loc._getX(), y = loc._getY();
+                if ((x != null) && (y != null) && (!DoubleHelper.isNaN(x)) && (!DoubleHelper.isNaN(y)))
+                {
+                    ArrayExtensions.Push<double>(xs, new double[] { (double)x.Value });
+                    ArrayExtensions.Push<double>(ys, new double[] { (double)y.Value });
+                }
+            });
+            double num = MathHelper.hgg((double)xs.Count, (double)ys.Count);
+            if ((prePoint != null) && (num <= ChartDataLoader.GetDoubleValue(0) || num > ChartDataLoader.GetDoubleValue(0) && (prePoint.X != ArrayExtensions.Get<double>(xs, ChartDataLoader.GetIntValue(0)) || prePoint.Y != ArrayExtensions.Get<double>(ys, ChartDataLoader.GetIntValue(0)))))
+            {
+                ArrayExtensions.unshift<double>(xs, new double[] { prePoint.X });
+                ArrayExtensions.unshift<double>(ys, new double[] { prePoint.Y });
+            }
+            if (nextPoint != null && (num <= ChartDataLoader.GetDoubleValue(0) || (num > ChartDataLoader.GetDoubleValue(0) && (nextPoint.X != ArrayExtensions.Get<double>(xs, xs.Count - ChartDataLoader.GetIntValue(1)) || nextPoint.Y != ArrayExtensions.Get<double>(ys, ys.Count - ChartDataLoader.GetIntValue(1))))))
+            {
+                ArrayExtensions.Push<double>(xs, new double[] { nextPoint.X });
+                ArrayExtensions.Push<double>(ys, new double[] { nextPoint.Y });
+            }
+            num = MathHelper.hgg((double)xs.Count, (double)ys.Count);
+            List<List<double>> xSections = new List<List<double>>(), ySections = new List<List<double>>();
+            for (int i = ChartDataLoader.GetIntValue(0); i < num - ChartDataLoader.GetDoubleValue(1); i += ChartDataLoader.GetIntValue(1))
+            {
+                ArrayExtensions.Push<List<double>>(xSections, new List<double>[] { new List<double>() { ArrayExtensions.Get<double>(xs, i), ArrayExtensions.Get<double>(xs, i + ChartDataLoader.GetIntValue(1)) } });
+                ArrayExtensions.Push<List<double>>(ySections, new List<double>[] { new List<double>() { ArrayExtensions.Get<double>(ys, i), ArrayExtensions.Get<double>(ys, i + ChartDataLoader.GetIntValue(1)) } });
+            }
+            if (xSections.Count == 0 && (ySections.Count == 0 && xs.Count == ChartDataLoader.GetIntValue(1) && ys.Count == ChartDataLoader.GetIntValue(1)))
+            {
+                ArrayExtensions.Push<List<double>>(xSections, new List<double>[] { xs });
+                ArrayExtensions.Push<List<double>>(ySections, new List<double>[] { ys });
+            }
+            return new PolylineSegments(xSections, ySections);
+        }
+    }
+}

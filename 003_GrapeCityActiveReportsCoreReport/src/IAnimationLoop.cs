@@ -1,0 +1,13 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+  /// <summary>
+  /// One step of an animation.
+  /// </summary>
+  internal interface IAnimationLoop
+  {
+    /// <summary>
+    /// Called once per frame.
+    /// </summary>
+    void Loop();
+  }
+}

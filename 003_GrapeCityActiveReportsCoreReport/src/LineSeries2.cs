@@ -1,0 +1,13 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
+  /// <summary>
+  /// Line series over the ela plot view whose points are created as scatter points.
+  /// </summary>
+  internal class LineSeries2 : LineSeriesBase<ela, IParallelSymbolPointView, IParallelSeriesDataModel> {
+    public LineSeries2(ela plotView, IParallelSeriesDataModel seriesModel) : base(plotView, seriesModel) {
+    }
+    protected override IParallelSymbolPointView CreatePointView(ICategoryValue category, IParallelPointDataModel pointModel) {
+      // Passing null leaves the scatter point's last argument unset.
+      return new ScatterPoint(this, category, pointModel, null);
+    }
+  }
+}

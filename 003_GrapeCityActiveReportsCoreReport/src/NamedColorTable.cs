@@ -1,0 +1,167 @@
+using System.Collections.Generic;
+
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+    internal class NamedColorTable
+    {
+        public static readonly NamedColorTable _namedNativeColor = new NamedColorTable();
+        private readonly Dictionary<string, string> nativeColorValueMap;
+
+        protected NamedColorTable()
+        {
+            this.nativeColorValueMap = new Dictionary<string, string>();
+            nativeColorValueMap["aliceblue"] = "Aliceblue";
+            nativeColorValueMap["antiquewhite"] = "AntiqueWhite";
+            nativeColorValueMap["aqua"] = "Aqua";
+            nativeColorValueMap["aquamarine"] = "Aquamarine";
+            nativeColorValueMap["azure"] = "Azure";
+            nativeColorValueMap["beige"] = "Beige";
+            nativeColorValueMap["bisque"] = "Bisque";
+            nativeColorValueMap["black"] = "Black";
+            nativeColorValueMap["blanchedalmond"] = "BlanchedAlmond";
+            nativeColorValueMap["blue"] = "Blue";
+            nativeColorValueMap["blueviolet"] = "BlueViolet";
+            nativeColorValueMap["brown"] = "Brown";
+            nativeColorValueMap["burlywood"] = "BurlyWood";
+            nativeColorValueMap["cadetblue"] = "CadetBlue";
+            nativeColorValueMap["chartreuse"] = "Chartreuse";
+            nativeColorValueMap["chocolate"] = "Chocolate";
+            nativeColorValueMap["coral"] = "Coral";
+            nativeColorValueMap["cornflowerblue"] = "CornflowerBlue";
+            nativeColorValueMap["cornsilk"] = "Cornsilk";
+            nativeColorValueMap["crimson"] = "Crimson";
+            nativeColorValueMap["cyan"] = "Cyan";
+            nativeColorValueMap["darkblue"] = "DarkBlue";
+            nativeColorValueMap["darkcyan"] = "DarkCyan";
+            nativeColorValueMap["darkgoldenrod"] = "DarkGoldenrod";
+            nativeColorValueMap["darkgray"] = "DarkGray";
+            nativeColorValueMap["darkgrey"] = "DarkGray";
+            nativeColorValueMap["darkgreen"] = "DarkGreen";
+            nativeColorValueMap["darkkhaki"] = "DarkKhaki";
+            nativeColorValueMap["darkmagenta"] = "Darkmagenta";
+            nativeColorValueMap["darkolivegreen"] = "DarkOliveGreen";
+            nativeColorValueMap["darkorange"] = "DarkOrange";
+            nativeColorValueMap["darkorchid"] = "DarkOrchid";
+            nativeColorValueMap["darkred"] = "DarkRed";
+            nativeColorValueMap["darksalmon"] = "DarkSalmon";
+            nativeColorValueMap["darkseagreen"] = "DarkSeaGreen";
+            nativeColorValueMap["darkslateblue"] = "DarkSlateBlue";
+            nativeColorValueMap["darkslategray"] = "DarkSlateGray";
+            nativeColorValueMap["darkslategrey"] = "DarkSlateGray";
+            nativeColorValueMap["darkturquoise"] = "DarkTurquoise";
+            nativeColorValueMap["darkviolet"] = "DarkViolet";
+            nativeColorValueMap["deeppink"] = "DeepPink";
+            nativeColorValueMap["deepskyblue"] = "DeepSkyBlue";
+            nativeColorValueMap["dimgray"] = "DimGray";
+            nativeColorValueMap["dimgrey"] = "DimGray";
+            nativeColorValueMap["dodgerblue"] = "DodgerBlue";
+            nativeColorValueMap["firebrick"] = "Firebrick";
+            nativeColorValueMap["floralwhite"] = "FloralWhite";
+            nativeColorValueMap["forestgreen"] = "ForestGreen";
+            nativeColorValueMap["fuchsia"] = "Fuchsia";
+            nativeColorValueMap["gainsboro"] = "Gainsboro";
+            nativeColorValueMap["ghostwhite"] = "GhostWhite";
+            nativeColorValueMap["gold"] = "Gold";
+            nativeColorValueMap["goldenrod"] = "Goldenrod";
+            nativeColorValueMap["gray"] = "Gray";
+            nativeColorValueMap["grey"] = "Gray";
+            nativeColorValueMap["green"] = "Green";
+            nativeColorValueMap["greenyellow"] = "GreenYellow";
+            nativeColorValueMap["honeydew"] = "Honeydew";
+            nativeColorValueMap["hotpink"] = "HotPink";
+            nativeColorValueMap["indianred"] = "IndianRed";
+            nativeColorValueMap["indigo"] = "Indigo";
+            nativeColorValueMap["ivory"] = "Ivory";
+            nativeColorValueMap["khaki"] = "Khaki";
+            nativeColorValueMap["lavender"] = "Lavender";
+            nativeColorValueMap["lavenderblush"] = "LavenderBlush";
+            nativeColorValueMap["lawngreen"] = "LawnGreen";
+            nativeColorValueMap["lemonchiffon"] = "LemonChiffon";
+            nativeColorValueMap["lightblue"] = "LightBlue";
+            nativeColorValueMap["lightcoral"] = "LightCoral";
+            nativeColorValueMap["lightcyan"] = "LightCyan";
+            nativeColorValueMap["lightgoldenrodyellow"] = "LightGoldenrodYellow";
+            nativeColorValueMap["lightgreen"] = "LightGreen";
+            nativeColorValueMap["lightgrey"] = "LightGray";
+            nativeColorValueMap["lightgray"] = "LightGray";
+            nativeColorValueMap["lightpink"] = "LightPink";
+            nativeColorValueMap["lightsalmon"] = "LightSalmon";
+            nativeColorValueMap["lightseagreen"] = "LightSeaGreen";
+            nativeColorValueMap["lightskyblue"] = "LightSkyBlue";
+            nativeColorValueMap["lightslategray"] = "LightSlateGray";
+            nativeColorValueMap["lightslategrey"] = "LightSlateGray";
+            nativeColorValueMap["lightsteelblue"] = "LightSteelBlue";
+            nativeColorValueMap["lightyellow"] = "LightYellow";
+            nativeColorValueMap["lime"] = "Lime";
+            nativeColorValueMap["limegreen"] = "LimeGreen";
+            nativeColorValueMap["linen"] = "Linen";
+            nativeColorValueMap["magenta"] = "Magenta";
+            nativeColorValueMap["maroon"] = "Maroon";
+            nativeColorValueMap["mediumaquamarine"] = "MediumAquamarine";
+            nativeColorValueMap["mediumblue"] = "MediumBlue";
+            nativeColorValueMap["mediumorchid"] = "MediumOrchid";
+            nativeColorValueMap["mediumpurple"] = "MediumPurple";
+            nativeColorValueMap["mediumseagreen"] = "MediumSeaGreen";
+            nativeColorValueMap["mediumslateblue"] = "MediumSlateBlue";
+            nativeColorValueMap["mediumspringgreen"] = "MediumSpringGreen";
+            nativeColorValueMap["mediumturquoise"] = "MediumTurquoise";
+            nativeColorValueMap["mediumvioletred"] = "MediumVioletRed";
+            nativeColorValueMap["midnightblue"] = "MidnightBlue";
+            nativeColorValueMap["mintcream"] = "MintCream";
+            nativeColorValueMap["mistyrose"] = "MistyRose";
+            nativeColorValueMap["moccasin"] = "Moccasin";
+            nativeColorValueMap["navajowhite"] = "NavajoWhite";
+            nativeColorValueMap["navy"] = "Navy";
+            nativeColorValueMap["oldlace"] = "OldLace";
+            nativeColorValueMap["olive"] = "Olive";
+            nativeColorValueMap["olivedrab"] = "OliveDrab";
+            nativeColorValueMap["orange"] = "Orange";
+            nativeColorValueMap["orangered"] = "OrangeRed";
+            nativeColorValueMap["orchid"] = "Orchid";
+            nativeColorValueMap["palegoldenrod"] = "PaleGoldenrod";
+            nativeColorValueMap["palegreen"] = "PaleGreen";
+            nativeColorValueMap["paleturquoise"] = "PaleTurquoise";
+            nativeColorValueMap["palevioletred"] = "PaleVioletRed";
+            nativeColorValueMap["papayawhip"] = "PapayaWhip";
+            nativeColorValueMap["peachpuff"] = "PeachPuff";
+            nativeColorValueMap["peru"] = "Peru";
+            nativeColorValueMap["pink"] = "Pink";
+            nativeColorValueMap["plum"] = "Plum";
+            nativeColorValueMap["powderblue"] = "PowderBlue";
+            nativeColorValueMap["purple"] = "Purple";
+            nativeColorValueMap["red"] = "Red";
+            nativeColorValueMap["rosybrown"] = "RosyBrown";
+            nativeColorValueMap["royalblue"] = "RoyalBlue";
+            nativeColorValueMap["saddlebrown"] = "SaddleBrown";
+            nativeColorValueMap["salmon"] = "Salmon";
+            nativeColorValueMap["sandybrown"] = "SandyBrown";
+            nativeColorValueMap["seagreen"] = "SeaGreen";
+            nativeColorValueMap["seashell"] = "SeaShell";
+            nativeColorValueMap["sienna"] = "Sienna";
+            nativeColorValueMap["silver"] = "Silver";
+            nativeColorValueMap["skyblue"] = "skyblue";
+            nativeColorValueMap["slateblue"] = "SlateBlue";
+            nativeColorValueMap["slategray"] = "SlateGray";
+            nativeColorValueMap["slategrey"] = "SlateGray";
+            nativeColorValueMap["snow"] = "Snow";
+            nativeColorValueMap["springgreen"] = "SpringGreen";
+            nativeColorValueMap["steelblue"] = "SteelBlue";
+            nativeColorValueMap["tan"] = "Tan";
+            nativeColorValueMap["teal"] = "Teal";
+            nativeColorValueMap["thistle"] = "Thistle";
+            nativeColorValueMap["tomato"] = "Tomato";
+            nativeColorValueMap["turquoise"] = "Turquoise";
+            nativeColorValueMap["violet"] = "Violet";
+            nativeColorValueMap["wheat"] = "Wheat";
+            nativeColorValueMap["white"] = "White";
+            nativeColorValueMap["whitesmoke"] = "WhiteSmoke";
+            nativeColorValueMap["yellow"] = "Yellow";
+            nativeColorValueMap["yellowgreen"] = "YellowGreen";
+        }
+
+        public string _toCssRgbaColor(string name)
+        {
+            return DictionaryExtensions.GetOrDefault(this.nativeColorValueMap, StringExtensions.toLowerCase(name));
+        }
+    }
+}

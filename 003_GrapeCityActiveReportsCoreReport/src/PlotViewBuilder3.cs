@@ -1,0 +1,14 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+	internal class PlotViewBuilder3 : IPlotViewBuilder
+	{
+		public IPlotViewBase _buildPlotView(IPlotAreaView a, IPlotDefinition2 b, IPlotData c)
+		{
+			if ((b is IHiLoSeriesDefinition? 0 : 1) == 0)
+			{
+				return new PlotView<IPlotAreaView>(a, b as IHiLoSeriesDefinition, c as ICartesianPlotDataModel);
+			}
+			return null;
+		}
+	}
+}

@@ -1,0 +1,39 @@
+using GrapeCity.DataVisualization.Options;
+using System.Collections.Generic;
+using System.Text.Json;
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+    internal class ShapeEncoding : DataField, AggregateEncoding, IFieldLabel, IChartOption
+    {
+        private Aggregate? _aggregate;
+        private ISortOptions2 _sort;
+
+        [ValueConverter(typeof(NullableIntJsonConverter), new object[] { true, typeof(Aggregate) })]
+        public Aggregate? aggregate
+        {
+            get => this._aggregate;
+            set
+            {
+                Aggregate? oldValue = this._aggregate;
+                Aggregate? newValue = value;
+                if ((!(oldValue.GetValueOrDefault() == newValue.GetValueOrDefault() && oldValue.HasValue == newValue.HasValue))) { this._aggregate = value; }
+            }
+        }
+        [ValueConverter(typeof(OrderConverter), new object[] { true })]
+        public ISortOptions2 sort
+        {
+            get => this._sort;
+            set
+            {
+                if (!object.ReferenceEquals(this._sort, value)) { this._sort = value; }
+            }
+        }
+        public ShapeEncoding(JsonElement? json = null, bool? mutate = null)
+        : base(null, mutate)
+        {
+            this._aggregate = null;
+            this._sort = null;
+            if (json != null) { OptionHelper.LoadOptions<ShapeEncoding>(this, json, mutate); }
+        }
+    }
+}

@@ -1,0 +1,99 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+
+internal class TextStylePlugin2 : IDataLabelStylePolicyBuilder, IInterfaceQuery, IPlugin
+{
+	private string pluginName;
+	/// <summary>
+	/// Gets plugin name.
+	/// </summary>
+	/// <value>Name of the plugin.</value>
+	public string Name
+	{
+		get
+		{
+			return pluginName;
+		}
+
+		private set
+		{
+			pluginName = value;
+		}
+	}
+
+	private string pluginType;
+	/// <summary>
+	/// Gets plugin type.
+	/// </summary>
+	/// <value>Type of the plugin.</value>
+	public string Type
+	{
+		get
+		{
+			return pluginType;
+		}
+
+		private set
+		{
+			pluginType = value;
+		}
+	}
+
+	private double pluginPriority;
+	/// <summary>
+	/// Gets plugin priority.
+	/// </summary>
+	/// <value>The priority.</value>
+	public double priority
+	{
+		get
+		{
+			return pluginPriority;
+		}
+
+		private set
+		{
+			pluginPriority = value;
+		}
+	}
+
+	/// <summary>
+	/// Initializes a new instance of the <see cref="TextStylePlugin2"/> class.
+	/// </summary>
+	public TextStylePlugin2()
+	{
+		Name = "BELROVANSwappedBarFloatingLabelPolicyInfrastructure";
+		Type = "DataLabelPolicy";
+		priority = 0;
+	}
+
+	/// <summary>
+	/// Default instance of plugin.
+	/// </summary>
+	public static readonly TextStylePlugin2 defaultPlugin = new TextStylePlugin2();
+
+	/// <summary>
+	/// Build data label text style policy.
+	/// </summary>
+	/// <param name="labelView">Data label view.</param>
+	/// <returns>The data label text style policy.</returns>
+	public ITextStylePolicy _buildDataLabelTextStylePolicy(ILabelView labelView)
+	{
+		if (labelView is ITextPointView)
+		{
+			return new LabelTextStylePolicy();
+		}
+
+		return null;
+	}
+
+	public IInterfaceQuery queryInterface(string interfaceName)
+	{
+		if (interfaceName == "IGCESSwappedBar")
+			return this;
+		else if (interfaceName == "IDataLabelTextStylePolicyProvider")
+			return this;
+		return null;
+	}
+}
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+	internal class VerticalParallelAxisView: AxisViewGroup<ICategoryAxisLineView>, AxisSize, IAxisContainerView, ICoordinateSystemView, IView, IInterfaceQuery, IIdentifiable, IDisposableView, IChartBinding, IRectangularBounds, IStyleHolder, IPolarPlotPart
+	{
+		public VerticalParallelAxisView(IPlotView plotView, IParallelAxisOptionSource axisDefinition): base(plotView, axisDefinition)
+		{
+		}
+
+		protected override ICoordinateSystemLayoutPolicy CreateCoordinateSystem()
+		{
+			List<IPluginConfig> plugins = this.definition._getPlotAreaOption().plugins;
+			PluginCollection pluginCollection = this.definition._pluginCollection;
+			ICoordinateSystemLayoutPolicy policy = CoordinateSystemLayoutBuilders._defaultBuildInCoordinateSystemLayoutBuilderCollection()._coordinateSystemLayoutPolicy(this, plugins, pluginCollection);
+			if (policy != null)
+			{
+				return policy;
+			}
+			return new ParallelAxisLayout();
+		}
+
+		protected override ICategoryAxisLineView __nc52c5cb159fd21bc7eede5ba(ICoordinateSystemView view, IAxisDefinition axisDefinition)
+		{
+			IAxisViewBuilder builder = axisDefinition.queryInterface(TextResources.DecodeText("", 63462)) as IAxisViewBuilder;
+			if (builder != null)
+			{
+				IAxisView axisView = builder.buildAxisView(view, axisDefinition);
+				if (axisView != null)
+				{
+					if (axisView is ICategoryAxisLineView && (int)axisView._getDefinition()._orientation == ChartDataLoader.GetIntValue(1))
+					{
+						return axisView as ICategoryAxisLineView;
+					}
+				}
+				return null;
+			}
+			return null;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+	internal class SimpleSortDefinition : SortDefinitionBase
+	{
+		public SimpleSortDefinition(bool isAscending) : base(isAscending)
+		{
+		}
+	}
+}

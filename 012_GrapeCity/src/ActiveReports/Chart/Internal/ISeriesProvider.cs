@@ -1,0 +1,10 @@
+namespace ActiveReports.Chart.Internal
+{
+	/// <summary>
+	/// Returns a chart item by index.
+	/// </summary>
+	internal interface ISeriesProvider
+	{
+		ChartItem GetItem(int index);
+	}
+}

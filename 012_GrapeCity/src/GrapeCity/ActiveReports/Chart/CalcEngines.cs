@@ -1,0 +1,11 @@
+namespace GrapeCity.ActiveReports.Chart
+{
+	/// <summary>
+	/// Expression calculation engine.
+	/// </summary>
+	internal enum CalcEngines
+	{
+		Custom,
+		VB
+	}
+}

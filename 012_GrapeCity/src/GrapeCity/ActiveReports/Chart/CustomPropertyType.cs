@@ -1,0 +1,56 @@
+namespace GrapeCity.ActiveReports.Chart
+{
+	/// <summary>
+	/// Numbered from 1000 in order, so new members go only at the end.
+	/// </summary>
+	public enum CustomPropertyType
+	{
+		Backdrop = 1000,
+		Line,
+		Marker,
+		Tooltip,
+		Gap,
+		ExplodeFactor,
+		OutsideLabels,
+		HoleSize,
+		StartAngle,
+		Clockwise,
+		LineBackdrop,
+		BorderLine,
+		Thickness,
+		Width,
+		LineJoin,
+		BarType,
+		BarTopPercent,
+		VertexNumber,
+		RotationAngle,
+		PointBarDepth,
+		BodyDownswingBackdrop,
+		BodyUpswingBackdrop,
+		WickLine,
+		BodyWidth,
+		CloseLine,
+		OpenLine,
+		HiLoLine,
+		TickLen,
+		Shape,
+		MaxSizeFactor,
+		MinValue,
+		MaxValue,
+		PointGapPct,
+		MinPointHeight,
+		BaseStyle,
+		OutsideLabelsPlacement,
+		FunnelStyle,
+		NeckWidth,
+		NeckHeight,
+		CalloutLine,
+		BoxSize,
+		ReversalAmount,
+		NewLineBreak,
+		UpswingLine,
+		DownswingLine,
+		Tension,
+		Radius
+	}
+}
