@@ -163,7 +163,7 @@ namespace GrapeCity.SpreadBuilder
         }
         public int ImagesCount => imagesList.Count;
 
-        public int RowsCount => BiffRows.rowCount;
+        public int RowsCount => BiffRows.rowCount();
 
         public int ColumnsCount => ColInfos.GetNumberofColumns();
 
@@ -261,7 +261,7 @@ namespace GrapeCity.SpreadBuilder
             _fixedMergedCells = new List<GrapeCity.SpreadBuilder.Cells.MergeArea>();
             if (mergeAreasRecord != null && mergeAreasRecord.Count > 0)
             {
-                foreach (var mergeArea in mergeAreasRecord)
+                foreach (GrapeCity.SpreadBuilder.Cells.MergeArea mergeArea in mergeAreasRecord)
                 {
                     _fixedMergedCells.Add(mergeArea);
                 }

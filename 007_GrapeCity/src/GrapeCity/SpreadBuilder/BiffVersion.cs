@@ -1,0 +1,10 @@
+namespace GrapeCity.SpreadBuilder
+{
+	/// <summary>
+	/// Version of the binary (xls) file format.
+	/// </summary>
+	internal enum BiffVersion
+	{
+		V8 = 8
+	}
+}
