@@ -87,8 +87,8 @@ namespace GrapeCity.SpreadBuilder
 					r.Write((byte)(xf.xfIsStyle ? 0 : 0xFC));
 					r.Write((ushort)(Line(xf.m_bdgLeft) | Line(xf.m_bdgRight) << 4 | Line(xf.m_bdgTop) << 8 | Line(xf.m_bdgBottom) << 12));
 					r.Write((ushort)(Palette(xf.m_bLeftColor) | Palette(xf.m_bRightColor) << 7 | (xf.m_bdgDiagonalType & 3) << 14));
-					r.Write((uint)(Palette(xf.m_bTopColor) | Palette(xf.m_bBottomColor) << 7 | (uint)Palette(xf.m_bDiagColor) << 14
-						| (uint)Line(xf.m_bdgDiagonal) << 21 | (uint)(xf.xfFillPattern & 0x3F) << 26));
+					r.Write((uint)Palette(xf.m_bTopColor) | (uint)Palette(xf.m_bBottomColor) << 7 | (uint)Palette(xf.m_bDiagColor) << 14
+						| (uint)Line(xf.m_bdgDiagonal) << 21 | (uint)(xf.xfFillPattern & 0x3F) << 26);
 					r.Write((ushort)((xf.xfFillPattern == 0 ? 64 : Palette(xf.xfFillColorIndex)) | 65 << 7));
 				});
 			}
