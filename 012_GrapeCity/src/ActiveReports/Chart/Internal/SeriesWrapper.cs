@@ -41,6 +41,12 @@ namespace ActiveReports.Chart.Internal
 
 		public bool HasData => wrapped.IsEmpty;
 
+		int ISeriesData.FirstIndex => Offset;
+
+		int ISeriesData.LastIndex => Count;
+
+		bool ISeriesData.IsEmpty => wrapped.IsEmpty;
+
 		public SeriesWrapper(ISeriesData data)
 		{
 			wrapped = data;
