@@ -49,6 +49,8 @@ namespace GrapeCity.ActiveReports.Chart
 		StackedBar100Pct,
 		StackedBar3D100Pct,
 		ThreeLineBreak,
-		ThreeLineBreak3D
+		ThreeLineBreak3D,
+		Stock,
+		Candlestick
 	}
 }

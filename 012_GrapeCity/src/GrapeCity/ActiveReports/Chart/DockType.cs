@@ -8,6 +8,7 @@ namespace GrapeCity.ActiveReports.Chart
 		Top,
 		Bottom,
 		Left,
-		Right
+		Right,
+		None
 	}
 }

@@ -9,6 +9,37 @@ namespace GrapeCity.ActiveReports.Chart
 	/// </summary>
 	public interface ISharpGraph : ISupportInitialize
 	{
+		BackdropItem Backdrop { get; set; }
+
+		Border Border { get; set; }
+
+		TitlesCollection Titles { get; }
+
+		SeriesCollection Series { get; }
+
+		ChartAreasCollection ChartAreas { get; }
+
+		GridLayout GridLayout { get; set; }
+
+		LegendsCollection Legends { get; }
+
+		bool AutoRefresh { get; set; }
+
+		UIOptions UIOptions { get; set; }
+
+		DeviceModes DeviceMode { get; set; }
+
+		ColorPalette ColorPalette { get; set; }
+
+		[GraphXmlNonSerializable]
+		object DataSource { get; set; }
+
+		[GraphXmlNonSerializable]
+		ICustomBorderDrawer ChartCustomBorderDrawer { get; set; }
+
+		[GraphXmlNonSerializable]
+		ICustomBorderDrawer AreaCustomBorderDrawer { get; set; }
+
 		/// <summary>Component to id, kept across exports.</summary>
 		[GraphXmlNonSerializable]
 		IDictionary<object, string> RegisteredComponents { get; }

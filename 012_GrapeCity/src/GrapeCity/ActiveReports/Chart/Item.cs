@@ -23,6 +23,12 @@ namespace GrapeCity.ActiveReports.Chart
 			return copy;
 		}
 
+		/// <summary>Marks this item, and so its parents, dirty.</summary>
+		protected void Changed()
+		{
+			((IGraphItem)this).IsDirty = true;
+		}
+
 		protected virtual bool IsDirty
 		{
 			get { return dirty; }
@@ -70,8 +76,13 @@ namespace GrapeCity.ActiveReports.Chart
 		internal virtual XmlNode ToXml(string name, GraphXmlSerializationContext context)
 		{
 			XmlElement element = context.Doc.CreateElement(name);
+			// Null values are left out, as custom properties do; reading leaves them as they are.
 			foreach (PropertyInfo property in GetSerializableProperties(context))
-				element.AppendChild(SerializationHelper.SerializeValue(property.GetValue(this, null), property.Name, context));
+			{
+				object value = property.GetValue(this, null);
+				if (value != null)
+					element.AppendChild(SerializationHelper.SerializeValue(value, property.Name, context));
+			}
 			return element;
 		}
 

@@ -1,10 +1,15 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
+using ActiveReports.Chart.Internal;
 
 namespace GrapeCity.ActiveReports.Chart.Core
 {
 	/// <summary>
-	/// Splits its space evenly among its visible elements, side by side or one above another.
+	/// Lays its elements side by side or one above another: fixed-size elements get their size,
+	/// the others share what is left by weight. Elements added with a margin are laid over the
+	/// panel at their alignment instead.
 	/// </summary>
 	internal sealed class LayoutPanel
 	{
@@ -21,6 +26,7 @@ namespace GrapeCity.ActiveReports.Chart.Core
 		}
 
 		private readonly ArrayList elements = new ArrayList();
+		private readonly List<KeyValuePair<LayoutItem, LayoutMargin>> overlays = new List<KeyValuePair<LayoutItem, LayoutMargin>>();
 
 		public LayoutPanel(Orientation orientation)
 		{
@@ -36,31 +42,68 @@ namespace GrapeCity.ActiveReports.Chart.Core
 			elements.Add(item);
 		}
 
-		public void Arrange(RectangleF bounds)
+		public void Add(LayoutItem item, LayoutMargin margin)
 		{
-			int count = 0;
-			foreach (LayoutItem item in elements)
-				if (item.Visible)
-					count++;
-			if (count == 0)
-				return;
-			int n = 0;
+			overlays.Add(new KeyValuePair<LayoutItem, LayoutMargin>(item, margin));
+		}
+
+		public float Measure(Orientation orientation)
+		{
+			float total = 0f;
 			foreach (LayoutItem item in elements)
 			{
 				if (!item.Visible)
 					continue;
-				if (Direction == Orientation.Horizontal)
-				{
-					float width = bounds.Width / count;
-					item.Arrange(new RectangleF(bounds.X + n * width, bounds.Y, width, bounds.Height));
-				}
+				float extent = item.Measure(orientation);
+				if (orientation != Direction)
+					total = Math.Max(total, extent);
+				else if (extent <= 0f)
+					return 0f;
 				else
-				{
-					float height = bounds.Height / count;
-					item.Arrange(new RectangleF(bounds.X, bounds.Y + n * height, bounds.Width, height));
-				}
-				n++;
+					total += extent;
 			}
+			return total;
+		}
+
+		public void Arrange(RectangleF bounds)
+		{
+			bool horizontal = Direction == Orientation.Horizontal;
+			float free = horizontal ? bounds.Width : bounds.Height;
+			float weights = 0f;
+			foreach (LayoutItem item in elements)
+			{
+				if (!item.Visible)
+					continue;
+				float extent = item.Measure(Direction);
+				if (extent > 0f)
+					free -= extent;
+				else
+					weights += item.Weight;
+			}
+			free = Math.Max(0f, free);
+			float position = horizontal ? bounds.X : bounds.Y;
+			foreach (LayoutItem item in elements)
+			{
+				if (!item.Visible)
+					continue;
+				float extent = item.Measure(Direction);
+				if (extent <= 0f)
+					extent = weights > 0f ? free * item.Weight / weights : 0f;
+				item.Arrange(horizontal
+					? new RectangleF(position, bounds.Y, extent, bounds.Height)
+					: new RectangleF(bounds.X, position, bounds.Width, extent));
+				position += extent;
+			}
+			foreach (KeyValuePair<LayoutItem, LayoutMargin> overlay in overlays)
+				overlay.Key.Arrange(overlay.Value.Place(bounds, overlay.Key.Measure(Orientation.Horizontal), overlay.Key.Measure(Orientation.Vertical)));
+		}
+
+		public void Draw(BorderInfo context)
+		{
+			foreach (LayoutItem item in elements)
+				item.Draw(context);
+			foreach (KeyValuePair<LayoutItem, LayoutMargin> overlay in overlays)
+				overlay.Key.Draw(context);
 		}
 	}
 }
