@@ -1,3 +1,5 @@
+using System;
+using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Xml;
@@ -107,6 +109,24 @@ namespace Tests.Part012
 			Assert.Same(loaded.ChartAreas["Area1"], north.ChartArea);
 			Assert.Same(loaded.ChartAreas["Area1"].Axes["AxisY"], north.AxisY);
 			Assert.Same(loaded.Legends["Legend1"], north.Legend);
+		}
+	
+		[Fact]
+		public void ADataSourceWithoutTheBoundXMemberIsRefusedAndTheOldOneKept()
+		{
+			var chart = TwoSeriesChart();
+			var good = new DataTable();
+			good.Columns.Add("Quarter");
+			good.Rows.Add("Q1");
+			var bad = new DataTable();
+			bad.Columns.Add("Region");
+			bad.Rows.Add("East");
+			chart.Series["North"].ValueMemberX = "Quarter";
+
+			chart.DataSource = good;
+			Assert.Equal("Q1", chart.Series["North"].GetXvalue(chart, 0));
+			Assert.Throws<ArgumentException>(() => chart.DataSource = bad);
+			Assert.Same(good, chart.DataSource);
 		}
 	}
 }

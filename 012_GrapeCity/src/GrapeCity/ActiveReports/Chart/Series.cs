@@ -144,16 +144,15 @@ namespace GrapeCity.ActiveReports.Chart
 			get { return points; }
 		}
 
-		/// <summary>The X value of a point; an index past the points throws ArgumentException.</summary>
+		/// <summary>
+		/// The X value of a point: read through the X member binding when the chart has a data
+		/// source (a member it lacks throws ArgumentException), else from the points.
+		/// </summary>
 		public object GetXvalue(ISharpGraph chart, int index)
 		{
-			if (index < 0 || index >= points.Count)
-			{
-				if (index == 0)
-					return null;
-				throw new ArgumentException("index");
-			}
-			return points[index].XValue;
+			if (!string.IsNullOrEmpty(valueMemberX) && chart != null && chart.DataSource != null)
+				return BindingUtil.ResolveItemByPath(valueMemberX, chart.DataSource, chart.Series)[index];
+			return index >= 0 && index < points.Count ? points[index].XValue : null;
 		}
 
 		public void ClearBindings()
@@ -164,13 +163,17 @@ namespace GrapeCity.ActiveReports.Chart
 			Changed();
 		}
 
-		/// <summary>Throws ArgumentException when the series' axes are not axes of its area.</summary>
+		/// <summary>
+		/// Throws ArgumentException when the series' axes are not axes of its area, or when its X
+		/// member is not in the chart's data source.
+		/// </summary>
 		public void CheckPropertiesValidity()
 		{
-			if (chartArea == null)
-				return;
-			if ((axisX != null && !chartArea.Axes.Contains(axisX)) || (axisY != null && !chartArea.Axes.Contains(axisY)))
+			if (chartArea != null && ((axisX != null && !chartArea.Axes.Contains(axisX)) || (axisY != null && !chartArea.Axes.Contains(axisY))))
 				throw new ArgumentException("AxisX/AxisY");
+			SharpGraphPropertyHolder holder = Holder;
+			if (holder != null && holder.Owner != null)
+				GetXvalue(holder.Owner, 0);
 		}
 
 		internal override object CreateEngineObject()
@@ -219,13 +222,20 @@ namespace GrapeCity.ActiveReports.Chart
 
 		private ColorPalette GetChartPalette()
 		{
-			for (IGraphItem item = ((IGraphItem)this).Parent; item != null; item = item.Parent)
+			SharpGraphPropertyHolder holder = Holder;
+			return holder != null ? holder.ColorPalette : ColorPalette.Default;
+		}
+
+		/// <summary>The properties of the chart the series is in, if any.</summary>
+		private SharpGraphPropertyHolder Holder
+		{
+			get
 			{
-				SharpGraphPropertyHolder holder = item as SharpGraphPropertyHolder;
-				if (holder != null)
-					return holder.ColorPalette;
+				for (IGraphItem item = ((IGraphItem)this).Parent; item != null; item = item.Parent)
+					if (item is SharpGraphPropertyHolder)
+						return (SharpGraphPropertyHolder)item;
+				return null;
 			}
-			return ColorPalette.Default;
 		}
 	}
 }

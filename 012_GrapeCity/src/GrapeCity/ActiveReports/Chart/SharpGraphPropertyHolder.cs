@@ -23,6 +23,11 @@ namespace GrapeCity.ActiveReports.Chart
 			((IGraphItem)this).IsDirty = true;
 		}
 
+		public SharpGraphCore Owner
+		{
+			get { return owner; }
+		}
+
 		public CultureInfo Culture
 		{
 			get { return owner != null ? owner.GetCultureInfo() : CultureInfo.CurrentCulture; }
