@@ -6,12 +6,15 @@ using System.Drawing.Text;
 using System.Globalization;
 using System.Linq;
 using ActiveReports.Chart.Internal;
+using GrapeCity.ActiveReports.Chart.Core.Draw;
+using GrapeCity.ActiveReports.Chart.Graphics;
 
 namespace GrapeCity.ActiveReports.Chart.Core
 {
 	/// <summary>
-	/// A plot area: its axes, and its series groups drawn over them, points placed by index
-	/// along X and by value along Y, the Y range taking in zero.
+	/// A plot area: its axes, and its series groups drawn over them, the Y range taking in zero.
+	/// Groups of types with a series renderer are laid out by it; bars, point markers and the
+	/// other types are drawn here, points placed by index along X and by value along Y.
 	/// </summary>
 	internal sealed class AreaElement : LayoutItem
 	{
@@ -94,11 +97,12 @@ namespace GrapeCity.ActiveReports.Chart.Core
 					count = Math.Max(count, series.Points.Count);
 					if (KindOf(group.ChartType) == Kind.Bar)
 						bars++;
+					bool firstOnly = SeriesRenderers.FirstValueOnly(SeriesRenderers.Create(group.ChartType, null));
 					foreach (DataSeries.Point point in series.Points)
-						foreach (double y in point.YValues)
+						for (int v = 0; v < point.YValues.Length && (v == 0 || !firstOnly); v++)
 						{
-							min = Math.Min(min, y);
-							max = Math.Max(max, y);
+							min = Math.Min(min, point.YValues[v]);
+							max = Math.Max(max, point.YValues[v]);
 						}
 				}
 			if (max == min)
@@ -110,9 +114,13 @@ namespace GrapeCity.ActiveReports.Chart.Core
 			DrawAxes(context, plot, groups, count, min, max, toX);
 
 			int bar = 0;
+			ChartLayout layout = new ChartLayout(context, plot);
+			PlotState state = new PlotState(plot, 0f);
 			foreach (SeriesElement group in groups)
 			{
 				g.SmoothingMode = group.AntiAliasing == AntiAliasMode.Graphics || group.AntiAliasing == AntiAliasMode.Both ? SmoothingMode.AntiAlias : SmoothingMode.None;
+				if (Render(group, layout, ref state, count, min, max))
+					continue;
 				foreach (DataSeries series in group.DataSeries)
 				{
 					Color color = context.Color(series.Color);
@@ -160,6 +168,39 @@ namespace GrapeCity.ActiveReports.Chart.Core
 							Map(context, new RectangleF(points[i].X - 4f, points[i].Y - 4f, 8f, 8f), series, i);
 				}
 			}
+		}
+
+		/// <summary>
+		/// Lays the group out with its type's renderer, against a Y axis of the area's range and an
+		/// X axis of the point places, or of the X values for renderers that read them; false when
+		/// the type has no renderer.
+		/// </summary>
+		private static bool Render(SeriesElement group, ChartLayout layout, ref PlotState state, int count, double min, double max)
+		{
+			SeriesContext series = new SeriesContext(new Axis2(0, count, state.ebh.Width), new Axis2(min, max, state.ebh.Height));
+			SeriesBase renderer = SeriesRenderers.Create(group.ChartType, series);
+			if (renderer == null)
+				return false;
+			foreach (DataSeries data in group.DataSeries)
+				series.Series.Add(SeriesRenderers.CreateData(renderer, data));
+			int xPlace = renderer.GetSeriesIndex(SeriesIndexes.XValue);
+			if (xPlace >= 0)
+			{
+				double xMin = double.MaxValue;
+				double xMax = double.MinValue;
+				foreach (SeriesData data in series.Series)
+				{
+					double low;
+					double high;
+					data.frs[xPlace].GetMinMax(out low, out high);
+					xMin = Math.Min(xMin, low);
+					xMax = Math.Max(xMax, high);
+				}
+				if (xMin <= xMax)
+					series.flb = new Axis2(xMin - 0.5, xMax + 0.5, state.ebh.Width);
+			}
+			renderer.LayoutSeries(layout, ref state);
+			return true;
 		}
 
 		private void DrawAxes(BorderInfo context, RectangleF plot, List<SeriesElement> groups, int count, double min, double max, Func<int, float> toX)

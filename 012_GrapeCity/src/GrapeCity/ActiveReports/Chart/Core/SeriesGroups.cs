@@ -1,3 +1,4 @@
+using GrapeCity.ActiveReports.Chart.Graphics;
 using System.Collections.Generic;
 
 namespace GrapeCity.ActiveReports.Chart.Core

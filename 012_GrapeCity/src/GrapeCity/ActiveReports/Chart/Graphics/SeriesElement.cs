@@ -1,12 +1,13 @@
 using System.Collections.Generic;
-using GrapeCity.ActiveReports.Chart.Graphics;
+using GrapeCity.ActiveReports.Chart.Core;
 
-namespace GrapeCity.ActiveReports.Chart.Core
+namespace GrapeCity.ActiveReports.Chart.Graphics
 {
 	/// <summary>
-	/// A group of series of one type drawn together in an area, against the same axes.
+	/// A series element of the engine. As a group it holds series of one type drawn together in
+	/// an area, against the same axes; the style elements of series and points derive from it.
 	/// </summary>
-	internal sealed class SeriesElement
+	internal class SeriesElement
 	{
 		public ChartType ChartType { get; set; }
 

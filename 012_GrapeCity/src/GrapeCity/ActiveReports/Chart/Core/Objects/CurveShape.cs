@@ -1,0 +1,33 @@
+using System.Drawing;
+using GrapeCity.ActiveReports.Chart.Graphics;
+
+namespace GrapeCity.ActiveReports.Chart.Core.Objects
+{
+	/// <summary>
+	/// A smoothed curve through points, with an outline, a fill and a depth.
+	/// </summary>
+	internal sealed class CurveShape : SeriesShape
+	{
+		public CurveShape(Line outline, Backdrop fill, float depth, float tension, PointF[] points)
+		{
+			eov = outline;
+			eow = fill;
+			Depth = depth;
+			Tension = tension;
+			eot = points;
+		}
+
+		/// <summary>The outline, or null.</summary>
+		public Line eov;
+
+		/// <summary>The fill, or null.</summary>
+		public Backdrop eow;
+
+		/// <summary>The points.</summary>
+		public PointF[] eot;
+
+		public float Depth { get; }
+
+		public float Tension { get; }
+	}
+}

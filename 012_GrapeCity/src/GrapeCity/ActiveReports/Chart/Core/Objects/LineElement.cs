@@ -1,0 +1,21 @@
+using GrapeCity.ActiveReports.Chart.Graphics;
+
+namespace GrapeCity.ActiveReports.Chart.Core.Objects
+{
+	/// <summary>
+	/// The style of a series drawn as a line.
+	/// </summary>
+	internal class LineElement : SeriesItem
+	{
+		public LineElement(Line line)
+		{
+			fpg = line;
+		}
+
+		/// <summary>The line.</summary>
+		public Line fpg;
+
+		/// <summary>How its segments meet.</summary>
+		public LineJoin fqv = LineJoin.Round;
+	}
+}
