@@ -128,5 +128,37 @@ namespace Tests.Part012
 			Assert.Throws<ArgumentException>(() => chart.DataSource = bad);
 			Assert.Same(good, chart.DataSource);
 		}
+	
+		[Fact]
+		public void BubblesGrowWithTheirSizeValue()
+		{
+			var chart = new SharpGraphCore();
+			var area = new ChartArea { Name = "Area1" };
+			chart.ChartAreas.Add(area);
+			var bubbles = new Series { Name = "Bubbles", Type = ChartType.BubbleXY, Color = Color.FromArgb(0, 128, 0) };
+			bubbles.ChartArea = area;
+			bubbles.Points.AddXY(1.0, 5.0, 1.0);
+			bubbles.Points.AddXY(9.0, 5.0, 4.0);
+			chart.Series.Add(bubbles);
+			using (var bitmap = new Bitmap(400, 300))
+			{
+				using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+					chart.DrawContent(new Canvas(graphics), new Rectangle(0, 0, 400, 300));
+				int small = 0;
+				int large = 0;
+				for (int x = 0; x < bitmap.Width; x++)
+					for (int y = 0; y < bitmap.Height; y++)
+						if (bitmap.GetPixel(x, y).ToArgb() == Color.FromArgb(0, 128, 0).ToArgb())
+						{
+							if (x < 200)
+								small++;
+							else
+								large++;
+						}
+				// Sizes 1 and 4: the larger bubble is about four times as wide, sixteen times the area.
+				Assert.True(small > 0, "small bubble");
+				Assert.InRange(large / (double)small, 8.0, 20.0);
+			}
+		}
 	}
 }
