@@ -30,8 +30,8 @@ namespace Tests.Part012
 			double[] south = { 5, 2, 6, 1 };
 			for (int i = 0; i < quarters.Length; i++)
 			{
-				line.Points.AddXY(quarters[i], north[i]);
-				bars.Points.AddXY(quarters[i], south[i]);
+				line.Points.Add(new DataPoint(quarters[i], new[] { north[i] }));
+				bars.Points.Add(new DataPoint(quarters[i], new[] { south[i] }));
 			}
 			chart.Series.Add(bars);
 			chart.Series.Add(line);
@@ -137,8 +137,8 @@ namespace Tests.Part012
 			chart.ChartAreas.Add(area);
 			var bubbles = new Series { Name = "Bubbles", Type = ChartType.BubbleXY, Color = Color.FromArgb(0, 128, 0) };
 			bubbles.ChartArea = area;
-			bubbles.Points.AddXY(1.0, 5.0, 1.0);
-			bubbles.Points.AddXY(9.0, 5.0, 4.0);
+			bubbles.Points.Add(new DataPoint(1.0, new[] { 5.0, 1.0 }));
+			bubbles.Points.Add(new DataPoint(9.0, new[] { 5.0, 4.0 }));
 			chart.Series.Add(bubbles);
 			using (var bitmap = new Bitmap(400, 300))
 			{

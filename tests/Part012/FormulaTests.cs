@@ -16,7 +16,7 @@ namespace Tests.Part012
 			var north = new Series { Name = "North" };
 			chart.Series.Add(north);
 			foreach (double y in new[] { 3.0, 7, 4, 9 })
-				north.Points.AddXY(null, y);
+				north.Points.Add(new DataPoint(null, new[] { y }));
 
 			var formula = new FormulaItem();
 			int argument = formula.te(new SeriesRefItem(chart.Series["North"]));

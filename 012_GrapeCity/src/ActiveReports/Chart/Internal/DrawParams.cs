@@ -5,6 +5,5 @@ namespace ActiveReports.Chart.Internal
 	/// </summary>
 	internal sealed class DrawParams
 	{
-		public object Tag { get; set; }
 	}
 }

@@ -27,23 +27,6 @@ namespace GrapeCity.ActiveReports.Chart
 			return List.Contains(item);
 		}
 
-		public int IndexOf(T item)
-		{
-			return List.IndexOf(item);
-		}
-
-		public void Remove(T item)
-		{
-			List.Remove(item);
-		}
-
-		public T[] ToArray()
-		{
-			T[] items = new T[Count];
-			List.CopyTo(items, 0);
-			return items;
-		}
-
 		/// <summary>The first item of that name, or null.</summary>
 		protected T FindByName(string name, System.Func<T, string> nameOf)
 		{

@@ -217,7 +217,9 @@ namespace GrapeCity.ActiveReports.Chart.Core
 				g.DrawString(max.ToString("G4", CultureInfo.CurrentCulture), context.Font, text, new RectangleF(Bounds.Left, plot.Top - 8f, 38f, 16f), right);
 				g.DrawString(min.ToString("G4", CultureInfo.CurrentCulture), context.Font, text, new RectangleF(Bounds.Left, plot.Bottom - 8f, 38f, 16f), right);
 				DataSeries first = groups.SelectMany(group => group.DataSeries).FirstOrDefault();
-				if (first == null)
+				// Category labels stand at the point places; series placed by X values have none.
+				SeriesBase renderer = groups.Count > 0 ? SeriesRenderers.Create(groups[0].ChartType, null) : null;
+				if (first == null || (renderer != null && renderer.GetSeriesIndex(SeriesIndexes.XValue) >= 0))
 					return;
 				for (int i = 0; i < first.Points.Count && i < count; i++)
 				{

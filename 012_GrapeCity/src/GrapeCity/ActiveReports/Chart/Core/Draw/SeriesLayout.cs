@@ -15,19 +15,7 @@ namespace GrapeCity.ActiveReports.Chart.Core.Draw
 		public SeriesLayout(SeriesContext context, RectangleF plot, float depth, bool stacked)
 		{
 			this.context = context;
-			Plot = plot;
-			Depth = depth;
-			Stacked = stacked;
 		}
-
-		public RectangleF Plot { get; }
-
-		public float Depth { get; }
-
-		public bool Stacked { get; }
-
-		/// <summary>The placed points of a series; empty points stay at PointF.Empty.</summary>
-		public PointF[] GetAnchors(int series) => anchors[series];
 
 		/// <summary>Makes room for the given number of series of at most the given points.</summary>
 		public void ebr(int seriesCount, int pointCount)
