@@ -12,6 +12,8 @@ using GrapeCity.Documents.Imaging.Internal;
 using GrapeCity.Documents.Imaging.Localization;
 using GrapeCity.Documents.Imaging.Util;
 using GrapeCity.Documents.Factories;
+using Brush = GrapeCity.Documents.Drawing.Brush;
+using LinearGradientBrush = GrapeCity.Documents.Drawing.LinearGradientBrush;
 
 namespace GrapeCity.Documents.Imaging
 {
