@@ -8,9 +8,12 @@ namespace GrapeCity.Documents.Drawing
 	/// <summary>
 	/// Closed figures, each kept as a polygon, filled together by FillMode.
 	/// </summary>
-	public class GraphicsPath
+	public class GraphicsPath : IPath
 	{
 		private readonly List<PathFigure> figures = new List<PathFigure>();
+
+		// The figure being built between BeginFigure and EndFigure.
+		private List<PointF> open;
 
 		public FillMode FillMode { get; set; } = FillMode.Alternate;
 
@@ -41,6 +44,40 @@ namespace GrapeCity.Documents.Drawing
 				points[i] = new PointF(rect.X + rx + (float)(rx * Math.Cos(a)), rect.Y + ry + (float)(ry * Math.Sin(a)));
 			}
 			figures.Add(new PathFigure(points));
+		}
+
+		public void BeginFigure(PointF point)
+		{
+			open = new List<PointF> { point };
+		}
+
+		public void AddLine(PointF point)
+		{
+			open.Add(point);
+		}
+
+		/// <summary>
+		/// Adds the curve from the last point through control to end as a run of short lines.
+		/// </summary>
+		public void AddQuadraticBezier(PointF control, PointF end)
+		{
+			PointF start = open[open.Count - 1];
+			const int steps = 16;
+			for (int k = 1; k <= steps; k++)
+			{
+				float t = (float)k / steps, m = 1 - t;
+				open.Add(new PointF(m * m * start.X + 2 * m * t * control.X + t * t * end.X, m * m * start.Y + 2 * m * t * control.Y + t * t * end.Y));
+			}
+		}
+
+		public void EndFigure(FigureEnd figureEnd)
+		{
+			figures.Add(new PathFigure(open.ToArray(), figureEnd == FigureEnd.Closed));
+			open = null;
+		}
+
+		public void Dispose()
+		{
 		}
 	}
 }

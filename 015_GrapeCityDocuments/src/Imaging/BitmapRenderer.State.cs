@@ -70,6 +70,18 @@ namespace GrapeCity.Documents.Imaging
 
 		private static uint RenderVbC(uint dst, uint src, bool opaque, PixelBlender.BlendOperation operation, float coverage) => BlendPixelWeight(dst, src, opaque, operation, coverage);
 
+		/// <summary>
+		/// Fills the path with the brush laid over bounds: a hatch brush by the path's own
+		/// polygons, any other brush through a Region of the path.
+		/// </summary>
+		internal void FillPath(GraphicsPath path, Drawing.Brush brush, RectangleF bounds)
+		{
+			if (brush is HatchBrush hatchBrush)
+				FillPath(path, hatchBrush);
+			else
+				FillRegion(new Region(path), brush, bounds);
+		}
+
 		private void FillRegionVectorHatchImpl(Region region, HatchBrush brush, Matrix3x2 transform) => l(region, brush, transform);
 
 		/// <summary>

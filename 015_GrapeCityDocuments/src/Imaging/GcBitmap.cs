@@ -58,6 +58,23 @@ namespace GrapeCity.Documents.Imaging
 		}
 
 		/// <summary>
+		/// A graphics that draws onto this bitmap, after filling every pixel with backColor
+		/// when one is given.
+		/// </summary>
+		public unsafe GcBitmapGraphics CreateGraphics(Color? backColor = null)
+		{
+			if (!HasImage)
+				throw new InvalidOperationException(Localization.Strings.GcBitmapNotInit);
+			if (backColor.HasValue)
+			{
+				uint fill = (uint)backColor.Value.ToArgb();
+				for (long i = 0, n = (long)PixelWidth * PixelHeight; i < n; i++)
+					bb_[i] = fill;
+			}
+			return new GcBitmapGraphics(this);
+		}
+
+		/// <summary>
 		/// The trial licence stays in force: no key is checked or granted here.
 		/// </summary>
 		public void ApplyLicenseKey(string key)

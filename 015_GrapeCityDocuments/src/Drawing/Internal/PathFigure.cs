@@ -11,10 +11,14 @@ namespace GrapeCity.Documents.Drawing.Internal
 	{
 		private readonly PointF[] points;
 
-		internal PathFigure(PointF[] points)
+		internal PathFigure(PointF[] points, bool closed = true)
 		{
 			this.points = points;
+			Closed = closed;
 		}
+
+		/// <summary>False for a figure ended open: its outline has no edge back to the start.</summary>
+		internal bool Closed { get; }
 
 		internal PointF[] Points => points;
 

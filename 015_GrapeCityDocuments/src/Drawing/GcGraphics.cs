@@ -1,0 +1,77 @@
+using System;
+using System.Drawing;
+using GrapeCity.Documents.Drawing.Internal;
+
+namespace GrapeCity.Documents.Drawing
+{
+	/// <summary>
+	/// Draws shapes onto a surface in its own units. Outlines are stroked by filling the shape
+	/// their lines cover, so every drawing ends in FillShape.
+	/// </summary>
+	public abstract class GcGraphics : IDisposable
+	{
+		/// <summary>Dots per inch of the surface.</summary>
+		public abstract float Resolution { get; }
+
+		public InterpolationMode InterpolationMode { get; set; }
+
+		/// <summary>Fills the path with the brush, laying the brush over bounds.</summary>
+		protected abstract void FillShape(GraphicsPath path, Brush brush, RectangleF bounds);
+
+		public IPath CreatePath() => new GraphicsPath();
+
+		public void FillRectangle(RectangleF rect, Brush brush)
+		{
+			var path = new GraphicsPath();
+			path.AddRectangle(rect);
+			FillShape(path, brush, rect);
+		}
+
+		public void FillEllipse(RectangleF rect, Brush brush)
+		{
+			var path = new GraphicsPath();
+			path.AddEllipse(rect);
+			FillShape(path, brush, rect);
+		}
+
+		public void FillPolygon(PointF[] points, Brush brush, FillMode fillMode)
+		{
+			var path = new GraphicsPath { FillMode = fillMode };
+			path.AddPolygon(points);
+			FillShape(path, brush, StrokeOutline.Bounds(path));
+		}
+
+		public void FillPath(IPath path, Brush brush)
+		{
+			var graphicsPath = (GraphicsPath)path;
+			FillShape(graphicsPath, brush, StrokeOutline.Bounds(graphicsPath));
+		}
+
+		public void DrawRectangle(RectangleF rect, Color color, float width, DashStyle dashStyle)
+		{
+			var path = new GraphicsPath();
+			path.AddRectangle(rect);
+			DrawPath(path, color, width, dashStyle);
+		}
+
+		public void DrawEllipse(RectangleF rect, Color color, float width, DashStyle dashStyle)
+		{
+			var path = new GraphicsPath();
+			path.AddEllipse(rect);
+			DrawPath(path, color, width, dashStyle);
+		}
+
+		public void DrawEllipse(RectangleF rect, Pen pen) => DrawEllipse(rect, pen.Color, pen.Width, pen.DashStyle);
+
+		public void DrawPath(IPath path, Color color, float width, DashStyle dashStyle)
+		{
+			var stroke = StrokeOutline.Build((GraphicsPath)path, width, dashStyle);
+			using (var brush = new SolidBrush(color))
+				FillShape(stroke, brush, StrokeOutline.Bounds(stroke));
+		}
+
+		public virtual void Dispose()
+		{
+		}
+	}
+}
