@@ -66,6 +66,13 @@ namespace Tests.Part015
 			byte grey = Channel(page[4, 5], 16);
 			Assert.InRange(grey, 150, 190);
 			Assert.Equal(Black, page[5, 5]);
+			var aliased = Page(20, 20, g =>
+			{
+				g.Renderer.Aliased = true;
+				g.FillRectangle(new RectangleF(4.5f, 2, 10, 10), new SolidBrush(Color.Black));
+			});
+			Assert.Equal(White, aliased[4, 5]);
+			Assert.Equal(Black, aliased[5, 5]);
 		}
 
 		[Fact]
@@ -121,13 +128,28 @@ namespace Tests.Part015
 		}
 
 		[Fact]
-		public void TheClipCutsTheFilledRegion()
+		public void TransformAndPushedClipPlaceWhatIsDrawn()
 		{
-			var bitmap = new GcBitmap(20, 20, true);
-			var renderer = new BitmapRenderer(bitmap) { clipRegion = new Region(new RectangleF(0, 0, 10, 20)) };
-			renderer.FillRegion(new Region(new RectangleF(5, 5, 10, 10)), new SolidBrush(Color.Red));
-			Assert.Equal(Red, bitmap[7, 7]);
-			Assert.Equal(White, bitmap[12, 7]);
+			var image = new GcBitmap(2, 2, true);
+			image[0, 0] = Red;
+			image[1, 1] = Blue;
+			var page = Page(40, 40, g =>
+			{
+				g.Transform = System.Numerics.Matrix3x2.CreateTranslation(10, 0);
+				g.DrawImage(image, new RectangleF(0, 0, 20, 20), null, ImageAlign.ScaleImage);
+				var clip = g.CreateClipRegion(new RectangleF(0, 25, 5, 10));
+				g.PushClip(clip);
+				g.FillRectangle(new RectangleF(-10, 25, 40, 10), Color.Black);
+				g.PopClip(clip);
+				g.FillRectangle(new RectangleF(-10, 36, 40, 2), Color.Black);
+			});
+			Assert.Equal(White, page[5, 5]);
+			Assert.Equal(Red, page[15, 5]);
+			Assert.Equal(Blue, page[25, 15]);
+			Assert.Equal(White, page[25, 5]);
+			Assert.Equal(Black, page[12, 30]);
+			Assert.Equal(White, page[20, 30]);
+			Assert.Equal(Black, page[20, 37]);
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Numerics;
 using GrapeCity.Documents.Drawing.Internal;
 
 namespace GrapeCity.Documents.Drawing
@@ -15,6 +16,9 @@ namespace GrapeCity.Documents.Drawing
 
 		public InterpolationMode InterpolationMode { get; set; }
 
+		/// <summary>From the graphics' units to the surface's.</summary>
+		public Matrix3x2 Transform { get; set; } = Matrix3x2.Identity;
+
 		/// <summary>Fills the path with the brush, laying the brush over bounds.</summary>
 		protected abstract void FillShape(GraphicsPath path, Brush brush, RectangleF bounds);
 
@@ -26,6 +30,12 @@ namespace GrapeCity.Documents.Drawing
 			path.AddRectangle(rect);
 			FillShape(path, brush, rect);
 		}
+
+		public void FillRectangle(RectangleF rect, Color color) => FillRectangle(rect, new SolidBrush(color));
+
+		public void FillEllipse(RectangleF rect, Color color) => FillEllipse(rect, new SolidBrush(color));
+
+		public void FillPolygon(PointF[] points, Color color) => FillPolygon(points, new SolidBrush(color), FillMode.Alternate);
 
 		public void FillEllipse(RectangleF rect, Brush brush)
 		{
@@ -60,6 +70,8 @@ namespace GrapeCity.Documents.Drawing
 			path.AddEllipse(rect);
 			DrawPath(path, color, width, dashStyle);
 		}
+
+		public void DrawEllipse(RectangleF rect, Color color, float width = 1f) => DrawEllipse(rect, color, width, DashStyle.Solid);
 
 		public void DrawEllipse(RectangleF rect, Pen pen) => DrawEllipse(rect, pen.Color, pen.Width, pen.DashStyle);
 

@@ -56,6 +56,24 @@ namespace GrapeCity.Documents.Imaging
 
 		internal BlendMode activeBlendMode => BlendMode;
 
+		/// <summary>Paints pixels whole where their centre is inside a shape, with no partial coverage.</summary>
+		public bool Aliased
+		{
+			get => antiAliased;
+			set => antiAliased = value;
+		}
+
+		/// <summary>Samples each edge pixel 5x5 instead of 3x3.</summary>
+		public bool SlowAntialiasing
+		{
+			get => highQuality;
+			set => highQuality = value;
+		}
+
+		public InterpolationMode InterpolationMode { get; set; }
+
+		public bool ForceAntialiasingForText { get; set; }
+
 		/// <summary>The source drawn over the backdrop after mixing by the blend operation.</summary>
 		private static uint BlendPixel(uint dst, uint src, bool opaque, PixelBlender.BlendOperation operation) => PixelBlender.Blend(dst, src, opaque, operation, 1f);
 

@@ -60,6 +60,15 @@ namespace GrapeCity.Documents.Imaging
 			return copy;
 		}
 
+		/// <summary>A copy of the region mapped by matrix.</summary>
+		internal Region Transformed(Matrix3x2 matrix)
+		{
+			var copy = Clone();
+			foreach (var p in copy.parts)
+				p.Matrix *= matrix;
+			return copy;
+		}
+
 		/// <summary>
 		/// Combines the other region, mapped by matrix into this region's space, into this one,
 		/// and returns this region.
