@@ -59,6 +59,19 @@ namespace Tests.Part015
 		}
 
 		[Fact]
+		public void FlipRotateTurnsClockwiseThenFlips()
+		{
+			var bitmap = new GcBitmap(2, 1, true);
+			bitmap[0, 0] = Red;
+			bitmap[1, 0] = Blue;
+			var turned = bitmap.FlipRotate(FlipRotateAction.Rotate90FlipNone);
+			Assert.Equal((1, 2), (turned.PixelWidth, turned.PixelHeight));
+			Assert.Equal(Red, turned[0, 0]);
+			Assert.Equal(Blue, turned[0, 1]);
+			Assert.Equal(Blue, bitmap.FlipRotate(FlipRotateAction.FlipX)[0, 0]);
+		}
+
+		[Fact]
 		public void AnEdgeThroughAPixelBlendsByTheShareCovered()
 		{
 			var page = Page(20, 20, g => g.FillRectangle(new RectangleF(4.5f, 2, 10, 10), new SolidBrush(Color.Black)));

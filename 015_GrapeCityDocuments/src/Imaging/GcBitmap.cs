@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.InteropServices;
+using GrapeCity.Documents.Imaging.Exif;
 
 namespace GrapeCity.Documents.Imaging
 {
@@ -85,24 +86,49 @@ namespace GrapeCity.Documents.Imaging
 		/// Replaces the pixels with those of an image read from the stream, in any format
 		/// System.Drawing reads.
 		/// </summary>
-		public unsafe void Load(Stream stream)
+		public void Load(Stream stream)
 		{
 			using (var image = new Bitmap(stream))
 			{
-				DpiX = image.HorizontalResolution;
-				DpiY = image.VerticalResolution;
-				Premultiplied = false;
-				Allocate(image.Width, image.Height, !Image.IsAlphaPixelFormat(image.PixelFormat));
-				var data = image.LockBits(new Rectangle(0, 0, image.Width, image.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-				try
-				{
-					for (int y = 0; y < PixelHeight; y++)
-						Buffer.MemoryCopy((byte*)data.Scan0 + y * data.Stride, bb_ + y * PixelWidth, PixelWidth * 4L, PixelWidth * 4L);
-				}
-				finally
-				{
-					image.UnlockBits(data);
-				}
+				LoadFrom(image);
+				// Tag 0x0112 is the EXIF orientation, a 16-bit value.
+				var orientation = Array.Find(image.PropertyItems, p => p.Id == 0x0112);
+				ExifProfile = orientation == null ? null : new ExifProfile { Orientation = (ExifOrientation)BitConverter.ToUInt16(orientation.Value, 0) };
+			}
+		}
+
+		/// <summary>The EXIF data of the loaded image, or null when it had none.</summary>
+		public ExifProfile ExifProfile { get; private set; }
+
+		/// <summary>A new bitmap holding this one turned and flipped.</summary>
+		public GcBitmap FlipRotate(FlipRotateAction action)
+		{
+			var name = action == FlipRotateAction.None ? "RotateNoneFlipNone" : action == FlipRotateAction.FlipX ? "RotateNoneFlipX" : action.ToString();
+			using (var image = ToBitmap())
+			{
+				image.RotateFlip((RotateFlipType)Enum.Parse(typeof(RotateFlipType), name));
+				var result = new GcBitmap();
+				result.LoadFrom(image);
+				result.Opaque = Opaque;
+				return result;
+			}
+		}
+
+		private unsafe void LoadFrom(Bitmap image)
+		{
+			DpiX = image.HorizontalResolution;
+			DpiY = image.VerticalResolution;
+			Premultiplied = false;
+			Allocate(image.Width, image.Height, !Image.IsAlphaPixelFormat(image.PixelFormat));
+			var data = image.LockBits(new Rectangle(0, 0, image.Width, image.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+			try
+			{
+				for (int y = 0; y < PixelHeight; y++)
+					Buffer.MemoryCopy((byte*)data.Scan0 + y * data.Stride, bb_ + y * PixelWidth, PixelWidth * 4L, PixelWidth * 4L);
+			}
+			finally
+			{
+				image.UnlockBits(data);
 			}
 		}
 
