@@ -12,7 +12,7 @@ namespace GrapeCity.Documents.Drawing
 	public abstract class GcGraphics : IDisposable
 	{
 		/// <summary>Dots per inch of the surface.</summary>
-		public abstract float Resolution { get; }
+		public float Resolution { get; set; } = 96f;
 
 		public InterpolationMode InterpolationMode { get; set; }
 

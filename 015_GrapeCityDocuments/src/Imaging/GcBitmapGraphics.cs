@@ -19,11 +19,10 @@ namespace GrapeCity.Documents.Imaging
 		{
 			this.bitmap = bitmap;
 			Renderer = new BitmapRenderer(bitmap);
+			Resolution = bitmap.DpiX;
 		}
 
 		public BitmapRenderer Renderer { get; }
-
-		public override float Resolution => bitmap.DpiX;
 
 		protected override void FillShape(GraphicsPath path, Drawing.Brush brush, RectangleF bounds)
 		{
