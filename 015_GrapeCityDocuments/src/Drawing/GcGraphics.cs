@@ -82,6 +82,19 @@ namespace GrapeCity.Documents.Drawing
 				FillShape(stroke, brush, StrokeOutline.Bounds(stroke));
 		}
 
+		/// <summary>
+		/// Draws the laid-out text with its top left at origin, each word in its run's colour.
+		/// </summary>
+		public void DrawTextLayout(Text.TextLayout layout, PointF origin)
+		{
+			foreach (var fragment in layout.Fragments)
+			{
+				var path = GlyphOutline.Of(fragment, origin);
+				using (var brush = new SolidBrush(fragment.Format.ForeColor))
+					FillShape(path, brush, StrokeOutline.Bounds(path));
+			}
+		}
+
 		public virtual void Dispose()
 		{
 		}

@@ -1,10 +1,15 @@
 namespace GrapeCity.Documents.Text
 {
 	/// <summary>
-	/// A font that text may be set in, as a FontCollection hands it on; its callers only pass
-	/// it along, so it carries nothing of its own yet.
+	/// A font that text may be set in, known by its family name.
 	/// </summary>
 	public class Font
 	{
+		public Font(string fontFamilyName)
+		{
+			FontFamilyName = fontFamilyName;
+		}
+
+		public string FontFamilyName { get; }
 	}
 }
