@@ -48,5 +48,18 @@ namespace Tests.Part015
 			var nested = XDocument.Parse(builder.ToString()).Root.Element(Svg + "svg");
 			Assert.Equal(new[] { "10", "20", "80", "60", "0 0 40 30" }, new[] { "x", "y", "width", "height", "viewBox" }.Select(a => (string)nested.Attribute(a)));
 		}
+	
+		[Fact]
+		public void ASvgIsPaintedOntoABitmapFittedToTheRectangle()
+		{
+			const string xml = "<svg xmlns='http://www.w3.org/2000/svg' viewBox='0 0 20 10'><rect width='10' height='10' fill='#f00'/>"
+				+ "<g transform='translate(10,0)'><path d='M0 0 h10 v10 h-10 z' fill='blue' fill-opacity='0.5'/></g></svg>";
+			var document = GcSvgDocument.FromStream(new MemoryStream(Encoding.UTF8.GetBytes(xml)));
+			var bitmap = new GrapeCity.Documents.Imaging.GcBitmap(40, 20, true);
+			using (var g = bitmap.CreateGraphics(Color.White))
+				g.DrawSvg(document, new RectangleF(0, 0, 40, 20));
+			Assert.Equal(0xFFFF0000u, bitmap[19, 19]);
+			Assert.Equal(0xFF8080FFu, bitmap[21, 10]);
+		}
 	}
 }

@@ -47,6 +47,9 @@ namespace GrapeCity.Documents.Imaging
 			Renderer.FillRegion(new Region(path), new ImageBrush(image), rect);
 		}
 
+		/// <summary>Paints the SVG document's drawing fitted into rect.</summary>
+		public void DrawSvg(Svg.GcSvgDocument document, RectangleF rect) => Svg.SvgPainter.Paint(this, document, rect);
+
 		/// <summary>A clip to the rectangle as the current Transform places it.</summary>
 		public IClipRegion CreateClipRegion(RectangleF rect) => new ClipRegion(new Region(rect).Transformed(Transform));
 
