@@ -86,6 +86,14 @@ namespace Tests.Part015
 			});
 			Assert.Equal(White, aliased[4, 5]);
 			Assert.Equal(Black, aliased[5, 5]);
+			// A gradient takes rows by their centres as a solid colour does: a top edge at 2.3
+			// takes in row 2, whose centre is 2.5.
+			var gradient = Page(20, 20, g =>
+			{
+				g.Renderer.Aliased = true;
+				g.FillRectangle(new RectangleF(0, 2.3f, 10, 5), new LinearGradientBrush(Color.Black, Color.Black));
+			});
+			Assert.Equal(Black, gradient[5, 2]);
 		}
 
 		[Fact]
