@@ -31,7 +31,7 @@ namespace GrapeCity.Documents.Imaging
 
 		public int PixelHeight { get; private set; }
 
-		public bool Opaque { get; set; }
+		public bool Opaque { get; private set; }
 
 		public bool Premultiplied { get; private set; }
 
