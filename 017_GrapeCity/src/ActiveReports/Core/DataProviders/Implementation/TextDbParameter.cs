@@ -7,7 +7,7 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
     /// Plain property holder; nothing is validated or converted, so Value, Size and ParameterName
     /// are kept exactly as assigned.
     /// </summary>
-    internal class TextDbParameter : DbParameter
+    internal class TextDbParameter : XmlParameter
     {
         /// <summary>
         /// A new parameter starts at the enum's default DbType, not String, until this reset is
