@@ -110,6 +110,15 @@ namespace Tests.Part017
 			Assert.Equal(JsonDataProviderException.ErrorCodes.UnknownConnectionStringKeyword, error.ErrorCode);
 		}
 
+		[Fact]
+		public void JsonConnectionStringReadsBackWhatItWrites()
+		{
+			// Connection adapters rewrite the document path and hand the string back through ToString.
+			var written = JsonConnectionString.FromString("jsondoc=orders.json;method=POST;headers={\"a\":\"1;2\"}").ToString();
+			var read = JsonConnectionString.FromString(written);
+			Assert.Equal(new[] { "orders.json", "POST", "{\"a\":\"1;2\"}" }, new[] { read.Uri, read.Method, read.Headers });
+		}
+
 		private const string OrdersXml = "<Orders><Order id=\"1\"><Customer>Ann</Customer><Line>a</Line><Line>b</Line></Order><Order id=\"2\"><Customer>Bob</Customer></Order></Orders>";
 
 		[Fact]

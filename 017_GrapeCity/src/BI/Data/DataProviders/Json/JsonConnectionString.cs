@@ -247,8 +247,8 @@ namespace GrapeCity.BI.Data.DataProviders.Json
 		/// </summary>
 		public override string ToString()
 		{
-			// Pairs are joined by spaces, not ';', and values are written unquoted.
-			return string.Join(" ", new[] {
+			// Pairs are joined by ';', as FromString reads them, and values are written unquoted.
+			return string.Join(";", new[] {
 				string.IsNullOrEmpty(Method) ? null : "Method=" + Method,
 				string.IsNullOrEmpty(Headers) ? null : "Headers=" + Headers,
 				string.IsNullOrEmpty(Body) ? null : "Body=" + Body,
