@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Internal
         }
 
         public MimeMultipartDocument(string subject, string from, string date)
-            : base(contentType: null, transferEncoding: null, contentID: null, content: new byte[0])
+            : base(contentType: null, transferEncoding: null, contentID: null, body: new byte[0])
         {
             boundary = null;
             parts = new List<MimeBodyPart>();

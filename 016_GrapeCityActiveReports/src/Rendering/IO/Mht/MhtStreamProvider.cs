@@ -5,6 +5,7 @@ using System.IO;
 using GrapeCity.ActiveReports.Extensibility.Rendering.IO;
 using GrapeCity.ActiveReports.Internal;
 using GrapeCity.ActiveReports.ReportsCore;
+using AssemblyResources = GrapeCity.ActiveReports.ReportsCore.AssemblyResources;
 
 namespace GrapeCity.ActiveReports.Rendering.IO.Mht
 {
