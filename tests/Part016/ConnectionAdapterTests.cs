@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Data.SqlClient;
+using System.Linq;
+using GrapeCity.ActiveReports.Internal;
+using GrapeCity.ActiveReports.Rendering.DataProcessing;
+using Xunit;
+
+namespace Tests.Part016
+{
+	public class ConnectionAdapterTests
+	{
+		private static readonly CommandParameter[] Parameters =
+		{
+			new CommandParameter("ids", new object[] { "1", "it's" }),
+			new CommandParameter("name", null),
+		};
+
+		// The server this machine runs for the tests (.ci/run starts it); PGPORT and PGPASSWORD point elsewhere.
+		private static string PostgresConnectionString =>
+			"Host=localhost;Port=" + (Environment.GetEnvironmentVariable("PGPORT") ?? "5432") + ";Database=postgres";
+
+		[Fact]
+		public void PostgreSqlAdapterLogsInAndInlinesMultiValueParameters()
+		{
+			var factory = (DbProviderFactory)Type.GetType("Npgsql.NpgsqlFactory, Npgsql", true).GetField("Instance").GetValue(null);
+			var adapter = PostgreSqlConnectionAdapter.Instance;
+			using (var connection = factory.CreateConnection())
+			{
+				connection.ConnectionString = PostgresConnectionString;
+				adapter.SetCredentials(connection, new LoginPasswordCredentials("postgres", Environment.GetEnvironmentVariable("PGPASSWORD") ?? "postgres"));
+				connection.Open();
+				var command = connection.CreateCommand();
+				const string query = "select count(*) from (values ('1'), ('it''s'), ('3')) t(v) where v in (@ids) and @name::text is null";
+				command.CommandText = query;
+				adapter.SetParameters(command, Parameters);
+				Assert.Equal("select count(*) from (values ('1'), ('it''s'), ('3')) t(v) where v in ('1','it''s') and @name::text is null", command.CommandText);
+				Assert.Equal(2L, command.ExecuteScalar());
+
+				command.CommandText = query;
+				adapter.SetParameters(command, new[] { new CommandParameter("ids", new object[0]), new CommandParameter("name", null) });
+				Assert.Equal("name", Assert.Single(command.Parameters.Cast<DbParameter>()).ParameterName);
+				Assert.Contains("v in ('{}')", command.CommandText);
+				Assert.Equal(0L, command.ExecuteScalar());
+			}
+		}
+
+		[Fact]
+		public void EachServerGetsItsOwnParameterSyntaxAndCredentialKeys()
+		{
+			var command = new SqlCommand("select * from t where id in (@ids) or id in (@IDS) or id = @ids2 or name = @name");
+			SqlConnectionAdapter.Instance.SetParameters(command, Parameters);
+			Assert.Equal("select * from t where id in (N'1',N'it''s') or id in (N'1',N'it''s') or id = @ids2 or name = @name", command.CommandText);
+			Assert.Equal(DBNull.Value, command.Parameters["name"].Value);
+
+			var oleDb = new SqlCommand("select * from t where a in (?) and b in (?)");
+			OleDbConnectionAdapter.Instance.SetMultiValueParameter(oleDb, "any", new object[] { 2, "x", new DateTime(2020, 1, 2) });
+			Assert.Equal("select * from t where a in (2,'x',#01/02/2020 00:00:00#) and b in (?)", oleDb.CommandText);
+
+			var connection = new SqlConnection("Data Source=db");
+			SqlConnectionAdapter.Instance.SetCredentials(connection, new LoginPasswordCredentials("me", "secret"));
+			Assert.Equal("Data Source=db;User ID=me;Password=secret", connection.ConnectionString);
+		}
+	}
+}
