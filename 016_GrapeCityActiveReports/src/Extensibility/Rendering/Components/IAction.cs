@@ -1,0 +1,12 @@
+namespace GrapeCity.ActiveReports.Extensibility.Rendering.Components
+{
+    /// <summary>
+    /// What happens when an item is clicked in the output.
+    /// </summary>
+    public interface IAction
+    {
+        ActionType ActionType { get; }
+
+        string HyperLink { get; }
+    }
+}

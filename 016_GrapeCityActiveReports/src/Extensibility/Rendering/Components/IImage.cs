@@ -1,0 +1,16 @@
+namespace GrapeCity.ActiveReports.Extensibility.Rendering.Components
+{
+    /// <summary>
+    /// An image item: its value (bytes or another source), how it is sized and aligned.
+    /// </summary>
+    public interface IImage : IReportItem
+    {
+        object Value { get; }
+
+        ImageSizing Sizing { get; }
+
+        string HorizontalAlignment { get; }
+
+        string VerticalAlignment { get; }
+    }
+}

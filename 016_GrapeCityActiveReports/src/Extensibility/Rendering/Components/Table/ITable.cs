@@ -1,0 +1,9 @@
+namespace GrapeCity.ActiveReports.Extensibility.Rendering.Components.Table
+{
+    /// <summary>
+    /// A table: columns with header, detail and footer rows.
+    /// </summary>
+    public interface ITable : IDataRegion
+    {
+    }
+}
