@@ -1,0 +1,346 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using GrapeCity.ActiveReports.Document;
+using GrapeCity.ActiveReports.Extensibility.Layout;
+using GrapeCity.ActiveReports.PageReportModel;
+
+namespace GrapeCity.ActiveReports.Layout
+{
+    /// <summary>
+    /// A report laid out into pages, in the plainest way: items keep their template positions and
+    /// sizes; a table or tablix repeats its detail rows per data row and pushes the items below it
+    /// down; a band (an item, or a row of a table) that does not fit in what is left of the body
+    /// goes to the next page; the page header and footer are placed on every page. A fixed page
+    /// gives one output page per page of its definition (per data row when it has a data set).
+    /// Expressions are evaluated when the renderers read them, so the page number and the total
+    /// pages are known.
+    /// </summary>
+    internal sealed class ReportLayout : ILayoutTree
+    {
+        private readonly PageDocument _document;
+        private readonly List<LayoutPage> _pages = new List<LayoutPage>();
+        private readonly Dictionary<string, DataSetRows> _rows = new Dictionary<string, DataSetRows>(StringComparer.OrdinalIgnoreCase);
+
+        private ReportLayout(PageDocument document)
+        {
+            _document = document;
+        }
+
+        private Report Report => _document.PageReport.Report;
+
+        public string ReportName => Report.Name;
+
+        public string BaseDirectory => _document.PageReport.BaseDirectory;
+
+        public DateTime ExecutionTime { get; } = DateTime.Now;
+
+        public IReadOnlyList<LayoutPage> Pages => _pages;
+
+        public int PageCount => _pages.Count;
+
+        public ILayoutPage this[int pageIndex] => _pages[pageIndex];
+
+        public IMetadataDictionary MetadataDictionary => null;
+
+        public static ReportLayout Build(PageDocument document)
+        {
+            var layout = new ReportLayout(document);
+            var report = layout.Report;
+            if (report.ReportSections.Count > 0)
+            {
+                foreach (var section in report.ReportSections)
+                {
+                    var page = section.Page;
+                    layout.LayOutSection(section.Body, new PageGeometry(page.PageWidth, page.PageHeight, page.PaperOrientation, page.LeftMargin, page.TopMargin, page.RightMargin, page.BottomMargin), page.PageHeader, page.PageFooter);
+                }
+            }
+            else
+            {
+                layout.LayOutSection(report.Body, new PageGeometry(report.PageWidth, report.PageHeight, report.PaperOrientation, report.LeftMargin, report.TopMargin, report.RightMargin, report.BottomMargin), report.PageHeader, report.PageFooter);
+            }
+            return layout;
+        }
+
+        /// <summary>The rows of the report's first data set: what fields outside a data region read.</summary>
+        public DataSetRows DefaultRows => Report.DataSets.Count > 0 ? GetRows(Report.DataSets[0].Name) : null;
+
+        /// <summary>The rows of a data set, asked for once per layout.</summary>
+        public DataSetRows GetRows(string dataSetName)
+        {
+            if (string.IsNullOrEmpty(dataSetName))
+                return DefaultRows;
+            if (!_rows.TryGetValue(dataSetName, out var rows))
+            {
+                var definition = Report.DataSets.FirstOrDefault(d => string.Equals(d.Name, dataSetName, StringComparison.OrdinalIgnoreCase))
+                    ?? throw new InvalidOperationException("The report has no data set " + dataSetName);
+                rows = new DataSetRows(definition, _document.OnLocateDataSource(definition));
+                _rows.Add(dataSetName, rows);
+            }
+            return rows;
+        }
+
+        /// <summary>
+        /// A parameter's value: the one the document was given, else its default values converted
+        /// to its data type (all of them for a multi-value parameter, else the first, or null).
+        /// </summary>
+        public object GetParameterValue(string name)
+        {
+            if (_document.Parameters.TryGetValue(name, out var given))
+                return given;
+            var parameter = Report.ReportParameters.FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase))
+                ?? throw new InvalidOperationException("The report has no parameter " + name);
+            var scope = new DataScope(this, null, -1);
+            var values = parameter.DefaultValue.Values.Select(v => ToDataType(v.Evaluate(scope), parameter.DataType)).ToArray();
+            if (parameter.MultiValue)
+                return values;
+            return values.FirstOrDefault();
+        }
+
+        private static object ToDataType(object value, string dataType)
+        {
+            if (value == null)
+                return null;
+            switch (dataType)
+            {
+                case "Integer": return Convert.ToInt32(value, CultureInfo.InvariantCulture);
+                case "Float": return Convert.ToDouble(value, CultureInfo.InvariantCulture);
+                case "DateTime": return Convert.ToDateTime(value, CultureInfo.InvariantCulture);
+                case "Boolean": return Convert.ToBoolean(value, CultureInfo.InvariantCulture);
+                default: return value;
+            }
+        }
+
+        private void LayOutSection(Body body, PageGeometry geometry, PageSection header, PageSection footer)
+        {
+            var first = _pages.Count;
+            var headerHeight = header?.Height.ToTwips() ?? 0;
+            var footerHeight = footer?.Height.ToTwips() ?? 0;
+            var fixedPage = body.ReportItems.OfType<FixedPage>().FirstOrDefault();
+            if (fixedPage != null)
+                LayOutFixedPage(fixedPage, geometry, headerHeight, footerHeight);
+            else
+                Paginate(Bands(body), geometry, headerHeight, footerHeight);
+            if (_pages.Count == first)
+                NewPage(geometry, headerHeight, footerHeight);
+
+            var last = _pages.Count - 1;
+            for (var i = first; i <= last; i++)
+            {
+                var scope = new DataScope(this, null, -1);
+                if (header != null && (i != first || header.PrintOnFirstPage) && (i != last || header.PrintOnLastPage))
+                    foreach (var item in header.ReportItems)
+                        Place(_pages[i].Header, item, item.Left.ToTwips(), item.Top.ToTwips(), item.Width.ToTwips(), item.Height.ToTwips(), scope);
+                if (footer != null && (i != first || footer.PrintOnFirstPage) && (i != last || footer.PrintOnLastPage))
+                    foreach (var item in footer.ReportItems)
+                        Place(_pages[i].Footer, item, item.Left.ToTwips(), item.Top.ToTwips(), item.Width.ToTwips(), item.Height.ToTwips(), scope);
+            }
+        }
+
+        private void LayOutFixedPage(FixedPage fixedPage, PageGeometry geometry, float headerHeight, float footerHeight)
+        {
+            var rows = string.IsNullOrEmpty(fixedPage.DataSetName) ? null : GetRows(fixedPage.DataSetName);
+            var copies = rows == null ? 1 : Math.Max(rows.Count, 1);
+            for (var row = 0; row < copies; row++)
+            {
+                var scope = new DataScope(this, rows, rows == null ? -1 : row);
+                foreach (var definition in fixedPage.Pages)
+                {
+                    var page = NewPage(geometry.WithMargins(definition), headerHeight, footerHeight);
+                    foreach (var item in definition.ReportItems)
+                        Place(page.BodyArea, item, item.Left.ToTwips(), item.Top.ToTwips(), item.Width.ToTwips(), item.Height.ToTwips(), scope);
+                }
+            }
+        }
+
+        private LayoutPage NewPage(PageGeometry geometry, float headerHeight, float footerHeight)
+        {
+            var page = new LayoutPage(_pages.Count + 1, geometry, headerHeight, footerHeight);
+            _pages.Add(page);
+            return page;
+        }
+
+        /// <summary>
+        /// Places bands from the top of the body down: a band that would cross the bottom of the
+        /// body starts the next page, and every band after it moves down by as much.
+        /// </summary>
+        private void Paginate(IEnumerable<Band> bands, PageGeometry geometry, float headerHeight, float footerHeight)
+        {
+            var bodyHeight = geometry.BodyHeight(headerHeight, footerHeight);
+            var first = _pages.Count;
+            float pushedDown = 0;
+            foreach (var band in bands.OrderBy(b => b.Top))
+            {
+                var y = band.Top + pushedDown;
+                var pageIndex = (int)(y / bodyHeight);
+                var top = y - pageIndex * bodyHeight;
+                if (top + band.Height > bodyHeight + 0.5f && top > 0.5f)
+                {
+                    pushedDown += bodyHeight - top;
+                    pageIndex++;
+                    top = 0;
+                }
+                while (_pages.Count <= first + pageIndex)
+                    NewPage(geometry, headerHeight, footerHeight);
+                foreach (var placement in band.Placements)
+                    Place(_pages[first + pageIndex].BodyArea, placement.Item, placement.Left, top + placement.Top, placement.Width, placement.Height, placement.Scope);
+            }
+        }
+
+        /// <summary>
+        /// The bands of a body: one per item, one per row of a table or tablix. Items below a data
+        /// region move down by as much as the region grew past its template height.
+        /// </summary>
+        private List<Band> Bands(Body body)
+        {
+            var bodyScope = new DataScope(this, null, -1);
+            var regions = body.ReportItems.Where(i => i is PageReportModel.Table || i is Tablix)
+                .ToDictionary(i => i, i => RegionRows((DataRegion)i));
+            var bands = new List<Band>();
+            foreach (var item in body.ReportItems)
+            {
+                var shift = regions.Where(r => r.Key != item && r.Key.Top.ToTwips() + r.Key.Height.ToTwips() <= item.Top.ToTwips() + 0.5f)
+                    .Sum(r => r.Value.Sum(b => b.Height) - r.Key.Height.ToTwips());
+                var top = item.Top.ToTwips() + shift;
+                if (regions.TryGetValue(item, out var rows))
+                {
+                    foreach (var row in rows)
+                    {
+                        bands.Add(new Band(top, row.Height, row.Placements));
+                        top += row.Height;
+                    }
+                }
+                else
+                {
+                    bands.Add(new Band(top, item.Height.ToTwips(), new List<Placement> { new Placement(item, item.Left.ToTwips(), 0, item.Width.ToTwips(), item.Height.ToTwips(), bodyScope) }));
+                }
+            }
+            return bands;
+        }
+
+        /// <summary>The rows of a table or tablix, top to bottom, each as a band at 0.</summary>
+        private List<Band> RegionRows(DataRegion region)
+        {
+            var rows = GetRows(region.DataSetName);
+            var regionScope = new DataScope(this, rows, -1);
+            var rowScopes = Enumerable.Range(0, rows?.Count ?? 0).Select(i => new DataScope(this, rows, i)).ToList();
+            var result = new List<Band>();
+            if (region is PageReportModel.Table table)
+            {
+                var widths = table.TableColumns.Select(c => c.Width.ToTwips()).ToList();
+                result.AddRange(table.Header.Select(r => RowBand(r, widths, table.Left.ToTwips(), regionScope)));
+                foreach (var scope in rowScopes)
+                    result.AddRange(table.Details.Select(r => RowBand(r, widths, table.Left.ToTwips(), scope)));
+                result.AddRange(table.Footer.Select(r => RowBand(r, widths, table.Left.ToTwips(), regionScope)));
+            }
+            else
+            {
+                var tablix = (Tablix)region;
+                var widths = tablix.TablixBody.TablixColumns.Select(c => c.Width.ToTwips()).ToList();
+                var tablixRows = tablix.TablixBody.TablixRows;
+                var leaves = new List<(TablixMember top, bool dynamic)>();
+                Leaves(tablix.TablixRowHierarchy.TablixMembers, null, false, leaves);
+                for (var i = 0; i < tablixRows.Count;)
+                {
+                    var leaf = i < leaves.Count ? leaves[i] : (null, false);
+                    if (!leaf.dynamic)
+                    {
+                        result.Add(RowBand(tablixRows[i], widths, tablix.Left.ToTwips(), regionScope));
+                        i++;
+                        continue;
+                    }
+                    // Consecutive rows under the same top-level dynamic member repeat together.
+                    var end = i;
+                    while (end < tablixRows.Count && end < leaves.Count && leaves[end].dynamic && leaves[end].top == leaf.top)
+                        end++;
+                    foreach (var scope in rowScopes)
+                        for (var r = i; r < end; r++)
+                            result.Add(RowBand(tablixRows[r], widths, tablix.Left.ToTwips(), scope));
+                    i = end;
+                }
+            }
+            return result;
+        }
+
+        private static void Leaves(IEnumerable<TablixMember> members, TablixMember top, bool dynamic, List<(TablixMember top, bool dynamic)> leaves)
+        {
+            foreach (var member in members)
+            {
+                var isDynamic = dynamic || member.Group != null;
+                if (member.TablixMembers.Count == 0)
+                    leaves.Add((top ?? member, isDynamic));
+                else
+                    Leaves(member.TablixMembers, top ?? member, isDynamic, leaves);
+            }
+        }
+
+        // Each cell's item fills the cell: the columns it spans, the row's height.
+        private static Band RowBand(TableRow row, IList<float> widths, float left, DataScope scope)
+        {
+            var placements = new List<Placement>();
+            var x = left;
+            var column = 0;
+            foreach (var cell in row.TableCells)
+            {
+                var width = widths.Skip(column).Take(Math.Max(cell.ColSpan, 1)).Sum();
+                if (cell.ReportItems.Count > 0)
+                    placements.Add(new Placement(cell.ReportItems[0], x, 0, width, row.Height.ToTwips(), scope));
+                x += width;
+                column += Math.Max(cell.ColSpan, 1);
+            }
+            return new Band(0, row.Height.ToTwips(), placements);
+        }
+
+        // An item becomes an area of its parent; a rectangle's items become areas inside it.
+        private void Place(LayoutArea parent, ReportItem definition, float left, float top, float width, float height, DataScope scope)
+        {
+            var page = (LayoutPage)parent.Page;
+            var area = new LayoutArea(page, parent, RuntimeItem.Create(definition, scope.OnPage(page)), definition.Name, left, top, width, height);
+            if (definition is PageReportModel.Rectangle rectangle)
+                foreach (var child in rectangle.ReportItems)
+                    Place(area, child, child.Left.ToTwips(), child.Top.ToTwips(), child.Width.ToTwips(), child.Height.ToTwips(), scope);
+        }
+
+        private sealed class Band
+        {
+            public Band(float top, float height, List<Placement> placements)
+            {
+                Top = top;
+                Height = height;
+                Placements = placements;
+            }
+
+            public float Top { get; }
+
+            public float Height { get; }
+
+            public List<Placement> Placements { get; }
+        }
+
+        private sealed class Placement
+        {
+            public Placement(ReportItem item, float left, float top, float width, float height, DataScope scope)
+            {
+                Item = item;
+                Left = left;
+                Top = top;
+                Width = width;
+                Height = height;
+                Scope = scope;
+            }
+
+            public ReportItem Item { get; }
+
+            public float Left { get; }
+
+            public float Top { get; }
+
+            public float Width { get; }
+
+            public float Height { get; }
+
+            public DataScope Scope { get; }
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Xml.Linq;
+using GrapeCity.ActiveReports.Document;
+using GrapeCity.ActiveReports.PageReportModel;
+
+namespace GrapeCity.ActiveReports
+{
+    /// <summary>
+    /// A page report: the definition read from an .rdlx template, and the document that runs it.
+    /// </summary>
+    public class PageReport : IDisposable
+    {
+        private PageDocument _document;
+
+        public PageReport()
+        {
+            Report = new Report();
+        }
+
+        public PageReport(FileInfo file)
+        {
+            Load(file);
+        }
+
+        /// <summary>The report definition.</summary>
+        public Report Report { get; set; }
+
+        /// <summary>The template's folder; external images are found relative to it.</summary>
+        internal string BaseDirectory { get; private set; }
+
+        /// <summary>The document that runs this report; the last one created for it.</summary>
+        public PageDocument Document
+        {
+            get => _document ?? new PageDocument(this);
+            internal set => _document = value;
+        }
+
+        /// <summary>Reads the template into <see cref="Report"/>.</summary>
+        public void Load(FileInfo file)
+        {
+            Report = ReportReader.Read(XDocument.Load(file.FullName));
+            if (string.IsNullOrEmpty(Report.Name))
+                Report.Name = Path.GetFileNameWithoutExtension(file.Name);
+            BaseDirectory = file.DirectoryName;
+        }
+
+        /// <summary>
+        /// Runs the report anew: the next render reads the data and the parameters' values again.
+        /// </summary>
+        public void Run()
+        {
+            Document.Reset();
+        }
+
+        public void Dispose()
+        {
+            _document = null;
+        }
+    }
+}

@@ -1,0 +1,307 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+using GrapeCity.Enterprise.Data.Expressions;
+
+namespace GrapeCity.ActiveReports.PageReportModel
+{
+    /// <summary>
+    /// Reads the XML of an .rdlx template into a <see cref="Report"/>. Elements are matched by
+    /// local name, so any version of the report definition namespace reads the same way.
+    /// </summary>
+    internal static class ReportReader
+    {
+        public static Report Read(XDocument document)
+        {
+            var root = document.Root;
+            if (root == null || root.Name.LocalName != "Report")
+                throw new FormatException("The template has no Report element.");
+            var report = new Report
+            {
+                Name = (string)root.Attribute("Name"),
+                Description = Text(root, "Description"),
+                Width = Size(root, "Width"),
+                PageWidth = Size(root, "PageWidth"),
+                PageHeight = Size(root, "PageHeight"),
+                LeftMargin = Size(root, "LeftMargin"),
+                RightMargin = Size(root, "RightMargin"),
+                TopMargin = Size(root, "TopMargin"),
+                BottomMargin = Size(root, "BottomMargin"),
+                Body = ReadBody(Child(root, "Body")),
+                PageHeader = ReadPageSection(Child(root, "PageHeader")),
+                PageFooter = ReadPageSection(Child(root, "PageFooter")),
+            };
+            report.PaperOrientation = Orientation(root, report.PageWidth, report.PageHeight);
+            report.ReportSections.AddRange(Children(root, "ReportSections", "ReportSection").Select(ReadSection));
+            report.ReportParameters.AddRange(Children(root, "ReportParameters", "ReportParameter").Select(ReadParameter));
+            report.DataSources.AddRange(Children(root, "DataSources", "DataSource").Select(e => new DataSource
+            {
+                Name = (string)e.Attribute("Name"),
+                ConnectionProperties = new ConnectionProperties
+                {
+                    DataProvider = Text(Child(e, "ConnectionProperties"), "DataProvider"),
+                    ConnectString = Text(Child(e, "ConnectionProperties"), "ConnectString") ?? string.Empty
+                }
+            }));
+            report.DataSets.AddRange(Children(root, "DataSets", "DataSet").Select(ReadDataSet));
+            return report;
+        }
+
+        private static ReportSection ReadSection(XElement e)
+        {
+            var page = Child(e, "Page");
+            var section = new ReportSection
+            {
+                Body = ReadBody(Child(e, "Body")),
+                Width = Size(e, "Width"),
+                Page = new ReportSectionPage
+                {
+                    PageWidth = Size(page, "PageWidth"),
+                    PageHeight = Size(page, "PageHeight"),
+                    LeftMargin = Size(page, "LeftMargin"),
+                    RightMargin = Size(page, "RightMargin"),
+                    TopMargin = Size(page, "TopMargin"),
+                    BottomMargin = Size(page, "BottomMargin"),
+                    PageHeader = ReadPageSection(Child(page, "PageHeader")),
+                    PageFooter = ReadPageSection(Child(page, "PageFooter")),
+                }
+            };
+            section.Page.PaperOrientation = Orientation(page, section.Page.PageWidth, section.Page.PageHeight);
+            return section;
+        }
+
+        private static ReportParameter ReadParameter(XElement e)
+        {
+            var parameter = new ReportParameter
+            {
+                Name = (string)e.Attribute("Name"),
+                DataType = Text(e, "DataType"),
+                Prompt = Text(e, "Prompt"),
+                MultiValue = Flag(e, "MultiValue", false),
+            };
+            parameter.DefaultValue.Values.AddRange(Children(Child(e, "DefaultValue"), "Values", "Value").Select(v => new ExpressionInfo(v.Value)));
+            return parameter;
+        }
+
+        private static DataSet ReadDataSet(XElement e)
+        {
+            var query = Child(e, "Query");
+            var dataSet = new DataSet
+            {
+                Name = (string)e.Attribute("Name"),
+                Query = new Query
+                {
+                    DataSourceName = Text(query, "DataSourceName"),
+                    CommandText = Text(query, "CommandText") ?? string.Empty
+                }
+            };
+            dataSet.Fields.AddRange(Children(e, "Fields", "Field").Select(f => new Field
+            {
+                Name = (string)f.Attribute("Name"),
+                DataField = Text(f, "DataField"),
+                Value = Expression(f, "Value")
+            }));
+            return dataSet;
+        }
+
+        private static Body ReadBody(XElement e)
+        {
+            var body = new Body { Height = Size(e, "Height") };
+            body.ReportItems.AddRange(ReadItems(Child(e, "ReportItems")));
+            return body;
+        }
+
+        private static PageSection ReadPageSection(XElement e)
+        {
+            if (e == null)
+                return null;
+            var section = new PageSection
+            {
+                Height = Size(e, "Height"),
+                PrintOnFirstPage = Flag(e, "PrintOnFirstPage", true),
+                PrintOnLastPage = Flag(e, "PrintOnLastPage", true),
+            };
+            section.ReportItems.AddRange(ReadItems(Child(e, "ReportItems")));
+            return section;
+        }
+
+        private static IEnumerable<ReportItem> ReadItems(XElement container)
+        {
+            if (container == null)
+                yield break;
+            foreach (var e in container.Elements())
+            {
+                var item = ReadItem(e);
+                if (item != null)
+                    yield return item;
+            }
+        }
+
+        // Items of kinds this reader does not know are skipped.
+        private static ReportItem ReadItem(XElement e)
+        {
+            ReportItem item;
+            switch (e.Name.LocalName)
+            {
+                case "Textbox":
+                case "TextBox":
+                    item = new TextBox { Value = Expression(e, "Value") ?? ExpressionInfo.EmptyString, CanGrow = Flag(e, "CanGrow", false) };
+                    break;
+                case "Rectangle":
+                    var rectangle = new Rectangle();
+                    rectangle.ReportItems.AddRange(ReadItems(Child(e, "ReportItems")));
+                    item = rectangle;
+                    break;
+                case "Line":
+                    item = new Line();
+                    break;
+                case "Image":
+                    item = new Image { Source = Text(e, "Source"), Value = Expression(e, "Value") ?? ExpressionInfo.EmptyString, MIMEType = Text(e, "MIMEType"), Sizing = Text(e, "Sizing") };
+                    break;
+                case "Table":
+                    item = ReadTable(e);
+                    break;
+                case "Tablix":
+                    item = ReadTablix(e);
+                    break;
+                case "FixedPage":
+                    var fixedPage = new FixedPage();
+                    fixedPage.Pages.AddRange(Children(e, "Pages", "Page").Select(p =>
+                    {
+                        var page = new Page { LeftMargin = Size(p, "LeftMargin"), RightMargin = Size(p, "RightMargin"), TopMargin = Size(p, "TopMargin"), BottomMargin = Size(p, "BottomMargin") };
+                        page.ReportItems.AddRange(ReadItems(Child(p, "ReportItems")));
+                        return page;
+                    }));
+                    item = fixedPage;
+                    break;
+                default:
+                    return null;
+            }
+            item.Name = (string)e.Attribute("Name");
+            item.Top = Size(e, "Top");
+            item.Left = Size(e, "Left");
+            item.Width = Size(e, "Width");
+            item.Height = Size(e, "Height");
+            item.ZIndex = int.TryParse(Text(e, "ZIndex"), out var z) ? z : 0;
+            item.Bookmark = Expression(e, "Bookmark");
+            item.ToolTip = Expression(e, "ToolTip");
+            item.Style = ReadStyle(Child(e, "Style"));
+            if (item is DataRegion region)
+                region.DataSetName = Text(e, "DataSetName");
+            return item;
+        }
+
+        private static Table ReadTable(XElement e)
+        {
+            var table = new Table();
+            table.TableColumns.AddRange(Children(e, "TableColumns", "TableColumn").Select(c => new TableColumn { Width = Size(c, "Width") }));
+            table.Header.AddRange(ReadRows(Child(e, "Header"), "TableRows", "TableRow", "TableCells", "TableCell"));
+            table.Details.AddRange(ReadRows(Child(e, "Details"), "TableRows", "TableRow", "TableCells", "TableCell"));
+            table.Footer.AddRange(ReadRows(Child(e, "Footer"), "TableRows", "TableRow", "TableCells", "TableCell"));
+            return table;
+        }
+
+        private static Tablix ReadTablix(XElement e)
+        {
+            var tablix = new Tablix();
+            var body = Child(e, "TablixBody");
+            tablix.TablixBody.TablixColumns.AddRange(Children(body, "TablixColumns", "TablixColumn").Select(c => new TableColumn { Width = Size(c, "Width") }));
+            tablix.TablixBody.TablixRows.AddRange(ReadRows(body, "TablixRows", "TablixRow", "TablixCells", "TablixCell"));
+            tablix.TablixRowHierarchy.TablixMembers.AddRange(ReadMembers(Child(e, "TablixRowHierarchy")));
+            return tablix;
+        }
+
+        private static IEnumerable<TablixMember> ReadMembers(XElement parent)
+        {
+            foreach (var m in Children(parent, "TablixMembers", "TablixMember"))
+            {
+                var member = new TablixMember { Group = (string)Child(m, "Group")?.Attribute("Name") ?? (Child(m, "Group") != null ? string.Empty : null) };
+                member.TablixMembers.AddRange(ReadMembers(m));
+                yield return member;
+            }
+        }
+
+        // Table cells hold their items in ReportItems; tablix cells in CellContents.
+        private static IEnumerable<TableRow> ReadRows(XElement parent, string rowsName, string rowName, string cellsName, string cellName)
+        {
+            foreach (var r in Children(parent, rowsName, rowName))
+            {
+                var row = new TableRow { Height = Size(r, "Height") };
+                foreach (var c in Children(r, cellsName, cellName))
+                {
+                    var contents = Child(c, "CellContents") ?? c;
+                    var cell = new TableCell { ColSpan = int.TryParse(Text(contents, "ColSpan"), out var span) ? span : 1 };
+                    cell.ReportItems.AddRange(ReadItems(Child(contents, "ReportItems") ?? contents));
+                    row.TableCells.Add(cell);
+                }
+                yield return row;
+            }
+        }
+
+        private static Style ReadStyle(XElement e)
+        {
+            var style = new Style();
+            if (e == null)
+                return style;
+            style.StyleName = Expression(e, "StyleName");
+            style.Color = Expression(e, "Color");
+            style.BackgroundColor = Expression(e, "BackgroundColor");
+            style.FontFamily = Expression(e, "FontFamily");
+            style.FontSize = Expression(e, "FontSize");
+            style.FontStyle = Expression(e, "FontStyle");
+            style.FontWeight = Expression(e, "FontWeight");
+            style.TextDecoration = Expression(e, "TextDecoration");
+            style.TextAlign = Expression(e, "TextAlign");
+            style.VerticalAlign = Expression(e, "VerticalAlign");
+            style.WrapMode = Expression(e, "WrapMode");
+            style.Format = Expression(e, "Format");
+            style.PaddingLeft = Expression(e, "PaddingLeft");
+            style.PaddingTop = Expression(e, "PaddingTop");
+            style.PaddingRight = Expression(e, "PaddingRight");
+            style.PaddingBottom = Expression(e, "PaddingBottom");
+            style.BorderStyle = ReadBorder(Child(e, "BorderStyle"));
+            style.BorderColor = ReadBorder(Child(e, "BorderColor"));
+            style.BorderWidth = ReadBorder(Child(e, "BorderWidth"));
+            return style;
+        }
+
+        private static BorderProperties ReadBorder(XElement e) => new BorderProperties
+        {
+            Default = Expression(e, "Default"),
+            Left = Expression(e, "Left"),
+            Top = Expression(e, "Top"),
+            Right = Expression(e, "Right"),
+            Bottom = Expression(e, "Bottom"),
+        };
+
+        private static PaperOrientation Orientation(XElement e, Length width, Length height)
+        {
+            var text = Text(e, "PaperOrientation");
+            if (text != null)
+                return (PaperOrientation)Enum.Parse(typeof(PaperOrientation), text, true);
+            return width.ToInches() > height.ToInches() ? PaperOrientation.Landscape : PaperOrientation.Portrait;
+        }
+
+        private static XElement Child(XElement e, string name) => e?.Elements().FirstOrDefault(c => c.Name.LocalName == name);
+
+        private static IEnumerable<XElement> Children(XElement e, string listName, string itemName) =>
+            Child(e, listName)?.Elements().Where(c => c.Name.LocalName == itemName) ?? Enumerable.Empty<XElement>();
+
+        private static string Text(XElement e, string name) => Child(e, name)?.Value;
+
+        private static ExpressionInfo Expression(XElement e, string name)
+        {
+            var text = Text(e, name);
+            return text == null ? null : new ExpressionInfo(text);
+        }
+
+        private static Length Size(XElement e, string name) => Length.Parse(Text(e, name));
+
+        private static bool Flag(XElement e, string name, bool defaultValue)
+        {
+            var text = Text(e, name);
+            return text == null ? defaultValue : string.Equals(text.Trim(), "true", StringComparison.OrdinalIgnoreCase);
+        }
+    }
+}

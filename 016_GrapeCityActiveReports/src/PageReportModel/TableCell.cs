@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace GrapeCity.ActiveReports.PageReportModel
+{
+    /// <summary>
+    /// A cell of a table row: its item, spanning ColSpan columns.
+    /// </summary>
+    public class TableCell
+    {
+        public int ColSpan { get; set; } = 1;
+
+        public List<ReportItem> ReportItems { get; } = new List<ReportItem>();
+    }
+}

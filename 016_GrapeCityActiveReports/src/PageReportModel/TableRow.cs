@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace GrapeCity.ActiveReports.PageReportModel
+{
+    /// <summary>
+    /// A row of a table.
+    /// </summary>
+    public class TableRow
+    {
+        public Length Height { get; set; }
+
+        public List<TableCell> TableCells { get; } = new List<TableCell>();
+    }
+}

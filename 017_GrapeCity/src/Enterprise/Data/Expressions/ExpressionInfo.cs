@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Concurrent;
+
+namespace GrapeCity.Enterprise.Data.Expressions
+{
+    /// <summary>
+    /// A value of a report template: plain text, or an expression when it starts with "=".
+    /// The expression is parsed once, on first use, and evaluated against a scope.
+    /// </summary>
+    public sealed class ExpressionInfo
+    {
+        private static readonly ConcurrentDictionary<string, ExpressionNode> Parsed = new ConcurrentDictionary<string, ExpressionNode>();
+
+        public static readonly ExpressionInfo EmptyString = new ExpressionInfo(string.Empty);
+
+        public ExpressionInfo(string expression)
+        {
+            Expression = expression ?? string.Empty;
+        }
+
+        /// <summary>The text as the template writes it.</summary>
+        public string Expression { get; }
+
+        /// <summary>True when the value is plain text, not an expression.</summary>
+        public bool IsConstant => !Expression.StartsWith("=", StringComparison.Ordinal);
+
+        public static ExpressionInfo FromString(string expression) => new ExpressionInfo(expression);
+
+        public static implicit operator ExpressionInfo(string expression) => new ExpressionInfo(expression);
+
+        public static explicit operator string(ExpressionInfo expression) => expression?.Expression;
+
+        /// <summary>
+        /// The value in the given scope: the text itself when constant, else the expression's result.
+        /// </summary>
+        internal object Evaluate(IExpressionScope scope)
+        {
+            if (IsConstant)
+                return Expression;
+            var node = Parsed.GetOrAdd(Expression, text => new ExpressionParser(text.Substring(1)).Parse());
+            return node.Evaluate(scope);
+        }
+
+        public override string ToString() => Expression;
+    }
+}
