@@ -24,6 +24,9 @@ namespace GrapeCity.Enterprise.Data.Expressions
         /// <summary>True when the value is plain text, not an expression.</summary>
         public bool IsConstant => !Expression.StartsWith("=", StringComparison.Ordinal);
 
+        /// <summary>True when the value is an expression (it starts with "=").</summary>
+        public bool IsExpression => !IsConstant;
+
         public static ExpressionInfo FromString(string expression) => new ExpressionInfo(expression);
 
         public static implicit operator ExpressionInfo(string expression) => new ExpressionInfo(expression);
