@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
+using GrapeCity.ActiveReports.Configuration;
 using GrapeCity.ActiveReports.Internal;
+using GrapeCity.ActiveReports.ReportsCore.Data.DataProviders;
 using GrapeCity.ActiveReports.Rendering.DataProcessing;
 using Xunit;
 
@@ -24,7 +26,8 @@ namespace Tests.Part016
 		[Fact]
 		public void PostgreSqlAdapterLogsInAndInlinesMultiValueParameters()
 		{
-			var factory = (DbProviderFactory)Type.GetType("Npgsql.NpgsqlFactory, Npgsql", true).GetField("Instance").GetValue(null);
+			var providers = new[] { new DataProviderInfo("POSTGRESQL", "Npgsql.NpgsqlFactory, Npgsql", "PostgreSQL", false) };
+			var factory = DataProviderFactories.GetFactory("POSTGRESQL", providers);
 			var adapter = PostgreSqlConnectionAdapter.Instance;
 			using (var connection = factory.CreateConnection())
 			{

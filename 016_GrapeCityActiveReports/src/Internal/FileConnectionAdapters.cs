@@ -37,10 +37,10 @@ namespace GrapeCity.ActiveReports.Internal
         // The URI is replaced only when validation finds an existing file that needs no rewriting;
         // any other result keeps the stored value.
         if (PathValidator.ValidatePath(baseDirectory, connectionStringBuilder.Uri, out var existingUrl) ==
-            ComplexPath.ValidateResult.WithoutRefactoring)
+            PathValidator.ValidationResult.Ok)
           connectionStringBuilder.Uri = existingUrl;
         if (PathValidator.ValidatePath(baseDirectory, connectionStringBuilder.XsltUri, out var existingTransformUrl) ==
-            ComplexPath.ValidateResult.WithoutRefactoring)
+            PathValidator.ValidationResult.Ok)
           connectionStringBuilder.XsltUri = existingTransformUrl;
 
         // The rebuilt string carries both resolved paths.

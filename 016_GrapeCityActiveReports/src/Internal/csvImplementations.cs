@@ -95,7 +95,7 @@ namespace GrapeCity.ActiveReports.Internal
 				var storedConnectionString = new CsvConnectionString(connectionString);
 				// If validation does not return Ok, the original path is kept. The string is still
 				// rebuilt through CsvConnectionString.
-				if (PathValidator.ValidatePath(basePath, storedConnectionString.Path, out var newPath) == ValidatePathResult.Ok)
+				if (PathValidator.ValidatePath(basePath, storedConnectionString.Path, out var newPath) == PathValidator.ValidationResult.Ok)
 				{
 					storedConnectionString.Path = newPath;
 				}

@@ -28,5 +28,77 @@ namespace GrapeCity.ActiveReports.ReportsCore.AssemblyResources {
                 return ResourceManager.GetString("CreatedBy", resourceCulture);
             }
         }
+        
+        internal static string CsvDataProviderCaption {
+            get {
+                return ResourceManager.GetString("CsvDataProviderCaption", resourceCulture);
+            }
+        }
+        
+        internal static string DatasetDataProviderCaption {
+            get {
+                return ResourceManager.GetString("DatasetDataProviderCaption", resourceCulture);
+            }
+        }
+        
+        internal static string ExcelDataProviderCaption {
+            get {
+                return ResourceManager.GetString("ExcelDataProviderCaption", resourceCulture);
+            }
+        }
+        
+        internal static string JsonDataProviderCaption {
+            get {
+                return ResourceManager.GetString("JsonDataProviderCaption", resourceCulture);
+            }
+        }
+        
+        internal static string MySqlDataProviderCaption {
+            get {
+                return ResourceManager.GetString("MySqlDataProviderCaption", resourceCulture);
+            }
+        }
+        
+        internal static string ObjectDataProviderCaption {
+            get {
+                return ResourceManager.GetString("ObjectDataProviderCaption", resourceCulture);
+            }
+        }
+        
+        internal static string OdbcDataProviderCaption {
+            get {
+                return ResourceManager.GetString("OdbcDataProviderCaption", resourceCulture);
+            }
+        }
+        
+        internal static string OleDbDataProviderCaption {
+            get {
+                return ResourceManager.GetString("OleDbDataProviderCaption", resourceCulture);
+            }
+        }
+        
+        internal static string PgDataProviderCaption {
+            get {
+                return ResourceManager.GetString("PgDataProviderCaption", resourceCulture);
+            }
+        }
+        
+        internal static string SqlDataProviderCaption {
+            get {
+                return ResourceManager.GetString("SqlDataProviderCaption", resourceCulture);
+            }
+        }
+        
+        internal static string SqliteDataProviderCaption {
+            get {
+                return ResourceManager.GetString("SqliteDataProviderCaption", resourceCulture);
+            }
+        }
+        
+        internal static string XmlDataProviderCaption {
+            get {
+                return ResourceManager.GetString("XmlDataProviderCaption", resourceCulture);
+            }
+        }
     }
 }
