@@ -49,6 +49,26 @@ namespace Tests.Part016
 			}
 		}
 
+		// MYSQL_PORT, MYSQL_USER and MYSQL_PASSWORD point elsewhere than the MariaDB server .ci/run starts here.
+		[Fact]
+		public void MySqlAdapterLogsIntoMariaDbAndInlinesMultiValueParameters()
+		{
+			var providers = new[] { new DataProviderInfo("MYSQL", "MySqlConnector.MySqlConnectorFactory, MySqlConnector", "MySQL", false) };
+			var factory = DataProviderFactories.GetFactory("MYSQL", providers);
+			var adapter = MySqlConnectionAdapter.Instance;
+			using (var connection = factory.CreateConnection())
+			{
+				connection.ConnectionString = "Server=localhost;Port=" + (Environment.GetEnvironmentVariable("MYSQL_PORT") ?? "3306");
+				adapter.SetCredentials(connection, new LoginPasswordCredentials(Environment.GetEnvironmentVariable("MYSQL_USER") ?? "report", Environment.GetEnvironmentVariable("MYSQL_PASSWORD") ?? "report"));
+				connection.Open();
+				var command = connection.CreateCommand();
+				command.CommandText = "select count(*) from (select '1' v union all select 'it''s' union all select '3') t where v in (@ids) and @name is null";
+				adapter.SetParameters(command, Parameters);
+				Assert.Contains("v in ('1','it''s')", command.CommandText);
+				Assert.Equal(2L, Convert.ToInt64(command.ExecuteScalar()));
+			}
+		}
+
 		[Fact]
 		public void EachServerGetsItsOwnParameterSyntaxAndCredentialKeys()
 		{
