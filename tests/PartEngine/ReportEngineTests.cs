@@ -100,6 +100,21 @@ namespace Tests.PartEngine
 			Assert.Equal(1.5f * 1440, printPage.PaperRightMargin, 1);
 		}
 
+		[Fact]
+		public void WithoutAHandlerTheTemplatesOwnDataSourceIsRead()
+		{
+			var report = new PageReport(new FileInfo(Template));
+			report.Report.DataSources.Add(new DataSource
+			{
+				Name = "Data",
+				ConnectionProperties = new ConnectionProperties { DataProvider = "JSON", ConnectString = "jsondata={\"rows\":[{\"Name\":\"Ann\",\"Amount\":2},{\"Name\":\"Bob\",\"Amount\":3}]}" }
+			});
+			report.Report.DataSets[0].Query.CommandText = "$.rows[*]";
+
+			var texts = Texts(Pages(new PageDocument(report))[0].BodyArea).ToArray();
+			Assert.Equal(new[] { "Ann", "2", "Bob", "3", "Total", "5" }, texts.Skip(4).Take(6));
+		}
+
 		[Theory]
 		[InlineData("plain text", "plain text")]
 		[InlineData("=\"quoted \"\"text\"\"\"", "quoted \"text\"")]

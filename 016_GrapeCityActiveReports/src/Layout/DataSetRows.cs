@@ -52,14 +52,23 @@ namespace GrapeCity.ActiveReports.Layout
                 case System.Data.DataSet dataSet:
                     return dataSet.Tables.Count > 0 ? dataSet.Tables[0] : new DataTable();
                 case IDataReader reader:
-                    var loaded = new DataTable();
-                    loaded.Load(reader);
-                    return loaded;
+                    return FromReader(reader);
                 case IEnumerable items:
                     return FromObjects(items);
                 default:
                     throw new NotSupportedException("Data of type " + data.GetType() + " cannot be read.");
             }
+        }
+
+        /// <summary>The rows of a data reader; read field by field, since not every provider's reader describes its schema.</summary>
+        public static DataTable FromReader(IDataReader reader)
+        {
+            var table = new DataTable();
+            for (var i = 0; i < reader.FieldCount; i++)
+                table.Columns.Add(reader.GetName(i), reader.GetFieldType(i));
+            while (reader.Read())
+                table.Rows.Add(Enumerable.Range(0, reader.FieldCount).Select(reader.GetValue).ToArray());
+            return table;
         }
 
         // A list of objects becomes a table with a column per public property.

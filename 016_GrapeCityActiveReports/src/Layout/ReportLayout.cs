@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using GrapeCity.ActiveReports.Document;
 using GrapeCity.ActiveReports.Extensibility.Layout;
+using GrapeCity.ActiveReports.Internal;
 using GrapeCity.ActiveReports.PageReportModel;
 
 namespace GrapeCity.ActiveReports.Layout
@@ -75,10 +76,34 @@ namespace GrapeCity.ActiveReports.Layout
             {
                 var definition = Report.DataSets.FirstOrDefault(d => string.Equals(d.Name, dataSetName, StringComparison.OrdinalIgnoreCase))
                     ?? throw new InvalidOperationException("The report has no data set " + dataSetName);
-                rows = new DataSetRows(definition, _document.OnLocateDataSource(definition));
+                rows = new DataSetRows(definition, _document.OnLocateDataSource(definition) ?? ReadDataSource(definition));
                 _rows.Add(dataSetName, rows);
             }
             return rows;
+        }
+
+        /// <summary>
+        /// The data of a data set that no handler gave: its query run on the template's own data
+        /// source, through the data provider the source names. Null when there is no such provider.
+        /// </summary>
+        private System.Data.DataTable ReadDataSource(PageReportModel.DataSet dataSet)
+        {
+            var source = Report.DataSources.FirstOrDefault(s => string.Equals(s.Name, dataSet.Query.DataSourceName, StringComparison.OrdinalIgnoreCase));
+            var factory = source == null ? null : ProviderRegistry.Instance.GetFactory(source.ConnectionProperties.DataProvider);
+            if (factory == null)
+                return null;
+            var scope = new DataScope(this, null, -1);
+            using (var connection = factory.CreateConnection())
+            {
+                connection.ConnectionString = Convert.ToString(source.ConnectionProperties.ConnectString.Evaluate(scope), CultureInfo.InvariantCulture);
+                connection.Open();
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = Convert.ToString(dataSet.Query.CommandText.Evaluate(scope), CultureInfo.InvariantCulture);
+                    using (var reader = command.ExecuteReader())
+                        return DataSetRows.FromReader(reader);
+                }
+            }
         }
 
         /// <summary>
