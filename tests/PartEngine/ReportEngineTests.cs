@@ -100,6 +100,29 @@ namespace Tests.PartEngine
 			Assert.Equal(1.5f * 1440, printPage.PaperRightMargin, 1);
 		}
 
+		private sealed class LayoutProbe : GrapeCity.ActiveReports.Extensibility.Rendering.IRenderingExtension
+		{
+			public int NotifiedPages;
+			public ILayoutTree Tree;
+
+			public void Render(IReport report, GrapeCity.ActiveReports.Extensibility.Rendering.IO.StreamProvider streams, System.Collections.Specialized.NameValueCollection settings)
+			{
+				var factory = (ILayoutEngineFactory)report.GetService(typeof(ILayoutEngineFactory));
+				Tree = factory.GetLayoutEngine().BuildLayout(new LayoutInfo(report, null, null, state => (NotifiedPages = state.LayoutTree.PageCount) > 0));
+			}
+		}
+
+		[Fact]
+		public void RenderHandsTheLayoutToTheExtension()
+		{
+			var probe = new LayoutProbe();
+			Document(new PageReport(new FileInfo(Template)), 60).Render(probe, new GrapeCity.ActiveReports.Rendering.IO.MemoryStreamProvider(), null);
+
+			Assert.True(probe.Tree.PageCount > 1);
+			Assert.Equal(probe.Tree.PageCount, probe.NotifiedPages);
+			Assert.Equal("Page 1 of " + probe.Tree.PageCount, Texts(probe.Tree[0].Footer).Single());
+		}
+
 		[Fact]
 		public void WithoutAHandlerTheTemplatesOwnDataSourceIsRead()
 		{
