@@ -1,7 +1,5 @@
 using System;
 using System.Globalization;
-using System.IO;
-using GrapeCity.ActiveReports.Extensibility.Rendering;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
 using GrapeCity.ActiveReports.PageReportModel;
 using GrapeCity.ActiveReports.Rendering.Components;
@@ -32,7 +30,7 @@ namespace GrapeCity.ActiveReports.Layout
             {
                 case PageReportModel.TextBox textBox: return new RuntimeTextBox(textBox, scope);
                 case PageReportModel.Line line: return new RuntimeLine(line, scope);
-                case PageReportModel.Image image: return new RuntimeImage(image, scope);
+                case PageReportModel.Image image: return new Rendering.Core.MemoryImage(image, scope);
                 default: return new RuntimeRectangle(definition, scope);
             }
         }
@@ -105,49 +103,5 @@ namespace GrapeCity.ActiveReports.Layout
         public RuntimeRectangle(ReportItem definition, DataScope scope) : base(definition, scope)
         {
         }
-    }
-
-    /// <summary>
-    /// A placed image. Its data: a file the value names (relative to the template's folder) for
-    /// an external image, the bytes the value gives for a database image.
-    /// </summary>
-    internal sealed class RuntimeImage : RuntimeItem, IImage, IImageLocatorService
-    {
-        private readonly string _baseDirectory;
-
-        public RuntimeImage(PageReportModel.Image definition, DataScope scope) : base(definition, scope)
-        {
-            _baseDirectory = scope.BaseDirectory;
-        }
-
-        private PageReportModel.Image Image => (PageReportModel.Image)Definition;
-
-        public object Value => Image.Value.Evaluate(Scope);
-
-        public ImageSizing Sizing => Enum.TryParse(Image.Sizing, true, out ImageSizing sizing) ? sizing : ImageSizing.AutoSize;
-
-        public string HorizontalAlignment => Text(Definition.Style.TextAlign);
-
-        public string VerticalAlignment => Text(Definition.Style.VerticalAlign);
-
-        public override object GetService(Type serviceType) => serviceType == typeof(IImageLocatorService) ? this : null;
-
-        ImageInfo IImageLocatorService.GetImageData(IImage image, bool useCache)
-        {
-            var value = Value;
-            if (value is byte[] bytes)
-                return new ImageInfo(new MemoryStream(bytes), Image.MIMEType);
-            if (value is string path && string.Equals(Image.Source, "External", StringComparison.OrdinalIgnoreCase))
-            {
-                var file = Path.Combine(_baseDirectory ?? string.Empty, path);
-                if (File.Exists(file))
-                    return new ImageInfo(new MemoryStream(File.ReadAllBytes(file)), Image.MIMEType);
-            }
-            return new ImageInfo();
-        }
-
-        ImageInfo IImageLocatorService.GetImageData(Extensibility.Layout.ILayoutArea area, bool useCache) => new ImageInfo();
-
-        ImageInfo IImageLocatorService.GetImageData(IStyle style, bool useCache) => new ImageInfo();
     }
 }
