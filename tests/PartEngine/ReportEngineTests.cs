@@ -83,6 +83,21 @@ namespace Tests.PartEngine
 		}
 
 		[Fact]
+		public void ATextBoxThatCanGrowTakesTheHeightOfItsTextAndPushesTheItemsBelowDown()
+		{
+			var report = new PageReport(new FileInfo(Template));
+			var body = report.Report.ReportSections[0].Body;
+			var title = (TextBox)body.ReportItems[0];
+			title.CanGrow = true;
+			title.Width = new Length("1in");
+			title.Value = string.Join(" ", Enumerable.Repeat("long words", 8));
+
+			var areas = Pages(Document(report, 0))[0].BodyArea.Children;
+			Assert.True(areas[0].Height > 4 * 0.5f * 1440);
+			Assert.Equal(areas[0].Top + areas[0].Height, areas[1].Top, 1);
+		}
+
+		[Fact]
 		public void BodyBreaksOverPagesEachWithItsNumberAndTheTotal()
 		{
 			var document = Document(new PageReport(new FileInfo(Template)), 60);

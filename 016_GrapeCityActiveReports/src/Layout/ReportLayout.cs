@@ -11,7 +11,7 @@ namespace GrapeCity.ActiveReports.Layout
 {
     /// <summary>
     /// A report laid out into pages, in the plainest way: items keep their template positions and
-    /// sizes; a table or tablix repeats its detail rows per data row and pushes the items below it
+    /// sizes, but a text box that can grow is as high as its text measured with its font; a table or tablix repeats its detail rows per data row and pushes the items below it
     /// down; a band (an item, or a row of a table) that does not fit in what is left of the body
     /// goes to the next page; the page header and footer are placed on every page. A fixed page
     /// gives one output page per page of its definition (per data row when it has a data set).
@@ -214,34 +214,37 @@ namespace GrapeCity.ActiveReports.Layout
         }
 
         /// <summary>
-        /// The bands of a body: one per item, one per row of a table or tablix. Items below a data
-        /// region move down by as much as the region grew past its template height.
+        /// The bands of a body: one per item, one per row of a table or tablix. Items below an item
+        /// that grew (a data region with its rows, a text box that can grow with its text) move
+        /// down by as much as it grew past its template height.
         /// </summary>
         private List<Band> Bands(Body body)
         {
             var bodyScope = new DataScope(this, null, -1);
-            var regions = body.ReportItems.Where(i => i is PageReportModel.Table || i is Tablix)
-                .ToDictionary(i => i, i => RegionRows((DataRegion)i));
+            var itemBands = body.ReportItems.ToDictionary(i => i, i => i is PageReportModel.Table || i is Tablix
+                ? RegionRows((DataRegion)i)
+                : new List<Band> { ItemBand(i, i.Left.ToTwips(), i.Width.ToTwips(), i.Height.ToTwips(), bodyScope) });
             var bands = new List<Band>();
             foreach (var item in body.ReportItems)
             {
-                var shift = regions.Where(r => r.Key != item && r.Key.Top.ToTwips() + r.Key.Height.ToTwips() <= item.Top.ToTwips() + 0.5f)
+                var shift = itemBands.Where(r => r.Key != item && r.Key.Top.ToTwips() + r.Key.Height.ToTwips() <= item.Top.ToTwips() + 0.5f)
                     .Sum(r => r.Value.Sum(b => b.Height) - r.Key.Height.ToTwips());
                 var top = item.Top.ToTwips() + shift;
-                if (regions.TryGetValue(item, out var rows))
+                foreach (var band in itemBands[item])
                 {
-                    foreach (var row in rows)
-                    {
-                        bands.Add(new Band(top, row.Height, row.Placements));
-                        top += row.Height;
-                    }
-                }
-                else
-                {
-                    bands.Add(new Band(top, item.Height.ToTwips(), new List<Placement> { new Placement(item, item.Left.ToTwips(), 0, item.Width.ToTwips(), item.Height.ToTwips(), bodyScope) }));
+                    bands.Add(new Band(top, band.Height, band.Placements));
+                    top += band.Height;
                 }
             }
             return bands;
+        }
+
+        // One item as a band at 0: a text box that can grow is as high as its text needs.
+        private static Band ItemBand(ReportItem item, float left, float width, float height, DataScope scope)
+        {
+            if (item is PageReportModel.TextBox textBox && textBox.CanGrow)
+                height = Math.Max(height, TextMeasurer.Height(textBox, scope, width));
+            return new Band(0, height, new List<Placement> { new Placement(item, left, 0, width, height, scope) });
         }
 
         /// <summary>The rows of a table or tablix, top to bottom, each as a band at 0.</summary>
@@ -300,21 +303,24 @@ namespace GrapeCity.ActiveReports.Layout
             }
         }
 
-        // Each cell's item fills the cell: the columns it spans, the row's height.
+        // Each cell's item fills the cell: the columns it spans, the row's height; the row grows
+        // with the text of cells that can grow.
         private static Band RowBand(TableRow row, IList<float> widths, float left, DataScope scope)
         {
-            var placements = new List<Placement>();
+            var cells = new List<Band>();
             var x = left;
             var column = 0;
             foreach (var cell in row.TableCells)
             {
                 var width = widths.Skip(column).Take(Math.Max(cell.ColSpan, 1)).Sum();
                 if (cell.ReportItems.Count > 0)
-                    placements.Add(new Placement(cell.ReportItems[0], x, 0, width, row.Height.ToTwips(), scope));
+                    cells.Add(ItemBand(cell.ReportItems[0], x, width, row.Height.ToTwips(), scope));
                 x += width;
                 column += Math.Max(cell.ColSpan, 1);
             }
-            return new Band(0, row.Height.ToTwips(), placements);
+            var height = cells.Select(c => c.Height).DefaultIfEmpty(row.Height.ToTwips()).Max();
+            var placements = cells.SelectMany(c => c.Placements).Select(p => new Placement(p.Item, p.Left, 0, p.Width, height, p.Scope)).ToList();
+            return new Band(0, height, placements);
         }
 
         // An item becomes an area of its parent; a rectangle's items become areas inside it.
