@@ -55,6 +55,22 @@ namespace Tests.PartEngine
 		}
 
 		[Fact]
+		public void ATemplateWithoutSectionsGivesItsPageAndItsEmbeddedImages()
+		{
+			var report = new PageReport(new FileInfo(Path.Combine(Path.GetDirectoryName(Template), "Logo.rdlx")));
+			Assert.Equal(PaperOrientation.Landscape, report.Report.PaperOrientation);
+			Assert.Equal(1.27, report.Report.LeftMargin.ToCentimeters(), 6);
+
+			var page = (ILayoutPrintPage)Pages(new PageDocument(report)).Single();
+			Assert.Equal(11 * 1440f, page.PaperWidth, 1);
+			var image = (IImage)page.BodyArea.Children.Single().ReportItem;
+			Assert.Equal(ImageSizing.FitProportional, image.Sizing);
+			var data = ((GrapeCity.ActiveReports.Extensibility.Rendering.IImageLocatorService)image.GetService(typeof(GrapeCity.ActiveReports.Extensibility.Rendering.IImageLocatorService))).GetImageData(image, true);
+			Assert.Equal("image/png", data.MimeType);
+			Assert.Equal(0x89, data.Stream.ReadByte());
+		}
+
+		[Fact]
 		public void ParametersTakeTheirDefaultValuesConvertedToTheirType()
 		{
 			var report = new PageReport(new FileInfo(Template));

@@ -32,6 +32,8 @@ namespace GrapeCity.ActiveReports.Layout
 
         public string BaseDirectory => _layout.BaseDirectory;
 
+        public KeyValuePair<string, byte[]> GetEmbeddedImage(string name) => _layout.GetEmbeddedImage(name);
+
         public DataScope OnPage(LayoutPage page) => new DataScope(_layout, _rows, _row) { Page = page };
 
         public object GetField(string name) => Rows?.GetValue(Math.Max(_row, 0), name, this);

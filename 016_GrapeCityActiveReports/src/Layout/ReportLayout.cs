@@ -37,6 +37,10 @@ namespace GrapeCity.ActiveReports.Layout
 
         public DateTime ExecutionTime { get; } = DateTime.Now;
 
+        /// <summary>An image embedded in the template: its MIME type and bytes; null bytes when there is none of that name.</summary>
+        public KeyValuePair<string, byte[]> GetEmbeddedImage(string name) =>
+            name != null && Report.EmbeddedImages.TryGetValue(name, out var image) ? image : default;
+
         public IReadOnlyList<LayoutPage> Pages => _pages;
 
         public int PageCount => _pages.Count;

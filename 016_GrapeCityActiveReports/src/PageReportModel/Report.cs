@@ -41,5 +41,8 @@ namespace GrapeCity.ActiveReports.PageReportModel
         public List<DataSource> DataSources { get; } = new List<DataSource>();
 
         public List<DataSet> DataSets { get; } = new List<DataSet>();
+
+        /// <summary>The images embedded in the template, by name: their MIME type and bytes.</summary>
+        internal Dictionary<string, KeyValuePair<string, byte[]>> EmbeddedImages { get; } = new Dictionary<string, KeyValuePair<string, byte[]>>();
     }
 }

@@ -45,6 +45,8 @@ namespace GrapeCity.ActiveReports.PageReportModel
                 }
             }));
             report.DataSets.AddRange(Children(root, "DataSets", "DataSet").Select(ReadDataSet));
+            foreach (var image in Children(root, "EmbeddedImages", "EmbeddedImage"))
+                report.EmbeddedImages[(string)image.Attribute("Name")] = new KeyValuePair<string, byte[]>(Text(image, "MIMEType"), Convert.FromBase64String(Text(image, "ImageData") ?? string.Empty));
             return report;
         }
 

@@ -7,8 +7,9 @@ using GrapeCity.ActiveReports.Layout;
 namespace GrapeCity.ActiveReports.Rendering.Core
 {
     /// <summary>
-    /// A placed image, with its data in memory: the bytes its value gives (a database image), or
-    /// the bytes of the file its value names, relative to the template's folder (an external image).
+    /// A placed image, with its data in memory: the bytes its value gives (a database image), the
+    /// image of the template its value names (an embedded image), or the bytes of the file its value
+    /// names, relative to the template's folder (an external image).
     /// </summary>
     internal sealed class MemoryImage : RuntimeItem, IImage, IImageLocatorService
     {
@@ -36,6 +37,12 @@ namespace GrapeCity.ActiveReports.Rendering.Core
             var value = Value;
             if (value is byte[] bytes)
                 return new ImageInfo(new MemoryStream(bytes), Image.MIMEType);
+            if (value is string name && string.Equals(Image.Source, "Embedded", StringComparison.OrdinalIgnoreCase))
+            {
+                var embedded = Scope.GetEmbeddedImage(name);
+                if (embedded.Value != null)
+                    return new ImageInfo(new MemoryStream(embedded.Value), embedded.Key);
+            }
             if (value is string path && string.Equals(Image.Source, "External", StringComparison.OrdinalIgnoreCase))
             {
                 var file = Path.Combine(_baseDirectory ?? string.Empty, path);
