@@ -224,6 +224,21 @@ namespace Tests.PartEngine
 		}
 
 		[Fact]
+		public void AListRepeatsItsItemsPerDataRow()
+		{
+			var list = new GrapeCity.ActiveReports.PageReportModel.List { DataSetName = "Rows", Width = new Length("2in"), Height = new Length("0.3in") };
+			list.ReportItems.Add(new TextBox { Value = "=Fields!Name.Value", Top = new Length("0.05in"), Height = new Length("0.2in") });
+			var report = new PageReport(new FileInfo(Template));
+			var body = report.Report.ReportSections[0].Body;
+			body.ReportItems.Clear();
+			body.ReportItems.Add(list);
+
+			var areas = Pages(Document(report, 2))[0].BodyArea.Children;
+			Assert.Equal(new[] { "Row 1", "Row 2" }, areas.Select(a => ((ITextBox)a.ReportItem).ContentValue));
+			Assert.Equal(new[] { 0.05f * 1440, 0.35f * 1440 }, areas.Select(a => (float)Math.Round(a.Top)));
+		}
+
+		[Fact]
 		public void AFixedPageIsLaidOutWithItsOwnMargins()
 		{
 			var fixedPage = new FixedPage();

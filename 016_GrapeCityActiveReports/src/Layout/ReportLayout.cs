@@ -11,7 +11,8 @@ namespace GrapeCity.ActiveReports.Layout
 {
     /// <summary>
     /// A report laid out into pages, in the plainest way: items keep their template positions and
-    /// sizes, but a text box that can grow is as high as its text measured with its font; a table or tablix repeats its detail rows per data row and pushes the items below it
+    /// sizes, but a text box that can grow is as high as its text measured with its font; a list
+    /// repeats its items per data row; a table or tablix repeats its detail rows per data row and pushes the items below it
     /// down; a band (an item, or a row of a table) that does not fit in what is left of the body
     /// goes to the next page; the page header and footer are placed on every page. A fixed page
     /// gives one output page per page of its definition (per data row when it has a data set).
@@ -225,7 +226,7 @@ namespace GrapeCity.ActiveReports.Layout
         private List<Band> Bands(Body body)
         {
             var bodyScope = new DataScope(this, null, -1);
-            var itemBands = body.ReportItems.ToDictionary(i => i, i => i is PageReportModel.Table || i is Tablix
+            var itemBands = body.ReportItems.ToDictionary(i => i, i => i is PageReportModel.Table || i is Tablix || i is PageReportModel.List
                 ? RegionRows((DataRegion)i)
                 : new List<Band> { ItemBand(i, i.Left.ToTwips(), i.Width.ToTwips(), i.Height.ToTwips(), bodyScope) });
             var bands = new List<Band>();
@@ -251,14 +252,21 @@ namespace GrapeCity.ActiveReports.Layout
             return new Band(0, height, new List<Placement> { new Placement(item, left, 0, width, height, scope) });
         }
 
-        /// <summary>The rows of a table or tablix, top to bottom, each as a band at 0.</summary>
+        /// <summary>The rows of a table, tablix or list, top to bottom, each as a band at 0.</summary>
         private List<Band> RegionRows(DataRegion region)
         {
             var rows = GetRows(region.DataSetName);
             var regionScope = new DataScope(this, rows, -1);
             var rowScopes = Enumerable.Range(0, rows?.Count ?? 0).Select(i => new DataScope(this, rows, i)).ToList();
             var result = new List<Band>();
-            if (region is PageReportModel.Table table)
+            if (region is PageReportModel.List list)
+            {
+                // The list's items, at their places inside the list, once per row.
+                foreach (var scope in rowScopes)
+                    result.Add(new Band(0, list.Height.ToTwips(), list.ReportItems
+                        .Select(i => new Placement(i, list.Left.ToTwips() + i.Left.ToTwips(), i.Top.ToTwips(), i.Width.ToTwips(), i.Height.ToTwips(), scope)).ToList()));
+            }
+            else if (region is PageReportModel.Table table)
             {
                 var widths = table.TableColumns.Select(c => c.Width.ToTwips()).ToList();
                 result.AddRange(table.Header.Select(r => RowBand(r, widths, table.Left.ToTwips(), regionScope)));

@@ -164,6 +164,11 @@ namespace GrapeCity.ActiveReports.PageReportModel
                 case "Table":
                     item = ReadTable(e);
                     break;
+                case "List":
+                    var list = new List();
+                    list.ReportItems.AddRange(ReadItems(Child(e, "ReportItems")));
+                    item = list;
+                    break;
                 case "Tablix":
                     item = ReadTablix(e);
                     break;
