@@ -240,7 +240,7 @@ namespace GrapeCity.ActiveReports.Document.Section
 	}
 
 	/// <summary>
-	/// Sets the width of the pen, in pixels of 1/96 inch.
+	/// Sets the width of the pen, in units of 1/144 inch (half points).
 	/// </summary>
 	public sealed class PenWidth : CanvasItem
 	{

@@ -16,6 +16,7 @@ namespace GrapeCity.ActiveReports.Document.Section
 	public enum ControlType
 	{
 		Invalid,
+		TextBox,
 		Line,
 		Rectangle,
 		Image,
