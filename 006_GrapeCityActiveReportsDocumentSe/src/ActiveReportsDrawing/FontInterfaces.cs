@@ -13,6 +13,11 @@ namespace GrapeCity.ActiveReports.Drawing.Core
 	public interface IFontScope
 	{
 		/// <summary>
+		/// Gets the fonts that text may fall back to.
+		/// </summary>
+		GrapeCity.Documents.Text.FontFallbackScope FontFallbackScope { get; }
+
+		/// <summary>
 		/// Gets whether end-user-defined characters (EUDC) are looked up.
 		/// </summary>
 		bool WithEudc { get; }
