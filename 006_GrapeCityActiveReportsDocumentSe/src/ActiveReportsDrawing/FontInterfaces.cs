@@ -1,3 +1,5 @@
+using GrapeCity.ActiveReports.Drawing;
+
 namespace GrapeCity.ActiveReports.Drawing.Core
 {
 	/// <summary>
@@ -5,6 +7,10 @@ namespace GrapeCity.ActiveReports.Drawing.Core
 	/// </summary>
 	public interface IFontsFactory
 	{
+		/// <summary>
+		/// Gets the fonts for the description, the best match first; null when the factory has none.
+		/// </summary>
+		GrapeCity.Documents.Text.FontCollection GetFonts(FontInfo fontInfo);
 	}
 
 	/// <summary>
@@ -28,6 +34,10 @@ namespace GrapeCity.ActiveReports.Drawing.Core
 	/// </summary>
 	public interface IGlobalFontsProvider
 	{
+		/// <summary>
+		/// Gets the fonts every document may use; null when there are none besides the system's.
+		/// </summary>
+		GrapeCity.Documents.Text.FontCollection GetFonts();
 	}
 }
 
@@ -38,5 +48,9 @@ namespace GrapeCity.ActiveReports
 	/// </summary>
 	public interface IFontResolver
 	{
+		/// <summary>
+		/// Gets the fonts of the family in the style, the best match first; null when it has none.
+		/// </summary>
+		GrapeCity.Documents.Text.FontCollection GetFonts(string familyName, bool isBold, bool isItalic);
 	}
 }
