@@ -22,10 +22,10 @@ namespace GrapeCity.ActiveReports.Core.Document
 		public ImageData(MemoryStream memoryStream, ImageFormat format)
 		{
 			MemoryStream = memoryStream;
-			Format = format;
+			ImageFormat = format;
 		}
 
 		public MemoryStream MemoryStream { get; }
-		public ImageFormat Format { get; }
+		public ImageFormat ImageFormat { get; }
 	}
 }

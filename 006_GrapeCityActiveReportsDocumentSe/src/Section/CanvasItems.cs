@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 
 namespace GrapeCity.ActiveReports.Document.Section
 {
@@ -383,6 +384,37 @@ namespace GrapeCity.ActiveReports.Document.Section
 		public Drawing.Image Image { get; private set; }
 		public RectangleF Bounds { get; private set; }
 		public string Hyperlink { get; private set; }
+
+		/// <summary>
+		/// Gives the image's bytes in one of the allowed formats: as they are when the image is in one of them,
+		/// else re-encoded through GDI+ in the first allowed format it can write; no stream when it can do neither.
+		/// </summary>
+		public Core.Document.ImageData ConvertImageData(Drawing.Imaging.ImageFormat[] allowedFormats, bool fixRotation)
+		{
+			if (Array.IndexOf(allowedFormats, Image.RawFormat) >= 0)
+				return new Core.Document.ImageData(new MemoryStream(Image.Data), Image.RawFormat);
+			try
+			{
+				using (var gdi = System.Drawing.Image.FromStream(new MemoryStream(Image.Data)))
+				{
+					foreach (var format in allowedFormats)
+					{
+						var encoder = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders().FirstOrDefault(e => e.FormatID == format.Guid);
+						if (encoder == null)
+							continue;
+						var converted = new MemoryStream();
+						gdi.Save(converted, encoder, null);
+						converted.Position = 0;
+						return new Core.Document.ImageData(converted, format);
+					}
+				}
+			}
+			catch (ArgumentException)
+			{
+				// GDI+ does not decode the image (an SVG, say).
+			}
+			return new Core.Document.ImageData(null, Image.RawFormat);
+		}
 
 		protected internal override void Write(BinaryWriter writer)
 		{
