@@ -55,6 +55,22 @@ namespace Tests.PartEngine
 		}
 
 		[Fact]
+		public void ATemplateWithoutSectionsGivesItsPageAndItsEmbeddedImages()
+		{
+			var report = new PageReport(new FileInfo(Path.Combine(Path.GetDirectoryName(Template), "Logo.rdlx")));
+			Assert.Equal(PaperOrientation.Landscape, report.Report.PaperOrientation);
+			Assert.Equal(1.27, report.Report.LeftMargin.ToCentimeters(), 6);
+
+			var page = (ILayoutPrintPage)Pages(new PageDocument(report)).Single();
+			Assert.Equal(11 * 1440f, page.PaperWidth, 1);
+			var image = (IImage)page.BodyArea.Children.Single().ReportItem;
+			Assert.Equal(ImageSizing.FitProportional, image.Sizing);
+			var data = ((GrapeCity.ActiveReports.Extensibility.Rendering.IImageLocatorService)image.GetService(typeof(GrapeCity.ActiveReports.Extensibility.Rendering.IImageLocatorService))).GetImageData(image, true);
+			Assert.Equal("image/png", data.MimeType);
+			Assert.Equal(0x89, data.Stream.ReadByte());
+		}
+
+		[Fact]
 		public void ParametersTakeTheirDefaultValuesConvertedToTheirType()
 		{
 			var report = new PageReport(new FileInfo(Template));
@@ -80,6 +96,21 @@ namespace Tests.PartEngine
 			Assert.Equal(tops.OrderBy(t => t), tops);
 			// The table grew from 3 template rows to 5 rows, so the closing line moved down by 2 rows.
 			Assert.Equal((1.75f + 0.5f) * 1440, body.Children.Last().Top, 1);
+		}
+
+		[Fact]
+		public void ATextBoxThatCanGrowTakesTheHeightOfItsTextAndPushesTheItemsBelowDown()
+		{
+			var report = new PageReport(new FileInfo(Template));
+			var body = report.Report.ReportSections[0].Body;
+			var title = (TextBox)body.ReportItems[0];
+			title.CanGrow = true;
+			title.Width = new Length("1in");
+			title.Value = string.Join(" ", Enumerable.Repeat("long words", 8));
+
+			var areas = Pages(Document(report, 0))[0].BodyArea.Children;
+			Assert.True(areas[0].Height > 4 * 0.5f * 1440);
+			Assert.Equal(areas[0].Top + areas[0].Height, areas[1].Top, 1);
 		}
 
 		[Fact]
