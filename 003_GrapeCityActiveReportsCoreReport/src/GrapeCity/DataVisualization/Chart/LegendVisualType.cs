@@ -1,0 +1,11 @@
+namespace GrapeCity.DataVisualization.Chart
+{
+    public enum LegendVisualType
+    {
+        Discrete,
+        custom,
+        Gradient,
+        notDisplay,
+        Color
+    }
+}

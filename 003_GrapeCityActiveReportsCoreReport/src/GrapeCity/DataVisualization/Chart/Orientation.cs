@@ -1,0 +1,10 @@
+namespace GrapeCity.DataVisualization.Chart
+{
+    public enum Orientation
+    {
+        Horizontal,
+        Vertical,
+        horizontal,
+        vertical
+    }
+}

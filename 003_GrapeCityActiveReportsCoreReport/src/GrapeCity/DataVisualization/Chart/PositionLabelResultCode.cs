@@ -1,0 +1,9 @@
+namespace GrapeCity.DataVisualization.Chart
+{
+    public enum PositionLabelResultCode
+    {
+        Success,
+        Overlapped,
+        Failed
+    }
+}

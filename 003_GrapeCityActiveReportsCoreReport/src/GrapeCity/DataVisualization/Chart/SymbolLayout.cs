@@ -1,0 +1,8 @@
+namespace GrapeCity.DataVisualization.Chart
+{
+    public enum SymbolLayout
+    {
+        Meet,
+        Default
+    }
+}

@@ -1,0 +1,11 @@
+namespace GrapeCity.DataVisualization.Chart
+{
+    public enum _DataScaleFilteredType
+    {
+        FilteredByCategoryValue,
+        FilteredByDetailsValue,
+        FilteredByDataValue,
+        DataPoint,
+        Viewport
+    }
+}

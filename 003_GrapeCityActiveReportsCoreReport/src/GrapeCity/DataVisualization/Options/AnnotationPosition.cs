@@ -1,0 +1,15 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum AnnotationPosition
+    {
+        Outside,
+        Auto,
+        Inside,
+        CENTER,
+        RIGHT,
+        ABOVE,
+        Near,
+        Center,
+        Bottom
+    }
+}

@@ -1,0 +1,13 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum AxisType
+    {
+        horizontal,
+        vertical,
+        Primary,
+        Secondary,
+        LinearAxis,
+        xAxis,
+        yAxis
+    }
+}

@@ -1,0 +1,11 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum BELROVANPosition
+    {
+        Near,
+        Outside,
+        Auto,
+        Left,
+        Inside
+    }
+}

@@ -1,0 +1,10 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum ColorOptionType
+    {
+        LinearGradient,
+        RadialGradient,
+        SweepGradient,
+        ConicGradient
+    }
+}

@@ -1,0 +1,12 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum ConcatType
+    {
+        Custom,
+        End,
+        fillAll,
+        Start,
+        GroupStart,
+        GroupEnd
+    }
+}

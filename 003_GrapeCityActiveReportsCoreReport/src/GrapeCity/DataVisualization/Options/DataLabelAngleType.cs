@@ -1,0 +1,11 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum DataLabelAngleType
+    {
+        JunctionLine,
+        Horizontal,
+        PerpendicularToY,
+        InformationDensity,
+        Radial
+    }
+}

@@ -1,0 +1,30 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum ElementType
+    {
+        Label,
+        LegendContent,
+        LegendTitle,
+        Plot,
+        DateTime,
+        Grid,
+        Annotation,
+        Point,
+        LegendItemSymbol,
+        Series,
+        Axis,
+        DataPoint,
+        XAxis,
+        LegendItemLabel,
+        Control,
+        plotArea,
+        Text,
+        LegendItem,
+        Flow,
+        ArcDataPoint,
+        SeriesPoint,
+        SeNode,
+        OhlcBar,
+        YAxis
+    }
+}

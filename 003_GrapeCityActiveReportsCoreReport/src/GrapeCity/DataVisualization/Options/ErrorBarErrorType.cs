@@ -1,0 +1,11 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum ErrorBarErrorType
+    {
+        StandardDeviation,
+        StandardError,
+        Percentage,
+        Fixed,
+        Custom
+    }
+}

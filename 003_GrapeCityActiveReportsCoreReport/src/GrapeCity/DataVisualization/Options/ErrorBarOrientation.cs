@@ -1,0 +1,9 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum ErrorBarOrientation
+    {
+        Vertical,
+        Auto,
+        Horizontal
+    }
+}

@@ -1,0 +1,10 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum FunnelType
+    {
+        Default,
+        None,
+        Triangle,
+        Pyramid
+    }
+}

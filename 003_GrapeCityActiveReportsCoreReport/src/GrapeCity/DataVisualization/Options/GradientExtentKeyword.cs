@@ -1,0 +1,10 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum GradientExtentKeyword
+    {
+        FarthestCorner,
+        ClosestSide,
+        ClosestCorner,
+        FarthestSide
+    }
+}

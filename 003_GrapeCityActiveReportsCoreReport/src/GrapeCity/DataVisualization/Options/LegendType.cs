@@ -1,0 +1,31 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum LegendType
+    {
+        Color,
+        Series,
+        Size,
+        Shape,
+        Normal,
+        Gradient,
+        custom,
+        Lightness,
+        data,
+        Area,
+        None,
+        BackgroundColor,
+        Overlay,
+        grid,
+        Swatch,
+        Discrete,
+        ColorAndSymbol,
+        Symbol,
+        none,
+        Inner,
+        InnerSide,
+        OuterNorth,
+        OuterEast,
+        OuterSouth,
+        OuterWest
+    }
+}

@@ -1,0 +1,10 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum LineAspect
+    {
+        Default,
+        Spline,
+        SplineMonotone,
+        Polyline
+    }
+}

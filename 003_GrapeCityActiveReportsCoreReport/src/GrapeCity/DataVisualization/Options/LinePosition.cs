@@ -1,0 +1,12 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum LinePosition
+    {
+        inside,
+        Auto,
+        Center,
+        Inside,
+        Outside,
+        Closest
+    }
+}

@@ -1,0 +1,11 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum OverlayDisplay
+    {
+        Always,
+        Front,
+        ForeGround,
+        Inherited,
+        AllElements
+    }
+}

@@ -1,0 +1,12 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum OverlayLabelPosition
+    {
+        TopLeft,
+        TopCenter,
+        BottomCenter,
+        BottomLeft,
+        TopRight,
+        BottomRight
+    }
+}

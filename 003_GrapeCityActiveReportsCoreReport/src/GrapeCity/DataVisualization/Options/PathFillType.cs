@@ -1,0 +1,12 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum PathFillType
+    {
+        Nonzero,
+        EvenOdd,
+        FillNonZero,
+        NonZero,
+        ByNonzeroRule,
+        Winding
+    }
+}

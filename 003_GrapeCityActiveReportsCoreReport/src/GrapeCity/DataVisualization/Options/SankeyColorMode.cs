@@ -1,0 +1,10 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum SankeyColorMode
+    {
+        Source,
+        Target,
+        Gradient,
+        None
+    }
+}

@@ -1,0 +1,12 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum ShowNulls
+    {
+        Gaps,
+        Zeros,
+        Connect,
+        ShowAsZero,
+        Connected,
+        Plot
+    }
+}

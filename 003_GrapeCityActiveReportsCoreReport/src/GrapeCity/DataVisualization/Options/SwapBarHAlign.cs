@@ -1,0 +1,10 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum SwapBarHAlign
+    {
+        Auto,
+        Left,
+        Right,
+        Center
+    }
+}

@@ -1,0 +1,17 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum TextOverflow
+    {
+        Unbounded,
+        Wrap,
+        Clip,
+        None,
+        WordWrap,
+        Visible,
+        Hide,
+        Truncate,
+        Overlap,
+        Rotation,
+        scrollDownUp
+    }
+}

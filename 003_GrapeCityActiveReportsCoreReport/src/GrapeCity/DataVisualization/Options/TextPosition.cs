@@ -1,0 +1,17 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum TextPosition
+    {
+        inside,
+        auto,
+        center,
+        outside,
+        Center,
+        Outside,
+        Inside,
+        Auto,
+        Edge,
+        Smart,
+        Above
+    }
+}

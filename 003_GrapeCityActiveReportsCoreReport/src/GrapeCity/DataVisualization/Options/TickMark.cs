@@ -1,0 +1,13 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum TickMark
+    {
+        Outside,
+        None,
+        Inside,
+        Cross,
+        Both,
+        Out,
+        In
+    }
+}

@@ -1,0 +1,8 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum TitlePosition
+    {
+        Top,
+        Start
+    }
+}

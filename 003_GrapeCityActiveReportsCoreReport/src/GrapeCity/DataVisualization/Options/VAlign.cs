@@ -1,0 +1,10 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum VAlign
+    {
+        Top,
+        Middle,
+        Center,
+        Bottom
+    }
+}

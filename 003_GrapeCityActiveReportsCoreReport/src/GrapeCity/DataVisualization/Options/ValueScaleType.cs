@@ -1,0 +1,21 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum ValueScaleType
+    {
+        Ordinal,
+        Linear,
+        DateTime,
+        Unknown,
+        Date,
+        Nominal,
+        Log,
+        Time,
+        linear,
+        Number,
+        Logarithmic,
+        _linear,
+        pareto,
+        percent,
+        proportion
+    }
+}
