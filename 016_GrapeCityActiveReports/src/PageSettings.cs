@@ -8,7 +8,7 @@ namespace GrapeCity.ActiveReports
 
 	using GrapeCity.ActiveReports.Document.Section;
 	using GrapeCity.ActiveReports.Internal;
-	using Drawing = System.Drawing;
+	using SystemDrawing = System.Drawing;
 
 	/// <summary>
 	/// Represents page settings for the identified System.Drawing.Printing.PrintDocument.
@@ -52,10 +52,10 @@ namespace GrapeCity.ActiveReports
 		{
 			public readonly Printing.PaperKind PaperKind;
 			public readonly string Name;
-			public readonly Drawing.Size PaperSize;
+			public readonly SystemDrawing.Size PaperSize;
 			public readonly bool IsMetric;
 
-			public PaperSizeInfo(Printing.PaperKind paperKind, Drawing.Size paperSize, bool metric)
+			public PaperSizeInfo(Printing.PaperKind paperKind, SystemDrawing.Size paperSize, bool metric)
 			{
 				PaperKind = paperKind;
 				PaperSize = paperSize;
@@ -367,122 +367,122 @@ namespace GrapeCity.ActiveReports
 						// thousandths of an inch when it is false.
 						_knownPaperSizes = new List<PaperSizeInfo>
 						{
-							new PaperSizeInfo(Printing.PaperKind.A2, new Drawing.Size(420, 594), true),
-							new PaperSizeInfo(Printing.PaperKind.A3, new Drawing.Size(297, 420), true),
-							new PaperSizeInfo(Printing.PaperKind.A3Extra, new Drawing.Size(322, 445), true),
-							new PaperSizeInfo(Printing.PaperKind.A3ExtraTransverse, new Drawing.Size(322, 445), true),
-							new PaperSizeInfo(Printing.PaperKind.A3Rotated, new Drawing.Size(420, 297), true),
-							new PaperSizeInfo(Printing.PaperKind.A3Transverse, new Drawing.Size(297, 420), true),
-							new PaperSizeInfo(Printing.PaperKind.A4, new Drawing.Size(210, 297), true),
-							new PaperSizeInfo(Printing.PaperKind.A4Extra, new Drawing.Size(236, 322), true),
-							new PaperSizeInfo(Printing.PaperKind.A4Plus, new Drawing.Size(210, 330), true),
-							new PaperSizeInfo(Printing.PaperKind.A4Rotated, new Drawing.Size(297, 210), true),
-							new PaperSizeInfo(Printing.PaperKind.A4Small, new Drawing.Size(210, 297), true),
-							new PaperSizeInfo(Printing.PaperKind.A4Transverse, new Drawing.Size(210, 297), true),
-							new PaperSizeInfo(Printing.PaperKind.A5, new Drawing.Size(148, 210), true),
-							new PaperSizeInfo(Printing.PaperKind.A5Extra, new Drawing.Size(174, 235), true),
-							new PaperSizeInfo(Printing.PaperKind.A5Rotated, new Drawing.Size(210, 148), true),
-							new PaperSizeInfo(Printing.PaperKind.A5Transverse, new Drawing.Size(148, 210), true),
-							new PaperSizeInfo(Printing.PaperKind.A6, new Drawing.Size(105, 148), true),
-							new PaperSizeInfo(Printing.PaperKind.A6Rotated, new Drawing.Size(148, 105), true),
-							new PaperSizeInfo(Printing.PaperKind.APlus, new Drawing.Size(227, 356), true),
-							new PaperSizeInfo(Printing.PaperKind.B4, new Drawing.Size(250, 353), true),
-							new PaperSizeInfo(Printing.PaperKind.B4Envelope, new Drawing.Size(250, 353), true),
-							new PaperSizeInfo(Printing.PaperKind.B4JisRotated, new Drawing.Size(364, 257), true),
-							new PaperSizeInfo(Printing.PaperKind.B5, new Drawing.Size(176, 250), true),
-							new PaperSizeInfo(Printing.PaperKind.B5Envelope, new Drawing.Size(176, 250), true),
-							new PaperSizeInfo(Printing.PaperKind.B5Extra, new Drawing.Size(201, 276), true),
-							new PaperSizeInfo(Printing.PaperKind.B5JisRotated, new Drawing.Size(257, 182), true),
-							new PaperSizeInfo(Printing.PaperKind.B5Transverse, new Drawing.Size(182, 257), true),
-							new PaperSizeInfo(Printing.PaperKind.B6Envelope, new Drawing.Size(176, 125), true),
-							new PaperSizeInfo(Printing.PaperKind.B6Jis, new Drawing.Size(128, 182), true),
-							new PaperSizeInfo(Printing.PaperKind.B6JisRotated, new Drawing.Size(182, 128), true),
-							new PaperSizeInfo(Printing.PaperKind.BPlus, new Drawing.Size(305, 487), true),
-							new PaperSizeInfo(Printing.PaperKind.C3Envelope, new Drawing.Size(324, 458), true),
-							new PaperSizeInfo(Printing.PaperKind.C4Envelope, new Drawing.Size(229, 324), true),
-							new PaperSizeInfo(Printing.PaperKind.C5Envelope, new Drawing.Size(162, 229), true),
-							new PaperSizeInfo(Printing.PaperKind.C65Envelope, new Drawing.Size(114, 229), true),
-							new PaperSizeInfo(Printing.PaperKind.C6Envelope, new Drawing.Size(114, 162), true),
-							new PaperSizeInfo(Printing.PaperKind.CSheet, new Drawing.Size(17000, 22000), false),
-							new PaperSizeInfo(Printing.PaperKind.DLEnvelope, new Drawing.Size(110, 220), true),
-							new PaperSizeInfo(Printing.PaperKind.DSheet, new Drawing.Size(22000, 34000), false),
-							new PaperSizeInfo(Printing.PaperKind.ESheet, new Drawing.Size(34000, 44000), false),
-							new PaperSizeInfo(Printing.PaperKind.Executive, new Drawing.Size(7250, 10500), false),
-							new PaperSizeInfo(Printing.PaperKind.Folio, new Drawing.Size(8500, 13000), false),
-							new PaperSizeInfo(Printing.PaperKind.GermanLegalFanfold, new Drawing.Size(8500, 13000), false),
-							new PaperSizeInfo(Printing.PaperKind.GermanStandardFanfold, new Drawing.Size(8500, 12000), false),
-							new PaperSizeInfo(Printing.PaperKind.InviteEnvelope, new Drawing.Size(220, 220), true),
-							new PaperSizeInfo(Printing.PaperKind.IsoB4, new Drawing.Size(250, 353), true),
-							new PaperSizeInfo(Printing.PaperKind.ItalyEnvelope, new Drawing.Size(110, 230), true),
-							new PaperSizeInfo(Printing.PaperKind.JapaneseDoublePostcard, new Drawing.Size(200, 148), true),
-							new PaperSizeInfo(Printing.PaperKind.JapaneseDoublePostcardRotated, new Drawing.Size(148, 200), true),
-							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeChouNumber3, new Drawing.Size(000, 000), true),
-							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeChouNumber3Rotated, new Drawing.Size(000, 000), true),
-							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeChouNumber4, new Drawing.Size(000, 000), true),
-							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeChouNumber4Rotated, new Drawing.Size(000, 000), true),
-							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeKakuNumber2, new Drawing.Size(000, 000), true),
-							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeKakuNumber2Rotated, new Drawing.Size(000, 000), true),
-							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeKakuNumber3, new Drawing.Size(000, 000), true),
-							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeKakuNumber3Rotated, new Drawing.Size(000, 000), true),							
-							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeYouNumber4, new Drawing.Size(000, 000), true),
-							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeYouNumber4Rotated, new Drawing.Size(000, 000), true),
-							new PaperSizeInfo(Printing.PaperKind.JapanesePostcard, new Drawing.Size(100, 148), true),
-							new PaperSizeInfo(Printing.PaperKind.JapanesePostcardRotated, new Drawing.Size(148, 100), true),
-							new PaperSizeInfo(Printing.PaperKind.Ledger, new Drawing.Size(17000, 11000), false),
-							new PaperSizeInfo(Printing.PaperKind.Legal, new Drawing.Size(8500, 14000), false),
-							new PaperSizeInfo(Printing.PaperKind.LegalExtra, new Drawing.Size(9275, 15000), false),
-							new PaperSizeInfo(Printing.PaperKind.Letter, new Drawing.Size(8500, 11000), false),
-							new PaperSizeInfo(Printing.PaperKind.LetterExtra, new Drawing.Size(9275, 12000), false),
-							new PaperSizeInfo(Printing.PaperKind.LetterExtraTransverse, new Drawing.Size(9275, 12000), false),
-							new PaperSizeInfo(Printing.PaperKind.LetterPlus, new Drawing.Size(8500, 12690), false),
-							new PaperSizeInfo(Printing.PaperKind.LetterRotated, new Drawing.Size(11000, 8500), false),
-							new PaperSizeInfo(Printing.PaperKind.LetterSmall, new Drawing.Size(8500, 11000), false),
-							new PaperSizeInfo(Printing.PaperKind.LetterTransverse, new Drawing.Size(8275, 11000), false),
-							new PaperSizeInfo(Printing.PaperKind.MonarchEnvelope, new Drawing.Size(3875, 7500), false),
-							new PaperSizeInfo(Printing.PaperKind.Note, new Drawing.Size(8500, 11000), false),
-							new PaperSizeInfo(Printing.PaperKind.Number10Envelope, new Drawing.Size(4125, 9500), false),
-							new PaperSizeInfo(Printing.PaperKind.Number11Envelope, new Drawing.Size(4500, 10375), false),
-							new PaperSizeInfo(Printing.PaperKind.Number12Envelope, new Drawing.Size(4750, 11000), false),
-							new PaperSizeInfo(Printing.PaperKind.Number14Envelope, new Drawing.Size(5000, 11500), false),
-							new PaperSizeInfo(Printing.PaperKind.Number9Envelope, new Drawing.Size(3875, 8875), false),
-							new PaperSizeInfo(Printing.PaperKind.PersonalEnvelope, new Drawing.Size(3625, 6500), false),
-							new PaperSizeInfo(Printing.PaperKind.Prc16K, new Drawing.Size(146, 215), true),
-							new PaperSizeInfo(Printing.PaperKind.Prc16KRotated, new Drawing.Size(146, 215), true),
-							new PaperSizeInfo(Printing.PaperKind.Prc32K, new Drawing.Size(97, 151), true),
-							new PaperSizeInfo(Printing.PaperKind.Prc32KBig, new Drawing.Size(97, 151), true),
-							new PaperSizeInfo(Printing.PaperKind.Prc32KBigRotated, new Drawing.Size(151, 97), true),
-							new PaperSizeInfo(Printing.PaperKind.Prc32KRotated, new Drawing.Size(151, 97), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber1, new Drawing.Size(102, 165), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber10, new Drawing.Size(324, 458), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber10Rotated, new Drawing.Size(458, 324), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber1Rotated, new Drawing.Size(165, 102), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber2, new Drawing.Size(102, 176), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber2Rotated, new Drawing.Size(176, 102), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber3, new Drawing.Size(125, 176), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber3Rotated, new Drawing.Size(176, 125), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber4, new Drawing.Size(110, 208), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber4Rotated, new Drawing.Size(208, 110), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber5, new Drawing.Size(110, 220), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber5Rotated, new Drawing.Size(220, 110), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber6, new Drawing.Size(120, 230), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber6Rotated, new Drawing.Size(230, 120), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber7, new Drawing.Size(160, 230), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber7Rotated, new Drawing.Size(230, 160), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber8, new Drawing.Size(120, 309), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber8Rotated, new Drawing.Size(309, 120), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber9, new Drawing.Size(229, 324), true),
-							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber9Rotated, new Drawing.Size(324, 229), true),
-							new PaperSizeInfo(Printing.PaperKind.Quarto, new Drawing.Size(215, 275), true),
-							new PaperSizeInfo(Printing.PaperKind.Standard10x11, new Drawing.Size(10000, 11000), false),
-							new PaperSizeInfo(Printing.PaperKind.Standard10x14, new Drawing.Size(10000, 14000), false),
-							new PaperSizeInfo(Printing.PaperKind.Standard11x17, new Drawing.Size(11000, 17000), false),
-							new PaperSizeInfo(Printing.PaperKind.Standard12x11, new Drawing.Size(12000, 11000), false),
-							new PaperSizeInfo(Printing.PaperKind.Standard15x11, new Drawing.Size(15000, 11000), false),
-							new PaperSizeInfo(Printing.PaperKind.Standard9x11, new Drawing.Size(9000, 11000), false),
-							new PaperSizeInfo(Printing.PaperKind.Statement, new Drawing.Size(5500, 8500), false),
-							new PaperSizeInfo(Printing.PaperKind.Tabloid, new Drawing.Size(11000, 17000), false),
-							new PaperSizeInfo(Printing.PaperKind.TabloidExtra, new Drawing.Size(11690, 18000), false),
-							new PaperSizeInfo(Printing.PaperKind.USStandardFanfold, new Drawing.Size(14875, 11000), false),
+							new PaperSizeInfo(Printing.PaperKind.A2, new SystemDrawing.Size(420, 594), true),
+							new PaperSizeInfo(Printing.PaperKind.A3, new SystemDrawing.Size(297, 420), true),
+							new PaperSizeInfo(Printing.PaperKind.A3Extra, new SystemDrawing.Size(322, 445), true),
+							new PaperSizeInfo(Printing.PaperKind.A3ExtraTransverse, new SystemDrawing.Size(322, 445), true),
+							new PaperSizeInfo(Printing.PaperKind.A3Rotated, new SystemDrawing.Size(420, 297), true),
+							new PaperSizeInfo(Printing.PaperKind.A3Transverse, new SystemDrawing.Size(297, 420), true),
+							new PaperSizeInfo(Printing.PaperKind.A4, new SystemDrawing.Size(210, 297), true),
+							new PaperSizeInfo(Printing.PaperKind.A4Extra, new SystemDrawing.Size(236, 322), true),
+							new PaperSizeInfo(Printing.PaperKind.A4Plus, new SystemDrawing.Size(210, 330), true),
+							new PaperSizeInfo(Printing.PaperKind.A4Rotated, new SystemDrawing.Size(297, 210), true),
+							new PaperSizeInfo(Printing.PaperKind.A4Small, new SystemDrawing.Size(210, 297), true),
+							new PaperSizeInfo(Printing.PaperKind.A4Transverse, new SystemDrawing.Size(210, 297), true),
+							new PaperSizeInfo(Printing.PaperKind.A5, new SystemDrawing.Size(148, 210), true),
+							new PaperSizeInfo(Printing.PaperKind.A5Extra, new SystemDrawing.Size(174, 235), true),
+							new PaperSizeInfo(Printing.PaperKind.A5Rotated, new SystemDrawing.Size(210, 148), true),
+							new PaperSizeInfo(Printing.PaperKind.A5Transverse, new SystemDrawing.Size(148, 210), true),
+							new PaperSizeInfo(Printing.PaperKind.A6, new SystemDrawing.Size(105, 148), true),
+							new PaperSizeInfo(Printing.PaperKind.A6Rotated, new SystemDrawing.Size(148, 105), true),
+							new PaperSizeInfo(Printing.PaperKind.APlus, new SystemDrawing.Size(227, 356), true),
+							new PaperSizeInfo(Printing.PaperKind.B4, new SystemDrawing.Size(250, 353), true),
+							new PaperSizeInfo(Printing.PaperKind.B4Envelope, new SystemDrawing.Size(250, 353), true),
+							new PaperSizeInfo(Printing.PaperKind.B4JisRotated, new SystemDrawing.Size(364, 257), true),
+							new PaperSizeInfo(Printing.PaperKind.B5, new SystemDrawing.Size(176, 250), true),
+							new PaperSizeInfo(Printing.PaperKind.B5Envelope, new SystemDrawing.Size(176, 250), true),
+							new PaperSizeInfo(Printing.PaperKind.B5Extra, new SystemDrawing.Size(201, 276), true),
+							new PaperSizeInfo(Printing.PaperKind.B5JisRotated, new SystemDrawing.Size(257, 182), true),
+							new PaperSizeInfo(Printing.PaperKind.B5Transverse, new SystemDrawing.Size(182, 257), true),
+							new PaperSizeInfo(Printing.PaperKind.B6Envelope, new SystemDrawing.Size(176, 125), true),
+							new PaperSizeInfo(Printing.PaperKind.B6Jis, new SystemDrawing.Size(128, 182), true),
+							new PaperSizeInfo(Printing.PaperKind.B6JisRotated, new SystemDrawing.Size(182, 128), true),
+							new PaperSizeInfo(Printing.PaperKind.BPlus, new SystemDrawing.Size(305, 487), true),
+							new PaperSizeInfo(Printing.PaperKind.C3Envelope, new SystemDrawing.Size(324, 458), true),
+							new PaperSizeInfo(Printing.PaperKind.C4Envelope, new SystemDrawing.Size(229, 324), true),
+							new PaperSizeInfo(Printing.PaperKind.C5Envelope, new SystemDrawing.Size(162, 229), true),
+							new PaperSizeInfo(Printing.PaperKind.C65Envelope, new SystemDrawing.Size(114, 229), true),
+							new PaperSizeInfo(Printing.PaperKind.C6Envelope, new SystemDrawing.Size(114, 162), true),
+							new PaperSizeInfo(Printing.PaperKind.CSheet, new SystemDrawing.Size(17000, 22000), false),
+							new PaperSizeInfo(Printing.PaperKind.DLEnvelope, new SystemDrawing.Size(110, 220), true),
+							new PaperSizeInfo(Printing.PaperKind.DSheet, new SystemDrawing.Size(22000, 34000), false),
+							new PaperSizeInfo(Printing.PaperKind.ESheet, new SystemDrawing.Size(34000, 44000), false),
+							new PaperSizeInfo(Printing.PaperKind.Executive, new SystemDrawing.Size(7250, 10500), false),
+							new PaperSizeInfo(Printing.PaperKind.Folio, new SystemDrawing.Size(8500, 13000), false),
+							new PaperSizeInfo(Printing.PaperKind.GermanLegalFanfold, new SystemDrawing.Size(8500, 13000), false),
+							new PaperSizeInfo(Printing.PaperKind.GermanStandardFanfold, new SystemDrawing.Size(8500, 12000), false),
+							new PaperSizeInfo(Printing.PaperKind.InviteEnvelope, new SystemDrawing.Size(220, 220), true),
+							new PaperSizeInfo(Printing.PaperKind.IsoB4, new SystemDrawing.Size(250, 353), true),
+							new PaperSizeInfo(Printing.PaperKind.ItalyEnvelope, new SystemDrawing.Size(110, 230), true),
+							new PaperSizeInfo(Printing.PaperKind.JapaneseDoublePostcard, new SystemDrawing.Size(200, 148), true),
+							new PaperSizeInfo(Printing.PaperKind.JapaneseDoublePostcardRotated, new SystemDrawing.Size(148, 200), true),
+							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeChouNumber3, new SystemDrawing.Size(000, 000), true),
+							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeChouNumber3Rotated, new SystemDrawing.Size(000, 000), true),
+							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeChouNumber4, new SystemDrawing.Size(000, 000), true),
+							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeChouNumber4Rotated, new SystemDrawing.Size(000, 000), true),
+							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeKakuNumber2, new SystemDrawing.Size(000, 000), true),
+							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeKakuNumber2Rotated, new SystemDrawing.Size(000, 000), true),
+							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeKakuNumber3, new SystemDrawing.Size(000, 000), true),
+							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeKakuNumber3Rotated, new SystemDrawing.Size(000, 000), true),							
+							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeYouNumber4, new SystemDrawing.Size(000, 000), true),
+							new PaperSizeInfo(Printing.PaperKind.JapaneseEnvelopeYouNumber4Rotated, new SystemDrawing.Size(000, 000), true),
+							new PaperSizeInfo(Printing.PaperKind.JapanesePostcard, new SystemDrawing.Size(100, 148), true),
+							new PaperSizeInfo(Printing.PaperKind.JapanesePostcardRotated, new SystemDrawing.Size(148, 100), true),
+							new PaperSizeInfo(Printing.PaperKind.Ledger, new SystemDrawing.Size(17000, 11000), false),
+							new PaperSizeInfo(Printing.PaperKind.Legal, new SystemDrawing.Size(8500, 14000), false),
+							new PaperSizeInfo(Printing.PaperKind.LegalExtra, new SystemDrawing.Size(9275, 15000), false),
+							new PaperSizeInfo(Printing.PaperKind.Letter, new SystemDrawing.Size(8500, 11000), false),
+							new PaperSizeInfo(Printing.PaperKind.LetterExtra, new SystemDrawing.Size(9275, 12000), false),
+							new PaperSizeInfo(Printing.PaperKind.LetterExtraTransverse, new SystemDrawing.Size(9275, 12000), false),
+							new PaperSizeInfo(Printing.PaperKind.LetterPlus, new SystemDrawing.Size(8500, 12690), false),
+							new PaperSizeInfo(Printing.PaperKind.LetterRotated, new SystemDrawing.Size(11000, 8500), false),
+							new PaperSizeInfo(Printing.PaperKind.LetterSmall, new SystemDrawing.Size(8500, 11000), false),
+							new PaperSizeInfo(Printing.PaperKind.LetterTransverse, new SystemDrawing.Size(8275, 11000), false),
+							new PaperSizeInfo(Printing.PaperKind.MonarchEnvelope, new SystemDrawing.Size(3875, 7500), false),
+							new PaperSizeInfo(Printing.PaperKind.Note, new SystemDrawing.Size(8500, 11000), false),
+							new PaperSizeInfo(Printing.PaperKind.Number10Envelope, new SystemDrawing.Size(4125, 9500), false),
+							new PaperSizeInfo(Printing.PaperKind.Number11Envelope, new SystemDrawing.Size(4500, 10375), false),
+							new PaperSizeInfo(Printing.PaperKind.Number12Envelope, new SystemDrawing.Size(4750, 11000), false),
+							new PaperSizeInfo(Printing.PaperKind.Number14Envelope, new SystemDrawing.Size(5000, 11500), false),
+							new PaperSizeInfo(Printing.PaperKind.Number9Envelope, new SystemDrawing.Size(3875, 8875), false),
+							new PaperSizeInfo(Printing.PaperKind.PersonalEnvelope, new SystemDrawing.Size(3625, 6500), false),
+							new PaperSizeInfo(Printing.PaperKind.Prc16K, new SystemDrawing.Size(146, 215), true),
+							new PaperSizeInfo(Printing.PaperKind.Prc16KRotated, new SystemDrawing.Size(146, 215), true),
+							new PaperSizeInfo(Printing.PaperKind.Prc32K, new SystemDrawing.Size(97, 151), true),
+							new PaperSizeInfo(Printing.PaperKind.Prc32KBig, new SystemDrawing.Size(97, 151), true),
+							new PaperSizeInfo(Printing.PaperKind.Prc32KBigRotated, new SystemDrawing.Size(151, 97), true),
+							new PaperSizeInfo(Printing.PaperKind.Prc32KRotated, new SystemDrawing.Size(151, 97), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber1, new SystemDrawing.Size(102, 165), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber10, new SystemDrawing.Size(324, 458), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber10Rotated, new SystemDrawing.Size(458, 324), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber1Rotated, new SystemDrawing.Size(165, 102), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber2, new SystemDrawing.Size(102, 176), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber2Rotated, new SystemDrawing.Size(176, 102), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber3, new SystemDrawing.Size(125, 176), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber3Rotated, new SystemDrawing.Size(176, 125), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber4, new SystemDrawing.Size(110, 208), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber4Rotated, new SystemDrawing.Size(208, 110), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber5, new SystemDrawing.Size(110, 220), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber5Rotated, new SystemDrawing.Size(220, 110), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber6, new SystemDrawing.Size(120, 230), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber6Rotated, new SystemDrawing.Size(230, 120), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber7, new SystemDrawing.Size(160, 230), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber7Rotated, new SystemDrawing.Size(230, 160), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber8, new SystemDrawing.Size(120, 309), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber8Rotated, new SystemDrawing.Size(309, 120), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber9, new SystemDrawing.Size(229, 324), true),
+							new PaperSizeInfo(Printing.PaperKind.PrcEnvelopeNumber9Rotated, new SystemDrawing.Size(324, 229), true),
+							new PaperSizeInfo(Printing.PaperKind.Quarto, new SystemDrawing.Size(215, 275), true),
+							new PaperSizeInfo(Printing.PaperKind.Standard10x11, new SystemDrawing.Size(10000, 11000), false),
+							new PaperSizeInfo(Printing.PaperKind.Standard10x14, new SystemDrawing.Size(10000, 14000), false),
+							new PaperSizeInfo(Printing.PaperKind.Standard11x17, new SystemDrawing.Size(11000, 17000), false),
+							new PaperSizeInfo(Printing.PaperKind.Standard12x11, new SystemDrawing.Size(12000, 11000), false),
+							new PaperSizeInfo(Printing.PaperKind.Standard15x11, new SystemDrawing.Size(15000, 11000), false),
+							new PaperSizeInfo(Printing.PaperKind.Standard9x11, new SystemDrawing.Size(9000, 11000), false),
+							new PaperSizeInfo(Printing.PaperKind.Statement, new SystemDrawing.Size(5500, 8500), false),
+							new PaperSizeInfo(Printing.PaperKind.Tabloid, new SystemDrawing.Size(11000, 17000), false),
+							new PaperSizeInfo(Printing.PaperKind.TabloidExtra, new SystemDrawing.Size(11690, 18000), false),
+							new PaperSizeInfo(Printing.PaperKind.USStandardFanfold, new SystemDrawing.Size(14875, 11000), false),
 						};
 					}
 				}
@@ -496,7 +496,7 @@ namespace GrapeCity.ActiveReports
 		/// </summary>
 		/// <param name="paperKind">paper kind</param>
 		/// <returns>Known size. If paperKind is not known, returns 0 values for width and height.</returns>
-		public static Drawing.SizeF CalcKnownPaperSize(Printing.PaperKind paperKind)
+		public static SystemDrawing.SizeF CalcKnownPaperSize(Printing.PaperKind paperKind)
 		{
 			foreach (var sizeInfo in KnownPaperSizes)
 			{
@@ -506,17 +506,17 @@ namespace GrapeCity.ActiveReports
 					{
 						// Metric entries are stored in whole millimetres, so dividing by 25.4
 						// gives inches; A4 at 210 x 297 mm becomes about 8.27 x 11.69 inches.
-						return new Drawing.SizeF(sizeInfo.PaperSize.Width / 25.4f, sizeInfo.PaperSize.Height / 25.4f);
+						return new SystemDrawing.SizeF(sizeInfo.PaperSize.Width / 25.4f, sizeInfo.PaperSize.Height / 25.4f);
 					}
 					// Imperial entries are stored in thousandths of an inch, so Letter at 8500 x
 					// 11000 becomes 8.5 x 11 inches.
-					return new Drawing.SizeF(sizeInfo.PaperSize.Width / 1000.0f, sizeInfo.PaperSize.Height / 1000.0f);
+					return new SystemDrawing.SizeF(sizeInfo.PaperSize.Width / 1000.0f, sizeInfo.PaperSize.Height / 1000.0f);
 				}	
 			}
 
 			// A kind not in the table yields 0 x 0 rather than throwing, so callers get zero width
 			// and height for unknown kinds.
-			return new Drawing.SizeF(0,0);
+			return new SystemDrawing.SizeF(0,0);
 		}
 
 		/// <summary>
