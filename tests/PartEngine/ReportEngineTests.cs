@@ -55,6 +55,22 @@ namespace Tests.PartEngine
 		}
 
 		[Fact]
+		public void ATemplateWithoutSectionsGivesItsPageAndItsEmbeddedImages()
+		{
+			var report = new PageReport(new FileInfo(Path.Combine(Path.GetDirectoryName(Template), "Logo.rdlx")));
+			Assert.Equal(PaperOrientation.Landscape, report.Report.PaperOrientation);
+			Assert.Equal(1.27, report.Report.LeftMargin.ToCentimeters(), 6);
+
+			var page = (ILayoutPrintPage)Pages(new PageDocument(report)).Single();
+			Assert.Equal(11 * 1440f, page.PaperWidth, 1);
+			var image = (IImage)page.BodyArea.Children.Single().ReportItem;
+			Assert.Equal(ImageSizing.FitProportional, image.Sizing);
+			var data = ((GrapeCity.ActiveReports.Extensibility.Rendering.IImageLocatorService)image.GetService(typeof(GrapeCity.ActiveReports.Extensibility.Rendering.IImageLocatorService))).GetImageData(image, true);
+			Assert.Equal("image/png", data.MimeType);
+			Assert.Equal(0x89, data.Stream.ReadByte());
+		}
+
+		[Fact]
 		public void ParametersTakeTheirDefaultValuesConvertedToTheirType()
 		{
 			var report = new PageReport(new FileInfo(Template));
@@ -83,6 +99,21 @@ namespace Tests.PartEngine
 		}
 
 		[Fact]
+		public void ATextBoxThatCanGrowTakesTheHeightOfItsTextAndPushesTheItemsBelowDown()
+		{
+			var report = new PageReport(new FileInfo(Template));
+			var body = report.Report.ReportSections[0].Body;
+			var title = (TextBox)body.ReportItems[0];
+			title.CanGrow = true;
+			title.Width = new Length("1in");
+			title.Value = string.Join(" ", Enumerable.Repeat("long words", 8));
+
+			var areas = Pages(Document(report, 0))[0].BodyArea.Children;
+			Assert.True(areas[0].Height > 4 * 0.5f * 1440);
+			Assert.Equal(areas[0].Top + areas[0].Height, areas[1].Top, 1);
+		}
+
+		[Fact]
 		public void BodyBreaksOverPagesEachWithItsNumberAndTheTotal()
 		{
 			var document = Document(new PageReport(new FileInfo(Template)), 60);
@@ -98,6 +129,44 @@ namespace Tests.PartEngine
 			Assert.Equal(Enumerable.Range(1, 60).Select(i => "Row " + i), rows);
 			var printPage = (ILayoutPrintPage)pages[0];
 			Assert.Equal(1.5f * 1440, printPage.PaperRightMargin, 1);
+		}
+
+		private sealed class LayoutProbe : GrapeCity.ActiveReports.Extensibility.Rendering.IRenderingExtension
+		{
+			public int NotifiedPages;
+			public ILayoutTree Tree;
+
+			public void Render(IReport report, GrapeCity.ActiveReports.Extensibility.Rendering.IO.StreamProvider streams, System.Collections.Specialized.NameValueCollection settings)
+			{
+				var factory = (ILayoutEngineFactory)report.GetService(typeof(ILayoutEngineFactory));
+				Tree = factory.GetLayoutEngine().BuildLayout(new LayoutInfo(report, null, null, state => (NotifiedPages = state.LayoutTree.PageCount) > 0));
+			}
+		}
+
+		[Fact]
+		public void RenderHandsTheLayoutToTheExtension()
+		{
+			var probe = new LayoutProbe();
+			Document(new PageReport(new FileInfo(Template)), 60).Render(probe, new GrapeCity.ActiveReports.Rendering.IO.MemoryStreamProvider(), null);
+
+			Assert.True(probe.Tree.PageCount > 1);
+			Assert.Equal(probe.Tree.PageCount, probe.NotifiedPages);
+			Assert.Equal("Page 1 of " + probe.Tree.PageCount, Texts(probe.Tree[0].Footer).Single());
+		}
+
+		[Fact]
+		public void WithoutAHandlerTheTemplatesOwnDataSourceIsRead()
+		{
+			var report = new PageReport(new FileInfo(Template));
+			report.Report.DataSources.Add(new DataSource
+			{
+				Name = "Data",
+				ConnectionProperties = new ConnectionProperties { DataProvider = "JSON", ConnectString = "jsondata={\"rows\":[{\"Name\":\"Ann\",\"Amount\":2},{\"Name\":\"Bob\",\"Amount\":3}]}" }
+			});
+			report.Report.DataSets[0].Query.CommandText = "$.rows[*]";
+
+			var texts = Texts(Pages(new PageDocument(report))[0].BodyArea).ToArray();
+			Assert.Equal(new[] { "Ann", "2", "Bob", "3", "Total", "5" }, texts.Skip(4).Take(6));
 		}
 
 		[Theory]
