@@ -10,5 +10,10 @@ namespace GrapeCity.ActiveReports.Export.Rdf.Internal
 		/// read once.
 		/// </summary>
 		public ConditionalWeakTable<string, DD.Image> ImagesCache { get; } = new ConditionalWeakTable<string, DD.Image>();
+
+		/// <summary>
+		/// Gets the factory of the renderers that items give for their pictures.
+		/// </summary>
+		public Rendering.RenderersFactory RenderersFactory => Rendering.RenderersFactory.Instance;
 	}
 }
