@@ -50,7 +50,7 @@ namespace Tests.PartEngine
 			Assert.Equal(new[] { "Title", "CustomerBox", "Lines", "Closing" }, report.ReportSections[0].Body.ReportItems.Select(i => i.Name));
 			var table = (GrapeCity.ActiveReports.PageReportModel.Table)report.ReportSections[0].Body.ReportItems[2];
 			Assert.Equal("Rows", table.DataSetName);
-			Assert.Equal("=Fields!Name.Value", ((TextBox)table.Details[0].TableCells[0].ReportItems[0]).Value.Expression);
+			Assert.Equal("=Fields!Name.Value", ((TextBox)table.Details.TableRows[0].TableCells[0].ReportItems[0]).Value.Expression);
 			Assert.Equal("ACME", report.ReportParameters[0].DefaultValue.Values[0].Expression);
 		}
 

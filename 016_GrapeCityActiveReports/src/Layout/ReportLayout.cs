@@ -269,10 +269,10 @@ namespace GrapeCity.ActiveReports.Layout
             else if (region is PageReportModel.Table table)
             {
                 var widths = table.TableColumns.Select(c => c.Width.ToTwips()).ToList();
-                result.AddRange(table.Header.Select(r => RowBand(r, widths, table.Left.ToTwips(), regionScope)));
+                result.AddRange(table.Header.TableRows.Select(r => RowBand(r, widths, table.Left.ToTwips(), regionScope)));
                 foreach (var scope in rowScopes)
-                    result.AddRange(table.Details.Select(r => RowBand(r, widths, table.Left.ToTwips(), scope)));
-                result.AddRange(table.Footer.Select(r => RowBand(r, widths, table.Left.ToTwips(), regionScope)));
+                    result.AddRange(table.Details.TableRows.Select(r => RowBand(r, widths, table.Left.ToTwips(), scope)));
+                result.AddRange(table.Footer.TableRows.Select(r => RowBand(r, widths, table.Left.ToTwips(), regionScope)));
             }
             else
             {

@@ -203,9 +203,9 @@ namespace GrapeCity.ActiveReports.PageReportModel
         {
             var table = new Table();
             table.TableColumns.AddRange(Children(e, "TableColumns", "TableColumn").Select(c => new TableColumn { Width = Size(c, "Width") }));
-            table.Header.AddRange(ReadRows(Child(e, "Header"), "TableRows", "TableRow", "TableCells", "TableCell"));
-            table.Details.AddRange(ReadRows(Child(e, "Details"), "TableRows", "TableRow", "TableCells", "TableCell"));
-            table.Footer.AddRange(ReadRows(Child(e, "Footer"), "TableRows", "TableRow", "TableCells", "TableCell"));
+            table.Header.TableRows.AddRange(ReadRows(Child(e, "Header"), "TableRows", "TableRow", "TableCells", "TableCell"));
+            table.Details.TableRows.AddRange(ReadRows(Child(e, "Details"), "TableRows", "TableRow", "TableCells", "TableCell"));
+            table.Footer.TableRows.AddRange(ReadRows(Child(e, "Footer"), "TableRows", "TableRow", "TableCells", "TableCell"));
             return table;
         }
 

@@ -9,10 +9,10 @@ namespace GrapeCity.ActiveReports.PageReportModel
     {
         public List<TableColumn> TableColumns { get; } = new List<TableColumn>();
 
-        public List<TableRow> Header { get; } = new List<TableRow>();
+        public Header Header { get; set; } = new Header();
 
-        public List<TableRow> Details { get; } = new List<TableRow>();
+        public Details Details { get; set; } = new Details();
 
-        public List<TableRow> Footer { get; } = new List<TableRow>();
+        public Footer Footer { get; set; } = new Footer();
     }
 }

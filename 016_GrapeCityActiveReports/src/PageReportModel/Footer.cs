@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace GrapeCity.ActiveReports.PageReportModel
+{
+    /// <summary>
+    /// The footer rows of a table, printed below its detail rows.
+    /// </summary>
+    public class Footer
+    {
+        public List<TableRow> TableRows { get; } = new List<TableRow>();
+    }
+}
