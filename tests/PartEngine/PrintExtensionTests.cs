@@ -1,0 +1,75 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using GrapeCity.ActiveReports;
+using GrapeCity.ActiveReports.Document;
+using GrapeCity.ActiveReports.Document.Section;
+using Xunit;
+using Font = GrapeCity.ActiveReports.Document.Drawing.Font;
+using Page = GrapeCity.ActiveReports.Document.Section.Page;
+
+namespace Tests.PartEngine
+{
+	/// <summary>
+	/// Printing goes to this machine's default printer; the virtual PDF printer (CUPS-PDF, set up
+	/// as .ci/run does) writes each job as a PDF in ~/PDF, which is read back.
+	/// </summary>
+	public class PrintExtensionTests
+	{
+		[Fact]
+		public void ASectionDocumentIsPrintedPageByPageOnSheetsOfItsOrientation()
+		{
+			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			var document = new SectionDocument();
+			foreach (var (text, landscape) in new[] { (marker + " one", false), (marker + " two", true) })
+			{
+				var page = landscape ? new Page { Width = 11, Height = 8.5f, Orientation = PageOrientation.Landscape } : new Page { Width = 8.5f, Height = 11 };
+				page.Font = new Font("Arial", 12);
+				page.DrawText(new[] { text }, 1, 1, 4, 0.5f);
+				page.DrawLine(1, 2, 5, 2);
+				document.Pages.Add(page);
+			}
+			var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+			var before = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf") : new string[0];
+
+			PrintExtension.Print(document);
+
+			// Other jobs may print at the same time: the job is the new PDF that holds the marker.
+			string printed = null;
+			for (var i = 0; i < 60 && printed == null; i++)
+			{
+				Thread.Sleep(500);
+				printed = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf").Except(before).FirstOrDefault(f => Run("pdftotext", "\"" + f + "\" -").Contains(marker)) : null;
+			}
+			Assert.NotNull(printed);
+			var pages = Run("pdftotext", "-layout \"" + printed + "\" -").Split('\f').Where(p => p.Trim().Length > 0).ToArray();
+			Assert.Equal(2, pages.Length);
+			Assert.Contains(marker + " one", pages[0]);
+			Assert.Contains(marker + " two", pages[1]);
+			// The second sheet is turned: wider than high, or rotated a quarter turn.
+			var info = Run("pdfinfo", "-f 1 -l 2 \"" + printed + "\"");
+			Assert.NotEqual(Turned(info, 1), Turned(info, 2));
+		}
+
+		// Whether a printed sheet shows wider than high: its size, turned by its rotation.
+		private static bool Turned(string pdfInfo, int page)
+		{
+			var size = Regex.Match(pdfInfo, $@"Page\s+{page} size:\s+([\d.]+) x ([\d.]+)");
+			var rotation = Regex.Match(pdfInfo, $@"Page\s+{page} rot:\s+(\d+)").Groups[1].Value;
+			return (float.Parse(size.Groups[1].Value) > float.Parse(size.Groups[2].Value)) != (rotation == "90" || rotation == "270");
+		}
+
+		private static string Run(string program, string arguments)
+		{
+			using (var process = Process.Start(new ProcessStartInfo(program, arguments) { RedirectStandardOutput = true, UseShellExecute = false }))
+			{
+				var output = process.StandardOutput.ReadToEnd();
+				process.WaitForExit();
+				return output;
+			}
+		}
+	}
+}
