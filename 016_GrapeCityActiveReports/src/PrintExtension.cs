@@ -6,8 +6,8 @@ using System.Linq;
 using GrapeCity.ActiveReports.Document;
 using GrapeCity.ActiveReports.Document.Section;
 using Page = GrapeCity.ActiveReports.Document.Section.Page;
-using Printing = System.Drawing.Printing;
-using Forms = System.Windows.Forms;
+using SystemPrinting = System.Drawing.Printing;
+using WinForms = System.Windows.Forms;
 
 namespace GrapeCity.ActiveReports
 {
@@ -25,7 +25,7 @@ namespace GrapeCity.ActiveReports
         {
             if (document.Pages.Count == 0)
                 return;
-            using (var print = new Printing.PrintDocument())
+            using (var print = new SystemPrinting.PrintDocument())
             {
                 var index = 0;
                 print.QueryPageSettings += (sender, e) => SetUp(e.PageSettings, document.Pages[index], print.PrinterSettings);
@@ -41,8 +41,8 @@ namespace GrapeCity.ActiveReports
                 };
                 if (showPrintDialog)
                 {
-                    using (var dialog = new Forms.PrintDialog { Document = print })
-                        if (dialog.ShowDialog() != Forms.DialogResult.OK)
+                    using (var dialog = new WinForms.PrintDialog { Document = print })
+                        if (dialog.ShowDialog() != WinForms.DialogResult.OK)
                             return;
                 }
                 print.Print();
@@ -51,14 +51,14 @@ namespace GrapeCity.ActiveReports
 
         // The sheet of a page: the printer's paper of the page's size when it has one, else a paper
         // of that size; landscape for a landscape (or wider than high) page; no margins.
-        private static void SetUp(Printing.PageSettings settings, Page page, Printing.PrinterSettings printer)
+        private static void SetUp(SystemPrinting.PageSettings settings, Page page, SystemPrinting.PrinterSettings printer)
         {
             var width = (int)Math.Round(Math.Min(page.Width, page.Height) * 100);
             var height = (int)Math.Round(Math.Max(page.Width, page.Height) * 100);
-            settings.PaperSize = printer.PaperSizes.Cast<Printing.PaperSize>().FirstOrDefault(p => Math.Abs(p.Width - width) <= 5 && Math.Abs(p.Height - height) <= 5)
-                ?? new Printing.PaperSize("Custom", width, height);
+            settings.PaperSize = printer.PaperSizes.Cast<SystemPrinting.PaperSize>().FirstOrDefault(p => Math.Abs(p.Width - width) <= 5 && Math.Abs(p.Height - height) <= 5)
+                ?? new SystemPrinting.PaperSize("Custom", width, height);
             settings.Landscape = page.Orientation == PageOrientation.Landscape || page.Width > page.Height;
-            settings.Margins = new Printing.Margins(0, 0, 0, 0);
+            settings.Margins = new SystemPrinting.Margins(0, 0, 0, 0);
         }
 
         // Replays the page's drawing items: settings change the current colors, font, pen and text
