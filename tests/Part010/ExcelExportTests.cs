@@ -13,7 +13,6 @@ using GrapeCity.ActiveReports.Export.Excel;
 using GrapeCity.ActiveReports.Export.Excel.Page;
 using GrapeCity.ActiveReports.Rendering;
 using GrapeCity.ActiveReports.Rendering.Export;
-using GrapeCity.SpreadBuilder;
 using Xunit;
 using S = DocumentFormat.OpenXml.Spreadsheet;
 
@@ -49,7 +48,7 @@ namespace Tests.Part010
 		{
 			var fonts = GlobalFonts.Fonts;
 			var stream = new MemoryStream();
-			new ExcelExport(new TextMetricsProvider(fonts), new DocRenderersFactory(fonts), EncryptedOpenXmlTools.Export)
+			new ExcelExport(new TextMetricsProvider(fonts), new DocRenderersFactory(fonts), GrapeCity.SpreadBuilder.EncryptedOpenXmlTools.Export)
 				.Export(document, stream, CancellationToken.None, null, settings);
 			return stream.ToArray();
 		}
@@ -113,6 +112,24 @@ namespace Tests.Part010
 			Assert.Equal(footers, sheet.Texts.Values.Where(t => t.StartsWith("Page ")));
 			Assert.Equal(Enumerable.Range(1, 40).Select(i => "Row " + i), sheet.Texts.Values.Where(t => t.StartsWith("Row ")));
 			Assert.Equal(breaks, sheet.Breaks);
+		}
+
+		[Fact]
+		public void SettingsCrossAsNameValuePairsAsTheProgramSetsThem()
+		{
+			var settings = new ExcelRenderingExtensionSettings { FileFormat = FileFormat.Biff8, SheetMode = SheetMode.AllPages, Pagination = true };
+			settings.PageSettings.PaperSize = ExcelRenderingExtensionPageSettings.PaperSizes.A3;
+			settings.Security.Password = "secret";
+
+			var read = new ExcelRenderingExtensionSettings(settings.GetSettings());
+			Assert.Equal(FileFormat.Biff8, read.FileFormat);
+			Assert.Equal(SheetMode.AllPages, read.SheetMode);
+			Assert.True(read.Pagination);
+			Assert.Equal(ExcelRenderingExtensionPageSettings.PaperSizes.A3, read.PageSettings.PaperSize);
+			Assert.Equal("secret", read.Security.Password);
+			// Names that are not given keep their defaults.
+			Assert.Equal("Sheet", read.SheetName);
+			Assert.False(new ExcelRenderingExtensionSettings(new System.Collections.Specialized.NameValueCollection()).Pagination);
 		}
 
 		[Theory]
