@@ -4,7 +4,7 @@ using System;
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
 [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
 [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-internal class strings {
+internal partial class strings {
     
     private static global::System.Resources.ResourceManager resourceMan;
     
