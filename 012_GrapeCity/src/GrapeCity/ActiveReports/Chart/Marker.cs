@@ -6,6 +6,13 @@ namespace GrapeCity.ActiveReports.Chart
 	public sealed class Marker : Item
 	{
 		private LabelInfo label;
+		private int size = 8;
+
+		public int Size
+		{
+			get { return size; }
+			set { size = value; Changed(); }
+		}
 
 		public LabelInfo Label
 		{

@@ -13,6 +13,11 @@ namespace GrapeCity.ActiveReports.Chart
 		private ChartArea dockArea;
 		private bool visible = true;
 		private Color foreColor = Color.Black;
+		private BackdropItem backdrop = new BackdropItem();
+		private Border border = new Border();
+
+		/// <summary>The name new titles take, followed by a number.</summary>
+		public const string Defaultname = "Title";
 
 		public string Name { get; set; }
 
@@ -44,6 +49,18 @@ namespace GrapeCity.ActiveReports.Chart
 		{
 			get { return foreColor; }
 			set { foreColor = value; Changed(); }
+		}
+
+		public BackdropItem Backdrop
+		{
+			get { return backdrop; }
+			set { backdrop = value; Changed(); }
+		}
+
+		public Border Border
+		{
+			get { return border; }
+			set { border = value; Changed(); }
 		}
 
 		internal override object CreateEngineObject()
