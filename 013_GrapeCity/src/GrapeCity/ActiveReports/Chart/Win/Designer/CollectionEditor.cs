@@ -31,6 +31,7 @@ namespace GrapeCity.ActiveReports.Chart.Win.Designer
 			buttonAdd.Dock = buttonRemove.Dock = DockStyle.Bottom;
 			listBox.Dock = DockStyle.Fill;
 			listBox.IntegralHeight = false;
+			listBox.DisplayMember = "Name";
 			Controls.Add(listBox);
 			Controls.Add(buttonRemove);
 			Controls.Add(buttonAdd);
