@@ -47,7 +47,9 @@ namespace GrapeCity.ActiveReports.Document.Section
 		DrawImage,
 		DrawSvg,
 		InputText,
-		InputCheckBox
+		InputCheckBox,
+		SectionInfoBegin,
+		SectionInfoEnd
 	}
 
 	/// <summary>
@@ -149,6 +151,7 @@ namespace GrapeCity.ActiveReports.Document.Section
 				case CanvasType.InputText:
 				case CanvasType.InputCheckBox:
 					return new InputFieldItem(type);
+				case CanvasType.SectionInfoBegin: return new SectionInfo();
 				default: return new CanvasItem(type);
 			}
 		}
@@ -503,6 +506,34 @@ namespace GrapeCity.ActiveReports.Document.Section
 			Checked = reader.ReadBoolean();
 			Lines = new string[reader.ReadInt32()];
 			for (var i = 0; i < Lines.Length; i++) Lines[i] = ReadString(reader);
+		}
+	}
+
+	/// <summary>
+	/// Marks where the drawing of a section of the report begins: its kind and name.
+	/// </summary>
+	public sealed class SectionInfo : CanvasItem
+	{
+		internal SectionInfo() : base(CanvasType.SectionInfoBegin) { }
+		internal SectionInfo(SectionType sectionType, string name) : this()
+		{
+			SectionType = sectionType;
+			Name = name;
+		}
+
+		public SectionType SectionType { get; private set; }
+		public string Name { get; private set; }
+
+		protected internal override void Write(BinaryWriter writer)
+		{
+			writer.Write((int)SectionType);
+			WriteString(writer, Name);
+		}
+
+		protected internal override void Read(BinaryReader reader)
+		{
+			SectionType = (SectionType)reader.ReadInt32();
+			Name = ReadString(reader);
 		}
 	}
 }

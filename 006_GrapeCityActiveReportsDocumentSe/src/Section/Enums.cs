@@ -11,6 +11,20 @@ namespace GrapeCity.ActiveReports.Document.Section
 	}
 
 	/// <summary>
+	/// Kind of a section of a section report.
+	/// </summary>
+	public enum SectionType
+	{
+		ReportHeader,
+		ReportFooter,
+		PageHeader,
+		PageFooter,
+		GroupHeader,
+		GroupFooter,
+		Detail
+	}
+
+	/// <summary>
 	/// Kind of report control that an area of a page was drawn for.
 	/// </summary>
 	public enum ControlType

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using GrapeCity.ActiveReports.Core.Document;
@@ -10,12 +11,37 @@ namespace GrapeCity.ActiveReports.Document.Section
 	/// <summary>
 	/// Margins of a page, in inches.
 	/// </summary>
-	public sealed class PageMargins
+	public sealed class Margins
 	{
-		public float Left { get; set; }
-		public float Top { get; set; }
-		public float Right { get; set; }
-		public float Bottom { get; set; }
+		private float _left, _top, _right, _bottom;
+
+		public Margins()
+		{
+		}
+
+		public Margins(float left, float top, float right, float bottom)
+		{
+			_left = left;
+			_top = top;
+			_right = right;
+			_bottom = bottom;
+		}
+
+		/// <summary>
+		/// Occurs when a margin is set.
+		/// </summary>
+		public event EventHandler Changed;
+
+		public float Left { get => _left; set => Set(ref _left, value); }
+		public float Top { get => _top; set => Set(ref _top, value); }
+		public float Right { get => _right; set => Set(ref _right, value); }
+		public float Bottom { get => _bottom; set => Set(ref _bottom, value); }
+
+		private void Set(ref float margin, float value)
+		{
+			margin = value;
+			Changed?.Invoke(this, EventArgs.Empty);
+		}
 	}
 
 	/// <summary>
@@ -80,7 +106,7 @@ namespace GrapeCity.ActiveReports.Document.Section
 		/// <summary>
 		/// Gets the margins.
 		/// </summary>
-		public PageMargins Margins { get; } = new PageMargins();
+		public Margins Margins { get; } = new Margins();
 
 		/// <summary>
 		/// Gets the bookmarks of the page.
@@ -96,6 +122,16 @@ namespace GrapeCity.ActiveReports.Document.Section
 		/// Gets or sets the units of the coordinates given to the drawing calls.
 		/// </summary>
 		public Units Units { get; set; }
+
+		/// <summary>
+		/// Marks where the drawing of a section of the report (its kind and name) begins on the page.
+		/// </summary>
+		public void SectionInfoBegin(SectionType type, string name) => Add(new SectionInfo(type, name));
+
+		/// <summary>
+		/// Marks where the drawing of the section begun last ends.
+		/// </summary>
+		public void SectionInfoEnd() => Add(new CanvasItem(CanvasType.SectionInfoEnd));
 
 		/// <summary>
 		/// Adds a bookmark at a vertical position (inches) of the page.
