@@ -624,7 +624,7 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Section
 						return GlobalFonts.Fonts;
 					// The configured fallback fonts are used only with a professional or
 					// evaluation licence; otherwise the fallback list is empty.
-					return new FontsFactory(IsProFeaturePermitted, IsProFeaturePermitted ? fallbackFonts : Enumerable.Empty<string>(), (Func<Font, bool>)null, true);
+					return new FontsFactory(IsProFeaturePermitted, IsProFeaturePermitted ? fallbackFonts : Enumerable.Empty<string>(), (Func<GrapeCity.Documents.Text.Font, bool>)null, true);
 				})
 				: new CustomDocumentFontsFactory(document.FontResolver);
 			var portableDocumentSettings = new Core.Export.Pdf.Section.PdfExport.ExportSettings() {

@@ -1,0 +1,32 @@
+namespace GrapeCity.ActiveReports.Export.Pdf.Section.Signing
+{
+	/// <summary>The format of the signature.</summary>
+	public enum SignatureFormat
+	{
+		adbe_pkcs7_detached
+	}
+
+	/// <summary>The digest algorithm of the signature.</summary>
+	public enum SignatureDigestAlgorithm
+	{
+		SHA1
+	}
+
+	/// <summary>What changes a certified document allows.</summary>
+	public enum CertificationLevel
+	{
+		NotCertified
+	}
+
+	/// <summary>Whether the signature shows on the page.</summary>
+	public enum VisibilityType
+	{
+		Invisible
+	}
+
+	/// <summary>The alignment of the text and image of the signature stamp.</summary>
+	public enum Alignment
+	{
+		Right
+	}
+}
