@@ -1,0 +1,130 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using GrapeCity.ActiveReports.Document;
+using GrapeCity.ActiveReports.Document.Section;
+using GrapeCity.ActiveReports.Export.Pdf.Section;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.IO;
+using Xunit;
+using DrawingFont = GrapeCity.ActiveReports.Document.Drawing.Font;
+
+namespace Tests.Part014
+{
+	public class PdfExportTests
+	{
+		// A document of one page per text, each text at the top of its page, with a bookmark there.
+		private static SectionDocument Document(params string[] texts)
+		{
+			var document = new SectionDocument();
+			foreach (var text in texts)
+			{
+				var page = document.CreatePage();
+				page.Width = 8.5f;
+				page.Height = 11f;
+				page.Font = new DrawingFont("Arial", 14);
+				page.DrawText(new[] { text }, 1, 1, 5, 0.5f);
+				page.DrawLine(1, 1.6f, 6, 1.6f);
+				page.AddBookmark(text, 1);
+				document.Pages.Add(page);
+			}
+			return document;
+		}
+
+		private static string Export(SectionDocument document, Action<PdfExport> settings = null, string pageRange = null)
+		{
+			var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+			using (var export = new PdfExport())
+			{
+				settings?.Invoke(export);
+				export.Export(document, file, pageRange);
+			}
+			return file;
+		}
+
+		// The text of a PDF as poppler's pdftotext reads it; its exit code tells whether it could open the file.
+		private static string PdfToText(string file, out int exitCode, string password = null)
+		{
+			var arguments = (password == null ? "" : "-upw " + password + " ") + "\"" + file + "\" -";
+			using (var process = Process.Start(new ProcessStartInfo("pdftotext", arguments) { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false }))
+			{
+				var text = process.StandardOutput.ReadToEnd();
+				process.WaitForExit();
+				exitCode = process.ExitCode;
+				return text;
+			}
+		}
+
+		[Fact]
+		public void PageTextReadsBackFromTheFile()
+		{
+			var text = PdfToText(Export(Document("Quarterly totals")), out var exitCode);
+			Assert.Equal(0, exitCode);
+			Assert.Contains("Quarterly totals", text);
+		}
+
+		[Fact]
+		public void BookmarksBecomeOutlinesUnlessTurnedOff()
+		{
+			var document = Document("First", "Second");
+			using (var pdf = PdfReader.Open(Export(document), PdfDocumentOpenMode.Import))
+			{
+				Assert.Equal(new[] { "First", "Second" }, new[] { pdf.Outlines[0].Title, pdf.Outlines[1].Title });
+			}
+			using (var pdf = PdfReader.Open(Export(document, e => e.ExportBookmarks = false), PdfDocumentOpenMode.Import))
+				Assert.Equal(0, pdf.Outlines.Count);
+		}
+
+		[Fact]
+		public void UserPasswordIsNeededToOpenAnEncryptedFile()
+		{
+			var file = Export(Document("Salaries"), e =>
+			{
+				e.Security.Encrypt = true;
+				e.Security.UserPassword = "secret";
+			});
+			PdfToText(file, out var exitCode);
+			Assert.NotEqual(0, exitCode);
+			Assert.Contains("Salaries", PdfToText(file, out exitCode, "secret"));
+			Assert.Equal(0, exitCode);
+		}
+
+		[Fact]
+		public void WatermarkTextIsOnThePage()
+		{
+			var text = PdfToText(Export(Document("Body"), e => e.Watermark.Text = "CONFIDENTIAL"), out _);
+			Assert.Contains("CONFIDENTIAL", text);
+		}
+
+		[Fact]
+		public void PageRangeKeepsOnlyTheChosenPagesAndTheirBookmarks()
+		{
+			var file = Export(Document("One", "Two", "Three"), null, "2-3");
+			using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
+			{
+				Assert.Equal(2, pdf.PageCount);
+				Assert.Equal(new[] { "Two", "Three" }, new[] { pdf.Outlines[0].Title, pdf.Outlines[1].Title });
+			}
+			var text = PdfToText(file, out _);
+			Assert.DoesNotContain("One", text);
+			Assert.Contains("Two", text);
+		}
+
+		[Fact]
+		public void DocumentOptionsBecomeTheDocumentInfo()
+		{
+			var file = Export(Document("Body"), e =>
+			{
+				e.Options.Title = "Annual report";
+				e.Options.Author = "Finance";
+				e.Options.Subject = "Totals";
+			});
+			using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
+			{
+				Assert.Equal("Annual report", pdf.Info.Title);
+				Assert.Equal("Finance", pdf.Info.Author);
+				Assert.Equal("Totals", pdf.Info.Subject);
+			}
+		}
+	}
+}
