@@ -56,6 +56,16 @@ namespace Tests.Part014
 		}
 
 		[Fact]
+		public void WithoutAKeyTheExportRunsUnderTheTrialLicenceOnly()
+		{
+			using (var export = new PdfExport())
+			{
+				Assert.True(export.IsTrialLicense);
+				Assert.False(export.IsProFeaturePermitted);
+			}
+		}
+
+		[Fact]
 		public void PageTextReadsBackFromTheFile()
 		{
 			var text = PdfToText(Export(Document("Quarterly totals")), out var exitCode);
