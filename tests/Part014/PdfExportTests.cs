@@ -136,5 +136,23 @@ namespace Tests.Part014
 				Assert.Equal("Totals", pdf.Info.Subject);
 			}
 		}
+	
+		[Fact]
+		public void PrintPresetsBecomeViewerPreferences()
+		{
+			var file = Export(Document("Body"), e =>
+			{
+				e.PrintPresets.DuplexMode = GrapeCity.ActiveReports.Export.Pdf.Enums.DuplexMode.DuplexFlipLongEdge;
+				e.PrintPresets.NumberOfCopies = GrapeCity.ActiveReports.Export.Pdf.Enums.NumberOfCopies.Three;
+				e.PrintPresets.PrintPageRange = "1-2,4";
+			});
+			using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
+			{
+				var preferences = pdf.Internals.Catalog.Elements.GetDictionary("/ViewerPreferences").Elements;
+				Assert.Equal("/DuplexFlipLongEdge", preferences.GetName("/Duplex"));
+				Assert.Equal(3, preferences.GetInteger("/NumCopies"));
+				Assert.Equal(4, preferences.GetArray("/PrintPageRange").Elements.Count);
+			}
+		}
 	}
 }

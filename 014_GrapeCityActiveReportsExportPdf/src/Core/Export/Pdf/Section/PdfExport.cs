@@ -48,6 +48,7 @@ namespace GrapeCity.ActiveReports.Core.Export.Pdf.Section
 			var document = new PdfDocument();
 			document.Version = ToVersionNumber(settings.Version);
 			WriteInfo(document, settings.Options);
+			WritePrintPresets(document, settings.PrintPresets, settings.PrintOnOpen);
 			var pdfPages = new List<PdfPage>();
 			foreach (var page in pages)
 			{
@@ -102,6 +103,40 @@ namespace GrapeCity.ActiveReports.Core.Export.Pdf.Section
 			preferences.FitWindow = options.FitWindow;
 			preferences.CenterWindow = options.CenterWindow;
 			preferences.DisplayDocTitle = options.DisplayTitle;
+		}
+
+		/// <summary>
+		/// The print dialog presets of the viewer preferences, and the print action run when the document opens.
+		/// </summary>
+		private static void WritePrintPresets(PdfDocument document, PrintPresets presets, bool printOnOpen)
+		{
+			var preferences = document.ViewerPreferences.Elements;
+			if (presets.DuplexMode != Enums.DuplexMode.Simplex)
+				preferences.SetName("/Duplex", "/" + presets.DuplexMode);
+			if (presets.PageScaling == Enums.PageScaling.None)
+				preferences.SetName("/PrintScaling", "/None");
+			if (presets.NumberOfCopies > Enums.NumberOfCopies.Default)
+				preferences.SetInteger("/NumCopies", (int)presets.NumberOfCopies);
+			if (presets.PaperSourceByPageSize)
+				preferences.SetBoolean("/PickTrayByPDFSize", true);
+			if (!string.IsNullOrEmpty(presets.PrintPageRange))
+			{
+				var ranges = new PdfArray(document);
+				foreach (var part in presets.PrintPageRange.Split(','))
+				{
+					var bounds = part.Split('-');
+					ranges.Elements.Add(new PdfInteger(int.Parse(bounds[0].Trim()) - 1));
+					ranges.Elements.Add(new PdfInteger(int.Parse(bounds[bounds.Length - 1].Trim()) - 1));
+				}
+				preferences["/PrintPageRange"] = ranges;
+			}
+			if (printOnOpen)
+			{
+				var action = new PdfDictionary(document);
+				action.Elements.SetName("/S", "/JavaScript");
+				action.Elements.SetString("/JS", "this.print({bUI: false});");
+				document.Internals.Catalog.Elements["/OpenAction"] = action;
+			}
 		}
 
 		private static void AddOutlines(PdfOutlineCollection outlines, BookmarksCollection bookmarks, Dictionary<int, int> positions, List<PdfPage> pages)
