@@ -1,0 +1,143 @@
+using System;
+using System.IO;
+using System.Xml;
+
+namespace GrapeCity.ActiveReports.Data
+{
+	/// <summary>
+	/// An XML document as the data of a section report: each node the recordset pattern (an XPath) selects is a record,
+	/// and a field is an XPath relative to the record ("Name", "@id", "Customer/City").
+	/// </summary>
+	public class XMLDataSource
+	{
+		private const string XPathPrefix = "xpath:";
+
+		private XmlNodeList _nodeList;
+
+		/// <summary>
+		/// Gets or sets the path or URL of the XML document.
+		/// </summary>
+		public string FileURL { get; set; }
+
+		/// <summary>
+		/// Gets or sets the XPath that selects the records.
+		/// </summary>
+		public string RecordsetPattern { get; set; }
+
+		/// <summary>
+		/// The recordset pattern with the report's parameters put in; used instead of <see cref="RecordsetPattern"/> when set.
+		/// </summary>
+		internal string ProcessedRecordsetPattern { get; set; }
+
+		/// <summary>
+		/// Opens the document named by <see cref="FileURL"/>; without it the document is read from the path or URL itself.
+		/// </summary>
+		internal Func<string, Stream> ResourceLocator { get; set; }
+
+		/// <summary>
+		/// Gets or sets the records. Read first, the document is loaded and the pattern applied; set, the records are
+		/// given (the rows of a subreport) and reading starts over.
+		/// </summary>
+		public XmlNodeList NodeList
+		{
+			get
+			{
+				if (_nodeList == null)
+					_nodeList = Load();
+				return _nodeList;
+			}
+			set
+			{
+				_nodeList = value;
+				CurrentPosition = 0;
+			}
+		}
+
+		/// <summary>
+		/// Gets the index of the current record.
+		/// </summary>
+		public int CurrentPosition { get; private set; }
+
+		/// <summary>
+		/// Gets whether the position is past the last record.
+		/// </summary>
+		public bool EOF => CurrentPosition >= NodeList.Count;
+
+		public void MoveFirst() => CurrentPosition = 0;
+
+		public void MoveNext() => CurrentPosition++;
+
+		/// <summary>
+		/// Starts reading over from the first record.
+		/// </summary>
+		internal void Reset() => CurrentPosition = 0;
+
+		/// <summary>
+		/// Readies the records for a reader: the current record is the first one.
+		/// </summary>
+		internal void InitializeValues() => CurrentPosition = 0;
+
+		/// <summary>
+		/// Gets whether the XPath selects anything in the current record.
+		/// </summary>
+		public bool FieldExists(string name)
+		{
+			var node = CurrentNode;
+			return node != null && node.SelectSingleNode(Path(name)) != null;
+		}
+
+		/// <summary>
+		/// The value of a field of the current record: the nodes it selects when they are several or have child elements
+		/// (the records of a subreport), else the text of the node.
+		/// </summary>
+		/// <param name="name">An XPath relative to the record.</param>
+		/// <param name="throwException">Whether a field that selects nothing throws rather than giving null.</param>
+		public object Field(string name, bool throwException)
+		{
+			var node = CurrentNode;
+			var nodes = node?.SelectNodes(Path(name));
+			if (nodes == null || nodes.Count == 0)
+			{
+				if (throwException)
+					throw new ArgumentException("The field " + name + " is not found.", nameof(name));
+				return null;
+			}
+			if (nodes.Count > 1)
+				return nodes;
+			foreach (XmlNode selected in nodes)
+			{
+				foreach (XmlNode child in selected.ChildNodes)
+				{
+					if (child.NodeType == XmlNodeType.Element)
+						return nodes;
+				}
+			}
+			return nodes[0] is XmlAttribute attribute ? attribute.Value : nodes[0].InnerText;
+		}
+
+		private XmlNode CurrentNode => EOF ? null : NodeList[CurrentPosition];
+
+		private static string Path(string name) =>
+			name.StartsWith(XPathPrefix, StringComparison.OrdinalIgnoreCase) ? name.Substring(XPathPrefix.Length) : name;
+
+		private XmlNodeList Load()
+		{
+			var document = new XmlDocument();
+			if (!string.IsNullOrEmpty(FileURL))
+			{
+				var stream = ResourceLocator?.Invoke(FileURL);
+				if (stream != null)
+				{
+					using (stream)
+						document.Load(stream);
+				}
+				else
+				{
+					document.Load(FileURL);
+				}
+			}
+			var pattern = ProcessedRecordsetPattern ?? RecordsetPattern;
+			return document.SelectNodes(string.IsNullOrEmpty(pattern) ? "/*" : pattern);
+		}
+	}
+}
