@@ -10,7 +10,7 @@ namespace Tests.Part016
 	public class XmlDataSourceTests
 	{
 		private const string Orders =
-			"<Orders><Order id='1'><Customer>Ann</Customer><Total>2.50</Total><Items><Item>a</Item><Item>b</Item></Items></Order>" +
+			"<Orders><Order id='1'><Customer>Ann</Customer><Total DataType='System.Decimal'>2.50</Total><Items><Item>a</Item><Item>b</Item></Items></Order>" +
 			"<Order id='2'><Customer>Bob</Customer><Total>4</Total></Order></Orders>";
 
 		[Fact]
@@ -28,6 +28,7 @@ namespace Tests.Part016
 					Assert.Equal("Ann", reader["Customer"]);
 					Assert.Equal(2.5m, reader.GetDecimal(1));
 					Assert.Equal("1", reader["@id"]);
+					Assert.Equal(2.5m, source.Field("Total", false, false));
 					Assert.Equal(2, ((XmlNodeList)source.Field("Items/Item", true)).Count);
 					Assert.True(reader.Read());
 					Assert.Equal("Bob", reader.GetString(0));

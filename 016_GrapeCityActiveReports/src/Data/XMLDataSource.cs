@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Xml;
 
 namespace GrapeCity.ActiveReports.Data
@@ -11,6 +13,7 @@ namespace GrapeCity.ActiveReports.Data
 	public class XMLDataSource
 	{
 		private const string XPathPrefix = "xpath:";
+		private const string DataTypeAttribute = "DataType";
 
 		private XmlNodeList _nodeList;
 
@@ -94,6 +97,16 @@ namespace GrapeCity.ActiveReports.Data
 		/// <param name="throwException">Whether a field that selects nothing throws rather than giving null.</param>
 		public object Field(string name, bool throwException)
 		{
+			return Field(name, throwException, true);
+		}
+
+		/// <summary>
+		/// The value of a field of the current record, as <see cref="Field(string, bool)"/> gives it; for a control that
+		/// formats its value (<paramref name="isOutputFormatNull"/> false) the text of an element with a DataType attribute
+		/// is converted to that type, so that the format applies.
+		/// </summary>
+		public object Field(string name, bool throwException, bool isOutputFormatNull)
+		{
 			var node = CurrentNode;
 			var nodes = node?.SelectNodes(Path(name));
 			if (nodes == null || nodes.Count == 0)
@@ -102,17 +115,13 @@ namespace GrapeCity.ActiveReports.Data
 					throw new ArgumentException("The field " + name + " is not found.", nameof(name));
 				return null;
 			}
-			if (nodes.Count > 1)
+			if (nodes.Count > 1 || nodes[0].ChildNodes.Cast<XmlNode>().Any(child => child.NodeType == XmlNodeType.Element))
 				return nodes;
-			foreach (XmlNode selected in nodes)
-			{
-				foreach (XmlNode child in selected.ChildNodes)
-				{
-					if (child.NodeType == XmlNodeType.Element)
-						return nodes;
-				}
-			}
-			return nodes[0] is XmlAttribute attribute ? attribute.Value : nodes[0].InnerText;
+			if (nodes[0] is XmlAttribute attribute)
+				return attribute.Value;
+			var dataType = isOutputFormatNull ? null : (nodes[0] as XmlElement)?.GetAttribute(DataTypeAttribute);
+			var type = string.IsNullOrEmpty(dataType) ? null : Type.GetType(dataType, false, true);
+			return type == null ? nodes[0].InnerText : Convert.ChangeType(nodes[0].InnerText, type, CultureInfo.InvariantCulture);
 		}
 
 		private XmlNode CurrentNode => EOF ? null : NodeList[CurrentPosition];
