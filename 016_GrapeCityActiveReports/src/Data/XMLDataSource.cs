@@ -10,7 +10,7 @@ namespace GrapeCity.ActiveReports.Data
 	/// An XML document as the data of a section report: each node the recordset pattern (an XPath) selects is a record,
 	/// and a field is an XPath relative to the record ("Name", "@id", "Customer/City").
 	/// </summary>
-	public class XMLDataSource
+	public class XMLDataSource : PageDataSource
 	{
 		private const string XPathPrefix = "xpath:";
 		private const string DataTypeAttribute = "DataType";
