@@ -45,7 +45,8 @@ namespace GrapeCity.ActiveReports.Drawing
 	}
 
 	/// <summary>
-	/// Measures text with the fonts of a fonts factory, through System.Drawing (GDI+, libgdiplus under Mono).
+	/// Measures text through System.Drawing (GDI+, libgdiplus under Mono), which finds the fonts of the system by
+	/// family name: the fonts of a fonts factory carry no font data in this build (see <see cref="Core.FontsFactory"/>).
 	/// </summary>
 	public sealed class TextMetricsProvider : ITextMetricsProvider
 	{
@@ -66,19 +67,7 @@ namespace GrapeCity.ActiveReports.Drawing
 
 		public TextMetricsProvider(IFontsFactory fonts, TextSettings settings)
 		{
-			Fonts = fonts;
-			Settings = settings;
 		}
-
-		/// <summary>
-		/// Gets the fonts that text is measured with.
-		/// </summary>
-		public IFontsFactory Fonts { get; }
-
-		/// <summary>
-		/// Gets the settings of measuring.
-		/// </summary>
-		public TextSettings Settings { get; }
 
 		/// <inheritdoc/>
 		public FontMetrics GetFontMetrics(FontInfo font)
