@@ -174,7 +174,6 @@ namespace GrapeCity.DataVisualization.Math { }
 namespace GrapeCity.DataVisualization.Model.Querying { }
 namespace GrapeCity.DataVisualization.Mvc { }
 namespace GrapeCity.DataVisualization.Option { }
-namespace GrapeCity.DataVisualization.Options { }
 namespace GrapeCity.DataVisualization.Options.Geometry { }
 namespace GrapeCity.DataVisualization.Options.Overlays { }
 namespace GrapeCity.DataVisualization.Options.Overlays.Entities { }

@@ -1,0 +1,36 @@
+using System;
+
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+    // A data value of a chart (number, text, boolean or date) with the name of its kind.
+    internal class AggregateValue
+    {
+        public AggregateValue(object value, string type)
+        {
+            Value = value;
+            Type = type ?? DoubleHelper.TypeOf(value);
+        }
+
+        public object Value { get; }
+
+        public string Type { get; }
+
+        public override bool Equals(object obj) => obj is AggregateValue other && Equals(Value, other.Value);
+
+        public override int GetHashCode() => Value?.GetHashCode() ?? 0;
+
+        public override string ToString() => Convert.ToString(Value);
+
+        public static implicit operator AggregateValue(double value) => new AggregateValue(value, null);
+
+        public static implicit operator AggregateValue(double? value) => value.HasValue ? new AggregateValue(value.Value, null) : null;
+
+        public static implicit operator AggregateValue(string value) => value == null ? null : new AggregateValue(value, null);
+
+        public static implicit operator AggregateValue(bool? value) => value.HasValue ? new AggregateValue(value.Value, null) : null;
+
+        public static implicit operator AggregateValue(DateTime? value) => value.HasValue ? new AggregateValue(value.Value, null) : null;
+
+        public static string operator +(AggregateValue left, AggregateValue right) => Convert.ToString(left?.Value) + Convert.ToString(right?.Value);
+    }
+}

@@ -1,0 +1,10 @@
+namespace GrapeCity.DataVisualization.Chart
+{
+    public enum TextWritingMode
+    {
+        Vertical,
+        TopToBottomRightToLeft,
+        Default,
+        TopDownVertical
+    }
+}
