@@ -1,6 +1,11 @@
+using System.Text.Json;
+using GrapeCity.DataVisualization.Chart;
+using GrapeCity.DataVisualization.Options;
+
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface FieldOption
     {
+        string fieldAs { get; }
     }
 }

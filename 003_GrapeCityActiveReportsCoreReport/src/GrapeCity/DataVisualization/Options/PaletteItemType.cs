@@ -1,0 +1,9 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum PaletteItemType
+    {
+        Color,
+        DataPoints,
+        Index
+    }
+}
