@@ -63,14 +63,14 @@ namespace GrapeCity.ActiveReports.Document
 		public CompatibilityModes CompatibilityMode { get; set; }
 
 		/// <summary>
-		/// Gets or sets the service that lays text out for the pages of the document.
+		/// Gets or sets the service that lays text out for the pages of the document (GDI+ unless set).
 		/// </summary>
-		public ITextLayoutService TextLayoutService { get; set; }
+		public ITextLayoutService TextLayoutService { get; set; } = Core.Document.Drawing.Gdi.GdiTextLayoutService.Instance;
 
 		/// <summary>
-		/// Gets or sets the service that converts the images of the document.
+		/// Gets or sets the service that converts the images of the document (GDI+ unless set).
 		/// </summary>
-		public IImageConverterService ImageConverterService { get; set; }
+		public IImageConverterService ImageConverterService { get; set; } = Core.Document.Drawing.Gdi.GdiImageConverterService.Instance;
 
 		/// <summary>
 		/// Gets or sets whether changes of the printer are not passed on to the document.

@@ -17,6 +17,48 @@ namespace GrapeCity.ActiveReports.Core.Document
 	}
 
 	/// <summary>
+	/// Gives the height of a line of text in a font.
+	/// </summary>
+	public interface ITextLineHeightService
+	{
+		/// <summary>
+		/// Gets the height (inches) of a line of text in the font.
+		/// </summary>
+		float GetLineHeight(Font font);
+	}
+
+	/// <summary>
+	/// Space kept free inside the bounds of text, in inches.
+	/// </summary>
+	public struct TextPadding
+	{
+		public TextPadding(float left, float top, float right, float bottom)
+		{
+			Left = left;
+			Top = top;
+			Right = right;
+			Bottom = bottom;
+		}
+
+		public float Left { get; }
+		public float Top { get; }
+		public float Right { get; }
+		public float Bottom { get; }
+
+		/// <summary>
+		/// Gives the padding in points, the unit that GDI text is laid out in.
+		/// </summary>
+		public TextPadding ToGdiPadding() => new TextPadding(Left * 72, Top * 72, Right * 72, Bottom * 72);
+	}
+
+	/// <summary>
+	/// How justified text spreads its lines. Callers only pass the value through, so none is named here.
+	/// </summary>
+	public enum TextJustify
+	{
+	}
+
+	/// <summary>
 	/// Settings of a text layout.
 	/// </summary>
 	public sealed class TextLayoutParams
@@ -26,6 +68,8 @@ namespace GrapeCity.ActiveReports.Core.Document
 		public WrapMode WrapMode { get; set; }
 		public bool MultiLine { get; set; }
 		public bool EnableKinsoku { get; set; }
+		public TextPadding Padding { get; set; }
+		public TextJustify TextJustify { get; set; }
 		public bool IsVertical { get; set; }
 		public bool IsRtl { get; set; }
 		public float CharacterSpacing { get; set; }
