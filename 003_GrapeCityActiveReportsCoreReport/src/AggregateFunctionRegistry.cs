@@ -5,7 +5,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal class AggregateFunctionRegistry
     {
-        private Dictionary2<Aggregate, IValueAggregator> functions;
+        private IValueStore<Aggregate, IValueAggregator> functions;
 
         public IValueAggregator _getAggregateFunction(Aggregate aggregate)
         {
@@ -17,14 +17,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return GetFunctions()._keys;
         }
 
-        private Dictionary2<Aggregate, IValueAggregator> GetFunctions()
+        private IValueStore<Aggregate, IValueAggregator> GetFunctions()
         {
-            var result = default(Dictionary2<Aggregate, IValueAggregator>);
+            var result = default(IValueStore<Aggregate, IValueAggregator>);
             lock (syncRoot)
             {
                 if (functions == null)
                 {
-                    var map = new Dictionary2<Aggregate, IValueAggregator>();
+                    var map = new IValueStore<Aggregate, IValueAggregator>();
                     map._set((Aggregate)ChartDataLoader.GetIntValue(3), SumAggregate._defaultAggregate);
                     map._set((Aggregate)ChartDataLoader.GetIntValue(0), FirstNonEmptyAggregate._defaultAggregate);
                     map._set((Aggregate)ChartDataLoader.GetIntValue(25), PopulationStandardDeviationAggregate._defaultAggregate);

@@ -36,9 +36,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     			}
     		}
     	} // aggregate
-    	private ISortOptions2 hju; /// <summary>Gets or sets ordering of data points when it is accessed by name expression</summary>
+    	private ISortOrder hju; /// <summary>Gets or sets ordering of data points when it is accessed by name expression</summary>
     	[ValueConverter(typeof(OrderConverter), new object[] {true})]
-    	public ISortOptions2 sort
+    	public ISortOrder sort
     	{
     		get 
     		{

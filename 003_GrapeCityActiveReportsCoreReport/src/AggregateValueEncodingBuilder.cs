@@ -14,7 +14,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
             if (option != null) {
                 if (option.type == "__4~~3~4!3_2_~___2!!____1____!!2!!!__..111_2_3!21__1__3_1_!!~_!_22~12.._3___3_.3!!3_!!3!3~2.__2_~2_!_3~2!!3_1") {
                     IDetailSortField fieldOption = option as IDetailSortField;
-                    List<ISortOptions2> sorts = fieldOption.sort;
+                    List<ISortOrder> sorts = fieldOption.sort;
                     List<string> fields = TemplateStringHelper._split(fieldOption.field, "|");
                     List<string> labels = fieldOption.label != null ? StringExtensions.split(fieldOption.label, "|") : new List<string>();
 
@@ -36,7 +36,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
                     Aggregate? aggregate = fieldOption.aggregate.HasValue ? fieldOption.aggregate : _defaultAggregate;
                     ISortDefinition sortDefinition = null;
                     if (sorts != null && sorts.Count > 0) {
-                        sortDefinition = SortDefinitionBuilder._sortDefinitionBuilder._buildSortDefinition(ArrayExtensions.Get<ISortOptions2>(sorts, 0), plotDefinition._dataSchema, dataFieldDefinition._dataField._name, aggregate);
+                        sortDefinition = SortDefinitionBuilder._sortDefinitionBuilder._buildSortDefinition(ArrayExtensions.Get<ISortOrder>(sorts, 0), plotDefinition._dataSchema, dataFieldDefinition._dataField._name, aggregate);
                     }
                     return new AggregateEncodingDefinition(plotDefinition, dataFieldDefinition, sortDefinition, fieldOption.excludeNulls, aggregate);
                 }

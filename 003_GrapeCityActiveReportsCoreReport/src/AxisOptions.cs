@@ -62,7 +62,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			this._groupGridStyle = new StyleOption(); 
 			this._useActualMax = default; 
 			this._useActualMin = default; 
-			this._rules = new List<AxisRule>(); 
+			this._rules = new List<OverlayRule>(); 
 			this._unitLabel = new DataLabel2(); 
 			this._plugins = new List<IPluginConfig>(); 
 			this._axisPadding = 0; 
@@ -183,13 +183,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <summary>Get or set 'max'</summary>
         [ValueConverter(typeof(ValueOptionConverter), false)]
 		[Validator(typeof(MinMaxValueValidator), true)]
-        public ValueOption max
+        public Dimension max
         {
             get {
 				return this._max; 
 			}
             set { 
-				value = new MinMaxValueValidator(true, true).validate(value, "charts.chart.axes<Axis>.max<ValueOption>", this); 
+				value = new MinMaxValueValidator(true, true).validate(value, "charts.chart.axes<Axis>.max<Dimension>", this); 
 				if (Object.ReferenceEquals(this._max, value))
 					return; 
 				this._max = value; }
@@ -197,13 +197,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <summary>Get or set 'min'</summary>
         [ValueConverter(typeof(ValueOptionConverter), false)]
 		[Validator(typeof(MinMaxValueValidator), true, false)]
-        public ValueOption min
+        public Dimension min
         {
             get {
 				return this._min; 
 			}
             set { 
-				value = new MinMaxValueValidator(true, false).validate(value, "charts.chart.axes<Axis>.min<ValueOption>", this); 
+				value = new MinMaxValueValidator(true, false).validate(value, "charts.chart.axes<Axis>.min<Dimension>", this); 
 				if (Object.ReferenceEquals(this._min, value))
 					return; 
 				this._min = value; }
@@ -260,7 +260,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         /// <summary>Get or set 'style'</summary>
         [ValueConverter(typeof(ObjectConverter), true, "_StyleOption", false, false, GrapeCity.DataVisualization.Chart.ErrorCode.StyleRequired)]
-        public IStyleOption style
+        public BackgroundStyle style
         {
             get {
 				return this._style; 
@@ -423,7 +423,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         /// <summary>Get or set 'majorTickStyle'</summary>
         [ValueConverter(typeof(ObjectConverter), true, "_StyleOption", false, false, GrapeCity.DataVisualization.Chart.ErrorCode.StyleRequired)]
-        public IStyleOption majorTickStyle
+        public BackgroundStyle majorTickStyle
         {
             get {
 				return this._majorTickStyle; 
@@ -437,7 +437,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         /// <summary>Get or set 'minorTickStyle'</summary>
         [ValueConverter(typeof(ObjectConverter), true, "_StyleOption", false, false, GrapeCity.DataVisualization.Chart.ErrorCode.StyleRequired)]
-        public IStyleOption minorTickStyle
+        public BackgroundStyle minorTickStyle
         {
             get {
 				return this._minorTickStyle; 
@@ -477,7 +477,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         /// <summary>Get or set 'majorGridStyle'</summary>
         [ValueConverter(typeof(ObjectConverter), true, "_StyleOption", false, false, GrapeCity.DataVisualization.Chart.ErrorCode.StyleRequired)]
-        public IStyleOption majorGridStyle
+        public BackgroundStyle majorGridStyle
         {
             get {
 				return this._majorGridStyle; 
@@ -491,7 +491,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         /// <summary>Get or set 'minorGridStyle'</summary>
         [ValueConverter(typeof(ObjectConverter), true, "_StyleOption", false, false, GrapeCity.DataVisualization.Chart.ErrorCode.StyleRequired)]
-        public IStyleOption minorGridStyle
+        public BackgroundStyle minorGridStyle
         {
             get {
 				return this._minorGridStyle; 
@@ -505,7 +505,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         /// <summary>Get or set 'lineStyle'</summary>
         [ValueConverter(typeof(ObjectConverter), true, "_StyleOption", false, false, GrapeCity.DataVisualization.Chart.ErrorCode.StyleRequired)]
-        public IStyleOption lineStyle
+        public BackgroundStyle lineStyle
         {
             get {
 				return this._lineStyle; 
@@ -588,7 +588,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <summary>Get or set 'width'</summary>
         [ValueConverter(typeof(ValueOptionTypedJsonConverter), false, 0, 1, true, false)]
 		[Validator(typeof(RangeValueValidator), false, 0, 1)]
-        public ValueOption width
+        public Dimension width
         {
             get {
 				return this._width; 
@@ -602,7 +602,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <summary>Get or set 'height'</summary>
         [ValueConverter(typeof(ValueOptionTypedJsonConverter), false, 0, 1, true, false)]
 		[Validator(typeof(RangeValueValidator), false, 0, 1)]
-        public ValueOption height
+        public Dimension height
         {
             get {
 				return this._height; 
@@ -616,7 +616,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <summary>Get or set 'maxWidth'</summary>
         [ValueConverter(typeof(ValueOptionTypedJsonConverter), false, 0, 1, true, false)]
 		[Validator(typeof(RangeValueValidator), false, 0, 1)]
-        public ValueOption maxWidth
+        public Dimension maxWidth
         {
             get {
 				return this._maxWidth; 
@@ -630,7 +630,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <summary>Get or set 'maxHeight'</summary>
         [ValueConverter(typeof(ValueOptionTypedJsonConverter), false, 0, 1, true, false)]
 		[Validator(typeof(RangeValueValidator), false, 0, 1)]
-        public ValueOption maxHeight
+        public Dimension maxHeight
         {
             get {
 				return this._maxHeight; 
@@ -683,7 +683,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         /// <summary>Get or set 'groupGridStyle'</summary>
         [ValueConverter(typeof(ObjectConverter), true, "_StyleOption", false, false, GrapeCity.DataVisualization.Chart.ErrorCode.StyleRequired)]
-        public IStyleOption groupGridStyle
+        public BackgroundStyle groupGridStyle
         {
             get {
 				return this._groupGridStyle; 
@@ -723,7 +723,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         /// <summary>Get or set 'rules'</summary>
         [ValueConverter(typeof(ItemListJsonConverter), false, "_RuleOption")]
-        public List<AxisRule> rules
+        public List<OverlayRule> rules
         {
             get {
 				return this._rules; 
@@ -733,7 +733,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					return; 
 				this._rules = value; 
 				if (value == default)
-					this._rules = new List<AxisRule>();
+					this._rules = new List<OverlayRule>();
 			}
         }
         /// <summary>Get or set 'unitLabel'</summary>
@@ -815,13 +815,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private GrapeCity.DataVisualization.Options.AxisPosition? _position;
         private GrapeCity.DataVisualization.Options.OverlappingLabels? _overlappingLabels;
         private GrapeCity.DataVisualization.Options.AxisPosition? _labels;
-        private ValueOption _max;
-        private ValueOption _min;
+        private Dimension _max;
+        private Dimension _min;
         private IFormat _format;
         private IScaleOption _scale;
         private bool? _percentage;
         private bool? _axisLine;
-        private IStyleOption _style;
+        private BackgroundStyle _style;
         private TextStyle _textStyle;
         private TextStyle _hoverStyle;
         private ILabelStyleOption _labelStyle;
@@ -833,29 +833,29 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private GrapeCity.DataVisualization.Options.TickMark? _minorTicks;
         private double? _majorTickSize;
         private double? _minorTickSize;
-        private IStyleOption _majorTickStyle;
-        private IStyleOption _minorTickStyle;
+        private BackgroundStyle _majorTickStyle;
+        private BackgroundStyle _minorTickStyle;
         private bool _majorGrid;
         private bool _minorGrid;
-        private IStyleOption _majorGridStyle;
-        private IStyleOption _minorGridStyle;
-        private IStyleOption _lineStyle;
+        private BackgroundStyle _majorGridStyle;
+        private BackgroundStyle _minorGridStyle;
+        private BackgroundStyle _lineStyle;
         private double? _origin;
         private bool? _reversed;
         private List<double?> _labelAngle;
         private double? _logBase;
         private GrapeCity.DataVisualization.Options.HAlign? _labelAlignment;
-        private ValueOption _width;
-        private ValueOption _height;
-        private ValueOption _maxHeight;
-        private ValueOption _maxWidth;
+        private Dimension _width;
+        private Dimension _height;
+        private Dimension _maxHeight;
+        private Dimension _maxWidth;
         private double? _viewSize;
         private bool? _scrollbarVisible;
         private GrapeCity.DataVisualization.Options.TickMark _groupGrid;
-        private IStyleOption _groupGridStyle;
+        private BackgroundStyle _groupGridStyle;
         private bool? _useActualMax;
         private bool? _useActualMin;
-        private List<AxisRule> _rules;
+        private List<OverlayRule> _rules;
         private ILabelOption _unitLabel;
         private List<IPluginConfig> _plugins;
         private double _axisPadding;

@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private System.Nullable<double> cachedBarBottom;
         private System.Nullable<double> cachedBarTop;
         private System.Nullable<double> cachedBarOverlap;
-        private Dictionary2<double, Dictionary2<double, List<double?>>> stackedValues;
+        private IValueStore<double, IValueStore<double, List<double?>>> stackedValues;
         private IRenderer3 barPointViewRender;
         private IDonutShapeBuilder pointSpacePolicy;
         public BarChartView(TPlotArea plotArea, ICartesianPlotDefinition definition, ICartesianPlotDataModel dataModel) : base(plotArea, definition, dataModel)
@@ -190,11 +190,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             return (double)this.cachedBarOverlap.Value;
         }
-        public void _resetClusterGroups(Dictionary2<string, Dictionary2<string, double>> clusterGroups)
+        public void _resetClusterGroups(IValueStore<string, IValueStore<string, double>> clusterGroups)
         {
             this._analysisClusterGroups(clusterGroups);
         }
-        public void _analysisClusterGroups(Dictionary2<string, Dictionary2<string, double>> clusterGroups)
+        public void _analysisClusterGroups(IValueStore<string, IValueStore<string, double>> clusterGroups)
         {
             var plugins = this.ojw._plotConfigOption.plugins;
             var pluginCollection = this.ojw._pluginCollection;
@@ -226,10 +226,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         continue;
                     }
                     string clusterName = this.GetClusterName(seriesModel);
-                    Dictionary2<string, double> clusterIndexes = null;
+                    IValueStore<string, double> clusterIndexes = null;
                     if (!clusterGroups._has(clusterName))
                     {
-                        clusterIndexes = new Dictionary2<string, double>();
+                        clusterIndexes = new IValueStore<string, double>();
                         clusterGroups._set(clusterName, clusterIndexes);
                     }
                     else
@@ -579,7 +579,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if ((stackedValues == null))
             {
-                stackedValues = new Dictionary2<double, Dictionary2<double, List<double?>>>();
+                stackedValues = new IValueStore<double, IValueStore<double, List<double?>>>();
                 this._traverseCartesianGroupView<IEventState>(CollectStackedValues, null);
             }
             var barIndex = ((object)pointView._getCartesianSeriesView() as IBarClusterView)._getBarIndexInCluster();
@@ -612,7 +612,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 var valuesByIndex = stackedValues._get(barIndex);
                 if ((valuesByIndex == null))
                 {
-                    valuesByIndex = new Dictionary2<double, List<double?>>();
+                    valuesByIndex = new IValueStore<double, List<double?>>();
                     stackedValues._set(barIndex, valuesByIndex);
                 }
                 foreach (var pointView in seriesView._getCartesianPointViews())

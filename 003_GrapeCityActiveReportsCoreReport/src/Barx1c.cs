@@ -143,7 +143,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         private static List<List<ICartesianPointView>> GroupPointsByXIndex(ICartesianPlotView plotView) {
             List<double?> xIndices=new List<double?>();
-            Dictionary2<double?,List<ICartesianPointView>> pointsByIndex=new Dictionary2<double?,List<ICartesianPointView>>();
+            IValueStore<double?,List<ICartesianPointView>> pointsByIndex=new IValueStore<double?,List<ICartesianPointView>>();
             foreach(ICartesianPointView point in plotView._getCartesianPointViews()) {
                 double? xIndex=point._getXValueIndex();
                 List<ICartesianPointView> group=pointsByIndex._get(xIndex);

@@ -255,7 +255,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     private T0 target;
 
-    protected readonly Dictionary2<string, IExpression> builderCache;
+    protected readonly IValueStore<string, IExpression> builderCache;
     private OverlayRule optionValue;
 
     public ElementBinderBase(OverlayRule option, List<IPluginConfig> expSet, PluginCollection context)
@@ -264,7 +264,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
       pluginContext = context;
 
-      builderCache = new Dictionary2<string, IExpression>();
+      builderCache = new IValueStore<string, IExpression>();
 
       expressionSet = expSet;
 
@@ -391,9 +391,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     private readonly ICalculationEngine calculationEngine;
 
-    private readonly Dictionary2<string, IExpression> builderCache;
+    private readonly IValueStore<string, IExpression> builderCache;
 
-    private readonly Dictionary2<string, IValueAccessor<object>> bindingCache;
+    private readonly IValueStore<string, IValueAccessor<object>> bindingCache;
 
     private T0 target;
 
@@ -401,9 +401,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
       ruleAction = action;
 
-      bindingCache = new Dictionary2<string, IValueAccessor<object>>();
+      bindingCache = new IValueStore<string, IValueAccessor<object>>();
 
-      builderCache = new Dictionary2<string, IExpression>();
+      builderCache = new IValueStore<string, IExpression>();
 
       calculationEngine = CalculationEngineRegistry._defaultBuildInCalculationEngineBuilders()._calculationEngine("bg=2", this, expSet, context);
     }

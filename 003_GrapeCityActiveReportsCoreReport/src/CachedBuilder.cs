@@ -2,7 +2,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 	internal class CachedBuilder : ExpressionEvaluator
 	{
-		public CachedBuilder(string name, Dictionary2<string, IEvaluableExpression> dictionary)
+		public CachedBuilder(string name, IValueStore<string, IEvaluableExpression> dictionary)
 			: base(name, dictionary)
 		{
 		}

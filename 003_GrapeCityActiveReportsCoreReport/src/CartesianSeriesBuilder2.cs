@@ -82,19 +82,19 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       {
         IDimension x = group._x();
         IDimension y = group._y();
-        Dictionary2<DataValue2, ICartesianSeriesDataModel> seriesByDetail = new Dictionary2<DataValue2, ICartesianSeriesDataModel>();
+        IValueStore<DataValue2, ICartesianSeriesDataModel> seriesByDetail = new IValueStore<DataValue2, ICartesianSeriesDataModel>();
         foreach (ICartesianSeriesDataModel series in group._seriesList())
         {
           if (series._detailValue() != null)
             seriesByDetail._set(series._detailValue()._key(), series);
         }
-        Dictionary2<DataValue2, IDimensionValue> xValues = new Dictionary2<DataValue2, IDimensionValue>();
+        IValueStore<DataValue2, IDimensionValue> xValues = new IValueStore<DataValue2, IDimensionValue>();
         if (x._getDefinition()._getDefaultScaleType() == ScaleType.Category)
         {
           foreach (IDimensionValue dimensionValue in x._dimensionValues())
             xValues._set(dimensionValue.rawValue, dimensionValue);
         }
-        Dictionary2<DataValue2, IDimensionValue> yValues = new Dictionary2<DataValue2, IDimensionValue>();
+        IValueStore<DataValue2, IDimensionValue> yValues = new IValueStore<DataValue2, IDimensionValue>();
         if (y._getDefinition()._getDefaultScaleType() == ScaleType.Category)
         {
           foreach (IDimensionValue dimensionValue in y._dimensionValues())

@@ -4,7 +4,7 @@ using GrapeCity.DataVisualization.Chart;
 using GrapeCity.DataVisualization.Options;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal abstract class CartesianSeriesView2<TGroupView, TPointView> : CartesianReportItemViewBase<TGroupView, TPointView, ICartesianSeriesDataModel>, ICartesianSeriesView, ISeriesPointView, IView, IInterfaceQuery, IHoverable, ISelectable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding, IAxesSeries, ISeriesModel where TGroupView : ICartesianGroupView where TPointView : ICartesianPointView
+	internal abstract class CartesianSeriesView2<TGroupView, TPointView> : SeriesViewBase<TGroupView, TPointView, ICartesianSeriesDataModel>, ICartesianSeriesView, ISeriesPointView, IView, IInterfaceQuery, IHoverable, ISelectable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding, IAxesSeries, ISeriesModel where TGroupView : ICartesianGroupView where TPointView : ICartesianPointView
 	{
 		private String idname;
 		protected abstract TPointView CreatePointView(ICartesianSeriesView seriesView, ICartesianPointDataModel pointModel);

@@ -7,7 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 	#region plot-view
 
-	class DonutPointView : HierarchyPointViewBase<ISunburstPlotView, IPointView>, IPointView, IHierarchyPointView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, IArcView, IDrawable
+	class DonutPointView : HierarchicalPointAbstraction<ISunburstPlotView, IPointView>, IPointView, IHierarchyPointView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, IArcView, IDrawable
 	{
 		private IPoint __center;
 		private double __radius;

@@ -143,17 +143,17 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     }
     internal class CornerRadii : OptionBase, ICornerSet, IChartOption
     {
-        private ValueOption _topLeft;
+        private Dimension _topLeft;
 
-        private ValueOption _topRight;
+        private Dimension _topRight;
 
-        private ValueOption _bottomRight;
+        private Dimension _bottomRight;
 
-        private ValueOption _bottomLeft;
+        private Dimension _bottomLeft;
         
 [ValueConverter(typeof(ValueOptionTypedJsonConverter), new object[] { false, 0, null, true, false })]
 [Validator(typeof(RangeValueValidator), new object[] { false, 0, null })]
-        public ValueOption topLeft
+        public Dimension topLeft
         {
             get
             {
@@ -176,7 +176,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 [ValueConverter(typeof(ValueOptionTypedJsonConverter), new object[] { false, 0, null, true, false })]
 [Validator(typeof(RangeValueValidator), new object[] { false, 0, null })]
-        public ValueOption topRight
+        public Dimension topRight
         {
             get
             {
@@ -199,7 +199,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 [ValueConverter(typeof(ValueOptionTypedJsonConverter), new object[] { false, 0, null, true, false })]
 [Validator(typeof(RangeValueValidator), new object[] { false, 0, null })]
-        public ValueOption bottomRight
+        public Dimension bottomRight
         {
             get
             {
@@ -222,7 +222,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 [ValueConverter(typeof(ValueOptionTypedJsonConverter), new object[] { false, 0, null, true, false })]
 [Validator(typeof(RangeValueValidator), new object[] { false, 0, null })]
-        public ValueOption bottomLeft
+        public Dimension bottomLeft
         {
             get
             {
@@ -257,7 +257,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
         }
     }
-    internal class ShapeStyleOptions : StyleOption, IBackgroundStyle, IStyleOption, IChartOption
+    internal class ShapeStyleOptions : StyleOption, IBackgroundStyle, BackgroundStyle, IChartOption
     {
         private IColorOption _backgroundColor;
 

@@ -70,7 +70,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     public int _currentZLevel { get { return mCurrentZLevel; } set { mCurrentZLevel = value; } } int mCurrentZLevel;
     public List<int> _zLevels { get { return mZLevels; } set { mZLevels = value; } } List<int> mZLevels;
     public IStyle2 _interactionStyle { get { return mInteractionStyle; } set { mInteractionStyle = value; } } IStyle2 mInteractionStyle;
-    public BorderThickness _strokeWidth { get { return mStrokeWidth; } set { mStrokeWidth = value; } } BorderThickness mStrokeWidth;
+    public IMargins _strokeWidth { get { return mStrokeWidth; } set { mStrokeWidth = value; } } IMargins mStrokeWidth;
     public bool _isLowerSame { get { return mIsLowerSame; } set { mIsLowerSame = value; } } bool mIsLowerSame;
     public void _pushContext(IInterfaceQuery context) {
       ArrayExtensions.Push(mContexts, new[] { context });

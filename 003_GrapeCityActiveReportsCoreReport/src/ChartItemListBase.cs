@@ -16,9 +16,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
         }
 
-        private Dictionary2<AggregateValue, System.Collections.Generic.List<IChartPointView>> dataPointKeysMapField;
+        private IValueStore<AggregateValue, System.Collections.Generic.List<IChartPointView>> dataPointKeysMapField;
 
-        public Dictionary2<AggregateValue, System.Collections.Generic.List<IChartPointView>> _dataPointKeysMap
+        public IValueStore<AggregateValue, System.Collections.Generic.List<IChartPointView>> _dataPointKeysMap
         {
             get
             {
@@ -34,7 +34,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             : base(linkedGroupAxis, masterGroupAxis)
         {
             this.__items = new System.Collections.Generic.List<TItem>();
-            this._dataPointKeysMap = new Dictionary2<AggregateValue, System.Collections.Generic.List<IChartPointView>>();
+            this._dataPointKeysMap = new IValueStore<AggregateValue, System.Collections.Generic.List<IChartPointView>>();
         }
 
         public System.Collections.Generic.List<LegendItemBase> _items()

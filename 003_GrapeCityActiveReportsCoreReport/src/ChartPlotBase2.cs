@@ -40,7 +40,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 		protected virtual void AccumulateDisplayValues(List<ICartesianSeriesView> seriesViews, string categoryName, string groupName) {
 		}
 		protected virtual void AccumulateSeriesValues(List<ICartesianSeriesView> seriesViews, string categoryName, string groupName) {
-			var totals = new Dictionary2<double?, double?>();
+			var totals = new IValueStore<double?, double?>();
 			foreach(ICartesianSeriesView seriesView in seriesViews) {
 				foreach(ICartesianPointView pointView in seriesView._filterPointViews()) {
 					double? index = pointView._getXValueIndex();
@@ -70,7 +70,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 			}
 		}
 		protected virtual void ComputeStackedValues(List<ICartesianSeriesView> seriesViews, string categoryName, string groupName) {
-			var totals = new Dictionary2<double?, double?>();
+			var totals = new IValueStore<double?, double?>();
 			foreach(ICartesianSeriesView seriesView in seriesViews) {
 				foreach(ICartesianPointView pointView in seriesView._filterPointViews()) {
 					double? index = pointView._getXValueIndex();

@@ -259,7 +259,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// points among the commands so that shapes with different commands can be blended point by
         /// point.
         /// </summary>
-        public static IPointSeries _createPtsFromPath(IPath path, int interpolability, Dictionary2<PathCommandType, double> interpolabilities)
+        public static IPointSeries _createPtsFromPath(IPath path, int interpolability, IValueStore<PathCommandType, double> interpolabilities)
         {
             var xs = new List<double>();
             var ys = new List<double>();
@@ -371,7 +371,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// Turns per-command weights into per-command point counts that together aim at
         /// totalPoints.
         /// </summary>
-        private static List<double> _getLerpSizes(List<IPathCommand> commands, int totalPoints, Dictionary2<PathCommandType, double> interpolabilities)
+        private static List<double> _getLerpSizes(List<IPathCommand> commands, int totalPoints, IValueStore<PathCommandType, double> interpolabilities)
         {
             var interpolibilities = _getInterpolabilityBetweenEachCommand(commands, interpolabilities);
             var result = Interpolation._getAppropriateLerpSizes(totalPoints, interpolibilities);
@@ -383,7 +383,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// Curves and arcs use the straight distance between their end points, not their true
         /// length. For example, a line from (0,0) to (3,4) with factor 2 weighs 50.
         /// </summary>
-        private static List<double> _getInterpolabilityBetweenEachCommand(List<IPathCommand> commands, Dictionary2<PathCommandType, double> interpolabilities)
+        private static List<double> _getInterpolabilityBetweenEachCommand(List<IPathCommand> commands, IValueStore<PathCommandType, double> interpolabilities)
         {
             var result = new List<double>();
             int n = commands.Count;

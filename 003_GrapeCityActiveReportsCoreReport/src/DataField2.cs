@@ -12,7 +12,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     private string _label = null;
     private GrapeCity.DataVisualization.Options.Aggregate? _aggregate = null;
     private bool _excludeNulls = false;
-    private List<ISortOptions2> _sort = null;
+    private List<ISortOrder> _sort = null;
 
 
     public override string type{get{return TextResources.DecodeText("",60334);}}
@@ -41,7 +41,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       set{if(!(_excludeNulls==value)){_excludeNulls=value;}}}
 
     [ValueConverter(typeof(OrderListConverter),new object[]{true})]
-    public List<ISortOptions2> sort {
+    public List<ISortOrder> sort {
       get{return _sort;}
 			set {
 				if(!(_sort==value))_sort=value;}}
@@ -51,7 +51,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			_aggregate=null;
     _label=null;
     _excludeNulls=false;
-    _sort=new List<ISortOptions2>();
+    _sort=new List<ISortOrder>();
       if(json.HasValue)OptionHelper.LoadOptions<DataField2>(this,json,strict);
 		}
   }

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface DataLabelOptions2
+    internal interface DataLabelOptions2 : ILabelBase
     {
     }
 }

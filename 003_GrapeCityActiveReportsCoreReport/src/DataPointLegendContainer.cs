@@ -12,10 +12,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public DataPointLegendContainer(T0 legendDefinition)
             : base(legendDefinition)
         {
-            _dataPointKeysMap = new Dictionary2<AggregateValue, List<IChartPointView>>();
+            _dataPointKeysMap = new IValueStore<AggregateValue, List<IChartPointView>>();
         }
 
-        public Dictionary2<AggregateValue, List<IChartPointView>> _dataPointKeysMap { get; private set; }
+        public IValueStore<AggregateValue, List<IChartPointView>> _dataPointKeysMap { get; private set; }
 
         public IColorIterator _getColorIterator(IPlotView2 plotView)
         {

@@ -6,7 +6,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         public AggregateValue _aggregate(List<object> items, IValueAccessor<AggregateValue> accessor)
         {
-            var keyCounts = new Dictionary2<AggregateValue, int?>();
+            var keyCounts = new IValueStore<AggregateValue, int?>();
             return (AggregateValue) AggregateHelper._reduce<double?>(items, accessor,
                 (count, value) =>
                 {

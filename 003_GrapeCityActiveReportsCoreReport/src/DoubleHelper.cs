@@ -8,12 +8,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public const double NaN = double.NaN;
         public const double Infinity = double.PositiveInfinity;
 
-        public static bool IsNaN(double value)
+        public static bool isNaN(double value)
         {
             return double.IsNaN(value);
         }
 
-        public static bool IsNaN(double? value)
+        public static bool isNaN(double? value)
         {
             if (!value.HasValue)
             {
@@ -22,7 +22,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return double.IsNaN(value.Value);
         }
 
-        public static bool IsNaN(AggregateValue value)
+        public static bool isNaN(AggregateValue value)
         {
             if (ReferenceEquals(value, null))
             {
@@ -35,7 +35,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return double.IsNaN((double)value);
         }
 
-        public static bool IsNaN(object value)
+        public static bool isNaN(object value)
         {
             if (value == null)
             {
@@ -44,7 +44,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             AggregateValue aggregate = value as AggregateValue;
             if (!ReferenceEquals(aggregate, null))
             {
-                return IsNaN(aggregate);
+                return isNaN(aggregate);
             }
             if (value is double)
             {

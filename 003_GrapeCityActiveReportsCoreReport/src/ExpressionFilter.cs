@@ -6,8 +6,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         readonly ICalculationEngine _disposeReleaser;
         readonly List<string> _identityExpressions;
-        readonly Dictionary2<string, IExpression> _identityExpressionCache;
-        readonly Dictionary2<string, IValueAccessor<object>> _expressionCache;
+        readonly IValueStore<string, IExpression> _identityExpressionCache;
+        readonly IValueStore<string, IValueAccessor<object>> _expressionCache;
         IChartPointView _dataItem;
 
         public ExpressionFilter(string identityExpression, PluginCollection options = null)
@@ -15,8 +15,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var plugins = new List<IPluginConfig>();
             _disposeReleaser = CalculationEngineRegistry._defaultBuildInCalculationEngineBuilders()._calculationEngine("BuildIn", this, plugins, options);
             _identityExpressions = _idExpressionParse(identityExpression);
-            _expressionCache = new Dictionary2<string, IValueAccessor<object>>();
-            _identityExpressionCache = new Dictionary2<string, IExpression>();
+            _expressionCache = new IValueStore<string, IValueAccessor<object>>();
+            _identityExpressionCache = new IValueStore<string, IExpression>();
         }
 
         protected IChartPointView GetCurrentContext()

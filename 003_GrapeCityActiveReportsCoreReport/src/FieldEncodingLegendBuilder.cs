@@ -5,7 +5,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal class FieldEncodingLegendBuilder : LegendBuilderBase3
     {        
         private ILegendDefinition BuildDefinition(IPlotDefinition2 plotDefinition, LegendType legendType, String field,
-		  String label, ISortOptions2 sort, Aggregate? aggregate)
+		  String label, ISortOrder sort, Aggregate? aggregate)
         {
             var sortDefinition = SortDefinitionBuilder._sortDefinitionBuilder._buildSortDefinition(sort, plotDefinition._dataSchema,
 			field, null);

@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
             if (option != null) {
                 if (option.type == "___~_2~!_22_112!!3!!!!~_!2_322_!91111!!22!~3_2!__2!_!!1_11_3_2!!2!~!11_1~2____~!1_____~____!11!_~_112_!!_3~_!_!!1!") {
                     IDetailSortField fieldOption = option as IDetailSortField;
-                    List<ISortOptions2> sorts = fieldOption.sort;
+                    List<ISortOrder> sorts = fieldOption.sort;
                     List<string> fields = TemplateStringHelper._split(fieldOption.field, "|");
                     List<string> labels = fieldOption.label != null ? StringExtensions.split(fieldOption.label, "|") : new List<string>();
 
@@ -32,7 +32,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
                     }
                     ISortDefinition xSortDefinition = null;
                     if (sorts != null && sorts.Count > 0) {
-                        xSortDefinition = SortDefinitionBuilder._sortDefinitionBuilder._buildSortDefinition(ArrayExtensions.Get<ISortOptions2>(sorts, 0), plotDefinition._dataSchema, xDataFieldDefinition._dataField._name, null);
+                        xSortDefinition = SortDefinitionBuilder._sortDefinitionBuilder._buildSortDefinition(ArrayExtensions.Get<ISortOrder>(sorts, 0), plotDefinition._dataSchema, xDataFieldDefinition._dataField._name, null);
                     }
                     XFieldEncoding xFieldEncoding = new XFieldEncoding(plotDefinition, xDataFieldDefinition, xSortDefinition, fieldOption.excludeNulls);
                     IDataFieldDefinition dataFieldDefinition = FieldDefinitionBuilder._dataFieldDefinitionBuilder._buildDataFieldDefinition(ArrayExtensions.Get<string>(fields, 1), plotDefinition._dataSchema, labels.Count > 1 ? ArrayExtensions.Get<string>(labels, 1) : null);
@@ -41,7 +41,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
                     }
                     ISortDefinition sortDefinition = null;
                     if (sorts != null && sorts.Count > 1) {
-                        sortDefinition = SortDefinitionBuilder._sortDefinitionBuilder._buildSortDefinition(ArrayExtensions.Get<ISortOptions2>(sorts, 1), plotDefinition._dataSchema, dataFieldDefinition._dataField._name, null);
+                        sortDefinition = SortDefinitionBuilder._sortDefinitionBuilder._buildSortDefinition(ArrayExtensions.Get<ISortOrder>(sorts, 1), plotDefinition._dataSchema, dataFieldDefinition._dataField._name, null);
                     }
                     return new FieldValueEncoding(plotDefinition, xFieldEncoding, dataFieldDefinition, sortDefinition, fieldOption.excludeNulls);
                 }

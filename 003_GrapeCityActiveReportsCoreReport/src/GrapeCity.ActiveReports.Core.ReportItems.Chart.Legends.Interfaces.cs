@@ -360,7 +360,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	{
 		List<IShape> shapes { get; }
 	}
-	internal interface ITextShape : TooltipContent
+	internal interface ITextShape : global::TooltipContent
 	{
 		IStyle2 style { get; }
 		string Text { get; }

@@ -108,7 +108,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    class SortOptions : DataField, ISortOptions2, IFieldLabel, IChartOption
+    class SortOptions : DataField, ISortOrder, IFieldLabel, IChartOption
     {
         private OrderType _order;
         [ValueConverter(typeof(NullableIntJsonConverter), true, typeof(OrderType), OrderType.None)]

@@ -17,7 +17,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var maxWidth = bounds.width;
             foreach (var t in targets)
             {
-                maxWidth = MathHelper.Max(t.rect.width + t.margin.left + t.margin.right, maxWidth);
+                maxWidth = MathHelper.max(t.rect.width + t.margin.left + t.margin.right, maxWidth);
             }
             foreach (var t in targets)
             {
@@ -54,7 +54,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var maxHeight = bounds.height;
             foreach (var t in targets)
             {
-                maxHeight = MathHelper.Max(t.rect.height + t.margin.top + t.margin.bottom, maxHeight);
+                maxHeight = MathHelper.max(t.rect.height + t.margin.top + t.margin.bottom, maxHeight);
             }
             foreach (var t in targets)
             {

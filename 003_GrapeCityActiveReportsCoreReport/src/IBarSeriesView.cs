@@ -51,14 +51,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// Clears the cluster groups using the mapping, which is keyed by two strings and holds
 		/// numbers.
 		/// </summary>
-		void _resetClusterGroups(Dictionary2<string,
-			Dictionary2<string, double>> clusterMapping);
+		void _resetClusterGroups(IValueStore<string,
+			IValueStore<string, double>> clusterMapping);
 
 		/// <summary>
 		/// Fills the cluster groups into the same two-level mapping.
 		/// </summary>
-		void _analysisClusterGroups(Dictionary2<string,
-			Dictionary2<string, double>> clusterMapping);
+		void _analysisClusterGroups(IValueStore<string,
+			IValueStore<string, double>> clusterMapping);
 
 		/// <summary>
 		/// Returns the stacked values for a point; entries can be null.

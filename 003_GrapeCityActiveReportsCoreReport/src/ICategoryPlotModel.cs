@@ -35,6 +35,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// <summary>
 		/// Aggregate values keyed by string.
 		/// </summary>
-		Dictionary2<string, AggregateValue> _aggregateValues { get; }
+		IValueStore<string, AggregateValue> _aggregateValues { get; }
 	}
 }

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface IOverlayView
+    internal interface IOverlayView : IOverlayViewBase, IView
     {
     }
 }

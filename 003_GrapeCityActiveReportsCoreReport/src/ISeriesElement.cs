@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ISeriesElement
+    internal interface ISeriesElement : IInterfaceQuery
     {
     }
 }

@@ -416,11 +416,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
     #region PatternOption
 
     #region PatternStyleOption
-    internal class FillStrokeValidator : ValidatorBase<IStyleOption> {
+    internal class FillStrokeValidator : ValidatorBase<BackgroundStyle> {
 
         public FillStrokeValidator(bool a = true) : base(a) { }
 
-        public override IStyleOption validate(IStyleOption a, string b, object c) {
+        public override BackgroundStyle validate(BackgroundStyle a, string b, object c) {
 
             if (a is null) {
                 return null;

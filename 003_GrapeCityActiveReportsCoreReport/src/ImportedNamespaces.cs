@@ -59,6 +59,7 @@ namespace GrapeCity.DataVisualization.Chart.Axes { }
 namespace GrapeCity.DataVisualization.Chart.Axis { }
 namespace GrapeCity.DataVisualization.Chart.Base { }
 namespace GrapeCity.DataVisualization.Chart.CSharp { }
+namespace GrapeCity.DataVisualization.Chart.Canvas.SerDeRules { }
 namespace GrapeCity.DataVisualization.Chart.Canvas.VisualClips { }
 namespace GrapeCity.DataVisualization.Chart.CanvasTable { }
 namespace GrapeCity.DataVisualization.Chart.Cartesian.Axis.Views.CategoryAxis { }
@@ -74,6 +75,8 @@ namespace GrapeCity.DataVisualization.Chart.CartesianChart { }
 namespace GrapeCity.DataVisualization.Chart.Common.Model { }
 namespace GrapeCity.DataVisualization.Chart.Common.Views.HtmlDependentViews { }
 namespace GrapeCity.DataVisualization.Chart.CommonModel { }
+namespace GrapeCity.DataVisualization.Chart.CommonModel.SerDeRules { }
+namespace GrapeCity.DataVisualization.Chart.CommonOption { }
 namespace GrapeCity.DataVisualization.Chart.CommonView.Layout { }
 namespace GrapeCity.DataVisualization.Chart.Component.Visual { }
 namespace GrapeCity.DataVisualization.Chart.Components { }
@@ -86,6 +89,7 @@ namespace GrapeCity.DataVisualization.Chart.Components.Layout { }
 namespace GrapeCity.DataVisualization.Chart.Components.Models { }
 namespace GrapeCity.DataVisualization.Chart.Components.Names { }
 namespace GrapeCity.DataVisualization.Chart.Components.Palette { }
+namespace GrapeCity.DataVisualization.Chart.Components.Services { }
 namespace GrapeCity.DataVisualization.Chart.Components.States { }
 namespace GrapeCity.DataVisualization.Chart.Components.Style { }
 namespace GrapeCity.DataVisualization.Chart.Components.Ui { }
@@ -107,6 +111,9 @@ namespace GrapeCity.DataVisualization.Chart.Drawing { }
 namespace GrapeCity.DataVisualization.Chart.Droplet.Component { }
 namespace GrapeCity.DataVisualization.Chart.Enums { }
 namespace GrapeCity.DataVisualization.Chart.Format.Serializers { }
+namespace GrapeCity.DataVisualization.Chart.FxRule.Expression { }
+namespace GrapeCity.DataVisualization.Chart.FxRule.SerDeRules { }
+namespace GrapeCity.DataVisualization.Chart.FxRule.Transform { }
 namespace GrapeCity.DataVisualization.Chart.Geometries { }
 namespace GrapeCity.DataVisualization.Chart.Globalization { }
 namespace GrapeCity.DataVisualization.Chart.I { }
@@ -174,10 +181,12 @@ namespace GrapeCity.DataVisualization.Math { }
 namespace GrapeCity.DataVisualization.Model.Querying { }
 namespace GrapeCity.DataVisualization.Mvc { }
 namespace GrapeCity.DataVisualization.Option { }
+namespace GrapeCity.DataVisualization.Option.Drunk2 { }
 namespace GrapeCity.DataVisualization.Options.Geometry { }
 namespace GrapeCity.DataVisualization.Options.Overlays { }
 namespace GrapeCity.DataVisualization.Options.Overlays.Entities { }
 namespace GrapeCity.DataVisualization.Physical { }
+namespace GrapeCity.DataVisualization.Physical.PhysicalOption { }
 namespace GrapeCity.DataVisualization.Queries { }
 namespace GrapeCity.DataVisualization.Render { }
 namespace GrapeCity.DataVisualization.Resources { }
@@ -200,6 +209,7 @@ namespace GrapeCity.DataVisualization.TypeDescriptor { }
 namespace GrapeCity.DataVisualization.TypeScript { }
 namespace GrapeCity.DataVisualization.Typography { }
 namespace GrapeCity.DataVisualization.Util { }
+namespace GrapeCity.DataVisualization.Utilities { }
 namespace GrapeCity.DataVisualization.VisualElements { }
 namespace GrapeCity.DvEcmaScript.Internal { }
 namespace GrapeCity.ExtensionMethod { }

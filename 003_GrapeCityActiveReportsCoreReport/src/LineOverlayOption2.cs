@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface LineOverlayOption2
+    internal interface LineOverlayOption2 : global::LineOverlayOption
     {
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal static class MathHelper
+    internal static partial class MathHelper
     {
         private static readonly Random generator;
         public static readonly double E;
@@ -28,12 +28,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             SQRT2 = ChartDataLoader.GetDoubleValue(14);
         }
 
-        public static double Abs(int value)
+        public static double abs(int value)
         {
             return Math.Abs(value);
         }
 
-        public static double Abs(double? value)
+        public static double abs(double? value)
         {
             if (!value.HasValue)
             {
@@ -42,12 +42,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return Math.Abs(value.Value);
         }
 
-        public static double Acos(int value)
+        public static double acos(int value)
         {
             return Math.Acos(value);
         }
 
-        public static double Acos(double? value)
+        public static double acos(double? value)
         {
             if (!value.HasValue)
             {
@@ -145,7 +145,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return Math.Atan2(y.Value, x.Value);
         }
 
-        public static double Ceil(double? value)
+        public static double ceil(double? value)
         {
             if (!value.HasValue)
             {
@@ -154,22 +154,22 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return Math.Ceiling(value.Value);
         }
 
-        public static int Ceil(int value)
+        public static int ceil(int value)
         {
             return value;
         }
 
-        public static double Cos(int value)
+        public static double cos(int value)
         {
             return Math.Cos(value);
         }
 
-        public static double Cos(double value)
+        public static double cos(double value)
         {
             return Math.Cos(value);
         }
 
-        public static double Cos(double? value)
+        public static double cos(double? value)
         {
             if (!value.HasValue)
             {
@@ -210,7 +210,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return value;
         }
 
-        public static double Log(double? value)
+        public static double log(double? value)
         {
             if (!value.HasValue)
             {
@@ -228,7 +228,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return Math.Log10(value.Value);
         }
 
-        public static double Max(params double?[] values)
+        public static double max(params double?[] values)
         {
             double result = ChartDataLoader.GetDoubleValue(5);
             for (int index = ChartDataLoader.GetIntValue(0); index < values.Length; index += ChartDataLoader.GetIntValue(1))
@@ -244,7 +244,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return result;
         }
 
-        public static double Max(params double[] values)
+        public static double max(params double[] values)
         {
             double result = ChartDataLoader.GetDoubleValue(5);
             for (int index = ChartDataLoader.GetIntValue(0); index < values.Length; index += ChartDataLoader.GetIntValue(1))
@@ -259,7 +259,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return result;
         }
 
-        public static double Max(List<double> values)
+        public static double max(List<double> values)
         {
             double result = ChartDataLoader.GetDoubleValue(5);
             foreach (double number in values)
@@ -285,7 +285,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return Math.Max(firstPair, secondPair);
         }
 
-        public static double Min(params double?[] values)
+        public static double min(params double?[] values)
         {
             double result = ChartDataLoader.GetDoubleValue(6);
             for (int index = ChartDataLoader.GetIntValue(0); index < values.Length; index += ChartDataLoader.GetIntValue(1))
@@ -301,7 +301,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return result;
         }
 
-        public static double Min(params double[] values)
+        public static double min(params double[] values)
         {
             double result = ChartDataLoader.GetDoubleValue(6);
             for (int index = ChartDataLoader.GetIntValue(0); index < values.Length; index += ChartDataLoader.GetIntValue(1))
@@ -316,7 +316,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return result;
         }
 
-        public static double Min(List<double> values)
+        public static double min(List<double> values)
         {
             double result = ChartDataLoader.GetDoubleValue(6);
             foreach (double number in values)
@@ -347,7 +347,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return Math.Min(firstPair, secondPair);
         }
 
-        public static double Pow(double? value, double? exponent)
+        public static double pow(double? value, double? exponent)
         {
             if (!value.HasValue)
             {
@@ -383,7 +383,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return Math.Sign(value.Value);
         }
 
-        public static double Sin(double? value)
+        public static double sin(double? value)
         {
             if (!value.HasValue)
             {
@@ -401,12 +401,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return Math.Sinh(value.Value);
         }
 
-        public static double Sqrt(int value)
+        public static double sqrt(int value)
         {
             return Math.Sqrt(value);
         }
 
-        public static double Sqrt(double? value)
+        public static double sqrt(double? value)
         {
             if (!value.HasValue)
             {
@@ -415,7 +415,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return Math.Sqrt(value.Value);
         }
 
-        public static double Tan(double? value)
+        public static double tan(double? value)
         {
             if (!value.HasValue)
             {

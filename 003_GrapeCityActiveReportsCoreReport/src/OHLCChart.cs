@@ -90,7 +90,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             tmp.SetEntry(TextResources.DecodeText("", 58965), (AggregateValue)this._getOpen());
             tmp.SetEntry(TextResources.DecodeText("", 63318), (AggregateValue)this._getClose());
         }
-        public OhlcPoint(ICartesianPlotDataModel a, ICartesianGroupDataModel b, ISlice c, IDimensionValue d, List<IDimensionValue> e, IPointKeyProvider f, IFormatter g, Dictionary2<string, AggregateValue> h)
+        public OhlcPoint(ICartesianPlotDataModel a, ICartesianGroupDataModel b, ISlice c, IDimensionValue d, List<IDimensionValue> e, IPointKeyProvider f, IFormatter g, IValueStore<string, AggregateValue> h)
             : base(a, b, c, d, e, f, h) {
             this.m_formatter = g;
         }
@@ -138,21 +138,21 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 IDimension category = seriesChartDataSource._x();
                 IDimension valueDimension = seriesChartDataSource._y();
 
-                Dictionary2<AggregateValue, ICartesianSeriesDataModel> dictionary3 = new Dictionary2<AggregateValue, ICartesianSeriesDataModel>();
+                IValueStore<AggregateValue, ICartesianSeriesDataModel> dictionary3 = new IValueStore<AggregateValue, ICartesianSeriesDataModel>();
                 foreach (ICartesianSeriesDataModel series in seriesChartDataSource._seriesList()) {
                     if (series._detailValue() != null) {
                         dictionary3._set(series._detailValue()._key(), series);
                     }
                 }
 
-                Dictionary2<AggregateValue, IDimensionValue> dictionary4 = new Dictionary2<AggregateValue, IDimensionValue>();
+                IValueStore<AggregateValue, IDimensionValue> dictionary4 = new IValueStore<AggregateValue, IDimensionValue>();
                 if (category._getDefinition()._getDefaultScaleType() == 0) {
                     foreach (IDimensionValue group in category._dimensionValues()) {
                         dictionary4._set(group.rawValue, group);
                     }
                 }
 
-                Dictionary2<AggregateValue, IDimensionValue> dictionary2 = new Dictionary2<AggregateValue, IDimensionValue>();
+                IValueStore<AggregateValue, IDimensionValue> dictionary2 = new IValueStore<AggregateValue, IDimensionValue>();
                 if (valueDimension._getDefinition()._getDefaultScaleType() == 0) {
                     foreach (IDimensionValue group in valueDimension._dimensionValues()) {
                         dictionary2._set(group.rawValue, group);

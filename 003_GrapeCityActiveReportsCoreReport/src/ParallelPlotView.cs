@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal class ParallelPlotView<TPlotArea> : ParallelPlotViewCore<TPlotArea, IParallelSeriesView, IPlotDataModel, IParallelPlotDataModel>, IParallelPlotOwner, IAxisLayout, IParallelPlotView, IPlotViewBase, IView, IInterfaceQuery, IIdentifiable, IElementView, IChartBinding where TPlotArea : IPlotAreaView
+	internal class ParallelPlotView<TPlotArea> : ParallelPlotViewBase<TPlotArea, IParallelSeriesView, IPlotDataModel, IParallelPlotDataModel>, IParallelPlotOwner, IAxisLayout, IParallelPlotView, IPlotViewBase, IView, IInterfaceQuery, IIdentifiable, IElementView, IChartBinding where TPlotArea : IPlotAreaView
 	{
 		public ParallelPlotView(TPlotArea plotArea, IPlotDataModel plotData, IParallelPlotDataModel parallelData)
 			: base(plotArea, plotData, parallelData)

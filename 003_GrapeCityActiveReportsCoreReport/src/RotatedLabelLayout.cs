@@ -10,7 +10,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public override ISize _calculateMaxLabelSize(IAxisView axis,List<TickLabelView> labels,ILabelLayoutPolicy policy,IRenderSurface renderer,ISize available){
             if(HasMultiFieldCategory(axis))return base._calculateMaxLabelSize(axis,labels,policy,renderer,available);
             if(rowCount==0)return new RegionSize(0,0);
-            var rows=new Dictionary2<int,List<TickLabelView>>();
+            var rows=new IValueStore<int,List<TickLabelView>>();
             for(int row=0;row<rowCount;row++){
                 var rowLabels=new List<TickLabelView>();
                 rows._set(row,rowLabels);
@@ -33,7 +33,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if(HasMultiFieldCategory(axis))return base._measure(axis,labels,policy,renderer,available);
             if(rowCount==0)return new RegionSize(0,0);
             renderer.beginTransform();
-            var rows=new Dictionary2<int,List<TickLabelView>>();
+            var rows=new IValueStore<int,List<TickLabelView>>();
             ChartOptionConverter._applyTextStyleOption(renderer,axis._getDefinition()._option.labelStyle);
             for(var row=0;row<rowCount;row++){
                 var rowLabels=new List<TickLabelView>();
@@ -71,7 +71,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             renderer.beginTransform();
             ChartOptionConverter._applyTextStyleOption(renderer,axis._getDefinition()._option.textStyle);
             ChartOptionConverter._applyTextStyleOption(renderer,axis._getDefinition()._option.labelStyle);
-            var rows=new Dictionary2<int,List<TickLabelView>>();
+            var rows=new IValueStore<int,List<TickLabelView>>();
             for(var row=0;row<rowCount;row++){
                 var rowLabels=new List<TickLabelView>();
                 rows._set(row,rowLabels);

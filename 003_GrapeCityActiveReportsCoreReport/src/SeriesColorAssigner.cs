@@ -4,12 +4,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal class SeriesColorAssigner
     {
-        private readonly Dictionary2<string, IColor> colorCache;
+        private readonly IValueStore<string, IColor> colorCache;
         private readonly IColorIterator colorIterator;
 
         public SeriesColorAssigner(IColorIterator iterator)
         {
-            colorCache = new Dictionary2<string, IColor>();
+            colorCache = new IValueStore<string, IColor>();
             colorIterator = iterator;
         }
 

@@ -6,7 +6,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal class ShapeEncoding : DataField, AggregateEncoding, IFieldLabel, IChartOption
     {
         private Aggregate? _aggregate;
-        private ISortOptions2 _sort;
+        private ISortOrder _sort;
 
         [ValueConverter(typeof(NullableIntJsonConverter), new object[] { true, typeof(Aggregate) })]
         public Aggregate? aggregate
@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
         }
         [ValueConverter(typeof(OrderConverter), new object[] { true })]
-        public ISortOptions2 sort
+        public ISortOrder sort
         {
             get => this._sort;
             set

@@ -17,7 +17,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <summary>
         /// A null aggregate sorts by the raw field value and not by an aggregate of it.
         /// </summary>
-        ISortDefinition _buildSortDefinition(ISortOptions2 option, ISchema schema, string fieldName, System.Nullable<GrapeCity.DataVisualization.Options.Aggregate> aggregate = default(System.Nullable<GrapeCity.DataVisualization.Options.Aggregate>));
+        ISortDefinition _buildSortDefinition(ISortOrder option, ISchema schema, string fieldName, System.Nullable<GrapeCity.DataVisualization.Options.Aggregate> aggregate = default(System.Nullable<GrapeCity.DataVisualization.Options.Aggregate>));
     }
 
     internal interface ISortValueProvider

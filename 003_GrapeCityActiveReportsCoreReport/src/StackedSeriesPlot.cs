@@ -15,8 +15,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     protected override void AccumulateSeriesValues(List<ICartesianSeriesView> seriesViews, string fieldName, string groupName)
     {
       double? xIndex = null, value = null;
-      var positiveTotals = new Dictionary2<double?, double?>();
-      var negativeTotals = new Dictionary2<double?, double?>();
+      var positiveTotals = new IValueStore<double?, double?>();
+      var negativeTotals = new IValueStore<double?, double?>();
       foreach (var series in seriesViews)
       {
         foreach (var pointView in series._filterPointViews())
@@ -103,8 +103,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
       double currentValue = default;
       double? value = default, maximum = default, minimum = default, xIndex = default, upper = default, lower = default;
-      var maxima = new Dictionary2<double?, double?>();
-      var minima = new Dictionary2<double?, double?>();
+      var maxima = new IValueStore<double?, double?>();
+      var minima = new IValueStore<double?, double?>();
       foreach (var series in seriesViews)
       {
         foreach (var pointView in series._filterPointViews())

@@ -10,7 +10,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	{
 		protected override void AccumulateSeriesValues(List<ICartesianSeriesView> seriesViews, string xValue, string seriesName)
 		{
-			var previousValueMap = new Dictionary2<System.Nullable<double>, System.Nullable<double>>();
+			var previousValueMap = new IValueStore<System.Nullable<double>, System.Nullable<double>>();
 			foreach (var seriesView in seriesViews)
 			{
 				foreach (var view in seriesView._filterPointViews())

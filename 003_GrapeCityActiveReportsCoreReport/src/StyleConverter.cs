@@ -22,7 +22,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             };
         }
 
-        public static IStyleOption GetLineStyle(IStyle s)
+        public static BackgroundStyle GetLineStyle(IStyle s)
         {
             var defaultStyle = new StyleOption()
             {

@@ -7,7 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	internal class SymbolBarRenderer : IRenderer3, IInterfaceQuery
 	{
 		readonly string symbolShape;
-		readonly List<ValueOption> symbolSize;
+		readonly List<Dimension> symbolSize;
 		readonly bool symbolRepeat;
 		readonly System.Nullable<double> symbolMargin;
 		readonly System.Nullable<double> symbolRotate;
@@ -124,7 +124,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			}
 		}
 
-		double GetSymbolWidth(List<ValueOption> sizes, IRectangle a, bool b, bool c)
+		double GetSymbolWidth(List<Dimension> sizes, IRectangle a, bool b, bool c)
 		{
 			var d = GetReferenceWidth(a, b, c);
 			double e = d;
@@ -153,7 +153,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			return e;
 		}
 
-		double GetSymbolHeight(List<ValueOption> sizes, IRectangle a, bool b, bool c)
+		double GetSymbolHeight(List<Dimension> sizes, IRectangle a, bool b, bool c)
 		{
 			var d = GetReferenceHeight(a, b, c);
 			double e = d;

@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		// Protected Methods (1) 
 
-		protected virtual IEvaluableExpression PostBuild(string value, Dictionary2<string, IEvaluableExpression> colors)
+		protected virtual IEvaluableExpression PostBuild(string value, IValueStore<string, IEvaluableExpression> colors)
 		{
 			return new ExpressionEvaluator(value, colors);
 		}
@@ -63,7 +63,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				IEvaluableExpression pbr = null;
 				string colors = tokens[0];
 				PatternMatcher ptnColor = new PatternMatcher(@"\[(.*?)\]", "g");
-				Dictionary2<string, IEvaluableExpression> chartColorMap = new Dictionary2<string, IEvaluableExpression>();
+				IValueStore<string, IEvaluableExpression> chartColorMap = new IValueStore<string, IEvaluableExpression>();
 				List<string> tk;
 
 				while ((tk = (List<string>)ptnColor.exec(colors)) != null)

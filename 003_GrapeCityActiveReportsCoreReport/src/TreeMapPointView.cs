@@ -4,7 +4,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal partial class TreeMapPointView : PointView<ITreeMapPlotView, ITreeMapPointView>, ITreeMapPointView, IHierarchyPointView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, IRectangleView, IDrawable
+	internal partial class TreeMapPointView : HierarchicalPointAbstraction<ITreeMapPlotView, ITreeMapPointView>, ITreeMapPointView, IHierarchyPointView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, IRectangleView, IDrawable
 	{
 		private readonly ElementCollection _shapePool;
 		private readonly AdornerLocator _adornerBuilder;

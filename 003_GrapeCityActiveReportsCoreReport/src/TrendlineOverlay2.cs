@@ -126,7 +126,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (trend is LogarithmicTrend || trend is PowerRegression)
             {
                 double minimum = ChartDataLoader.GetDoubleValue(52);
-                x = MathHelper.Max(x, minimum);
+                x = MathHelper.max(x, minimum);
             }
             double? y = trend.Evaluate(new double?(x));
             // A null result means the formula has no value at x. Callers then skip the point,

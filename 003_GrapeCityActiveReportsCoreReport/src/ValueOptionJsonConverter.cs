@@ -5,7 +5,7 @@ using GrapeCity.DataVisualization.Options;
 #nullable disable warnings
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class ValueOptionJsonConverter : CollectionJsonConverter<ValueOption>
+    internal class ValueOptionJsonConverter : CollectionJsonConverter<Dimension>
     {
         private readonly double? fromPercentInclusive;
         private readonly double? toPercentInclusive;
@@ -26,7 +26,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             this.handleDivisionByHundredBug = handleDivisionByHundredBug;
         }
 
-        public override ValueOption _fromJson(JsonElement json, ExpressionOptions context)
+        public override Dimension _fromJson(JsonElement json, ExpressionOptions context)
         {
             int num3;
             if (JsonElementReader.IsNull(new JsonElement?(json)))
@@ -83,7 +83,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     numberOption.value = 0.0;
                     return numberOption;
                 }
-                ValueOption parseSpecialExpressionsAsNumberPixelPercentageValueOption = ValueOptionFactory._parseStringPixelPercentageValueOption(value, new JsonElement?(json), this.fromPercentInclusive, this.toPercentInclusive, this.handlePercentageFormat, this.handleDivisionByHundredBug);
+                Dimension parseSpecialExpressionsAsNumberPixelPercentageValueOption = ValueOptionFactory._parseStringPixelPercentageValueOption(value, new JsonElement?(json), this.fromPercentInclusive, this.toPercentInclusive, this.handlePercentageFormat, this.handleDivisionByHundredBug);
                 int num7;
                 if (parseSpecialExpressionsAsNumberPixelPercentageValueOption != null)
                 {
@@ -113,7 +113,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 }
                 if (num8 == 0)
                 {
-                    ValueOption parseSpecialExpressionsAsNumberPixelPercentageValueOption = ValueOptionFactory._parseNumberPixelPercentageValueOption(JsonElementReader.GetNumber(json), new JsonElement?(json), this.fromPercentInclusive, this.toPercentInclusive, this.handlePercentageFormat, this.handleDivisionByHundredBug);
+                    Dimension parseSpecialExpressionsAsNumberPixelPercentageValueOption = ValueOptionFactory._parseNumberPixelPercentageValueOption(JsonElementReader.GetNumber(json), new JsonElement?(json), this.fromPercentInclusive, this.toPercentInclusive, this.handlePercentageFormat, this.handleDivisionByHundredBug);
                     int num9;
                     if (parseSpecialExpressionsAsNumberPixelPercentageValueOption != null)
                     {

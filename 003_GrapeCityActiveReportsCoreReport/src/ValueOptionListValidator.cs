@@ -1,13 +1,13 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     using ErrorCode = GrapeCity.DataVisualization.Chart.ErrorCode;
-    internal class ValueOptionListValidator : ValidatorBase<System.Collections.Generic.List<ValueOption>>
+    internal class ValueOptionListValidator : ValidatorBase<System.Collections.Generic.List<Dimension>>
     {
         public ValueOptionListValidator(bool strictMode = true) : base(strictMode)
         {
         }
 
-        public override System.Collections.Generic.List<ValueOption> validate(System.Collections.Generic.List<ValueOption> value, string property, object target)
+        public override System.Collections.Generic.List<Dimension> validate(System.Collections.Generic.List<Dimension> value, string property, object target)
         {
             for (int index = ChartDataLoader.GetIntValue(0); index < value.Count; index += ChartDataLoader.GetIntValue(1))
             {

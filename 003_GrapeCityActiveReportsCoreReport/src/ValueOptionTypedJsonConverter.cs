@@ -5,7 +5,7 @@ using GrapeCity.DataVisualization.Options;
 #nullable disable warnings
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class ValueOptionTypedJsonConverter : CollectionJsonConverter<ValueOption>
+    internal class ValueOptionTypedJsonConverter : CollectionJsonConverter<Dimension>
     {
         private readonly double? fromPercentInclusive;
         private readonly double? toPercentInclusive;
@@ -26,7 +26,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             this.handleDivisionByHundredBug = handleDivisionByHundredBug;
         }
 
-        public override ValueOption _fromJson(JsonElement json, ExpressionOptions context)
+        public override Dimension _fromJson(JsonElement json, ExpressionOptions context)
         {
             int num4;
             if (JsonElementReader.IsNull(new JsonElement?(json)))
@@ -66,7 +66,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     return null;
                 }
-                ValueOption figureWidthOption = ValueOptionFactory._parseStringPixelPercentageValueOption(value, new JsonElement?(json), this.fromPercentInclusive, this.toPercentInclusive, this.handlePercentageFormat, this.handleDivisionByHundredBug);
+                Dimension figureWidthOption = ValueOptionFactory._parseStringPixelPercentageValueOption(value, new JsonElement?(json), this.fromPercentInclusive, this.toPercentInclusive, this.handlePercentageFormat, this.handleDivisionByHundredBug);
                 int num7;
                 if (figureWidthOption != null)
                 {
@@ -96,7 +96,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 }
                 if (num8 == 0)
                 {
-                    ValueOption figureWidthOption2 = ValueOptionFactory._parseNumberPixelPercentageValueOption(JsonElementReader.GetNumber(json), new JsonElement?(json), this.fromPercentInclusive, this.toPercentInclusive, this.handlePercentageFormat, this.handleDivisionByHundredBug);
+                    Dimension figureWidthOption2 = ValueOptionFactory._parseNumberPixelPercentageValueOption(JsonElementReader.GetNumber(json), new JsonElement?(json), this.fromPercentInclusive, this.toPercentInclusive, this.handlePercentageFormat, this.handleDivisionByHundredBug);
                     int num9;
                     if (figureWidthOption2 != null)
                     {

@@ -25,7 +25,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             WaterfallAccumulator accumulator = new WaterfallAccumulator();
             accumulator.values = ArrayExtensions.initialize<double?>(new List<double?>(), seriesViews.Count);
-            accumulator.runningTotals = new Dictionary2<double?, double?>();
+            accumulator.runningTotals = new IValueStore<double?, double?>();
             ArrayExtensions.forEach<ICartesianSeriesView>(seriesViews, new System.Action<ICartesianSeriesView, int>(accumulator.AccumulatePoint));
             foreach (ICartesianSeriesView series in seriesViews)
             {
@@ -67,7 +67,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private sealed class WaterfallAccumulator
         {
             public List<double?> values;
-            public Dictionary2<double?, double?> runningTotals;
+            public IValueStore<double?, double?> runningTotals;
 
             internal void AccumulatePoint(ICartesianSeriesView series, int seriesIndex)
             {

@@ -234,11 +234,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
     }
 
-    internal class OrderConverter : CollectionJsonConverter<ISortOptions2>
+    internal class OrderConverter : CollectionJsonConverter<ISortOrder>
     {
         public OrderConverter(bool strictMode) : base(strictMode) { }
 
-        public override ISortOptions2 _fromJson(JsonElement json, ExpressionOptions context)
+        public override ISortOrder _fromJson(JsonElement json, ExpressionOptions context)
         {
             JsonElement? prop;
             GrapeCity.DataVisualization.Options.OrderType order;
@@ -264,16 +264,16 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
     }
 
-    internal class OrderListConverter : CollectionJsonConverter<List<ISortOptions2>>
+    internal class OrderListConverter : CollectionJsonConverter<List<ISortOrder>>
     {
         public OrderListConverter(bool strictMode) : base(strictMode) { }
 
-        public override List<ISortOptions2> _fromJson(JsonElement json, ExpressionOptions context)
+        public override List<ISortOrder> _fromJson(JsonElement json, ExpressionOptions context)
         {
-            return DynamicJsonConverter._toArrayOption(json, context, new List<ISortOptions2>(), new JsonValueReader<ISortOptions2>(ReadOrder), true);
+            return DynamicJsonConverter._toArrayOption(json, context, new List<ISortOrder>(), new JsonValueReader<ISortOrder>(ReadOrder), true);
         }
 
-        private ISortOptions2 ReadOrder(JsonElement json, ExpressionOptions context)
+        private ISortOrder ReadOrder(JsonElement json, ExpressionOptions context)
         {
             return new OrderConverter(strictMode)._fromJson(json, context);
         }

@@ -220,7 +220,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal interface IAggregateSort : IFieldLabel, IChartOption
     {
         System.Nullable<GrapeCity.DataVisualization.Options.Aggregate> aggregate { get; set; }
-        ISortOptions2 sort { get; set; }
+        ISortOrder sort { get; set; }
     }
 
     /// <summary>
@@ -306,7 +306,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     /// </summary>
     internal interface ISortOptions : IFieldLabel, IChartOption
     {
-        ISortOptions2 sort { get; set; }
+        ISortOrder sort { get; set; }
         bool excludeNulls { get; set; }
         System.Nullable<GrapeCity.DataVisualization.Options.DateMode> dateMode { get; set; }
         bool onlySortBeforeGrouping { get; set; }
@@ -315,7 +315,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal interface IGroupedItems : IFieldLabel, IChartOption
     {
         System.Nullable<GrapeCity.DataVisualization.Options.Aggregate> aggregate { get; set; }
-        ISortOptions2 sort { get; set; }
+        ISortOrder sort { get; set; }
         System.Collections.Generic.List<CustomLegendItem> items { get; set; }
     }
 
@@ -462,7 +462,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     internal interface IGroupSort : IFieldLabel, IChartOption
     {
-        ISortOptions2 sort { get; set; }
+        ISortOrder sort { get; set; }
         GrapeCity.DataVisualization.Options.Group group { get; set; }
         bool excludeNulls { get; set; }
         bool onlySortBeforeGrouping { get; set; }
@@ -551,7 +551,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         string label { get; set; }
         System.Nullable<GrapeCity.DataVisualization.Options.Aggregate> aggregate { get; set; }
         bool excludeNulls { get; set; }
-        System.Collections.Generic.List<ISortOptions2> sort { get; set; }
+        System.Collections.Generic.List<ISortOrder> sort { get; set; }
     }
 
     internal interface IFooter : IChartOption

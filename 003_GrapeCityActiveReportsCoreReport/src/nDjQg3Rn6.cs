@@ -115,11 +115,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
     }
 
     internal class LegendColorAssigner {
-        private readonly Dictionary2<string, IColor> _colors;
+        private readonly IValueStore<string, IColor> _colors;
         private readonly IColorIterator _colorIterator;
 
         public LegendColorAssigner(IColorIterator colorIterator) {
-            _colors = new Dictionary2<string, IColor>();
+            _colors = new IValueStore<string, IColor>();
             _colorIterator = colorIterator;
         }
 

@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// The default aggregate used when the sort definition does not have a aggregate.
 		/// </param>
 		/// <returns>The built field sort definition.</returns>
-		public IAggregatedDataField buildFieldSortDefinition(ISortOptions2 sortRule, ISchema fieldStructure, string field = null, GrapeCity.DataVisualization.Options.Aggregate? aggregate = default)
+		public IAggregatedDataField buildFieldSortDefinition(ISortOrder sortRule, ISchema fieldStructure, string field = null, GrapeCity.DataVisualization.Options.Aggregate? aggregate = default)
 		{
 			if (sortRule == null || (int)sortRule.order == ChartDataLoader.GetIntValue(3))
 			{

@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// The sort rule.
 		/// </param>
 		/// <returns>The built simple sort definition.</returns>
-		public SimpleSortDefinition buildSimpleSortDefinition(ISortOptions2 sortRule)
+		public SimpleSortDefinition buildSimpleSortDefinition(ISortOrder sortRule)
 		{
 			if ((int)sortRule.order == ChartDataLoader.GetIntValue(3))
 			{

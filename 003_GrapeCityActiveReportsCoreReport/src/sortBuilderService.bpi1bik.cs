@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// The default aggregate used when the sort rule does not have a aggregate.
 		/// </param>
 		/// <returns>The built sort definition or null if the sort rule is invalid.</returns>
-		public ISortDefinition _buildSortDefinition(ISortOptions2 sortRule, ISchema fieldStructure, string defaultField, GrapeCity.DataVisualization.Options.Aggregate? defaultAggregate = default)
+		public ISortDefinition _buildSortDefinition(ISortOrder sortRule, ISchema fieldStructure, string defaultField, GrapeCity.DataVisualization.Options.Aggregate? defaultAggregate = default)
 		{
 			return (sortRule == null) ? null : ((sortRule.@field == null && !sortRule.aggregate.HasValue) ? (ISortDefinition)SimpleSortDefinitionBuilder._simpleSortDefinitionBuilder.buildSimpleSortDefinition(sortRule) : FieldSortDefinitionBuilder._fieldSortDefinitionBuilder.buildFieldSortDefinition(sortRule, fieldStructure, defaultField, defaultAggregate));
 		}

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface IStyleOption
+    internal interface EventSubscription
     {
     }
 }

@@ -1,6 +1,9 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface LineOverlayOption
+    public enum _TokenKind
     {
+        Ident,
+        Literal,
+        Number
     }
 }

@@ -1,0 +1,4 @@
+// Declared in the global namespace: its callers name it as global::TextDecorationOptions, beside a class of the same name in the part.
+internal interface TextDecorationOptions
+{
+}

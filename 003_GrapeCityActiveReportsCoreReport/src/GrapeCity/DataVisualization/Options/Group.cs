@@ -1,0 +1,12 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum Group
+    {
+        Stack,
+        Right,
+        Cluster,
+        None,
+        Left,
+        Mirror
+    }
+}

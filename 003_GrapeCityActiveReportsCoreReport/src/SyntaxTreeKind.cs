@@ -1,0 +1,40 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+    public enum SyntaxTreeKind
+    {
+        AndAlso,
+        OrElse,
+        Equal,
+        NotEqual,
+        GreaterThan,
+        GreaterThanOrEqual,
+        LessThan,
+        LessThanOrEqual,
+        Add,
+        Subtract,
+        Multiply,
+        Divide,
+        Modulo,
+        Negate,
+        UnaryPlus,
+        Not,
+        Conditional,
+        IsTrue,
+        NullLiteral,
+        StringLiteral,
+        NumericLiteral,
+        TrueLiteral,
+        FalseLiteral,
+        Parentheses,
+        True,
+        False,
+        String,
+        Number,
+        Null,
+        At,
+        Identifier,
+        ElementAccess,
+        PropertyAccess,
+        Parens
+    }
+}
