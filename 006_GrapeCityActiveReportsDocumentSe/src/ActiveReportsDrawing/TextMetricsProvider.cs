@@ -73,8 +73,9 @@ namespace GrapeCity.ActiveReports.Drawing
 		public FontMetrics GetFontMetrics(FontInfo font)
 		{
 			var style = font.Weight >= FontWeight.SemiBold ? System.Drawing.FontStyle.Bold : System.Drawing.FontStyle.Regular;
-			using (var family = new System.Drawing.Font(font.Family, font.Size <= 0 ? 10 : font.Size, style).FontFamily)
+			using (var gdiFont = new System.Drawing.Font(font.Family, font.Size <= 0 ? 10 : font.Size, style))
 			{
+				var family = gdiFont.FontFamily;
 				if (!family.IsStyleAvailable(style))
 					style = System.Drawing.FontStyle.Regular;
 				float em = family.GetEmHeight(style);
