@@ -50,7 +50,7 @@ namespace Tests.PartEngine
 			Assert.Equal(new[] { "Title", "CustomerBox", "Lines", "Closing" }, report.ReportSections[0].Body.ReportItems.Select(i => i.Name));
 			var table = (GrapeCity.ActiveReports.PageReportModel.Table)report.ReportSections[0].Body.ReportItems[2];
 			Assert.Equal("Rows", table.DataSetName);
-			Assert.Equal("=Fields!Name.Value", ((TextBox)table.Details[0].TableCells[0].ReportItems[0]).Value.Expression);
+			Assert.Equal("=Fields!Name.Value", ((TextBox)table.Details.TableRows[0].TableCells[0].ReportItems[0]).Value.Expression);
 			Assert.Equal("ACME", report.ReportParameters[0].DefaultValue.Values[0].Expression);
 		}
 
@@ -221,6 +221,21 @@ namespace Tests.PartEngine
 			body.ReportItems.Add(tablix);
 
 			Assert.Equal(new[] { "Head", "Row 1", "Row 2" }, Texts(Pages(Document(report, 2))[0].BodyArea));
+		}
+
+		[Fact]
+		public void AListRepeatsItsItemsPerDataRow()
+		{
+			var list = new GrapeCity.ActiveReports.PageReportModel.List { DataSetName = "Rows", Width = new Length("2in"), Height = new Length("0.3in") };
+			list.ReportItems.Add(new TextBox { Value = "=Fields!Name.Value", Top = new Length("0.05in"), Height = new Length("0.2in") });
+			var report = new PageReport(new FileInfo(Template));
+			var body = report.Report.ReportSections[0].Body;
+			body.ReportItems.Clear();
+			body.ReportItems.Add(list);
+
+			var areas = Pages(Document(report, 2))[0].BodyArea.Children;
+			Assert.Equal(new[] { "Row 1", "Row 2" }, areas.Select(a => ((ITextBox)a.ReportItem).ContentValue));
+			Assert.Equal(new[] { 0.05f * 1440, 0.35f * 1440 }, areas.Select(a => (float)Math.Round(a.Top)));
 		}
 
 		[Fact]

@@ -12,7 +12,7 @@ namespace GrapeCity.Documents.Drawing
 	public abstract class GcGraphics : IDisposable
 	{
 		/// <summary>Dots per inch of the surface.</summary>
-		public abstract float Resolution { get; }
+		public float Resolution { get; set; } = 96f;
 
 		public InterpolationMode InterpolationMode { get; set; }
 
@@ -80,6 +80,19 @@ namespace GrapeCity.Documents.Drawing
 			var stroke = StrokeOutline.Build((GraphicsPath)path, width, dashStyle);
 			using (var brush = new SolidBrush(color))
 				FillShape(stroke, brush, StrokeOutline.Bounds(stroke));
+		}
+
+		/// <summary>
+		/// Draws the laid-out text with its top left at origin, each word in its run's colour.
+		/// </summary>
+		public void DrawTextLayout(Text.TextLayout layout, PointF origin)
+		{
+			foreach (var fragment in layout.Fragments)
+			{
+				var path = GlyphOutline.Of(fragment, origin);
+				using (var brush = new SolidBrush(fragment.Format.ForeColor))
+					FillShape(path, brush, StrokeOutline.Bounds(path));
+			}
 		}
 
 		public virtual void Dispose()
