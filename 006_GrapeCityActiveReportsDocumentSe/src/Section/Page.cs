@@ -28,7 +28,7 @@ namespace GrapeCity.ActiveReports.Document.Section
 		}
 
 		/// <summary>
-		/// Occurs when a margin is set.
+		/// Occurs when a margin changes.
 		/// </summary>
 		public event EventHandler Changed;
 
@@ -39,6 +39,8 @@ namespace GrapeCity.ActiveReports.Document.Section
 
 		private void Set(ref float margin, float value)
 		{
+			if (margin == value)
+				return;
 			margin = value;
 			Changed?.Invoke(this, EventArgs.Empty);
 		}
