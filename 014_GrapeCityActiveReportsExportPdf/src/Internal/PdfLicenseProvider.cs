@@ -13,6 +13,9 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Internal
 		public override License GetLicense(LicenseContext context, Type type, object instance, bool allowExceptions)
 			=> new PdfLicense(type, true);
 
+		/// <summary>Whether the licence is one this provider granted (the trial licence is one).</summary>
+		internal static bool IsLicensed(License license) => license is PdfLicense;
+
 		/// <summary>Whether the licence grants the professional features (a trial licence does not).</summary>
 		internal static bool IsProLicensed(License license) => license is PdfLicense pdf && !pdf.IsTrial;
 
