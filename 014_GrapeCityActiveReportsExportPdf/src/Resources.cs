@@ -30,6 +30,14 @@ namespace GrapeCity.ActiveReports.Export.Pdf
 
 		internal static string FontFallbackDefault => ResourceManager.GetString("FontFallbackDefault", resourceCulture);
 
+		internal static string NeverEmbedFontsDefault => ResourceManager.GetString("NeverEmbedFontsDefault", resourceCulture);
+
+		internal static string ProductName => ResourceManager.GetString("ProductName", resourceCulture);
+
+		internal static string DocumentToAddBeforeReportException => ResourceManager.GetString("DocumentToAddBeforeReportException", resourceCulture);
+
+		internal static string DocumentToAddAfterReportException => ResourceManager.GetString("DocumentToAddAfterReportException", resourceCulture);
+
 		internal static string Desc_Application => ResourceManager.GetString("Desc_Application", resourceCulture);
 
 		internal static string Desc_Author => ResourceManager.GetString("Desc_Author", resourceCulture);

@@ -5,6 +5,8 @@ using GrapeCity.ActiveReports.Export.Pdf.Page;
 
 namespace GrapeCity.ActiveReports.Export.Pdf.Internal
 {
+    using Settings = GrapeCity.ActiveReports.Export.Pdf.Page.Settings;
+
     /// <summary>
     /// Expandable converter for the PDF Settings object that trims the property grid to the options
     /// valid for the current settings.

@@ -82,8 +82,8 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Page
             var pdfSettings = Settings.GetPdfRenderingSettings(settings);
             // Archival (PdfA) and accessible (PdfUA) versions are detected by enum name prefix, so
             // any new version whose name starts with these prefixes gets the same rules.
-            if (pdfSettings.RenderingInfo.Version.ToString().StartsWith("PdfA") ||
-                pdfSettings.RenderingInfo.Version.ToString().StartsWith("PdfUA"))
+            if (pdfSettings.RenderingInfo.Version.ToString().StartsWith("PdfA", StringComparison.OrdinalIgnoreCase) ||
+                pdfSettings.RenderingInfo.Version.ToString().StartsWith("PdfUA", StringComparison.OrdinalIgnoreCase))
             {
                 // Prepending or appending an external document is rejected for these versions
                 // instead of being silently dropped.

@@ -9,7 +9,10 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Section.Signing
 	/// <summary>The digest algorithm of the signature.</summary>
 	public enum SignatureDigestAlgorithm
 	{
-		SHA1
+		SHA1,
+		SHA256,
+		SHA384,
+		SHA512
 	}
 
 	/// <summary>What changes a certified document allows.</summary>

@@ -13,6 +13,7 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Section.Signing
 		/// <param name="server">The URL host name for the timestamp server on which timestamping occurs.</param>
 		/// <param name="user">The user name of credentials for timestamping.</param>
 		/// <param name="password">The password of credentials for timestamping.</param>
+		public TimeStamp(string server) : this(server, null, null) { }
 		public TimeStamp(string server, string user, string password) : this(new Uri(server), user, password) { }
 		/// <summary>
 		/// Initializes a new instance of the <see cref="TimeStamp"/> class.
