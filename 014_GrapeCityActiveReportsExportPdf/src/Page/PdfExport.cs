@@ -30,8 +30,10 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Page
 	/// document's model: the text boxes, lines, rectangles and images of its header, body and footer at their
 	/// positions, with their fonts, colours, backgrounds and borders. The PDF core of the section export
 	/// (<see cref="CorePdfExport"/>, on PDFsharp) writes those pages with the document information, viewer
-	/// preferences, watermark, attachments and security of the settings.
+	/// preferences, watermark, attachments and security of the settings. PdfRenderingExtension checks its licence
+	/// (PdfLicenseProvider: the trial licence) before it hands a report over.
 	/// </summary>
+	[System.ComponentModel.LicenseProvider(typeof(Internal.PdfLicenseProvider))]
 	internal sealed class PdfExport
 	{
 		private const float TwipsPerInch = 1440f;

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Specialized;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using GrapeCity.ActiveReports;
+using GrapeCity.ActiveReports.Document;
+using GrapeCity.ActiveReports.Export.Pdf.Page;
+using GrapeCity.ActiveReports.Rendering.IO;
+using PdfSharp.Pdf.IO;
+using Xunit;
+
+namespace Tests.Part014
+{
+	public class PageReportPdfTests
+	{
+		private static readonly string Template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "Part014", "Orders.rdlx");
+
+		// Renders the template with the given number of order rows to a PDF file, the way the program does.
+		private static string Render(int rows, Action<Settings> configure = null)
+		{
+			var document = new PageDocument(new PageReport(new FileInfo(Template)));
+			document.LocateDataSource += (sender, args) =>
+			{
+				var table = new DataTable();
+				table.Columns.Add("Item", typeof(string));
+				table.Columns.Add("Quantity", typeof(int));
+				for (var i = 1; i <= rows; i++)
+					table.Rows.Add("Item " + i, i * 3);
+				args.Data = table;
+			};
+			var settings = new Settings();
+			configure?.Invoke(settings);
+			var streams = new MemoryStreamProvider();
+			document.Render(new PdfRenderingExtension(), streams, settings);
+			var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+			using (var pdf = streams.GetPrimaryStream().OpenStream())
+			using (var output = File.Create(file))
+			{
+				pdf.Position = 0;
+				pdf.CopyTo(output);
+			}
+			return file;
+		}
+
+		private static string PdfToText(string file, out int exitCode, string arguments = "")
+		{
+			using (var process = Process.Start(new ProcessStartInfo("pdftotext", arguments + " \"" + file + "\" -") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false }))
+			{
+				var text = process.StandardOutput.ReadToEnd();
+				process.WaitForExit();
+				exitCode = process.ExitCode;
+				return text;
+			}
+		}
+
+		private static string PdfToText(string file, string arguments = "") => PdfToText(file, out _, arguments);
+
+		[Fact]
+		public void APageReportBecomesAPdfWithItsTitleParameterAndRowsInOrder()
+		{
+			var text = PdfToText(Render(3));
+
+			var expected = new[] { "Order book", "Region North", "Item", "Quantity", "Item 1", "3", "Item 2", "6", "Item 3", "9", "Page 1 of 1" };
+			var positions = expected.Select(t => text.IndexOf(t, StringComparison.Ordinal)).ToArray();
+			Assert.All(positions, p => Assert.True(p >= 0, text));
+			Assert.Equal(positions.OrderBy(p => p), positions);
+		}
+
+		[Fact]
+		public void ManyRowsGoOverSeveralPagesEachWithItsNumber()
+		{
+			var file = Render(80);
+
+			int pages;
+			using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
+				pages = pdf.PageCount;
+			Assert.True(pages > 1);
+			for (var page = 1; page <= pages; page++)
+				Assert.Contains($"Page {page} of {pages}", PdfToText(file, $"-f {page} -l {page}"));
+			var rows = PdfToText(file).Split('\n', '\f').Where(l => l.StartsWith("Item ")).ToArray();
+			Assert.Equal(Enumerable.Range(1, 80).Select(i => "Item " + i), rows);
+		}
+
+		[Fact]
+		public void StartAndEndPageKeepOnlyThosePages()
+		{
+			var file = Render(80, s => { s.StartPage = 2; s.EndPage = 2; });
+
+			using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
+				Assert.Equal(1, pdf.PageCount);
+			Assert.Contains("Page 2 of", PdfToText(file));
+		}
+
+		[Fact]
+		public void DocumentInformationAndWatermarkReachTheFile()
+		{
+			var file = Render(1, s => { s.Title = "Orders of the week"; s.Author = "Sales"; s.WatermarkTitle = "DRAFT"; });
+
+			using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
+			{
+				Assert.Equal("Orders of the week", pdf.Info.Title);
+				Assert.Equal("Sales", pdf.Info.Author);
+			}
+			Assert.Contains("DRAFT", PdfToText(file));
+		}
+
+		[Fact]
+		public void AUserPasswordLocksTheFile()
+		{
+			var file = Render(1, s => { s.Encrypt = true; s.UserPassword = "secret"; s.OwnerPassword = "owner"; });
+
+			PdfToText(file, out var exitCode);
+			Assert.NotEqual(0, exitCode);
+			Assert.Contains("Order book", PdfToText(file, out exitCode, "-upw secret"));
+			Assert.Equal(0, exitCode);
+		}
+
+		[Fact]
+		public void AnArchivalVersionRefusesADocumentToAddBeforeTheReport()
+		{
+			var settings = new NameValueCollection { { "Version", "PDFA1b" }, { "DocumentToAddBeforeReport", "cover.pdf" } };
+			var document = new PageDocument(new PageReport(new FileInfo(Template)));
+
+			Assert.Throws<InvalidOperationException>(() => document.Render(new PdfRenderingExtension(), new MemoryStreamProvider(), settings));
+		}
+	}
+}
