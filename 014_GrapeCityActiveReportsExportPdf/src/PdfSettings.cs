@@ -20,6 +20,11 @@ namespace GrapeCity.ActiveReports.Export.Pdf
 		public RenderingInfo RenderingInfo { get; } = new RenderingInfo();
 		public DocumentInfo DocumentInfo { get; } = new DocumentInfo();
 		public ViewerPreferences ViewerPreferences { get; } = new ViewerPreferences();
+		/// <summary>
+		/// The print dialog presets, filled from their own keys (PageScaling, DuplexMode, NumberOfCopies, …); the
+		/// "PrintPresets" key holds no values of its own.
+		/// </summary>
+		public PrintPresets PrintOptions { get; } = new PrintPresets();
 		public SecurityInfo Security { get; } = new SecurityInfo();
 		public WatermarkSettings Watermark { get; } = new WatermarkSettings();
 		public SigningInfo SigningInfo { get; } = new SigningInfo();

@@ -94,16 +94,47 @@ namespace Tests.Part014
 		}
 
 		[Fact]
-		public void DocumentInformationAndWatermarkReachTheFile()
+		public void DocumentInformationReachesTheFile()
 		{
-			var file = Render(1, s => { s.Title = "Orders of the week"; s.Author = "Sales"; s.WatermarkTitle = "DRAFT"; });
+			var file = Render(1, s => { s.Title = "Orders of the week"; s.Author = "Sales"; });
 
 			using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
 			{
 				Assert.Equal("Orders of the week", pdf.Info.Title);
 				Assert.Equal("Sales", pdf.Info.Author);
 			}
-			Assert.Contains("DRAFT", PdfToText(file));
+		}
+
+		[Fact]
+		public void TheWatermarkIsWrittenOnThePages()
+		{
+			Assert.Contains("DRAFT", PdfToText(Render(1, s => s.WatermarkTitle = "DRAFT")));
+		}
+
+		[Fact]
+		public void ViewerPreferencesAndPrintPresetsReachTheCatalog()
+		{
+			var file = Render(1, s =>
+			{
+				s.HideToolbar = true;
+				s.PrintPresets = new GrapeCity.ActiveReports.Export.Pdf.PrintPresets { DuplexMode = GrapeCity.ActiveReports.Export.Pdf.Enums.DuplexMode.DuplexFlipLongEdge };
+			});
+
+			using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
+			{
+				var preferences = pdf.Internals.Catalog.Elements.GetDictionary("/ViewerPreferences").Elements;
+				Assert.True(preferences.GetBoolean("/HideToolbar"));
+				Assert.Equal("/DuplexFlipLongEdge", preferences.GetName("/Duplex"));
+			}
+		}
+
+		[Fact]
+		public void AttachmentsAreEmbedded()
+		{
+			var file = Render(1, s => s.Attachments.Add(new GrapeCity.ActiveReports.Export.Pdf.AttachmentInfo { Name = "notes.txt", Content = System.Text.Encoding.ASCII.GetBytes("hello"), CreationDate = DateTime.UtcNow, ModificationDate = DateTime.UtcNow }));
+
+			using (var process = Process.Start(new ProcessStartInfo("pdfdetach", "-list \"" + file + "\"") { RedirectStandardOutput = true, UseShellExecute = false }))
+				Assert.Contains("notes.txt", process.StandardOutput.ReadToEnd());
 		}
 
 		[Fact]

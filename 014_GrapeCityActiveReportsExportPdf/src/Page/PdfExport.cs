@@ -103,6 +103,13 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Page
 			options.CenterWindow = viewer.CenterWindow;
 			options.DisplayTitle = viewer.DisplayTitle;
 
+			var presets = settings.PrintOptions;
+			result.PrintPresets.DuplexMode = presets.DuplexMode;
+			result.PrintPresets.PageScaling = presets.PageScaling;
+			result.PrintPresets.NumberOfCopies = presets.NumberOfCopies;
+			result.PrintPresets.PrintPageRange = presets.PrintPageRange;
+			result.PrintPresets.PaperSourceByPageSize = presets.PaperSourceByPageSize;
+
 			var watermark = settings.Watermark;
 			result.Watermark.Text = watermark.Title;
 			result.Watermark.Angle = watermark.Angle;
