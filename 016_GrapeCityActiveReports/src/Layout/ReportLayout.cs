@@ -48,7 +48,10 @@ namespace GrapeCity.ActiveReports.Layout
 
         public ILayoutPage this[int pageIndex] => _pages[pageIndex];
 
-        public IMetadataDictionary MetadataDictionary => null;
+        private LayoutMetadata _metadata;
+
+        /// <summary>The document map and bookmarks, gathered from the laid-out pages when first asked for.</summary>
+        public IMetadataDictionary MetadataDictionary => _metadata ?? (_metadata = LayoutMetadata.Build(_pages, Report));
 
         public static ReportLayout Build(PageDocument document)
         {

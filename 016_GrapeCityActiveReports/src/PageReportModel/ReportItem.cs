@@ -24,5 +24,8 @@ namespace GrapeCity.ActiveReports.PageReportModel
         public ExpressionInfo Bookmark { get; set; }
 
         public ExpressionInfo ToolTip { get; set; }
+
+        /// <summary>The item's entry in the document map (table of contents); none when null.</summary>
+        public ExpressionInfo Label { get; set; }
     }
 }

@@ -193,6 +193,7 @@ namespace GrapeCity.ActiveReports.PageReportModel
             item.ZIndex = int.TryParse(Text(e, "ZIndex"), out var z) ? z : 0;
             item.Bookmark = Expression(e, "Bookmark");
             item.ToolTip = Expression(e, "ToolTip");
+            item.Label = Expression(e, "Label") ?? Expression(e, "DocumentMapLabel");
             item.Style = ReadStyle(Child(e, "Style"));
             if (item is DataRegion region)
                 region.DataSetName = Text(e, "DataSetName");
