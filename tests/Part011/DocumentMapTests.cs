@@ -36,8 +36,9 @@ namespace Tests.Part011
 		{
 			var metadata = Metadata(new PageReport(new FileInfo(Template)), 3);
 
-			// NotesBox comes first in the template but is placed below the table.
+			// NotesBox comes first in the template but is placed below the table; so is LaterNote in NotesBox.
 			Assert.Equal(new[] { "Title", "Lines", "Notes" }, Toc(metadata).Select(e => e.Name));
+			Assert.Equal(new[] { "First note", "Second note" }, ((IMetadataDictionary)Toc(metadata).Last()).Select(e => e.Name));
 			Assert.Equal("Title", metadata["top"].ReportItem.Name);
 			Assert.Equal(1440f + 0.5f * 1440, metadata["row-Row 2"].LayoutArea.Top, 1);
 			Assert.Null(metadata["row-Row 4"]);
@@ -49,8 +50,36 @@ namespace Tests.Part011
 			var toc = Toc(Metadata(new PageReport(new FileInfo(Template)), 3)).ToArray();
 
 			Assert.Equal(new[] { "Row 1", "Row 2", "Row 3" }, ((IMetadataDictionary)toc[1]).Select(e => e.Name));
-			Assert.Equal("First note", ((IMetadataDictionary)toc[2]).Single().Name);
+			Assert.Equal(2, ((IMetadataDictionary)toc[2]).Count());
 			Assert.Empty((IMetadataDictionary)toc[0]);
+		}
+
+		[Fact]
+		public void EntriesOfTablixGroupsNestInTheGroupsAroundThem()
+		{
+			var tablix = new Tablix { DataSetName = "Rows", Width = new Length("2in"), Height = new Length("0.5in") };
+			tablix.TablixBody.TablixColumns.Add(new TableColumn { Width = new Length("2in") });
+			foreach (var label in new[] { "Head", "Cell" })
+			{
+				var row = new TableRow { Height = new Length("0.25in") };
+				row.TableCells.Add(new TableCell());
+				row.TableCells[0].ReportItems.Add(new TextBox { Value = "=Fields!Name.Value", Label = label });
+				tablix.TablixBody.TablixRows.Add(row);
+			}
+			var outer = new TablixMember { Group = "Outer", Label = "=\"Group \" & Fields!Name.Value" };
+			outer.TablixMembers.Add(new TablixMember { Group = "Details", Label = "=Fields!Name.Value" });
+			tablix.TablixRowHierarchy.TablixMembers.Add(new TablixMember());
+			tablix.TablixRowHierarchy.TablixMembers.Add(outer);
+			var report = new PageReport(new FileInfo(Template));
+			report.Report.Body.ReportItems.Clear();
+			report.Report.Body.ReportItems.Add(tablix);
+
+			var toc = Toc(Metadata(report, 2)).ToArray();
+
+			Assert.Equal(new[] { "Head", "Group Row 1", "Group Row 2" }, toc.Select(e => e.Name));
+			var inner = ((IMetadataDictionary)toc[2]).Single();
+			Assert.Equal("Row 2", inner.Name);
+			Assert.Equal("Cell", ((IMetadataDictionary)inner).Single().Name);
 		}
 
 		[Fact]

@@ -225,6 +225,7 @@ namespace GrapeCity.ActiveReports.PageReportModel
             foreach (var m in Children(parent, "TablixMembers", "TablixMember"))
             {
                 var member = new TablixMember { Group = (string)Child(m, "Group")?.Attribute("Name") ?? (Child(m, "Group") != null ? string.Empty : null) };
+                member.Label = Expression(Child(m, "Group"), "DocumentMapLabel") ?? Expression(Child(m, "Group"), "Label");
                 member.TablixMembers.AddRange(ReadMembers(m));
                 yield return member;
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GrapeCity.Enterprise.Data.Expressions;
 
 namespace GrapeCity.ActiveReports.PageReportModel
 {
@@ -9,6 +10,9 @@ namespace GrapeCity.ActiveReports.PageReportModel
     {
         /// <summary>The name of the member's group; null for a static member.</summary>
         public string Group { get; set; }
+
+        /// <summary>The document map label of the member's group; none when null.</summary>
+        public ExpressionInfo Label { get; set; }
 
         public List<TablixMember> TablixMembers { get; } = new List<TablixMember>();
     }
