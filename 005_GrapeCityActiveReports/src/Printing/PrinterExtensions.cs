@@ -4,6 +4,8 @@ using GrapeCity.ActiveReports.Win.Internal;
 
 namespace GrapeCity.ActiveReports.Printing
 {
+	using PageSettings = System.Drawing.Printing.PageSettings;
+	using PrinterSettings = System.Drawing.Printing.PrinterSettings;
 	/// <summary>
 	/// Extension methods that convert printer and page settings from/to Gdi.
 	/// </summary>

@@ -3,6 +3,7 @@ using System.Drawing.Printing;
 
 namespace GrapeCity.ActiveReports.Win.Internal
 {
+	using PrinterSettings = System.Drawing.Printing.PrinterSettings;
 	/// <summary>
 	/// Paper source backed by a PrintDocument: it lists the sizes the installed printer reports,
 	/// and it caches both whether the printer is valid and the size in inches, recomputing only

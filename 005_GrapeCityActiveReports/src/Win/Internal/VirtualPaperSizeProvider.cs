@@ -3,6 +3,7 @@ using GrapeCity.ActiveReports.Win.Printing;
 
 namespace GrapeCity.ActiveReports.Win.Internal
 {
+	using PrinterSettings = System.Drawing.Printing.PrinterSettings;
 	/// <summary>
 	/// Paper source used when no printer is involved: it offers a fixed list of standard sheet and
 	/// envelope sizes instead of asking a driver.
