@@ -13,6 +13,8 @@ using Xunit;
 
 namespace Tests.Part005
 {
+	// Mono's printer list is not safe to load from two threads: tests that touch printers run one at a time.
+	[Collection("Printer")]
 	public class PrintingTests
 	{
 		private static string Run(string program, string arguments)
