@@ -98,7 +98,7 @@ namespace Tests.Part005
 
 			public bool Color => false;
 			public bool Landscape { get; }
-			public GrapeCity.ActiveReports.Margins Margins => new GrapeCity.ActiveReports.Margins(0.5f, 0.5f, 0.5f, 0.5f);
+			public GrapeCity.ActiveReports.Document.Section.Margins Margins => new GrapeCity.ActiveReports.Document.Section.Margins(0.5f, 0.5f, 0.5f, 0.5f);
 			public GrapeCity.ActiveReports.Printing.PaperSize PaperSize { get; }
 			public GrapeCity.ActiveReports.Printing.PaperSource PaperSource => null;
 		}

@@ -17,6 +17,7 @@ namespace Tests.PartEngine
 	/// Printing goes to this machine's default printer; the virtual PDF printer (CUPS-PDF, set up
 	/// as .ci/run does) writes each job as a PDF in ~/PDF, which is read back.
 	/// </summary>
+	[Collection("Printer")]
 	public class PrintExtensionTests
 	{
 		[Fact]

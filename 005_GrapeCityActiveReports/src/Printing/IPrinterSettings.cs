@@ -1,3 +1,4 @@
+using GrapeCity.ActiveReports.Document.Section;
 namespace GrapeCity.ActiveReports.Printing
 {
 	/// <summary>

@@ -1,5 +1,6 @@
 using System;
 using GrapeCity.ActiveReports.Printing;
+using GrapeCity.ActiveReports.Document.Section;
 using GdiPageSettings = System.Drawing.Printing.PageSettings;
 using GdiPrinterSettings = System.Drawing.Printing.PrinterSettings;
 
