@@ -47,5 +47,32 @@ namespace Tests.Part016
 				dir.Delete(true);
 			}
 		}
+
+		[Fact]
+		public void CsvFileOfTheRegisteredProviderIsFoundBesideTheReport()
+		{
+			var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "p016-" + Guid.NewGuid().ToString("N")));
+			try
+			{
+				File.WriteAllText(Path.Combine(dir.FullName, "rows.csv"), "Name,Qty\nAnn,2\n");
+				var context = new DbConnectionAdapterContext(new DefaultResourceLocator(new Uri(dir.FullName + Path.DirectorySeparatorChar)));
+				using (var connection = ProviderRegistry.Instance.GetFactory("CSV").CreateConnection())
+				{
+					ProviderRegistry.Instance.GetAdapter("CSV").SetConnectionString(connection, "Path=rows.csv", context);
+					connection.Open();
+					var command = connection.CreateCommand();
+					using (var reader = command.ExecuteReader())
+					{
+						Assert.True(reader.Read());
+						Assert.Equal("Ann", reader["Name"]);
+						Assert.False(reader.Read());
+					}
+				}
+			}
+			finally
+			{
+				dir.Delete(true);
+			}
+		}
 	}
 }
