@@ -45,5 +45,19 @@ namespace GrapeCity.ActiveReports.Rendering.Tools
                 return defaultColor;
             }
         }
+
+        /// <summary>"#RRGGBB", or "#AARRGGBB" when the color is not opaque.</summary>
+        public static string ToRgbString(Color color)
+        {
+            return color.A == 255
+                ? string.Format(CultureInfo.InvariantCulture, "#{0:X2}{1:X2}{2:X2}", color.R, color.G, color.B)
+                : string.Format(CultureInfo.InvariantCulture, "#{0:X2}{1:X2}{2:X2}{3:X2}", color.A, color.R, color.G, color.B);
+        }
+
+        /// <summary>Whether the color is one of the known colors, so that its name can be written.</summary>
+        public static bool IsKnownColor(Color color)
+        {
+            return color.IsKnownColor;
+        }
     }
 }

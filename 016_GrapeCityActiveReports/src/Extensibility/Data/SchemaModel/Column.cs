@@ -7,11 +7,11 @@ namespace GrapeCity.ActiveReports.Extensibility.Data.SchemaModel
     /// </summary>
     public sealed class Column
     {
-        public Column(string name, Type dataType, bool isPrimaryKey)
+        public Column(string name, Type dataType, bool isKey)
         {
             Name = name;
             DataType = dataType;
-            IsPrimaryKey = isPrimaryKey;
+            IsPrimaryKey = isKey;
         }
 
         public string Name { get; }

@@ -8,10 +8,10 @@ namespace GrapeCity.ActiveReports.Extensibility.Data.SchemaModel
     /// </summary>
     public sealed class Table
     {
-        public Table(DbName name, TableType tableType, IEnumerable<Column> columns)
+        public Table(DbName name, TableType type, IEnumerable<Column> columns)
         {
             Name = name;
-            TableType = tableType;
+            TableType = type;
             Columns = columns.ToList();
         }
 
