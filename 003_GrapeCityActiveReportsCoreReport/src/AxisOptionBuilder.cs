@@ -80,7 +80,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				groupGridStyle = StyleConverter.GetLineStyle(axis.LineStyle),
 			};
 			// Unspecified leaves dateMode unset so the renderer default applies.
-			if (axis.DateMode != Definition.DateMode.Unspecified)
+			if (axis.DateMode != Definition.AxisDateMode.Unspecified)
 			{
 				axisOption.dateMode = ChartUtility.ParseEnum<COption.DateMode>(axis.DateMode.ToString());
 			}

@@ -22,7 +22,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
         }
 
-        protected override double _zLevelDeltaOverride()
+        protected double _zLevelDeltaOverride()
         {
             return 0.0;
         }

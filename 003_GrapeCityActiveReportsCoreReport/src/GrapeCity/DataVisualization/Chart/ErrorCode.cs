@@ -16,6 +16,7 @@ namespace GrapeCity.DataVisualization.Chart
         PaddingValueOneOrLess,
         TypeFloat,
         AggregateOutputAsPropertyIsDuplicated,
+        q,
         ChartDataField_General_SingleField,
         WrongDataType,
         INVALID_JSON,

@@ -2,6 +2,8 @@ namespace GrapeCity.DataVisualization.Chart
 {
     public enum LegendVisualType
     {
+        b,
+        d,
         Discrete,
         custom,
         Gradient,

@@ -2,6 +2,8 @@ namespace GrapeCity.DataVisualization.Options
 {
     public enum AxisType
     {
+        X,
+        Y,
         horizontal,
         vertical,
         Primary,

@@ -1,0 +1,7 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition
+{
+    public enum AxisOverlappingLabels
+    {
+        Auto, Show
+    }
+}
