@@ -94,6 +94,22 @@ namespace Tests.Part014
 		}
 
 		[Fact]
+		public void TheDocumentMapBecomesOutlinesOfTheWrittenPagesOnly()
+		{
+			string[] Titles(string file)
+			{
+				using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
+					return pdf.Outlines.Select(o => o.Title).ToArray();
+			}
+
+			var all = Titles(Render(80));
+			Assert.Equal(new[] { "Orders" }.Concat(Enumerable.Range(1, 80).Select(i => "Item " + i)), all);
+			var second = Titles(Render(80, s => { s.StartPage = 2; s.EndPage = 2; }));
+			Assert.DoesNotContain("Orders", second);
+			Assert.Equal(PdfToText(Render(80, s => { s.StartPage = 2; s.EndPage = 2; })).Split('\n', '\f').Where(l => l.StartsWith("Item ")), second);
+		}
+
+		[Fact]
 		public void DocumentInformationReachesTheFile()
 		{
 			var file = Render(1, s => { s.Title = "Orders of the week"; s.Author = "Sales"; });

@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Numerics;
 using System.Threading;
 using GrapeCity.ActiveReports.Core.Document.Drawing.Gc;
 using GrapeCity.ActiveReports.Document.Section;
 using GrapeCity.ActiveReports.Drawing;
 using GrapeCity.ActiveReports.Drawing.Core;
+using GrapeCity.ActiveReports.Export.Pdf.Internal;
 using GrapeCity.ActiveReports.Extensibility.Layout;
 using GrapeCity.ActiveReports.Extensibility.Rendering;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
@@ -30,7 +32,8 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Page
 	/// document's model: the text boxes, lines, rectangles and images of its header, body and footer at their
 	/// positions, with their fonts, colours, backgrounds and borders. The PDF core of the section export
 	/// (<see cref="CorePdfExport"/>, on PDFsharp) writes those pages with the document information, viewer
-	/// preferences, watermark, attachments and security of the settings. PdfRenderingExtension checks its licence
+	/// preferences, watermark, attachments and security of the settings, and the document map of the layout as
+	/// outlines that point at the pages and places of their items. PdfRenderingExtension checks its licence
 	/// (PdfLicenseProvider: the trial licence) before it hands a report over.
 	/// </summary>
 	[System.ComponentModel.LicenseProvider(typeof(Internal.PdfLicenseProvider))]
@@ -74,15 +77,53 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Page
 			var first = Math.Max(1, settings.StartPage);
 			var last = settings.EndPage > 0 ? Math.Min(settings.EndPage, tree.PageCount) : tree.PageCount;
 			var pages = new List<SectionPage>();
+			var pageMap = new PhysicalPageMap();
 			using (var measure = XGraphics.CreateMeasureContext(new XSize(1, 1), XGraphicsUnit.Point, XPageDirection.Downwards))
 			{
 				for (var number = first; number <= last; number++)
 				{
 					cancel.ThrowIfCancellationRequested();
 					pages.Add(new PageWriter(this, measure).Write(tree[number - 1]));
+					pageMap.AddPage(tree[number - 1], Matrix3x2.CreateScale(1 / TwipsPerInch), pages.Count);
 				}
 			}
-			writer.Export(pages, null, null, stream, ToCoreSettings(settings));
+			var outlines = tree.MetadataDictionary?[".TOC"] is IMetadataDictionary toc ? ToOutlines(toc, pageMap) : null;
+			writer.Export(pages, outlines, Enumerable.Range(1, pages.Count).ToDictionary(n => n, n => n), stream, ToCoreSettings(settings));
+		}
+
+		/// <summary>
+		/// The entries of the document map as outlines, each pointing at the written page and the top (in inches)
+		/// of its item; entries on pages that are not written are left out with their children.
+		/// </summary>
+		private static BookmarksCollection ToOutlines(IMetadataDictionary entries, PhysicalPageMap pageMap)
+		{
+			var outlines = new BookmarksCollection();
+			foreach (var entry in entries)
+			{
+				var area = entry.LayoutArea;
+				var destination = area?.Page == null ? null : pageMap.GetPhysicalDestination(area.Page.PageNumber, PageBounds(area));
+				if (destination == null)
+					continue;
+				var outline = new BookmarkNode(entry.Name, destination.PageNumber, destination.Area.Top);
+				if (entry is IMetadataDictionary children)
+					outline.Children.AddRange(ToOutlines(children, pageMap));
+				outlines.Add(outline);
+			}
+			return outlines;
+		}
+
+		/// <summary>
+		/// The bounds of the area on its page, in twips.
+		/// </summary>
+		private static RectangleF PageBounds(ILayoutArea area)
+		{
+			float left = 0, top = 0;
+			for (var a = area; a != null; a = a.Parent)
+			{
+				left += a.Left;
+				top += a.Top;
+			}
+			return new RectangleF(left, top, area.Width, area.Height);
 		}
 
 		private static CoreSettings ToCoreSettings(PdfSettings settings)
