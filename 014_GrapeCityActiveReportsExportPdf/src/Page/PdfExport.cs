@@ -73,7 +73,7 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Page
 			cancel.ThrowIfCancellationRequested();
 
 			// The core writer sets PDFsharp's font resolver, which measuring text below needs.
-			var writer = new CorePdfExport(null, new CorePdfExport.ExportSettings { LineBreaking = (Core.Document.Drawing.Gc.LineBreakingAlgorithm)_exportSettings.LineBreaking });
+			var writer = new CorePdfExport(null, new CorePdfExport.ExportSettings { LineBreaking = _exportSettings.LineBreaking });
 			var first = Math.Max(1, settings.StartPage);
 			var last = settings.EndPage > 0 ? Math.Min(settings.EndPage, tree.PageCount) : tree.PageCount;
 			var pages = new List<SectionPage>();
