@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Xml.Linq;
+using GrapeCity.ActiveReports.Configuration;
 using GrapeCity.ActiveReports.Document;
 using GrapeCity.ActiveReports.PageReportModel;
 
@@ -25,6 +26,15 @@ namespace GrapeCity.ActiveReports
 
         /// <summary>The report definition.</summary>
         public Report Report { get; set; }
+
+        /// <summary>
+        /// The configuration sections the report reads (its data providers, its fonts factory); null for the
+        /// application's configuration file.
+        /// </summary>
+        public IConfigurationProvider ConfigurationProvider { get; set; }
+
+        /// <summary>The resolver of the fonts the report's documents use; null for the installed fonts.</summary>
+        public IFontResolver FontResolver { get; set; }
 
         /// <summary>The template's folder; external images are found relative to it.</summary>
         internal string BaseDirectory { get; private set; }

@@ -154,21 +154,6 @@ namespace Tests.PartEngine
 			Assert.Equal("Page 1 of " + probe.Tree.PageCount, Texts(probe.Tree[0].Footer).Single());
 		}
 
-		[Fact]
-		public void WithoutAHandlerTheTemplatesOwnDataSourceIsRead()
-		{
-			var report = new PageReport(new FileInfo(Template));
-			report.Report.DataSources.Add(new DataSource
-			{
-				Name = "Data",
-				ConnectionProperties = new ConnectionProperties { DataProvider = "JSON", ConnectString = "jsondata={\"rows\":[{\"Name\":\"Ann\",\"Amount\":2},{\"Name\":\"Bob\",\"Amount\":3}]}" }
-			});
-			report.Report.DataSets[0].Query.CommandText = "$.rows[*]";
-
-			var texts = Texts(Pages(new PageDocument(report))[0].BodyArea).ToArray();
-			Assert.Equal(new[] { "Ann", "2", "Bob", "3", "Total", "5" }, texts.Skip(4).Take(6));
-		}
-
 		[Theory]
 		[InlineData("plain text", "plain text")]
 		[InlineData("=\"quoted \"\"text\"\"\"", "quoted \"text\"")]

@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using GrapeCity.ActiveReports.Configuration;
+using GrapeCity.ActiveReports.Core.Rendering.Data;
 using GrapeCity.ActiveReports.Document;
 using GrapeCity.ActiveReports.Extensibility.Layout;
-using GrapeCity.ActiveReports.Internal;
 using GrapeCity.ActiveReports.PageReportModel;
+using GrapeCity.ActiveReports.ReportsCore.Data;
 
 namespace GrapeCity.ActiveReports.Layout
 {
@@ -92,18 +94,33 @@ namespace GrapeCity.ActiveReports.Layout
 
         /// <summary>
         /// The data of a data set that no handler gave: its query run on the template's own data
-        /// source, through the data provider the source names. Null when there is no such provider.
+        /// source, through the data provider the source names: those of the report's configuration,
+        /// else the built-in ones. The provider's connection adapter sets the connection string, so
+        /// a file it names is found beside the template. Null when there is no such provider.
         /// </summary>
         private System.Data.DataTable ReadDataSource(PageReportModel.DataSet dataSet)
         {
             var source = Report.DataSources.FirstOrDefault(s => string.Equals(s.Name, dataSet.Query.DataSourceName, StringComparison.OrdinalIgnoreCase));
-            var factory = source == null ? null : ProviderRegistry.Instance.GetFactory(source.ConnectionProperties.DataProvider);
+            if (source == null)
+                return null;
+            var pageReport = _document.PageReport;
+            var providers = new CustomDataProvidersFactory(new ReportingConfiguration(pageReport.ConfigurationProvider ?? new DefaultConfigurationProvider()).DataProviders);
+            var providerName = source.ConnectionProperties.DataProvider;
+            var factory = providers.GetFactory(providerName);
             if (factory == null)
                 return null;
+            var adapter = providers.GetAdapter(providerName);
             var scope = new DataScope(this, null, -1);
             using (var connection = factory.CreateConnection())
             {
-                connection.ConnectionString = Convert.ToString(source.ConnectionProperties.ConnectString.Evaluate(scope), CultureInfo.InvariantCulture);
+                var connectionString = Convert.ToString(source.ConnectionProperties.ConnectString.Evaluate(scope), CultureInfo.InvariantCulture);
+                if (adapter != null && adapter.IsSetConnectionStringSupported)
+                {
+                    var baseUri = pageReport.BaseDirectory == null ? null : new Uri(pageReport.BaseDirectory + System.IO.Path.DirectorySeparatorChar);
+                    adapter.SetConnectionString(connection, connectionString, new DbConnectionAdapterContext(new DefaultResourceLocator(baseUri)));
+                }
+                else
+                    connection.ConnectionString = connectionString;
                 connection.Open();
                 using (var command = connection.CreateCommand())
                 {
