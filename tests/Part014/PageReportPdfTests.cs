@@ -165,6 +165,23 @@ namespace Tests.Part014
 		}
 
 		[Fact]
+		public void CompressionTurnedOffLeavesThePageContentsReadable()
+		{
+			string Contents(NameValueCollection settings)
+			{
+				var document = new PageDocument(new PageReport(new FileInfo(Template)));
+				var streams = new MemoryStreamProvider();
+				document.Render(new PdfRenderingExtension(), streams, settings);
+				using (var pdf = streams.GetPrimaryStream().OpenStream())
+				using (var reader = new StreamReader(pdf, System.Text.Encoding.GetEncoding(28591)))
+					return reader.ReadToEnd();
+			}
+
+			Assert.DoesNotContain(" Tf", Contents(new NameValueCollection()));
+			Assert.Contains(" Tf", Contents(new NameValueCollection { { "Compression", "false" } }));
+		}
+
+		[Fact]
 		public void AnArchivalVersionRefusesADocumentToAddBeforeTheReport()
 		{
 			var settings = new NameValueCollection { { "Version", "PDFA1b" }, { "DocumentToAddBeforeReport", "cover.pdf" } };

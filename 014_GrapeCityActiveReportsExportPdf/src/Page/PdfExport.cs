@@ -128,7 +128,7 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Page
 
 		private static CoreSettings ToCoreSettings(PdfSettings settings)
 		{
-			var result = new CoreSettings { PrintOnOpen = settings.PrintOnOpen };
+			var result = new CoreSettings { PrintOnOpen = settings.PrintOnOpen, Compress = settings.RenderingInfo.Compression != System.IO.Compression.CompressionLevel.NoCompression };
 			var info = settings.DocumentInfo;
 			var options = result.Options;
 			options.Title = info.Title;

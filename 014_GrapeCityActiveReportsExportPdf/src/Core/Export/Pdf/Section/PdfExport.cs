@@ -47,6 +47,8 @@ namespace GrapeCity.ActiveReports.Core.Export.Pdf.Section
 		{
 			var document = new PdfDocument();
 			document.Version = ToVersionNumber(settings.Version);
+			document.Options.CompressContentStreams = settings.Compress;
+			document.Options.NoCompression = !settings.Compress;
 			WriteInfo(document, settings.Options);
 			WritePrintPresets(document, settings.PrintPresets, settings.PrintOnOpen);
 			var pdfPages = new List<PdfPage>();

@@ -34,6 +34,8 @@ namespace GrapeCity.ActiveReports.Core.Export.Pdf.Section
 		public PdfVersion Version { get; set; } = PdfVersion.Pdf14;
 		public string NeverEmbedFonts { get; set; }
 		public bool PrintOnOpen { get; set; }
+		/// <summary>False: the page contents are written uncompressed.</summary>
+		public bool Compress { get; set; } = true;
 		/// <summary>Quality of the JPEG images, 1 to 100.</summary>
 		public int ImageQuality { get; set; } = 100;
 		public DocumentOptions Options { get; } = new DocumentOptions();
