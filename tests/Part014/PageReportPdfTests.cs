@@ -122,6 +122,15 @@ namespace Tests.Part014
 		}
 
 		[Fact]
+		public void Version19WithoutATitleTakesTheApplicationAsTitle()
+		{
+			var file = Render(1, s => { s.Version = PdfVersion.Version1_9; s.Application = "Order desk"; });
+
+			using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
+				Assert.Equal("Order desk", pdf.Info.Title);
+		}
+
+		[Fact]
 		public void TheWatermarkIsWrittenOnThePages()
 		{
 			Assert.Contains("DRAFT", PdfToText(Render(1, s => s.WatermarkTitle = "DRAFT")));
