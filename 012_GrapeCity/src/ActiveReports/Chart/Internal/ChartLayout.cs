@@ -185,9 +185,12 @@ namespace ActiveReports.Chart.Internal
 
 		private Pen MakePen(Line line)
 		{
-			if (line == null || line.Weight <= 0)
+			if (line == null || line.Weight <= 0 || line.Style == LineStyle.None)
 				return null;
-			return new Pen(context.Color(line.Color), line.Weight);
+			var pen = new Pen(context.Color(line.Color), line.Weight);
+			if (line.Style != LineStyle.Solid)
+				pen.DashStyle = (System.Drawing.Drawing2D.DashStyle)line.Style - 1;
+			return pen;
 		}
 
 		/// <summary>Keeps the current plane and clip for the scope, and puts them back after.</summary>

@@ -13,6 +13,7 @@ namespace GrapeCity.ActiveReports.Chart
 		TopLeft,
 		TopRight,
 		BottomLeft,
-		BottomRight
+		BottomRight,
+		TopCenter, MiddleLeft, MiddleCenter, MiddleRight, BottomCenter
 	}
 }

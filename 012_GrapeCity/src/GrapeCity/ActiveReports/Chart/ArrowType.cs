@@ -7,6 +7,7 @@ namespace GrapeCity.ActiveReports.Chart
 	{
 		None,
 		Triangle,
-		Lines
+		Lines,
+		NoArrow, ArrowHead, ArrowTail
 	}
 }

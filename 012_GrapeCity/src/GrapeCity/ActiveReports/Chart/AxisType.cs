@@ -7,6 +7,7 @@ namespace GrapeCity.ActiveReports.Chart
 	{
 		Categorical,
 		Numerical,
-		Logarithmic
+		Logarithmic,
+		Category, Linear
 	}
 }

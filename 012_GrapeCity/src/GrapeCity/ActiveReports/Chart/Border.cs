@@ -1,5 +1,6 @@
 using System.Drawing;
 using GrapeCity.ActiveReports.Chart.Core;
+using GrapeCity.ActiveReports.Chart.Graphics;
 
 namespace GrapeCity.ActiveReports.Chart
 {
@@ -8,24 +9,31 @@ namespace GrapeCity.ActiveReports.Chart
 	/// </summary>
 	public sealed class Border : Item
 	{
-		private Color color = Color.Black;
-		private int width;
+		private Line line = new Line(Color.Black, 0);
 
 		public Color Color
 		{
-			get { return color; }
-			set { color = value; Changed(); }
+			get { return line.Color; }
+			set { line.Color = value; Changed(); }
 		}
 
 		public int Width
 		{
-			get { return width; }
-			set { width = value; Changed(); }
+			get { return line.Weight; }
+			set { line.Weight = value; Changed(); }
+		}
+
+		/// <summary>The border's line: its color, weight (Width) and style.</summary>
+		[System.ComponentModel.Browsable(false), GraphXmlNonSerializable]
+		public Line Line
+		{
+			get { return line; }
+			set { line = value; Changed(); }
 		}
 
 		internal BorderBox GetBorderBox(int seqNum)
 		{
-			return new BorderBox(color, width);
+			return new BorderBox(line.Color, line.Style == LineStyle.None ? 0 : line.Weight);
 		}
 	}
 }

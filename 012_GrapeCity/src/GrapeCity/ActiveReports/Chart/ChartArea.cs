@@ -18,12 +18,54 @@ namespace GrapeCity.ActiveReports.Chart
 		private bool axesSwapped;
 		private Color backColor = Color.Transparent;
 
+		private float zDepthRatio = 1f;
+		private Wall wallXY = new Wall();
+		private Wall wallXZ = new Wall();
+		private Wall wallYZ = new Wall();
+
 		public ChartArea()
+			: this(true)
+		{
+		}
+
+		/// <summary>False leaves the area without axes (they are added or read in later).</summary>
+		public ChartArea(bool addDefaultAxes)
 		{
 			((IGraphItem)axes).AttachParent(this);
 			((IGraphItem)wallRanges).AttachParent(this);
-			axes.Add(new AxisBase("AxisX"));
-			axes.Add(new AxisBase("AxisY"));
+			if (addDefaultAxes)
+			{
+				axes.Add(new AxisBase("AxisX"));
+				axes.Add(new AxisBase("AxisY"));
+			}
+		}
+
+		/// <summary>The area's depth as a fraction of its width.</summary>
+		public float ZDepthRatio
+		{
+			get { return zDepthRatio; }
+			set { zDepthRatio = value; Changed(); }
+		}
+
+		/// <summary>The back wall, behind the plot.</summary>
+		public Wall WallXY
+		{
+			get { return wallXY; }
+			set { wallXY = value; Changed(); }
+		}
+
+		/// <summary>The floor wall.</summary>
+		public Wall WallXZ
+		{
+			get { return wallXZ; }
+			set { wallXZ = value; Changed(); }
+		}
+
+		/// <summary>The side wall.</summary>
+		public Wall WallYZ
+		{
+			get { return wallYZ; }
+			set { wallYZ = value; Changed(); }
 		}
 
 		public string Name { get; set; }

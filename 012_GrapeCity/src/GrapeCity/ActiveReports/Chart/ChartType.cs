@@ -51,6 +51,7 @@ namespace GrapeCity.ActiveReports.Chart
 		ThreeLineBreak,
 		ThreeLineBreak3D,
 		Stock,
-		Candlestick
+		Candlestick,
+		XYBar, Bar, ClientizedBar, StackedXYBar, StackedXYBar100, StackedBar100, XYArea, StackedXYArea, StackedXYArea100, StackedArea100, XYPlot, Plot, BezierPlot, XYBezierPlot, BezierPlotXY, ScatterPlotXY, Gauge, FlatPyramid, FlatFunnel, CandleStick, FlatGantt, FlatRenko, FlatKagi, FlatThreeLineBreak, StepBar
 	}
 }

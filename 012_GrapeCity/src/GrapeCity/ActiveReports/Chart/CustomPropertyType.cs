@@ -51,6 +51,7 @@ namespace GrapeCity.ActiveReports.Chart
 		UpswingLine,
 		DownswingLine,
 		Tension,
-		Radius
+		Radius,
+		SaturationFactor, HiLoOpenLine, HiLoCloseLine, OpenClosePrecent, CandleWidth, IncreasingCandleBackdrop, DecreasingCandleBackdrop, ShadowLine, LineBorder
 	}
 }

@@ -24,6 +24,15 @@ namespace GrapeCity.ActiveReports.Chart
 		}
 
 		/// <summary>Marks this item, and so its parents, dirty.</summary>
+		/// <summary>The items and collections above this one, the nearest first.</summary>
+		internal System.Collections.ArrayList InternalGetParents()
+		{
+			var parents = new System.Collections.ArrayList();
+			for (IGraphItem item = parent; item != null; item = item.Parent)
+				parents.Add(item);
+			return parents;
+		}
+
 		protected void Changed()
 		{
 			((IGraphItem)this).IsDirty = true;

@@ -22,6 +22,13 @@ namespace GrapeCity.ActiveReports.Chart
 			return List.Add(item);
 		}
 
+		public T[] ToArray()
+		{
+			T[] items = new T[Count];
+			List.CopyTo(items, 0);
+			return items;
+		}
+
 		public bool Contains(T item)
 		{
 			return List.Contains(item);

@@ -9,6 +9,14 @@ namespace GrapeCity.ActiveReports.Chart
 	public sealed class LabelInfo : Item
 	{
 		private string format = "{0}";
+		private Alignment alignment = Alignment.Center;
+
+		/// <summary>Where the text stands beside its point.</summary>
+		public Alignment Alignment
+		{
+			get { return alignment; }
+			set { alignment = value; Changed(); }
+		}
 
 		public string Format
 		{

@@ -7,6 +7,21 @@ namespace GrapeCity.ActiveReports.Chart
 	{
 		private LabelInfo label;
 		private int size = 8;
+		private MarkerStyle style = MarkerStyle.Circle;
+		private float labelDistanceFactor = 1f;
+
+		public MarkerStyle Style
+		{
+			get { return style; }
+			set { style = value; Changed(); }
+		}
+
+		/// <summary>How far the label stands from the marker, in marker sizes.</summary>
+		public float LabelDistanceFactor
+		{
+			get { return labelDistanceFactor; }
+			set { labelDistanceFactor = value; Changed(); }
+		}
 
 		public int Size
 		{

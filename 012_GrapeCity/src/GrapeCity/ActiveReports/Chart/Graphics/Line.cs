@@ -3,12 +3,17 @@ using System.Drawing;
 namespace GrapeCity.ActiveReports.Chart.Graphics
 {
 	/// <summary>
-	/// A line style of the chart engine: color and weight in pixels; weight 0 draws nothing.
+	/// A line style of the chart engine: color, weight in pixels and dash style; weight 0 or style None draws nothing.
 	/// </summary>
 	public class Line
 	{
 		public Line()
 			: this(Color.Black, 1)
+		{
+		}
+
+		public Line(Color color)
+			: this(color, 1)
 		{
 		}
 
@@ -21,5 +26,7 @@ namespace GrapeCity.ActiveReports.Chart.Graphics
 		public Color Color { get; set; }
 
 		public int Weight { get; set; }
+
+		public LineStyle Style { get; set; } = LineStyle.Solid;
 	}
 }
