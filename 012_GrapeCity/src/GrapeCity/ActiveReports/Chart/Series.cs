@@ -35,9 +35,18 @@ namespace GrapeCity.ActiveReports.Chart
 		private DataSeries dataSeries;
 		private int dataSeriesSeqNum;
 
+		private readonly CustomProperties properties = new CustomProperties();
+
 		public Series()
 		{
 			((IGraphItem)points).AttachParent(this);
+			((IGraphItem)properties).AttachParent(this);
+		}
+
+		/// <summary>The series' custom properties (bar shape, hole size, financial lines, ...), by name.</summary>
+		public CustomProperties Properties
+		{
+			get { return properties; }
 		}
 
 		public string Name { get; set; }

@@ -1,0 +1,20 @@
+namespace VELROVEX.ActiveReports.Chart.Win.I
+{
+	/// <summary>A chart type description paired with its image in the gallery's image list.</summary>
+	internal sealed class bc
+	{
+		public readonly ChartTypeInfo Info;
+		public readonly int ImageIndex;
+
+		public bc(ChartTypeInfo info, int imageIndex)
+		{
+			Info = info;
+			ImageIndex = imageIndex;
+		}
+
+		public override string ToString()
+		{
+			return Info.ToString();
+		}
+	}
+}
