@@ -1,4 +1,6 @@
+using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using GrapeCity.ActiveReports.Chart;
 using GrapeCity.ActiveReports.Chart.Win.Designer;
@@ -46,9 +48,11 @@ namespace Tests.Part013
 			{
 				wizard.Show();
 				Application.DoEvents();
-				var page = Assert.IsType<WizardTitlesPage>(wizard.CurrentPage);
+				Assert.IsType<WizardChartSeriesPage>(wizard.CurrentPage);
 				wizard.NextPage();
+				var page = Assert.IsType<WizardTitlesPage>(wizard.CurrentPage);
 				wizard.PreviousPage();
+				wizard.NextPage();
 				Assert.Same(page, wizard.CurrentPage);
 
 				Find<CollectionEditor>(page, "collectionEditor").SelectedItem = wizard.PreviewControl.Titles[0];
@@ -70,6 +74,7 @@ namespace Tests.Part013
 			var chart = TwoSeriesChart();
 			using (var wizard = new WizardForm(chart, null))
 			{
+				wizard.NextPage();
 				var editor = Find<CollectionEditor>(wizard.CurrentPage, "collectionEditor");
 				editor.AddItem();
 				var added = Assert.IsType<Title>(editor.SelectedItem);
@@ -79,6 +84,51 @@ namespace Tests.Part013
 			}
 			Assert.Equal(2, chart.Titles.Count);
 			Assert.Equal("Title 2", chart.Titles[1].Text);
+		}
+	
+		[Fact]
+		public void ChartTypeChosenInTheSeriesPageReachesTheChart()
+		{
+			var chart = TwoSeriesChart();
+			using (var wizard = new WizardForm(chart, null))
+			{
+				var page = Assert.IsType<WizardChartSeriesPage>(wizard.CurrentPage);
+				Find<CollectionEditor>(page, "seriesColEdit").SelectedItem = wizard.PreviewControl.Series[1];
+				var types = Find<ComboBox>(page, "cboSeriesChartType");
+				types.SelectedItem = types.Items.Cast<ChartTypeDesc>().Single(t => t.Type == WizardChartType.AreaFlat);
+				Assert.Equal(ChartType.Area, wizard.PreviewControl.Series[1].Type);
+				Assert.Equal(ChartType.Line, chart.Series[1].Type);
+				wizard.Finish();
+			}
+			Assert.Equal(ChartType.Area, chart.Series[1].Type);
+			Assert.Equal(4, chart.Series[1].Points.Count);
+		}
+
+		[Fact]
+		public void PointEditedInTheSeriesPageGridReachesTheSeries()
+		{
+			var chart = TwoSeriesChart();
+			using (var wizard = new WizardForm(chart, null))
+			{
+				wizard.Show();
+				var page = wizard.CurrentPage;
+				Find<CollectionEditor>(page, "seriesColEdit").SelectedItem = wizard.PreviewControl.Series[0];
+				var tabs = Find<TabControl>(page, "tabControl1");
+				tabs.SelectedTab = (TabPage)Find<Control>(page, "tabPagePointData");
+				var table = (DataTable)Find<DataGridView>(page, "dataGridPointData").DataSource;
+				Assert.Equal(4, table.Rows.Count);
+				table.Rows[2][1] = 42.0;
+				Assert.Equal(42.0, wizard.PreviewControl.Series[0].Points[2].YValues[0]);
+				var added = table.NewRow();
+				added[0] = "Q5";
+				added[1] = 8.0;
+				table.Rows.Add(added);
+				Assert.Equal(5, wizard.PreviewControl.Series[0].Points.Count);
+				Assert.Equal("Q5", wizard.PreviewControl.Series[0].Points[4].XValue);
+				Assert.Equal(8.0, wizard.PreviewControl.Series[0].Points[4].YValues[0]);
+				wizard.Finish();
+			}
+			Assert.Equal(42.0, chart.Series[0].Points[2].YValues[0]);
 		}
 	}
 }

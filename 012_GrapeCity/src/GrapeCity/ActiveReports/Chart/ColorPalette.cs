@@ -19,6 +19,7 @@ namespace GrapeCity.ActiveReports.Chart
 		Greens,
 		Berries,
 		Autumn,
-		Murphy
+		Murphy,
+		Distinct
 	}
 }

@@ -12,6 +12,12 @@ namespace GrapeCity.ActiveReports.Chart
 		{
 		}
 
+		/// <summary>A point with valueCount Y values, all 0.</summary>
+		public DataPoint(int valueCount)
+		{
+			yValues = new double[valueCount];
+		}
+
 		public DataPoint(object xValue, double[] yValues)
 		{
 			this.xValue = xValue;

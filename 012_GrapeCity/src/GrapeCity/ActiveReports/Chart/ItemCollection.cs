@@ -29,6 +29,11 @@ namespace GrapeCity.ActiveReports.Chart
 			return items;
 		}
 
+		public void Remove(T item)
+		{
+			List.Remove(item);
+		}
+
 		public bool Contains(T item)
 		{
 			return List.Contains(item);

@@ -36,6 +36,8 @@ namespace GrapeCity.ActiveReports.Chart
 		private int dataSeriesSeqNum;
 
 		private readonly CustomProperties properties = new CustomProperties();
+		private BackdropItem backdrop;
+		private ColorPalette colorPalette = ColorPalette.None;
 
 		public Series()
 		{
@@ -47,6 +49,27 @@ namespace GrapeCity.ActiveReports.Chart
 		public CustomProperties Properties
 		{
 			get { return properties; }
+		}
+
+		/// <summary>What a series of this type needs: values per point, X values, custom properties.</summary>
+		[Browsable(false), GraphXmlNonSerializable]
+		public ChartTypeConfig ChartConfig
+		{
+			get { return ChartTypeConfig.For(type); }
+		}
+
+		/// <summary>The series' fill; null leaves its color to the palette.</summary>
+		public BackdropItem Backdrop
+		{
+			get { return backdrop; }
+			set { backdrop = value; Changed(); }
+		}
+
+		/// <summary>The palette of the series' colors; None takes the chart's.</summary>
+		public ColorPalette ColorPalette
+		{
+			get { return colorPalette; }
+			set { colorPalette = value; Changed(); }
 		}
 
 		public string Name { get; set; }
@@ -232,6 +255,8 @@ namespace GrapeCity.ActiveReports.Chart
 		private ColorPalette GetChartPalette()
 		{
 			SharpGraphPropertyHolder holder = Holder;
+			if (colorPalette != ColorPalette.None)
+				return colorPalette;
 			return holder != null ? holder.ColorPalette : ColorPalette.Default;
 		}
 

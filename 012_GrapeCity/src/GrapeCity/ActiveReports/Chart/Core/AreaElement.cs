@@ -55,6 +55,13 @@ namespace GrapeCity.ActiveReports.Chart.Core
 				case ChartType.StackedBar3D100Pct:
 				case ChartType.HorizontalBar:
 				case ChartType.HorizontalBar3D:
+				case ChartType.XYBar:
+				case ChartType.Bar:
+				case ChartType.ClientizedBar:
+				case ChartType.StackedXYBar:
+				case ChartType.StackedXYBar100:
+				case ChartType.StackedBar100:
+				case ChartType.StepBar:
 					return Kind.Bar;
 				case ChartType.Area:
 				case ChartType.Area3D:
@@ -62,11 +69,16 @@ namespace GrapeCity.ActiveReports.Chart.Core
 				case ChartType.StackedArea3D:
 				case ChartType.StackedArea100Pct:
 				case ChartType.StackedArea3D100Pct:
+				case ChartType.XYArea:
+				case ChartType.StackedXYArea:
+				case ChartType.StackedXYArea100:
+				case ChartType.StackedArea100:
 					return Kind.Area;
 				case ChartType.Scatter:
 				case ChartType.PlotXY:
 				case ChartType.Bubble:
 				case ChartType.BubbleXY:
+				case ChartType.ScatterPlotXY:
 					return Kind.Points;
 				default:
 					return Kind.Line;

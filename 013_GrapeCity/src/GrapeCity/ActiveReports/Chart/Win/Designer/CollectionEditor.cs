@@ -76,7 +76,7 @@ namespace GrapeCity.ActiveReports.Chart.Win.Designer
 
 		public void UpdateItemName(object item)
 		{
-			int index = listBox.Items.IndexOf(item);
+			int index = item == null ? -1 : listBox.Items.IndexOf(item);
 			if (index >= 0)
 				listBox.Items[index] = item;
 		}

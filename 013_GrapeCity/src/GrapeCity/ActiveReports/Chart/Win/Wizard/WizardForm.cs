@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.Design;
 using System.Windows.Forms;
 using GrapeCity.ActiveReports.Chart.Win.Designer;
@@ -55,6 +56,7 @@ namespace GrapeCity.ActiveReports.Chart.Win.Wizard
 			Controls.Add(previewControl);
 			Controls.Add(buttons);
 
+			AddPage(new WizardChartSeriesPage());
 			AddPage(new WizardTitlesPage());
 			ShowPage(0);
 		}
@@ -63,6 +65,17 @@ namespace GrapeCity.ActiveReports.Chart.Win.Wizard
 		public SharpGraph PreviewControl
 		{
 			get { return previewControl; }
+		}
+
+		/// <summary>The chart type the wizard works with: that of the preview's first series (Bar without one).</summary>
+		public ChartTypeDesc CurrentChartTypeDesc
+		{
+			get
+			{
+				if (previewControl.Series.Count > 0)
+					return ChartTypeDesc.FromSeries(previewControl.Series[0]);
+				return new ChartTypeDesc(VELROVEX.ActiveReports.Chart.Win.I.ChartTypeInfo.GetByGroup(ChartTypeGroup.Bar, true).Cast<VELROVEX.ActiveReports.Chart.Win.I.bc>().First().Info);
+			}
 		}
 
 		public IDesignerHost DesignerHost
