@@ -22,6 +22,9 @@ namespace GrapeCity.ActiveReports.Chart.Core
 
 		public object XAxisElement { get; set; }
 
+		/// <summary>The value axis; its Min/Max, where set, bound the plot's values.</summary>
+		public object YAxisElement { get; set; }
+
 		public bool DrawWithInsideLegend { get; set; }
 
 		public bool ZeroBased { get; set; }
@@ -117,6 +120,11 @@ namespace GrapeCity.ActiveReports.Chart.Core
 							max = Math.Max(max, point.YValues[v]);
 						}
 				}
+			AxisElement yAxis = YAxisElement as AxisElement;
+			if (yAxis != null && !double.IsNaN(yAxis.Min))
+				min = yAxis.Min;
+			if (yAxis != null && !double.IsNaN(yAxis.Max))
+				max = yAxis.Max;
 			if (max == min)
 				max = min + 1.0;
 			float slot = plot.Width / Math.Max(1, count);

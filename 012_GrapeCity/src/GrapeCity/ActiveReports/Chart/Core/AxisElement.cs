@@ -8,5 +8,10 @@ namespace GrapeCity.ActiveReports.Chart.Core
 		public string AxisFormat { get; set; }
 
 		public bool Visible { get; set; } = true;
+
+		/// <summary>The ends of the axis' scale; NaN where the data set them.</summary>
+		public double Min { get; set; } = double.NaN;
+
+		public double Max { get; set; } = double.NaN;
 	}
 }
