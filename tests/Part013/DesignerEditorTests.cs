@@ -1,9 +1,15 @@
+using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using GrapeCity.ActiveReports.Chart;
 using GrapeCity.ActiveReports.Chart.Win;
 using GrapeCity.ActiveReports.Chart.Win.Designer;
 using GrapeCity.ActiveReports.Chart.Win.Designer.Pages;
 using GrapeCity.ActiveReports.Chart.Win.Designer.PropertyEditors;
+using GrapeCity.ActiveReports.Chart.Win.Designer.Toolbars;
+using GrapeCity.ActiveReports.Chart.Win.Styling;
+using GrapeCity.ActiveReports.Chart.Graphics;
+using GrapeCity.ActiveReports.Chart.Styling;
 using Xunit;
 
 namespace Tests.Part013
@@ -75,6 +81,49 @@ namespace Tests.Part013
 			}
 			Assert.Same(area.Axes[1], Assert.Single(range.AdjacentAxes));
 			Assert.False(range.Visible);
+		}
+	
+		[Fact]
+		public void LineToolbarSetsTheDashAndCopiesAChosenTemplate()
+		{
+			var line = new Line(Color.Black, 1);
+			StyleManager.SetValue(typeof(Line), "Wide red", new Line(Color.Red, 4) { Style = LineStyle.DashDot });
+			using (var form = new Form())
+			{
+				var toolbar = new ToolBarLineStyle(true);
+				form.Controls.Add(toolbar);
+				form.Show();
+				toolbar.AttachObject(line);
+				var strip = Find<ToolStrip>(toolbar, "tbarLineStyle");
+				((ToolStripComboBox)strip.Items["dropDownLineStyle"]).SelectedItem = LineStyle.Dash;
+				Assert.Equal(LineStyle.Dash, line.Style);
+
+				var templates = (ToolStripDropDownButton)strip.Items["chooseStyleDropDownButton"];
+				templates.ShowDropDown();
+				templates.DropDown.Items["Wide red"].PerformClick();
+			}
+			StyleManager.RemoveValue(typeof(Line), "Wide red");
+			Assert.Equal(LineStyle.DashDot, line.Style);
+			Assert.Equal(4, line.Weight);
+			Assert.Equal(Color.Red, line.Color);
+		}
+
+		[Fact]
+		public void StyleEditFormRemovesTheStylesTakenOffItsList()
+		{
+			StyleManager.SetValue(typeof(Title), "Big", new Title());
+			StyleManager.SetValue(typeof(Title), "Small", new Title());
+			using (var form = new StyleEditForm(typeof(Title)))
+			{
+				form.Show();
+				var list = Find<ListBox>(form, "listBox1");
+				Assert.Equal(new object[] { "Big", "Small" }, list.Items.Cast<object>());
+				list.SelectedItem = "Big";
+				Find<Button>(form, "button3").PerformClick();
+				Find<Button>(form, "button1").PerformClick();
+			}
+			Assert.Equal(new[] { StyleManager.ItemDefault, "Small" }, StyleManager.GetNames(typeof(Title).Name));
+			StyleManager.RemoveValue(typeof(Title), "Small");
 		}
 	}
 }

@@ -1,11 +1,12 @@
 using System;
 using System.Windows.Forms;
+using GrapeCity.ActiveReports.Chart.Styling;
 
 namespace GrapeCity.ActiveReports.Chart.Win.Designer.ToolBtns
 {
 	/// <summary>
-	/// Drop-down of style templates for an object of ObjectType: one item per template added; choosing
-	/// one raises StyleChanged with that template.
+	/// Drop-down of the style templates (StyleManager) for an object of ObjectType; choosing one
+	/// raises StyleChanged with that template.
 	/// </summary>
 	internal class StylePickerToolBtn : ToolStripDropDown
 	{
@@ -15,17 +16,18 @@ namespace GrapeCity.ActiveReports.Chart.Win.Designer.ToolBtns
 
 		public object ObjectValue { get; set; }
 
-		/// <summary>Enables the templates that fit the shown object's type.</summary>
+		/// <summary>Lists the templates the style manager holds for the shown object's type.</summary>
 		public void OnObjectChanged()
 		{
-			foreach (ToolStripItem item in Items)
-				item.Enabled = ObjectType != null && ObjectType.IsInstanceOfType(item.Tag);
-		}
-
-		protected override void OnItemClicked(ToolStripItemClickedEventArgs e)
-		{
-			base.OnItemClicked(e);
-			StyleChanged?.Invoke(this, e.ClickedItem.Tag);
+			Items.Clear();
+			if (ObjectType == null)
+				return;
+			foreach (string name in StyleManager.GetNames(ObjectType.Name))
+			{
+				object template = StyleManager.GetValue(ObjectType, name);
+				if (template != null)
+					Items.Add(new ToolStripMenuItem(name, null, (sender, e) => StyleChanged?.Invoke(this, template)) { Name = name });
+			}
 		}
 	}
 }
