@@ -5,6 +5,7 @@ using GrapeCity.ActiveReports.Chart;
 using GrapeCity.ActiveReports.Chart.Win;
 using GrapeCity.ActiveReports.Chart.Win.Designer;
 using GrapeCity.ActiveReports.Chart.Win.Designer.Pages;
+using GrapeCity.ActiveReports.Chart.Win.Extensibility;
 using GrapeCity.ActiveReports.Chart.Win.Designer.PropertyEditors;
 using GrapeCity.ActiveReports.Chart.Win.Designer.Toolbars;
 using GrapeCity.ActiveReports.Chart.Win.Styling;
@@ -63,6 +64,28 @@ namespace Tests.Part013
 			}
 			Assert.False(area.WallXY.Visible);
 			Assert.Equal(5, area.WallXY.Width);
+		}
+
+		[Fact]
+		public void AreasPageViewDropDownStoresTheViewPointIntoTheArea()
+		{
+			var area = new ChartArea();
+			using (var form = new Form())
+			{
+				var page = new ChartAreasPage();
+				form.Controls.Add(page);
+				form.Show();
+				page.OnSelectionChange(area);
+				var view = Find<ToolBarChartView>(page, "toolBarViewProperties");
+				var button = (ToolStripDropDownButton)Find<ToolStrip>(view, "toolStrip").Items["viewButton"];
+				button.ShowDropDown();
+				Find<NumericUpDown>(view.ProjectionControl, "nudVR").Value = 30;
+				Find<NumericUpDown>(view.ProjectionControl, "nudZDepth").Value = 0.5m;
+				Assert.Equal(0f, area.Projection.VerticalRotation);
+				button.DropDown.Close();
+			}
+			Assert.Equal(30f, area.Projection.VerticalRotation);
+			Assert.Equal(0.5f, area.ZDepthRatio);
 		}
 
 		[Fact]

@@ -10,8 +10,8 @@ namespace GrapeCity.ActiveReports.Chart.Win.Extensibility
 	/// </summary>
 	internal class ToolBarChartView : UserControl
 	{
-		private readonly ToolStrip toolStrip = new ToolStrip();
-		private readonly ToolStripDropDownButton viewButton = new ToolStripDropDownButton();
+		private readonly ToolStrip toolStrip = new ToolStrip { Name = "toolStrip" };
+		private readonly ToolStripDropDownButton viewButton = new ToolStripDropDownButton { Name = "viewButton" };
 		private readonly ToolStripDropDown dropDown = new ToolStripDropDown();
 		private readonly ViewPointProjectionCtl projectionCtl = new ViewPointProjectionCtl();
 		private ChartArea area;
