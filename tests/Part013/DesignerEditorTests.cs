@@ -8,6 +8,7 @@ using GrapeCity.ActiveReports.Chart.Win.Designer.Pages;
 using GrapeCity.ActiveReports.Chart.Win.Extensibility;
 using GrapeCity.ActiveReports.Chart.Win.Designer.PropertyEditors;
 using GrapeCity.ActiveReports.Chart.Win.Designer.Toolbars;
+using GrapeCity.ActiveReports.Chart.Win.Designer.ToolBtns;
 using GrapeCity.ActiveReports.Chart.Win.Styling;
 using GrapeCity.ActiveReports.Chart.Graphics;
 using GrapeCity.ActiveReports.Chart.Styling;
@@ -147,6 +148,21 @@ namespace Tests.Part013
 			}
 			Assert.Equal(new[] { StyleManager.ItemDefault, "Small" }, StyleManager.GetNames(typeof(Title).Name));
 			StyleManager.RemoveValue(typeof(Title), "Small");
+		}
+	
+		[Fact]
+		public void PicturePutPickerAnnouncesThePlacementPicked()
+		{
+			using (var form = new Form())
+			{
+				var picker = new PicturePutPicker();
+				form.Controls.Add(picker);
+				form.Show();
+				PicturePutStyle picked = PicturePutStyle.Centered;
+				picker.Picked += (sender, e) => picked = ((PicturePutPicker)sender).PictureAlign;
+				Find<Button>(picker, "buttonTiled").PerformClick();
+				Assert.Equal(PicturePutStyle.Tile, picked);
+			}
 		}
 	}
 }
