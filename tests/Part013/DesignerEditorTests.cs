@@ -108,7 +108,7 @@ namespace Tests.Part013
 		}
 	
 		[Fact]
-		public void LineToolbarSetsTheDashAndCopiesAChosenTemplate()
+		public void LineToolbarSetsTheDashAndColorAndCopiesAChosenTemplate()
 		{
 			var line = new Line(Color.Black, 1);
 			StyleManager.SetValue(typeof(Line), "Wide red", new Line(Color.Red, 4) { Style = LineStyle.DashDot });
@@ -121,6 +121,11 @@ namespace Tests.Part013
 				var strip = Find<ToolStrip>(toolbar, "tbarLineStyle");
 				((ToolStripComboBox)strip.Items["dropDownLineStyle"]).SelectedItem = LineStyle.Dash;
 				Assert.Equal(LineStyle.Dash, line.Style);
+
+				var colors = (ToolStripDropDownButton)strip.Items["lineColorDropDownButton"];
+				colors.ShowDropDown();
+				colors.DropDown.Items["Green"].PerformClick();
+				Assert.Equal(Color.Green, line.Color);
 
 				var templates = (ToolStripDropDownButton)strip.Items["chooseStyleDropDownButton"];
 				templates.ShowDropDown();

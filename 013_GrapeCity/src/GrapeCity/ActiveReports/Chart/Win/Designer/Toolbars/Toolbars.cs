@@ -249,6 +249,8 @@ namespace GrapeCity.ActiveReports.Chart.Win.Designer.Toolbars
 			dropDownChooseStyle.StyleChanged += new StyleChangedHandler(chooseStyle_StyleChanged);
 
 			chooseStyleDropDownButton.DropDown = dropDownChooseStyle;
+			lineColorDropDownButton.DropDown = dropDownLineColor;
+			dropDownLineColor.Picked += LineColor_Picked;
 
 			var imageList = new ImageList();
 			imageList.ImageSize = new Size(1, 16);
