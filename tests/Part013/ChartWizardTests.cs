@@ -95,12 +95,13 @@ namespace Tests.Part013
 				var page = Assert.IsType<WizardChartSeriesPage>(wizard.CurrentPage);
 				Find<CollectionEditor>(page, "seriesColEdit").SelectedItem = wizard.PreviewControl.Series[1];
 				var types = Find<ComboBox>(page, "cboSeriesChartType");
-				types.SelectedItem = types.Items.Cast<ChartTypeDesc>().Single(t => t.Type == WizardChartType.AreaFlat);
-				Assert.Equal(ChartType.Area, wizard.PreviewControl.Series[1].Type);
+				types.SelectedItem = types.Items.Cast<ChartTypeDesc>().Single(t => t.Type == WizardChartType.BarFlat);
+				Assert.Equal(ChartType.Bar, wizard.PreviewControl.Series[1].Type);
 				Assert.Equal(ChartType.Line, chart.Series[1].Type);
 				wizard.Finish();
 			}
-			Assert.Equal(ChartType.Area, chart.Series[1].Type);
+			Assert.Equal(ChartType.Bar, chart.Series[1].Type);
+			Assert.Equal(BarType.Bar, chart.Series[1].Properties[CustomPropertyType.BarType.ToString()]);
 			Assert.Equal(4, chart.Series[1].Points.Count);
 		}
 

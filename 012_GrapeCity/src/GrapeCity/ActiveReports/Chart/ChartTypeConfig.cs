@@ -42,23 +42,42 @@ namespace GrapeCity.ActiveReports.Chart
 				case ChartType.PointAndFigure:
 					count = 2;
 					break;
+				case ChartType.XYBar:
+				case ChartType.Bar:
+				case ChartType.Bar2D:
+				case ChartType.Bar3D:
+				case ChartType.ClusteredBar:
+				case ChartType.ClientizedBar:
+				case ChartType.HorizontalBar:
+				case ChartType.HorizontalBar3D:
+				case ChartType.StackedBar:
+				case ChartType.StackedXYBar:
+				case ChartType.StackedXYBar100:
+				case ChartType.StackedBar100:
+					Add(properties, typeof(BarType), CustomPropertyType.BarType);
+					break;
+				case ChartType.Gauge:
+				case ChartType.Doughnut:
+				case ChartType.Doughnut3D:
+					Add(properties, typeof(float), CustomPropertyType.SaturationFactor, CustomPropertyType.Radius);
+					break;
 				case ChartType.HiLo:
 					count = 2;
-					properties.Add(new KeyValuePair(CustomPropertyType.HiLoLine.ToString(), typeof(Line)));
+					Add(properties, typeof(Line), CustomPropertyType.HiLoLine);
 					break;
 				case ChartType.HiLoOpenClose:
 				case ChartType.Stock:
 					count = 3;
-					properties.Add(new KeyValuePair(CustomPropertyType.HiLoLine.ToString(), typeof(Line)));
-					properties.Add(new KeyValuePair(CustomPropertyType.HiLoOpenLine.ToString(), typeof(Line)));
-					properties.Add(new KeyValuePair(CustomPropertyType.HiLoCloseLine.ToString(), typeof(Line)));
+					Add(properties, typeof(Line), CustomPropertyType.HiLoLine, CustomPropertyType.HiLoOpenLine, CustomPropertyType.HiLoCloseLine);
+					Add(properties, typeof(float), CustomPropertyType.OpenClosePrecent);
 					break;
 				case ChartType.Candle:
 				case ChartType.CandleStick:
 				case ChartType.Candlestick:
 					count = type == ChartType.CandleStick ? 2 : 4;
-					properties.Add(new KeyValuePair(CustomPropertyType.ShadowLine.ToString(), typeof(Line)));
-					properties.Add(new KeyValuePair(CustomPropertyType.BorderLine.ToString(), typeof(Line)));
+					Add(properties, typeof(Line), CustomPropertyType.ShadowLine, CustomPropertyType.BorderLine);
+					Add(properties, typeof(Backdrop), CustomPropertyType.IncreasingCandleBackdrop, CustomPropertyType.DecreasingCandleBackdrop);
+					Add(properties, typeof(float), CustomPropertyType.CandleWidth);
 					break;
 				case ChartType.Line:
 				case ChartType.Line3D:
@@ -72,10 +91,16 @@ namespace GrapeCity.ActiveReports.Chart
 				case ChartType.BezierPlot:
 				case ChartType.XYBezierPlot:
 				case ChartType.BezierPlotXY:
-					properties.Add(new KeyValuePair(CustomPropertyType.LineBorder.ToString(), typeof(Line)));
+					Add(properties, typeof(Line), CustomPropertyType.LineBorder);
 					break;
 			}
 			return new ChartTypeConfig(count, isXY, properties.ToArray());
+		}
+
+		private static void Add(List<KeyValuePair> properties, Type valueType, params CustomPropertyType[] names)
+		{
+			foreach (CustomPropertyType name in names)
+				properties.Add(new KeyValuePair(name.ToString(), valueType));
 		}
 	}
 }

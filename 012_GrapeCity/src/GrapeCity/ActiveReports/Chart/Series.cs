@@ -43,13 +43,15 @@ namespace GrapeCity.ActiveReports.Chart
 		{
 			((IGraphItem)points).AttachParent(this);
 			((IGraphItem)properties).AttachParent(this);
+			DeclareProperties();
 		}
 
-		/// <summary>The series' custom properties (bar shape, hole size, financial lines, ...), by name.</summary>
-		public CustomProperties Properties
+		private void DeclareProperties()
 		{
-			get { return properties; }
+			foreach (KeyValuePair pair in ChartTypeConfig.For(type).PropertiesTypes)
+				properties.AddProperty(pair.Key, (Type)pair.Value, null);
 		}
+
 
 		/// <summary>What a series of this type needs: values per point, X values, custom properties.</summary>
 		[Browsable(false), GraphXmlNonSerializable]
@@ -77,7 +79,7 @@ namespace GrapeCity.ActiveReports.Chart
 		public ChartType Type
 		{
 			get { return type; }
-			set { type = value; Changed(); }
+			set { type = value; DeclareProperties(); Changed(); }
 		}
 
 		public bool Visible
@@ -174,6 +176,16 @@ namespace GrapeCity.ActiveReports.Chart
 		public DataPointCollection Points
 		{
 			get { return points; }
+		}
+
+		/// <summary>
+		/// The series' custom properties (bar shape, hole size, financial lines, ...), by name. Those its
+		/// chart type reads are declared when the type is set, so a saved chart reads them back (they
+		/// stand after Type, which is read first).
+		/// </summary>
+		public CustomProperties Properties
+		{
+			get { return properties; }
 		}
 
 		/// <summary>

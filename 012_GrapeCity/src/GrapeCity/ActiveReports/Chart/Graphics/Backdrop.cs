@@ -1,4 +1,7 @@
+using System;
+using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 
 namespace GrapeCity.ActiveReports.Chart.Graphics
 {
@@ -6,6 +9,7 @@ namespace GrapeCity.ActiveReports.Chart.Graphics
 	/// A fill style of the chart engine: a color, solid or as a gradient, fitted to the shape it
 	/// fills.
 	/// </summary>
+	[TypeConverter(typeof(BackdropConverter))]
 	public class Backdrop
 	{
 		public Backdrop()
@@ -35,6 +39,31 @@ namespace GrapeCity.ActiveReports.Chart.Graphics
 		public void FitToRectangle(RectangleF rectangle)
 		{
 			Bounds = rectangle;
+		}
+
+		/// <summary>Writes a backdrop as its color (invariant) and reads it back, for saved charts.</summary>
+		internal sealed class BackdropConverter : TypeConverter
+		{
+			private static readonly TypeConverter colors = TypeDescriptor.GetConverter(typeof(Color));
+
+			public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+			{
+				return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+			}
+
+			public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+			{
+				string text = value as string;
+				return text != null ? new Backdrop((Color)colors.ConvertFromInvariantString(text)) : base.ConvertFrom(context, culture, value);
+			}
+
+			public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+			{
+				Backdrop backdrop = value as Backdrop;
+				if (backdrop != null && destinationType == typeof(string))
+					return colors.ConvertToInvariantString(backdrop.eme);
+				return base.ConvertTo(context, culture, value, destinationType);
+			}
 		}
 	}
 }
