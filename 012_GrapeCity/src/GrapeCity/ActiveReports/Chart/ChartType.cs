@@ -52,6 +52,7 @@ namespace GrapeCity.ActiveReports.Chart
 		ThreeLineBreak3D,
 		Stock,
 		Candlestick,
-		XYBar, Bar, ClientizedBar, StackedXYBar, StackedXYBar100, StackedBar100, XYArea, StackedXYArea, StackedXYArea100, StackedArea100, XYPlot, Plot, BezierPlot, XYBezierPlot, BezierPlotXY, ScatterPlotXY, Gauge, FlatPyramid, FlatFunnel, CandleStick, FlatGantt, FlatRenko, FlatKagi, FlatThreeLineBreak, StepBar
+		XYBar, Bar, ClientizedBar, StackedXYBar, StackedXYBar100, StackedBar100, XYArea, StackedXYArea, StackedXYArea100, StackedArea100, XYPlot, Plot, BezierPlot, XYBezierPlot, BezierPlotXY, ScatterPlotXY, Gauge, FlatPyramid, FlatFunnel, FlatGantt, FlatRenko, FlatKagi, FlatThreeLineBreak, StepBar,
+		CandleStick = Candlestick
 	}
 }

@@ -36,11 +36,14 @@ namespace GrapeCity.ActiveReports.Chart
 					count = 3;
 					break;
 				case ChartType.Bubble:
+				case ChartType.PointAndFigure:
+					count = 2;
+					break;
 				case ChartType.Gantt:
 				case ChartType.Gantt3D:
 				case ChartType.FlatGantt:
-				case ChartType.PointAndFigure:
 					count = 2;
+					Add(properties, typeof(BarType), CustomPropertyType.BarType);
 					break;
 				case ChartType.XYBar:
 				case ChartType.Bar:
@@ -72,9 +75,8 @@ namespace GrapeCity.ActiveReports.Chart
 					Add(properties, typeof(float), CustomPropertyType.OpenClosePrecent);
 					break;
 				case ChartType.Candle:
-				case ChartType.CandleStick:
 				case ChartType.Candlestick:
-					count = type == ChartType.CandleStick ? 2 : 4;
+					count = 4;
 					Add(properties, typeof(Line), CustomPropertyType.ShadowLine, CustomPropertyType.BorderLine);
 					Add(properties, typeof(Backdrop), CustomPropertyType.IncreasingCandleBackdrop, CustomPropertyType.DecreasingCandleBackdrop);
 					Add(properties, typeof(float), CustomPropertyType.CandleWidth);
