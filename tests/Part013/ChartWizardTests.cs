@@ -131,5 +131,32 @@ namespace Tests.Part013
 			}
 			Assert.Equal(42.0, chart.Series[0].Points[2].YValues[0]);
 		}
+	
+		[Fact]
+		public void SeriesBoundInTheSeriesPageTakesTheDataSourceColumns()
+		{
+			var chart = TwoSeriesChart();
+			var data = new DataTable();
+			data.Columns.Add("Quarter", typeof(string));
+			data.Columns.Add("Sales", typeof(double));
+			data.Rows.Add("Q1", 10.0);
+			chart.DataSource = data;
+			using (var wizard = new WizardForm(chart, null))
+			{
+				wizard.Show();
+				var page = wizard.CurrentPage;
+				Find<CollectionEditor>(page, "seriesColEdit").SelectedItem = wizard.PreviewControl.Series[0];
+				var x = Find<ComboBox>(page, "comboBoxBind1");
+				var y = Find<ComboBox>(page, "comboBoxBind2");
+				Assert.Contains("Quarter", x.Items.Cast<object>());
+				Assert.Contains("Sales", y.Items.Cast<object>());
+				Assert.False(Find<ComboBox>(page, "comboBoxBind3").Parent.Visible);
+				x.Text = "Quarter";
+				y.Text = "Sales";
+				wizard.Finish();
+			}
+			Assert.Equal("Quarter", chart.Series[0].ValueMemberX);
+			Assert.Equal("Sales", chart.Series[0].ValueMembersY);
+		}
 	}
 }
