@@ -3,7 +3,7 @@ namespace GrapeCity.ActiveReports.Chart.Graphics
 	/// <summary>
 	/// The surface a chart draws on: a System.Drawing graphics.
 	/// </summary>
-	public sealed class Canvas
+	public class Canvas
 	{
 		public Canvas(System.Drawing.Graphics graphics)
 		{
