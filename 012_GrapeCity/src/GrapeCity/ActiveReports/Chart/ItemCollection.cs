@@ -22,6 +22,18 @@ namespace GrapeCity.ActiveReports.Chart
 			return List.Add(item);
 		}
 
+		public T[] ToArray()
+		{
+			T[] items = new T[Count];
+			List.CopyTo(items, 0);
+			return items;
+		}
+
+		public void Remove(T item)
+		{
+			List.Remove(item);
+		}
+
 		public bool Contains(T item)
 		{
 			return List.Contains(item);

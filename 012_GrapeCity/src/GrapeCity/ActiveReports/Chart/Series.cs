@@ -35,9 +35,43 @@ namespace GrapeCity.ActiveReports.Chart
 		private DataSeries dataSeries;
 		private int dataSeriesSeqNum;
 
+		private readonly CustomProperties properties = new CustomProperties();
+		private BackdropItem backdrop;
+		private ColorPalette colorPalette = ColorPalette.None;
+
 		public Series()
 		{
 			((IGraphItem)points).AttachParent(this);
+			((IGraphItem)properties).AttachParent(this);
+			DeclareProperties();
+		}
+
+		private void DeclareProperties()
+		{
+			foreach (KeyValuePair pair in ChartTypeConfig.For(type).PropertiesTypes)
+				properties.AddProperty(pair.Key, (Type)pair.Value, null);
+		}
+
+
+		/// <summary>What a series of this type needs: values per point, X values, custom properties.</summary>
+		[Browsable(false), GraphXmlNonSerializable]
+		public ChartTypeConfig ChartConfig
+		{
+			get { return ChartTypeConfig.For(type); }
+		}
+
+		/// <summary>The series' fill; null leaves its color to the palette.</summary>
+		public BackdropItem Backdrop
+		{
+			get { return backdrop; }
+			set { backdrop = value; Changed(); }
+		}
+
+		/// <summary>The palette of the series' colors; None takes the chart's.</summary>
+		public ColorPalette ColorPalette
+		{
+			get { return colorPalette; }
+			set { colorPalette = value; Changed(); }
 		}
 
 		public string Name { get; set; }
@@ -45,7 +79,7 @@ namespace GrapeCity.ActiveReports.Chart
 		public ChartType Type
 		{
 			get { return type; }
-			set { type = value; Changed(); }
+			set { type = value; DeclareProperties(); Changed(); }
 		}
 
 		public bool Visible
@@ -145,6 +179,16 @@ namespace GrapeCity.ActiveReports.Chart
 		}
 
 		/// <summary>
+		/// The series' custom properties (bar shape, hole size, financial lines, ...), by name. Those its
+		/// chart type reads are declared when the type is set, so a saved chart reads them back (they
+		/// stand after Type, which is read first).
+		/// </summary>
+		public CustomProperties Properties
+		{
+			get { return properties; }
+		}
+
+		/// <summary>
 		/// The X value of a point: read through the X member binding when the chart has a data
 		/// source (a member it lacks throws ArgumentException), else from the points.
 		/// </summary>
@@ -223,6 +267,8 @@ namespace GrapeCity.ActiveReports.Chart
 		private ColorPalette GetChartPalette()
 		{
 			SharpGraphPropertyHolder holder = Holder;
+			if (colorPalette != ColorPalette.None)
+				return colorPalette;
 			return holder != null ? holder.ColorPalette : ColorPalette.Default;
 		}
 

@@ -22,6 +22,9 @@ namespace GrapeCity.ActiveReports.Chart.Core
 
 		public object XAxisElement { get; set; }
 
+		/// <summary>The value axis; its Min/Max, where set, bound the plot's values.</summary>
+		public object YAxisElement { get; set; }
+
 		public bool DrawWithInsideLegend { get; set; }
 
 		public bool ZeroBased { get; set; }
@@ -55,6 +58,13 @@ namespace GrapeCity.ActiveReports.Chart.Core
 				case ChartType.StackedBar3D100Pct:
 				case ChartType.HorizontalBar:
 				case ChartType.HorizontalBar3D:
+				case ChartType.XYBar:
+				case ChartType.Bar:
+				case ChartType.ClientizedBar:
+				case ChartType.StackedXYBar:
+				case ChartType.StackedXYBar100:
+				case ChartType.StackedBar100:
+				case ChartType.StepBar:
 					return Kind.Bar;
 				case ChartType.Area:
 				case ChartType.Area3D:
@@ -62,11 +72,16 @@ namespace GrapeCity.ActiveReports.Chart.Core
 				case ChartType.StackedArea3D:
 				case ChartType.StackedArea100Pct:
 				case ChartType.StackedArea3D100Pct:
+				case ChartType.XYArea:
+				case ChartType.StackedXYArea:
+				case ChartType.StackedXYArea100:
+				case ChartType.StackedArea100:
 					return Kind.Area;
 				case ChartType.Scatter:
 				case ChartType.PlotXY:
 				case ChartType.Bubble:
 				case ChartType.BubbleXY:
+				case ChartType.ScatterPlotXY:
 					return Kind.Points;
 				default:
 					return Kind.Line;
@@ -105,6 +120,11 @@ namespace GrapeCity.ActiveReports.Chart.Core
 							max = Math.Max(max, point.YValues[v]);
 						}
 				}
+			AxisElement yAxis = YAxisElement as AxisElement;
+			if (yAxis != null && !double.IsNaN(yAxis.Min))
+				min = yAxis.Min;
+			if (yAxis != null && !double.IsNaN(yAxis.Max))
+				max = yAxis.Max;
 			if (max == min)
 				max = min + 1.0;
 			float slot = plot.Width / Math.Max(1, count);
