@@ -1,3 +1,4 @@
+using System;
 using GrapeCity.ActiveReports.Document;
 using GrapeCity.ActiveReports.Export.Rdf;
 using GrapeCity.ActiveReports.Rendering.IO;
@@ -8,14 +9,16 @@ namespace GrapeCity.ActiveReports
     {
         /// <summary>
         /// Prints a page report: rendered into a section document, which is printed page by page;
-        /// the print dialog comes first when the settings ask for it.
+        /// the print dialog comes first when the settings ask for it. A report whose layout fails gives the
+        /// renderer no pages (it writes no stream then): nothing is printed, and the error says so.
         /// </summary>
         public static void Print(PageDocument document, PrinterSettings settings)
         {
             var streams = new MemoryStreamProvider();
             document.Render(new RdfRenderingExtension(), streams, null);
+            var rendered = streams.GetPrimaryStream() ?? throw new InvalidOperationException("The report " + document.PageReport.Report.Name + " could not be laid out: there is nothing to print.");
             var pages = new SectionDocument();
-            using (var stream = streams.GetPrimaryStream().OpenStream())
+            using (var stream = rendered.OpenStream())
                 pages.Load(stream);
             Print(pages, settings?.ShowPrintDialog ?? false);
         }
