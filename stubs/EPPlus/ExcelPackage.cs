@@ -17,17 +17,17 @@ namespace OfficeOpenXml
         }
 
         public ExcelPackage(FileInfo file)
-            : this(() => new E.ExcelPackage(file))
+            : this(() => { WorksheetNamespaces.Normalize(file); return new E.ExcelPackage(file); })
         {
         }
 
         public ExcelPackage(string path)
-            : this(() => new E.ExcelPackage(new FileInfo(path)))
+            : this(() => { WorksheetNamespaces.Normalize(new FileInfo(path)); return new E.ExcelPackage(new FileInfo(path)); })
         {
         }
 
         public ExcelPackage(Stream stream)
-            : this(() => new E.ExcelPackage(stream))
+            : this(() => { WorksheetNamespaces.Normalize(stream); return new E.ExcelPackage(stream); })
         {
         }
 
