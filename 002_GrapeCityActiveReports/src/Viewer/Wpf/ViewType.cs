@@ -1,0 +1,12 @@
+namespace GrapeCity.ActiveReports.Viewer.Wpf
+{
+	/// <summary>
+	/// How the viewer lays out pages: one at a time, several side by side, or a custom grid of rows and columns.
+	/// </summary>
+	public enum ViewType
+	{
+		SinglePage,
+		MultiplePages,
+		Custom
+	}
+}
