@@ -29,6 +29,7 @@ namespace GrapeCity.Viewer.Common.Model
 		/// </summary>
 		public DocumentModel(SectionDocument document)
 		{
+			Source = document;
 			Pages = new NotificationCollection<PageView>(document.Pages.Select(page => new SectionPageView(page)));
 			Bookmarks = new TocTreeNode(null, 0, 0);
 			AddNodes(Bookmarks, document.Bookmarks);
@@ -43,6 +44,11 @@ namespace GrapeCity.Viewer.Common.Model
 				parent.Add(node);
 			}
 		}
+
+		/// <summary>
+		/// The section document shown, or null.
+		/// </summary>
+		public SectionDocument Source { get; }
 
 		public INotificationCollection<PageView> Pages { get; }
 

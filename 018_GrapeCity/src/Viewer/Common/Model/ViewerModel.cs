@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+
 namespace GrapeCity.Viewer.Common.Model
 {
 	/// <summary>
@@ -16,6 +19,11 @@ namespace GrapeCity.Viewer.Common.Model
 		private bool _isSearchPanelEnabled = true;
 		private bool _isThumbnailPanelVisible = true;
 		private bool _isThumbnailPanelEnabled = true;
+		private int _currentPageIndex;
+		private double _zoom = 1;
+		private ViewType _viewType;
+		private int _viewRows = 1;
+		private int _viewColumns = 1;
 
 		public ReportModel Report
 		{
@@ -82,5 +90,51 @@ namespace GrapeCity.Viewer.Common.Model
 			get => _isThumbnailPanelEnabled;
 			set => SetProperty(ref _isThumbnailPanelEnabled, value);
 		}
+	
+		/// <summary>
+		/// The page shown (0-based).
+		/// </summary>
+		public int CurrentPageIndex
+		{
+			get => _currentPageIndex;
+			set => SetProperty(ref _currentPageIndex, value);
+		}
+
+		/// <summary>
+		/// Zoom factor of the pages shown; 1 is their size.
+		/// </summary>
+		public double Zoom
+		{
+			get => _zoom;
+			set => SetProperty(ref _zoom, value);
+		}
+
+		public ViewType ViewType
+		{
+			get => _viewType;
+			set => SetProperty(ref _viewType, value);
+		}
+
+		/// <summary>
+		/// Rows and columns of pages of the custom view.
+		/// </summary>
+		public int ViewRows
+		{
+			get => _viewRows;
+			set => SetProperty(ref _viewRows, value);
+		}
+
+		public int ViewColumns
+		{
+			get => _viewColumns;
+			set => SetProperty(ref _viewColumns, value);
+		}
+
+		/// <summary>
+		/// Raised with an error that the viewer met while loading or showing the document.
+		/// </summary>
+		public event EventHandler<ErrorEventArgs> Error;
+
+		public void HandleError(Exception exception) => Error?.Invoke(this, new ErrorEventArgs(exception));
 	}
 }

@@ -11,10 +11,13 @@ namespace GrapeCity.Viewer.Common.ViewModel
 		{
 			Model = model;
 			Sidebar = new SidebarViewModel(applicationContext, model);
+			Toolbar = new ToolbarViewModel(model);
 		}
 
 		public ViewerModel Model { get; }
 
 		public SidebarViewModel Sidebar { get; }
+
+		public ToolbarViewModel Toolbar { get; }
 	}
 }
