@@ -27,6 +27,22 @@ namespace GrapeCity.Viewer.Common
 		}
 
 		/// <summary>
+		/// Calls the handler with the property's new value whenever it changes, when the condition (if any) holds
+		/// for that value.
+		/// </summary>
+		public static IDisposable Observe<TModel, TValue>(this TModel model, Expression<Func<TModel, TValue>> property, Func<TValue, bool> condition, Action<TValue> handler)
+			where TModel : INotifyPropertyChanged
+		{
+			var read = property.Compile();
+			return model.Listen(property, () =>
+			{
+				var value = read(model);
+				if (condition == null || condition(value))
+					handler(value);
+			});
+		}
+
+		/// <summary>
 		/// Calls the handler whenever the property of the model's child changes, and when the child itself is
 		/// replaced (then the new child is listened to).
 		/// </summary>

@@ -13,6 +13,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using GrapeCity.ActiveReports.Framework.Behaviors;
 using GrapeCity.ActiveReports.Framework.Implementation;
+using Point = System.Windows.Point; using Rect = System.Windows.Rect; using Size = System.Windows.Size;
 
 namespace GrapeCity.ActiveReports.Viewer.Wpf.View
 {
@@ -349,7 +350,7 @@ namespace GrapeCity.ActiveReports.Viewer.Wpf.View
             viewer.PageViewSize = Size.Empty;
         }
 
-        public GrapeCity.ActiveReports.Viewer.Wpf.View.PageViewerRenderContext RenderContext
+        public PageViewerRenderContext RenderContext
         {
             // The render context is created lazily on first access and then reused.
             get { return _renderContext ?? (_renderContext = new PageViewerRenderContext()); }
