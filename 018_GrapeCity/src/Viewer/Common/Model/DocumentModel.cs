@@ -25,12 +25,14 @@ namespace GrapeCity.Viewer.Common.Model
 		}
 
 		/// <summary>
-		/// The pages of a section document, and its bookmarks as the table of contents.
+		/// The pages of a section document (the first <paramref name="maxPages"/> of them, when that is above 0),
+		/// and its bookmarks as the table of contents.
 		/// </summary>
-		public DocumentModel(SectionDocument document)
+		public DocumentModel(SectionDocument document, int maxPages = 0)
 		{
 			Source = document;
-			Pages = new NotificationCollection<PageView>(document.Pages.Select(page => new SectionPageView(page)));
+			var pages = maxPages > 0 ? document.Pages.Take(maxPages) : document.Pages;
+			Pages = new NotificationCollection<PageView>(pages.Select(page => new SectionPageView(page)));
 			Bookmarks = new TocTreeNode(null, 0, 0);
 			AddNodes(Bookmarks, document.Bookmarks);
 		}

@@ -6,7 +6,7 @@ namespace GrapeCity.Viewer.Common.Model
 	/// <summary>
 	/// The state of a viewer: the report and document it holds, and which sidebar panes are shown and usable.
 	/// </summary>
-	public class ViewerModel : ActiveModel
+	public class ViewerModel : ActiveModel, IDocumentConsumer
 	{
 		private ReportModel _report = ReportModel.NullInstance;
 		private DocumentModel _document = DocumentModel.NullInstance;
@@ -134,6 +134,8 @@ namespace GrapeCity.Viewer.Common.Model
 		/// Raised with an error that the viewer met while loading or showing the document.
 		/// </summary>
 		public event EventHandler<ErrorEventArgs> Error;
+
+		public void SetDocument(DocumentModel document) => Document = document;
 
 		public void HandleError(Exception exception) => Error?.Invoke(this, new ErrorEventArgs(exception));
 	}
