@@ -1,9 +1,11 @@
 using System;
+using System.Data.Common;
 using System.IO;
 using System.Linq;
 using GrapeCity.ActiveReports;
 using GrapeCity.ActiveReports.Document;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
+using MySqlConnector;
 using Npgsql;
 using Xunit;
 
@@ -50,34 +52,51 @@ namespace Tests.PartEngine
 			}
 		}
 
-		[Fact]
-		public void APostgreSqlDataSourceIsReadThroughTheConfiguredProvider()
+		// The servers .ci/run starts here: PostgreSQL (PGPORT, PGPASSWORD) and MariaDB (MYSQL_PORT, MYSQL_USER, MYSQL_PASSWORD).
+		[Theory]
+		[InlineData("POSTGRESQL")]
+		[InlineData("MYSQL")]
+		public void ADatabaseServerDataSourceIsReadThroughTheProviderItNames(string provider)
 		{
-			var connectString = "Host=localhost;Port=" + (Environment.GetEnvironmentVariable("PGPORT") ?? "5432") + ";Database=postgres;Username=postgres;Password="
-				+ (Environment.GetEnvironmentVariable("PGPASSWORD") ?? "postgres");
-			var table = "engine_rows_" + Guid.NewGuid().ToString("N");
+			var postgres = provider == "POSTGRESQL";
+			var factory = postgres ? (DbProviderFactory)NpgsqlFactory.Instance : MySqlConnectorFactory.Instance;
+			var connectString = postgres
+				? "Host=localhost;Port=" + (Environment.GetEnvironmentVariable("PGPORT") ?? "5432") + ";Database=postgres;Username=postgres;Password=" + (Environment.GetEnvironmentVariable("PGPASSWORD") ?? "postgres")
+				: "Server=localhost;Port=" + (Environment.GetEnvironmentVariable("MYSQL_PORT") ?? "3306") + ";User ID=" + (Environment.GetEnvironmentVariable("MYSQL_USER") ?? "report") + ";Password=" + (Environment.GetEnvironmentVariable("MYSQL_PASSWORD") ?? "report");
+			var table = (postgres ? "" : "engine_tests.") + "rows_" + Guid.NewGuid().ToString("N");
 			var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N"))).FullName;
-			using (var connection = new NpgsqlConnection(connectString))
+			using (var connection = factory.CreateConnection())
 			{
+				connection.ConnectionString = connectString;
 				connection.Open();
-				using (var create = new NpgsqlCommand("CREATE TABLE " + table + " (\"Name\" text, \"Amount\" numeric)", connection))
-					create.ExecuteNonQuery();
+				void Execute(string sql, params (string Name, object Value)[] values)
+				{
+					using (var command = connection.CreateCommand())
+					{
+						command.CommandText = sql;
+						foreach (var (name, value) in values)
+						{
+							var parameter = command.CreateParameter();
+							parameter.ParameterName = name;
+							parameter.Value = value;
+							command.Parameters.Add(parameter);
+						}
+						command.ExecuteNonQuery();
+					}
+				}
+				if (!postgres)
+					Execute("CREATE DATABASE IF NOT EXISTS engine_tests");
+				Execute("CREATE TABLE " + table + " (Name varchar(20), Amount int)");
 				try
 				{
-					foreach (var (name, amount) in new[] { ("Ann", 2m), ("Bob", 3m) })
-						using (var insert = new NpgsqlCommand("INSERT INTO " + table + " VALUES (@name, @amount)", connection))
-						{
-							insert.Parameters.AddWithValue("name", name);
-							insert.Parameters.AddWithValue("amount", amount);
-							insert.ExecuteNonQuery();
-						}
-					var texts = DetailTexts(folder, "POSTGRESQL", connectString, "SELECT \"Name\", \"Amount\" FROM " + table + " ORDER BY \"Name\"");
+					foreach (var (name, amount) in new[] { ("Ann", 2), ("Bob", 3) })
+						Execute("INSERT INTO " + table + " VALUES (@name, @amount)", ("@name", name), ("@amount", amount));
+					var texts = DetailTexts(folder, provider, connectString, "SELECT Name, Amount FROM " + table + " ORDER BY Name");
 					Assert.Equal(new[] { "Ann", "2", "Bob", "3", "Total", "5" }, texts);
 				}
 				finally
 				{
-					using (var drop = new NpgsqlCommand("DROP TABLE " + table, connection))
-						drop.ExecuteNonQuery();
+					Execute("DROP TABLE " + table);
 					Directory.Delete(folder, true);
 				}
 			}
