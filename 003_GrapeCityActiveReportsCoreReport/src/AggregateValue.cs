@@ -31,6 +31,16 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public static implicit operator AggregateValue(DateTime? value) => value.HasValue ? new AggregateValue(value.Value, null) : null;
 
+        public static implicit operator AggregateValue(ScriptDate value) => value == null ? null : new AggregateValue(value, null);
+
+        public static explicit operator double(AggregateValue value) => DoubleHelper.ToNumber(value?.Value);
+
+        public static explicit operator double?(AggregateValue value) => value?.Value == null ? (double?)null : DoubleHelper.ToNumber(value.Value);
+
+        public static explicit operator string(AggregateValue value) => value?.Value == null ? null : value.Value as string ?? Convert.ToString(value.Value);
+
+        public static explicit operator ScriptDate(AggregateValue value) => value?.Value as ScriptDate;
+
         public static string operator +(AggregateValue left, AggregateValue right) => Convert.ToString(left?.Value) + Convert.ToString(right?.Value);
     }
 }

@@ -11,7 +11,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private double? _start;
         private double? _end;
         [ValueConverter(typeof(StringConverter), new object[] { true })]
-        public override string Type
+        public override string type
         {
             get => typeName;
             set { }

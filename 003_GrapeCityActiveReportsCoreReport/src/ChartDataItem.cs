@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.Json;
 using GrapeCity.DataVisualization.Chart;
 using GrapeCity.DataVisualization.Options;
@@ -6,6 +7,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface ChartDataItem
     {
+        AggregateValue data { get; }
         ITextLabel shape { get; }
+        SymbolItemType type { get; }
     }
 }

@@ -5,7 +5,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	internal class CustomLabelAnnotation : DataLabelOptions, IAnnotationGroup, IAnnotationItem, IAnnotation2, ConditionOption, IChartOption
 	{
 		[ValueConverter(typeof(StringConverter), true)]
-		public override string Type
+		public override string type
 		{
 			get
 			{

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.Json;
 using GrapeCity.DataVisualization.Chart;
 using GrapeCity.DataVisualization.Options;
@@ -7,5 +8,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal interface FieldOption
     {
         string fieldAs { get; }
+        List<string> from { get; }
     }
 }

@@ -1,6 +1,15 @@
+using System.Collections.Generic;
+using System.Text.Json;
+using GrapeCity.DataVisualization.Chart;
+using GrapeCity.DataVisualization.Options;
+
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface ILabelOption
     {
+        double? labelAngle { get; }
+        BackgroundStyle style { get; }
+        string text { get; }
+        ILabelStyleOption textStyle { get; }
     }
 }

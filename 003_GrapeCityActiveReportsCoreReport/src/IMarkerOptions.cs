@@ -1,6 +1,16 @@
+using System.Collections.Generic;
+using System.Text.Json;
+using GrapeCity.DataVisualization.Chart;
+using GrapeCity.DataVisualization.Options;
+
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface IMarkerOptions
     {
+        double? height { get; }
+        JsonElement? option();
+        string shape { get; }
+        BackgroundStyle style { get; }
+        double? width { get; }
     }
 }

@@ -1,6 +1,13 @@
+using System.Collections.Generic;
+using System.Text.Json;
+using GrapeCity.DataVisualization.Chart;
+using GrapeCity.DataVisualization.Options;
+
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface INumericDataField
+    internal interface INumericDataField : IFieldDefinition
     {
+        string Name { get; }
+        string _dataSource { get; }
     }
 }

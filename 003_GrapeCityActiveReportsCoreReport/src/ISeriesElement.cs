@@ -1,6 +1,14 @@
+using System.Collections.Generic;
+using System.Text.Json;
+using GrapeCity.DataVisualization.Chart;
+using GrapeCity.DataVisualization.Options;
+
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface ISeriesElement : IInterfaceQuery
     {
+        string _getDefaultFormat(IExpressionSyntax syntax);
+        string _getDefaultFormatType();
+        IFormatter _getStringFormatting();
     }
 }

@@ -18,6 +18,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			return default;
 		}
 
+		public T1 _get(T0 key) => GetItem(key);
+
+		public void _set(T0 key, T1 value) => SetItem(key, value);
+
 		public void SetItem(T0 key, T1 value)
 		{
 			if (key == null)

@@ -14,7 +14,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		private string sourceValue;
 		
 		[ValueConverterAttribute(typeof(StringConverter), new object[] {true})]
-		public override string Type
+		public override string type
 		{
 			get
 			{

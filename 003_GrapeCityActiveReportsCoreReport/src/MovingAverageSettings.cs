@@ -10,7 +10,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		private int? _period;
 
 		[ValueConverter(typeof(StringConverter),new object[]{true})]
-    public override string Type{get{return typeName;}set{}}
+    public override string type{get{return typeName;}set{}}
 
     [ValueConverter(typeof(NullableDoubleConverter),new object[]{true,null,true})]
     [Validator(typeof(IntRangeValidator),new object[]{true})]

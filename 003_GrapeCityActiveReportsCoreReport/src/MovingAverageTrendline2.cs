@@ -8,7 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private double? _period;
 
         [ValueConverter(typeof(StringConverter), new object[] { true })]
-        public override string Type
+        public override string type
         {
             get => this.typeName;
             set { }

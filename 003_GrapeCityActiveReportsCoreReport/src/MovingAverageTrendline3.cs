@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private double? periodValue;
 
         [ValueConverter(typeof(StringConverter), new object[]{true})]
-        public override string Type {
+        public override string type {
             get {
                 return this.typeName;
             }

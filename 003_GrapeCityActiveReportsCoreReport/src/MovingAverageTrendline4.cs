@@ -14,7 +14,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 
     [ValueConverter(typeof(StringConverter),new object[]{true})]
-    public override string Type{get{return typeName;}set{}}
+    public override string type{get{return typeName;}set{}}
     [ValueConverter(typeof(NullableDoubleConverter),new object[]{true,1,true})]
     [Validator(typeof(IntValidator),new object[]{false,null,1,6,true})]
     public int order {

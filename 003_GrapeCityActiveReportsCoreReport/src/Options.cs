@@ -12,7 +12,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 		double _width;
 		double _endOffset;
 		[ValueConverter(typeof(StringConverter), new object[] { true })]
-		public override string Type {
+		public override string type {
 			get => typeName;
 			set {
 				//ignore settting
@@ -151,7 +151,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 		/// Gets or sets the element type name.
 		/// </summary>
 		[ValueConverter(typeof(StringConverter), new object[] { true })]
-		public virtual string Type {
+		public virtual string type {
 			get { return typeName; }
 			set { 
 				if (typeName == null || typeName != value) {

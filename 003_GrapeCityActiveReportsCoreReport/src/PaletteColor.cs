@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.Json;
 using GrapeCity.DataVisualization.Chart;
 using GrapeCity.DataVisualization.Options;
@@ -6,6 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface PaletteColor
     {
+        IColorOption color { get; set; }
         AggregateValue data { get; set; }
         PaletteItemType type { get; set; }
     }

@@ -1,6 +1,18 @@
+using System.Collections.Generic;
+using System.Text.Json;
+using GrapeCity.DataVisualization.Chart;
+using GrapeCity.DataVisualization.Options;
+
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface PlotAreaOption
     {
+        int? column { get; }
+        ILegend2 legend { get; }
+        List<LegendOption3> legends { get; }
+        JsonElement? option();
+        List<IPluginConfig> plugins { get; }
+        BackgroundStyle style { get; }
+        TextStyle textStyle { get; }
     }
 }

@@ -7,7 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     private IForecastOption _forecast;
 
     [ValueConverter(typeof(StringConverter), true)]
-    public override string Type
+    public override string type
     {
       get
       {

@@ -1,6 +1,14 @@
+using System.Collections.Generic;
+using System.Text.Json;
+using GrapeCity.DataVisualization.Chart;
+using GrapeCity.DataVisualization.Options;
+
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface ReferenceBandOption : ConditionOption
     {
+        OverlayDisplay? display { get; set; }
+        double? start { get; set; }
+        BackgroundStyle style { get; set; }
     }
 }

@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private List<AggregateValue> _detailKey;
         private string _legendText;
         [ValueConverter(typeof(StringConverter), new object[] { true })]
-        public override string Type
+        public override string type
         {
             get => typeName;
             set { }

@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private double _height;
         private double? _angle;
         [ValueConverter(typeof(StringConverter), new object[] { true })]
-        public override string Type
+        public override string type
         {
             get => typeName;
             set { }

@@ -11,7 +11,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     private IForecastOption _forecast=null;
 
 		[ValueConverter(typeof(StringConverter),new object[]{true})]
-    public override string Type{get{return typeName;}set{}}
+    public override string type{get{return typeName;}set{}}
 
     [ValueConverter(typeof(ObjectConverter),new object[]{false,"_TrendlineForecastOption"})]
     public IForecastOption forecast{

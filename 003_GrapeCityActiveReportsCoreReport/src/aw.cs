@@ -12,7 +12,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <summary>
         /// Specifies the type of path style.
         /// </summary>
-        public override string Type {
+        public override string type {
             get {
                 return typeName;
             }

@@ -1,4 +1,4 @@
 // Declared in the global namespace: its callers name it as global::LinearGradientOption, beside a class of the same name in the part.
-internal interface LinearGradientOption
+internal interface LinearGradientOption : GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.IColorOption
 {
 }

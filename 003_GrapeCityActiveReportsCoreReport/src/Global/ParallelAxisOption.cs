@@ -1,4 +1,4 @@
 // Declared in the global namespace: its callers name it as global::ParallelAxisOption, beside a class of the same name in the part.
-internal interface ParallelAxisOption
+internal interface ParallelAxisOption : GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.IAxis2
 {
 }

@@ -1,4 +1,4 @@
 // Declared in the global namespace: its callers name it as global::SeriesStyle, beside a class of the same name in the part.
-internal interface SeriesStyle
+internal interface SeriesStyle : GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.IMarkerStyle
 {
 }

@@ -18,6 +18,7 @@ namespace GrapeCity.DataVisualization.Options
         Cross,
         Primary,
         polygonal,
-        radial
+        radial,
+        Value
     }
 }

@@ -5,6 +5,7 @@ namespace GrapeCity.DataVisualization.Options
         Source,
         Target,
         Gradient,
-        None
+        None,
+        Value
     }
 }

@@ -1,0 +1,13 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum TrackerType
+    {
+        Line,
+        Band,
+        CrossY,
+        Cross,
+        Level,
+        Category,
+        Value
+    }
+}
