@@ -29,7 +29,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         public virtual ILegendItemLabelViewBuilder _getLegendItemLabelViewBuilder()
         {
-            return _LegendBuilders._legendItemLabelViewBuilder();
+            return LegendItemLabelViewBuilder._legendItemLabelViewBuilder();
         }
 
         private ILegendSymbol symbol = null;

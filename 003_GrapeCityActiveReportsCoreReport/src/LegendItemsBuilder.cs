@@ -2,9 +2,9 @@ using GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class LegendItemsBuilder : LegendBuilderBase<LegendItemsView, ILegendDescriptor>
+    internal class buk : LegendBuilderBase<LegendItemsView, ILegendDescriptor>
     {
-        public LegendItemsBuilder(LegendItemsView view, ILegendDescriptor descriptor) : base(view, descriptor)
+        public buk(LegendItemsView view, ILegendDescriptor descriptor) : base(view, descriptor)
         {
         }
 

@@ -389,7 +389,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			c._legendSymbolSize = null;
 		}
 	}
-	internal abstract class LegendItemsViewBase : byq, ILegendItemizedContainer, ILegendContainerView, IScrollableView, IRectangleView, IView, IInterfaceQuery, ILayoutable, IMeasurable
+	internal abstract class LegendItemsViewBase : LegendContentView, ILegendItemizedContainer, ILegendContainerView, IScrollableView, IRectangleView, IView, IInterfaceQuery, ILayoutable, IMeasurable
 	{
 		private readonly List<ILegendItemView> itemViews;
 
