@@ -19,11 +19,10 @@ namespace GrapeCity.Documents.Imaging
 		{
 			this.bitmap = bitmap;
 			Renderer = new BitmapRenderer(bitmap);
+			Resolution = bitmap.DpiX;
 		}
 
 		public BitmapRenderer Renderer { get; }
-
-		public override float Resolution => bitmap.DpiX;
 
 		protected override void FillShape(GraphicsPath path, Drawing.Brush brush, RectangleF bounds)
 		{
@@ -47,6 +46,9 @@ namespace GrapeCity.Documents.Imaging
 			Renderer.brushTransform = (Matrix3x2.Invert(Transform, out var inverse) ? inverse : Matrix3x2.Identity) * toImage;
 			Renderer.FillRegion(new Region(path), new ImageBrush(image), rect);
 		}
+
+		/// <summary>Paints the SVG document's drawing fitted into rect.</summary>
+		public void DrawSvg(Svg.GcSvgDocument document, RectangleF rect) => Svg.SvgPainter.Paint(this, document, rect);
 
 		/// <summary>A clip to the rectangle as the current Transform places it.</summary>
 		public IClipRegion CreateClipRegion(RectangleF rect) => new ClipRegion(new Region(rect).Transformed(Transform));
