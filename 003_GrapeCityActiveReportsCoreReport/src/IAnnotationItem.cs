@@ -7,7 +7,17 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface IAnnotationItem
     {
-        string label { get; }
+        double? angle { get; }
+        OverlayDisplay? display { get; set; }
+        string offset { get; }
+        GrapeCity.DataVisualization.Options.Placement placement { get; }
+        string pointPath { get; }
+        GrapeCity.DataVisualization.Options.AnnotationPosition position { get; }
+        List<OverlayRule> rules { get; set; }
+        BackgroundStyle style { get; }
+        string text { get; }
+        string type { get; }
+        double? width { get; }
         TextStyle textStyle { get; }
     }
 }

@@ -7,7 +7,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface IEncodingsOption
     {
-        IAggregateSort backgroundColor { get; }
+        ISortOptions category { get; }
+        List<IGroupSort> details { get; }
+        ITypeOptions layout { get; }
         IGroupedItems color { get; }
         ColorEncoding lightness { get; }
         AggregateEncoding shape { get; }

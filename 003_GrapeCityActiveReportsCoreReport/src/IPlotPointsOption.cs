@@ -1,6 +1,13 @@
+using System.Collections.Generic;
+using System.Text.Json;
+using GrapeCity.DataVisualization.Chart;
+using GrapeCity.DataVisualization.Options;
+
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface IPlotPointsOption
     {
+        IPointsConfigOption config { get; }
+        List<PlotOption2> plots { get; }
     }
 }

@@ -1,6 +1,6 @@
-using System;
 using System.Linq;
 using System.Reflection;
+using System;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

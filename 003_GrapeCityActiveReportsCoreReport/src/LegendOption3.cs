@@ -7,7 +7,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface LegendOption3 : ILayoutOptions
     {
-        Gradient gradient { get; }
+        TextStyle hoverStyle { get; }
+        PaddingOption3 itemPadding { get; }
+        Dimension itemSpace { get; }
         System.Nullable<GrapeCity.DataVisualization.Options.HAlign> hAlign { get; }
         Dimension height { get; }
         System.Collections.Generic.List<LegendItem> items { get; }

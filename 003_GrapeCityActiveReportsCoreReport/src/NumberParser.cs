@@ -1,6 +1,6 @@
-using System;
 using System.Globalization;
 using System.Text.RegularExpressions;
+using System;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

@@ -7,12 +7,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface PlotAreaOption
     {
-        int? column { get; }
+        BackgroundStyle innerPlotAreaStyle { get; }
         ILegend2 legend { get; }
         List<LegendOption3> legends { get; }
         JsonElement? option();
         List<IPluginConfig> plugins { get; }
         BackgroundStyle style { get; }
         TextStyle textStyle { get; }
+        int? column { get; }
     }
 }

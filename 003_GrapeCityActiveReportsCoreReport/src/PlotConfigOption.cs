@@ -7,7 +7,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface PlotConfigOption
     {
-        IMarkerStyle? altStyle { get; set; }
+        List<PaletteColor>? palette { get; set; }
+        ShowNulls showNaNs { get; set; }
+        ShowNulls showNulls { get; set; }
+        double sweep { get; set; }
+        List<TooltipOption>? tooltip { get; set; }
         AxisMode axisMode { get; set; }
         IChartOptionsSerializable? bar { get; set; }
         ClippingMode clippingMode { get; set; }

@@ -7,7 +7,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface SankeyNodeConfig
     {
-        ICornerRadius borderRadius { get; set; }
+        double nodeGap { get; set; }
+        double padAngle { get; set; }
+        List<PaletteColor> palette { get; set; }
+        IMarkerStyle style { get; set; }
+        double width { get; set; }
         IMarkerStyle hoverStyle { get; set; }
         ISelectionStyleOption selectedStyle { get; set; }
         ISelectionStyleOption unselectedStyle { get; set; }

@@ -1,0 +1,6 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.RenderComponent
+{
+  public interface IPlotArea
+  {
+  }
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.RenderComponent
+{
+  public interface IPointCollection<T> : IEnumerable<T>
+  {
+  }
+}
