@@ -77,6 +77,9 @@ namespace GrapeCity.ActiveReports.Document
 		/// </summary>
 		public bool NoPrinterUpdate { get; set; }
 
+		/// <summary>The printer the document prints on (the default printer).</summary>
+		public Printing.Printer Printer { get; } = new Printing.Printer(null);
+
 		/// <summary>
 		/// Occurs as the document is printed.
 		/// </summary>

@@ -4,6 +4,7 @@ using System.Resources;
 using System.Text;
 using System.Xml.Serialization;
 using GrapeCity.ActiveReports;
+using GrapeCity.ActiveReports.Internal;
 using GrapeCity.ActiveReports.SectionReportModel;
 
 namespace GrapeCity.ActiveReports

@@ -16,5 +16,8 @@ namespace GrapeCity.ActiveReports
 		/// Gets the resource; its value is null when it is not found.
 		/// </summary>
 		public abstract Resource GetResource(ResourceInfo resourceInfo);
+
+		/// <summary>The locator for the resources of a part of the report (a subreport) named name: the same base.</summary>
+		public virtual ResourceLocator Fork(string name) => this;
 	}
 }

@@ -153,8 +153,8 @@ namespace GrapeCity.ActiveReports
         EditorBrowsable(EditorBrowsableState.Never)]
         public string BinPath { get; set; }
 
-        private readonly List<CrossSectionControl> _crossSectionControls = new List<CrossSectionControl>();
-        internal IList<CrossSectionControl> CrossSectionControls => _crossSectionControls;
+        private readonly List<Internal.CrossSectionControl> _crossSectionControls = new List<Internal.CrossSectionControl>();
+        internal IList<Internal.CrossSectionControl> CrossSectionControls => _crossSectionControls;
 
         private readonly List<Assembly> _externalAssemblyList = new List<Assembly>();
 

@@ -817,7 +817,7 @@ namespace GrapeCity.ActiveReports
 
 					//	Initialize script interface to be able to run "Script Editor Script"
 					//	Before we get started
-					m_process.SE_Initialize(null, username, password, m_pageRect.X, m_pageRect.Y,
+					((LayoutProcess)m_process).SE_Initialize(null, username, password, m_pageRect.X, m_pageRect.Y,
 						Math.Max(m_pageRect.Right, m_pageRect.Left + m_process.BaseWidth), m_pageRect.Bottom);
 
 					m_nCurPage = 0;

@@ -27,11 +27,6 @@ namespace GrapeCity.ActiveReports
         /// <summary>
         /// Base class for section reports.
         /// </summary>
-        [ToolboxItem(false)]
-        [LicenseProvider(typeof(Internal.ReportLicenseProvider))]
-        [DefaultEvent(nameof(ReportStart))]
-        [DefaultProperty(nameof(Name))]
-        [DesignerCategory("Component")]
         [Designer("GrapeCity.ActiveReports.Design.ArDesigner.ReportDesigner.ReportDesigner, VELROVEX.ActiveReports.Design.Win, Version=19.0.1.0, Culture=neutral, PublicKeyToken=cc4967777c49a3ff", typeof(System.ComponentModel.Design.IRootDesigner))]
         [DesignerSerializer("GrapeCity.ActiveReports.Serializer.ReportCodeDomSerializer, VELROVEX.ActiveReports.Serializer, Version=19.0.1.0, Culture=neutral, PublicKeyToken=cc4967777c49a3ff", "System.ComponentModel.Design.Serialization.CodeDomSerializer, System.Design")]
         [RootDesignerSerializer("GrapeCity.ActiveReports.Serializer.ReportRootCodeDomSerializer, VELROVEX.ActiveReports.Serializer, Version=19.0.1.0, Culture=neutral, PublicKeyToken=cc4967777c49a3ff", "System.ComponentModel.Design.Serialization.CodeDomSerializer, System.Design", true)]

@@ -244,7 +244,7 @@ namespace GrapeCity.ActiveReports
         private System.Drawing.SizeF m_canvasSize;
         private int m_nCurPage = 0;
         private int m_nProcessedPageCount = 0;
-        internal ReportState m_state = ReportState.Initial;
+        internal ReportState m_state = ReportState.Idle;
         internal GrapeCity.ActiveReports.Document.Section.Page m_page;
         private GrapeCity.ActiveReports.Document.Section.Page m_currentPage;
 

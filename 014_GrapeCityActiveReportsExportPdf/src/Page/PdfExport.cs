@@ -21,7 +21,7 @@ using DrawingFont = GrapeCity.ActiveReports.Document.Drawing.Font;
 using DrawingFontStyle = GrapeCity.ActiveReports.Document.Drawing.FontStyle;
 using DrawingImage = GrapeCity.ActiveReports.Document.Drawing.Image;
 using SectionPage = GrapeCity.ActiveReports.Document.Section.Page;
-using TextAlignment = GrapeCity.ActiveReports.Core.Document.Drawing.TextAlignment;
+using TextAlignment = GrapeCity.ActiveReports.Document.Section.TextAlignment;
 
 namespace GrapeCity.ActiveReports.Export.Pdf.Page
 {

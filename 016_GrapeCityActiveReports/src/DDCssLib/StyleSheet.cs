@@ -72,5 +72,7 @@ namespace DDCssLib
 		/// Removes every rule.
 		/// </summary>
 		public void Clear() => _rules.Clear();
+
+		public void Dispose() => Clear();
 	}
 }

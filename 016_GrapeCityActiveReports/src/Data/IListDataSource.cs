@@ -17,5 +17,7 @@ namespace GrapeCity.ActiveReports.Data
 		/// Gets the reader over the list.
 		/// </summary>
 		IDataReader DataReader { get; }
+
+		object GetValue(string fieldName, int ordinal);
 	}
 }

@@ -1416,8 +1416,10 @@ namespace GrapeCity.ActiveReports.Internal
 			return GetFieldValue(fieldName, true);
 		}
 
-		internal object GetFieldValue(string fieldName, bool isOutputformatNull)
+		internal object GetFieldValue(string fieldName, bool isOutputformatNull = true, bool throwException = false)
 		{
+			if (throwException && DataSource is XMLDataSource xmlDataSource)
+				return xmlDataSource.Field(fieldName, true, isOutputformatNull);
 			return _dataImpl?.GetFieldValue(fieldName, isOutputformatNull);
 		}
 

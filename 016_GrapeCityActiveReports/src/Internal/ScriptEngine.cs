@@ -782,7 +782,7 @@ namespace GrapeCity.ActiveReports.Internal
 		/// <summary>
 		/// The compiler passed in here carries out the actual compilation in Compile.
 		/// </summary>
-		public ScriptEngine(cl compiler)
+		public ScriptEngine(ScriptCompilerBase compiler)
 		{
 			_compiler = compiler;
 			_isCompiled = false;
@@ -1372,7 +1372,7 @@ namespace GrapeCity.ActiveReports.Internal
 		#endregion
 
 		#region Compiler
-		private readonly cl _compiler;
+		private readonly ScriptCompilerBase _compiler;
 		#endregion
 	}
 	#endregion

@@ -526,7 +526,7 @@ namespace GrapeCity.ActiveReports.SectionReportModel
 				if (MetricsProvider != null)
 				{
 					var targetDevice = new TargetDevice( TargetDeviceKind.All, InteractivityType.Static, null, false, false );
-					_htmlItem.Draw( new GraphicsRenderContext( targetDevice, new RdfCanvas( page, CompatibilityMode ), MetricsProvider, RenderersFactory.Instance, null, null, true, true, true ) );
+					_htmlItem.Draw( new GraphicsRenderContext( targetDevice, new RdfCanvas( page, CompatibilityMode ), MetricsProvider, Rendering.RenderersFactory.Instance, null, null, true, true, true ) );
 				}
 				_htmlItem.Location = lastLoc;
 

@@ -16,15 +16,10 @@ using GrapeCity.ActiveReports.Data;
 using GrapeCity.ActiveReports.Design;
 using GrapeCity.ActiveReports.Document.Section;
 using GrapeCity.ActiveReports.Internal;
-using GrapeCity.ActiveReports.Internal.Utility;
 using GrapeCity.ActiveReports.Layout;
 using GrapeCity.ActiveReports.Rendering;
-using GrapeCity.ActiveReports.SectionReportModel.SectionDocumentModel;
 using GrapeCity.ActiveReports.Rdl;
 using GrapeCity.ActiveReports.Document.Drawing;
-using GrapeCity.ActiveReports.Core.Scripting.Errors;
-using GrapeCity.ActiveReports.Core.Scripting.Types;
-using GrapeCity.ActiveReports.Internal.Chart;
 using GrapeCity.ActiveReports.Internal.Scripting;
 
 namespace GrapeCity.ActiveReports.SectionReportModel
@@ -423,7 +418,7 @@ namespace GrapeCity.ActiveReports.SectionReportModel
             {
                 // Throws only when no location is set and the report is not running. While running
                 // with no location set, reading .Value also throws.
-                if (_report.State != SectionReport.ReportState.Running && !_currentLocation.HasValue)
+                if (_report.State != SectionReport.ReportState.InProgress && !_currentLocation.HasValue)
                     throw new InvalidOperationException(Resources.Desc_Section_CurrentLocation_ErrorMessage);
                 return _currentLocation.Value;
             }

@@ -1,4 +1,4 @@
-namespace GrapeCity.ActiveReports.Core.Document.Drawing
+namespace GrapeCity.ActiveReports.Document.Section
 {
 	/// <summary>
 	/// Horizontal alignment of text.

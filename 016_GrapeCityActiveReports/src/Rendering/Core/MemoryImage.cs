@@ -24,6 +24,8 @@ namespace GrapeCity.ActiveReports.Rendering.Core
 
         public object Value => Image.Value.Evaluate(Scope);
 
+        public ImageSource Source => Enum.TryParse(Image.Source, true, out ImageSource source) ? source : ImageSource.External;
+
         public ImageSizing Sizing => Enum.TryParse(Image.Sizing, true, out ImageSizing sizing) ? sizing : ImageSizing.AutoSize;
 
         public string HorizontalAlignment => Text(Definition.Style.TextAlign);

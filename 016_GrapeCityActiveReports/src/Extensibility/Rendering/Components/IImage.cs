@@ -7,6 +7,9 @@ namespace GrapeCity.ActiveReports.Extensibility.Rendering.Components
     {
         object Value { get; }
 
+        /// <summary>Where the value comes from.</summary>
+        ImageSource Source { get; }
+
         ImageSizing Sizing { get; }
 
         string HorizontalAlignment { get; }

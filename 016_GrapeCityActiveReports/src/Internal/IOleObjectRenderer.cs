@@ -1,0 +1,9 @@
+namespace GrapeCity.ActiveReports.Internal
+{
+    /// <summary>
+    /// The renderer of OLE objects.
+    /// </summary>
+    internal interface IOleObjectRenderer
+    {
+    }
+}

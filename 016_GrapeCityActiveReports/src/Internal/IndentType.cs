@@ -1,0 +1,12 @@
+namespace GrapeCity.ActiveReports.Internal
+{
+    /// <summary>
+    /// Which indent of a paragraph of rich text.
+    /// </summary>
+    public enum IndentType
+    {
+        Left,
+        Right,
+        Hanging
+    }
+}

@@ -1,0 +1,414 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using GrapeCity.ActiveReports.Document.Section;
+using GrapeCity.ActiveReports.Internal;
+using GrapeCity.ActiveReports.SectionReportModel;
+
+namespace GrapeCity.ActiveReports.Layout
+{
+    /// <summary>
+    /// Lays the sections of a section report out on its pages. The report's process adds each formatted
+    /// section; the layout keeps a snapshot of the section's data with it and places it below the ones before,
+    /// in the destination rectangle of the page less the space kept for the page footer. A section that does
+    /// not fit fills the page and waits, with its snapshot, for the next page. When the page is done, the
+    /// placed sections are drawn on it in order (the page footer at its bottom) and leave the list.
+    /// </summary>
+    internal class PageLayout : IDisposable
+    {
+        private const float Epsilon = 1e-4f;
+
+        private readonly ReportProcess _process;
+        private readonly List<LayoutItem> _items = new List<LayoutItem>();
+        private Page _page;
+        private RectangleF _destRect;
+        private float _baseWidth;
+        private float _footerReserve;
+        private float _used;
+        private bool _pageFull;
+        private bool _didOutput;
+        private bool _dirty;
+        private bool _progressiveOutputLocked;
+        private uint _nextUniqueID;
+
+        internal bool m_bCommitState;
+        internal bool m_bStartsAtNewPage;
+        internal bool m_bParentDoesntWrap;
+        internal bool m_repeatDetailFilled;
+
+        public PageLayout(ReportProcess process)
+        {
+            _process = process;
+        }
+
+        /// <summary>The drawing contexts of the sections drawn on each page, for the cross-section controls.</summary>
+        internal DrawContextStore DrawingLog { get; } = new DrawContextStore();
+
+        /// <summary>The area of the page the report's sections go in, in inches.</summary>
+        public RectangleF DestRect => _destRect;
+
+        private float BodyHeight => _destRect.Height - _footerReserve;
+
+        private float SectionWidth => _baseWidth > 0 ? _baseWidth : _destRect.Width;
+
+        public void SetBaseWidth(float width) => _baseWidth = width;
+
+        /// <summary>Draws on the page in the rectangle given, and places the waiting sections on it.</summary>
+        public void SetSurface(Page page, float left, float top, float right, float bottom)
+        {
+            SetSurfaceNoLayout(page, left, top, right, bottom);
+            ReLayout();
+        }
+
+        public void SetSurfaceNoLayout(Page page, float left, float top, float right, float bottom)
+        {
+            _page = page;
+            _destRect = RectangleF.FromLTRB(left, top, right, bottom);
+        }
+
+        public RectangleF GetDestinationRect() => _destRect;
+
+        /// <summary>Keeps the height of the page footer free at the bottom of the page.</summary>
+        public void SetPageFooterReserve(float height)
+        {
+            _footerReserve = height;
+            ReLayout();
+        }
+
+        /// <summary>
+        /// Adds the formatted section, with a snapshot of its data. A page header goes first on the page and a
+        /// page footer at its bottom; other sections go below those already placed, or wait for the next page.
+        /// A section that is hidden, or whose layout action leaves out printing, takes no place.
+        /// </summary>
+        public void AddSection(Section section)
+        {
+            if (!section.IsVisible() || (section.m_layoutAction & (byte)LayoutAction.PrintSection) == 0)
+                return;
+            var item = new LayoutItem
+            {
+                pSection = section,
+                m_SectionData = section.BackupData(),
+                m_bSaved = true,
+                m_sectType = section.Type,
+                m_la = section.m_layoutAction,
+                m_repStyle = section.m_repeatStyle,
+                m_newPage = section.m_newPage,
+                m_height = section.Height,
+                m_instanceID = _nextUniqueID,
+                m_uniqueID = _nextUniqueID++,
+                m_bLastPiece = true
+            };
+            AddPiece(item);
+        }
+
+        /// <summary>Adds an item that was laid out before (a piece kept for a subreport).</summary>
+        public void AddPiece(LayoutItem item)
+        {
+            switch (item.m_sectType)
+            {
+                case SectionType.PageFooter:
+                    _items.RemoveAll(i => i.m_sectType == SectionType.PageFooter);
+                    _items.Add(item);
+                    item.m_bReadyForOutput = true;
+                    return;
+                case SectionType.PageHeader:
+                    _items.RemoveAll(i => i.m_sectType == SectionType.PageHeader);
+                    _items.Insert(0, item);
+                    ReLayout();
+                    return;
+                default:
+                    _items.Add(item);
+                    Place(item);
+                    return;
+            }
+        }
+
+        // Places the item below those already placed, or leaves it waiting when the page is full or it does
+        // not fit. The first body section of a page is placed even when it is higher than the page.
+        private void Place(LayoutItem item)
+        {
+            item.m_bReadyForOutput = false;
+            if (item.m_sectType == SectionType.PageFooter)
+            {
+                item.m_bReadyForOutput = true;
+                return;
+            }
+            bool firstBody = !_items.Any(i => i != item && i.m_bReadyForOutput && IsBody(i));
+            if (_pageFull)
+                return;
+            if (IsBody(item) && !firstBody && (item.m_newPage == NewPage.Before || item.m_newPage == NewPage.BeforeAfter))
+            {
+                _pageFull = true;
+                return;
+            }
+            if (_used + item.m_height > BodyHeight + Epsilon && !(firstBody && IsBody(item)))
+            {
+                _pageFull = true;
+                return;
+            }
+            item.m_renderRect = new RectangleF(0, _used, SectionWidth, item.m_height);
+            item.m_splitRange = item.m_height;
+            _used += item.m_height;
+            item.m_bReadyForOutput = true;
+            _didOutput = true;
+            if (item.m_newPage == NewPage.After || item.m_newPage == NewPage.BeforeAfter || _used >= BodyHeight - Epsilon)
+                _pageFull = true;
+        }
+
+        private static bool IsBody(LayoutItem item) => item.m_sectType != SectionType.PageHeader && item.m_sectType != SectionType.PageFooter;
+
+        /// <summary>Places all items of the list again from the top of the page, in order.</summary>
+        public void ReLayout()
+        {
+            _used = 0;
+            _pageFull = false;
+            foreach (var item in _items)
+                item.m_bReadyForOutput = false;
+            foreach (var item in _items.ToList())
+                Place(item);
+            _dirty = false;
+        }
+
+        public bool IsPageFull() => _pageFull || SpaceLeft() <= Epsilon;
+
+        public float SpaceLeft() => BodyHeight - _used;
+
+        public float SpaceUsed() => _used;
+
+        public float GetLayoutDataYPos() => _used;
+
+        /// <summary>The x offset of the current column in the destination rectangle; sections take one column.</summary>
+        public float GetLocationX(ReportProcess process) => 0;
+
+        public bool LayoutListIsEmpty() => _items.Count == 0;
+
+        /// <summary>Whether no section is placed on the page.</summary>
+        public bool IsEmpty() => !_items.Any(i => i.m_bReadyForOutput);
+
+        /// <summary>Whether any section has been placed since the report started.</summary>
+        public bool DidWeOutputAnything() => _didOutput;
+
+        public void SetDidOutput(bool value) => _didOutput = value;
+
+        /// <summary>Whether the report header is placed whole (it is done, or there is none waiting).</summary>
+        public bool IsReportHeaderCompleted() => !_items.Any(i => i.m_sectType == SectionType.ReportHeader && !i.m_bReadyForOutput);
+
+        public bool ContainDetailSections() => _items.Any(i => i.m_sectType == SectionType.Detail);
+
+        /// <summary>The detail sections placed on the page, whose values the page totals hold.</summary>
+        public int GetDetailCountForTotals() => _items.Count(i => i.m_sectType == SectionType.Detail && i.m_bReadyForOutput);
+
+        public bool IsDirty() => _dirty;
+
+        public void SetDirty(bool value) => _dirty = value;
+
+        public int GetListCount() => _items.Count;
+
+        public LayoutItem GetItem(int index) => _items[index];
+
+        public void CommitLayout() => m_bCommitState = true;
+
+        public void ResetCommit() => m_bCommitState = false;
+
+        /// <summary>Makes the items of the piece wait again (a subreport that did not fit).</summary>
+        public void MarkNotReady(uint execID2)
+        {
+            foreach (var item in _items)
+            {
+                if (item.m_execID2 == execID2 || execID2 == 0xFFFFFFFF)
+                    item.m_bReadyForOutput = false;
+            }
+        }
+
+        public void LockProgressiveOutput(bool locked) => _progressiveOutputLocked = locked;
+
+        /// <summary>Starts placing anew: the next section added is placed from where the list starts.</summary>
+        public void ResetIncrementalLayout()
+        {
+        }
+
+        /// <summary>Starts the first column again; sections take one column.</summary>
+        public void ResetRunningNewColumnValues()
+        {
+        }
+
+        public void ClearLayout()
+        {
+            _items.Clear();
+            _used = 0;
+            _pageFull = false;
+        }
+
+        public void Clear()
+        {
+            ClearLayout();
+            _didOutput = false;
+            _dirty = false;
+            _footerReserve = 0;
+            m_bCommitState = false;
+        }
+
+        /// <summary>Writes the layout list into the arrays of a piece, or reads it back from them.</summary>
+        public void ExchangePerPiece(Stream stream, ArrayList itemArray, ArrayList commitArray, bool save)
+        {
+            if (save)
+            {
+                itemArray.Clear();
+                itemArray.AddRange(_items);
+                commitArray.Clear();
+                commitArray.Add(m_bCommitState);
+            }
+            else
+            {
+                _items.Clear();
+                _items.AddRange(itemArray.Cast<LayoutItem>());
+                m_bCommitState = commitArray.Count > 0 && (bool)commitArray[0];
+                ReLayout();
+            }
+        }
+
+        /// <summary>
+        /// Draws the placed sections on the page, in order, each with the data it had when it was laid out,
+        /// between its before-print and after-print events; the page footer goes at the bottom. A section whose
+        /// totals are not known yet is handed to the process as a fix-up, which draws it once they are.
+        /// Placed sections leave the list; those waiting stay for the next page.
+        /// </summary>
+        public bool OutputLayout()
+        {
+            bool any = false;
+            foreach (var item in _items.Where(i => i.m_bReadyForOutput).ToList())
+            {
+                float y = item.m_sectType == SectionType.PageFooter ? _destRect.Height - item.m_height : item.m_renderRect.Y;
+                var region = new RenderRegion
+                {
+                    m_page = _page,
+                    outRect = new RectangleF(_destRect.X, _destRect.Y + y, SectionWidth, item.m_height),
+                    drawStartPos = 0,
+                    drawEndPos = item.m_height
+                };
+                item.m_renderRect = new RectangleF(0, y, SectionWidth, item.m_height);
+                var section = item.pSection;
+                var current = section.BackupData();
+                section.RestoreData(item.m_SectionData);
+                if (section.m_bNeedsFixUp)
+                {
+                    _process.AddFixUp(false, item, region);
+                }
+                else
+                {
+                    _process.BeforePrintSection(section, region);
+                    section.Render(region, DrawingLog);
+                    if (section.HasSubReports())
+                    {
+                        var exec = default(SubReportRenderArgs);
+                        exec.m_execID = item.m_instanceID;
+                        exec.m_execID2 = item.m_uniqueID;
+                        exec.m_page = _page;
+                        exec.m_splitPos = item.m_splitStart;
+                        exec.m_targetRect = new RectangleF(region.outRect.X, region.outRect.Y, region.outRect.Width, item.m_splitRange);
+                        exec.m_bParentAtStartOfPage = true;
+                        section.SR_Render(exec);
+                        section.SR_Cleanup(item.m_instanceID);
+                    }
+                    _process.AfterPrintSection(section, region);
+                }
+                section.RestoreData(current);
+                item.m_bOutputCompleted = true;
+                _items.Remove(item);
+                any = true;
+            }
+            _used = 0;
+            _pageFull = false;
+            m_bCommitState = false;
+            return any;
+        }
+
+        /// <summary>Draws the cross-section controls whose sections were drawn on the page.</summary>
+        public void RenderCrossSectionControls(Page page)
+        {
+            DrawingLog.RenderCrossSectionControls(_process.m_report, page);
+        }
+
+        public void ClearDrawingLog() => DrawingLog.Clear();
+
+        public void Dispose()
+        {
+            _items.Clear();
+            DrawingLog.Clear();
+        }
+
+        /// <summary>A section laid out on a page, with the snapshot of its data.</summary>
+        internal sealed class LayoutItem
+        {
+            public Section pSection;
+            public SectionBackupData m_SectionData;
+            public bool m_bSaved;
+            public bool m_bReadyForOutput;
+            public bool m_bOutputCompleted;
+            public bool m_bLastPiece;
+            public bool bRepeatPiece;
+            public uint m_execID2;
+            public uint m_instanceID;
+            public uint m_uniqueID;
+            public byte m_la;
+            public RepeatStyle m_repStyle;
+            public NewPage m_newPage;
+            public SectionType m_sectType;
+            public float m_height;
+            public RectangleF m_renderRect;
+            public float m_splitRange;
+            public float m_splitStart;
+        }
+
+        /// <summary>Where on which page a section is drawn, and which part of it (inches from its top).</summary>
+        internal sealed class RenderRegion
+        {
+            public Page m_page;
+            public RectangleF outRect;
+            public float drawStartPos;
+            public float drawEndPos;
+        }
+
+        /// <summary>The state of a section for one record: its settings and the saved data of its controls.</summary>
+        internal sealed class SectionBackupData
+        {
+            public bool bFormatCompleted;
+            public Color m_backColor;
+            public bool m_bIsRepeating;
+            public bool m_bNeedsFixUp;
+            public bool m_bPrintAtBottom;
+            public bool m_bVisible;
+            public float m_Height;
+            public byte m_layoutAction;
+            public NewPage m_newPage;
+            public object m_savedGroupValue;
+            public MemoryStream m_stream;
+        }
+
+        /// <summary>The slot of a page that the subreports of a section are drawn into.</summary>
+        internal struct SubReportRenderArgs
+        {
+            public uint m_execID;
+            public uint m_execID2;
+            public Page m_page;
+            public float m_splitPos;
+            public RectangleF m_targetRect;
+            public bool m_bParentAtStartOfPage;
+            public bool m_fromFixUp;
+        }
+
+        /// <summary>The slot of a page that the subreports of a section are laid out into.</summary>
+        internal sealed class QueryLayoutData
+        {
+            public uint m_execID;
+            public uint m_execID2;
+            public Page m_page;
+            public float m_splitPos;
+            public RectangleF m_targetRect;
+            public bool m_bParentAtStartOfPage;
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Xml;
+using GrapeCity.ActiveReports.Document.Section;
+using GrapeCity.ActiveReports.Internal;
+
+namespace GrapeCity.ActiveReports.SectionReportModel
+{
+    /// <summary>
+    /// Text about the run of the report: its format string puts in the page number ({PageNumber}), the page
+    /// count ({PageCount}) and the run date ({RunDateTime}).
+    /// </summary>
+    public class ReportInfo : ARControl
+    {
+        private double _pageN;
+        private double _pageM;
+
+        public string FormatString { get; set; } = "Page {PageNumber} of {PageCount}";
+
+        /// <summary>The function its page summary is taken with.</summary>
+        public SummaryFunc SummaryFunc { get; set; } = SummaryFunc.Count;
+
+        /// <summary>The text the control shows for the page numbers it was given.</summary>
+        public string Text => FormatString
+            .Replace("{PageNumber}", _pageN.ToString(Report?.Culture ?? System.Globalization.CultureInfo.CurrentCulture))
+            .Replace("{PageCount}", _pageM.ToString(Report?.Culture ?? System.Globalization.CultureInfo.CurrentCulture))
+            .Replace("{RunDateTime}", DateTime.Now.ToString(Report?.Culture ?? System.Globalization.CultureInfo.CurrentCulture));
+
+        /// <summary>Forgets the page numbers, for a new run.</summary>
+        internal void Reset()
+        {
+            _pageN = 0;
+            _pageM = 0;
+        }
+
+        /// <summary>Sets the number of the page.</summary>
+        internal void SetPageNValue(double value) => _pageN = value;
+
+        /// <summary>Sets the number of pages.</summary>
+        internal void SetPageMValue(double value) => _pageM = value;
+
+        protected override ControlType ControlType => ControlType.TextBox;
+
+        protected override void RenderControl(DrawCanvas page, PointF pageOffset, float startPos, float endPos)
+        {
+            var bounds = new RectangleF(pageOffset.X + m_location.X, pageOffset.Y + m_location.Y, m_size.Width, m_size.Height);
+            RenderText(page, Text, bounds, false);
+            RenderBorder(page, bounds);
+        }
+
+        protected override void QuickSave(BinaryWriter binWriter)
+        {
+            base.QuickSave(binWriter);
+            binWriter.Write(_pageN);
+            binWriter.Write(_pageM);
+        }
+
+        protected override void QuickLoad(BinaryReader binReader)
+        {
+            base.QuickLoad(binReader);
+            _pageN = binReader.ReadDouble();
+            _pageM = binReader.ReadDouble();
+        }
+
+        protected override bool WriteXml(XmlElement controlNode)
+        {
+            PlatformHelper.WriteStringAttr(controlNode, "Type", "AR.ReportInfo");
+            base.WriteXml(controlNode);
+            PlatformHelper.WriteStringAttr(controlNode, "FormatString", FormatString);
+            return true;
+        }
+
+        protected override bool ReadXml(XmlNode controlNode)
+        {
+            base.ReadXml(controlNode);
+            string format = null;
+            if (ReportAttributes.ReadString(controlNode, "FormatString", ref format))
+                FormatString = format;
+            return true;
+        }
+    }
+}
