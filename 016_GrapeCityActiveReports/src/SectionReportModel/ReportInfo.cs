@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.SectionReportModel
 {
     /// <summary>
     /// Text about the run of the report: its format string puts in the page number ({PageNumber}), the page
-    /// count ({PageCount}) and the run date ({RunDateTime}).
+    /// count ({PageCount}, once the report's totals give it) and the run date ({RunDateTime}).
     /// </summary>
     public class ReportInfo : ARControl
     {
@@ -23,9 +23,12 @@ namespace GrapeCity.ActiveReports.SectionReportModel
 
         /// <summary>The text the control shows for the page numbers it was given.</summary>
         public string Text => FormatString
-            .Replace("{PageNumber}", _pageN.ToString(Report?.Culture ?? System.Globalization.CultureInfo.CurrentCulture))
+            .Replace("{PageNumber}", PageNumber.ToString(Report?.Culture ?? System.Globalization.CultureInfo.CurrentCulture))
             .Replace("{PageCount}", _pageM.ToString(Report?.Culture ?? System.Globalization.CultureInfo.CurrentCulture))
             .Replace("{RunDateTime}", DateTime.Now.ToString(Report?.Culture ?? System.Globalization.CultureInfo.CurrentCulture));
+
+        /// <summary>The number of the page: the one the totals gave, else that of the page being drawn.</summary>
+        private double PageNumber => _pageN > 0 ? _pageN : (Report?.GetRunningPageNo() ?? 0) + 1;
 
         /// <summary>Forgets the page numbers, for a new run.</summary>
         internal void Reset()
