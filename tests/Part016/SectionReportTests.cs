@@ -1,10 +1,12 @@
 using System;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml;
 using GrapeCity.ActiveReports;
 using GrapeCity.ActiveReports.Document.Section;
+using GrapeCity.ActiveReports.Export.Pdf.Section;
 using Xunit;
 
 namespace Tests.Part016
@@ -47,6 +49,36 @@ namespace Tests.Part016
 			Assert.Contains("121.50", texts);
 			Assert.Contains("Page 1", texts);
 			Assert.Contains("End of the orders", texts);
+			Assert.Contains(texts, t => t.StartsWith("Evaluation"));
+		}
+
+		[Fact]
+		public void DetailsGoOnToNextPagesEachWithItsNumberAndExportToPdf()
+		{
+			var report = Load(Orders(80));
+			report.Run();
+			var pages = report.Document.Pages;
+			Assert.True(pages.Count >= 2);
+			Assert.DoesNotContain("Orders of the week", Texts(pages[1]));
+			Assert.Contains("Customer", Texts(pages[1]));
+			Assert.Contains("Page 2", Texts(pages[1]));
+			Assert.Contains("End of the orders", Texts(pages[pages.Count - 1]));
+			Assert.Equal(80, pages.Sum(p => Texts(p).Count(t => t.StartsWith("Customer "))));
+
+			var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+			using (var export = new PdfExport())
+				export.Export(report.Document, file);
+			string text;
+			using (var process = Process.Start(new ProcessStartInfo("pdftotext", "\"" + file + "\" -") { RedirectStandardOutput = true, UseShellExecute = false }))
+			{
+				text = process.StandardOutput.ReadToEnd();
+				process.WaitForExit();
+			}
+			File.Delete(file);
+			Assert.Contains("Orders of the week", text);
+			Assert.Contains("Customer 80 (large)", text);
+			Assert.Contains("Page 2", text);
+			Assert.Contains("Evaluation", text);
 		}
 	}
 }
