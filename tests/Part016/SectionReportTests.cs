@@ -50,6 +50,7 @@ namespace Tests.Part016
 			Assert.Contains("Page 1", texts);
 			Assert.Contains("End of the orders", texts);
 			Assert.Contains(texts, t => t.StartsWith("Evaluation"));
+			Assert.True(Array.IndexOf(texts, "Orders of the week") < Array.IndexOf(texts, "Total"));
 		}
 
 		[Fact]

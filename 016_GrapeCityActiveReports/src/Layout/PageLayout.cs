@@ -13,7 +13,8 @@ namespace GrapeCity.ActiveReports.Layout
     /// <summary>
     /// Lays the sections of a section report out on its pages. The report's process adds each formatted
     /// section; the layout keeps a snapshot of the section's data with it and places it below the ones before,
-    /// in the destination rectangle of the page less the space kept for the page footer. A section that does
+    /// in the destination rectangle of the page less the space kept for the page footer (the page header goes
+    /// first, after the report header on the first page). A section that does
     /// not fit fills the page and waits, with its snapshot, for the next page. When the page is done, the
     /// placed sections are drawn on it in order (the page footer at its bottom) and leave the list.
     /// </summary>
@@ -115,8 +116,9 @@ namespace GrapeCity.ActiveReports.Layout
                     item.m_bReadyForOutput = true;
                     return;
                 case SectionType.PageHeader:
+                    // The page header goes ahead of the body items, after the report header of the first page.
                     _items.RemoveAll(i => i.m_sectType == SectionType.PageHeader);
-                    _items.Insert(0, item);
+                    _items.Insert(_items.TakeWhile(i => i.m_sectType == SectionType.ReportHeader).Count(), item);
                     ReLayout();
                     return;
                 default:
