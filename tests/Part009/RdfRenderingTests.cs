@@ -15,7 +15,7 @@ namespace Tests.Part009
 	{
 		private static readonly string Template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "Part009", "Sales.rdlx");
 
-		private static PageDocument Document(int rows)
+		private static PageDocument Document(int rows, string prefix = "Row ")
 		{
 			var document = new PageDocument(new PageReport(new FileInfo(Template)));
 			document.LocateDataSource += (sender, args) =>
@@ -23,7 +23,7 @@ namespace Tests.Part009
 				var table = new DataTable();
 				table.Columns.Add("Name", typeof(string));
 				for (var i = 1; i <= rows; i++)
-					table.Rows.Add("Row " + i);
+					table.Rows.Add(prefix + i);
 				args.Data = table;
 			};
 			return document;
@@ -57,6 +57,30 @@ namespace Tests.Part009
 			Assert.Contains(first.CanvasItems.OfType<ShapeItem>(), s => s.Type == CanvasType.DrawLine);
 			Assert.All(document.Pages, p => Assert.Contains(p.CanvasItems.OfType<DrawText2>(), t => t.Text.StartsWith("Evaluation")));
 			Assert.Contains("Row 80", document.Pages.Last().CanvasItems.OfType<DrawText2>().Select(t => t.Text));
+		}
+
+		[Fact]
+		public void ReportsRenderedToRdfMergeIntoOnePdfInOrderWithABookmarkEach()
+		{
+			var merged = new SectionDocument();
+			var firstPages = new System.Collections.Generic.List<int>();
+			foreach (var name in new[] { "First", "Second" })
+			{
+				var part = RenderAndLoad(Document(60, name + " row "));
+				part.Pages[0].AddBookmark(name, 0);
+				firstPages.Add(merged.Pages.Count + 1);
+				merged.Pages.AddRange(part.Pages);
+			}
+			var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf");
+			new GrapeCity.ActiveReports.Export.Pdf.Section.PdfExport().Export(merged, file);
+
+			using (var pdf = PdfSharp.Pdf.IO.PdfReader.Open(file, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import))
+			{
+				Assert.Equal(merged.Pages.Count, pdf.PageCount);
+				Assert.Equal(new[] { "First", "Second" }, pdf.Outlines.Select(o => o.Title));
+			}
+			Assert.Equal(new[] { ("First", firstPages[0]), ("Second", firstPages[1]) }, merged.Bookmarks.Select(b => (b.Label, b.PageNumber)));
+			File.Delete(file);
 		}
 
 		[Fact]

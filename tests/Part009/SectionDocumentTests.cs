@@ -65,23 +65,6 @@ namespace Tests.Part009
 		}
 
 		[Fact]
-		public void PagesAddedFromAnotherDocumentKeepTheirBookmarksInOrder()
-		{
-			var merged = new SectionDocument();
-			foreach (var name in new[] { "first", "second" })
-			{
-				var part = new SectionDocument();
-				part.Pages.Add(new Page());
-				part.Pages.Add(new Page());
-				part.Pages[0].AddBookmark(name, 0);
-				merged.Pages.AddRange(SaveAndLoad(part).Pages);
-			}
-
-			Assert.Equal(4, merged.Pages.Count);
-			Assert.Equal(new[] { ("first", 1), ("second", 3) }, merged.Bookmarks.Select(b => (b.Label, b.PageNumber)));
-		}
-
-		[Fact]
 		public void RestoreClipPopsTheClipsIntersectedSinceSave()
 		{
 			var page = new Page();
