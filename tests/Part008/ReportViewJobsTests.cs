@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using DocumentFormat.OpenXml.Packaging;
+using ReportView;
+using Xunit;
+using S = DocumentFormat.OpenXml.Spreadsheet;
+
+namespace Tests.Part008
+{
+	/// <summary>
+	/// The program's jobs, each run through its start (the typed commands) on Rows.rdlx (a title, a text box with
+	/// the parameter Customer, a table over the data set Rows, "Page n of N" in the page footer); the output is
+	/// read back.
+	/// </summary>
+	[Collection("Printer")]
+	public class ReportViewJobsTests : IDisposable
+	{
+		private readonly List<string> _folders = new List<string>();
+
+		public void Dispose() => _folders.ForEach(f => Directory.Delete(f, true));
+
+		private static readonly string Template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "PartEngine", "Rows.rdlx");
+
+		private static int Start(params string[] args) => (int)typeof(ExportService).Assembly.EntryPoint.Invoke(null, new object[] { args });
+
+		private string NewFolder()
+		{
+			var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "rv-" + Guid.NewGuid().ToString("N"))).FullName;
+			_folders.Add(folder);
+			return folder;
+		}
+
+		/// <summary>A data folder whose Rows.xml holds the rows "Row 1".."Row n" with the amounts 10, 20, ...</summary>
+		private string DataFolder(int rows)
+		{
+			var folder = NewFolder();
+			var table = new DataTable("Rows");
+			table.Columns.Add("Name", typeof(string));
+			table.Columns.Add("Amount", typeof(decimal));
+			for (var i = 1; i <= rows; i++)
+				table.Rows.Add("Row " + i, i * 10m);
+			table.WriteXml(Path.Combine(folder, "Rows.xml"), XmlWriteMode.WriteSchema);
+			return folder;
+		}
+
+		/// <summary>A copy of Rows.rdlx under another name, titled with the given text.</summary>
+		private static string CopyOfTemplate(string folder, string name, string title)
+		{
+			var path = Path.Combine(folder, name + ".rdlx");
+			File.WriteAllText(path, File.ReadAllText(Template).Replace("<Value>Sales list</Value>", "<Value>" + title + "</Value>"));
+			return path;
+		}
+
+		private static string Run(string tool, string arguments)
+		{
+			using (var process = Process.Start(new ProcessStartInfo(tool, arguments) { RedirectStandardOutput = true, UseShellExecute = false }))
+			{
+				var output = process.StandardOutput.ReadToEnd();
+				process.WaitForExit();
+				return output;
+			}
+		}
+
+		private static string[] PdfPages(string file) => Run("pdftotext", "-layout \"" + file + "\" -").Split('\f').Where(p => p.Trim().Length > 0).ToArray();
+
+		private static string[] Lines(string text) => text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();
+
+		/// <summary>The titles of a PDF's outline entries (written uncompressed, in UTF-16 hex or as plain strings).</summary>
+		private static string[] Bookmarks(string file) =>
+			System.Text.RegularExpressions.Regex.Matches(System.Text.Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(file)), @"/Title\s*(?:<FEFF([0-9A-Fa-f]*)>|\(([^)]*)\))")
+				.Cast<System.Text.RegularExpressions.Match>()
+				.Select(m => m.Groups[1].Success ? System.Text.Encoding.BigEndianUnicode.GetString(Enumerable.Range(0, m.Groups[1].Value.Length / 2).Select(i => Convert.ToByte(m.Groups[1].Value.Substring(i * 2, 2), 16)).ToArray()) : m.Groups[2].Value)
+				.Where(t => t.Length > 0).ToArray();
+
+		/// <summary>The texts of each sheet's cells, row by row.</summary>
+		private static Dictionary<string, string[]> Sheets(string file)
+		{
+			using (var document = SpreadsheetDocument.Open(file, false))
+			{
+				var workbook = document.WorkbookPart;
+				var strings = workbook.SharedStringTablePart?.SharedStringTable.Elements<S.SharedStringItem>().Select(s => s.InnerText).ToArray() ?? new string[0];
+				return workbook.Workbook.Descendants<S.Sheet>().ToDictionary(s => s.Name.Value, s =>
+					((WorksheetPart)workbook.GetPartById(s.Id)).Worksheet.Descendants<S.Cell>()
+						.Select(c => c.DataType?.Value == S.CellValues.SharedString ? strings[int.Parse(c.CellValue.Text)] : c.CellValue?.Text ?? c.InnerText)
+						.Where(t => !string.IsNullOrEmpty(t)).ToArray());
+			}
+		}
+
+		[Fact]
+		public void SinglePdfShowsTheTitleTheParameterAndTheRowsInOrderAndBreaksLongDataOverPages()
+		{
+			var output = Path.Combine(NewFolder(), "out.pdf");
+			Assert.Equal(0, Start("single", "pdf", Template, output, DataFolder(3)));
+			var lines = Lines(string.Join("\n", PdfPages(output)));
+			Assert.Equal(new[] { "Sales list", "Customer: ACME" }, lines.Where(l => l == "Sales list" || l.StartsWith("Customer")).ToArray());
+			Assert.Equal(new[] { "Row 1", "Row 2", "Row 3" }, lines.Where(l => l.StartsWith("Row ")).Select(l => l.Split(new[] { "  " }, StringSplitOptions.RemoveEmptyEntries)[0]).ToArray());
+
+			Assert.Equal(0, Start("single", "pdf", Template, output, DataFolder(60)));
+			var pages = PdfPages(output);
+			Assert.True(pages.Length > 1);
+			for (var i = 0; i < pages.Length; i++)
+				Assert.Contains("Page " + (i + 1) + " of " + pages.Length, pages[i]);
+			Assert.Equal(Enumerable.Range(1, 60).Select(i => "Row " + i), Lines(string.Join("\n", pages)).Where(l => l.StartsWith("Row ")).Select(l => l.Split(new[] { "  " }, StringSplitOptions.RemoveEmptyEntries)[0]));
+		}
+
+		[Fact]
+		public void SingleExcelHoldsTheRowsAndAMissingDataFileBindsAnEmptyTable()
+		{
+			var output = Path.Combine(NewFolder(), "out.xlsx");
+			Assert.Equal(0, Start("single", "excel", Template, output, DataFolder(3)));
+			var cells = Sheets(output).Values.Single();
+			Assert.Equal(new[] { "Sales list", "Customer: ACME", "Name", "Amount", "Row 1", "10", "Row 2", "20", "Row 3", "30", "Total", "60" }, cells.Take(12));
+
+			Assert.Equal(0, Start("single", "excel", Template, output, NewFolder()));
+			Assert.DoesNotContain(Sheets(output).Values.Single(), c => c.StartsWith("Row "));
+		}
+
+		[Fact]
+		public void ExportReadsTheTemplatesOwnDataAndPostProcessesTheWorkbook()
+		{
+			var folder = NewFolder();
+			File.WriteAllText(Path.Combine(folder, "rows.csv"), "Name,Amount\nAnn,2\nBob,3\n");
+			File.WriteAllText(Path.Combine(folder, "Own.rdlx"), File.ReadAllText(Template)
+				.Replace("<DataSets>", "<DataSources><DataSource Name=\"Data\"><ConnectionProperties><DataProvider>CSV</DataProvider><ConnectString>Path=rows.csv</ConnectString></ConnectionProperties></DataSource></DataSources><DataSets>")
+				.Replace("<CommandText>Rows</CommandText>", "<CommandText></CommandText>"));
+			var pdf = Path.Combine(folder, "out.pdf");
+			Assert.Equal(0, Start("export", "pdf", folder, "Own.rdlx", pdf));
+			Assert.Contains("Bob", PdfPages(pdf)[0]);
+
+			var xlsx = Path.Combine(folder, "Sales.xlsx");
+			Assert.Equal(0, Start("export", "excel", folder, "Own.rdlx", xlsx));
+			var sheet = Sheets(xlsx);
+			Assert.Equal(new[] { "Sales" }, sheet.Keys);
+			Assert.Contains("Bob", sheet["Sales"]);
+			using (var document = SpreadsheetDocument.Open(xlsx, false))
+			{
+				var worksheet = document.WorkbookPart.WorksheetParts.Single().Worksheet;
+				Assert.True(worksheet.Descendants<S.PageSetupProperties>().Single().FitToPage.Value);
+			}
+		}
+
+		[Fact]
+		public void MergePdfBookmarksEachReportByNameAndMergeExcelWritesAWorkbookOrOneFileAReport()
+		{
+			var folder = NewFolder();
+			var data = DataFolder(3);
+			var second = CopyOfTemplate(folder, "Second", "Second list");
+			var merged = Path.Combine(folder, "merged.pdf");
+			Assert.Equal(0, Start("merge", "pdf", merged, data, Template, second, Template));
+			var pages = PdfPages(merged);
+			Assert.Equal(3, pages.Length);
+			Assert.Contains("Second list", pages[1]);
+			Assert.Equal(new[] { "Rows", "Second", "Rows2" }, Bookmarks(merged));
+
+			var files = Directory.CreateDirectory(Path.Combine(folder, "files")).FullName;
+			Assert.Equal(0, Start("merge", "excel-files", files, data, Template, second));
+			Assert.Contains("Row 3", Sheets(Path.Combine(files, "Rows.xlsx")).Values.Single());
+			Assert.Contains("Second list", Sheets(Path.Combine(files, "Second.xlsx")).Values.Single());
+
+			Assert.Equal(0, Start("merge", "excel", files, data, Template, second));
+			Assert.Equal(new[] { "Rows", "Second" }, Sheets(Path.Combine(files, "files.xlsx")).Keys);
+		}
+
+		[Fact]
+		public void MergePrintPrintsEveryPageInOrder()
+		{
+			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			var folder = NewFolder();
+			var first = CopyOfTemplate(folder, "First", marker + " first");
+			var second = CopyOfTemplate(folder, "Second", marker + " second");
+			var printed = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+			var before = Directory.Exists(printed) ? Directory.GetFiles(printed, "*.pdf") : new string[0];
+
+			Assert.Equal(0, Start("merge", "print", folder, DataFolder(3), first, second));
+
+			string job = null;
+			for (var i = 0; i < 60 && job == null; i++)
+			{
+				Thread.Sleep(500);
+				job = Directory.Exists(printed) ? Directory.GetFiles(printed, "*.pdf").Except(before).FirstOrDefault(f => Run("pdftotext", "\"" + f + "\" -").Contains(marker)) : null;
+			}
+			Assert.NotNull(job);
+			var pages = PdfPages(job);
+			Assert.Equal(2, pages.Length);
+			Assert.Contains(marker + " first", pages[0]);
+			Assert.Contains(marker + " second", pages[1]);
+		}
+	}
+}
