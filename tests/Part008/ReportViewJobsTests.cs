@@ -124,7 +124,8 @@ namespace Tests.Part008
 		public void ExportReadsTheTemplatesOwnDataAndPostProcessesTheWorkbook()
 		{
 			var folder = NewFolder();
-			File.WriteAllText(Path.Combine(folder, "rows.csv"), "Name,Amount\nAnn,2\nBob,3\n");
+			// Enough rows for several pages: the workbook still holds one sheet, named after the file.
+			File.WriteAllText(Path.Combine(folder, "rows.csv"), "Name,Amount\nAnn,2\nBob,3\n" + string.Concat(Enumerable.Range(3, 58).Select(i => "Row " + i + "," + i + "\n")));
 			File.WriteAllText(Path.Combine(folder, "Own.rdlx"), File.ReadAllText(Template)
 				.Replace("<DataSets>", "<DataSources><DataSource Name=\"Data\"><ConnectionProperties><DataProvider>CSV</DataProvider><ConnectString>Path=rows.csv</ConnectString></ConnectionProperties></DataSource></DataSources><DataSets>")
 				.Replace("<CommandText>Rows</CommandText>", "<CommandText></CommandText>"));

@@ -92,9 +92,9 @@ namespace Tests.Part010
 		}
 
 		[Fact]
-		public void AllPagesGivesEachPageASheetOfItsOwn()
+		public void OneSheetPerPageGivesEachPageASheetOfItsOwn()
 		{
-			var sheets = Sheets(Export(Document(40), Settings(SheetMode.AllPages, true)));
+			var sheets = Sheets(Export(Document(40), Settings(SheetMode.OneSheetPerPage, true)));
 
 			Assert.Equal(new[] { "Sheet1", "Sheet2" }, sheets.Keys);
 			Assert.Contains("Page 1 of 2", sheets["Sheet1"].Texts.Values);

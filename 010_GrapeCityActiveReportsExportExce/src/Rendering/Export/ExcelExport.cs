@@ -67,7 +67,7 @@ namespace GrapeCity.ActiveReports.Rendering.Export
             workbook.Security.ReadOnlyRecommended = settings.Security.ReadOnlyRecommended;
 
             var pages = Enumerable.Range(0, tree.PageCount).Select(i => tree[i]).ToList();
-            if (settings.SheetMode == SheetMode.AllPages)
+            if (settings.SheetMode == SheetMode.OneSheetPerPage)
             {
                 for (var i = 0; i < pages.Count; i++)
                 {
