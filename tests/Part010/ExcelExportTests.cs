@@ -140,12 +140,19 @@ namespace Tests.Part010
 		[InlineData("'Sales", ErrorCodes.SheetNameStartsWithQuote)]
 		public void SheetNamesThatExcelRefusesAreReportedWithTheirReason(string sheetName, ErrorCodes errorCode)
 		{
-			var settings = Settings(SheetMode.SingleSheet, true);
-			settings.SheetName = sheetName;
+			var settings = new ExcelRenderingExtensionSettings { SheetName = sheetName };
 
-			var error = Assert.Throws<SheetNameValidationException>(() => Export(Document(1), settings));
-			Assert.Equal(errorCode, error.ErrorCode);
-			Assert.Equal("SheetName", error.Data["PropertyName"]);
+			var error = Assert.Throws<ReportException>(() => Document(1).Render(new ExcelRenderingExtension(), new GrapeCity.ActiveReports.Rendering.IO.MemoryStreamProvider(), settings.GetSettings()));
+			var reason = Assert.IsType<SheetNameValidationException>(error.InnerException);
+			Assert.Equal(errorCode, reason.ErrorCode);
+			var message = new Dictionary<ErrorCodes, string>
+			{
+				[ErrorCodes.ForbiddenSheetNameCharacters] = "The value of SheetName may not contain any of these characters: : \\ / ? * [ ]",
+				[ErrorCodes.LongSheetName] = "The value of SheetName is longer than the 31 characters a sheet name may have.",
+				[ErrorCodes.Empty] = "The value of SheetName may not be empty.",
+				[ErrorCodes.SheetNameStartsWithQuote] = "The value of SheetName may not start with an apostrophe (').",
+			}[errorCode];
+			Assert.Equal(message, error.Message);
 		}
 
 		[Fact]
