@@ -193,6 +193,7 @@ namespace GrapeCity.ActiveReports.PageReportModel
             item.ZIndex = int.TryParse(Text(e, "ZIndex"), out var z) ? z : 0;
             item.Bookmark = Expression(e, "Bookmark");
             item.ToolTip = Expression(e, "ToolTip");
+            item.Label = Expression(e, "Label") ?? Expression(e, "DocumentMapLabel");
             item.Style = ReadStyle(Child(e, "Style"));
             if (item is DataRegion region)
                 region.DataSetName = Text(e, "DataSetName");
@@ -224,6 +225,7 @@ namespace GrapeCity.ActiveReports.PageReportModel
             foreach (var m in Children(parent, "TablixMembers", "TablixMember"))
             {
                 var member = new TablixMember { Group = (string)Child(m, "Group")?.Attribute("Name") ?? (Child(m, "Group") != null ? string.Empty : null) };
+                member.Label = Expression(Child(m, "Group"), "DocumentMapLabel") ?? Expression(Child(m, "Group"), "Label");
                 member.TablixMembers.AddRange(ReadMembers(m));
                 yield return member;
             }

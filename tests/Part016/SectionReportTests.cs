@@ -1,0 +1,85 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using GrapeCity.ActiveReports;
+using GrapeCity.ActiveReports.Document.Section;
+using GrapeCity.ActiveReports.Export.Pdf.Section;
+using Xunit;
+
+namespace Tests.Part016
+{
+	public class SectionReportTests
+	{
+		private static DataTable Orders(int count)
+		{
+			var table = new DataTable("Orders");
+			table.Columns.Add("Customer", typeof(string));
+			table.Columns.Add("Total", typeof(double));
+			for (int i = 1; i <= count; i++)
+				table.Rows.Add("Customer " + i, i * 40.5);
+			return table;
+		}
+
+		private static SectionReport Load(DataTable data)
+		{
+			var report = new SectionReport();
+			using (var reader = XmlReader.Create(Path.Combine(AppContext.BaseDirectory, "data", "Part016", "Orders.rpx")))
+				report.LoadLayout(reader);
+			report.DataSource = data;
+			return report;
+		}
+
+		private static string[] Texts(Page page)
+			=> page.CanvasItems.OfType<DrawText2>().SelectMany(t => t.Lines).ToArray();
+
+		[Fact]
+		public void ReportRunsIntoPagesWithHeaderDetailsFooterAndScript()
+		{
+			var report = Load(Orders(3));
+			report.Run();
+			var pages = report.Document.Pages;
+			Assert.Single(pages);
+			var texts = Texts(pages[0]);
+			Assert.Contains("Orders of the week", texts);
+			Assert.Contains("Customer 1", texts);
+			Assert.Contains("Customer 3 (large)", texts);
+			Assert.Contains("121.50", texts);
+			Assert.Contains("Page 1", texts);
+			Assert.Contains("End of the orders", texts);
+			Assert.Contains(texts, t => t.StartsWith("Evaluation"));
+			Assert.True(Array.IndexOf(texts, "Orders of the week") < Array.IndexOf(texts, "Total"));
+		}
+
+		[Fact]
+		public void DetailsGoOnToNextPagesEachWithItsNumberAndExportToPdf()
+		{
+			var report = Load(Orders(80));
+			report.Run();
+			var pages = report.Document.Pages;
+			Assert.True(pages.Count >= 2);
+			Assert.DoesNotContain("Orders of the week", Texts(pages[1]));
+			Assert.Contains("Customer", Texts(pages[1]));
+			Assert.Contains("Page 2", Texts(pages[1]));
+			Assert.Contains("End of the orders", Texts(pages[pages.Count - 1]));
+			Assert.Equal(80, pages.Sum(p => Texts(p).Count(t => t.StartsWith("Customer "))));
+
+			var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+			using (var export = new PdfExport())
+				export.Export(report.Document, file);
+			string text;
+			using (var process = Process.Start(new ProcessStartInfo("pdftotext", "\"" + file + "\" -") { RedirectStandardOutput = true, UseShellExecute = false }))
+			{
+				text = process.StandardOutput.ReadToEnd();
+				process.WaitForExit();
+			}
+			File.Delete(file);
+			Assert.Contains("Orders of the week", text);
+			Assert.Contains("Customer 80 (large)", text);
+			Assert.Contains("Page 2", text);
+			Assert.Contains("Evaluation", text);
+		}
+	}
+}
