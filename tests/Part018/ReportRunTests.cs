@@ -15,7 +15,7 @@ namespace Tests.Part018
 			public ThreePageReport(IDocumentConsumer model) : base(null, model) { }
 			public bool Fail { get; set; }
 			public override void Load(IDocumentLoader loader) { }
-			internal override PageSettings PageSettings => null;
+			internal override ReportPageSettings PageSettings => null;
 			protected override void GracefullyStopReportLoading() { }
 			protected override SectionDocument CreateDocument() => Document = new SectionDocument();
 

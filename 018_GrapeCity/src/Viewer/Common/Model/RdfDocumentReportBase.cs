@@ -31,7 +31,26 @@ namespace GrapeCity.Viewer.Common.Model
 		/// </summary>
 		public virtual bool AutoRun => true;
 
-		internal abstract PageSettings PageSettings { get; }
+		internal abstract ReportPageSettings PageSettings { get; }
+
+		/// <summary>
+		/// The page setup of a report: orientation, paper, and whether the paper is the printer's default.
+		/// </summary>
+		internal class ReportPageSettings
+		{
+			public ReportPageSettings(Orientation orientation, PaperSize paperSize, bool defaultPaperSize)
+			{
+				Orientation = orientation;
+				PaperSize = paperSize;
+				DefaultPaperSize = defaultPaperSize;
+			}
+
+			public Orientation Orientation { get; }
+
+			public PaperSize PaperSize { get; }
+
+			public bool DefaultPaperSize { get; }
+		}
 
 		/// <summary>
 		/// The document the report runs into.

@@ -38,10 +38,10 @@ namespace GrapeCity.ActiveReports.Viewer.Common.Internal
 
 		#region private logic and methods
 
-		internal override PageSettings PageSettings => CreatePageSettingsFromReport(_report);
+		internal override ReportPageSettings PageSettings => CreatePageSettingsFromReport(_report);
 
 
-		internal PageSettings CreatePageSettingsFromReport(SectionReport report)
+		internal ReportPageSettings CreatePageSettingsFromReport(SectionReport report)
 		{
 			if (report == null)
 				throw new ArgumentNullException(nameof(report));
@@ -49,7 +49,7 @@ namespace GrapeCity.ActiveReports.Viewer.Common.Internal
 			if (report.PageSettings == null)
 				throw new ArgumentNullException(nameof(report));
 
-			return new PageSettings(
+			return new ReportPageSettings(
 				report.PageSettings.Orientation == GrapeCity.ActiveReports.Document.Section.PageOrientation.Landscape ? Orientation.Landscape : Orientation.Portrait,
 				new PaperSize(report.PageSettings.PaperKind.ToString(), PaperSizeUnit.US,
 					new Size(report.PageSettings.PaperWidth, report.PageSettings.PaperHeight)),

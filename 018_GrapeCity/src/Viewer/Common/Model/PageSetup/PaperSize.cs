@@ -27,23 +27,4 @@ namespace GrapeCity.Viewer.Common.Model.PageSetup
 
 		public Size Size { get; }
 	}
-
-	/// <summary>
-	/// The page setup of a report: orientation, paper, and whether the paper is the printer's default.
-	/// </summary>
-	public class PageSettings
-	{
-		public PageSettings(Orientation orientation, PaperSize paperSize, bool defaultPaperSize)
-		{
-			Orientation = orientation;
-			PaperSize = paperSize;
-			DefaultPaperSize = defaultPaperSize;
-		}
-
-		public Orientation Orientation { get; }
-
-		public PaperSize PaperSize { get; }
-
-		public bool DefaultPaperSize { get; }
-	}
 }

@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+
+namespace GrapeCity.Viewer.Common
+{
+	internal static class CollectionExtensions
+	{
+		/// <summary>
+		/// Runs the action on each item, in order.
+		/// </summary>
+		public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+		{
+			foreach (var item in items)
+				action(item);
+		}
+	}
+}
