@@ -50,5 +50,22 @@ namespace Tests.Part018
 			report.Refresh();
 			Assert.Equal("everyone", customer.Value);
 		}
+
+		[Fact]
+		public async Task IsolatedRpxReportRunsTheReportWithItsParameterInAnotherDomain()
+		{
+			var model = new ViewerModel();
+			var report = new IsolatedRpxReport(null, model);
+			((ILoadableFromFileAndStream)report).LoadFromFile(new FileInfo(Path.Combine(AppContext.BaseDirectory, "data", "Part018", "Greeting.rpx")));
+			Exception error = null;
+			model.Error += (s, e) => error = e.GetException();
+			report.Parameters.Single().Value = "Bob";
+
+			await report.RunAsync();
+
+			Assert.Null(error);
+			var view = Assert.IsType<SectionPageView>(Assert.Single(model.Document.Pages));
+			Assert.Contains("Orders of Bob", view.Page.CanvasItems.OfType<DrawText2>().SelectMany(t => t.Lines));
+		}
 	}
 }

@@ -6,7 +6,6 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 using GrapeCity.ActiveReports.Chart.Designer;
-using GrapeCity.ActiveReports.Rendering.Compilation;
 using GrapeCity.Viewer.Common;
 using GrapeCity.Viewer.Common.Model;
 
