@@ -3,7 +3,6 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Threading;
 using System.Xml;
-using GrapeCity.ActiveReports.Rendering.Compilation;
 using GrapeCity.ActiveReports.SectionReportModel;
 using GrapeCity.Viewer.Common;
 using GrapeCity.Viewer.Common.Model;
@@ -154,7 +153,8 @@ namespace GrapeCity.ActiveReports.Viewer.Common.Internal
 			try
 			{
 				// Parameters and page settings are read from the report in two separate domain
-				// loads, and both layouts are loaded into one local SectionReport. If either read
+				// loads, each layout loaded into a local SectionReport of its own (loading a layout
+				// clears what an earlier one set). If either read
 				// fails, the error is reported and initialization stops, leaving page settings and
 				// parameters unset.
 				xml = UsingReport(report => report.SaveParametersAsXml());
@@ -176,8 +176,9 @@ namespace GrapeCity.ActiveReports.Viewer.Common.Internal
 				return;
 			}
 
-			sr.LoadLayout(new XmlTextReader(new StringReader(xml)));
-			_pageSettings = CreatePageSettingsFromReport(sr);
+			SectionReport pageSettingsReport = new SectionReport();
+			pageSettingsReport.LoadLayout(new XmlTextReader(new StringReader(xml)));
+			_pageSettings = CreatePageSettingsFromReport(pageSettingsReport);
 			_reportParameters = sr.Parameters;
 			SetupParameters(_reportParameters);
 		}
@@ -209,7 +210,7 @@ namespace GrapeCity.ActiveReports.Viewer.Common.Internal
 								Parameter p = _reportParameters[i];
 								// Parameters are applied before the run so the report uses their
 								// current values.
-								report.SetParameter(p.Key, p.Value);
+								report.SetParameter(p.Key, Convert.ToString(p.Value, System.Globalization.CultureInfo.InvariantCulture));
 							}
 						}
 						// The document is built in the other domain, serialized to memory and
