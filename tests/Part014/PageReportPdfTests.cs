@@ -94,16 +94,72 @@ namespace Tests.Part014
 		}
 
 		[Fact]
-		public void DocumentInformationAndWatermarkReachTheFile()
+		public void TheDocumentMapBecomesOutlinesOfTheWrittenPagesOnly()
 		{
-			var file = Render(1, s => { s.Title = "Orders of the week"; s.Author = "Sales"; s.WatermarkTitle = "DRAFT"; });
+			string[] Titles(string file)
+			{
+				using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
+					return pdf.Outlines.Select(o => o.Title).ToArray();
+			}
+
+			var all = Titles(Render(80));
+			Assert.Equal(new[] { "Orders" }.Concat(Enumerable.Range(1, 80).Select(i => "Item " + i)), all);
+			var second = Titles(Render(80, s => { s.StartPage = 2; s.EndPage = 2; }));
+			Assert.DoesNotContain("Orders", second);
+			Assert.Equal(PdfToText(Render(80, s => { s.StartPage = 2; s.EndPage = 2; })).Split('\n', '\f').Where(l => l.StartsWith("Item ")), second);
+		}
+
+		[Fact]
+		public void DocumentInformationReachesTheFile()
+		{
+			var file = Render(1, s => { s.Title = "Orders of the week"; s.Author = "Sales"; });
 
 			using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
 			{
 				Assert.Equal("Orders of the week", pdf.Info.Title);
 				Assert.Equal("Sales", pdf.Info.Author);
 			}
-			Assert.Contains("DRAFT", PdfToText(file));
+		}
+
+		[Fact]
+		public void Version19WithoutATitleTakesTheApplicationAsTitle()
+		{
+			var file = Render(1, s => { s.Version = PdfVersion.Version1_9; s.Application = "Order desk"; });
+
+			using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
+				Assert.Equal("Order desk", pdf.Info.Title);
+		}
+
+		[Fact]
+		public void TheWatermarkIsWrittenOnThePages()
+		{
+			Assert.Contains("DRAFT", PdfToText(Render(1, s => s.WatermarkTitle = "DRAFT")));
+		}
+
+		[Fact]
+		public void ViewerPreferencesAndPrintPresetsReachTheCatalog()
+		{
+			var file = Render(1, s =>
+			{
+				s.HideToolbar = true;
+				s.PrintPresets = new GrapeCity.ActiveReports.Export.Pdf.PrintPresets { DuplexMode = GrapeCity.ActiveReports.Export.Pdf.Enums.DuplexMode.DuplexFlipLongEdge };
+			});
+
+			using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
+			{
+				var preferences = pdf.Internals.Catalog.Elements.GetDictionary("/ViewerPreferences").Elements;
+				Assert.True(preferences.GetBoolean("/HideToolbar"));
+				Assert.Equal("/DuplexFlipLongEdge", preferences.GetName("/Duplex"));
+			}
+		}
+
+		[Fact]
+		public void AttachmentsAreEmbedded()
+		{
+			var file = Render(1, s => s.Attachments.Add(new GrapeCity.ActiveReports.Export.Pdf.AttachmentInfo { Name = "notes.txt", Content = System.Text.Encoding.ASCII.GetBytes("hello"), CreationDate = DateTime.UtcNow, ModificationDate = DateTime.UtcNow }));
+
+			using (var process = Process.Start(new ProcessStartInfo("pdfdetach", "-list \"" + file + "\"") { RedirectStandardOutput = true, UseShellExecute = false }))
+				Assert.Contains("notes.txt", process.StandardOutput.ReadToEnd());
 		}
 
 		[Fact]
@@ -115,6 +171,23 @@ namespace Tests.Part014
 			Assert.NotEqual(0, exitCode);
 			Assert.Contains("Order book", PdfToText(file, out exitCode, "-upw secret"));
 			Assert.Equal(0, exitCode);
+		}
+
+		[Fact]
+		public void CompressionTurnedOffLeavesThePageContentsReadable()
+		{
+			string Contents(NameValueCollection settings)
+			{
+				var document = new PageDocument(new PageReport(new FileInfo(Template)));
+				var streams = new MemoryStreamProvider();
+				document.Render(new PdfRenderingExtension(), streams, settings);
+				using (var pdf = streams.GetPrimaryStream().OpenStream())
+				using (var reader = new StreamReader(pdf, System.Text.Encoding.GetEncoding(28591)))
+					return reader.ReadToEnd();
+			}
+
+			Assert.DoesNotContain(" Tf", Contents(new NameValueCollection()));
+			Assert.Contains(" Tf", Contents(new NameValueCollection { { "Compression", "false" } }));
 		}
 
 		[Fact]
