@@ -51,8 +51,10 @@ namespace Tests.Part018
 			Assert.Equal("everyone", customer.Value);
 		}
 
+		// Under Mono the report's domain is not set up from the test runner's shadow copy, so the report runs in
+		// this domain, as IsolatedRpxReport does when it cannot set one up.
 		[Fact]
-		public async Task IsolatedRpxReportRunsTheReportWithItsParameterInAnotherDomain()
+		public async Task IsolatedRpxReportRunsTheReportWithItsParameter()
 		{
 			var model = new ViewerModel();
 			var report = new IsolatedRpxReport(null, model);
