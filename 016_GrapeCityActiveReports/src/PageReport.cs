@@ -63,9 +63,12 @@ namespace GrapeCity.ActiveReports
             Document.Reset();
         }
 
+        /// <summary>
+        /// Frees the laid-out pages; the document, with its handlers, stays for a later run.
+        /// </summary>
         public void Dispose()
         {
-            _document = null;
+            _document?.Reset();
         }
     }
 }

@@ -157,6 +157,8 @@ namespace Tests.Part008
 			Assert.Equal(3, pages.Length);
 			Assert.Contains("Second list", pages[1]);
 			Assert.Equal(new[] { "Rows", "Second", "Rows2" }, Bookmarks(merged));
+			// A template named twice is rendered again with its data.
+			Assert.Contains("Row 3", pages[2]);
 
 			var files = Directory.CreateDirectory(Path.Combine(folder, "files")).FullName;
 			Assert.Equal(0, Start("merge", "excel-files", files, data, Template, second));
