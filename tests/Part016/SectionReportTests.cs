@@ -54,6 +54,16 @@ namespace Tests.Part016
 		}
 
 		[Fact]
+		public void VisualBasicScriptRuns()
+		{
+			var report = Load(Orders(2));
+			report.ScriptLanguage = "VB.NET";
+			report.Script = "Public Sub ReportFooter1_Format()\n    EndNote.Text = \"Orders: \" & rpt.Fields(\"Customer\").Value\nEnd Sub\n";
+			report.Run();
+			Assert.Contains("Orders: Customer 2", Texts(report.Document.Pages[0]));
+		}
+
+		[Fact]
 		public void DetailsGoOnToNextPagesEachWithItsNumberAndExportToPdf()
 		{
 			var report = Load(Orders(80));
