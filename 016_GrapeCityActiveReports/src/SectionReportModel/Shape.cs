@@ -31,13 +31,13 @@ namespace GrapeCity.ActiveReports.SectionReportModel
 
         public GradientStyle GradientStyle { get; set; }
 
-        public float? RectRadiusTL { get; set; }
+        public float RectRadiusTL { get; set; }
 
-        public float? RectRadiusTR { get; set; }
+        public float RectRadiusTR { get; set; }
 
-        public float? RectRadiusBL { get; set; }
+        public float RectRadiusBL { get; set; }
 
-        public float? RectRadiusBR { get; set; }
+        public float RectRadiusBR { get; set; }
 
         internal CompatibilityModes CompatibilityMode => Report?.CompatibilityMode ?? CompatibilityModes.GDI;
 
@@ -63,7 +63,7 @@ namespace GrapeCity.ActiveReports.SectionReportModel
                     break;
                 case ShapeType.RoundRect:
                     page.DrawRoundRect(bounds.Left, bounds.Top, bounds.Width, bounds.Height,
-                        (RectRadiusTL ?? 0) * 2, (RectRadiusTR ?? 0) * 2, (RectRadiusBL ?? 0) * 2, (RectRadiusBR ?? 0) * 2, 0.01f);
+                        RectRadiusTL * 2, RectRadiusTR * 2, RectRadiusBL * 2, RectRadiusBR * 2, 0.01f);
                     break;
                 default:
                     page.DrawRect(bounds);
