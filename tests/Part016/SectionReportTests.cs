@@ -54,6 +54,26 @@ namespace Tests.Part016
 		}
 
 		[Fact]
+		public void GroupsSumTheirDetailsAndExpressionsComputeEachRecord()
+		{
+			var table = new DataTable("Orders");
+			table.Columns.Add("Region", typeof(string));
+			table.Columns.Add("Customer", typeof(string));
+			table.Columns.Add("Total", typeof(double));
+			table.Rows.Add("North", "Ann", 1.5);
+			table.Rows.Add("North", "Bob", 2.0);
+			table.Rows.Add("South", "Cid", 4.0);
+			var report = new SectionReport();
+			using (var reader = XmlReader.Create(Path.Combine(AppContext.BaseDirectory, "data", "Part016", "Grouped.rpx")))
+				report.LoadLayout(reader);
+			report.DataSource = table;
+			report.Run();
+			var texts = Texts(report.Document.Pages[0]);
+			Assert.Equal(new[] { "North", "Ann", "3.00", "Bob", "4.00", "Sum 3.50", "South", "Cid", "8.00", "Sum 4.00" },
+				texts.Where(t => !t.StartsWith("Evaluation")).ToArray());
+		}
+
+		[Fact]
 		public void VisualBasicScriptRuns()
 		{
 			var report = Load(Orders(2));

@@ -14,9 +14,13 @@ namespace GrapeCity.ActiveReports.Data
         /// <summary>Where the value of a field comes from.</summary>
         public enum Type
         {
+            /// <summary>A column of the data source.</summary>
             Default,
+            /// <summary>A calculated field.</summary>
             Unbound,
-            Internal,
+            /// <summary>Bound to the data source: the data layer names it Default.</summary>
+            Internal = Default,
+            /// <summary>A property of the items of a list source.</summary>
             List
         }
 

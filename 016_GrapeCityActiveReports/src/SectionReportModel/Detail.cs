@@ -43,5 +43,19 @@ namespace GrapeCity.ActiveReports.SectionReportModel
             get { return _repeatToFill; }
             set { _repeatToFill = value; }
         }
+
+        /// <summary>The order in which the columns fill.</summary>
+        public ColumnDirection ColumnDirection
+        {
+            get { return m_colDirection; }
+            set { m_colDirection = value; }
+        }
+
+        /// <summary>The space between the columns, in inches.</summary>
+        public float ColumnSpacing
+        {
+            get { return m_columnSpacing; }
+            set { m_columnSpacing = value; }
+        }
     }
 }

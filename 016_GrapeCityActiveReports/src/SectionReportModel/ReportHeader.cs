@@ -10,5 +10,12 @@ namespace GrapeCity.ActiveReports.SectionReportModel
         public ReportHeader() : base(SectionType.ReportHeader)
         {
         }
+
+        /// <summary>Whether the section starts or ends a page.</summary>
+        public NewPage NewPage
+        {
+            get { return m_newPage; }
+            set { m_newPage = value; }
+        }
     }
 }
