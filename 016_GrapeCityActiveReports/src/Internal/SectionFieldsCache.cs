@@ -1,22 +1,20 @@
-using GrapeCity.ActiveReports.Data;
-
 namespace GrapeCity.ActiveReports.Internal
 {
     /// <summary>
-    /// The fields of a section report: its data source's and its calculated fields, read once per run.
+    /// The fields of a section report kept between records. Its fields are read from the data layer of the
+    /// report for each record, so a new run has nothing kept to forget.
     /// </summary>
     internal sealed class SectionFieldsCache : FieldsCache
     {
         private readonly SectionReport _report;
-        private FieldCollection _fields;
 
         public SectionFieldsCache(SectionReport report)
         {
             _report = report;
         }
 
-        public FieldCollection Fields => _fields ?? (_fields = _report.AllFieldsInternal());
-
-        public override void Reset() => _fields = null;
+        public override void Reset()
+        {
+        }
     }
 }
