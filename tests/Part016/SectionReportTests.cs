@@ -47,7 +47,7 @@ namespace Tests.Part016
 			Assert.Contains("Customer 1", texts);
 			Assert.Contains("Customer 3 (large)", texts);
 			Assert.Contains("121.50", texts);
-			Assert.Contains("Page 1", texts);
+			Assert.Contains("Page 1 of 1", texts);
 			Assert.Contains("End of the orders", texts);
 			Assert.Contains(texts, t => t.StartsWith("Evaluation"));
 			Assert.True(Array.IndexOf(texts, "Orders of the week") < Array.IndexOf(texts, "Total"));
@@ -92,7 +92,7 @@ namespace Tests.Part016
 			Assert.True(pages.Count >= 2);
 			Assert.DoesNotContain("Orders of the week", Texts(pages[1]));
 			Assert.Contains("Customer", Texts(pages[1]));
-			Assert.Contains("Page 2", Texts(pages[1]));
+			Assert.Contains("Page 2 of " + pages.Count, Texts(pages[1]));
 			Assert.Contains("End of the orders", Texts(pages[pages.Count - 1]));
 			Assert.Equal(80, pages.Sum(p => Texts(p).Count(t => t.StartsWith("Customer "))));
 

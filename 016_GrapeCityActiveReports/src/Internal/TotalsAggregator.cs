@@ -40,16 +40,35 @@ namespace GrapeCity.ActiveReports.Internal
             {
                 var section = sections[s];
                 section.m_totalsInfo = new ArrayList();
+                section.m_bGlobalNeedsFixUp = false;
                 foreach (ARControl control in section.Controls)
                 {
-                    var textBox = control as TextBox;
-                    if (textBox == null || textBox.SummaryType == SummaryType.None)
+                    SummaryTotal total;
+                    if (control is TextBox textBox && textBox.SummaryType != SummaryType.None)
+                        total = new SummaryTotal(textBox, s, GroupIndexOf(textBox, section, s));
+                    else if (control is ReportInfo reportInfo && reportInfo.FormatString.Contains("{PageCount}"))
+                        total = new SummaryTotal(reportInfo, s);
+                    else
                         continue;
-                    var total = new SummaryTotal(textBox, s, GroupIndexOf(textBox, section, s));
                     section.m_totalsInfo.Add(total);
                     Totals.Add(total);
                     TotalsForGlobalStored.Add(total);
+                    section.m_bGlobalNeedsFixUp |= !KnownWhenFormatted(total.GetSMType(), section.Type);
                 }
+            }
+        }
+
+        // Whether a total's value is complete when its section is formatted: a grand total in the report footer,
+        // a subtotal after its group's details, a page total in the page footer. Others (page counts among them)
+        // are drawn once the report, group or page is done.
+        private static bool KnownWhenFormatted(SummaryType type, Document.Section.SectionType sectionType)
+        {
+            switch (type)
+            {
+                case SummaryType.GrandTotal: return sectionType == Document.Section.SectionType.ReportFooter;
+                case SummaryType.SubTotal: return sectionType == Document.Section.SectionType.GroupFooter || sectionType == Document.Section.SectionType.Detail;
+                case SummaryType.PageTotal: return sectionType == Document.Section.SectionType.PageFooter;
+                default: return false;
             }
         }
 
@@ -81,7 +100,10 @@ namespace GrapeCity.ActiveReports.Internal
             if (totals == null)
                 return;
             foreach (SummaryTotal total in totals)
-                ((WatermarkImage)total.Control).SetDefaultBoundValue(total.Result());
+            {
+                if (total.m_pField != null)
+                    ((WatermarkImage)total.Control).SetDefaultBoundValue(total.Result());
+            }
         }
 
         /// <summary>Gives the summary text boxes of the section the results of the totals of groups from the one given inwards.</summary>
@@ -94,7 +116,7 @@ namespace GrapeCity.ActiveReports.Internal
                 return;
             foreach (SummaryTotal total in totals)
             {
-                if (total.groupIndex >= groupIndex || total.groupIndex == -1)
+                if (total.m_pField != null && (total.groupIndex >= groupIndex || total.groupIndex == -1))
                     ((WatermarkImage)total.Control).SetDefaultBoundValue(total.Result());
             }
         }
@@ -165,6 +187,16 @@ namespace GrapeCity.ActiveReports.Internal
                 Reset();
             }
 
+            /// <summary>The page count of a report info control ({PageCount}), known when the report ends.</summary>
+            public SummaryTotal(ReportInfo reportInfo, int sectionIndex)
+            {
+                Control = reportInfo;
+                m_reportInfo = reportInfo;
+                this.sectionIndex = sectionIndex;
+                groupIndex = -1;
+                Reset();
+            }
+
             public ARControl Control { get; }
 
             /// <summary>The text box whose data field and distinct field the total reads.</summary>
@@ -183,17 +215,17 @@ namespace GrapeCity.ActiveReports.Internal
             public double dtotal;
             public double dsqTotal;
 
-            public SummaryType GetSMType() => m_pField.SummaryType;
+            public SummaryType GetSMType() => m_pField?.SummaryType ?? SummaryType.PageCount;
 
             /// <summary>0 when the total starts anew with each group or page, else how far it runs on.</summary>
-            public int GetSMRunning() => (int)m_pField.SummaryRunning;
+            public int GetSMRunning() => m_pField == null ? 0 : (int)m_pField.SummaryRunning;
 
             /// <summary>Whether null values count as records; only for counts.</summary>
             public bool GetCountNullValuesCR11787() => false;
 
             /// <summary>A count with no data field counts every record.</summary>
             public bool IsCountWithoutDataField()
-                => string.IsNullOrEmpty(m_pField.DataField) && (m_pField.SummaryFunc == SummaryFunc.Count || m_pField.SummaryFunc == SummaryFunc.DCount);
+                => m_pField != null && string.IsNullOrEmpty(m_pField.DataField) && (m_pField.SummaryFunc == SummaryFunc.Count || m_pField.SummaryFunc == SummaryFunc.DCount);
 
             public void Reset()
             {

@@ -55,7 +55,8 @@ namespace GrapeCity.ActiveReports.SectionReportModel
         protected override void QuickSave(BinaryWriter binWriter)
         {
             base.QuickSave(binWriter);
-            binWriter.Write(_pageN);
+            // The number of the page the section is laid out on is kept with it, for a footer drawn later (a fix-up).
+            binWriter.Write((double)((Report?.GetRunningPageNo() ?? 0) + 1));
             binWriter.Write(_pageM);
         }
 
