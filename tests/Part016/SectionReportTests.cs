@@ -74,6 +74,19 @@ namespace Tests.Part016
 		}
 
 		[Fact]
+		public void QueryMarkersBecomeParametersAndTakeTheirValues()
+		{
+			var report = new SectionReport { ShowParameterUI = false };
+			report.Parameters.Parse("SELECT * FROM Orders WHERE Region = '<%Region|Which region?|North%>' AND Day >= '<%From|From|2024-01-05|D%>'");
+			Assert.Equal(2, report.Parameters.Count);
+			report.Parameters["From"].Value = "2024-02-01";
+			Assert.Equal("SELECT * FROM Orders WHERE Region = 'North' AND Day >= '2024-02-01 00:00:00'",
+				ParamQuery.Build(report, "SELECT * FROM Orders WHERE Region = '<%Region%>' AND Day >= '<%From%>'", false));
+			report.Parameters.Parse("SELECT '<%Open");
+			Assert.Throws<ReportDataException>(() => ParamQuery.Build(report, "SELECT 1", false));
+		}
+
+		[Fact]
 		public void VisualBasicScriptRuns()
 		{
 			var report = Load(Orders(2));
