@@ -184,6 +184,17 @@ namespace GrapeCity.ActiveReports.SectionReportModel
             page.DrawText(LayoutLines(page.TextLayout, text, bounds.Width, wrap), bounds.X, bounds.Y, bounds.Width, bounds.Height);
         }
 
+        /// <summary>Draws the text in the control's bounds, clipped to the part between startPos and endPos, and the border.</summary>
+        protected void RenderTextControl(DrawCanvas page, PointF pageOffset, float startPos, float endPos, string text, bool wrap)
+        {
+            var bounds = new RectangleF(pageOffset.X + m_location.X, pageOffset.Y + m_location.Y, m_size.Width, m_size.Height);
+            page.SaveClip();
+            page.IntersectClip(bounds.X, bounds.Y + startPos, bounds.Width, endPos - startPos);
+            RenderText(page, text, bounds, wrap);
+            page.RestoreClip();
+            RenderBorder(page, bounds);
+        }
+
         /// <summary>The lines of the text in the width (inches) with the control's font.</summary>
         internal string[] LayoutLines(ITextLayoutService textLayout, string text, float width, bool wrap)
         {

@@ -25,11 +25,7 @@ namespace GrapeCity.ActiveReports.SectionReportModel
         protected override void SetSecondaryBoundValue(object value) => SupplementText = value?.ToString() ?? string.Empty;
 
         protected override void RenderControl(DrawCanvas page, PointF pageOffset, float startPos, float endPos)
-        {
-            var bounds = new RectangleF(pageOffset.X + m_location.X, pageOffset.Y + m_location.Y, m_size.Width, m_size.Height);
-            RenderText(page, Text, bounds, false);
-            RenderBorder(page, bounds);
-        }
+            => RenderTextControl(page, pageOffset, startPos, endPos, Text, false);
 
         protected override void QuickSave(BinaryWriter binWriter)
         {

@@ -30,14 +30,7 @@ namespace GrapeCity.ActiveReports.SectionReportModel
         }
 
         protected override void RenderControl(DrawCanvas page, PointF pageOffset, float startPos, float endPos)
-        {
-            var bounds = new RectangleF(pageOffset.X + m_location.X, pageOffset.Y + m_location.Y, m_size.Width, m_size.Height);
-            page.SaveClip();
-            page.IntersectClip(bounds.X, bounds.Y + startPos, bounds.Width, endPos - startPos);
-            RenderText(page, _text, bounds, WordWrap);
-            page.RestoreClip();
-            RenderBorder(page, bounds);
-        }
+            => RenderTextControl(page, pageOffset, startPos, endPos, _text, WordWrap);
 
         protected override void QuickSave(BinaryWriter binWriter)
         {
