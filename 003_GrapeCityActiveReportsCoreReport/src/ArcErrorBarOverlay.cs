@@ -25,7 +25,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return null;
         }
 
-        protected override AttachmentAgentManager __n41ada064598cacdc267014e0(ICartesianPointView pointView)
+        protected override AttachmentAgentManager CreateAttachmentAgentManager(ICartesianPointView pointView)
         {
             AttachmentAgent[] agents = new AttachmentAgent[]
             {

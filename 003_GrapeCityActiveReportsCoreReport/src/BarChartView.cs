@@ -21,7 +21,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             this.stackedValues = null;
             pointSpacePolicy = null;
         }
-        protected override ICartesianGroupView __nfab1b845b43430d5b3727e2c(ICartesianGroupDataModel group, int index)
+        protected override ICartesianGroupView CreateGroupView(ICartesianGroupDataModel group, int index)
         {
             return new PieLabelViewFactory(this, group);
         }

@@ -7,7 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
         }
 
-        protected override AttachmentAgentManager __n41ada064598cacdc267014e0(ICartesianPointView pointView)
+        protected override AttachmentAgentManager CreateAttachmentAgentManager(ICartesianPointView pointView)
         {
             AttachmentAgent[] agents = new AttachmentAgent[]
             {

@@ -29,7 +29,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             backgroundRectangle = Rectangle.ReadOnlyRect;
         }
 
-        protected override global::CartesianGroupView2 __nfab1b845b43430d5b3727e2c(ICartesianGroupDataModel a, int b)
+        protected override global::CartesianGroupView2 CreateGroupView(ICartesianGroupDataModel a, int b)
         {
             return new CartesianCoordinateSystemView(this, a);
         }

@@ -14,7 +14,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       return a._getAggregateValue(b._getFieldDefinition()._dataField, new Aggregate?(b._aggregate));
     }
 
-    protected override void __nbc07fdc0d074166add6118ab(IPlotView2 a)
+    protected override void InitializeLegend(IPlotView2 a)
     {
       List<IPluginConfig> list1 = a._getDefinition()._plotAreaOption.plugins;
       PluginCollection c = a._getDefinition()._pluginCollection;

@@ -63,7 +63,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected override IEncodingsDefinition CreateEncodings() => new ChartEncodingState();
 
-        protected override IEncodingsDefinitionSource __n2cc80beabc2f430b2bac018e(IEncodingsDefinition context) => new CartesianEncodingsDefinition(
+        protected override IEncodingsDefinitionSource CreateDefinition(IEncodingsDefinition context) => new CartesianEncodingsDefinition(
             context._categoryEncodingDefinition,
             context._detailEncodingDefinitions,
             context._valueEncodingDefinitions,

@@ -27,7 +27,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return new ArcShape2(this.Center, this.Radius, this.Radius, this.strokeWidth, this.StartAngle, this.SweepAngle);
         }
 
-        protected override ShapeBase __n5af998ccac1c3cee4f1c4d7b()
+        protected override ShapeBase _hitTestShape()
         {
             double num = this.strokeWidth < ChartDataLoader.GetDoubleValue(31) ? ChartDataLoader.GetDoubleValue(31) : this.strokeWidth;
             return new ArcShape3(this.Center, this.Radius + num / 2.0, this.Radius - num / 2.0, this.StartAngle, this.SweepAngle);

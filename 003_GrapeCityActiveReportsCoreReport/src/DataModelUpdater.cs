@@ -8,7 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected readonly T1 _definition;
 
-        protected abstract void __nbc07fdc0d074166add6118ab(IPlotView2 renderer);
+        protected abstract void InitializeLegend(IPlotView2 renderer);
 
         protected abstract void UpdateLegend(IPlotView2 renderer);
 
@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public void Init(IPlotView2 renderer)
         {
-            this.__nbc07fdc0d074166add6118ab(renderer);
+            this.InitializeLegend(renderer);
             this.UpdateLegend(renderer);
         }
 

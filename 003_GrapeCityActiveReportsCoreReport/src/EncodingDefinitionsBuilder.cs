@@ -31,7 +31,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			return new EncodingsHolder();
 		}
 
-		protected override IEncodingCollection __n2cc80beabc2f430b2bac018e(IMutableEncodingCollection a)
+		protected override IEncodingCollection CreateDefinition(IMutableEncodingCollection a)
 		{
 			return new EncodingDefinitions2(a._categoryEncodingDefinition, a._detailEncodingDefinitions, a._valueEncodingDefinitions, a._colorEncodingDefinition, a._shapeEncodingDefinition, a._sizeEncodingDefinition, a._backgroundColorEncodingDefinition, a._lightnessEncodingDefinition, a._textEncodingDefinitions, a._tooltipEncodingDefinitions);
 		}

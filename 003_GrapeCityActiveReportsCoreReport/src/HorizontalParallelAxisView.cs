@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			return new ekd();
 		}
 
-		protected override ICategoryAxisLineView __nc52c5cb159fd21bc7eede5ba(ICoordinateSystemView view, IAxisDefinition axisDefinition)
+		protected override ICategoryAxisLineView CreateAxisView(ICoordinateSystemView view, IAxisDefinition axisDefinition)
 		{
 			IAxisViewBuilder builder = axisDefinition.queryInterface(TextResources.DecodeText("", 58171)) as IAxisViewBuilder;
 			if (builder != null)

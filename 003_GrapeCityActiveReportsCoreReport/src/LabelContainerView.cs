@@ -11,7 +11,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private INodeLabelBuilder sankeyLabelHandler;
         public LabelContainerView(T0 labelContainerView, ISankeyLabelContainer container, ISankeyLabelBuilder nodeLabelViewBuilder) : base(labelContainerView, container) { this.nodeLabelViewBuilder = nodeLabelViewBuilder; sankeyLabelHandler = new SankeyNodeLabelBuilder(); }
         private ISankeyPlotView labelContainerView() { return (ISankeyPlotView)Owner; }
-        protected override List<ISankeyLabelView> __neac246d156cce3167223053c() 
+        protected override List<ISankeyLabelView> CreateLabelViews() 
         {
             return (new Func<List<ISankeyLabelView>>(delegate
             {

@@ -16,7 +16,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             return point.GetPath();
         }
-        protected override void __nbc07fdc0d074166add6118ab(IPlotView2 plotView)
+        protected override void InitializeLegend(IPlotView2 plotView)
         {
             System.Collections.Generic.List<IPluginConfig> plugins = default;
             PluginCollection pluginCollection = default;

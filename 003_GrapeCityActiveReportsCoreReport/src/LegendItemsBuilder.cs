@@ -8,7 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
         }
 
-        protected override void __nbc07fdc0d074166add6118ab(IPlotView2 plotView)
+        protected override void InitializeLegend(IPlotView2 plotView)
         {
         }
 

@@ -10,7 +10,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
         }
 
-        protected override void __nbc07fdc0d074166add6118ab(IPlotView2 plotView)
+        protected override void InitializeLegend(IPlotView2 plotView)
         {
             // Only written as a side effect of the maximum test; its value is overwritten before
             // it is read again.

@@ -287,7 +287,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			return new PlotCoordinateSystem(plotRect, plotRect);
 		}
 
-		protected override AxisSize __nff8c0dca41cfb35f2bafe21d(ICoordinateSystemView view)
+		protected override AxisSize FilterView(ICoordinateSystemView view)
 		{
 			if (view is IAxisContainerView)
 			{

@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		}
 
-		protected override ICartesianGroupView __nfab1b845b43430d5b3727e2c(ICartesianGroupDataModel a, int b)
+		protected override ICartesianGroupView CreateGroupView(ICartesianGroupDataModel a, int b)
 		{
 			return new PlotPointViewFactory(this, a);
 		}

@@ -11,7 +11,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             priority = ChartDataLoader.GetDoubleValue(0);
         }
 
-        protected override ISankeyRadialCoordinateView __nff8c0dca41cfb35f2bafe21d(ICoordinateSystemView view)
+        protected override ISankeyRadialCoordinateView FilterView(ICoordinateSystemView view)
         {
             if (view is ISankeyRadialCoordinateView) return view as ISankeyRadialCoordinateView;
             return null;

@@ -39,7 +39,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return new PolygonShape(this.Center, this.Radius, this.Angles, this.strokeWidth);
         }
 
-        protected override ShapeBase __n5af998ccac1c3cee4f1c4d7b()
+        protected override ShapeBase _hitTestShape()
         {
             List<double> angles = this.Angles;
             List<IPoint> points = new List<IPoint>();

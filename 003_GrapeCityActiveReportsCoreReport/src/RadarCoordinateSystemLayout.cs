@@ -4,7 +4,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal class RadarCoordinateSystemLayout : CoordinateSystemLayoutBase<IRadialAxisTraversal>
     {
-        protected override IRadialAxisTraversal __nff8c0dca41cfb35f2bafe21d(ICoordinateSystemView a)
+        protected override IRadialAxisTraversal FilterView(ICoordinateSystemView a)
         {
             string type = a._getDefinition()._getType();
             if (a is ICartesianCoordinateSystem && a is IRadialAxisTraversal)

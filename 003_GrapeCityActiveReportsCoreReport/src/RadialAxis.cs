@@ -919,12 +919,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		{
 			RenderGridLines(surface, state);
 			RenderTickMarks(surface, state);
-			__nd50d2feda83fe20b09b1fd1f(surface, state);
+			RenderAxisLine(surface, state);
 			RenderLabels(surface, state);
 			RenderTitle(surface, state);
 		}
 
-		protected override void __nd50d2feda83fe20b09b1fd1f(IRenderSurface surface, IRenderState state)
+		protected override void RenderAxisLine(IRenderSurface surface, IRenderState state)
 		{
 			// The line is skipped during the label-only pass, when the axis line is hidden, or
 			// when the position casts to 0.

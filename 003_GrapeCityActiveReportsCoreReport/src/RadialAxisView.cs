@@ -471,7 +471,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// Draws only the axis line. It does nothing during the label pass, when the line is
         /// hidden, or when the position is None.
         /// </summary>
-        protected override void __nd50d2feda83fe20b09b1fd1f(IRenderSurface surface, IRenderState state)
+        protected override void RenderAxisLine(IRenderSurface surface, IRenderState state)
         {
             if (state._renderLabel || !this.IsAxisLineVisible() || this._position() == AxisPosition.None)
             {

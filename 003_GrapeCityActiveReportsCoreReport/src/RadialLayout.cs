@@ -11,7 +11,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			zoom = zoomRatio;
 		}
 
-		protected override IRadialAxisTraversal __nff8c0dca41cfb35f2bafe21d(ICoordinateSystemView viewModel)
+		protected override IRadialAxisTraversal FilterView(ICoordinateSystemView viewModel)
 		{
 			// Cartesian views are turned away before the cast, so a view that implements both
 			// interfaces is not laid out radially.

@@ -15,7 +15,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       return (double?) point._getAggregateValue(binding._getFieldDefinition()._dataField, new Aggregate?(binding._aggregate));
     }
 
-    protected override void __nbc07fdc0d074166add6118ab(IPlotView2 plotView)
+    protected override void InitializeLegend(IPlotView2 plotView)
     {
       List<IPluginConfig> plugins = plotView._getDefinition()._plotAreaOption.plugins;
       PluginCollection c = plotView._getDefinition()._pluginCollection;

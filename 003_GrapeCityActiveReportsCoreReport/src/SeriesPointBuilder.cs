@@ -8,7 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
                 base(a, b) {
         }
 
-        protected override void __nbc07fdc0d074166add6118ab(IPlotView2 a) {
+        protected override void Prepare(IPlotView2 a) {
             PointBuildContext stringFormatterHolder = new PointBuildContext();
             stringFormatterHolder.Owner = this;
             // The formatter comes from the plugin collection of the first legend definition, so

@@ -327,7 +327,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
         }
 
-        protected override ICartesianGroupView __nfab1b845b43430d5b3727e2c(ICartesianGroupDataModel model, int index)
+        protected override ICartesianGroupView CreateGroupView(ICartesianGroupDataModel model, int index)
         {
             return new PointSeriesView(this, model);
         }

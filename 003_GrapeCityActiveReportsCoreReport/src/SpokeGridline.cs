@@ -28,7 +28,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }, new double?(this.strokeWidth));
         }
 
-        protected override ShapeBase __n5af998ccac1c3cee4f1c4d7b()
+        protected override ShapeBase _hitTestShape()
         {
             double x = (this.start.X + this.end.X) / 2.0;
             double y = (this.start.Y + this.end.Y) / 2.0;

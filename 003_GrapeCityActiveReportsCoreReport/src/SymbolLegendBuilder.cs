@@ -15,7 +15,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return point._getAggregateValue(f._getFieldDefinition()._dataField, f._aggregate);
         }
 
-        protected override void __nbc07fdc0d074166add6118ab(IPlotView2 renderer)
+        protected override void Prepare(IPlotView2 renderer)
         {
             PluginCollection labels = null;
             var groups = new List<IChartPointView>();
