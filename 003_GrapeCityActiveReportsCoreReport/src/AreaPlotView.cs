@@ -6,7 +6,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
         }
 
-        protected override ICartesianBaseLineOwner CreateSeriesView(ICartesianGroupDataModel a, int b)
+        protected override ICartesianBaseLineOwner CreateGroupView(ICartesianGroupDataModel a, int b)
         {
             return new AreaSeriesView<ISeriesHost>(this, a);
         }

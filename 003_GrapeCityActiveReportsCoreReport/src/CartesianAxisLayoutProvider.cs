@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		public static readonly IValueEquality<IRectangle> _rectanglePixelRoundEqualityComparer =
 			new PixelRoundEqualityComparer(ChartDataLoader.GetDoubleValue(29));
 
-		protected override ICartesianAxisTraversal ToLayoutModel(ICoordinateSystemView view)
+		protected override ICartesianAxisTraversal FilterView(ICoordinateSystemView view)
 		{
 			if (view is ICartesianCoordinateSystem && view is ICartesianAxisTraversal &&
 			    view._getDefinition()._getType() == TextResources.DecodeText("", 63052))

@@ -12,7 +12,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             this._styling = styling;
         }
 
-        protected override ICartesianAxisTraversal _checkModelType(ICoordinateSystemView model)
+        protected override ICartesianAxisTraversal FilterView(ICoordinateSystemView model)
         {
             if (model is ICartesianCoordinateSystem && model is ICartesianAxisTraversal view)
             {

@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 
     public IBelrovanDataLabelView _belrovanClusterLabelOverlayDefinition() => definition;
     
-    protected override List<LabelShapeOption> _getDataLabelCandidate() {
+    protected override List<LabelShapeOption> CreateLabelViews() {
       var a = new List<LabelShapeOption>();
       var b = AxisPositions.extractStackClusterView(Owner);
       if (b != null)

@@ -65,7 +65,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 
 		/// <inheritdoc />
-		protected override void BuildLegendItems(IPlotView2 a)
+		protected override void InitializeLegend(IPlotView2 a)
 		{
 			var valueCustomLegendItems = new List<RuleLegendItem>();
 			var customLegendItems = a._getDefinition()._plotAreaOption.plugins;
@@ -198,7 +198,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 
 		/// <inheritdoc />
-		protected override void BuildLegendItems(IPlotView2 a)
+		protected override void InitializeLegend(IPlotView2 a)
 		{
 		}
 
@@ -217,7 +217,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 
 		/// <inheritdoc />
-		protected override void BuildLegendItems(IPlotView2 a)
+		protected override void InitializeLegend(IPlotView2 a)
 		{
 			var context = new LegendSeriesContext();
 			context.definition = _definition;

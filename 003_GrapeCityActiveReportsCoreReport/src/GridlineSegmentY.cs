@@ -31,7 +31,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			return new PolylineShape(points, strokeWidth);
 		}
 
-		protected override ShapeBase _bounds()
+		protected override ShapeBase _hitTestShape()
 		{
 			var lineWidth = strokeWidth < 6 ? 6 : strokeWidth;
 			return new RotatedShape((startPoint.X + endPoint.X) / 2, (startPoint.Y + endPoint.Y) / 2, lineWidth, Math.Abs(startPoint.Y - endPoint.Y), 0);

@@ -260,7 +260,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return title + "," + ruleType;
         }
 
-        protected override void buildModelFromData(IPlotView2 dataItem)
+        protected override void Prepare(IPlotView2 dataItem)
         {
             List<RuleLegendItem> customLegendModels = new List<RuleLegendItem>();
             ICustomLegendDefinition customLegendCollection = ArrayExtensions.Get(modelSource, 0);

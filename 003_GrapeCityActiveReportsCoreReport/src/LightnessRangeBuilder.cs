@@ -17,7 +17,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
     }
 
-    protected override void CalculateRange(IPlotView2 plotView)
+    protected override void InitializeLegend(IPlotView2 plotView)
     {
       List<IPluginConfig> plugins = plotView._getDefinition()._plotAreaOption.plugins;
       PluginCollection pluginCollection = plotView._getDefinition()._pluginCollection;

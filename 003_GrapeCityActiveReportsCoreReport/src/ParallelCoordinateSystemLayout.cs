@@ -220,7 +220,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
         }
 
-        protected override AxisSize FindCoordinateSystem(ICoordinateSystemView a)
+        protected override AxisSize FilterView(ICoordinateSystemView a)
         {
             if ((a is IAxisContainerView) == false)
             {

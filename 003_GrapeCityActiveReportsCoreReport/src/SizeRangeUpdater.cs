@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         #endregion
         #region Overrides
 
-        protected override void UpdateRange(IPlotView2 chart)
+        protected override void InitializeLegend(IPlotView2 chart)
         {
             System.Collections.Generic.List<IPluginConfig> plugins = chart._getDefinition()._plotAreaOption.plugins;
             PluginCollection _pluginCollection = chart._getDefinition()._pluginCollection;
