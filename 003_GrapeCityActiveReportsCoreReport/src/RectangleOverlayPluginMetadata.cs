@@ -12,7 +12,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 if (defxmllabel is IImageLabel)
                 {
                     var option = defxmllabel as IImageLabel;
-                    return new TextOverlayDefinition(overlayLib, option);
+                    return new TextOverlayDefinition2(overlayLib, option);
                 }
 
                 if (defxmllabel is ConditionOption)
@@ -21,7 +21,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     if (option.type == "RectangleOverlayOption")
                     {
                         bool? strictMode = (option is IStrictModeOption) == false ? default(bool?) : (option as IStrictModeOption)._strictMode;
-                        return new TextOverlayDefinition(overlayLib, new RectangleOverlayOption(defxmllabel.option(), strictMode));
+                        return new TextOverlayDefinition2(overlayLib, new RectangleOverlayOption(defxmllabel.option(), strictMode));
                     }
                 }
             }

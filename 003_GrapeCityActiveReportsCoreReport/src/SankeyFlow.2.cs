@@ -1,13 +1,13 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class SankeyFlow : FilterableSliceView, ISankeyFlowDataModel
+    internal class SankeyFlow2 : FilterableSliceView, ISankeyFlowDataModel
     {
         private AggregateValue source;
         private AggregateValue target;
         private AggregateValue value;
         private double? weight;
         
-        public SankeyFlow(ISlice slice, AggregateValue sourceValue, AggregateValue targetValue, AggregateValue flowValue, double? flowWeight, IValueStore<string, AggregateValue> item) : base(slice, item)
+        public SankeyFlow2(ISlice slice, AggregateValue sourceValue, AggregateValue targetValue, AggregateValue flowValue, double? flowWeight, IValueStore<string, AggregateValue> item) : base(slice, item)
         {
             this._source = sourceValue;
             this._target = targetValue;

@@ -80,7 +80,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         {
                             ArrayExtensions.Push(this._flows, new ISankeyFlowDataModel[]
                             {
-                                new SankeyFlow(slices, sourceValue, targetValue, flowValue, weight, node.Item)
+                                new SankeyFlow2(slices, sourceValue, targetValue, flowValue, weight, node.Item)
                             });
                         }
                     }
@@ -104,7 +104,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         {
                             ArrayExtensions.Push(this._flows, new ISankeyFlowDataModel[]
                             {
-                                new SankeyFlow(item._dataSlices, sourceValue, targetValue, flowValue, weight, item.Item)
+                                new SankeyFlow2(item._dataSlices, sourceValue, targetValue, flowValue, weight, item.Item)
                             });
                         }
                     }

@@ -2,8 +2,8 @@ using GrapeCity.DataVisualization.Chart;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 { 
-	internal class TextOverlayDefinition: AnnotationOverlayDefinition<IImageLabel>
+	internal class TextOverlayDefinition2: AnnotationOverlayDefinition<IImageLabel>
 	{
-		public TextOverlayDefinition(IPlotDefinition2 plot, IImageLabel option) : base(plot, option) { }
+		public TextOverlayDefinition2(IPlotDefinition2 plot, IImageLabel option) : base(plot, option) { }
 	}
 }
