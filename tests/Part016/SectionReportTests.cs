@@ -47,10 +47,53 @@ namespace Tests.Part016
 			Assert.Contains("Customer 1", texts);
 			Assert.Contains("Customer 3 (large)", texts);
 			Assert.Contains("121.50", texts);
-			Assert.Contains("Page 1", texts);
+			Assert.Contains("Page 1 of 1", texts);
 			Assert.Contains("End of the orders", texts);
 			Assert.Contains(texts, t => t.StartsWith("Evaluation"));
 			Assert.True(Array.IndexOf(texts, "Orders of the week") < Array.IndexOf(texts, "Total"));
+		}
+
+		[Fact]
+		public void GroupsSumTheirDetailsAndExpressionsComputeEachRecord()
+		{
+			var table = new DataTable("Orders");
+			table.Columns.Add("Region", typeof(string));
+			table.Columns.Add("Customer", typeof(string));
+			table.Columns.Add("Total", typeof(double));
+			table.Rows.Add("North", "Ann", 1.5);
+			table.Rows.Add("North", "Bob", 2.0);
+			table.Rows.Add("South", "Cid", 4.0);
+			var report = new SectionReport();
+			using (var reader = XmlReader.Create(Path.Combine(AppContext.BaseDirectory, "data", "Part016", "Grouped.rpx")))
+				report.LoadLayout(reader);
+			report.DataSource = table;
+			report.Run();
+			var texts = Texts(report.Document.Pages[0]);
+			Assert.Equal(new[] { "North", "Ann", "3.00", "Bob", "4.00", "Sum 3.50", "South", "Cid", "8.00", "Sum 4.00" },
+				texts.Where(t => !t.StartsWith("Evaluation")).ToArray());
+		}
+
+		[Fact]
+		public void QueryMarkersBecomeParametersAndTakeTheirValues()
+		{
+			var report = new SectionReport { ShowParameterUI = false };
+			report.Parameters.Parse("SELECT * FROM Orders WHERE Region = '<%Region|Which region?|North%>' AND Day >= '<%From|From|2024-01-05|D%>'");
+			Assert.Equal(2, report.Parameters.Count);
+			report.Parameters["From"].Value = "2024-02-01";
+			Assert.Equal("SELECT * FROM Orders WHERE Region = 'North' AND Day >= '2024-02-01 00:00:00'",
+				ParamQuery.Build(report, "SELECT * FROM Orders WHERE Region = '<%Region%>' AND Day >= '<%From%>'", false));
+			report.Parameters.Parse("SELECT '<%Open");
+			Assert.Throws<ReportDataException>(() => ParamQuery.Build(report, "SELECT 1", false));
+		}
+
+		[Fact]
+		public void VisualBasicScriptRuns()
+		{
+			var report = Load(Orders(2));
+			report.ScriptLanguage = "VB.NET";
+			report.Script = "Public Sub ReportFooter1_Format()\n    EndNote.Text = \"Orders: \" & rpt.Fields(\"Customer\").Value\nEnd Sub\n";
+			report.Run();
+			Assert.Contains("Orders: Customer 2", Texts(report.Document.Pages[0]));
 		}
 
 		[Fact]
@@ -62,7 +105,7 @@ namespace Tests.Part016
 			Assert.True(pages.Count >= 2);
 			Assert.DoesNotContain("Orders of the week", Texts(pages[1]));
 			Assert.Contains("Customer", Texts(pages[1]));
-			Assert.Contains("Page 2", Texts(pages[1]));
+			Assert.Contains("Page 2 of " + pages.Count, Texts(pages[1]));
 			Assert.Contains("End of the orders", Texts(pages[pages.Count - 1]));
 			Assert.Equal(80, pages.Sum(p => Texts(p).Count(t => t.StartsWith("Customer "))));
 

@@ -46,16 +46,13 @@ namespace GrapeCity.ActiveReports.SectionReportModel
         protected override ControlType ControlType => ControlType.TextBox;
 
         protected override void RenderControl(DrawCanvas page, PointF pageOffset, float startPos, float endPos)
-        {
-            var bounds = new RectangleF(pageOffset.X + m_location.X, pageOffset.Y + m_location.Y, m_size.Width, m_size.Height);
-            RenderText(page, Text, bounds, false);
-            RenderBorder(page, bounds);
-        }
+            => RenderTextControl(page, pageOffset, startPos, endPos, Text, false);
 
         protected override void QuickSave(BinaryWriter binWriter)
         {
             base.QuickSave(binWriter);
-            binWriter.Write(_pageN);
+            // The number of the page the section is laid out on is kept with it, for a footer drawn later (a fix-up).
+            binWriter.Write((double)((Report?.GetRunningPageNo() ?? 0) + 1));
             binWriter.Write(_pageM);
         }
 
