@@ -132,7 +132,8 @@ namespace GrapeCity.ActiveReports
 
         #region Members
 
-        private static string[] baseStyles;
+        // The properties the Normal style sets: a style that sets them all needs no Normal parent.
+        private static string[] baseStyles = Array.ConvertAll(DDCssLib.StyleSheet.NormalStyle.Split(';'), d => d.Split(':')[0].Trim());
         private bool initializing;
         internal static readonly IUiService UiService = new UiService();
         internal static readonly IWinFormsService WinFormsService = new WinFormsService();

@@ -74,6 +74,24 @@ namespace Tests.Part016
 		}
 
 		[Fact]
+		public void SavedLayoutLoadsAndRunsAgain()
+		{
+			var report = Load(Orders(1));
+			var saved = new StringWriter();
+			using (var writer = XmlWriter.Create(saved))
+				report.SaveLayout(writer);
+			var again = new SectionReport();
+			using (var reader = XmlReader.Create(new StringReader(saved.ToString())))
+				again.LoadLayout(reader);
+			again.DataSource = Orders(1);
+			again.Run();
+			var texts = Texts(again.Document.Pages[0]);
+			Assert.Contains("Orders of the week", texts);
+			Assert.Contains("40.50", texts);
+			Assert.Contains("Page 1 of 1", texts);
+		}
+
+		[Fact]
 		public void QueryMarkersBecomeParametersAndTakeTheirValues()
 		{
 			var report = new SectionReport { ShowParameterUI = false };
