@@ -167,6 +167,72 @@ namespace Tests.Part008
 			Assert.Equal(new[] { "Rows", "Second" }, Sheets(Path.Combine(files, "files.xlsx")).Keys);
 		}
 
+		/// <summary>Runs the program's start with these settings in force (as ReportConfig.json gives them), then restores them.</summary>
+		private static int StartWith(ReportSetting settings, params string[] args)
+		{
+			var saved = ConfigurationService.Instance.CurrentSettings;
+			ConfigurationService.Instance.UpdateSettings(settings);
+			try { return Start(args); }
+			finally { ConfigurationService.Instance.UpdateSettings(saved); }
+		}
+
+		/// <summary>A copy of Rows.rdlx whose first three parameters (no values of their own) are shown in its title.</summary>
+		private static string NumberedTemplate(string folder, string name, string dataSet = "Rows")
+		{
+			var path = Path.Combine(folder, name + ".rdlx");
+			File.WriteAllText(path, File.ReadAllText(Template)
+				.Replace("<ReportParameters>", "<ReportParameters>" + string.Concat(new[] { "First", "Before", "Total" }.Select(p => "<ReportParameter Name=\"" + p + "\"><DataType>String</DataType></ReportParameter>")))
+				.Replace("<Value>Sales list</Value>", "<Value>=\"" + name + " \" &amp; Parameters!First.Value &amp; \"|\" &amp; Parameters!Before.Value &amp; \"|\" &amp; Parameters!Total.Value</Value>")
+				.Replace("\"Rows\"", "\"" + dataSet + "\"").Replace(">Rows<", ">" + dataSet + "<"));
+			return path;
+		}
+
+		[Fact]
+		public void MergePdfNumbersPagesOnCountingPortraitReportsHalfAndDropsBlankReports()
+		{
+			var folder = NewFolder();
+			var merged = Path.Combine(folder, "merged.pdf");
+			// Two portrait reports of two pages each, and a third whose data set has no data.
+			Assert.Equal(0, StartWith(new ReportSetting(true, true, "", "", 1, 1, 1, 1, false, false), "merge", "pdf", merged, DataFolder(60),
+				NumberedTemplate(folder, "A"), NumberedTemplate(folder, "Blank", "None"), NumberedTemplate(folder, "B")));
+			// Each report counts one page of its two; B starts after A's one.
+			Assert.Equal(4, PdfPages(merged).Length);
+			Assert.Equal(new[] { "A 1|0|2", "B 1|1|2" }, Lines(string.Join("\n", PdfPages(merged))).Where(l => l.StartsWith("A ") || l.StartsWith("B")).ToArray());
+			Assert.Equal(new[] { "A", "B" }, Bookmarks(merged));
+		}
+
+		private static T[] FromSheet<T>(string file, Func<S.Worksheet, IEnumerable<T>> read)
+		{
+			using (var document = SpreadsheetDocument.Open(file, false))
+				return read(document.WorkbookPart.WorksheetParts.Single().Worksheet).ToArray();
+		}
+
+		[Fact]
+		public void MergeFilesWritesAPdfAReportAndWorkbooksWithCappedMarginsAndColumnsWiderByAnEighth()
+		{
+			var folder = NewFolder();
+			var data = DataFolder(60);
+			var second = CopyOfTemplate(folder, "Second", "Second list");
+			var settings = new ReportSetting(false, false, "", "", 3, 2, 1, 1, false, false);
+			Assert.Equal(0, StartWith(settings, "merge", "pdf-files", folder, data, Template, second));
+			Assert.Contains("Sales list", PdfPages(Path.Combine(folder, "Rows.pdf"))[0]);
+			Assert.Contains("Second list", PdfPages(Path.Combine(folder, "Second.pdf"))[0]);
+
+			// Top and bottom margins of 3 and 2 cm are capped at 1 and 0.5 cm: the first page breaks where it does with those.
+			var atCaps = Path.Combine(folder, "caps");
+			Assert.Equal(0, StartWith(settings, "merge", "excel-files", folder, data, Template));
+			Assert.Equal(0, StartWith(new ReportSetting(false, false, "", "", 1, 0.5, 1, 1, false, false), "merge", "excel-files", atCaps, data, Template));
+			Assert.Equal(FromSheet(Path.Combine(atCaps, "Rows.xlsx"), s => s.Descendants<S.Break>().Select(b => b.Id.Value)), FromSheet(Path.Combine(folder, "Rows.xlsx"), s => s.Descendants<S.Break>().Select(b => b.Id.Value)));
+
+			// The merged workbook holds the same columns narrowed by the factor 0.89644.
+			Assert.Equal(0, StartWith(settings, "merge", "excel", folder, data, Template));
+			var widths = FromSheet(Path.Combine(folder, "Rows.xlsx"), s => s.Descendants<S.Column>().Select(c => c.Width.Value));
+			var merged = FromSheet(Path.Combine(folder, Path.GetFileName(folder) + ".xlsx"), s => s.Descendants<S.Column>().Select(c => c.Width.Value));
+			Assert.Equal(merged.Length, widths.Length);
+			for (var i = 0; i < widths.Length; i++)
+				Assert.Equal(merged[i] / 0.89644 * 9 / 8, widths[i], 3);
+		}
+
 		[Fact]
 		public void MergePrintPrintsEveryPageInOrder()
 		{

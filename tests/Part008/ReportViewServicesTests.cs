@@ -6,6 +6,8 @@ using Xunit;
 
 namespace Tests.Part008
 {
+	// Shares the collection of the job tests, which change the settings (and so ReportConfig.json) for a run.
+	[Collection("Printer")]
 	public class ReportViewServicesTests
 	{
 		private static readonly string Templates = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "Part008");
