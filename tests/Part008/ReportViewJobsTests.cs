@@ -22,6 +22,9 @@ namespace Tests.Part008
 	{
 		private readonly List<string> _folders = new List<string>();
 
+		// Each job runs with the settings of a first run (1 cm margins) unless its test gives others.
+		public ReportViewJobsTests() => ConfigurationService.Instance.UpdateSettings(new ReportSetting(false, false, "", "", 1, 1, 1, 1, false, false));
+
 		public void Dispose() => _folders.ForEach(f => Directory.Delete(f, true));
 
 		private static readonly string Template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "PartEngine", "Rows.rdlx");
@@ -167,13 +170,11 @@ namespace Tests.Part008
 			Assert.Equal(new[] { "Rows", "Second" }, Sheets(Path.Combine(files, "files.xlsx")).Keys);
 		}
 
-		/// <summary>Runs the program's start with these settings in force (as ReportConfig.json gives them), then restores them.</summary>
+		/// <summary>Runs the program's start with these settings in force, as ReportConfig.json gives them.</summary>
 		private static int StartWith(ReportSetting settings, params string[] args)
 		{
-			var saved = ConfigurationService.Instance.CurrentSettings;
 			ConfigurationService.Instance.UpdateSettings(settings);
-			try { return Start(args); }
-			finally { ConfigurationService.Instance.UpdateSettings(saved); }
+			return Start(args);
 		}
 
 		/// <summary>A copy of Rows.rdlx whose first three parameters (no values of their own) are shown in its title.</summary>
