@@ -12,10 +12,9 @@ using WinForms = System.Windows.Forms;
 namespace GrapeCity.ActiveReports
 {
     /// <summary>
-    /// Prints documents on this machine's default printer: each page of a section document on a
-    /// sheet of its size and orientation (turned onto the sheet when the printer keeps one
-    /// orientation for the whole job), its texts, lines, rectangles and images drawn as the page
-    /// records them (positions in inches).
+    /// Prints documents on this machine's default printer: each page of a section document on an
+    /// upright sheet of its size (a wide page turned onto it, as a printer prints landscape), its
+    /// texts, lines, rectangles and images drawn as the page records them (positions in inches).
     /// </summary>
     public static partial class PrintExtension
     {
@@ -32,10 +31,10 @@ namespace GrapeCity.ActiveReports
                 SetUp(print.DefaultPageSettings, document.Pages[0], print.PrinterSettings);
                 print.PrintPage += (sender, e) =>
                 {
-                    // A sheet that did not take the page's orientation gets the page turned onto it.
+                    // A wide page is turned onto its upright sheet.
                     var page = document.Pages[index];
                     var turned = (page.Width > page.Height) != (e.PageBounds.Width > e.PageBounds.Height);
-                    Paint(page, e.Graphics, turned ? e.PageBounds.Width / 100f : 0);
+                    Paint(page, e.Graphics, turned ? e.PageBounds.Width / 100f : 0, true);
                     index++;
                     e.HasMorePages = index < document.Pages.Count;
                 };
@@ -50,26 +49,28 @@ namespace GrapeCity.ActiveReports
         }
 
         // The sheet of a page: the printer's paper of the page's size when it has one, else a paper
-        // of that size; landscape for a landscape (or wider than high) page; no margins.
+        // of that size; upright, since a landscape sheet is turned twice here (Mono lays the job out
+        // landscape and has CUPS turn it again); no margins.
         private static void SetUp(SystemPrinting.PageSettings settings, Page page, SystemPrinting.PrinterSettings printer)
         {
             var width = (int)Math.Round(Math.Min(page.Width, page.Height) * 100);
             var height = (int)Math.Round(Math.Max(page.Width, page.Height) * 100);
             settings.PaperSize = printer.PaperSizes.Cast<SystemPrinting.PaperSize>().FirstOrDefault(p => Math.Abs(p.Width - width) <= 5 && Math.Abs(p.Height - height) <= 5)
                 ?? new SystemPrinting.PaperSize("Custom", width, height);
-            settings.Landscape = page.Orientation == PageOrientation.Landscape || page.Width > page.Height;
+            settings.Landscape = false;
             settings.Margins = new SystemPrinting.Margins(0, 0, 0, 0);
         }
 
         // Replays the page's drawing items: settings change the current colors, font, pen and text
-        // alignment; each drawing item is drawn with them. Inches are turned into the device's
-        // pixels here, and text is drawn line by line from a point: under Mono's GDI+ a printer's
+        // alignment; each drawing item is drawn with them. Inches are turned into points on a printer
+        // (whose graphics under Mono draws in points, whatever resolution it reports) and into the
+        // device's pixels elsewhere, and text is drawn line by line from a point: under Mono's GDI+ a printer's
         // graphics draws no text into a rectangle (nor text in inch units), so clips are not applied.
-        private static void Paint(Page page, Graphics graphics, float turnOntoSheetOfWidth)
+        private static void Paint(Page page, Graphics graphics, float turnOntoSheetOfWidth, bool printer = false)
         {
-            graphics.PageUnit = GraphicsUnit.Pixel;
-            var dpiX = graphics.DpiX;
-            var dpiY = graphics.DpiY;
+            graphics.PageUnit = printer ? GraphicsUnit.Point : GraphicsUnit.Pixel;
+            var dpiX = printer ? 72f : graphics.DpiX;
+            var dpiY = printer ? 72f : graphics.DpiY;
             if (turnOntoSheetOfWidth > 0)
             {
                 // A quarter turn clockwise: the page's top edge runs down the sheet's right edge.

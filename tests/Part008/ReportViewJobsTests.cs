@@ -234,6 +234,52 @@ namespace Tests.Part008
 				Assert.Equal(merged[i] / 0.89644 * 9 / 8, widths[i], 3);
 		}
 
+		private static readonly string Printed = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+
+		private static string[] PrintedFiles() => Directory.Exists(Printed) ? Directory.GetFiles(Printed, "*.pdf") : new string[0];
+
+		/// <summary>The job the virtual printer wrote since <paramref name="before"/> that holds the marker; other jobs may print at the same time.</summary>
+		private static string PrintedJob(string marker, string[] before)
+		{
+			string job = null;
+			for (var i = 0; i < 60 && job == null; i++)
+			{
+				Thread.Sleep(500);
+				job = PrintedFiles().Except(before).FirstOrDefault(f => Run("pdftotext", "\"" + f + "\" -").Contains(marker));
+			}
+			Assert.NotNull(job);
+			return job;
+		}
+
+		/// <summary>Whether each printed sheet shows wider than high: its size, turned by its rotation.</summary>
+		private static bool[] Wide(string job) =>
+			System.Text.RegularExpressions.Regex.Matches(Run("pdfinfo", "-f 1 -l 99 \"" + job + "\""), @"size:\s+([\d.]+) x ([\d.]+).*\n.*rot:\s+(\d+)")
+				.Cast<System.Text.RegularExpressions.Match>()
+				.Select(m => (double.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) > double.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture)) != (m.Groups[3].Value == "90" || m.Groups[3].Value == "270")).ToArray();
+
+		[Fact]
+		public void SinglePrintPrintsThePagesInOrderAndExportPrintsAWidePageLandscape()
+		{
+			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			var folder = NewFolder();
+			var before = PrintedFiles();
+			Assert.Equal(0, Start("single", "print", CopyOfTemplate(folder, "Long", marker + " long"), Path.Combine(folder, "unused"), DataFolder(60)));
+			var job = PrintedJob(marker + " long", before);
+			var pages = PdfPages(job);
+			Assert.Equal(2, pages.Length);
+			Assert.Contains(marker + " long", pages[0]);
+			Assert.Contains("Page 1 of 2", pages[0]);
+			Assert.Contains("Row 60", pages[1]);
+			Assert.Contains("Page 2 of 2", pages[1]);
+			Assert.Equal(new[] { false, false }, Wide(job));
+
+			before = PrintedFiles();
+			File.WriteAllText(Path.Combine(folder, "Wide.rdlx"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "Part008", "Landscape.rdlx"))
+				.Replace("<ReportItems />", "<ReportItems><Textbox Name=\"Mark\"><Value>" + marker + " wide</Value><Top>0cm</Top><Left>0cm</Left><Width>10cm</Width><Height>1cm</Height></Textbox></ReportItems>"));
+			Assert.Equal(0, Start("export", "print", folder, "Wide.rdlx", Path.Combine(folder, "unused")));
+			Assert.Equal(new[] { true }, Wide(PrintedJob(marker + " wide", before)));
+		}
+
 		[Fact]
 		public void MergePrintPrintsEveryPageInOrder()
 		{
