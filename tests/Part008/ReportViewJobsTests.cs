@@ -287,19 +287,11 @@ namespace Tests.Part008
 			var folder = NewFolder();
 			var first = CopyOfTemplate(folder, "First", marker + " first");
 			var second = CopyOfTemplate(folder, "Second", marker + " second");
-			var printed = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
-			var before = Directory.Exists(printed) ? Directory.GetFiles(printed, "*.pdf") : new string[0];
+			var before = PrintedFiles();
 
 			Assert.Equal(0, Start("merge", "print", folder, DataFolder(3), first, second));
 
-			string job = null;
-			for (var i = 0; i < 60 && job == null; i++)
-			{
-				Thread.Sleep(500);
-				job = Directory.Exists(printed) ? Directory.GetFiles(printed, "*.pdf").Except(before).FirstOrDefault(f => Run("pdftotext", "\"" + f + "\" -").Contains(marker)) : null;
-			}
-			Assert.NotNull(job);
-			var pages = PdfPages(job);
+			var pages = PdfPages(PrintedJob(marker, before));
 			Assert.Equal(2, pages.Length);
 			Assert.Contains(marker + " first", pages[0]);
 			Assert.Contains(marker + " second", pages[1]);
