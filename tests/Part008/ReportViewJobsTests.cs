@@ -22,6 +22,9 @@ namespace Tests.Part008
 	{
 		private readonly List<string> _folders = new List<string>();
 
+		// Each job runs with the settings of a first run (1 cm margins) unless its test gives others.
+		public ReportViewJobsTests() => ConfigurationService.Instance.UpdateSettings(new ReportSetting(false, false, "", "", 1, 1, 1, 1, false, false));
+
 		public void Dispose() => _folders.ForEach(f => Directory.Delete(f, true));
 
 		private static readonly string Template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "PartEngine", "Rows.rdlx");
@@ -169,6 +172,116 @@ namespace Tests.Part008
 			Assert.Equal(new[] { "Rows", "Second" }, Sheets(Path.Combine(files, "files.xlsx")).Keys);
 		}
 
+		/// <summary>Runs the program's start with these settings in force, as ReportConfig.json gives them.</summary>
+		private static int StartWith(ReportSetting settings, params string[] args)
+		{
+			ConfigurationService.Instance.UpdateSettings(settings);
+			return Start(args);
+		}
+
+		/// <summary>A copy of Rows.rdlx whose first three parameters (no values of their own) are shown in its title.</summary>
+		private static string NumberedTemplate(string folder, string name, string dataSet = "Rows")
+		{
+			var path = Path.Combine(folder, name + ".rdlx");
+			File.WriteAllText(path, File.ReadAllText(Template)
+				.Replace("<ReportParameters>", "<ReportParameters>" + string.Concat(new[] { "First", "Before", "Total" }.Select(p => "<ReportParameter Name=\"" + p + "\"><DataType>String</DataType></ReportParameter>")))
+				.Replace("<Value>Sales list</Value>", "<Value>=\"" + name + " \" &amp; Parameters!First.Value &amp; \"|\" &amp; Parameters!Before.Value &amp; \"|\" &amp; Parameters!Total.Value</Value>")
+				.Replace("\"Rows\"", "\"" + dataSet + "\"").Replace(">Rows<", ">" + dataSet + "<"));
+			return path;
+		}
+
+		[Fact]
+		public void MergePdfNumbersPagesOnCountingPortraitReportsHalfAndDropsBlankReports()
+		{
+			var folder = NewFolder();
+			var merged = Path.Combine(folder, "merged.pdf");
+			// Two portrait reports of two pages each, and a third whose data set has no data.
+			Assert.Equal(0, StartWith(new ReportSetting(true, true, "", "", 1, 1, 1, 1, false, false), "merge", "pdf", merged, DataFolder(60),
+				NumberedTemplate(folder, "A"), NumberedTemplate(folder, "Blank", "None"), NumberedTemplate(folder, "B")));
+			// Each report counts one page of its two; B starts after A's one.
+			Assert.Equal(4, PdfPages(merged).Length);
+			Assert.Equal(new[] { "A 1|0|2", "B 1|1|2" }, Lines(string.Join("\n", PdfPages(merged))).Where(l => l.StartsWith("A ") || l.StartsWith("B")).ToArray());
+			Assert.Equal(new[] { "A", "B" }, Bookmarks(merged));
+		}
+
+		private static T[] FromSheet<T>(string file, Func<S.Worksheet, IEnumerable<T>> read)
+		{
+			using (var document = SpreadsheetDocument.Open(file, false))
+				return read(document.WorkbookPart.WorksheetParts.Single().Worksheet).ToArray();
+		}
+
+		[Fact]
+		public void MergeFilesWritesAPdfAReportAndWorkbooksWithCappedMarginsAndColumnsWiderByAnEighth()
+		{
+			var folder = NewFolder();
+			var data = DataFolder(60);
+			var second = CopyOfTemplate(folder, "Second", "Second list");
+			var settings = new ReportSetting(false, false, "", "", 3, 2, 1, 1, false, false);
+			Assert.Equal(0, StartWith(settings, "merge", "pdf-files", folder, data, Template, second));
+			Assert.Contains("Sales list", PdfPages(Path.Combine(folder, "Rows.pdf"))[0]);
+			Assert.Contains("Second list", PdfPages(Path.Combine(folder, "Second.pdf"))[0]);
+
+			// Top and bottom margins of 3 and 2 cm are capped at 1 and 0.5 cm: the first page breaks where it does with those.
+			var atCaps = Path.Combine(folder, "caps");
+			Assert.Equal(0, StartWith(settings, "merge", "excel-files", folder, data, Template));
+			Assert.Equal(0, StartWith(new ReportSetting(false, false, "", "", 1, 0.5, 1, 1, false, false), "merge", "excel-files", atCaps, data, Template));
+			Assert.Equal(FromSheet(Path.Combine(atCaps, "Rows.xlsx"), s => s.Descendants<S.Break>().Select(b => b.Id.Value)), FromSheet(Path.Combine(folder, "Rows.xlsx"), s => s.Descendants<S.Break>().Select(b => b.Id.Value)));
+
+			// The merged workbook holds the same columns narrowed by the factor 0.89644.
+			Assert.Equal(0, StartWith(settings, "merge", "excel", folder, data, Template));
+			var widths = FromSheet(Path.Combine(folder, "Rows.xlsx"), s => s.Descendants<S.Column>().Select(c => c.Width.Value));
+			var merged = FromSheet(Path.Combine(folder, Path.GetFileName(folder) + ".xlsx"), s => s.Descendants<S.Column>().Select(c => c.Width.Value));
+			Assert.Equal(merged.Length, widths.Length);
+			for (var i = 0; i < widths.Length; i++)
+				Assert.Equal(merged[i] / 0.89644 * 9 / 8, widths[i], 3);
+		}
+
+		private static readonly string Printed = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+
+		private static string[] PrintedFiles() => Directory.Exists(Printed) ? Directory.GetFiles(Printed, "*.pdf") : new string[0];
+
+		/// <summary>The job the virtual printer wrote since <paramref name="before"/> that holds the marker; other jobs may print at the same time.</summary>
+		private static string PrintedJob(string marker, string[] before)
+		{
+			string job = null;
+			for (var i = 0; i < 60 && job == null; i++)
+			{
+				Thread.Sleep(500);
+				job = PrintedFiles().Except(before).FirstOrDefault(f => Run("pdftotext", "\"" + f + "\" -").Contains(marker));
+			}
+			Assert.NotNull(job);
+			return job;
+		}
+
+		/// <summary>Whether each printed sheet shows wider than high: its size, turned by its rotation.</summary>
+		private static bool[] Wide(string job) =>
+			System.Text.RegularExpressions.Regex.Matches(Run("pdfinfo", "-f 1 -l 99 \"" + job + "\""), @"size:\s+([\d.]+) x ([\d.]+).*\n.*rot:\s+(\d+)")
+				.Cast<System.Text.RegularExpressions.Match>()
+				.Select(m => (double.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) > double.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture)) != (m.Groups[3].Value == "90" || m.Groups[3].Value == "270")).ToArray();
+
+		[Fact]
+		public void SinglePrintPrintsThePagesInOrderAndExportPrintsAWidePageLandscape()
+		{
+			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			var folder = NewFolder();
+			var before = PrintedFiles();
+			Assert.Equal(0, Start("single", "print", CopyOfTemplate(folder, "Long", marker + " long"), Path.Combine(folder, "unused"), DataFolder(60)));
+			var job = PrintedJob(marker + " long", before);
+			var pages = PdfPages(job);
+			Assert.Equal(2, pages.Length);
+			Assert.Contains(marker + " long", pages[0]);
+			Assert.Contains("Page 1 of 2", pages[0]);
+			Assert.Contains("Row 60", pages[1]);
+			Assert.Contains("Page 2 of 2", pages[1]);
+			Assert.Equal(new[] { false, false }, Wide(job));
+
+			before = PrintedFiles();
+			File.WriteAllText(Path.Combine(folder, "Wide.rdlx"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "Part008", "Landscape.rdlx"))
+				.Replace("<ReportItems />", "<ReportItems><Textbox Name=\"Mark\"><Value>" + marker + " wide</Value><Top>0cm</Top><Left>0cm</Left><Width>10cm</Width><Height>1cm</Height></Textbox></ReportItems>"));
+			Assert.Equal(0, Start("export", "print", folder, "Wide.rdlx", Path.Combine(folder, "unused")));
+			Assert.Equal(new[] { true }, Wide(PrintedJob(marker + " wide", before)));
+		}
+
 		[Fact]
 		public void MergePrintPrintsEveryPageInOrder()
 		{
@@ -176,19 +289,11 @@ namespace Tests.Part008
 			var folder = NewFolder();
 			var first = CopyOfTemplate(folder, "First", marker + " first");
 			var second = CopyOfTemplate(folder, "Second", marker + " second");
-			var printed = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
-			var before = Directory.Exists(printed) ? Directory.GetFiles(printed, "*.pdf") : new string[0];
+			var before = PrintedFiles();
 
 			Assert.Equal(0, Start("merge", "print", folder, DataFolder(3), first, second));
 
-			string job = null;
-			for (var i = 0; i < 60 && job == null; i++)
-			{
-				Thread.Sleep(500);
-				job = Directory.Exists(printed) ? Directory.GetFiles(printed, "*.pdf").Except(before).FirstOrDefault(f => Run("pdftotext", "\"" + f + "\" -").Contains(marker)) : null;
-			}
-			Assert.NotNull(job);
-			var pages = PdfPages(job);
+			var pages = PdfPages(PrintedJob(marker, before));
 			Assert.Equal(2, pages.Length);
 			Assert.Contains(marker + " first", pages[0]);
 			Assert.Contains(marker + " second", pages[1]);
