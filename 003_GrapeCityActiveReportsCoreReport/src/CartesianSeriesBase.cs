@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       IDimensionValue xValue,
       List<IDimensionValue> yValues,
       IPointKeyProvider detailValue,
-      IValueStore<string, DataValue2> bindingInfos = null)
+      IValueStore<string, AggregateValue> bindingInfos = null)
       : base(layoutDefinition, bindingInfos)
     {
       this.plot = plot;

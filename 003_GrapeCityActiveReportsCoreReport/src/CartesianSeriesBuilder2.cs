@@ -82,19 +82,19 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       {
         IDimension x = group._x();
         IDimension y = group._y();
-        IValueStore<DataValue2, ICartesianSeriesDataModel> seriesByDetail = new IValueStore<DataValue2, ICartesianSeriesDataModel>();
+        IValueStore<AggregateValue, ICartesianSeriesDataModel> seriesByDetail = new IValueStore<AggregateValue, ICartesianSeriesDataModel>();
         foreach (ICartesianSeriesDataModel series in group._seriesList())
         {
           if (series._detailValue() != null)
             seriesByDetail._set(series._detailValue()._key(), series);
         }
-        IValueStore<DataValue2, IDimensionValue> xValues = new IValueStore<DataValue2, IDimensionValue>();
+        IValueStore<AggregateValue, IDimensionValue> xValues = new IValueStore<AggregateValue, IDimensionValue>();
         if (x._getDefinition()._getDefaultScaleType() == ScaleType.Category)
         {
           foreach (IDimensionValue dimensionValue in x._dimensionValues())
             xValues._set(dimensionValue.rawValue, dimensionValue);
         }
-        IValueStore<DataValue2, IDimensionValue> yValues = new IValueStore<DataValue2, IDimensionValue>();
+        IValueStore<AggregateValue, IDimensionValue> yValues = new IValueStore<AggregateValue, IDimensionValue>();
         if (y._getDefinition()._getDefaultScaleType() == ScaleType.Category)
         {
           foreach (IDimensionValue dimensionValue in y._dimensionValues())
@@ -130,12 +130,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
           {
             if (item._dataSlices._length > 0)
             {
-              DataValue2 xRaw = item.Item._get(xEncoding._getXDataFieldDefinition()._dataField._name);
+              AggregateValue xRaw = item.Item._get(xEncoding._getXDataFieldDefinition()._dataField._name);
               IDimensionValue xValue = xValues._get(xRaw);
               if (xValue == null)
                 xValue = new DataValueItem(xRaw, null, null);
               List<IDimensionValue> pointYValues = new List<IDimensionValue>();
-              DataValue2 key = item.Item._get(yEncoding._getDataFieldDefinition()._dataField._name);
+              AggregateValue key = item.Item._get(yEncoding._getDataFieldDefinition()._dataField._name);
               IDimensionValue yValue = yValues._get(key);
               if (yValue == null)
                 yValue = new DataValueItem(key, null, null);

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class ColorBarContentView : LegendContentViewBase
+    internal class ColorBarContentView : LegendContentView
     {
         private readonly LegendItemViewBase __contentView;
 

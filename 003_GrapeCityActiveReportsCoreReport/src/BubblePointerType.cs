@@ -1,0 +1,10 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+    public enum BubblePointerType
+    {
+        Left,
+        Right,
+        Top,
+        Bottom
+    }
+}

@@ -1,0 +1,7 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+    public enum RenderMethod
+    {
+
+    }
+}
