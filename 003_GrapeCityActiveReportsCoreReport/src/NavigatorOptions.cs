@@ -4,7 +4,7 @@ using GrapeCity.DataVisualization.Chart;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal class NavigatorOptions : OptionBase, IChartOption, IZoomButtons
+	internal class NavigatorOptions : OptionBase, IChartOption, global::IZoomButtons
 	{
 		public NavigatorOptions(JsonElement? json = null, bool? strictMode = null) : base(default(JsonElement?), strictMode)
 		{

@@ -1,4 +1,4 @@
-// Declared in the global namespace: its callers name it as global::IZoomButtons, beside a class of the same name in the part.
+// Declared in the global namespace: its callers name it as global::IZoomButtons (the zoom buttons option), beside the view interface of the same name in the part.
 internal interface IZoomButtons
 {
 }
