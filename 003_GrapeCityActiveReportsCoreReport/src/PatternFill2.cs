@@ -8,6 +8,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal interface PatternFill2
     {
         IColorOption color { get; }
-        System.Collections.Generic.List<IPatternItem> pattern { get; }
+        System.Collections.Generic.List<global::IPatternItem> pattern { get; }
     }
 }

@@ -178,7 +178,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
     }
     
-    internal class PatternStyleOptions : OptionBase, IPatternItem, IChartOption {
+    internal class PatternStyleOptions : OptionBase, global::IPatternItem, IChartOption {
         
         [ValueConverter(typeof(ObjectConverter), new object[] {
                     true, "_StyleOption", false, false, GrapeCity.DataVisualization.Chart.ErrorCode.StyleRequired}), Validator(typeof(FillStrokeValidator), new object[] {
@@ -263,18 +263,18 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
         }
         
-        private System.Collections.Generic.List<IPatternItem> _pattern;
+        private System.Collections.Generic.List<global::IPatternItem> _pattern;
 
         [ValueConverter(typeof(ItemListJsonConverter), new object[] {
                     true, "_PathWithStyleOption"})]
-        public System.Collections.Generic.List<IPatternItem> pattern {
+        public System.Collections.Generic.List<global::IPatternItem> pattern {
             get {
                 return _pattern;
             }
             set {
                 if (((value == null) 
                             || (value.Count == 0))) {
-                    _pattern = new System.Collections.Generic.List<IPatternItem>() {
+                    _pattern = new System.Collections.Generic.List<global::IPatternItem>() {
                             new PatternStyleOptions()};
                     return;
                 }

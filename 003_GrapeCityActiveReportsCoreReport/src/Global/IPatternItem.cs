@@ -1,4 +1,9 @@
-// Declared in the global namespace: its callers name it as global::IPatternItem, beside a class of the same name in the part.
+// Declared in the global namespace: its callers name it as global::IPatternItem (an item of a pattern fill option), beside the
+// view interface of the same name in the part.
+using GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends;
+
 internal interface IPatternItem
 {
+    BackgroundStyle style { get; }
+    string content { get; }
 }
