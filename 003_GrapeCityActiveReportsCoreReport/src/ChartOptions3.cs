@@ -7,14 +7,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal class ChartOptions3 : OptionBase, IChartSpec, IChartOption
     {
-        private List<PlotOption> _plots;
+        private List<PlotOption2> _plots;
         private IChartConfig _config;
         private List<IDataColumn> _data;
         private List<DataDefinition> _transform;
         private RenderMethod? _renderMethod;
 
         [ValueConverter(typeof(ItemListJsonConverter), new object[] { false, "_PlotOption" })]
-        public List<PlotOption> plots
+        public List<PlotOption2> plots
         {
             get
             {
@@ -33,7 +33,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 }
                 if (num != 0)
                 {
-                    this._plots = new List<PlotOption>();
+                    this._plots = new List<PlotOption2>();
                 }
                 if (this._plots != value)
                 {
@@ -137,7 +137,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public ChartOptions3(JsonElement? jsonOrLevel = default(JsonElement?), bool? strictMode = default(bool?))
             : base(null, strictMode)
         {
-            this._plots = new List<PlotOption>();
+            this._plots = new List<PlotOption2>();
             this._config = new ChartOptions2(null, null);
             this._data = new List<IDataColumn>();
             this._transform = new List<DataDefinition>();
