@@ -2,6 +2,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface IAxisProvider
     {
-        PlotAreaOption _getPlotAreaOption();
+        IChartConfig _getDvConfigOption();
     }
 }

@@ -2,6 +2,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface IPlotProvider
     {
-        IChartConfig _getDvConfigOption();
+        PlotAreaOption _getPlotAreaOption();
     }
 }
