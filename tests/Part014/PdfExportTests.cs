@@ -3,7 +3,11 @@ using System.Diagnostics;
 using System.IO;
 using GrapeCity.ActiveReports.Document;
 using GrapeCity.ActiveReports.Document.Section;
+using System.Drawing;
+using System.Security.Cryptography.X509Certificates;
 using GrapeCity.ActiveReports.Export.Pdf.Section;
+using GrapeCity.ActiveReports.Export.Pdf.Section.Signing;
+using PdfSharp.Pdf.Advanced;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using Xunit;
@@ -152,6 +156,33 @@ namespace Tests.Part014
 				Assert.Equal("/DuplexFlipLongEdge", preferences.GetName("/Duplex"));
 				Assert.Equal(3, preferences.GetInteger("/NumCopies"));
 				Assert.Equal(4, preferences.GetArray("/PrintPageRange").Elements.Count);
+			}
+		}
+
+		[Fact]
+		public void ASignedDocumentCarriesAValidSignatureOverTheWholeFileWithItsStamp()
+		{
+			var file = Export(Document("Signed page"), export =>
+			{
+				var signature = export.Signature;
+				signature.Certificate = new X509Certificate2(Signing.Pfx("Report Signer"), Signing.Password, X509KeyStorageFlags.Exportable);
+				signature.SignatureDigestAlgorithm = SignatureDigestAlgorithm.SHA384;
+				signature.Reason = "Approved";
+				signature.Location = "Head office";
+				signature.VisibilityType = VisibilityType.Text;
+				signature.Stamp.Bounds = new RectangleF(1, 9, 3, 1);
+			});
+			var info = Signing.PdfSig(file);
+			Assert.Contains("Signer Certificate Common Name: Report Signer", info);
+			Assert.Contains("Signing Hash Algorithm: SHA-384", info);
+			Assert.Contains("Total document signed", info);
+			Assert.Contains("Signature is Valid", info);
+			using (var pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
+			{
+				var widget = (PdfDictionary)((PdfReference)pdf.Pages[0].Elements.GetArray("/Annots").Elements[0]).Value;
+				var rect = widget.Elements.GetRectangle("/Rect");
+				Assert.Equal(new[] { 72.0, 792 - 720.0, 216.0 }, new[] { rect.X1, rect.Y1, rect.Width });
+				Assert.NotNull(widget.Elements.GetDictionary("/AP"));
 			}
 		}
 	}

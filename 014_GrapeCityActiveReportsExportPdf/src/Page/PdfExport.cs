@@ -22,6 +22,8 @@ using CoreSettings = GrapeCity.ActiveReports.Core.Export.Pdf.Section.PdfSettings
 using DrawingFont = GrapeCity.ActiveReports.Document.Drawing.Font;
 using DrawingFontStyle = GrapeCity.ActiveReports.Document.Drawing.FontStyle;
 using DrawingImage = GrapeCity.ActiveReports.Document.Drawing.Image;
+using DigestAlgorithm = GrapeCity.ActiveReports.Export.Pdf.Section.Signing.SignatureDigestAlgorithm;
+using OID = GrapeCity.Documents.Pdf.OID;
 using SectionPage = GrapeCity.ActiveReports.Document.Section.Page;
 using TextAlignment = GrapeCity.ActiveReports.Document.Section.TextAlignment;
 
@@ -180,7 +182,46 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Page
 					Content = attachment.Content,
 					Description = attachment.Description
 				});
+			CopySigning(settings.SigningInfo, result.Signature);
 			return result;
+		}
+
+		/// <summary>
+		/// The signature for the core writer: the digest comes back from its identifier; the stamp font from its family,
+		/// size and italic style.
+		/// </summary>
+		private static void CopySigning(GrapeCity.ActiveReports.Export.Pdf.Settings.SigningInfo signing, GrapeCity.ActiveReports.Core.Export.Pdf.Section.Signature signature)
+		{
+			signature.Certificate = signing.Certificate;
+			signature.Reason = signing.Reason;
+			signature.Location = signing.Location;
+			signature.ContactInfo = signing.ContactInfo;
+			signature.SigningDateTime = signing.SigningDateTime;
+			signature.SignatureCertificationLevel = signing.SignatureCertificationLevel;
+			signature.SignatureFormat = signing.Pkcs7SignatureFormat;
+			var digest = signing.HashAlgorithms;
+			signature.SignatureDigestAlgorithm = digest == OID.HashAlgorithms.SHA256.ToString() ? DigestAlgorithm.SHA256
+				: digest == OID.HashAlgorithms.SHA384.ToString() ? DigestAlgorithm.SHA384
+				: digest == OID.HashAlgorithms.SHA512.ToString() ? DigestAlgorithm.SHA512 : DigestAlgorithm.SHA1;
+			if (signing.TimeStamp != null)
+			{
+				signature.TimeStamp.ServerUrl = new Uri(signing.TimeStamp.ServerUrl);
+				signature.TimeStamp.UserName = signing.TimeStamp.UserName;
+				signature.TimeStamp.Password = signing.TimeStamp.Password;
+			}
+			var stamp = signing.Stamp;
+			signature.Stamp.VisibilityType = stamp.VisibilityType;
+			signature.Stamp.Text = stamp.Text;
+			signature.Stamp.ImageBytes = stamp.Image?.Data;
+			if (stamp.Font != null)
+				signature.Stamp.Font = new DrawingFont(stamp.Font.Family, stamp.Font.Size, stamp.Font.Style == GrapeCity.ActiveReports.Drawing.FontStyle.Italic ? DrawingFontStyle.Italic : DrawingFontStyle.Regular);
+			signature.Stamp.Bounds = stamp.Bounds;
+			signature.Stamp.PageIndex = stamp.PageIndex;
+			signature.Stamp.TextColor = stamp.TextColor;
+			signature.Stamp.TextAlignment = stamp.TextAlignment;
+			signature.Stamp.TextRectangle = stamp.TextRectangle;
+			signature.Stamp.ImageAlignment = stamp.ImageAlignment;
+			signature.Stamp.ImageRectangle = stamp.ImageRectangle;
 		}
 
 		/// <summary>

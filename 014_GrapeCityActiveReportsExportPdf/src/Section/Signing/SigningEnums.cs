@@ -24,7 +24,13 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Section.Signing
 	/// <summary>Whether the signature shows on the page.</summary>
 	public enum VisibilityType
 	{
-		Invisible
+		Invisible,
+		/// <summary>The stamp shows its text.</summary>
+		Text,
+		/// <summary>The stamp shows its image.</summary>
+		Image,
+		/// <summary>The stamp shows its image and its text.</summary>
+		ImageText
 	}
 
 	/// <summary>The alignment of the text and image of the signature stamp.</summary>

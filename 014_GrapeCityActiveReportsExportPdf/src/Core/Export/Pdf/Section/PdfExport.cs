@@ -21,7 +21,7 @@ namespace GrapeCity.ActiveReports.Core.Export.Pdf.Section
 	/// bookmarks as outlines, the document information, the viewer options, the watermark text, the attachments
 	/// and the encryption with the passwords and permissions.
 	/// </summary>
-	public sealed class PdfExport
+	public sealed partial class PdfExport
 	{
 		private const double PointsPerInch = 72;
 		private readonly IDocumentFontsFactory _fontsFactory;
@@ -72,6 +72,7 @@ namespace GrapeCity.ActiveReports.Core.Export.Pdf.Section
 			foreach (var attachment in settings.Attachments)
 				document.AddEmbeddedFile(attachment.Name, new MemoryStream(attachment.Content));
 			WriteSecurity(document, settings.Security);
+			ApplySignature(document, settings.Signature);
 			document.Save(stream, false);
 		}
 
