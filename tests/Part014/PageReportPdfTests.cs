@@ -198,5 +198,21 @@ namespace Tests.Part014
 
 			Assert.Throws<InvalidOperationException>(() => document.Render(new PdfRenderingExtension(), new MemoryStreamProvider(), settings));
 		}
+
+		[Fact]
+		public void TheSignatureSettingsSignTheFileWithTheirCertificateAndDigest()
+		{
+			var certificate = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pfx");
+			File.WriteAllBytes(certificate, Signing.Pfx("Page Signer"));
+			var info = Signing.PdfSig(Render(3, settings =>
+			{
+				settings.SignatureCertificateFileName = certificate;
+				settings.SignatureCertificatePassword = Signing.Password;
+				settings.SignatureDigestAlgorithm = GrapeCity.ActiveReports.Export.Pdf.Section.Signing.SignatureDigestAlgorithm.SHA512;
+			}));
+			Assert.Contains("Signer Certificate Common Name: Page Signer", info);
+			Assert.Contains("Signing Hash Algorithm: SHA-512", info);
+			Assert.Contains("Signature is Valid", info);
+		}
 	}
 }
