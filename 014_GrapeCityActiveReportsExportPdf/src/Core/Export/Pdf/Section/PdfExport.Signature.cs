@@ -10,8 +10,9 @@ namespace GrapeCity.ActiveReports.Core.Export.Pdf.Section
 {
 	/// <summary>
 	/// The digital signature of the written file: PDFsharp's signature handler signs the whole file when it is saved,
-	/// with the certificate, digest algorithm, reason, location, contact and time stamp server of the settings, and
-	/// draws the stamp of a visible signature.
+	/// with the certificate, digest algorithm, reason, location and contact of the settings (a detached PKCS#7
+	/// signature), and draws the stamp of a visible signature. The time stamp server is handed to PDFsharp's signer,
+	/// but its .NET Standard build (the one net48 loads) asks no server for a time stamp, so none is written.
 	/// </summary>
 	public sealed partial class PdfExport
 	{
