@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using GrapeCity.ActiveReports.Annotations;
 
 namespace GrapeCity.ActiveReports.ReportsCore.Tools
 {
