@@ -48,7 +48,7 @@ namespace GrapeCity.ActiveReports.Drawing
 	/// Measures text through System.Drawing (GDI+, libgdiplus under Mono), which finds the fonts of the system by
 	/// family name: the fonts of a fonts factory carry no font data in this build (see <see cref="Core.FontsFactory"/>).
 	/// </summary>
-	public sealed class TextMetricsProvider : ITextMetricsProvider
+	public sealed class TextMetricsProvider : ITextMetricsProvider, IFontNameResolver
 	{
 		/// <summary>
 		/// Settings of text measuring.
@@ -81,6 +81,18 @@ namespace GrapeCity.ActiveReports.Drawing
 				float em = family.GetEmHeight(style);
 				return new FontMetrics(font.Size * family.GetCellAscent(style) / em, font.Size * family.GetCellDescent(style) / em, font.Size * family.GetLineSpacing(style) / em);
 			}
+		}
+
+		/// <summary>
+		/// Gets the family that System.Drawing draws <paramref name="fontFamily"/> with (a family the system lacks gives its
+		/// substitute).
+		/// </summary>
+		public string GetFontFamily(string fontFamily)
+		{
+			if (string.IsNullOrWhiteSpace(fontFamily))
+				return null;
+			using (var gdiFont = new System.Drawing.Font(fontFamily, 10))
+				return gdiFont.FontFamily.Name;
 		}
 	}
 }

@@ -39,7 +39,7 @@ namespace GrapeCity.ActiveReports.Export
             if (fontNameResolver == null)
                 return fontFamily;
 
-            var resolved = fontNameResolver.ResolveFontName(fontFamily);
+            var resolved = fontNameResolver.GetFontFamily(fontFamily);
 
             if (string.IsNullOrWhiteSpace(resolved))
                 return fontFamily;

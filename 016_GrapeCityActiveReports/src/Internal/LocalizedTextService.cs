@@ -1,5 +1,6 @@
 using GrapeCity.ActiveReports.ReportsCore.AssemblyResources;
 using GrapeCity.ActiveReports.Extensibility.Rendering;
+using CoreResources = GrapeCity.ActiveReports.ReportsCore.AssemblyResources.CommonResources;
 
 namespace GrapeCity.ActiveReports.Internal;
 
