@@ -36,9 +36,37 @@ namespace GrapeCity.Documents.Drawing
 				case HatchStyle.Cross: return x == 0 || y == 0;
 				case HatchStyle.DiagonalCross: return x == y || x + y == 7;
 				default:
+					if (!HatchStyle.ToString().StartsWith("Percent"))
+						return GdiPattern(HatchStyle)[y * 8 + x];
 					// PercentNN: NN of every 100 cells are set, spread by an ordered 8x8 threshold.
 					int percent = int.Parse(HatchStyle.ToString().Substring("Percent".Length));
 					return Threshold[y * 8 + x] * 100 < percent * 64;
+			}
+		}
+
+		private static readonly System.Collections.Generic.Dictionary<HatchStyle, bool[]> GdiPatterns = new System.Collections.Generic.Dictionary<HatchStyle, bool[]>();
+
+		/// <summary>
+		/// The cells of a pattern that System.Drawing (GDI+, libgdiplus under Mono) holds under the same name, read from
+		/// an 8x8 bitmap it fills.
+		/// </summary>
+		private static bool[] GdiPattern(HatchStyle style)
+		{
+			lock (GdiPatterns)
+			{
+				if (GdiPatterns.TryGetValue(style, out var cells))
+					return cells;
+				cells = new bool[64];
+				var gdiStyle = (System.Drawing.Drawing2D.HatchStyle)System.Enum.Parse(typeof(System.Drawing.Drawing2D.HatchStyle), style.ToString());
+				using (var bitmap = new Bitmap(8, 8))
+				using (var graphics = Graphics.FromImage(bitmap))
+				using (var brush = new System.Drawing.Drawing2D.HatchBrush(gdiStyle, Color.Black, Color.White))
+				{
+					graphics.FillRectangle(brush, 0, 0, 8, 8);
+					for (int i = 0; i < 64; i++)
+						cells[i] = bitmap.GetPixel(i % 8, i / 8).R < 128;
+				}
+				return GdiPatterns[style] = cells;
 			}
 		}
 

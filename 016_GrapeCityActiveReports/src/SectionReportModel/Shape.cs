@@ -46,30 +46,12 @@ namespace GrapeCity.ActiveReports.SectionReportModel
         protected override ControlType ControlType => ControlType.Rectangle;
 
         /// <summary>
-        /// Draws the shape with the page's own primitives: its background color as the fill, its line as the
-        /// pen. (ShapeRenderer, which also draws pattern and gradient fills, waits for part 015's HatchStyle.)
+        /// Draws the shape through ShapeRenderer: with the page's own primitives, or as a picture when it has a
+        /// pattern or gradient fill.
         /// </summary>
         protected override void RenderControl(DrawCanvas page, PointF pageOffset, float startPos, float endPos)
         {
-            var bounds = new RectangleF(pageOffset.X + m_location.X, pageOffset.Y + m_location.Y, m_size.Width, m_size.Height);
-            page.BackColor = BackgroundStyle == BackgroundStyle.None ? Color.Transparent : BackColor;
-            page.ForeColor = LineColor;
-            page.PenStyle = (PenStyles)(byte)LineStyle;
-            page.PenWidth = (short)LineWeight;
-            switch (Style)
-            {
-                case ShapeType.Ellipse:
-                    page.DrawEllipse(bounds.Left, bounds.Top, bounds.Width, bounds.Height);
-                    break;
-                case ShapeType.RoundRect:
-                    page.DrawRoundRect(bounds.Left, bounds.Top, bounds.Width, bounds.Height,
-                        RectRadiusTL * 2, RectRadiusTR * 2, RectRadiusBL * 2, RectRadiusBR * 2, 0.01f);
-                    break;
-                default:
-                    page.DrawRect(bounds);
-                    break;
-            }
-            page.BackColor = Color.Transparent;
+            ShapeRenderer.Render(this, page, pageOffset, startPos, endPos);
         }
 
         protected override bool WriteXml(XmlElement controlNode)
@@ -84,6 +66,8 @@ namespace GrapeCity.ActiveReports.SectionReportModel
             {
                 PlatformHelper.WriteStringAttr(controlNode, "BackgroundStyle", BackgroundStyle.ToString());
                 PlatformHelper.WriteColorAttr(controlNode, "BackColor", BackColor);
+                PlatformHelper.WriteColorAttr(controlNode, "BackColor2", BackColor2);
+                PlatformHelper.WriteStringAttr(controlNode, "BackgroundPattern", BackgroundPattern.ToString());
             }
             return true;
         }
@@ -108,6 +92,11 @@ namespace GrapeCity.ActiveReports.SectionReportModel
                 BackgroundStyle = (BackgroundStyle)System.Enum.Parse(typeof(BackgroundStyle), value, true);
             if (ReportAttributes.ReadInt32(controlNode, "BackColor", ref color))
                 BackColor = PlatformHelper.RGBIntToColor(color);
+            if (ReportAttributes.ReadInt32(controlNode, "BackColor2", ref color))
+                BackColor2 = PlatformHelper.RGBIntToColor(color);
+            value = null;
+            if (ReportAttributes.ReadString(controlNode, "BackgroundPattern", ref value))
+                BackgroundPattern = (HatchStyle)System.Enum.Parse(typeof(HatchStyle), value, true);
             return true;
         }
     }
