@@ -43,6 +43,28 @@ namespace GrapeCity.ActiveReports.Document.Drawing
 			return new Image(buffer.ToArray());
 		}
 
+		private Image(byte[] data, ImageFormat format, int width, int height, float horizontalResolution, float verticalResolution)
+		{
+			Data = data;
+			RawFormat = format;
+			Width = width;
+			Height = height;
+			HorizontalResolution = horizontalResolution;
+			VerticalResolution = verticalResolution;
+		}
+
+		/// <summary>
+		/// Takes the whole stream as an image of the given format, size and resolution (an SVG, whose size GDI+ can't
+		/// read).
+		/// </summary>
+		public static Image FromStream(Stream stream, ImageFormat format, int width, int height, float horizontalResolution, float verticalResolution)
+		{
+			var buffer = new MemoryStream();
+			stream.Position = 0;
+			stream.CopyTo(buffer);
+			return new Image(buffer.ToArray(), format, width, height, horizontalResolution, verticalResolution);
+		}
+
 		/// <summary>
 		/// Gets the encoded bytes of the image.
 		/// </summary>
