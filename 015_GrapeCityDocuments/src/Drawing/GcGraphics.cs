@@ -22,6 +22,11 @@ namespace GrapeCity.Documents.Drawing
 		/// <summary>Fills the path with the brush, laying the brush over bounds.</summary>
 		protected abstract void FillShape(GraphicsPath path, Brush brush, RectangleF bounds);
 
+		/// <summary>
+		/// Draws the image stretched over rect.
+		/// </summary>
+		public abstract void DrawImage(Imaging.GcBitmap image, RectangleF rect, RectangleF? clip, ImageAlign align);
+
 		public IPath CreatePath() => new GraphicsPath();
 
 		public void FillRectangle(RectangleF rect, Brush brush)

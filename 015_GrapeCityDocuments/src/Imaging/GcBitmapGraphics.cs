@@ -35,7 +35,7 @@ namespace GrapeCity.Documents.Imaging
 		/// Draws the image stretched over rect, by filling rect with the image as a brush whose
 		/// pixels are scaled to it.
 		/// </summary>
-		public void DrawImage(GcBitmap image, RectangleF rect, RectangleF? clip, ImageAlign align)
+		public override void DrawImage(GcBitmap image, RectangleF rect, RectangleF? clip, ImageAlign align)
 		{
 			if (rect.Width <= 0 || rect.Height <= 0)
 				return;

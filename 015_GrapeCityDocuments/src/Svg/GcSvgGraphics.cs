@@ -139,6 +139,18 @@ namespace GrapeCity.Documents.Svg
 		}
 
 		/// <summary>
+		/// Places the image over rect, as an image element holding its PNG.
+		/// </summary>
+		public override void DrawImage(Imaging.GcBitmap image, RectangleF rect, RectangleF? clip, ImageAlign align)
+		{
+			var png = new System.IO.MemoryStream();
+			image.SaveAsPng(png);
+			root.Add(new XElement(GcSvgDocument.Ns + "image", new XAttribute("x", Number(rect.X)), new XAttribute("y", Number(rect.Y)),
+				new XAttribute("width", Number(rect.Width)), new XAttribute("height", Number(rect.Height)),
+				new XAttribute("preserveAspectRatio", "none"), new XAttribute("href", "data:image/png;base64," + System.Convert.ToBase64String(png.ToArray()))));
+		}
+
+		/// <summary>
 		/// Places the document's drawing over rect, as a nested svg element.
 		/// </summary>
 		public void DrawSvg(GcSvgDocument document, RectangleF rect)

@@ -130,13 +130,13 @@ namespace GrapeCity.ActiveReports.Document.Section.Document.Filters
                     _state.Font = _page.Fonts[((SelectFont)canvasItem).FontIndex];
                     break;
                 case CanvasType.TextLeft:
-                    _state.TextAlignment = Core.Document.Drawing.TextAlignment.Left;
+                    _state.TextAlignment = TextAlignment.Left;
                     break;
                 case CanvasType.TextRight:
-                    _state.TextAlignment = Core.Document.Drawing.TextAlignment.Right;
+                    _state.TextAlignment = TextAlignment.Right;
                     break;
                 case CanvasType.TextCenter:
-                    _state.TextAlignment = Core.Document.Drawing.TextAlignment.Center;
+                    _state.TextAlignment = TextAlignment.Center;
                     break;
                 case CanvasType.TextAngle:
                     // Stored angle is divided by -10 and negated, so a stored value of 900 becomes
@@ -231,8 +231,8 @@ namespace GrapeCity.ActiveReports.Document.Section.Document.Filters
         {
             return _state.TextAlignment switch
             {
-                Core.Document.Drawing.TextAlignment.Center => GrapeCity.Documents.Text.TextAlignment.Center,
-                Core.Document.Drawing.TextAlignment.Right => GrapeCity.Documents.Text.TextAlignment.Trailing,
+                TextAlignment.Center => GrapeCity.Documents.Text.TextAlignment.Center,
+                TextAlignment.Right => GrapeCity.Documents.Text.TextAlignment.Trailing,
                 _ => GrapeCity.Documents.Text.TextAlignment.Leading,
             };
         }
@@ -254,7 +254,7 @@ namespace GrapeCity.ActiveReports.Document.Section.Document.Filters
                 FontCollection = FontCollection,
                 ParagraphAlignment = ParagraphAlignment.Center,
                 TextAlignment = GetTextAlignment(),
-                WrapMode = WrapMode.WordWrap,
+                WrapMode = GrapeCity.Documents.Text.WrapMode.WordWrap,
                 MaxWidth = swapWidthHeight ? textRect.Height : textRect.Width,
                 MaxHeight = swapWidthHeight ? textRect.Width : textRect.Height,
                 MaxLastLineOverflowFactor = 1,
@@ -417,7 +417,7 @@ namespace GrapeCity.ActiveReports.Document.Section.Document.Filters
             public Color ForeColor = Color.Black;
             public Color BackColor = Color.Transparent;
             public int TextAngle = 0;
-            public Core.Document.Drawing.TextAlignment TextAlignment = Core.Document.Drawing.TextAlignment.Left;
+            public TextAlignment TextAlignment = TextAlignment.Left;
             public Drawing.Font? Font = null;
             public bool BackStyleTransparent = false;
         }
