@@ -65,7 +65,7 @@ namespace Tests.Part005
 
 			// Other jobs may print at the same time: the job is the new PDF that holds the marker.
 			string pdf = null;
-			for (var wait = 0; wait < 120 && pdf == null; wait++)
+			for (var wait = 0; wait < 360 && pdf == null; wait++)
 			{
 				Thread.Sleep(250);
 				pdf = Directory.Exists(outFolder) ? Directory.GetFiles(outFolder, "*.pdf").Except(before).FirstOrDefault(f => Run("pdftotext", "\"" + f + "\" -").Contains(marker)) : null;

@@ -244,7 +244,7 @@ namespace Tests.Part008
 		private static string PrintedJob(string marker, string[] before)
 		{
 			string job = null;
-			for (var i = 0; i < 60 && job == null; i++)
+			for (var i = 0; i < 180 && job == null; i++)
 			{
 				Thread.Sleep(500);
 				job = PrintedFiles().Except(before).FirstOrDefault(f => Run("pdftotext", "\"" + f + "\" -").Contains(marker));

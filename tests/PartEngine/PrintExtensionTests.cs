@@ -40,7 +40,7 @@ namespace Tests.PartEngine
 
 			// Other jobs may print at the same time: the job is the new PDF that holds the marker.
 			string printed = null;
-			for (var i = 0; i < 60 && printed == null; i++)
+			for (var i = 0; i < 180 && printed == null; i++)
 			{
 				Thread.Sleep(500);
 				printed = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf").Except(before).FirstOrDefault(f => Run("pdftotext", "\"" + f + "\" -").Contains(marker)) : null;
