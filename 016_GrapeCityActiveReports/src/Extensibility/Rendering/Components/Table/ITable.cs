@@ -5,5 +5,12 @@ namespace GrapeCity.ActiveReports.Extensibility.Rendering.Components.Table
     /// </summary>
     public interface ITable : IDataRegion
     {
+        ITableHeaderFooterRows Header { get; }
+
+        ITableHeaderFooterRows Footer { get; }
+
+        IItemCollection<ITableDetail> Details { get; }
+
+        IItemCollection<ITableColumn> Columns { get; }
     }
 }

@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
+
+namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
+{
+    /// <summary>
+    /// Cuts a grid (twips) into pages: rows top to bottom by the height each page has, then each
+    /// strip of rows left to right by the width each page has.
+    /// </summary>
+    internal static class GridPartitioner
+    {
+        /// <summary>
+        /// A grid that may be cut anywhere; the piece at (x, y) of the grid gets cell(x, y).
+        /// </summary>
+        public static LayoutList<LayoutList<T>> Divisible<T>(int width, int height, Func<int, int, T> cell)
+        {
+            return Cut(0, height, (y, h) => Cut(0, width, (x, w) => cell(x, y)));
+        }
+
+        private static LayoutList<T> Cut<T>(int offset, int length, Func<int, int, T> piece)
+        {
+            return new LayoutList<T>(available =>
+            {
+                if (available <= 0)
+                    return aeh.Fail<T>();
+                var size = Math.Min(available, length - offset);
+                var body = piece(offset, size);
+                return offset + size >= length
+                    ? aeh.Complete(size, body, EndSection.None)
+                    : aeh.Split(size, body, Cut(offset + size, length, piece), EndSection.None);
+            });
+        }
+
+        /// <summary>
+        /// A grid of rows and columns that is cut only between them (never through a row, a column or
+        /// a spanned cell). A row or column larger than a whole page still goes on a page of its own.
+        /// Rows from <paramref name="footerStart"/> on are laid out only on a place that is the last
+        /// one (isLastPlace(index of the place)); earlier places stop before them.
+        /// </summary>
+        public static LayoutList<LayoutList<LayoutCell>> Grid(IReportItem owner, IList<int> rowHeights, IList<int> columnWidths, IList<GridCell> cells, int footerStart, Func<int, bool> isLastPlace)
+        {
+            return Rows(owner, rowHeights, columnWidths, cells, footerStart, isLastPlace, 0, 0);
+        }
+
+        private static LayoutList<LayoutList<LayoutCell>> Rows(IReportItem owner, IList<int> rowHeights, IList<int> columnWidths, IList<GridCell> cells, int footerStart, Func<int, bool> isLastPlace, int first, int place)
+        {
+            return new LayoutList<LayoutList<LayoutCell>>(available =>
+            {
+                if (available <= 0)
+                    return aeh.Fail<LayoutList<LayoutCell>>();
+                var limit = isLastPlace(place) ? rowHeights.Count : Math.Max(first, Math.Min(footerStart, rowHeights.Count));
+                var end = Take(rowHeights, first, limit, available, end2 => cells.Where(c => c.Row >= first && c.Row < end2).Select(c => c.Row + c.RowSpan).DefaultIfEmpty(end2).Max());
+                var height = Sum(rowHeights, first, end);
+                var strip = cells.Where(c => c.Row >= first && c.Row < end).ToList();
+                var body = Columns(owner, rowHeights, columnWidths, strip, first, height, 0);
+                return end >= rowHeights.Count
+                    ? aeh.Complete(height, body, EndSection.None)
+                    : aeh.Split(height, body, Rows(owner, rowHeights, columnWidths, cells, footerStart, isLastPlace, end, place + 1), EndSection.None);
+            });
+        }
+
+        private static LayoutList<LayoutCell> Columns(IReportItem owner, IList<int> rowHeights, IList<int> columnWidths, IList<GridCell> strip, int firstRow, int height, int first)
+        {
+            return new LayoutList<LayoutCell>(available =>
+            {
+                if (available <= 0)
+                    return aeh.Fail<LayoutCell>();
+                var end = Take(columnWidths, first, columnWidths.Count, available, end2 => strip.Where(c => c.Column >= first && c.Column < end2).Select(c => c.Column + c.ColSpan).DefaultIfEmpty(end2).Max());
+                var width = Sum(columnWidths, first, end);
+                var placed = strip
+                    .Where(c => c.Column >= first && c.Column < end)
+                    .Select(c => new LayoutCell(c.Item, Sum(columnWidths, first, c.Column), Sum(rowHeights, firstRow, c.Row),
+                        Sum(columnWidths, c.Column, c.Column + c.ColSpan), Sum(rowHeights, c.Row, c.Row + c.RowSpan)));
+                var body = new LayoutCell(owner, 0, 0, width, height, placed);
+                return end >= columnWidths.Count
+                    ? aeh.Complete(width, body, EndSection.None)
+                    : aeh.Split(width, body, Columns(owner, rowHeights, columnWidths, strip, firstRow, height, end), EndSection.None);
+            });
+        }
+
+        /// <summary>
+        /// The end (exclusive) of the run of sizes from <paramref name="first"/> that fits in
+        /// <paramref name="available"/>, widened to whole spans; at least one unless none is left before the limit.
+        /// </summary>
+        private static int Take(IList<int> sizes, int first, int limit, int available, Func<int, int> spanEnd)
+        {
+            var end = first;
+            var used = 0;
+            while (end < limit)
+            {
+                var next = Math.Max(end + 1, spanEnd(end + 1));
+                var extent = Sum(sizes, end, next);
+                if (end > first && used + extent > available)
+                    break;
+                used += extent;
+                end = next;
+            }
+            return Math.Min(end, sizes.Count);
+        }
+
+        private static int Sum(IList<int> sizes, int from, int to)
+        {
+            var sum = 0;
+            for (var i = from; i < to && i < sizes.Count; i++)
+                sum += sizes[i];
+            return sum;
+        }
+    }
+
+    /// <summary>
+    /// A cell of a grid: its first row and column, how many it spans, and its item.
+    /// </summary>
+    internal struct GridCell
+    {
+        public GridCell(int row, int column, int rowSpan, int colSpan, IReportItem item)
+        {
+            Row = row;
+            Column = column;
+            RowSpan = Math.Max(1, rowSpan);
+            ColSpan = Math.Max(1, colSpan);
+            Item = item;
+        }
+
+        public int Row { get; }
+
+        public int Column { get; }
+
+        public int RowSpan { get; }
+
+        public int ColSpan { get; }
+
+        public IReportItem Item { get; }
+    }
+}

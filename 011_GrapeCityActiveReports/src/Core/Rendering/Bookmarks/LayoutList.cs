@@ -1,0 +1,20 @@
+using System;
+
+namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
+{
+    /// <summary>
+    /// Content laid out place by place: each call takes the extent available on the current place
+    /// (page height for rows, page width for cells) and gives what fits there and the rest.
+    /// </summary>
+    internal sealed class LayoutList<T>
+    {
+        private readonly Func<int, aej<T>> _layout;
+
+        public LayoutList(Func<int, aej<T>> layout)
+        {
+            _layout = layout ?? throw new ArgumentNullException(nameof(layout));
+        }
+
+        public aej<T> Invoke(int available) => _layout(available);
+    }
+}

@@ -1,0 +1,14 @@
+namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
+{
+    /// <summary>
+    /// Makes the results of a <see cref="LayoutList{T}"/> step.
+    /// </summary>
+    internal static class aeh
+    {
+        public static aej<T> Complete<T>(int size, T body, EndSection endSection) => new aej<T>(false, false, size, body, null, endSection);
+
+        public static aej<T> Split<T>(int size, T body, LayoutList<T> tail, EndSection endSection) => new aej<T>(false, false, size, body, tail, endSection);
+
+        public static aej<T> Fail<T>() => new aej<T>(true, false, 0, default(T), null, EndSection.None);
+    }
+}
