@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
+using GrapeCity.ActiveReports.Extensibility.Rendering.Components.Table;
 
 namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
 {
@@ -31,6 +32,27 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
                     ? aeh.Complete(size, body, EndSection.None)
                     : aeh.Split(size, body, Cut(offset + size, length, piece), EndSection.None);
             });
+        }
+
+        /// <summary>
+        /// The grid of table rows (a cell starts in the first column its row's earlier cells leave free).
+        /// </summary>
+        public static LayoutList<LayoutList<LayoutCell>> Grid(IReportItem owner, IList<ITableRow> rows, IList<ITableColumn> columns, int footerStart, Func<int, bool> isLastPlace)
+        {
+            var cells = new List<GridCell>();
+            for (var r = 0; r < rows.Count; r++)
+            {
+                var column = 0;
+                foreach (var cell in rows[r].Cells)
+                {
+                    cells.Add(new GridCell(r, column, cell.RowSpan, cell.ColSpan, cell.ReportItems.FirstOrDefault()));
+                    column += Math.Max(1, cell.ColSpan);
+                }
+            }
+            return Grid(owner,
+                rows.Select(row => (int)row.Height.ToTwips()).ToList(),
+                columns.Select(column => (int)column.Width.ToTwips()).ToList(),
+                cells, footerStart, isLastPlace);
         }
 
         /// <summary>

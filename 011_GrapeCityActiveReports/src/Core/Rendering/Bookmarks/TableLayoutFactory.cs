@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components.Table;
 
@@ -26,20 +25,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
         {
             var body = _table.Header.Concat(_table.Details.SelectMany(detail => detail.Rows)).Where(row => !row.Hidden).ToList();
             var rows = body.Concat(_table.Footer.Where(row => !row.Hidden)).ToList();
-            var cells = new List<GridCell>();
-            for (var r = 0; r < rows.Count; r++)
-            {
-                var column = 0;
-                foreach (var cell in rows[r].Cells)
-                {
-                    cells.Add(new GridCell(r, column, cell.RowSpan, cell.ColSpan, cell.ReportItems.FirstOrDefault()));
-                    column += Math.Max(1, cell.ColSpan);
-                }
-            }
-            return GridPartitioner.Grid(_table,
-                rows.Select(row => (int)row.Height.ToTwips()).ToList(),
-                _table.Columns.Select(column => (int)column.Width.ToTwips()).ToList(),
-                cells, body.Count, _isLastPlace);
+            return GridPartitioner.Grid(_table, rows, _table.Columns.ToList(), body.Count, _isLastPlace);
         }
     }
 }

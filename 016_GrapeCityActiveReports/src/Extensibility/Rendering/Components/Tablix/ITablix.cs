@@ -5,5 +5,6 @@ namespace GrapeCity.ActiveReports.Extensibility.Rendering.Components.Tablix
     /// </summary>
     public interface ITablix : IDataRegion
     {
+        ITablixBody Body { get; }
     }
 }
