@@ -12,9 +12,9 @@ namespace GrapeCity.ActiveReports.Layout
     internal sealed class RuntimeStyle : IStyle
     {
         private readonly Style _style;
-        private readonly DataScope _scope;
+        private readonly IExpressionScope _scope;
 
-        public RuntimeStyle(Style style, DataScope scope)
+        public RuntimeStyle(Style style, IExpressionScope scope)
         {
             _style = style ?? new Style();
             _scope = scope;

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace GrapeCity.ActiveReports.PageReportModel
 {
     /// <summary>
@@ -7,6 +5,9 @@ namespace GrapeCity.ActiveReports.PageReportModel
     /// </summary>
     public class Details
     {
-        public List<TableRow> TableRows { get; } = new List<TableRow>();
+        public TableRowCollection TableRows { get; } = new TableRowCollection();
+
+        /// <summary>Groups the detail rows (one detail instance per group); none when null.</summary>
+        public Grouping Grouping { get; set; }
     }
 }

@@ -1,12 +1,9 @@
-using System.Collections.Generic;
-
 namespace GrapeCity.ActiveReports.PageReportModel
 {
     /// <summary>
     /// The footer rows of a table, printed below its detail rows.
     /// </summary>
-    public class Footer
+    public class Footer : HeaderFooter
     {
-        public List<TableRow> TableRows { get; } = new List<TableRow>();
     }
 }

@@ -27,5 +27,12 @@ namespace GrapeCity.ActiveReports.PageReportModel
 
         /// <summary>The item's entry in the document map (table of contents); none when null.</summary>
         public ExpressionInfo Label { get; set; }
+
+        /// <summary>Whether the item is hidden; visible when null.</summary>
+        public Visibility Visibility { get; set; }
+
+        public string DataElementName { get; set; }
+
+        public bool KeepTogether { get; set; }
     }
 }

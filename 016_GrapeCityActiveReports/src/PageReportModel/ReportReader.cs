@@ -195,6 +195,9 @@ namespace GrapeCity.ActiveReports.PageReportModel
             item.ToolTip = Expression(e, "ToolTip");
             item.Label = Expression(e, "Label") ?? Expression(e, "DocumentMapLabel");
             item.Style = ReadStyle(Child(e, "Style"));
+            var visibility = Child(e, "Visibility");
+            if (visibility != null)
+                item.Visibility = new Visibility { Hidden = Expression(visibility, "Hidden"), ToggleItem = Text(visibility, "ToggleItem") };
             if (item is DataRegion region)
                 region.DataSetName = Text(e, "DataSetName");
             return item;
@@ -207,6 +210,14 @@ namespace GrapeCity.ActiveReports.PageReportModel
             table.Header.TableRows.AddRange(ReadRows(Child(e, "Header"), "TableRows", "TableRow", "TableCells", "TableCell"));
             table.Details.TableRows.AddRange(ReadRows(Child(e, "Details"), "TableRows", "TableRow", "TableCells", "TableCell"));
             table.Footer.TableRows.AddRange(ReadRows(Child(e, "Footer"), "TableRows", "TableRow", "TableCells", "TableCell"));
+            table.Details.Grouping = ReadGrouping(Child(Child(e, "Details"), "Grouping"));
+            foreach (var g in Children(e, "TableGroups", "TableGroup"))
+            {
+                var group = new TableGroup { Grouping = ReadGrouping(Child(g, "Grouping")) ?? new Grouping() };
+                group.Header.TableRows.AddRange(ReadRows(Child(g, "Header"), "TableRows", "TableRow", "TableCells", "TableCell"));
+                group.Footer.TableRows.AddRange(ReadRows(Child(g, "Footer"), "TableRows", "TableRow", "TableCells", "TableCell"));
+                table.TableGroups.Add(group);
+            }
             return table;
         }
 
@@ -217,6 +228,13 @@ namespace GrapeCity.ActiveReports.PageReportModel
             tablix.TablixBody.TablixColumns.AddRange(Children(body, "TablixColumns", "TablixColumn").Select(c => new TableColumn { Width = Size(c, "Width") }));
             tablix.TablixBody.TablixRows.AddRange(ReadRows(body, "TablixRows", "TablixRow", "TablixCells", "TablixCell"));
             tablix.TablixRowHierarchy.TablixMembers.AddRange(ReadMembers(Child(e, "TablixRowHierarchy")));
+            tablix.TablixColumnHierarchy.TablixMembers.AddRange(ReadMembers(Child(e, "TablixColumnHierarchy")));
+            var corner = Child(e, "TablixCorner");
+            if (corner != null)
+            {
+                tablix.TablixCorner = new TablixCorner();
+                tablix.TablixCorner.TablixCornerRows.AddRange(ReadRows(corner, "TablixCornerRows", "TablixCornerRow", "TablixCornerRow", "TablixCornerCell"));
+            }
             return tablix;
         }
 
@@ -226,6 +244,10 @@ namespace GrapeCity.ActiveReports.PageReportModel
             {
                 var member = new TablixMember { Group = (string)Child(m, "Group")?.Attribute("Name") ?? (Child(m, "Group") != null ? string.Empty : null) };
                 member.Label = Expression(Child(m, "Group"), "DocumentMapLabel") ?? Expression(Child(m, "Group"), "Label");
+                member.Grouping = ReadGrouping(Child(m, "Group"));
+                var header = Child(m, "TablixHeader");
+                if (header != null)
+                    member.TablixHeader = new TablixHeader { Size = Size(header, "Size") };
                 member.TablixMembers.AddRange(ReadMembers(m));
                 yield return member;
             }
@@ -240,12 +262,28 @@ namespace GrapeCity.ActiveReports.PageReportModel
                 foreach (var c in Children(r, cellsName, cellName))
                 {
                     var contents = Child(c, "CellContents") ?? c;
-                    var cell = new TableCell { ColSpan = int.TryParse(Text(contents, "ColSpan"), out var span) ? span : 1 };
+                    var cell = new TableCell { ColSpan = int.TryParse(Text(contents, "ColSpan"), out var span) ? span : 1, RowSpan = int.TryParse(Text(contents, "RowSpan"), out var rowSpan) ? rowSpan : 1 };
                     cell.ReportItems.AddRange(ReadItems(Child(contents, "ReportItems") ?? contents));
                     row.TableCells.Add(cell);
                 }
                 yield return row;
             }
+        }
+
+        // A table's Grouping or a tablix member's Group: its name, group expressions, parent and filters.
+        private static Grouping ReadGrouping(XElement e)
+        {
+            if (e == null)
+                return null;
+            var grouping = new Grouping { Name = (string)e.Attribute("Name"), Parent = Expression(e, "Parent") };
+            grouping.GroupExpressions.AddRange(Children(e, "GroupExpressions", "GroupExpression").Select(x => new ExpressionInfo(x.Value)));
+            grouping.Filters.AddRange(Children(e, "Filters", "Filter").Select(f =>
+            {
+                var filter = new Filter { FilterExpression = Expression(f, "FilterExpression"), Operator = Text(f, "Operator") };
+                filter.FilterValues.AddRange(Children(f, "FilterValues", "FilterValue").Select(v => new ExpressionInfo(v.Value)));
+                return filter;
+            }));
+            return grouping;
         }
 
         private static Style ReadStyle(XElement e)

@@ -9,6 +9,10 @@ namespace GrapeCity.ActiveReports.PageReportModel
     {
         public int ColSpan { get; set; } = 1;
 
+        public int RowSpan { get; set; } = 1;
+
+        public MergePolicy AutoMergeMode { get; set; }
+
         public List<ReportItem> ReportItems { get; } = new List<ReportItem>();
     }
 }

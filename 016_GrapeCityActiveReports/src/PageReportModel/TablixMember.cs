@@ -15,5 +15,17 @@ namespace GrapeCity.ActiveReports.PageReportModel
         public ExpressionInfo Label { get; set; }
 
         public List<TablixMember> TablixMembers { get; } = new List<TablixMember>();
+
+        /// <summary>The member's group; null for a static member.</summary>
+        public Grouping Grouping { get; set; }
+
+        /// <summary>The member's header cell; none when null.</summary>
+        public TablixHeader TablixHeader { get; set; }
+
+        /// <summary>An extra total member (added beside a group for its totals) takes no header level of its own.</summary>
+        public bool IsExtraTotal { get; set; }
+
+        /// <summary>The size an extra total member's header spans.</summary>
+        public Length? ExtraTotalSize { get; set; }
     }
 }

@@ -9,6 +9,10 @@ namespace GrapeCity.ActiveReports.Extensibility.Rendering.Components.Table
 
         ITableHeaderFooterRows Footer { get; }
 
+        /// <summary>The instances of the first group level; empty when the table has no groups.</summary>
+        IItemCollection<ITableGroup> TableGroups { get; }
+
+        /// <summary>All detail instances, in order (those of every group when the table has groups).</summary>
         IItemCollection<ITableDetail> Details { get; }
 
         IItemCollection<ITableColumn> Columns { get; }

@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
+using GrapeCity.ActiveReports.Layout;
+using GrapeCity.ActiveReports.PageReportModel;
+using GrapeCity.ActiveReports.Rendering.Components.Interfaces;
+using GrapeCity.Enterprise.Data.Expressions;
+
+namespace GrapeCity.ActiveReports.Rendering.Components
+{
+    /// <summary>
+    /// The rendering context of the report items: styles evaluated as the engine evaluates them, and
+    /// the toggle items a reader clicked.
+    /// </summary>
+    internal sealed class ReportRenderingContext : IReportRenderingContext
+    {
+        private readonly HashSet<string> _toggled;
+
+        public ReportRenderingContext(IEnumerable<string> toggledItems = null)
+        {
+            _toggled = new HashSet<string>(toggledItems ?? new string[0]);
+        }
+
+        public IStyle CreateStyle(Style style, IDataScopeInternal dataScope) => new RuntimeStyle(style, dataScope as IExpressionScope);
+
+        public bool IsToggled(string toggleItem) => toggleItem != null && _toggled.Contains(toggleItem);
+    }
+}
