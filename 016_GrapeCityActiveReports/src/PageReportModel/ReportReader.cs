@@ -259,6 +259,9 @@ namespace GrapeCity.ActiveReports.PageReportModel
             foreach (var r in Children(parent, rowsName, rowName))
             {
                 var row = new TableRow { Height = Size(r, "Height") };
+                var visibility = Child(r, "Visibility");
+                if (visibility != null)
+                    row.Visibility = new Visibility { Hidden = Expression(visibility, "Hidden"), ToggleItem = Text(visibility, "ToggleItem") };
                 foreach (var c in Children(r, cellsName, cellName))
                 {
                     var contents = Child(c, "CellContents") ?? c;

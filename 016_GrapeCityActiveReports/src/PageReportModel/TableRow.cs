@@ -9,6 +9,9 @@ namespace GrapeCity.ActiveReports.PageReportModel
     {
         public Length Height { get; set; }
 
+        /// <summary>Whether the row is hidden; visible when null.</summary>
+        public Visibility Visibility { get; set; }
+
         public List<TableCell> TableCells { get; } = new List<TableCell>();
     }
 }

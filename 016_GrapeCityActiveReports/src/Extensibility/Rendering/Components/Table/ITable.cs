@@ -16,5 +16,12 @@ namespace GrapeCity.ActiveReports.Extensibility.Rendering.Components.Table
         IItemCollection<ITableDetail> Details { get; }
 
         IItemCollection<ITableColumn> Columns { get; }
+
+        /// <summary>Whether the table may grow wider than its columns across pages.</summary>
+        bool CanGrowHorizontally { get; }
+
+        /// <summary>This property is obsolete. Use RepeatBlankRows instead.</summary>
+        [System.Obsolete("This property is obsolete. Use RepeatBlankRows instead.")]
+        bool RepeatToFill { get; }
     }
 }

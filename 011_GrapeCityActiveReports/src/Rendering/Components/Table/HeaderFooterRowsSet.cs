@@ -1,0 +1,30 @@
+using System.Collections;
+using System.Collections.Generic;
+using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
+using GrapeCity.ActiveReports.Extensibility.Rendering.Components.Table;
+using GrapeCity.ActiveReports.PageReportModel;
+
+namespace GrapeCity.ActiveReports.Rendering.Components.Table
+{
+    /// <summary>
+    /// The rendered header or footer rows of a table or of a group instance.
+    /// </summary>
+    internal sealed class HeaderFooterRowsSet : ITableHeaderFooterRows
+    {
+        private readonly IItemCollection<ITableRow> _rows;
+
+        public HeaderFooterRowsSet(HeaderFooter definition, IEnumerable<ITableRow> rows)
+        {
+            RepeatOnNewPage = definition.RepeatOnNewPage;
+            _rows = rows.ToLazyItemCollection();
+        }
+
+        public bool RepeatOnNewPage { get; }
+
+        public int Count => _rows.Count;
+
+        public IEnumerator<ITableRow> GetEnumerator() => _rows.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+}
