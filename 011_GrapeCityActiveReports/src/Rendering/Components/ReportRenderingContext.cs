@@ -4,6 +4,7 @@ using GrapeCity.ActiveReports.Layout;
 using GrapeCity.ActiveReports.PageReportModel;
 using GrapeCity.ActiveReports.Rendering.Components.Interfaces;
 using GrapeCity.Enterprise.Data.Expressions;
+using GrapeCity.Enterprise.Data.Expressions.Evaluation;
 
 namespace GrapeCity.ActiveReports.Rendering.Components
 {
@@ -20,7 +21,8 @@ namespace GrapeCity.ActiveReports.Rendering.Components
             _toggled = new HashSet<string>(toggledItems ?? new string[0]);
         }
 
-        public IStyle CreateStyle(Style style, IDataScopeInternal dataScope) => new RuntimeStyle(style, dataScope as IExpressionScope);
+        public IStyle CreateStyle(Style style, IDataScopeInternal dataScope) =>
+            new RuntimeStyle(style, dataScope as IExpressionScope ?? dataScope.EvaluationContext.AsExpressionScope());
 
         public bool IsToggled(string toggleItem) => toggleItem != null && _toggled.Contains(toggleItem);
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components.Table;
@@ -5,6 +6,7 @@ using GrapeCity.ActiveReports.PageReportModel;
 using GrapeCity.ActiveReports.Rendering.Components.Interfaces;
 using GrapeCity.Enterprise.Data.DataEngine.Def;
 using GrapeCity.Enterprise.Data.Expressions;
+using GrapeCity.Enterprise.Data.Expressions.Tools;
 
 namespace GrapeCity.ActiveReports.Rendering.Components.Table
 {
@@ -28,6 +30,15 @@ namespace GrapeCity.ActiveReports.Rendering.Components.Table
         public bool DetailsStaticallyHidden =>
             Table.Details.TableRows.Count > 0 && Table.Details.TableRows.All(row =>
                 row.Visibility?.Hidden != null && row.Visibility.Hidden.IsConstant && bool.TryParse(row.Visibility.Hidden.Expression.Trim(), out var hidden) && hidden);
+
+        /// <summary>
+        /// The groupings the table's data is cut by, outermost first: its groups', then the details'
+        /// (when the details are grouped or recursive). The table's data scope is made with them.
+        /// </summary>
+        public IReadOnlyList<Grouping> Levels =>
+            Table.TableGroups.Select(g => g.Grouping)
+                .Concat(new[] { Table.Details.Grouping }.Where(g => g != null && (g.GroupExpressions.Count > 0 || !g.Parent.IsNullOrEmpty())))
+                .ToList();
 
         /// <summary>How many detail instances a page takes at most; 0: the template sets no limit.</summary>
         public int MaxDetailsPerPage(IDataScopeInternal dataScope) => 0;

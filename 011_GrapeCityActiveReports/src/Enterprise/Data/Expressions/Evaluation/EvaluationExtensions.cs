@@ -10,11 +10,11 @@ namespace GrapeCity.Enterprise.Data.Expressions.Evaluation
     /// </summary>
     internal static class EvaluationExtensions
     {
-        public static EvaluationResult Evaluate(this ExpressionInfo expression, IEvaluationContext context)
-        {
-            var scope = context as IExpressionScope ?? new ContextScope(context);
-            return new EvaluationResult(expression.Evaluate(scope));
-        }
+        public static EvaluationResult Evaluate(this ExpressionInfo expression, IEvaluationContext context) =>
+            new EvaluationResult(expression.Evaluate(context.AsExpressionScope()));
+
+        /// <summary>The context as the scope the engine's expressions are evaluated in.</summary>
+        public static IExpressionScope AsExpressionScope(this IEvaluationContext context) => context as IExpressionScope ?? new ContextScope(context);
 
         /// <summary>A context seen as an expression scope: fields, parameters and globals by their qualified names.</summary>
         private sealed class ContextScope : IExpressionScope
