@@ -79,6 +79,32 @@ namespace Tests.Part011
 			Assert.Equal(1, pages[1].pieces.Count);
 		}
 
+		[Fact]
+		public void AFixedPageLaysOutItsPagesForEachRowStartingEachRowOnANewPage()
+		{
+			var report = new PageReport(new FileInfo(DataRegionTests.Template));
+			var definition = new GrapeCity.ActiveReports.PageReportModel.FixedPage { Name = "Letters", DataSetName = "Sales", Width = new Length("6in"), Height = new Length("9in") };
+			foreach (var value in new[] { "=Fields!Item.Value", "=Fields!Amount.Value" })
+			{
+				var page = new GrapeCity.ActiveReports.PageReportModel.Page();
+				page.ReportItems.Add(new GrapeCity.ActiveReports.PageReportModel.TextBox { Value = value, Top = new Length("1in"), Left = new Length("0.5in"), Width = new Length("2in"), Height = new Length("0.25in") });
+				definition.Pages.Add(page);
+			}
+			var (rows, outer) = DataRegionTests.Rows(report, new object[] { "North", "A", 1, null }, new object[] { "South", "B", 2, null });
+			var fixedPage = new GrapeCity.ActiveReports.Core.Rendering.Bookmarks.FixedPage(new ReportRenderingContext(), definition, report.Report, outer);
+
+			var pages = new List<string>();
+			for (var layout = new RenderContext().FixedPageLayout(fixedPage); layout != null;)
+			{
+				var result = layout.Invoke(12960);
+				var cell = result.IsPageBreak ? null : result.Body.Invoke(8640).Body;
+				pages.Add(cell == null ? "break" : string.Join(",", cell.Cells.Select(c => c.Left + ":" + c.Top + ":" + ((ITextItem)c.Item).Value)));
+				layout = result.Tail;
+			}
+
+			Assert.Equal(new[] { "720:1440:A", "720:1440:1", "break", "720:1440:B", "720:1440:2" }, pages);
+		}
+
 		private static IReportItem Cell(string name, string top, string left, string width) =>
 			new ReportItemInstance(new ReportRenderingContext(), new GrapeCity.ActiveReports.PageReportModel.Rectangle { Name = name, Top = new Length(top), Left = new Length(left), Width = new Length(width), Height = new Length("0.5in") }, null);
 

@@ -89,6 +89,9 @@ namespace GrapeCity.ActiveReports.PageReportModel
 
         public override int GetHashCode() => Math.Round(Inches, 6).GetHashCode();
 
+        /// <summary>The difference, in inches; an undefined length counts as zero.</summary>
+        public static Length operator -(Length a, Length b) => new Length(a.Inches - b.Inches, Unit.Inch);
+
         public static bool operator ==(Length a, Length b) => a.Equals(b);
 
         public static bool operator !=(Length a, Length b) => !a.Equals(b);

@@ -7,6 +7,11 @@ namespace GrapeCity.ActiveReports.PageReportModel
     /// </summary>
     public class Page
     {
+        /// <summary>The page's size; undefined takes the report's page size.</summary>
+        public Length Width { get; set; }
+
+        public Length Height { get; set; }
+
         public Length LeftMargin { get; set; }
 
         public Length RightMargin { get; set; }

@@ -20,6 +20,56 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
             return Cut(0, height, (y, h) => Cut(0, width, (x, w) => cell(x, y)));
         }
 
+        /// <summary>
+        /// A grid that cannot be cut: it goes whole on a place that has room for it, and fails on one
+        /// that has not. Its piece is cell(width, height).
+        /// </summary>
+        public static LayoutList<LayoutList<T>> Fixed<T>(int width, int height, Func<int, int, T> cell)
+        {
+            return new LayoutList<LayoutList<T>>(availableHeight => availableHeight < height
+                ? aeh.Fail<LayoutList<T>>()
+                : aeh.Complete(height, new LayoutList<T>(availableWidth => availableWidth < width
+                    ? aeh.Fail<T>()
+                    : aeh.Complete(width, cell(width, height), EndSection.None)), EndSection.None));
+        }
+
+        /// <summary>
+        /// Layouts one after another, each from a new place on: the next starts once the one before is
+        /// complete. <paramref name="owner"/> is the item they lay out.
+        /// </summary>
+        public static LayoutList<LayoutList<T>> VerticalStack<T>(axm<LayoutList<LayoutList<T>>> layouts, IReportItem owner)
+        {
+            return new LayoutList<LayoutList<T>>(available =>
+            {
+                var result = layouts.Head.Invoke(available);
+                if (result.IsFailed)
+                    return result;
+                var rest = result.Tail != null ? awu.Cons(result.Tail, layouts.Tail) : layouts.Tail;
+                return aeh.WithTail(result, rest == null ? null : VerticalStack(rest, owner));
+            });
+        }
+
+        /// <summary>The layout with a page break before it (Start) or after it (End).</summary>
+        public static LayoutList<LayoutList<T>> PageBreak<T>(LayoutList<LayoutList<T>> layout, BreakLocation location, EndSection endSection)
+        {
+            if (location == BreakLocation.Start)
+                return new LayoutList<LayoutList<T>>(available => aeh.PageBreak(layout, endSection));
+            return BreakAfter(layout, endSection);
+        }
+
+        private static LayoutList<LayoutList<T>> BreakAfter<T>(LayoutList<LayoutList<T>> layout, EndSection endSection)
+        {
+            return new LayoutList<LayoutList<T>>(available =>
+            {
+                var result = layout.Invoke(available);
+                if (result.IsFailed)
+                    return result;
+                return result.Tail == null
+                    ? new aej<LayoutList<T>>(false, result.IsPageBreak, result.Size, result.Body, null, endSection)
+                    : aeh.WithTail(result, BreakAfter(result.Tail, endSection));
+            });
+        }
+
         private static LayoutList<T> Cut<T>(int offset, int length, Func<int, int, T> piece)
         {
             return new LayoutList<T>(available =>

@@ -31,5 +31,8 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
         public int Height { get; }
 
         public IReadOnlyList<LayoutCell> Cells { get; }
+
+        /// <summary>The cell itself; a cell wrapping another gives that one.</summary>
+        public virtual LayoutCell Body => this;
     }
 }

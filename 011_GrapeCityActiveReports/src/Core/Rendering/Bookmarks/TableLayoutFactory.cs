@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components.Table;
+using GrapeCity.ActiveReports.Rendering.Components.Interfaces;
 
 namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
 {
@@ -9,6 +10,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
     /// Lays a table out as a grid over its columns: its header rows; each group instance (its header
     /// rows, its subgroups or details, its footer rows) or, without groups, the rows of each detail;
     /// its footer rows. Hidden rows are left out; the footer goes only on the table's last place.
+    /// In a filler context it lays out the blank rows that fill the table's frame instead.
     /// </summary>
     internal sealed class TableLayoutFactory
     {
@@ -25,12 +27,40 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
 
         public LayoutList<LayoutList<LayoutCell>> BuildLayout()
         {
+            if (_context.IsFiller)
+                return FillerLayout();
             var groups = _table.TableGroups;
             var body = _table.Header
                 .Concat(groups.Count > 0 ? groups.SelectMany(GroupRows) : _table.Details.SelectMany(detail => detail.Rows))
                 .Where(row => !row.Hidden).ToList();
             var rows = body.Concat(_table.Footer.Where(row => !row.Hidden)).ToList();
             return GridPartitioner.Grid(_table, rows, _table.Columns.ToList(), body.Count, _isLastPlace);
+        }
+
+        /// <summary>
+        /// The blank rows that fill a place: as many as fit, numbered on from the table's last detail
+        /// row; nothing when the table has no row that can fill.
+        /// </summary>
+        private LayoutList<LayoutList<LayoutCell>> FillerLayout()
+        {
+            var fill = (_table as ITableRenderItem)?.CreateFillRows(null);
+            if (fill == null)
+                return aci.Zero<LayoutList<LayoutCell>>();
+            var columns = _table.Columns.ToList();
+            return new LayoutList<LayoutList<LayoutCell>>(available =>
+            {
+                var rows = new List<ITableRow>();
+                var height = 0;
+                for (var row = fill(0); row.Height.ToTwips() > 0 && height + (int)row.Height.ToTwips() <= available; row = fill(rows.Count))
+                {
+                    rows.Add(row);
+                    height += (int)row.Height.ToTwips();
+                }
+                if (rows.Count == 0)
+                    return aeh.Complete(0, aci.Zero<LayoutCell>(), EndSection.None);
+                var strip = GridPartitioner.Grid(_table, rows, columns, rows.Count, place => true).Invoke(available);
+                return aeh.Complete(strip.Size, strip.Body, EndSection.None);
+            });
         }
 
         // A group instance: its header rows, its subgroups' rows or its details' rows, its footer rows.

@@ -19,7 +19,7 @@ using Content = GrapeCity.Enterprise.Data.DataEngine.Def.Content;
 
 namespace GrapeCity.ActiveReports.Rendering.Components.Table
 {
-  internal sealed class Table : DataRegion, ITableRenderItem, ITable
+  internal sealed partial class Table : DataRegion, ITableRenderItem, ITable
   {
     IItemCollection<ITableColumn> _columns;
 

@@ -5,5 +5,7 @@ namespace GrapeCity.ActiveReports.Extensibility.Rendering.Components
     /// </summary>
     public interface IOverflowItem
     {
+        /// <summary>The placeholder (by name) where the content that does not fit goes on; none when null.</summary>
+        string OverflowName { get; }
     }
 }

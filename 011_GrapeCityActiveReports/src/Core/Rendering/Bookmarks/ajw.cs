@@ -1,0 +1,13 @@
+using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
+using GrapeCity.ActiveReports.PageReportModel;
+
+namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
+{
+    /// <summary>
+    /// A page of a fixed page made from the template's page definition.
+    /// </summary>
+    internal interface ajw : IPage
+    {
+        Page Definition { get; }
+    }
+}

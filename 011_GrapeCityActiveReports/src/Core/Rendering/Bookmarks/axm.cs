@@ -1,0 +1,38 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
+{
+    /// <summary>
+    /// A list cell: a head and the rest of the list (null at the end), the rest made when first asked for.
+    /// A null list is the empty list.
+    /// </summary>
+    internal sealed class axm<T> : IEnumerable<T>
+    {
+        private readonly Lazy<axm<T>> _tail;
+
+        public axm(T head, axm<T> tail)
+            : this(head, () => tail)
+        {
+        }
+
+        public axm(T head, Func<axm<T>> tail)
+        {
+            Head = head;
+            _tail = new Lazy<axm<T>>(tail);
+        }
+
+        public T Head { get; }
+
+        public axm<T> Tail => _tail.Value;
+
+        public IEnumerator<T> GetEnumerator()
+        {
+            for (var cell = this; cell != null; cell = cell.Tail)
+                yield return cell.Head;
+        }
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+}
