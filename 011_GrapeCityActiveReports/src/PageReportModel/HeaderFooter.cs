@@ -6,7 +6,5 @@ namespace GrapeCity.ActiveReports.PageReportModel
     public abstract class HeaderFooter
     {
         public TableRowCollection TableRows { get; } = new TableRowCollection();
-
-        public bool RepeatOnNewPage { get; set; }
     }
 }

@@ -1,12 +1,10 @@
-using System.Collections.Generic;
-
 namespace GrapeCity.ActiveReports.PageReportModel
 {
     /// <summary>
-    /// The corner of a tablix, above the row headers and left of the column headers.
+    /// The corner of a tablix, above the row headers and left of the column headers (its cells are not
+    /// read: nothing renders them yet).
     /// </summary>
     public class TablixCorner
     {
-        public List<TableRow> TablixCornerRows { get; } = new List<TableRow>();
     }
 }

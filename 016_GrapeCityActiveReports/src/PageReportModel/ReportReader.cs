@@ -229,12 +229,8 @@ namespace GrapeCity.ActiveReports.PageReportModel
             tablix.TablixBody.TablixRows.AddRange(ReadRows(body, "TablixRows", "TablixRow", "TablixCells", "TablixCell"));
             tablix.TablixRowHierarchy.TablixMembers.AddRange(ReadMembers(Child(e, "TablixRowHierarchy")));
             tablix.TablixColumnHierarchy.TablixMembers.AddRange(ReadMembers(Child(e, "TablixColumnHierarchy")));
-            var corner = Child(e, "TablixCorner");
-            if (corner != null)
-            {
+            if (Child(e, "TablixCorner") != null)
                 tablix.TablixCorner = new TablixCorner();
-                tablix.TablixCorner.TablixCornerRows.AddRange(ReadRows(corner, "TablixCornerRows", "TablixCornerRow", "TablixCornerRow", "TablixCornerCell"));
-            }
             return tablix;
         }
 

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
 using GrapeCity.ActiveReports.PageReportModel;
@@ -15,7 +13,7 @@ namespace GrapeCity.ActiveReports.Rendering.Components
     /// An item of a data region's cell (or of a page) in the scope of its row (and column): its
     /// definition's values evaluated there.
     /// </summary>
-    internal class ReportItemInstance : ITextItem, ITableItemAccess
+    internal class ReportItemInstance : ReportItemBase, ITextItem, ITableItemAccess
     {
         /// <summary>
         /// The rendered item of a definition in a scope: a table or tablix over its data set's rows
@@ -41,11 +39,9 @@ namespace GrapeCity.ActiveReports.Rendering.Components
             }
         }
 
-        private readonly IReportRenderingContext _context;
-
         public ReportItemInstance(IReportRenderingContext context, ReportItem definition, IDataScopeInternal dataScope)
+            : base(context, definition, dataScope)
         {
-            _context = context;
             Definition = definition;
             DataScope = dataScope;
         }
@@ -55,33 +51,5 @@ namespace GrapeCity.ActiveReports.Rendering.Components
         public IDataScopeInternal DataScope { get; }
 
         public object Value => Definition is PageReportModel.TextBox textBox ? DataScope.Evaluate(textBox.Value) : null;
-
-        public string Name => Definition.Name;
-
-        public Length Top => Definition.Top;
-
-        public Length Left => Definition.Left;
-
-        public Length Width => Definition.Width;
-
-        public Length Height => Definition.Height;
-
-        public int ZIndex => Definition.ZIndex;
-
-        public IStyle Style => _context.CreateStyle(Definition.Style, DataScope);
-
-        public IAction Action => NoAction.Instance;
-
-        public bool Hidden => new ReportItemProgram<ReportItem>(_context, Definition, null, null, false).Hidden(DataScope);
-
-        public string Bookmark => Text(Definition.Bookmark);
-
-        public string ToolTip => Text(Definition.ToolTip);
-
-        public TargetDeviceKind TargetDevice => RomUtils.GetTargetDevice(Definition);
-
-        public object GetService(Type serviceType) => null;
-
-        private string Text(ExpressionInfo value) => value == null ? null : Convert.ToString(DataScope.Evaluate(value), CultureInfo.InvariantCulture);
     }
 }

@@ -81,7 +81,8 @@ namespace GrapeCity.ActiveReports.Rendering.Data
         /// <summary>The scope of the rows this scope shares with another (a row group instance and a column group instance).</summary>
         public DataRegionScope Intersect(DataRegionScope other)
         {
-            var rows = Rows.Where(row => other.Rows.Contains(row)).ToList();
+            var shared = new HashSet<IExpressionScope>(other.Rows);
+            var rows = Rows.Where(shared.Contains).ToList();
             return new DataRegionScope(Name, new DataTree<IExpressionScope>.Scope(rows, Scope.Level, Scope.Parent), _outer, NoLevels, DataContent, this, ParentLevel, RowNumber);
         }
 

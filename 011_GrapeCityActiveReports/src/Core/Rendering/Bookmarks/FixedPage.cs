@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
 using GrapeCity.ActiveReports.PageReportModel;
@@ -15,19 +13,25 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
     /// A rendered fixed page: its pages once per row of its data set (once, in the report's scope,
     /// when it names none).
     /// </summary>
-    internal sealed class FixedPage : IFixedPage
+    internal sealed class FixedPage : ReportItemBase, IFixedPage
     {
         private readonly PageReportModel.FixedPage _definition;
         private readonly DataRegionScope _scope;
 
         /// <param name="outer">The scope the fixed page is placed in (the report's).</param>
         public FixedPage(IReportRenderingContext renderingContext, PageReportModel.FixedPage definition, Report parentReport, IExpressionScope outer)
+            : this(renderingContext, definition, parentReport, new DataRegionScope(definition.Name,
+                string.IsNullOrEmpty(definition.DataSetName) ? new List<IExpressionScope>() : outer.GetRows(definition.DataSetName).ToList(), outer, null, null))
+        {
+        }
+
+        private FixedPage(IReportRenderingContext renderingContext, PageReportModel.FixedPage definition, Report parentReport, DataRegionScope scope)
+            : base(renderingContext, definition, scope)
         {
             RenderingContext = renderingContext;
             _definition = definition;
             ParentReport = parentReport;
-            var rows = string.IsNullOrEmpty(definition.DataSetName) ? new List<IExpressionScope>() : outer.GetRows(definition.DataSetName).ToList();
-            _scope = new DataRegionScope(definition.Name, rows, outer, null, null);
+            _scope = scope;
         }
 
         public IReportRenderingContext RenderingContext { get; }
@@ -40,31 +44,8 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
             (string.IsNullOrEmpty(_definition.DataSetName) ? new IDataScopeInternal[] { _scope } : _scope.GetMembers().ToArray<IDataScopeInternal>())
                 .Select(scope => new Content(_definition.Pages.Select(page => (IPage)new biu(RenderingContext, page, scope)).ToList()));
 
-        public string Name => _definition.Name;
-
-        public Length Top => _definition.Top;
-
-        public Length Left => _definition.Left;
-
-        public Length Width => _definition.Width;
-
-        public Length Height => _definition.Height;
-
-        public int ZIndex => _definition.ZIndex;
-
-        public IStyle Style => RenderingContext.CreateStyle(_definition.Style, _scope);
-
-        public IAction Action => NoAction.Instance;
-
-        public bool Hidden => false;
-
-        public string Bookmark => _definition.Bookmark == null ? null : Convert.ToString(_scope.Evaluate(_definition.Bookmark), CultureInfo.InvariantCulture);
-
-        public string ToolTip => _definition.ToolTip == null ? null : Convert.ToString(_scope.Evaluate(_definition.ToolTip), CultureInfo.InvariantCulture);
-
-        public TargetDeviceKind TargetDevice => RomUtils.GetTargetDevice(_definition);
-
-        public object GetService(Type serviceType) => null;
+        /// <summary>A fixed page is never hidden.</summary>
+        public override bool Hidden => false;
 
         private sealed class Content : IFixedPageContent
         {

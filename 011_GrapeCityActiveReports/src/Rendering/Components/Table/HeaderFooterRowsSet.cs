@@ -15,11 +15,8 @@ namespace GrapeCity.ActiveReports.Rendering.Components.Table
 
         public HeaderFooterRowsSet(HeaderFooter definition, IEnumerable<ITableRow> rows)
         {
-            RepeatOnNewPage = definition.RepeatOnNewPage;
             _rows = rows.ToLazyItemCollection();
         }
-
-        public bool RepeatOnNewPage { get; }
 
         public int Count => _rows.Count;
 

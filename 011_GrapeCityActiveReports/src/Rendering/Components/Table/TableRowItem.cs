@@ -31,23 +31,6 @@ namespace GrapeCity.ActiveReports.Rendering.Components.Table
         public Length Height => _definition.Height;
 
         public IEnumerable<ITableCell> Cells =>
-            _definition.TableCells.Select(cell => new CellItem(cell, cell.ReportItems.Select(item => (IReportItem)new ReportItemInstance(_table.RenderingContext, item, DataScope)).ToList()));
-
-        private sealed class CellItem : ITableCell, IRenderComponent
-        {
-            private readonly TableCell _definition;
-
-            public CellItem(TableCell definition, IEnumerable<IReportItem> items)
-            {
-                _definition = definition;
-                ReportItems = items;
-            }
-
-            public int ColSpan => _definition.ColSpan;
-
-            public int RowSpan => _definition.RowSpan;
-
-            public IEnumerable<IReportItem> ReportItems { get; }
-        }
+            _definition.TableCells.Select(cell => new TableCellInstance(cell, cell.ReportItems.Select(item => (IReportItem)new ReportItemInstance(_table.RenderingContext, item, DataScope)).ToList()));
     }
 }

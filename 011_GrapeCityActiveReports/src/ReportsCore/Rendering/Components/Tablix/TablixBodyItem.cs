@@ -5,6 +5,7 @@ using GrapeCity.ActiveReports.Extensibility.Rendering.Components.Table;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components.Tablix;
 using GrapeCity.ActiveReports.PageReportModel;
 using GrapeCity.ActiveReports.Rendering.Components;
+using GrapeCity.ActiveReports.Rendering.Components.Table;
 
 namespace GrapeCity.ActiveReports.ReportsCore.Rendering.Components.Tablix
 {
@@ -91,26 +92,9 @@ namespace GrapeCity.ActiveReports.ReportsCore.Rendering.Components.Tablix
             public IEnumerable<ITableCell> Cells =>
                 _columns
                     .Where(column => _columnIndex.TryGetValue(column.Definition, out var i) && i < _definition.TableCells.Count)
-                    .Select(column => new Cell(_definition.TableCells[_columnIndex[column.Definition]],
+                    .Select(column => new TableCellInstance(_definition.TableCells[_columnIndex[column.Definition]],
                         _definition.TableCells[_columnIndex[column.Definition]].ReportItems
                             .Select(item => (IReportItem)new ReportItemInstance(_tablix.RenderingContext, item, _leaf.DataMember.Scope.Intersect(column.DataMember.Scope)))));
-        }
-
-        private sealed class Cell : ITableCell
-        {
-            private readonly TableCell _definition;
-
-            public Cell(TableCell definition, IEnumerable<IReportItem> items)
-            {
-                _definition = definition;
-                ReportItems = items;
-            }
-
-            public int ColSpan => _definition.ColSpan;
-
-            public int RowSpan => _definition.RowSpan;
-
-            public IEnumerable<IReportItem> ReportItems { get; }
         }
 
         private sealed class Column : ITableColumn
