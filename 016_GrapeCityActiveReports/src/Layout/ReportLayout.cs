@@ -5,16 +5,23 @@ using System.Linq;
 using GrapeCity.ActiveReports.Configuration;
 using GrapeCity.ActiveReports.Core.Rendering.Data;
 using GrapeCity.ActiveReports.Document;
+using GrapeCity.ActiveReports.Extensibility.Rendering.Components.Table;
 using GrapeCity.ActiveReports.Extensibility.Layout;
 using GrapeCity.ActiveReports.PageReportModel;
 using GrapeCity.ActiveReports.ReportsCore.Data;
+using GrapeCity.Enterprise.Data.Expressions;
+using TableLayoutFactory = GrapeCity.ActiveReports.Core.Rendering.Bookmarks.TableLayoutFactory;
+using DataRegionScope = GrapeCity.ActiveReports.Rendering.Data.DataRegionScope;
+using ReportItemInstance = GrapeCity.ActiveReports.Rendering.Components.ReportItemInstance;
+using ReportRenderingContext = GrapeCity.ActiveReports.Rendering.Components.ReportRenderingContext;
 
 namespace GrapeCity.ActiveReports.Layout
 {
     /// <summary>
     /// A report laid out into pages, in the plainest way: items keep their template positions and
     /// sizes, but a text box that can grow is as high as its text measured with its font; a list
-    /// repeats its items per data row; a table or tablix repeats its detail rows per data row and pushes the items below it
+    /// repeats its items per data row; a table takes its rows from part 011's rendered table (groups by value), a tablix
+    /// repeats its detail rows per data row; both push the items below them
     /// down; a band (an item, or a row of a table) that does not fit in what is left of the body
     /// goes to the next page; the page header and footer are placed on every page. A fixed page
     /// gives one output page per page of its definition (per data row when it has a data set).
@@ -288,11 +295,14 @@ namespace GrapeCity.ActiveReports.Layout
             }
             else if (region is PageReportModel.Table table)
             {
-                var widths = table.TableColumns.Select(c => c.Width.ToTwips()).ToList();
-                result.AddRange(table.Header.TableRows.Select(r => RowBand(r, widths, table.Left.ToTwips(), regionScope)));
-                foreach (var scope in rowScopes)
-                    result.AddRange(table.Details.TableRows.Select(r => RowBand(r, widths, table.Left.ToTwips(), scope)));
-                result.AddRange(table.Footer.TableRows.Select(r => RowBand(r, widths, table.Left.ToTwips(), regionScope)));
+                // The table as part 011 renders it over the rows of its data set: its groups by value, each
+                // instance's header rows, subgroups or details and footer rows in that order, hidden rows left out.
+                var outer = new DataScope(this, null, -1);
+                var rendered = (ITable)ReportItemInstance.Create(new ReportRenderingContext(), table,
+                    new DataRegionScope(null, outer.GetRows(null).ToList(), outer, null, null));
+                var widths = rendered.Columns.Select(c => c.Width.ToTwips()).ToList();
+                result.AddRange(TableLayoutFactory.BodyRows(rendered).Concat(rendered.Footer.Where(r => !r.Hidden))
+                    .Select(r => RowBand(r, widths, table.Left.ToTwips())));
             }
             else
             {
@@ -337,20 +347,29 @@ namespace GrapeCity.ActiveReports.Layout
 
         // Each cell's item fills the cell: the columns it spans, the row's height; the row grows
         // with the text of cells that can grow.
-        private static Band RowBand(TableRow row, IList<float> widths, float left, DataScope scope)
+        private static Band RowBand(TableRow row, IList<float> widths, float left, DataScope scope) =>
+            RowBand(row.TableCells.Select(c => (c.ColSpan, c.ReportItems.Count > 0 ? c.ReportItems[0] : null, scope)), row.Height.ToTwips(), widths, left);
+
+        // A row of part 011's rendered table: each cell's item in the cell's own scope.
+        private Band RowBand(ITableRow row, IList<float> widths, float left) =>
+            RowBand(row.Cells.Select(c => c.ReportItems.FirstOrDefault() is ReportItemInstance item
+                ? (c.ColSpan, item.Definition, new DataScope(this, null, -1, (IExpressionScope)item.DataScope))
+                : (c.ColSpan, (ReportItem)null, (DataScope)null)), row.Height.ToTwips(), widths, left);
+
+        private static Band RowBand(IEnumerable<(int colSpan, ReportItem item, DataScope scope)> row, float rowHeight, IList<float> widths, float left)
         {
             var cells = new List<Band>();
             var x = left;
             var column = 0;
-            foreach (var cell in row.TableCells)
+            foreach (var cell in row)
             {
-                var width = widths.Skip(column).Take(Math.Max(cell.ColSpan, 1)).Sum();
-                if (cell.ReportItems.Count > 0)
-                    cells.Add(ItemBand(cell.ReportItems[0], x, width, row.Height.ToTwips(), scope));
+                var width = widths.Skip(column).Take(Math.Max(cell.colSpan, 1)).Sum();
+                if (cell.item != null)
+                    cells.Add(ItemBand(cell.item, x, width, rowHeight, cell.scope));
                 x += width;
-                column += Math.Max(cell.ColSpan, 1);
+                column += Math.Max(cell.colSpan, 1);
             }
-            var height = cells.Select(c => c.Height).DefaultIfEmpty(row.Height.ToTwips()).Max();
+            var height = cells.Select(c => c.Height).DefaultIfEmpty(rowHeight).Max();
             var placements = cells.SelectMany(c => c.Placements).Select(p => new Placement(p.Item, p.Left, 0, p.Width, height, p.Scope)).ToList();
             return new Band(0, height, placements);
         }

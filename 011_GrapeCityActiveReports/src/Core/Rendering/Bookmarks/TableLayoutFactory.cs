@@ -29,10 +29,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
         {
             if (_context.IsFiller)
                 return FillerLayout();
-            var groups = _table.TableGroups;
-            var body = _table.Header
-                .Concat(groups.Count > 0 ? groups.SelectMany(GroupRows) : _table.Details.SelectMany(detail => detail.Rows))
-                .Where(row => !row.Hidden).ToList();
+            var body = BodyRows(_table).ToList();
             var rows = body.Concat(_table.Footer.Where(row => !row.Hidden)).ToList();
             return GridPartitioner.Grid(_table, rows, _table.Columns.ToList(), body.Count, _isLastPlace);
         }
@@ -61,6 +58,15 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
                 var strip = GridPartitioner.Grid(_table, rows, columns, rows.Count, place => true).Invoke(available);
                 return aeh.Complete(strip.Size, strip.Body, EndSection.None);
             });
+        }
+
+        /// <summary>The visible rows of a table above its footer: its header rows, then its group instances or its details.</summary>
+        public static IEnumerable<ITableRow> BodyRows(ITable table)
+        {
+            var groups = table.TableGroups;
+            return table.Header
+                .Concat(groups.Count > 0 ? groups.SelectMany(GroupRows) : table.Details.SelectMany(detail => detail.Rows))
+                .Where(row => !row.Hidden);
         }
 
         // A group instance: its header rows, its subgroups' rows or its details' rows, its footer rows.
