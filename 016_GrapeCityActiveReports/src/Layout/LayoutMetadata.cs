@@ -121,13 +121,13 @@ namespace GrapeCity.ActiveReports.Layout
                     var regionLabel = Text(owner.Region.Label, item.Scope);
                     if (!string.IsNullOrEmpty(regionLabel))
                         entryParent = toc.Add(registry.GetOrCreateBookmark(owner.Region), new LayoutMetadata(regionLabel, null, area));
-                    // A group's entry per instance, nested in the entries of the groups around it:
-                    // the layout repeats a group's rows once per data row.
+                    // A group's entry per instance (known by the first row of the instance), nested in the
+                    // entries of the groups around it.
                     foreach (var member in owner.Members)
                     {
                         var groupLabel = Text(member.Label, item.Scope);
                         if (!string.IsNullOrEmpty(groupLabel))
-                            entryParent = entryParent.Add(registry.GetOrCreateBookmark(Tuple.Create(member, item.Scope.RowNumber)), new LayoutMetadata(groupLabel, null, area));
+                            entryParent = entryParent.Add(registry.GetOrCreateBookmark(Tuple.Create(member, item.Scope.GetRows(member.Grouping?.Name).FirstOrDefault())), new LayoutMetadata(groupLabel, null, area));
                     }
                 }
                 var label = Text(item.Definition.Label, item.Scope);

@@ -6,6 +6,7 @@ using GrapeCity.ActiveReports.Configuration;
 using GrapeCity.ActiveReports.Core.Rendering.Data;
 using GrapeCity.ActiveReports.Document;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components.Table;
+using GrapeCity.ActiveReports.Extensibility.Rendering.Components.Tablix;
 using GrapeCity.ActiveReports.Extensibility.Layout;
 using GrapeCity.ActiveReports.PageReportModel;
 using GrapeCity.ActiveReports.ReportsCore.Data;
@@ -20,8 +21,8 @@ namespace GrapeCity.ActiveReports.Layout
     /// <summary>
     /// A report laid out into pages, in the plainest way: items keep their template positions and
     /// sizes, but a text box that can grow is as high as its text measured with its font; a list
-    /// repeats its items per data row; a table takes its rows from part 011's rendered table (groups by value), a tablix
-    /// repeats its detail rows per data row; both push the items below them
+    /// repeats its items per data row; a table or tablix takes its rows from part 011's rendered region
+    /// (its groups by value, in the region's order) and pushes the items below it
     /// down; a band (an item, or a row of a table) that does not fit in what is left of the body
     /// goes to the next page; the page header and footer are placed on every page. A fixed page
     /// gives one output page per page of its definition (per data row when it has a data set).
@@ -293,83 +294,38 @@ namespace GrapeCity.ActiveReports.Layout
                     result.Add(new Band(0, list.Height.ToTwips(), list.ReportItems
                         .Select(i => new Placement(i, list.Left.ToTwips() + i.Left.ToTwips(), i.Top.ToTwips(), i.Width.ToTwips(), i.Height.ToTwips(), scope)).ToList()));
             }
-            else if (region is PageReportModel.Table table)
-            {
-                // The table as part 011 renders it over the rows of its data set: its groups by value, each
-                // instance's header rows, subgroups or details and footer rows in that order, hidden rows left out.
-                var outer = new DataScope(this, null, -1);
-                var rendered = (ITable)ReportItemInstance.Create(new ReportRenderingContext(), table,
-                    new DataRegionScope(null, outer.GetRows(null).ToList(), outer, null, null));
-                var widths = rendered.Columns.Select(c => c.Width.ToTwips()).ToList();
-                result.AddRange(TableLayoutFactory.BodyRows(rendered).Concat(rendered.Footer.Where(r => !r.Hidden))
-                    .Select(r => RowBand(r, widths, table.Left.ToTwips())));
-            }
             else
             {
-                var tablix = (Tablix)region;
-                var widths = tablix.TablixBody.TablixColumns.Select(c => c.Width.ToTwips()).ToList();
-                var tablixRows = tablix.TablixBody.TablixRows;
-                var leaves = new List<(TablixMember top, bool dynamic)>();
-                Leaves(tablix.TablixRowHierarchy.TablixMembers, null, false, leaves);
-                for (var i = 0; i < tablixRows.Count;)
-                {
-                    var leaf = i < leaves.Count ? leaves[i] : (null, false);
-                    if (!leaf.dynamic)
-                    {
-                        result.Add(RowBand(tablixRows[i], widths, tablix.Left.ToTwips(), regionScope));
-                        i++;
-                        continue;
-                    }
-                    // Consecutive rows under the same top-level dynamic member repeat together.
-                    var end = i;
-                    while (end < tablixRows.Count && end < leaves.Count && leaves[end].dynamic && leaves[end].top == leaf.top)
-                        end++;
-                    foreach (var scope in rowScopes)
-                        for (var r = i; r < end; r++)
-                            result.Add(RowBand(tablixRows[r], widths, tablix.Left.ToTwips(), scope));
-                    i = end;
-                }
+                // A table or tablix as part 011 renders it over the rows of its data set: groups by value,
+                // each instance's rows in the order the rendered region gives, hidden rows left out.
+                var outer = new DataScope(this, null, -1);
+                var rendered = ReportItemInstance.Create(new ReportRenderingContext(), region,
+                    new DataRegionScope(null, outer.GetRows(null).ToList(), outer, null, null));
+                var (bandRows, columns) = rendered is ITable table
+                    ? (TableLayoutFactory.BodyRows(table).Concat(table.Footer.Where(r => !r.Hidden)), table.Columns)
+                    : (((ITablix)rendered).Body.Rows.Where(r => !r.Hidden), ((ITablix)rendered).Body.Columns);
+                var widths = columns.Select(c => c.Width.ToTwips()).ToList();
+                result.AddRange(bandRows.Select(r => RowBand(r, widths, region.Left.ToTwips())));
             }
             return result;
         }
 
-        private static void Leaves(IEnumerable<TablixMember> members, TablixMember top, bool dynamic, List<(TablixMember top, bool dynamic)> leaves)
-        {
-            foreach (var member in members)
-            {
-                var isDynamic = dynamic || member.Group != null;
-                if (member.TablixMembers.Count == 0)
-                    leaves.Add((top ?? member, isDynamic));
-                else
-                    Leaves(member.TablixMembers, top ?? member, isDynamic, leaves);
-            }
-        }
-
-        // Each cell's item fills the cell: the columns it spans, the row's height; the row grows
-        // with the text of cells that can grow.
-        private static Band RowBand(TableRow row, IList<float> widths, float left, DataScope scope) =>
-            RowBand(row.TableCells.Select(c => (c.ColSpan, c.ReportItems.Count > 0 ? c.ReportItems[0] : null, scope)), row.Height.ToTwips(), widths, left);
-
-        // A row of part 011's rendered table: each cell's item in the cell's own scope.
-        private Band RowBand(ITableRow row, IList<float> widths, float left) =>
-            RowBand(row.Cells.Select(c => c.ReportItems.FirstOrDefault() is ReportItemInstance item
-                ? (c.ColSpan, item.Definition, new DataScope(this, null, -1, (IExpressionScope)item.DataScope))
-                : (c.ColSpan, (ReportItem)null, (DataScope)null)), row.Height.ToTwips(), widths, left);
-
-        private static Band RowBand(IEnumerable<(int colSpan, ReportItem item, DataScope scope)> row, float rowHeight, IList<float> widths, float left)
+        // Each cell's item fills the cell: the columns it spans, the row's height, in the cell's own
+        // scope; the row grows with the text of cells that can grow.
+        private Band RowBand(ITableRow row, IList<float> widths, float left)
         {
             var cells = new List<Band>();
             var x = left;
             var column = 0;
-            foreach (var cell in row)
+            foreach (var cell in row.Cells)
             {
-                var width = widths.Skip(column).Take(Math.Max(cell.colSpan, 1)).Sum();
-                if (cell.item != null)
-                    cells.Add(ItemBand(cell.item, x, width, rowHeight, cell.scope));
+                var width = widths.Skip(column).Take(Math.Max(cell.ColSpan, 1)).Sum();
+                if (cell.ReportItems.FirstOrDefault() is ReportItemInstance item)
+                    cells.Add(ItemBand(item.Definition, x, width, row.Height.ToTwips(), new DataScope(this, null, -1, (IExpressionScope)item.DataScope)));
                 x += width;
-                column += Math.Max(cell.colSpan, 1);
+                column += Math.Max(cell.ColSpan, 1);
             }
-            var height = cells.Select(c => c.Height).DefaultIfEmpty(rowHeight).Max();
+            var height = cells.Select(c => c.Height).DefaultIfEmpty(row.Height.ToTwips()).Max();
             var placements = cells.SelectMany(c => c.Placements).Select(p => new Placement(p.Item, p.Left, 0, p.Width, height, p.Scope)).ToList();
             return new Band(0, height, placements);
         }

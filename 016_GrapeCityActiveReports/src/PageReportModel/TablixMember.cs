@@ -16,8 +16,14 @@ namespace GrapeCity.ActiveReports.PageReportModel
 
         public List<TablixMember> TablixMembers { get; } = new List<TablixMember>();
 
-        /// <summary>The member's group; null for a static member.</summary>
-        public Grouping Grouping { get; set; }
+        private Grouping _grouping;
+
+        /// <summary>The member's group (by its name alone when only <see cref="Group"/> is set); null for a static member.</summary>
+        public Grouping Grouping
+        {
+            get => _grouping ?? (Group == null ? null : _grouping = new Grouping { Name = Group });
+            set => _grouping = value;
+        }
 
         /// <summary>The member's header cell; none when null.</summary>
         public TablixHeader TablixHeader { get; set; }

@@ -110,8 +110,11 @@ namespace GrapeCity.ActiveReports.Rendering.Data
             return Walk(null, null, 0).ToList();
         }
 
+        // A grouping without group expressions (a details group) has an instance per row.
         private IEnumerable<IReadOnlyList<IExpressionScope>> Instances(Grouping grouping) =>
-            Rows.GroupBy(row => Key(grouping, row)).Select(g => (IReadOnlyList<IExpressionScope>)g.ToList());
+            grouping.GroupExpressions.Count == 0
+                ? Rows.Select(row => (IReadOnlyList<IExpressionScope>)new[] { row })
+                : Rows.GroupBy(row => Key(grouping, row)).Select(g => (IReadOnlyList<IExpressionScope>)g.ToList());
 
         private DataRegionScope Child(string name, IReadOnlyList<IExpressionScope> rows, IReadOnlyList<Grouping> levels, int level,
             DataTree<IExpressionScope>.Scope parentNode, IDataScopeMember parentLevel, int rowNumber) =>

@@ -12,7 +12,8 @@ namespace GrapeCity.ActiveReports.ReportsCore.Rendering.Components.Tablix
     /// <summary>
     /// The body of a rendered tablix: a row per row leaf and a column per column leaf. A leaf takes the
     /// body row (column) its definition stands for: the n-th leaf of the hierarchy's definitions, in
-    /// template order. A cell's items are evaluated in the rows its row and column leaves share.
+    /// template order. A cell's items are evaluated in the rows its row and column leaves share. A tablix
+    /// whose column hierarchy has no members (as the engine's model allows) has its body columns as they are.
     /// </summary>
     internal sealed class TablixBodyItem : ITablixBody
     {
@@ -44,6 +45,8 @@ namespace GrapeCity.ActiveReports.ReportsCore.Rendering.Components.Tablix
             {
                 var body = _tablix.Definition.TablixBody;
                 var columnIndex = LeafIndex(_tablix.Definition.TablixColumnHierarchy);
+                if (_tablix.Definition.TablixColumnHierarchy.TablixMembers.Count == 0)
+                    return body.TablixColumns.Select(column => (ITableColumn)new Column(column.Width)).ToLazyItemCollection();
                 return _tablix.ColumnLeafs
                     .Where(column => columnIndex.ContainsKey(column.Definition) && columnIndex[column.Definition] < body.TablixColumns.Count)
                     .Select(column => (ITableColumn)new Column(body.TablixColumns[columnIndex[column.Definition]].Width))
@@ -89,8 +92,10 @@ namespace GrapeCity.ActiveReports.ReportsCore.Rendering.Components.Tablix
 
             public Length Height => _definition.Height;
 
-            public IEnumerable<ITableCell> Cells =>
-                _columns
+            public IEnumerable<ITableCell> Cells => _columns.Count == 0
+                ? _definition.TableCells.Select(cell => new TableCellInstance(cell,
+                    cell.ReportItems.Select(item => (IReportItem)new ReportItemInstance(_tablix.RenderingContext, item, _leaf.DataMember.Scope))))
+                : _columns
                     .Where(column => _columnIndex.TryGetValue(column.Definition, out var i) && i < _definition.TableCells.Count)
                     .Select(column => new TableCellInstance(_definition.TableCells[_columnIndex[column.Definition]],
                         _definition.TableCells[_columnIndex[column.Definition]].ReportItems
