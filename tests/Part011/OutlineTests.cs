@@ -8,7 +8,9 @@ using Xunit;
 
 namespace Tests.Part011
 {
-	// Templates with part 011's regions exported to PDF from the program's start (`single pdf`).
+	// Templates with part 011's regions exported to PDF from the program's start (`single pdf`). The start keeps its data
+	// folder in a static field, so these run in the collection of part 008's job tests, never beside them.
+	[Collection("Printer")]
 	public class OutlineTests
 	{
 		// Runs `single pdf` on a template of tests/data/Part011 with the data table as its data set; hands the PDF's bytes and text to check.
@@ -55,7 +57,7 @@ namespace Tests.Part011
 		}
 
 		[Fact]
-		public void AGroupedTableComesOutGroupedByValueWithTheSumsOfEachGroup()
+		public void AGroupedTableAndTablixComeOutGroupedByValueWithTheSumsOfEachGroup()
 		{
 			var sales = new DataTable("Sales");
 			sales.Columns.Add("Region", typeof(string));
@@ -66,7 +68,8 @@ namespace Tests.Part011
 			sales.Rows.Add("North", "Cherries", 3);
 
 			ExportPdf("Grouped.rdlx", sales, (pdf, text) =>
-				Assert.Contains("Item Amount North 4 Apples 1 Cherries 3 Subtotal North 4 South 2 Beans 2 Subtotal South 2 Total 6",
+				Assert.Contains("Item Amount North 4 Apples 1 Cherries 3 Subtotal North 4 South 2 Beans 2 Subtotal South 2 Total 6"
+					+ " Region Sold Region North 4 Apples 1 Cherries 3 Region South 2 Beans 2",
 					string.Join(" ", text.Split(new[] { ' ', '\n', '\r', '\f' }, StringSplitOptions.RemoveEmptyEntries))));
 		}
 	}
