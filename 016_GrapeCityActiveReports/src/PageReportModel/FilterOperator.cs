@@ -1,0 +1,11 @@
+namespace GrapeCity.ActiveReports.PageReportModel
+{
+    /// <summary>
+    /// How a filter compares its expression with its values.
+    /// </summary>
+    public enum FilterOperator
+    {
+        Equal,
+        NotEqual
+    }
+}

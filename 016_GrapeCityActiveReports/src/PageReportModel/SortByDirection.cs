@@ -1,0 +1,8 @@
+namespace GrapeCity.ActiveReports.PageReportModel
+{
+    public enum SortByDirection
+    {
+        Asc,
+        Desc
+    }
+}
