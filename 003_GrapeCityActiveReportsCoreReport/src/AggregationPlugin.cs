@@ -90,7 +90,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       {
         return null;
       }
-      if (a.Bin == null)
+      if (a.bin == null)
       {
         return null;
       }

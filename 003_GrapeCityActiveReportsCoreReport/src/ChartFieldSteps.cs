@@ -27,7 +27,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     
     public System.Collections.Generic.List<double> toSteps(double a, double b)
     {
-      IBinSteps c = _option().Bin;
+      IBinSteps c = _option().bin;
       if (c != null)
       {
         System.Collections.Generic.List<double> d = c.steps;

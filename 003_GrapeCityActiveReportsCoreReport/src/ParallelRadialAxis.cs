@@ -5,13 +5,13 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal class ColorStringValidator : ValidatorBase<string>
+	internal class ColorValidator : ValidatorBase<string>
 	{
 		private bool _allowEmpty;
 
 		private bool _reportNull;
 
-		public ColorStringValidator(bool strictMode, bool allowEmpty = true, bool reportNull = false)
+		public ColorValidator(bool strictMode, bool allowEmpty = true, bool reportNull = false)
 			: base(strictMode)
 		{
 			_allowEmpty = allowEmpty;

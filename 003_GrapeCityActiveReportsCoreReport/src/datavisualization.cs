@@ -264,7 +264,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     /// </summary>
     internal interface IBinTransform : DataDefinition, IChartOption
     {
-        IBinSteps Bin { get; set; }
+        IBinSteps bin { get; set; }
         string @field { get; set; }
         string outputAs { get; set; }
     }

@@ -27,6 +27,9 @@ namespace GrapeCity.Enterprise.Data.Expressions
         /// <summary>True when the value is an expression (it starts with "=").</summary>
         public bool IsExpression => !IsConstant;
 
+        /// <summary>True when the text is empty.</summary>
+        public bool IsEmptyString => Expression.Length == 0;
+
         public static ExpressionInfo FromString(string expression) => new ExpressionInfo(expression);
 
         public static implicit operator ExpressionInfo(string expression) => new ExpressionInfo(expression);
