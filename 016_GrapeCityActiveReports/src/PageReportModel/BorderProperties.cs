@@ -17,5 +17,7 @@ namespace GrapeCity.ActiveReports.PageReportModel
         public ExpressionInfo Right { get; set; }
 
         public ExpressionInfo Bottom { get; set; }
+
+        public BorderProperties Clone() => (BorderProperties)MemberwiseClone();
     }
 }

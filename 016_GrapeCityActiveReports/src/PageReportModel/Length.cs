@@ -83,6 +83,20 @@ namespace GrapeCity.ActiveReports.PageReportModel
             }
         }
 
+        /// <summary>Reads a length; on text that is no length, gives false and leaves <paramref name="length"/> as it was.</summary>
+        public static bool TryParse(string text, ref Length length)
+        {
+            try
+            {
+                length = Parse(text);
+                return true;
+            }
+            catch (FormatException)
+            {
+                return false;
+            }
+        }
+
         public bool Equals(Length other) => IsUndefined ? other.IsUndefined : !other.IsUndefined && Math.Abs(Inches - other.Inches) < 1e-9;
 
         public override bool Equals(object obj) => obj is Length other && Equals(other);

@@ -45,5 +45,36 @@ namespace GrapeCity.ActiveReports.PageReportModel
         public BorderProperties BorderColor { get; set; } = new BorderProperties();
 
         public BorderProperties BorderWidth { get; set; } = new BorderProperties();
+
+        /// <summary>The border of all sides (the defaults of style, color and width); setting it sets those defaults.</summary>
+        public Border Border
+        {
+            get => new Border(BorderStyle, BorderColor, BorderWidth);
+            set
+            {
+                BorderStyle.Default = value.Style;
+                BorderColor.Default = value.Color;
+                BorderWidth.Default = value.Width;
+            }
+        }
+
+        /// <summary>Sets the padding of all four sides.</summary>
+        public void SetPaddings(ExpressionInfo padding)
+        {
+            PaddingLeft = padding;
+            PaddingTop = padding;
+            PaddingRight = padding;
+            PaddingBottom = padding;
+        }
+
+        /// <summary>A copy whose border properties are copies too, so changing one style leaves the other as it was.</summary>
+        public Style Clone()
+        {
+            var copy = (Style)MemberwiseClone();
+            copy.BorderStyle = BorderStyle.Clone();
+            copy.BorderColor = BorderColor.Clone();
+            copy.BorderWidth = BorderWidth.Clone();
+            return copy;
+        }
     }
 }

@@ -48,5 +48,14 @@ namespace GrapeCity.Enterprise.Data.Expressions
         }
 
         public override string ToString() => Expression;
+
+        /// <summary>Two values are equal when their texts are.</summary>
+        public override bool Equals(object obj) => obj is ExpressionInfo other && other.Expression == Expression;
+
+        public override int GetHashCode() => Expression.GetHashCode();
+
+        public static bool operator ==(ExpressionInfo a, ExpressionInfo b) => ReferenceEquals(a, b) || (a is object && a.Equals(b));
+
+        public static bool operator !=(ExpressionInfo a, ExpressionInfo b) => !(a == b);
     }
 }
