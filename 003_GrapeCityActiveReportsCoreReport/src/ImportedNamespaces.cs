@@ -54,7 +54,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart_.I { }
 namespace GrapeCity.ActiveReports.Core.ReportItems.ColorTheme { }
 namespace GrapeCity.ActiveReports.Core.ReportItems.Layout { }
 namespace GrapeCity.ActiveReports.Expressions { }
-namespace GrapeCity.ActiveReports.PageReportModel.Validation { }
 namespace GrapeCity.ActiveReports.Rdl.Extension { }
 namespace GrapeCity.ActiveReports.Rdl.Tools { }
 namespace GrapeCity.ActiveReports.Rendering.Shapes { }
