@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Group = GrapeCity.DataVisualization.Options.Group;
+using AxisType = GrapeCity.DataVisualization.Options.AxisType;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

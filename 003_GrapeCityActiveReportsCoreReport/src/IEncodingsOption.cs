@@ -8,14 +8,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal interface IEncodingsOption
     {
         ISortOptions category { get; }
-        List<IGroupSort> details { get; }
+        List<IGroupSort> details { get; set; }
         ITypeOptions layout { get; }
-        IGroupedItems color { get; }
+        IGroupedItems color { get; set; }
         ColorEncoding lightness { get; }
-        AggregateEncoding shape { get; }
-        BinEncoding size { get; }
+        AggregateEncoding shape { get; set; }
+        BinEncoding size { get; set; }
         List<IAggregateOnly> text { get; }
         List<IAggregateOnly> tooltip { get; }
-        List<IFieldAggregate> values { get; }
+        List<IFieldAggregate> values { get; set; }
     }
 }

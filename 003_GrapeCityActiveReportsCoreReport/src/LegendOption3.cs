@@ -17,10 +17,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         Margin margin { get; }
         Dimension maxHeight { get; }
         Dimension maxWidth { get; }
-        System.Collections.Generic.List<SeriesItem> merge { get; }
+        System.Collections.Generic.List<SeriesItem> merge { get; set; }
         System.Nullable<GrapeCity.DataVisualization.Chart.Orientation> orientation { get; }
         PaddingOption3 padding { get; }
-        System.Nullable<GrapeCity.DataVisualization.Options.LegendPosition> position { get; }
+        System.Nullable<GrapeCity.DataVisualization.Options.LegendPosition> position { get; set; }
         System.Collections.Generic.List<IRangeOption> ranges { get; }
         GrapeCity.DataVisualization.Options.SortOrder sortOrder { get; }
         IIconOption style { get; }

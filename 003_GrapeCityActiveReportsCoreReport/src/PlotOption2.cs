@@ -8,7 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal interface PlotOption2
     {
         PlotConfigOption config { get; }
-        string data { get; }
+        string data { get; set; }
         IEncodingsOption encodings { get; }
         string name { get; }
         IPlotPointsOption points { get; }

@@ -17,7 +17,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         #region properties
         /// <summary>Gets or sets the type of the shape used to represent a pie slice</summary>
         [ValueConverter(typeof(StringConverter), new object[] {true})]
-        override public string type
+        public string Type
         {
             get 
     		{

@@ -1,0 +1,10 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum TransformType
+    {
+        Aggregate,
+        Bin,
+        Calculate,
+        Unpivot
+    }
+}
