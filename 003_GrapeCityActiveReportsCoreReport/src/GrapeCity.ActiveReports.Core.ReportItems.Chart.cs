@@ -302,7 +302,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         private double _left;
         [ValueConverter(typeof(NullableDoubleConverter), true, 0)]
-        [Validator(typeof(DoubleValidator), false, 0, (double?)null, true)]
+        [Validator(typeof(DoubleValidator), false, 0, null, true)]
         public double left
         {
             get
@@ -318,7 +318,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         private double _top;
         [ValueConverter(typeof(NullableDoubleConverter), true, 0)]
-        [Validator(typeof(DoubleValidator), false, 0, (double?)null, true)]
+        [Validator(typeof(DoubleValidator), false, 0, null, true)]
         public double top
         {
             get
@@ -334,7 +334,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         private double _right;
         [ValueConverter(typeof(NullableDoubleConverter), true, 0)]
-        [Validator(typeof(DoubleValidator), false, 0, (double?)null, true)]
+        [Validator(typeof(DoubleValidator), false, 0, null, true)]
         public double right
         {
             get
@@ -350,7 +350,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         private double _bottom;
         [ValueConverter(typeof(NullableDoubleConverter), true, 0)]
-        [Validator(typeof(DoubleValidator), false, 0, (double?)null, true)]
+        [Validator(typeof(DoubleValidator), false, 0, null, true)]
         public double bottom
         {
             get
