@@ -27,6 +27,9 @@ namespace GrapeCity.Enterprise.Data.Expressions
         /// <summary>True when the value is an expression (it starts with "=").</summary>
         public bool IsExpression => !IsConstant;
 
+        /// <summary>True when the text is empty.</summary>
+        public bool IsEmptyString => Expression.Length == 0;
+
         public static ExpressionInfo FromString(string expression) => new ExpressionInfo(expression);
 
         public static implicit operator ExpressionInfo(string expression) => new ExpressionInfo(expression);
@@ -45,5 +48,14 @@ namespace GrapeCity.Enterprise.Data.Expressions
         }
 
         public override string ToString() => Expression;
+
+        /// <summary>Two values are equal when their texts are.</summary>
+        public override bool Equals(object obj) => obj is ExpressionInfo other && other.Expression == Expression;
+
+        public override int GetHashCode() => Expression.GetHashCode();
+
+        public static bool operator ==(ExpressionInfo a, ExpressionInfo b) => ReferenceEquals(a, b) || (a is object && a.Equals(b));
+
+        public static bool operator !=(ExpressionInfo a, ExpressionInfo b) => !(a == b);
     }
 }
