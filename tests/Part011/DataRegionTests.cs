@@ -159,7 +159,7 @@ namespace Tests.Part011
 			{
 				var member = new TablixMember();
 				var group = new TablixMember { Grouping = new Grouping { Name = "Big", GroupExpressions = { "=Fields!Item.Value" } } };
-				group.Grouping.Filters.Add(new Filter { FilterExpression = "=Fields!Amount.Value", Operator = "GreaterThan" });
+				group.Grouping.Filters.Add(new Filter { FilterExpression = "=Fields!Amount.Value", Operator = FilterOperator.GreaterThan });
 				member.TablixMembers.Add(group);
 				t.TablixRowHierarchy.TablixMembers.Clear();
 				t.TablixRowHierarchy.TablixMembers.Add(member);

@@ -278,7 +278,9 @@ namespace GrapeCity.ActiveReports.PageReportModel
             grouping.GroupExpressions.AddRange(Children(e, "GroupExpressions", "GroupExpression").Select(x => new ExpressionInfo(x.Value)));
             grouping.Filters.AddRange(Children(e, "Filters", "Filter").Select(f =>
             {
-                var filter = new Filter { FilterExpression = Expression(f, "FilterExpression"), Operator = Text(f, "Operator") };
+                var filter = new Filter { FilterExpression = Expression(f, "FilterExpression") };
+                if (Enum.TryParse(Text(f, "Operator"), true, out FilterOperator op))
+                    filter.Operator = op;
                 filter.FilterValues.AddRange(Children(f, "FilterValues", "FilterValue").Select(v => new ExpressionInfo(v.Value)));
                 return filter;
             }));

@@ -1,4 +1,5 @@
 using GrapeCity.ActiveReports.PageReportModel;
+using GrapeCity.Enterprise.Data.Expressions;
 using GrapeCity.Enterprise.Data.Expressions.Tools;
 
 namespace GrapeCity.ActiveReports.Rendering.Data

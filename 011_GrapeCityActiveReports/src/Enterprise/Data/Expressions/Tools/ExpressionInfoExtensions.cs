@@ -5,8 +5,6 @@ namespace GrapeCity.Enterprise.Data.Expressions.Tools
     /// </summary>
     internal static class ExpressionInfoExtensions
     {
-        public static bool IsNullOrEmpty(this ExpressionInfo expression) => expression == null || string.IsNullOrEmpty(expression.Expression);
-
         /// <summary>The text of a string literal (plain text, or "=" and a quoted string); null for anything else.</summary>
         public static string EvalConstString(this ExpressionInfo expression)
         {
