@@ -8,6 +8,7 @@ using GrapeCity.ActiveReports.Extensibility.Layout;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
 using GrapeCity.ActiveReports.PageReportModel;
 using FontStyle = GrapeCity.ActiveReports.Drawing.FontStyle;
+using FontWeight = GrapeCity.ActiveReports.Drawing.FontWeight;
 
 namespace GrapeCity.ActiveReports.Export.Rdf.Internal
 {
