@@ -106,7 +106,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 // field, whatever GetLegendName returned.
                 colorName = (p.Definition.ColorSeries.Mode == LegendMode.DataValues) ? "VALUESNAME" : colorName;
                 // A gauge forces "VALUESNAME" in every colour mode except Off.
-                if (p.Type == PlotType.Gauge && p.Definition.ColorSeries.Mode != LegendMode.Off)
+                if (p.Type == PlotType.Gauge && p.Definition.ColorSeries.Mode != LegendMode.None)
                     colorName = "VALUESNAME";
 
                 if (!string.IsNullOrEmpty(colorName))
@@ -233,8 +233,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var plotnames = opt.plots.Select(p => p.name);
             // Only plotAreas[0] is filled. Any other plot area keeps just the plots it already
             // lists.
-            var axisY = opt.config.plotAreas[0].axes.Where(axis => axis.type == AxisType.Y);
-            var axisX = opt.config.plotAreas[0].axes.Where(axis => axis.type == AxisType.X);
+            var axisY = opt.config.plotAreas[0].Axes.Where(axis => axis.type == AxisType.Y);
+            var axisX = opt.config.plotAreas[0].Axes.Where(axis => axis.type == AxisType.X);
             // yy holds plot names that are not on any X axis. They go to the first X axis;
             // likewise xx goes to the first Y axis. If an area has no X or Y axis, those plots are
             // simply not assigned.
@@ -250,7 +250,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private static void AddScalePolicyToSpecailPlot(ChartOptions3 opt)
         {
             var plotnames = opt.plots.Select(p => p.name);
-            foreach (var axis in opt.config.plotAreas.SelectMany(axes => axes.axes))
+            foreach (var axis in opt.config.plotAreas.SelectMany(axes => axes.Axes))
             {
                 // This keeps only the axis plot names that match an output plot, so later steps
                 // never point at a plot that does not exist.
@@ -570,7 +570,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private static string GetLegendName(LegendSeries series, string defaultFieldName)
         {
-            if (series.Mode == LegendMode.Off)
+            if (series.Mode == LegendMode.None)
             {
                 return null;
             }

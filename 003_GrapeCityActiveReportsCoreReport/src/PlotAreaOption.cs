@@ -7,6 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface PlotAreaOption
     {
+        List<IAxis2> Axes { get; }
         BackgroundStyle innerPlotAreaStyle { get; }
         ILegend2 legend { get; }
         List<LegendOption3> legends { get; }

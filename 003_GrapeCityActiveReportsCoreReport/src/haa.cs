@@ -521,7 +521,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private ILegendOptionPicker legendOptionPicker;
         protected readonly PlotViewFactory5<IPlotAreaDefinition2> viewFactory;
         private PlotAreaOption plotAreaOption;
-        public PlotAreaModel2(IDvDefinition definition, PlotAreaOption option, List<PlotOption2> plots, PlotViewFactory5<IPlotAreaDefinition2> viewFactory) : base(definition, plots, option.axes)
+        public PlotAreaModel2(IDvDefinition definition, PlotAreaOption option, List<PlotOption2> plots, PlotViewFactory5<IPlotAreaDefinition2> viewFactory) : base(definition, plots, option.Axes)
         {
             _plotAreaOption = option;
             this.viewFactory = viewFactory;
