@@ -34,12 +34,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       }
     }
 
-    public ChartColorStyle(System.Nullable<System.Text.Json.JsonElement> element = default, System.Nullable<bool> strict = default) : base(default(System.Nullable<System.Text.Json.JsonElement>), strict)
+    public ChartColorStyle(System.Nullable<System.Text.Json.JsonElement> element = default, System.Nullable<bool> strictMode = default) : base(default(System.Nullable<System.Text.Json.JsonElement>), strictMode)
     {
       _color = null;
       if (element.HasValue)
       {
-        OptionHelper.LoadOptions<ChartColorStyle>(this, element, strict);
+        OptionHelper.LoadOptions<ChartColorStyle>(this, element, strictMode);
       }
     }
   }

@@ -42,13 +42,13 @@ public double angle
             }
         }
 
-        public GradientFillOption(global::System.Text.Json.JsonElement? json = null, bool? needValidation = default(bool?)) : base(default(System.Text.Json.JsonElement?), needValidation)
+        public GradientFillOption(global::System.Text.Json.JsonElement? json = null, bool? strictMode = default(bool?)) : base(default(System.Text.Json.JsonElement?), strictMode)
         {
             this._colorStops = new List<global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.IGradientStop>();
             this._angle = 180;
             if (json != null)
             {
-                OptionHelper.LoadOptions<GradientFillOption>(this, json, needValidation);
+                OptionHelper.LoadOptions<GradientFillOption>(this, json, strictMode);
             }
         }
     }

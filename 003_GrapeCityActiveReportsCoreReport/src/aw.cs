@@ -217,14 +217,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         
         private string _content;
         
-        public PatternStyleOptions(System.Nullable<JsonElement> json = new System.Nullable<JsonElement>(), System.Nullable<bool> strict = new System.Nullable<bool>())
+        public PatternStyleOptions(System.Nullable<JsonElement> json = new System.Nullable<JsonElement>(), System.Nullable<bool> strictMode = new System.Nullable<bool>())
                     : 
-                base(new System.Nullable<JsonElement>(), strict)
+                base(new System.Nullable<JsonElement>(), strictMode)
         {
             _content = ((TextResources.DecodeText("", 57998) + ArrayExtensions.Join<string>(DictionaryExtensions.GetOrDefault<string, System.Collections.Generic.List<string>>(ExcelPatternTable.defaultExcelPattern.pattern, TextResources.DecodeText("", 59198)), TextResources.DecodeText("", 62217))));
             _style = null;
             if (json.HasValue) {
-                OptionHelper.LoadOptions<PatternStyleOptions>(this, json, strict);
+                OptionHelper.LoadOptions<PatternStyleOptions>(this, json, strictMode);
             }
         }
     }
