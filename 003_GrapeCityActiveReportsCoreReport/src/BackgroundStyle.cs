@@ -7,12 +7,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface BackgroundStyle
     {
-        IColorOption fill { get; }
-        double? fillOpacity { get; }
+        IColorOption fill { get; set; }
+        double? fillOpacity { get; set; }
         JsonElement? option();
-        IColorOption stroke { get; }
-        string strokeDasharray { get; }
-        double? strokeOpacity { get; }
-        double? strokeWidth { get; }
+        IColorOption stroke { get; set; }
+        string strokeDasharray { get; set; }
+        double? strokeOpacity { get; set; }
+        double? strokeWidth { get; set; }
     }
 }

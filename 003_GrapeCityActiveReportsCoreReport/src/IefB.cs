@@ -360,9 +360,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
     #region PatternMarkerOption
 
     #region PatternStyleOption
-    internal class PatternCloner : ICloneFactory<IPatternItem> {
+    internal class PatternCloner : ICloneFactory<global::IPatternItem> {
 
-        public IPatternItem _cloneOf(IPatternItem a) {
+        public global::IPatternItem _cloneOf(global::IPatternItem a) {
 
             var option = new PatternStyleOptions(strictMode: a is IStrictModeOption strictOption ? strictOption._strictMode : (bool?)null);
 
@@ -381,9 +381,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
     #region PatternMarkerOption
 
     #region PatternEqualityComparer
-    internal class PatternEqualityComparer : IValueEquality<IPatternItem> {
+    internal class PatternEqualityComparer : IValueEquality<global::IPatternItem> {
 
-        public bool _equalsWith(IPatternItem a, IPatternItem b) {
+        public bool _equalsWith(global::IPatternItem a, global::IPatternItem b) {
 
             if (ReferenceEquals(null, a) && !ReferenceEquals(null, b))
                 return false;
@@ -403,7 +403,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 
         public static readonly PatternEqualityComparer Instance = new PatternEqualityComparer();
 
-        public static readonly ListEqualityComparer<IPatternItem> ArrayComparer = new ListEqualityComparer<IPatternItem>(Instance);
+        public static readonly ListEqualityComparer<global::IPatternItem> ArrayComparer = new ListEqualityComparer<global::IPatternItem>(Instance);
     }
     #endregion
 

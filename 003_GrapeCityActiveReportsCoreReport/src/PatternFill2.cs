@@ -1,13 +1,9 @@
-using System.Collections.Generic;
-using System.Text.Json;
-using GrapeCity.DataVisualization.Chart;
-using GrapeCity.DataVisualization.Options;
-
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface PatternFill2
+    /// <summary>
+    /// The pattern fill under the name most of the part's files give it.
+    /// </summary>
+    internal interface PatternFill2 : IColorFillOptions
     {
-        IColorOption color { get; }
-        System.Collections.Generic.List<global::IPatternItem> pattern { get; }
     }
 }

@@ -229,7 +229,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
     }
     
-    internal class ColorPatternOptions : OptionBase, PatternFill2, IColorOption, IChartOption {
+    internal partial class ColorPatternOptions : OptionBase, PatternFill2, IColorOption, IChartOption {
         
         private IColorOption _color;
         

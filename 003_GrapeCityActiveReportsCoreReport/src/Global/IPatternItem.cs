@@ -2,7 +2,7 @@
 // view interface of the same name in the part.
 using GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends;
 
-internal interface IPatternItem
+internal interface IPatternItem : IChartOption
 {
     BackgroundStyle style { get; }
     string content { get; }
