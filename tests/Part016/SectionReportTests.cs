@@ -74,6 +74,17 @@ namespace Tests.Part016
 		}
 
 		[Fact]
+		public void OutputFormatWithASpacePairFormatsEachValue()
+		{
+			var report = Load(Orders(25));
+			((GrapeCity.ActiveReports.SectionReportModel.TextBox)report.Sections["Detail1"].Controls["txtTotal"]).OutputFormat = "#,##0.00_)";
+			report.Run();
+			var texts = Texts(report.Document.Pages[0]);
+			Assert.Contains("1,012.50 ", texts);
+			Assert.Contains("40.50 ", texts);
+		}
+
+		[Fact]
 		public void SavedLayoutLoadsAndRunsAgain()
 		{
 			var report = Load(Orders(1));

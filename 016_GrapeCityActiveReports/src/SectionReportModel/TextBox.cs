@@ -35,7 +35,7 @@ namespace GrapeCity.ActiveReports.SectionReportModel
             }
         }
 
-        /// <summary>The .NET format the value is shown in ("C", "#,##0.00", "d").</summary>
+        /// <summary>The format the value is shown in ("C", "#,##0.00_)", "d"): a named style or a .NET format.</summary>
         public string OutputFormat { get; set; }
 
         /// <summary>The field whose distinct values a distinct summary counts.</summary>
@@ -61,13 +61,7 @@ namespace GrapeCity.ActiveReports.SectionReportModel
         protected override ControlType ControlType => ControlType.TextBox;
 
         internal string FormatValue(object value)
-        {
-            if (value == null || value is DBNull)
-                return string.Empty;
-            if (!string.IsNullOrEmpty(OutputFormat) && value is IFormattable formattable)
-                return formattable.ToString(OutputFormat, Report?.Culture ?? CultureInfo.CurrentCulture);
-            return Convert.ToString(value, Report?.Culture ?? CultureInfo.CurrentCulture);
-        }
+            => Controls.TextFormat.Format(value, OutputFormat, Report?.Culture ?? CultureInfo.CurrentCulture, out _);
 
         protected override void SetDefaultBoundValue(object value)
         {
