@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.Core.Document.Drawing.Gc
 	/// <summary>
 	/// Converts images through GcBitmap: an image already in an allowed format is given back as it is (a JPEG
 	/// turned upright by its EXIF orientation when asked), any other is decoded and saved in the first allowed
-	/// format. GcBitmap reads no metafile: EMF and WMF go to the metafile converter, or give no stream without one.
+	/// format (a stream whose buffer can be read). GcBitmap reads no metafile: EMF and WMF go to the metafile converter, or give no stream without one.
 	/// </summary>
 	public sealed class GcImageConverterService : IImageConverterService
 	{
@@ -26,7 +26,7 @@ namespace GrapeCity.ActiveReports.Core.Document.Drawing.Gc
 			imageStream.Position = 0;
 			var allowed = allowedFormats.Any(f => f == rawFormat);
 			if (allowed && !(fixRotation && rawFormat == ImageFormat.Jpeg))
-				return new ImageData(imageStream, rawFormat);
+				return new ImageData(Readable(imageStream), rawFormat);
 			if (rawFormat == ImageFormat.Emf || rawFormat == ImageFormat.Wmf)
 				return _metafileConverter?.Convert(imageStream, allowedFormats, fixRotation) ?? new ImageData(null, rawFormat);
 
@@ -55,6 +55,17 @@ namespace GrapeCity.ActiveReports.Core.Document.Drawing.Gc
 			}
 			result.Position = 0;
 			return new ImageData(result, format);
+		}
+
+		/// <summary>The stream, or a copy of it when its buffer can't be read by its callers (GetBuffer).</summary>
+		private static MemoryStream Readable(MemoryStream stream)
+		{
+			if (stream.TryGetBuffer(out _))
+				return stream;
+			var copy = new MemoryStream((int)stream.Length);
+			stream.CopyTo(copy);
+			copy.Position = 0;
+			return copy;
 		}
 	}
 }
