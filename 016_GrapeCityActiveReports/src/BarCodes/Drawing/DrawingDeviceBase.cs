@@ -6,8 +6,8 @@ namespace GrapeCity.ActiveReports.BarCodes.Drawing
 {
 	/// <summary>
 	/// The turning of a drawing device: a barcode is drawn upright in a frame of the bounds' size (width and height
-	/// swapped for the vertical directions) placed at the bounds' corner, and its shapes are turned by the angle of
-	/// the direction about the frame's centre onto the bounds.
+	/// swapped for the vertical directions) placed at the bounds' corner, and its shapes are turned counterclockwise by
+	/// the angle of the direction about the frame's centre onto the bounds, as its text is (TextAngle).
 	/// </summary>
 	public abstract class DrawingDeviceBase : IDisposable
 	{
@@ -18,11 +18,11 @@ namespace GrapeCity.ActiveReports.BarCodes.Drawing
 			var frame = new SizeF(vertical ? bounds.Height : bounds.Width, vertical ? bounds.Width : bounds.Height);
 			Transform = new Matrix();
 			Transform.Translate(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
-			Transform.Rotate(Angle);
+			Transform.Rotate(-Angle);
 			Transform.Translate(-bounds.X - frame.Width / 2, -bounds.Y - frame.Height / 2);
 		}
 
-		/// <summary>The clockwise angle in degrees.</summary>
+		/// <summary>The counterclockwise angle in degrees.</summary>
 		public float Angle { get; }
 
 		/// <summary>Turns points of the upright frame onto the page.</summary>

@@ -291,6 +291,9 @@ namespace GrapeCity.ActiveReports.Core.Export.Pdf.Section
 			{
 				var font = _font ?? new XFont("Arial", 10);
 				var bounds = ToXRect(text.Bounds);
+				// At a quarter turn the text runs along the box's height: it is laid out in the box turned back.
+				if (Math.Abs(_textAngle) % 1800 == 900)
+					bounds = new XRect(bounds.Center.X - bounds.Height / 2, bounds.Center.Y - bounds.Width / 2, bounds.Height, bounds.Width);
 				var lineHeight = font.GetHeight();
 				var top = bounds.Top;
 				if (_verticalAlignment == VerticalTextAlignment.Middle)
