@@ -33,7 +33,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 		public IInterfaceQuery queryInterface(string token)
 		{
-			if (token == IInterfaceQuery.QUERY_INTERFACE_SELF || token == IHierarchyPointLayoutPolicyBuilder.QUERY_INTERFACE_TOKEN)
+			if (token == InterfaceQueryTokens.QUERY_INTERFACE_SELF || token == InterfaceQueryTokens.IHierarchyPointLayoutPolicyBuilder)
 				return this;
 			return null;
 		}

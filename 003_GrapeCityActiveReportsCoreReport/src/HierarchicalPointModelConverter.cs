@@ -4,7 +4,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	{
 		public static ISunburstNode _toHierarchicalPointModel(IElementView model)
 		{
-			return model.queryInterface(ISunburstNode.QUERY_INTERFACE_TOKEN) == null ? null : model as ISunburstNode;
+			return model.queryInterface(InterfaceQueryTokens.ISunburstNode) == null ? null : model as ISunburstNode;
 		}
 	}
 }

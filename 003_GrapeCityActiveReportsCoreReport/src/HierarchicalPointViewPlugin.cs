@@ -41,9 +41,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 		public IInterfaceQuery queryInterface(string token)
 		{
-			if (token == IInterfaceQuery.QUERY_INTERFACE_SELF)
+			if (token == InterfaceQueryTokens.QUERY_INTERFACE_SELF)
 				return this;
-			if (token == ILegendDataPointsPolicy.QUERY_INTERFACE_TOKEN)
+			if (token == InterfaceQueryTokens.ILegendDataPointsPolicy)
 				return this;
 			return null;
 		}

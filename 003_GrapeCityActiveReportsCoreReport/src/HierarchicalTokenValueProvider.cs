@@ -47,17 +47,17 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					{
 						if (i >= depth)
 							return null;
-						else if (key == ITokenValueResolver.TOKEN_KEY_OMITTED)
+						else if (key == TokenValueKeys.TOKEN_KEY_OMITTED)
 						{
 							var label = labelDefinition._getFieldDefinition()._label;
 							return label != null ? new FormattedValue(label, _regionalSettings) : null;
 						}
-						else if (key == ITokenValueResolver.TOKEN_KEY_VALUE)
+						else if (key == TokenValueKeys.TOKEN_KEY_VALUE)
 						{
 							var value = _pointView._getAggregateValue(labelDefinition._getFieldDefinition()._dataField, labelDefinition._aggregate);
 							return value != null ? new FormattedValue(value, _regionalSettings) : null;
 						}
-						else if (key == ITokenValueResolver.TOKEN_KEY_AGGREGATE)
+						else if (key == TokenValueKeys.TOKEN_KEY_AGGREGATE)
 						{
 							var aggregate = ValueConverter.AggregateToString(labelDefinition._aggregate);
 							return aggregate != null ? new FormattedValue(aggregate, _regionalSettings) : null;
@@ -65,17 +65,17 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 						return null;
 					}
 				}
-			if (key == ITokenValueResolver.TOKEN_KEY_OMITTED)
+			if (key == TokenValueKeys.TOKEN_KEY_OMITTED)
 			{
 				var label = labelDefinition._getFieldDefinition()._label;
 				return label != null ? new FormattedValue(label, _regionalSettings) : null;
 			}
-			else if (key == ITokenValueResolver.TOKEN_KEY_VALUE)
+			else if (key == TokenValueKeys.TOKEN_KEY_VALUE)
 			{
 				var value = _pointView._getAggregateValue(labelDefinition._getFieldDefinition()._dataField, labelDefinition._aggregate);
 				return value != null ? new FormattedValue(value, _regionalSettings) : null;
 			}
-			else if (key == ITokenValueResolver.TOKEN_KEY_AGGREGATE)
+			else if (key == TokenValueKeys.TOKEN_KEY_AGGREGATE)
 			{
 				var aggregate = ValueConverter.AggregateToString(labelDefinition._aggregate);
 				return aggregate != null ? new FormattedValue(aggregate, _regionalSettings) : null;
@@ -84,7 +84,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 		public IInterfaceQuery queryInterface(string token)
 		{
-			return token == IInterfaceQuery.QUERY_INTERFACE_SELF ? this : null;
+			return token == InterfaceQueryTokens.QUERY_INTERFACE_SELF ? this : null;
 		}
 	}
 }

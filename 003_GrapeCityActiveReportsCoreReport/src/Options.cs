@@ -407,7 +407,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 
 	#region Parallel 
 
-	internal class ParallelAxisOption : OptionBase, ParallelOption, IChartOption {
+	internal class ParallelAxisOption2 : OptionBase, ParallelOption, IChartOption {
 		global::ParallelAxisOption _axis;
 
 		[ValueConverter(typeof(ObjectConverter), new object[] { false, "_ParallelAxisOption" })]
@@ -419,9 +419,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 				}
 			}
 		}
-		public ParallelAxisOption(JsonElement? option = null, bool? _strictMode = null): base(null, _strictMode) {
+		public ParallelAxisOption2(JsonElement? option = null, bool? _strictMode = null): base(null, _strictMode) {
 			if(option != null) {
-				OptionHelper.LoadOptions<ParallelAxisOption>(this, option, _strictMode);
+				OptionHelper.LoadOptions<ParallelAxisOption2>(this, option, _strictMode);
 			}
 		}
 	}

@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends;
 /// <typeparam name="T1">PlotListView中通过index获取的单个plot的definition类型.</typeparam>
 /// <typeparam name="T2">PlotDataModel中通过index获取的单个plot的Model的类型.</typeparam>
 /// <typeparam name="T3">单个数据点视图的类型.</typeparam>
-internal abstract class PlotBase2<T0, T1, T2, T3> : ChartElement3<T0>, IPlotViewBase, IView, IInterfaceQuery,
+internal abstract partial class PlotBase2<T0, T1, T2, T3> : ChartElement3<T0>, IPlotViewBase, IView, IInterfaceQuery,
     IIdentifiable, IElementView, IChartBinding, IPlotModel, IDrawable
     where T0 : IPlotAreaView
     where T1 : IPlotDefinition2

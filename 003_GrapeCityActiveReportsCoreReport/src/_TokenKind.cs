@@ -4,6 +4,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         Ident,
         Literal,
-        Number
+        Number,
+        Punctuation
     }
 }
