@@ -32,6 +32,9 @@ namespace GrapeCity.ActiveReports.PageReportModel
 
         public ExpressionInfo Format { get; set; }
 
+        /// <summary>The angle, in degrees, the item's text is turned by.</summary>
+        public ExpressionInfo Angle { get; set; }
+
         public ExpressionInfo PaddingLeft { get; set; }
 
         public ExpressionInfo PaddingTop { get; set; }

@@ -34,7 +34,7 @@ namespace GrapeCity.Enterprise.Data.Expressions
 
         public static implicit operator ExpressionInfo(string expression) => new ExpressionInfo(expression);
 
-        public static explicit operator string(ExpressionInfo expression) => expression?.Expression;
+        public static implicit operator string(ExpressionInfo expression) => expression?.Expression;
 
         /// <summary>
         /// The value in the given scope: the text itself when constant, else the expression's result.

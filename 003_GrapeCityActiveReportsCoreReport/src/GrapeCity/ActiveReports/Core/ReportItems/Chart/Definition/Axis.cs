@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using GrapeCity.ActiveReports.PageReportModel;
 using GrapeCity.Enterprise.Data.Expressions;
 
@@ -61,5 +62,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition
 		public Style MajorGridStyle { get; set; } = new Style();
 
 		public Style MinorGridStyle { get; set; } = new Style();
+
+		/// <summary>The names of the plots drawn on this axis.</summary>
+		public List<string> Plots { get; } = new List<string>();
 	}
 }

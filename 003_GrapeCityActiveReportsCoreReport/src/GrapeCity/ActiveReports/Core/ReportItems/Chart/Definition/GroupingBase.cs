@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using GrapeCity.ActiveReports.PageReportModel;
 using GrapeCity.Enterprise.Data.Expressions;
@@ -10,8 +11,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition
 	[Serializable]
 	public abstract class GroupingBase
 	{
-		public Grouping Grouping { get; } = new Grouping();
+		public Grouping Grouping { get; set; } = new Grouping();
 
 		public ExpressionInfo Label { get; set; }
+
+		/// <summary>The order of the groups.</summary>
+		public List<SortBy> Sorting { get; } = new List<SortBy>();
+
+		/// <summary>The labels of the static groups.</summary>
+		public List<ExpressionInfo> StaticGroups { get; } = new List<ExpressionInfo>();
 	}
 }

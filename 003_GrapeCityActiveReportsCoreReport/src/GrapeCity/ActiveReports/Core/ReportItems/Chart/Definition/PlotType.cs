@@ -97,6 +97,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition
         /// Gauge plot with linear X and Y axes with gauge-type markers.
         /// </summary>
         Gauge,
+        RadarBar,
+        RadarColumn,
     }
 
     /// <summary>
