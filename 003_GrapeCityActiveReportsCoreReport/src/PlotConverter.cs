@@ -12,6 +12,10 @@ using ea = GrapeCity.ActiveReports.Core.ReportItems.Chart.Legacy.Definition.Aggr
 using Action = GrapeCity.ActiveReports.PageReportModel.Action;
 using SortType = GrapeCity.ActiveReports.Core.ReportItems.Chart.Legacy.Definition.SortType;
 using TextEncodingTarget = GrapeCity.ActiveReports.Core.ReportItems.Chart.Legacy.Definition.TextEncodingTarget;
+using Line = GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.Line;
+using DataValue = GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.DataValue;
+using CategoryGrouping = GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.CategoryGrouping;
+using SeriesGrouping = GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.SeriesGrouping;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
@@ -218,7 +222,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			}
 			return null;
 		}
-		static DataSeriesCollection ConvertDataSeries(System.Collections.ObjectModel.Collection<LegacyEncodings> values, LegacyChartPlot plot)
+		static DataSeriesCollection ConvertDataSeries(System.Collections.ObjectModel.Collection<LegacyEncodings.LegacyValuesEncoding> values, LegacyChartPlot plot)
         {
 			var dataSeries = new DataSeriesCollection();
 			if (values != null && values.Count > 0)

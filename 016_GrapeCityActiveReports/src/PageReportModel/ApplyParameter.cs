@@ -10,5 +10,8 @@ namespace GrapeCity.ActiveReports.PageReportModel
         public string Name { get; set; }
 
         public ExpressionInfo Value { get; set; }
+
+        /// <summary>How the parameter is applied, as the template names it.</summary>
+        public string Type { get; set; }
     }
 }

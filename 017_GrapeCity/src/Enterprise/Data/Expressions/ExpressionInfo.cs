@@ -7,7 +7,7 @@ namespace GrapeCity.Enterprise.Data.Expressions
     /// A value of a report template: plain text, or an expression when it starts with "=".
     /// The expression is parsed once, on first use, and evaluated against a scope.
     /// </summary>
-    public class ExpressionInfo
+    public partial class ExpressionInfo
     {
         private static readonly ConcurrentDictionary<string, ExpressionNode> Parsed = new ConcurrentDictionary<string, ExpressionNode>();
 

@@ -200,6 +200,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition
         /// Group level.
         /// </summary>
         Group,
+        List,
+        Item,
     }
 
     /// <summary>

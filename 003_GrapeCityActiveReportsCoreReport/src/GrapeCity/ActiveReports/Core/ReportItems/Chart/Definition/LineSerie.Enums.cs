@@ -40,6 +40,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition
         /// Lines positioned center at category ticks.
         /// </summary>
         Center,
+        Inside,
+        Outside,
     }
 
     /// <summary>

@@ -13,6 +13,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition
         /// Use this pass to draw chart elements under the drop-line overlay elements, which can also cause some chart elements to be hidden.
         /// </summary>
         Back,
+        Axis,
+        Plot,
     }
 
     /// <summary>
