@@ -15,7 +15,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var type = legendType.Value;          
             switch(type)
             {            
-            case LegendType.a:        
+            case LegendType.Color:        
                 if (encoding.field != null)
                 {
                     var grouped = (IGroupedItems)encoding;
@@ -27,11 +27,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     if ((groupedField != null) && (groupedField is IBinDataFieldDefinition groupedBinField))
                     {
                         return new BinLegendDefinition(plotDefinition, type, groupedBinField,
-                        EnumHelpers._toNonNullEnum(grouped.aggregate, Aggregate.a), groupedSort);
+                        EnumHelpers._toNonNullEnum(grouped.aggregate, Aggregate.None), groupedSort);
                     }
                 }
                 break;
-            case LegendType.b:
+            case LegendType.Size:
                 if (encoding.field != null)
                 {
                     var binEncoding = (BinEncoding)encoding;
@@ -43,7 +43,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     if ((binField != null) && (binField is IBinDataFieldDefinition binFieldDefinition))
                     {
                         return new BinLegendDefinition(plotDefinition, type, binFieldDefinition,
-                        EnumHelpers._toNonNullEnum(binEncoding.aggregate, Aggregate.a), binSort);
+                        EnumHelpers._toNonNullEnum(binEncoding.aggregate, Aggregate.None), binSort);
                     }
                 }
                 break;

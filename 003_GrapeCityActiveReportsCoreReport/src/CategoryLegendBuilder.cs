@@ -18,47 +18,47 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
       List<IPluginConfig> list1 = a._getDefinition()._plotAreaOption.plugins;
       PluginCollection c = a._getDefinition()._pluginCollection;
-      List<IChartPointView> list2 = LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(this.ljj, list1, c)._getPointViews(a, this.ljj);
+      List<IChartPointView> list2 = LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(this._legend, list1, c)._getPointViews(a, this._legend);
       IFormatter _stringFormatting = StringFormatBuilders._defaultBuildInstringFormatBuilders()._stringFormating(null, a._getDefinition()._pluginCollection);
       List<PointLegendItem> items = new List<PointLegendItem>();
       foreach (IChartPointView current in list2)
       {
         if (current._isEmptyModel())
           continue;
-        AggregateValue _aggregateValue = this.ReadPointAggregate(current, this.ljk);
-        List<IChartPointView> list3 = this.ljj._dataPointKeysMap._get(_aggregateValue);
+        AggregateValue _aggregateValue = this.ReadPointAggregate(current, this._definition);
+        List<IChartPointView> list3 = this._legend._dataPointKeysMap._get(_aggregateValue);
         if (list3 == null)
         {
           list3 = new List<IChartPointView>();
-          this.ljj._dataPointKeysMap._set(_aggregateValue, list3);
-          string label = _stringFormatting != null ? _stringFormatting.format(this.ljk._getFieldDefinition()._format, _aggregateValue, null) : _aggregateValue.toString();
-          PointLegendItem item = new PointLegendItem(this.ljj, label, _aggregateValue, _aggregateValue, _stringFormatting);
-          item._setSymbol(this.ljl());
+          this._legend._dataPointKeysMap._set(_aggregateValue, list3);
+          string label = _stringFormatting != null ? _stringFormatting.format(this._definition._getFieldDefinition()._format, _aggregateValue, null) : _aggregateValue.toString();
+          PointLegendItem item = new PointLegendItem(this._legend, label, _aggregateValue, _aggregateValue, _stringFormatting);
+          item._setSymbol(this.BuildLegendSymbol());
           ArrayExtensions.Push<PointLegendItem>(items, new PointLegendItem[1] { item });
         }
         ArrayExtensions.Push<IChartPointView>(list3, new IChartPointView[1] { current });
       }
-      ArrayExtensions.Push<LegendItemBase>(this.ljj.__items, ArrayExtensions.toArray<PointLegendItem>(items));
+      ArrayExtensions.Push<LegendItemBase>(this._legend.__items, ArrayExtensions.toArray<PointLegendItem>(items));
     }
 
     protected override void UpdateLegend(IPlotView2 a)
     {
-      this.ljh();
-      if (LegendTypeChecker._isType(this.ljj, new LegendType?((LegendType) ChartDataLoader.GetIntValue(0))))
+      this.SortItems();
+      if (LegendTypeChecker._isType(this._legend, new LegendType?((LegendType) ChartDataLoader.GetIntValue(0))))
         this.UpdateColors(a);
-      if (LegendTypeChecker._isType(this.ljj, new LegendType?((LegendType) ChartDataLoader.GetIntValue(21))))
+      if (LegendTypeChecker._isType(this._legend, new LegendType?((LegendType) ChartDataLoader.GetIntValue(21))))
         this.UpdateColors(a);
-      if (LegendTypeChecker._isType(this.ljj, new LegendType?((LegendType) ChartDataLoader.GetIntValue(3))))
+      if (LegendTypeChecker._isType(this._legend, new LegendType?((LegendType) ChartDataLoader.GetIntValue(3))))
         this.UpdateShapes();
-      this.ljm(a);
+      this.ApplyLegendAdopter(a);
     }
 
     private void UpdateColors(IPlotView2 a)
     {
-      foreach (LegendItemBase item in this.ljj.__items)
+      foreach (LegendItemBase item in this._legend.__items)
       {
         PointLegendItem current = (PointLegendItem) (object) item;
-        IColor color = this.ljo()._colorWithValue(current.Key);
+        IColor color = this.GetValueColorProvider()._colorWithValue(current.Key);
         if (color != null)
           current._updateColor(color);
         else
@@ -68,15 +68,15 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     private IColor NextColor(IPlotView2 a)
     {
-      return this.ljn(a)._next(ChartDataLoader.GetIntValue(1) != 0);
+      return this.GetColorIterator(a)._next(ChartDataLoader.GetIntValue(1) != 0);
     }
 
     private void UpdateShapes()
     {
-      foreach (LegendItemBase item in this.ljj.__items)
+      foreach (LegendItemBase item in this._legend.__items)
       {
         PointLegendItem current = (PointLegendItem) (object) item;
-        ISymbolDefinition definitionWithValue = SymbolDefinitionResolver.defaultSymbolDefinitionGetPolicy().getSymbolDefinitionWithValue(this.ljk._getPlotDefinition()._getSymbolDefinitionProviderList(), current.Key);
+        ISymbolDefinition definitionWithValue = SymbolDefinitionResolver.defaultSymbolDefinitionGetPolicy().getSymbolDefinitionWithValue(this._definition._getPlotDefinition()._getSymbolDefinitionProviderList(), current.Key);
         if (definitionWithValue != null)
           current._shape = definitionWithValue.SymbolType;
         else
@@ -91,17 +91,17 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     private ISymbolDefinitionEnumerator GetSymbolIterator()
     {
-      if (this.ljj.__symbolDefinitionIterator == null)
+      if (this._legend.__symbolDefinitionIterator == null)
       {
-        foreach (ISymbolDefinitionProvider definition in this.ljk._getPlotDefinition()._getSymbolDefinitionProviderList())
+        foreach (ISymbolDefinitionProvider definition in this._definition._getPlotDefinition()._getSymbolDefinitionProviderList())
         {
           if (definition.symbolDefinitions.Count <= 0)
             continue;
-          this.ljj.__symbolDefinitionIterator = new SymbolEnumerator(definition);
+          this._legend.__symbolDefinitionIterator = new SymbolEnumerator(definition);
           break;
         }
       }
-      return this.ljj.__symbolDefinitionIterator;
+      return this._legend.__symbolDefinitionIterator;
     }
   }
 }

@@ -10,15 +10,15 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public override ILegend _createDataModel()
         {
-            if (_legendType == LegendType.a)
+            if (_legendType == LegendType.Color)
             {
                 return new SymbolDefinitionHolder(this);
             }
-            if (_legendType == LegendType.d)
+            if (_legendType == LegendType.Shape)
             {
                 return new SymbolDefinitionHolder(this);
             }
-            if (_legendType == LegendType.v)
+            if (_legendType == LegendType.BackgroundColor)
             {
                 return new SymbolDefinitionHolder(this);
             }

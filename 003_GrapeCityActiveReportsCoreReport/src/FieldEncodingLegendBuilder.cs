@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					return null;
 				}
 				return new DataFieldLegendDefinition(plotDefinition, legendType, fieldDefinition,
-				  EnumHelpers._toNonNullEnum(aggregate, Aggregate.a), sortDefinition);
+				  EnumHelpers._toNonNullEnum(aggregate, Aggregate.None), sortDefinition);
 			}
             return null;
         }
@@ -34,7 +34,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var type = legendType.Value;
             switch (type)
 			{
-				case LegendType.a:
+				case LegendType.Color:
 				{
 					if (encoding.field != null)
 					{
@@ -44,7 +44,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					}
 					break;
 				}
-				case LegendType.d:
+				case LegendType.Shape:
 				{
 					if (encoding.field != null)
 					{
@@ -54,7 +54,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					}
 					break;
 				}
-				case LegendType.v:
+				case LegendType.BackgroundColor:
 				{
 					if (encoding.field != null)
 					{

@@ -251,7 +251,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     internal class LegendItemBuilder : LegendBuilderBase2<SeriesCollection, ICustomLegendDefinition, RuleLegendItem>
     {
-        public LegendItemBuilder(SeriesCollection modelBase, List<ICustomLegendDefinition> dataItem) : base(modelBase, dataItem)
+        public LegendItemBuilder(SeriesCollection legend, List<ICustomLegendDefinition> dataItem) : base(legend, dataItem)
         {
         }
 
@@ -263,7 +263,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         protected override void Prepare(IPlotView2 dataItem)
         {
             List<RuleLegendItem> customLegendModels = new List<RuleLegendItem>();
-            ICustomLegendDefinition customLegendCollection = ArrayExtensions.Get(modelSource, 0);
+            ICustomLegendDefinition customLegendCollection = ArrayExtensions.Get(definitions, 0);
             List<IPluginConfig> plotAreaPlugins = dataItem._getDefinition()._plotAreaOption.plugins;
             PluginCollection pluginCollection = dataItem._getDefinition()._pluginCollection;
             List<CustomLegendItem> customLegendItems = customLegendCollection._getCustomLegendItems();
@@ -276,17 +276,17 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         singleCusomLegendOption.ruleType, plotAreaPlugins, pluginCollection);
                 string key = BuildItemKey(singleCusomLegendOption.title, singleCusomLegendOption.ruleType);
                 RuleLegendItem customLegendItem =
-                    new RuleLegendItem(modelBase, singleCusomLegendOption.title, ruleOptionType, key,
+                    new RuleLegendItem(legend, singleCusomLegendOption.title, ruleOptionType, key,
                         formatter);
-                customLegendItem._setSymbol(buildInnerSymbolOption());
+                customLegendItem._setSymbol(BuildLegendSymbol());
                 ArrayExtensions.Push(customLegendModels, new[] { customLegendItem });
             }
 
             List<IChartPointView> legendDataPointsPolicies =
-                LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(modelBase,
+                LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(legend,
                     plotAreaPlugins,
-                    pluginCollection)._getPointViews(dataItem, modelBase);
-            var dataPointKeysMap = modelBase._dataPointKeysMap;
+                    pluginCollection)._getPointViews(dataItem, legend);
+            var dataPointKeysMap = legend._dataPointKeysMap;
             foreach (IChartPointView legendDataPointsPolicy in legendDataPointsPolicies)
             {
                 foreach (RuleLegendItem customLegendModel in customLegendModels)
@@ -309,24 +309,24 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 }
             }
 
-            ArrayExtensions.Push(modelBase.__items, customLegendModels.ToArray());
+            ArrayExtensions.Push(legend.__items, customLegendModels.ToArray());
         }
 
         protected override void Populate(IPlotView2 dataItem)
         {
-            if (LegendTypeChecker._isType(modelBase, LegendType.data))
+            if (LegendTypeChecker._isType(legend, LegendType.data))
             {
                 bindLegendColorChange(dataItem);
             }
-            bindLegendItemVisibleChange(dataItem);
+            ApplyLegendAdopter(dataItem);
         }
 
         private void bindLegendColorChange(IPlotView2 dataItem)
         {
-            bindToPointColorChanged();
-            foreach (RuleLegendItem customItemModel in modelBase.__items)
+            SortItems();
+            foreach (RuleLegendItem customItemModel in legend.__items)
             {
-                IColor pointColor = pointColorSource()._colorWithValue((AggregateValue)customItemModel.key);
+                IColor pointColor = GetValueColorProvider()._colorWithValue((AggregateValue)customItemModel.key);
                 if ((pointColor == null) == true)
                 {
                     pointColor = getNewColor(dataItem);
@@ -338,7 +338,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private IColor getNewColor(IPlotView2 dataItem)
         {
-            return legendColorPalette(dataItem)._next(true);
+            return GetColorIterator(dataItem)._next(true);
         }
     }
 }

@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             System.Collections.Generic.List<IPluginConfig> plugins = default;
             PluginCollection pluginCollection = default;
-            IPlotDefinition2 plotDefinition = ljk._getPlotDefinition();
+            IPlotDefinition2 plotDefinition = _definition._getPlotDefinition();
             if (plotDefinition is IHierarchicalPlotDefinition hierarchicalDefinition)
             {
                 ILegendDescriptor colorEncoding;
@@ -34,7 +34,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         colorLevels = levels;
                         minColorLevel = ArrayExtensions.Get<double>(levels, 0);
                         maxColorLevel = ArrayExtensions.Get<double>(levels, levels.Count - 1);
-                        System.Collections.Generic.List<IChartPointView> pointViews = LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(ljj, plugins, pluginCollection)._getPointViews(plotView, ljj);
+                        System.Collections.Generic.List<IChartPointView> pointViews = LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(_legend, plugins, pluginCollection)._getPointViews(plotView, _legend);
                         foreach (IChartPointView pointView in pointViews)
                         {
                             if (pointView is IHierarchyPointView hierarchyPoint)
@@ -54,7 +54,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     if (colorDefinition._dataFieldDefinitions == null)
                     {
-                        ljj._setAvailable(false);
+                        _legend._setAvailable(false);
                     }
                 }
             }
@@ -111,8 +111,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             AggregateValue key = default;
             System.Collections.Generic.List<IChartPointView> pointViews = default;
             LegendItemBase item = default;
-            System.Collections.Generic.List<LegendItemBase> items = ljj.__items;
-            IFormatter formatter = StringFormatBuilders._defaultBuildInstringFormatBuilders()._stringFormating(null, ljk._pluginCollection);
+            System.Collections.Generic.List<LegendItemBase> items = _legend.__items;
+            IFormatter formatter = StringFormatBuilders._defaultBuildInstringFormatBuilders()._stringFormating(null, _definition._pluginCollection);
             foreach (LegendNode child in node.children)
             {
                 ArrayExtensions.Push<string>(path, new string[] { child.key });
@@ -123,13 +123,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 else
                 {
                     key = LegendDataPoint._generateKey(path);
-                    pointViews = ljj._dataPointKeysMap._get(key);
+                    pointViews = _legend._dataPointKeysMap._get(key);
                     if (pointViews == null)
                     {
                         pointViews = new System.Collections.Generic.List<IChartPointView>();
-                        item = new LegendDataPoint(ljj, child.key, child.label, path, formatter);
-                        item._setSymbol(ljl());
-                        ljj._dataPointKeysMap._set(key, pointViews);
+                        item = new LegendDataPoint(_legend, child.key, child.label, path, formatter);
+                        item._setSymbol(BuildLegendSymbol());
+                        _legend._dataPointKeysMap._set(key, pointViews);
                         ArrayExtensions.Push<LegendItemBase>(items, new LegendItemBase[] { item });
                     }
 
@@ -142,7 +142,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         protected override void UpdateLegend(IPlotView2 plotView)
         {
-            if (LegendTypeChecker._isType(ljj, new System.Nullable<GrapeCity.DataVisualization.Options.LegendType>(GrapeCity.DataVisualization.Options.LegendType.Color)))
+            if (LegendTypeChecker._isType(_legend, new System.Nullable<GrapeCity.DataVisualization.Options.LegendType>(GrapeCity.DataVisualization.Options.LegendType.Color)))
             {
                 ApplyColors(plotView);
             }
@@ -208,14 +208,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     color = null;
                     if (child.key != null)
                     {
-                        color = ljo()._colorWithValue((AggregateValue)child.key);
+                        color = GetValueColorProvider()._colorWithValue((AggregateValue)child.key);
                     }
                     if (color == null)
                     {
                         color = NextColor(plotView, true);
                     }
 
-                    LegendItemBase item = FindLegendItem(ljj, ArrayExtensions.Get<IHierarchyPointView>(child.points, 0));
+                    LegendItemBase item = FindLegendItem(_legend, ArrayExtensions.Get<IHierarchyPointView>(child.points, 0));
                     if (item != null && item._color() == null)
                     {
                         item._updateColor(color);
@@ -244,7 +244,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             System.Collections.Generic.List<IDataFieldDefinition> detailFields = plotDefinition._detailDefinition()._dataFieldDefinitions;
             System.Collections.Generic.List<string> detailNames = ArrayExtensions.Map<string, IDataFieldDefinition>(detailFields, field => field._dataField._name);
             System.Collections.Generic.List<string> colorNames;
-            IHierarchyDataDefinition definition = ljk;
+            IHierarchyDataDefinition definition = _definition;
             if (definition._dataFieldDefinitions != null)
             {
                 System.Collections.Generic.List<IDataFieldDefinition> colorFields = definition._dataFieldDefinitions;
@@ -289,7 +289,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         private IColor NextColor(IPlotView2 plotView, bool advance)
         {
-            return ljn(plotView)._next(advance);
+            return GetColorIterator(plotView)._next(advance);
         }
         private IColor TintColor(IColor color, double step, double steps)
         {

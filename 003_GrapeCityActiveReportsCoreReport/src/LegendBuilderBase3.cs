@@ -12,23 +12,23 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if (encoding is IGroupedItems)
             {
-                return LegendType.a;
+                return LegendType.Color;
             }
             if (encoding is AggregateEncoding)
             {
-                return LegendType.d;
+                return LegendType.Shape;
             }
             if (encoding is BinEncoding)
             {
-                return LegendType.b;
+                return LegendType.Size;
             }
             if (encoding is IAggregateSort)
             {
-                return LegendType.v;
+                return LegendType.BackgroundColor;
             }
             if (encoding is ColorEncoding)
             {
-                return LegendType.B;
+                return LegendType.Lightness;
             }
             return null;
         }

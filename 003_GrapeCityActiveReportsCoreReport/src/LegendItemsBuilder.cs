@@ -17,7 +17,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// </summary>
         protected override void UpdateLegend(IPlotView2 plotView)
         {
-            foreach (var relatedView in ljj._findRelatedPlotViews(plotView))
+            foreach (var relatedView in _legend._findRelatedPlotViews(plotView))
             {
                 relatedView._traverseOverlayView<IEventState>(VisitOverlayStyle, null);
             }
@@ -34,7 +34,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             // Related plot views are looked up again here rather than reused from the styling
             // pass.
-            foreach (var relatedView in ljj._findRelatedPlotViews(plotView))
+            foreach (var relatedView in _legend._findRelatedPlotViews(plotView))
             {
                 relatedView._traverseOverlayView<IEventState>(VisitOverlayItems, null);
             }
@@ -51,12 +51,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             // Only overlays whose definition hosts a legend contribute items.
             if (definition is ILegendOverlayHost)
             {
-                var items = (definition as ILegendOverlayHost)._getLegendItemsBuilder()._buildLegendItemDataModels(ljj, overlay);
+                var items = (definition as ILegendOverlayHost)._getLegendItemsBuilder()._buildLegendItemDataModels(_legend, overlay);
                 // Null or empty results are skipped; items from each overlay are appended in visit
                 // order.
                 if (items != null && items.Count > 0)
                 {
-                    ArrayExtensions.Push(ljj.__items, ArrayExtensions.toArray(items));
+                    ArrayExtensions.Push(_legend.__items, ArrayExtensions.toArray(items));
                 }
             }
         }

@@ -17,26 +17,26 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             double? current = default;
             var plugins = plotView._getDefinition()._plotAreaOption.plugins;
             var pluginCollection = plotView._getDefinition()._pluginCollection;
-            foreach (var pointView in LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(ljj, plugins, pluginCollection)._getPointViews(plotView, ljj))
+            foreach (var pointView in LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(_legend, plugins, pluginCollection)._getPointViews(plotView, _legend))
             {
-                var value = (double?)(pointView._getAggregateValue(ljk._getFieldDefinition()._dataField, ljk._aggregate));
+                var value = (double?)(pointView._getAggregateValue(_definition._getFieldDefinition()._dataField, _definition._aggregate));
                 // Null and NaN aggregates are skipped so they never become the minimum or maximum.
                 if (value != null && !DoubleHelper.isNaN(value))
                 {
-                    var maximum = ljj.__maximum;
+                    var maximum = _legend.__maximum;
                     // A null maximum means no value has been seen yet, so the first valid value
                     // sets it.
                     if (maximum == null || maximum < (current = value))
                     {
-                        ljj.__maximum = value;
+                        _legend.__maximum = value;
                     }
 
                     // Checked separately from the maximum, so one value can set both; a single
                     // point gives equal minimum and maximum.
-                    current = ljj.__minimum;
+                    current = _legend.__minimum;
                     if (current == null || current > value)
                     {
-                        ljj.__minimum = value;
+                        _legend.__minimum = value;
                     }
                 }
             }
@@ -45,17 +45,17 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             // Gradient work only runs for gradient legends, but the update at the end runs for
             // every type.
-            if (LegendTypeChecker._isType(ljj, GrapeCity.DataVisualization.Options.LegendType.Gradient))
+            if (LegendTypeChecker._isType(_legend, GrapeCity.DataVisualization.Options.LegendType.Gradient))
             {
                 UpdateGradient(plotView);
             }
 
-            ljm(plotView);
+            ApplyLegendAdopter(plotView);
         }
 
         private void UpdateGradient(IPlotView2 plotView)
         {
-            var gradient = ljj._getOption().gradient;
+            var gradient = _legend._getOption().gradient;
             if (!gradient.enabled)
             {
                 return;
@@ -92,7 +92,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private string GetFallbackColor(IPlotView2 plotView)
         {
-            var iterator = ljn(plotView);
+            var iterator = GetColorIterator(plotView);
             var color = iterator.Next(true);
             // Entries that are not plain chart colours are skipped until one is found or the
             // iterator runs out.
@@ -115,7 +115,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var scale = new LinearScale(LinearAxisScalePolicy2._yLinearAxisScalePolicy, null);
             // The domain is built from the raw minimum and maximum, which are then replaced by the
             // nice-rounded bounds.
-            scale._setDomain(new System.Collections.Generic.List<double?>() { ljj.__minimum, ljj.__maximum });
+            scale._setDomain(new System.Collections.Generic.List<double?>() { _legend.__minimum, _legend.__maximum });
             range = new System.Collections.Generic.List<double>() { 0 };
             scale._setRange(range);
             if ((unit = gradient.unit) != null)
@@ -123,22 +123,22 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 scale._setMajorUnit(gradient.unit);
             }
 
-            ljj.__maximum = new double? (scale.niceMax());
-            ljj.__minimum = new double? (scale.niceMin());
+            _legend.__maximum = new double? (scale.niceMax());
+            _legend.__minimum = new double? (scale.niceMin());
             ticks = scale.ticks();
-            ljj.__ticks = ticks;
+            _legend.__ticks = ticks;
             // With no ticks the domain is left untouched; with one tick only the lower bound is
             // set.
             if (ticks.Count == 1)
             {
-                ljj.__linearScale._updateDomain(new double?(ticks[0]), null);
+                _legend.__linearScale._updateDomain(new double?(ticks[0]), null);
             }
             else if (ticks.Count > 1)
             {
-                ljj.__linearScale._updateDomain(new double?(ticks[0]), new double?(ticks[ticks.Count - 1]));
+                _legend.__linearScale._updateDomain(new double?(ticks[0]), new double?(ticks[ticks.Count - 1]));
             }
 
-            ljj.__linearScale._updateRange(stops);
+            _legend.__linearScale._updateRange(stops);
         }
     }
 }

@@ -5,7 +5,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal class MergeableNumericLegendDefinition : NumericLegendDefinition
     {        
         public MergeableNumericLegendDefinition(IPlotDefinition2 plotDefinition, INumberDataFieldDefinition fieldDefinition, Aggregate aggregate, ISortDefinition sortDefinition)
-          : base(plotDefinition, LegendType.b, GrapeCity.DataVisualization.Chart.LegendVisualType.b,
+          : base(plotDefinition, LegendType.Size, GrapeCity.DataVisualization.Chart.LegendVisualType.b,
           fieldDefinition, aggregate, sortDefinition)
         {
         }
@@ -26,7 +26,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 return false;
             }
-            if (other._legendType != LegendType.b)
+            if (other._legendType != LegendType.Size)
             {
                 return false;
             }

@@ -12,7 +12,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 return null;
             }
-            if (legendType.Value == LegendType.b)
+            if (legendType.Value == LegendType.Size)
             {
                 if (encoding.field != null)
                 {
@@ -24,7 +24,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     if ((fieldDefinition != null) && (fieldDefinition is INumberDataFieldDefinition numberDefinition))
                     {
                         return new MergeableNumericLegendDefinition(plotDefinition, numberDefinition,
-                        EnumHelpers._toNonNullEnum(binEncoding.aggregate, Aggregate.a), sortDefinition);
+                        EnumHelpers._toNonNullEnum(binEncoding.aggregate, Aggregate.None), sortDefinition);
                     }
                 }
             }

@@ -15,7 +15,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var type = legendType.Value;
             switch(type)
             {
-                case LegendType.a:
+                case LegendType.Color:
                 {
                     if (encoding.field != null)
 					{
@@ -32,7 +32,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 								return new NumericLegendDefinition(plotDefinition, type,
 								  GrapeCity.DataVisualization.Chart.LegendVisualType.d, numberDefinition,
 								  EnumHelpers._toNonNullEnum(grouped.aggregate,
-								  Aggregate.a), sortDefinition);
+								  Aggregate.None), sortDefinition);
 							}
 						}
 					}

@@ -19,12 +19,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
       List<IPluginConfig> plugins = plotView._getDefinition()._plotAreaOption.plugins;
       PluginCollection c = plotView._getDefinition()._pluginCollection;
-      List<IChartPointView> points = LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(this.ljj, plugins, c)._getPointViews(plotView, this.ljj);
+      List<IChartPointView> points = LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(this._legend, plugins, c)._getPointViews(plotView, this._legend);
       double? minValue = new double?();
       double? maxValue = new double?();
       foreach (IChartPointView point in points)
       {
-        double? value = this.ReadAggregate(point, this.ljk);
+        double? value = this.ReadAggregate(point, this._definition);
         if (!value.HasValue || DoubleHelper.isNaN(value))
           continue;
         if (!maxValue.HasValue || DoubleHelper.isNaN(maxValue) || maxValue.Value < value.Value)
@@ -35,7 +35,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       List<RangeLegendItem> ranges = this.BuildRanges(minValue, maxValue);
       foreach (IChartPointView point in points)
       {
-        double? value = this.ReadAggregate(point, this.ljk);
+        double? value = this.ReadAggregate(point, this._definition);
         if (!value.HasValue || DoubleHelper.isNaN(value))
           continue;
         for (int index = 0; index < ranges.Count; ++index)
@@ -47,39 +47,39 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
           if (!inRange)
             continue;
           AggregateValue key = range._dataPointKey();
-          List<IChartPointView> keyPoints = this.ljj._dataPointKeysMap._get(key);
+          List<IChartPointView> keyPoints = this._legend._dataPointKeysMap._get(key);
           if (keyPoints == null)
           {
             keyPoints = new List<IChartPointView>();
-            this.ljj._dataPointKeysMap._set(key, keyPoints);
+            this._legend._dataPointKeysMap._set(key, keyPoints);
           }
           ArrayExtensions.Push<IChartPointView>(keyPoints, new IChartPointView[1] { point });
           break;
         }
       }
-      ArrayExtensions.Push<LegendItemBase>(this.ljj.__items, ArrayExtensions.toArray<RangeLegendItem>(ranges));
+      ArrayExtensions.Push<LegendItemBase>(this._legend.__items, ArrayExtensions.toArray<RangeLegendItem>(ranges));
     }
 
     protected override void UpdateLegend(IPlotView2 plotView)
     {
-      if (LegendTypeChecker._isType(this.ljj, new LegendType?((LegendType) ChartDataLoader.GetIntValue(1))))
+      if (LegendTypeChecker._isType(this._legend, new LegendType?((LegendType) ChartDataLoader.GetIntValue(1))))
         this.UpdateSizes();
-      this.ljh();
-      if (LegendTypeChecker._isType(this.ljj, new LegendType?((LegendType) ChartDataLoader.GetIntValue(0))))
+      this.SortItems();
+      if (LegendTypeChecker._isType(this._legend, new LegendType?((LegendType) ChartDataLoader.GetIntValue(0))))
         this.UpdateColors(plotView);
-      this.ljm(plotView);
+      this.ApplyLegendAdopter(plotView);
     }
 
     private List<RangeLegendItem> BuildRanges(double? minValue, double? maxValue)
     {
-      LegendOption3 option = this.ljj._getOption();
+      LegendOption3 option = this._legend._getOption();
       if (!minValue.HasValue || !maxValue.HasValue)
         return new List<RangeLegendItem>();
       double num1 = EnumHelpers._toNonNullNumber(minValue, 0.0);
       double num2 = EnumHelpers._toNonNullNumber(maxValue, 0.0);
       if (option != null && option.ranges != null && option.ranges.Count > 0)
         return this.BuildRangesFromOptions(num1, num2, option.ranges);
-      return this.ljk is IBinFieldDefinition ? this.BuildRangesFromSteps(num1, num2, (this.ljk as IBinFieldDefinition)._getBinFieldDefinition().binDataField().toSteps(num1, num2)) : this.BuildRangesFromTicks(num1, num2);
+      return this._definition is IBinFieldDefinition ? this.BuildRangesFromSteps(num1, num2, (this._definition as IBinFieldDefinition)._getBinFieldDefinition().binDataField().toSteps(num1, num2)) : this.BuildRangesFromTicks(num1, num2);
     }
 
     private List<RangeLegendItem> BuildRangesFromOptions(
@@ -166,35 +166,35 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     private RangeLegendItem CreateItem(string label, double from, double to, double index)
     {
-      IFormatter _stringFormatting = StringFormatBuilders._defaultBuildInstringFormatBuilders()._stringFormating(null, this.ljk._pluginCollection);
+      IFormatter _stringFormatting = StringFormatBuilders._defaultBuildInstringFormatBuilders()._stringFormating(null, this._definition._pluginCollection);
       if (label == null)
       {
         if (_stringFormatting != null)
-          label = _stringFormatting.format(this.ljk._getFieldDefinition()._format, (AggregateValue) from, null) + TextResources.DecodeText("\x000D81E\x000EDCAC\x000F8ADB\x00031D6E", 60358) + _stringFormatting.format(this.ljk._getFieldDefinition()._format, (AggregateValue) to, null);
+          label = _stringFormatting.format(this._definition._getFieldDefinition()._format, (AggregateValue) from, null) + TextResources.DecodeText("\x000D81E\x000EDCAC\x000F8ADB\x00031D6E", 60358) + _stringFormatting.format(this._definition._getFieldDefinition()._format, (AggregateValue) to, null);
         else
           label = ValueFormatter2.toString(from) + TextResources.DecodeText("\x000D81E\x000EDCAC\x000F8ADB\x00031D6E", 60358) + ValueFormatter2.toString(to);
       }
-      RangeLegendItem item = new RangeLegendItem(this.ljj, label, from, to, index, _stringFormatting);
-      item._setSymbol(this.ljl());
+      RangeLegendItem item = new RangeLegendItem(this._legend, label, from, to, index, _stringFormatting);
+      item._setSymbol(this.BuildLegendSymbol());
       return item;
     }
 
     private void UpdateSizes()
     {
-      List<LegendItemBase> items = this.ljj.__items;
+      List<LegendItemBase> items = this._legend.__items;
       for (int index = 0; index < items.Count; ++index)
         ArrayExtensions.Get<LegendItemBase>(items, index).Size = new double?((double) index + 1.0);
     }
 
     private void UpdateColors(IPlotView2 plotView)
     {
-      foreach (LegendItemBase item in this.ljj.__items)
+      foreach (LegendItemBase item in this._legend.__items)
         item._updateColor(this.NextColor(plotView));
     }
 
     private IColor NextColor(IPlotView2 a)
     {
-      return this.ljn(a)._next(ChartDataLoader.GetIntValue(1) != 0);
+      return this.GetColorIterator(a)._next(ChartDataLoader.GetIntValue(1) != 0);
     }
   }
 }

@@ -29,12 +29,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             labels = renderer._getDefinition()._pluginCollection;
 
-            fieldDefinition = lks.Get(0);
+            fieldDefinition = definitions.Get(0);
             plotDefinition = fieldDefinition._getPlotDefinition();
 
             groups = LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()
-                ._dataPointsPolicy(lkr, plugins, labels)
-                ._getPointViews(renderer, lkr);
+                ._dataPointsPolicy(legend, plugins, labels)
+                ._getPointViews(renderer, legend);
 
             foreach (var point in groups)
             {
@@ -69,11 +69,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         if (bin.start <= v && (i == bins.Count - 1 ? v <= bin.end : v < bin.end))
                         {
                             var pointKey = bin._dataPointKey();
-                            var pointsMap = lkr._dataPointKeysMap._get(pointKey);
+                            var pointsMap = legend._dataPointKeysMap._get(pointKey);
                             if (pointsMap == null)
                             {
                                 pointsMap = new List<IChartPointView>();
-                                lkr._dataPointKeysMap._set(pointKey, pointsMap);
+                                legend._dataPointKeysMap._set(pointKey, pointsMap);
                             }
                             pointsMap.Push(point);
                             break;
@@ -82,28 +82,28 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 }
             }
 
-            lkr.__items.Push(bins.toArray());
+            legend.__items.Push(bins.toArray());
         }
 
         protected override void Populate(IPlotView2 renderer)
         {
-            if (lkr._isType(LegendType.Size))
+            if (legend._isType(LegendType.Size))
             {
                 _applySize();
             }
 
-            lkp();
+            SortItems();
 
-            if (lkr._isType(LegendType.Color))
+            if (legend._isType(LegendType.Color))
             {
                 UpdateColors(renderer);
             }
-            lku(renderer);
+            ApplyLegendAdopter(renderer);
         }
 
         private List<RangeLegendItem> CreateBins(double? mx, double? mn)
         {
-            var r = lkr._getOption();
+            var r = legend._getOption();
             if (mx == null || mn == null)
             {
                 return new List<RangeLegendItem>();
@@ -114,7 +114,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 return CreateRangeBins(min, max, r.ranges);
             }
-            var f = lks.Get(0);
+            var f = definitions.Get(0);
             if (f is IBinFieldDefinition)
             {
                 var steps = ((IBinFieldDefinition)f)._getBinFieldDefinition().binDataField().toSteps(min, max);
@@ -239,9 +239,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private RangeLegendItem CreateItem(string na, double mi, double ma, double i)
         {
-            var f = lks.Get(0);
+            var f = definitions.Get(0);
             var format = StringFormatBuilders._defaultBuildInstringFormatBuilders()
-                ._stringFormating(null, lks.Get(0)._pluginCollection);
+                ._stringFormating(null, definitions.Get(0)._pluginCollection);
 
             if (na == null)
             {
@@ -257,14 +257,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 }
             }
 
-            var x = new RangeLegendItem(lkr, na, mi, ma, i, format);
-            x._setSymbol(lkt());
+            var x = new RangeLegendItem(legend, na, mi, ma, i, format);
+            x._setSymbol(BuildLegendSymbol());
             return x;
         }
 
         public void _applySize()
         {
-            var items = lkr.__items;
+            var items = legend.__items;
             for (var i = 0; i < items.Count; i++)
             {
                 items.Get(i).Size = i + 1;
@@ -273,7 +273,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private void UpdateColors(IPlotView2 a)
         {
-            foreach (var item in lkr.__items)
+            foreach (var item in legend.__items)
             {
                 item._updateColor(NextColor(a));
             }
@@ -281,7 +281,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private IColor NextColor(IPlotView2 a)
         {
-            return lkv(a)._next(true);
+            return GetColorIterator(a)._next(true);
         }
     }
 }

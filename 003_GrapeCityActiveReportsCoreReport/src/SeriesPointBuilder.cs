@@ -12,11 +12,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
             PointBuildContext stringFormatterHolder = new PointBuildContext();
             stringFormatterHolder.Owner = this;
             // The formatter comes from the plugin collection of the first legend definition, so
-            // lks must hold at least one element.
+            // definitions must hold at least one element.
             stringFormatterHolder.Formatter = StringFormatBuilders._defaultBuildInstringFormatBuilders()
-                ._stringFormating(null, ArrayExtensions.Get<IValueEncodedLegend>(this.lks, 0)._pluginCollection);
+                ._stringFormating(null, ArrayExtensions.Get<IValueEncodedLegend>(this.definitions, 0)._pluginCollection);
             stringFormatterHolder.Points = new List<LegendItemKey>();
-            foreach (IValueEncodedLegend e in this.lks) {
+            foreach (IValueEncodedLegend e in this.definitions) {
                 SeriesBuildContext cartesianPlotOutputHolder = new SeriesBuildContext();
                 cartesianPlotOutputHolder.Context = stringFormatterHolder;
                 cartesianPlotOutputHolder.Definition = e;
@@ -39,7 +39,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 
             // All entries are added to the legend in one push, after every series view has been
             // visited.
-            ArrayExtensions.Push<LegendItemKey>(this.lkr.__items, ArrayExtensions.toArray<LegendItemKey>(stringFormatterHolder.Points));
+            ArrayExtensions.Push<LegendItemKey>(this.legend.__items, ArrayExtensions.toArray<LegendItemKey>(stringFormatterHolder.Points));
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
         /// </summary>
         protected override void Populate(IPlotView2 a) {
             this.UpdateColors(a);
-            this.lku(a);
+            this.ApplyLegendAdopter(a);
         }
 
         private List<ICartesianPlotView> GetPlotViews(IPlotView2 a, ILegendDescriptor b) {
@@ -85,7 +85,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 
         private string FormatValue(AggregateValue a, string b) {
             IFormatter c = StringFormatBuilders._defaultBuildInstringFormatBuilders()
-                ._stringFormating(null, ArrayExtensions.Get<IValueEncodedLegend>(this.lks, 0)._pluginCollection);
+                ._stringFormating(null, ArrayExtensions.Get<IValueEncodedLegend>(this.definitions, 0)._pluginCollection);
             if(c != null) {
                 // A default format is chosen only when none was given: a number or date-time
                 // default by the value's type, otherwise the format stays null.
@@ -124,7 +124,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
         private List<List<LegendItemKey>> GroupItemsByValue() {
             Dictionary<string, List<LegendItemKey>> a = new Dictionary<string, List<LegendItemKey>>();
             List<List<LegendItemKey>> b = new List<List<LegendItemKey>>();
-            foreach (LegendItemKey d in this.lkr.__items) {
+            foreach (LegendItemKey d in this.legend.__items) {
                 if (d.Key() == null) {
                     ArrayExtensions.Push<List<LegendItemKey>>(b, new[]{new List<LegendItemKey>(){d}});
                 } else {
@@ -159,7 +159,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
         /// Passing true advances the palette on each call.
         /// </summary>
         private IColor NextColor(IPlotView2 a) {
-            return this.lkv(a)._next(true);
+            return this.GetColorIterator(a)._next(true);
         }
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
                         // The key combines the series value name with the point's value text, so
                         // points sharing both collapse into one legend entry.
                         AggregateValue a1 = LegendItemKey._generateKey(m, j);
-                        List<IChartPointView> n = this.Context.Owner.lkr._dataPointKeysMap._get(a1);
+                        List<IChartPointView> n = this.Context.Owner.legend._dataPointKeysMap._get(a1);
                         // An entry is created only the first time a key is seen; later points with
                         // the same key are only appended to that key's point list in the map.
                         if(((object)n) == ((object)null)) {
@@ -217,20 +217,20 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
                             LegendItemKey p = default(LegendItemKey);
                             string r = default(string);
                             r = this.Context.Owner.FormatLegendValue(k, this.Definition);
-                            p = new LegendItemKey(this.Context.Owner.lkr, m, j, r, this.Context.Formatter);
+                            p = new LegendItemKey(this.Context.Owner.legend, m, j, r, this.Context.Formatter);
                             // Entries are collected in the order the views are traversed, and that
                             // order later decides which items fall into which colour group and
                             // their tint order.
                             ArrayExtensions.Push<LegendItemKey>(this.Context.Points, new[]{p});
-                            this.Context.Owner.lkr._dataPointKeysMap._set(a1, n);
-                            p._setSymbol(this.Context.Owner.lkt());
+                            this.Context.Owner.legend._dataPointKeysMap._set(a1, n);
+                            p._setSymbol(this.Context.Owner.BuildLegendSymbol());
                         }
 
                         ArrayExtensions.Push<IChartPointView>(n, new IChartPointView[]{i});
                     }
 
                     AggregateValue a2 = LegendItemKey._generateKey(m, j);
-                    List<IChartPointView> l = this.Context.Owner.lkr._dataPointKeysMap._get(a2);
+                    List<IChartPointView> l = this.Context.Owner.legend._dataPointKeysMap._get(a2);
                     if(((object)l) == ((object)null)) {
                         l = new List<IChartPointView>();
                     }

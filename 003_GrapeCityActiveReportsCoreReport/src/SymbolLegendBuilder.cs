@@ -29,12 +29,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 ._stringFormating(null, renderer._getDefinition()._pluginCollection);
 
             groups = LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()
-                ._dataPointsPolicy(lkr, plugins, labels)
-                ._getPointViews(renderer, lkr);
+                ._dataPointsPolicy(legend, plugins, labels)
+                ._getPointViews(renderer, legend);
 
             bins = new List<PointLegendItem>();
 
-            foreach (var fieldDefinition in lks)
+            foreach (var fieldDefinition in definitions)
             {
                 foreach (var point in groups)
                 {
@@ -43,19 +43,19 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
                     var v = ReadValue(point, fieldDefinition);
                     var pointKey = v;
-                    var pointsMap = lkr._dataPointKeysMap._get(pointKey);
+                    var pointsMap = legend._dataPointKeysMap._get(pointKey);
                     var x = default(PointLegendItem);
 
                     if (pointsMap == null)
                     {
                         pointsMap = new List<IChartPointView>();
-                        lkr._dataPointKeysMap._set(pointKey, pointsMap);
+                        legend._dataPointKeysMap._set(pointKey, pointsMap);
                         var displayName = format != null
                             ? format.format(fieldDefinition._getFieldDefinition()._format, pointKey, null)
                             : pointKey.toString();
 
-                        x = new PointLegendItem(lkr, displayName, pointKey, pointKey, format);
-                        x._setSymbol(lkt());
+                        x = new PointLegendItem(legend, displayName, pointKey, pointKey, format);
+                        x._setSymbol(BuildLegendSymbol());
                         bins.Push(x);
                     }
 
@@ -63,35 +63,35 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 }
             }
 
-            lkr.__items.Push(bins.toArray());
+            legend.__items.Push(bins.toArray());
         }
 
         protected override void Populate(IPlotView2 renderer)
         {
-            lkp();
+            SortItems();
 
-            if (lkr._isType(LegendType.Color))
+            if (legend._isType(LegendType.Color))
             {
                 UpdateColors(renderer);
             }
 
-            if (lkr._isType(LegendType.ColorAndSymbol))
+            if (legend._isType(LegendType.ColorAndSymbol))
             {
                 UpdateColors(renderer);
             }
 
-            if (lkr._isType(LegendType.Symbol))
+            if (legend._isType(LegendType.Symbol))
             {
                 UpdateShapes();
             }
-            lku(renderer);
+            ApplyLegendAdopter(renderer);
         }
 
         private void UpdateColors(IPlotView2 renderer)
         {
-            foreach (var item in lkr.__items)
+            foreach (var item in legend.__items)
             {
-                var color = lkw()._colorWithValue(item.Key);
+                var color = GetValueColorProvider()._colorWithValue(item.Key);
                 if (color == null)
                 {
                     item._updateColor(NextColor(renderer));
@@ -105,16 +105,16 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private IColor NextColor(IPlotView2 a)
         {
-            return lkv(a)._next(true);
+            return GetColorIterator(a)._next(true);
         }
 
         private void UpdateShapes()
         {
-            foreach (var item in lkr.__items)
+            foreach (var item in legend.__items)
             {
                 var symbolDefinition = SymbolDefinitionResolver.defaultSymbolDefinitionGetPolicy()
                     .getSymbolDefinitionWithValue(
-                        lks.Get(0)._getPlotDefinition()._getSymbolDefinitionProviderList(),
+                        definitions.Get(0)._getPlotDefinition()._getSymbolDefinitionProviderList(),
                         item.Key);
 
                 if (symbolDefinition == null)
@@ -142,18 +142,18 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private ISymbolDefinitionEnumerator GetSymbolIterator()
         {
-            if (lkr.__symbolDefinitionIterator == null)
+            if (legend.__symbolDefinitionIterator == null)
             {
-                foreach (var provider in lks.Get(0)._getPlotDefinition()._getSymbolDefinitionProviderList())
+                foreach (var provider in definitions.Get(0)._getPlotDefinition()._getSymbolDefinitionProviderList())
                 {
                     if (provider.symbolDefinitions.Count > 0)
                     {
-                        lkr.__symbolDefinitionIterator = new SymbolEnumerator(provider);
+                        legend.__symbolDefinitionIterator = new SymbolEnumerator(provider);
                         break;
                     }
                 }
             }
-            return lkr.__symbolDefinitionIterator;
+            return legend.__symbolDefinitionIterator;
         }
     }
 }
