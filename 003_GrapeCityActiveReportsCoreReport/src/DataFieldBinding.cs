@@ -5,9 +5,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface DataFieldBinding : ILegendDescriptor
+    internal interface DataFieldBinding : ILegendDescriptor, IAggregatedFieldEncoding
     {
-        Aggregate _aggregate { get; }
-        IDataFieldDefinition _getFieldDefinition();
     }
 }

@@ -8,5 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal interface IRangeOption
     {
         string title { get; set; }
+
+        double? to { get; set; }
     }
 }

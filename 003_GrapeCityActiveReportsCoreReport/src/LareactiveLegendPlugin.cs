@@ -338,7 +338,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private IColor getNewColor(IPlotView2 dataItem)
         {
-            return GetColorIterator(dataItem)._next(true);
+            return GetColorIterator(dataItem).Next(true);
         }
     }
 }

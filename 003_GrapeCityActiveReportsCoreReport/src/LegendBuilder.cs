@@ -289,7 +289,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         private IColor NextColor(IPlotView2 plotView, bool advance)
         {
-            return GetColorIterator(plotView)._next(advance);
+            return GetColorIterator(plotView).Next(advance);
         }
         private IColor TintColor(IColor color, double step, double steps)
         {

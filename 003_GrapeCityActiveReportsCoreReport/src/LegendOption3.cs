@@ -22,6 +22,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         PaddingOption3 padding { get; }
         System.Nullable<GrapeCity.DataVisualization.Options.LegendPosition> position { get; set; }
         System.Collections.Generic.List<IRangeOption> ranges { get; }
+        Gradient gradient { get; }
         GrapeCity.DataVisualization.Options.SortOrder sortOrder { get; }
         IIconOption style { get; }
         string template { get; }

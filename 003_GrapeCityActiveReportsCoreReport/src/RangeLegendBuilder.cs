@@ -194,7 +194,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     private IColor NextColor(IPlotView2 a)
     {
-      return this.GetColorIterator(a)._next(ChartDataLoader.GetIntValue(1) != 0);
+      return this.GetColorIterator(a).Next(ChartDataLoader.GetIntValue(1) != 0);
     }
   }
 }

@@ -87,14 +87,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected override void Populate(IPlotView2 renderer)
         {
-            if (legend._isType(LegendType.Size))
+            if (LegendTypeChecker._isType(legend, LegendType.Size))
             {
                 _applySize();
             }
 
             SortItems();
 
-            if (legend._isType(LegendType.Color))
+            if (LegendTypeChecker._isType(legend, LegendType.Color))
             {
                 UpdateColors(renderer);
             }
@@ -281,7 +281,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private IColor NextColor(IPlotView2 a)
         {
-            return GetColorIterator(a)._next(true);
+            return GetColorIterator(a).Next(true);
         }
     }
 }

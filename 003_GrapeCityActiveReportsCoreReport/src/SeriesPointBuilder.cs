@@ -159,7 +159,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
         /// Passing true advances the palette on each call.
         /// </summary>
         private IColor NextColor(IPlotView2 a) {
-            return this.GetColorIterator(a)._next(true);
+            return this.GetColorIterator(a).Next(true);
         }
 
         /// <summary>

@@ -70,17 +70,17 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             SortItems();
 
-            if (legend._isType(LegendType.Color))
+            if (LegendTypeChecker._isType(legend, LegendType.Color))
             {
                 UpdateColors(renderer);
             }
 
-            if (legend._isType(LegendType.ColorAndSymbol))
+            if (LegendTypeChecker._isType(legend, LegendType.ColorAndSymbol))
             {
                 UpdateColors(renderer);
             }
 
-            if (legend._isType(LegendType.Symbol))
+            if (LegendTypeChecker._isType(legend, LegendType.Symbol))
             {
                 UpdateShapes();
             }
@@ -105,7 +105,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private IColor NextColor(IPlotView2 a)
         {
-            return GetColorIterator(a)._next(true);
+            return GetColorIterator(a).Next(true);
         }
 
         private void UpdateShapes()

@@ -26,7 +26,7 @@ public string title
 
         [global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.ValueConverterAttribute(typeof(global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.NullableDoubleConverter), new object[] {
             true})]
-public double? Maximum
+public double? to
         {
             get => _maximum;
 
