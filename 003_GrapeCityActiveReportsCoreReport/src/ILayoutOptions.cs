@@ -7,11 +7,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface ILayoutOptions
     {
-        HAlign? groupHAlign { get; }
-        Orientation? groupOrientation { get; }
-        PaddingOption3 groupPadding { get; }
-        VAlign? groupVAlign { get; }
-        double? left { get; }
-        double? top { get; }
+        HAlign? groupHAlign { get; set; }
+        Orientation? groupOrientation { get; set; }
+        PaddingOption3 groupPadding { get; set; }
+        VAlign? groupVAlign { get; set; }
+        double? left { get; set; }
+        double? top { get; set; }
     }
 }

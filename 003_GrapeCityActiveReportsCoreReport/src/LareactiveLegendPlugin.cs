@@ -141,7 +141,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 if (plotOptionGroupWK.Count > 0)
                 {
-                    ArrayExtensions.splice(cloneList, centerElementIdx, 0, new ILegend[] { new CompositeLegend(plotOptionGroupWK) });
+                    ArrayExtensions.splice(cloneList, centerElementIdx, 0, new ILegend[] { new LegendContainerComponent(plotOptionGroupWK) });
                 }
 
                 if (plotOptionGroupGPH.Count <= 0)
@@ -164,7 +164,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return cloneList;
             }
 
-            ArrayExtensions.splice(cloneList, centerElementIdx, 0, new ILegend[] { new CompositeLegend(plotOptionGroupWK) });
+            ArrayExtensions.splice(cloneList, centerElementIdx, 0, new ILegend[] { new LegendContainerComponent(plotOptionGroupWK) });
 
             return cloneList;
         }
@@ -242,7 +242,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             else if (legendLabelsOption.Count > 1)
             {
-                ArrayExtensions.splice(mergedPlotOptionGroup, centerIndex, 0, new ILegend[] { new CompositeLegend(legendLabelsOption) });
+                ArrayExtensions.splice(mergedPlotOptionGroup, centerIndex, 0, new ILegend[] { new LegendContainerComponent(legendLabelsOption) });
             }
 
             return mergedPlotOptionGroup;

@@ -86,7 +86,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       for (int index1 = 0; index1 < a.Count; ++index1)
       {
         int index2 = index1 + 1;
-        CombinedLegend merged = (CombinedLegend) null;
+        LinearColorLegendModel merged = (LinearColorLegendModel) null;
         while (index2 < a.Count)
         {
           ILegend first = merged ?? ArrayExtensions.Get<ILegend>(a, index1);
@@ -101,7 +101,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
               IPlotDefinition2 plotDefinition2 = definition2._getPlotDefinition();
               if (this.HaveEqualDataSchema(plotDefinition1, plotDefinition2) && this.HaveEqualColorIterators(plotDefinition1, plotDefinition2) && this.HaveEqualValueColorProviders(plotDefinition1, plotDefinition2))
               {
-                merged = new CombinedLegend(first, second);
+                merged = new LinearColorLegendModel(first, second);
                 ArrayExtensions.splice<ILegend>(a, new int?(index2), new int?(1));
                 continue;
               }
@@ -180,7 +180,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
       IValueColorProvider valueColorProvider = a._valueColorProvider;
       IValueColorProvider other = b._valueColorProvider;
-      return valueColorProvider == other || ValueColorProviderEquality._valueColorProviderEqualityComparer._equalsWith(valueColorProvider, other);
+      return valueColorProvider == other || ValueColorProviderEqualityComparer._valueColorProviderEqualityComparer._equalsWith(valueColorProvider, other);
     }
 
     protected List<ILegend> GroupMergeableLegendItems(List<ILegend> a)

@@ -97,7 +97,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public static IColor _getRelatedSeriesViewColor(ILegendSymbol a)
 		{
-			var data = a._legendItemView()._data;
+			var data = a._legendItemView().Data;
 			IColor color = null;
 			if (data is ILegendItem)
 			{
@@ -126,9 +126,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public static SeriesStyle _getRelativedSeriesViewStyle(ILegendSymbol a)
 		{
-			if (a._legendItemView()._data._legend is ILegendDataPointsMapHost)
+			if (a._legendItemView().Data._legend is ILegendDataPointsMapHost)
 			{
-				var data = a._legendItemView()._data as SortableLegendItem;
+				var data = a._legendItemView().Data as SortableLegendItem;
 				SeriesStyle style = null;
 				AggregateValue key = null;
 				bool first = true;
@@ -165,7 +165,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public static IColor _getRelatedPointViewsColor(ILegendSymbol a)
 		{
-			var data = a._legendItemView()._data;
+			var data = a._legendItemView().Data;
 			IColor color = null;
 			if (data is ILegendItem)
 			{
@@ -399,7 +399,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public static IMarkerStyle _getRelatedPointViewsStyle(ILegendSymbol a)
 		{
-			var data = a._legendItemView()._data;
+			var data = a._legendItemView().Data;
 			IMarkerStyle style = null;
 			if (data is ILegendItem)
 			{
@@ -422,7 +422,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public static ISelectionStyleOption _getRelatedPointViewsSelectedStyle(ILegendSymbol a)
 		{
-			var data = a._legendItemView()._data;
+			var data = a._legendItemView().Data;
 			ISelectionStyleOption style = null;
 			if (data is ILegendItem)
 			{
@@ -445,7 +445,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public static ISelectionStyleOption _getRelatedPointViewsUnselectedStyle(ILegendSymbol a)
 		{
-			var data = a._legendItemView()._data;
+			var data = a._legendItemView().Data;
 			ISelectionStyleOption style = null;
 			if (data is ILegendItem)
 			{
@@ -468,7 +468,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public static TextStyle _getRelatedPointViewsTextStyle(ILegendSymbol a)
 		{
-			var data = a._legendItemView()._data;
+			var data = a._legendItemView().Data;
 			TextStyle style = null;
 			if (data is ILegendItem)
 			{
@@ -501,7 +501,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 						bool? selected = null;
 						foreach (var relatedModel in item.relatedModels())
 						{
-							if (relatedModel.ElementType == GroupModelType.ItemLegendItem)
+							if (relatedModel.ElementType == ElementType.DataPoint)
 							{
 								itemLegendItem = relatedModel as IChartItem;
 								if (selected == null)
@@ -513,7 +513,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 									selected = false;
 								}
 							}
-							else if (relatedModel.ElementType == GroupModelType.SeriesView)
+							else if (relatedModel.ElementType == ElementType.Series)
 							{
 								var series = relatedModel as ISeriesModel;
 								if (selected == null)

@@ -4,6 +4,7 @@ using GrapeCity.ActiveReports.Core.Rendering.I;
 using GrapeCity.ActiveReports.Core.Rendering.Layers.I;
 using GrapeCity.ActiveReports.Rdl;
 using GrapeCity.DataVisualization;
+using GrapeCity.DataVisualization.Chart;
 using GrapeCity.DataVisualization.Drawing;
 using GrapeCity.DataVisualization.Options;
 using GrapeCity.DataVisualization.Options.Geometry;
@@ -317,7 +318,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				{
 					list.Push(legendItemView);
 					ISize size2 = new RegionSize(39.0, 39.0);
-					if (legendItemView._textOverflow() != TextOverflowStyle.EllipsisText)
+					if (legendItemView._textOverflow() != TextOverflow.Unbounded)
 					{
 						size2 = b.clone();
 						size2.width = (num.HasValue ? ((double)num) : _itemizedLegendView()._getPlotAreaView()._getRectangle().width);
