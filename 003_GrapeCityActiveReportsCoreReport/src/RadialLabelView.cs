@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class RadialLabelView : AxisLabelFormatter, IRadialLabelView, TickLabelView, IAxisLabelView, IShapeView, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IHoverableModel, IElementView, IChartBinding, ITickValue
+    internal class RadialLabelView : AxisLabelFormatter, TickLabelView, IAxisLabelView, IShapeView, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IHoverableModel, IElementView, IChartBinding, ITickValue
     {
         public double Tick { get; private set; }
 
@@ -17,7 +17,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             get
             {
                 var axis = _getAxisView();
-                if (axis._getScaleType() != AxisScaleType.Value)
+                if (axis._getScaleType() != GrapeCity.DataVisualization.Options.ValueScaleType.Linear)
                 {
                     return labelText;
                 }
