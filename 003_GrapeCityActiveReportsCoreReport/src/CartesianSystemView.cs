@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 
-  internal class CartesianSystemView :
+  internal class CategoryAxisSystemView :
     CoordinateSystemView2<IPlotView, ICoordinateSystemDefinition, ICartesianRenderable>,
     IAxisViewHost
   {
@@ -16,7 +16,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     #region Public Constructors
 
-    public CartesianSystemView(IPlotView a, ICoordinateSystemDefinition b) : base(a, b) {
+    public CategoryAxisSystemView(IPlotView a, ICoordinateSystemDefinition b) : base(a, b) {
       this.horizontalAxisViews = new List<IAxisView>();
     }
 
