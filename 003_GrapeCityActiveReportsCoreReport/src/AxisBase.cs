@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GrapeCity.DataVisualization.Options;
+using Orientation = GrapeCity.DataVisualization.Chart.Orientation;
+using DimensionType = GrapeCity.DataVisualization.Options.ValueOptionType;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

@@ -1,4 +1,5 @@
 using GrapeCity.DataVisualization.Chart;
+using AxisType = GrapeCity.DataVisualization.Options.AxisType;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

@@ -200,7 +200,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var filter = new AxisOptionFilter();
 
             filter.Option = axisOption;
-            filter.Orientation = (axisOption.type == GrapeCity.DataVisualization.Chart.OrientationType.X) ? (swapAxes ? GrapeCity.DataVisualization.Chart.Orientation.Vertical : GrapeCity.DataVisualization.Chart.Orientation.Horizontal) : (swapAxes ? GrapeCity.DataVisualization.Chart.Orientation.Horizontal : GrapeCity.DataVisualization.Chart.Orientation.Vertical);
+            filter.Orientation = (axisOption.type == GrapeCity.DataVisualization.Options.AxisType.X) ? (swapAxes ? GrapeCity.DataVisualization.Chart.Orientation.Vertical : GrapeCity.DataVisualization.Chart.Orientation.Horizontal) : (swapAxes ? GrapeCity.DataVisualization.Chart.Orientation.Horizontal : GrapeCity.DataVisualization.Chart.Orientation.Vertical);
 
             axisDefinitions = ArrayExtensions.filter(axisDefinitions, axis => axis._option == filter.Option);
             if (axisDefinitions.Count == 0)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using GrapeCity.DataVisualization.Options;
+using NumericOptionType = GrapeCity.DataVisualization.Options.ValueOptionType;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

@@ -122,22 +122,22 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     var i = c._attachAxisView(e, f, g);
                     if (h != null)
                     {
-                        if (h._getDefinition()._orientation == DCO.Orientation.Horizontal)
+                        if (h._getDefinition()._orientation == Orientation.Horizontal)
                         {
                             HorizontalAxis = h;
                         }
-                        else if (h._getDefinition()._orientation == DCO.Orientation.Vertical)
+                        else if (h._getDefinition()._orientation == Orientation.Vertical)
                         {
                             VerticalAxis = h;
                         }
                     }
                     if (i != null)
                     {
-                        if (i._getDefinition()._orientation == DCO.Orientation.Horizontal)
+                        if (i._getDefinition()._orientation == Orientation.Horizontal)
                         {
                             HorizontalAxis = i;
                         }
-                        else if (i._getDefinition()._orientation == DCO.Orientation.Vertical)
+                        else if (i._getDefinition()._orientation == Orientation.Vertical)
                         {
                             VerticalAxis = i;
                         }

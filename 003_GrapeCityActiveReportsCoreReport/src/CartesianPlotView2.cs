@@ -805,7 +805,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var values = new List<double>();
             foreach (var group in GetGroupViews())
             {
-                if (group._getCartesianGroupDataModel()._x()._getDefinition()._getDefaultScaleType() == GDL.ScaleType.Category)
+                if (group._getCartesianGroupDataModel()._x()._getDefinition()._getDefaultScaleType() == DvOptions.ValueScaleType.Category)
                     continue;
                 group
                 ._traverseCartesianSeriesView<IEventState>(

@@ -21,7 +21,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 
         private void AddDimensionValue(IDimension dimension, IDimensionValue dimensionValue) {
             if (dimension._getDefinition()._getEncodingDefinition() != null) {
-                if (dimension._getDefinition()._getDefaultScaleType() != GrapeCity.DataVisualization.Chart.ScaleType.Ordinal) {
+                if (dimension._getDefinition()._getDefaultScaleType() != GrapeCity.DataVisualization.Options.ValueScaleType.Ordinal) {
                     dimension._addValue(dimensionValue);
                 }
             }
@@ -243,8 +243,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
         }
 
         protected virtual IHitTracker CreateTracker(ITracker trackerOption) {
-            if (trackerOption.type != GrapeCity.DataVisualization.Chart.TrackerType.None) {
-                if (trackerOption.type == GrapeCity.DataVisualization.Chart.TrackerType.Y) {
+            if (trackerOption.type != GrapeCity.DataVisualization.Options.TrackerType.None) {
+                if (trackerOption.type == GrapeCity.DataVisualization.Options.TrackerType.Y) {
                     IAxisView axisView = this.GetCartesianGroupView()._xAxisView();
                     if (axisView is IAxisLabelMeasure) {
                         IAxisLabelMeasure axisMeasure = axisView as IAxisLabelMeasure;
@@ -564,7 +564,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 
         private void UpdateDimensionValue(IDimension dimension, IDimensionValue dimensionValue, bool remove) {
             if (dimension._getDefinition()._getEncodingDefinition() != null) {
-                if (dimension._getDefinition()._getDefaultScaleType() != GrapeCity.DataVisualization.Chart.ScaleType.Ordinal) {
+                if (dimension._getDefinition()._getDefaultScaleType() != GrapeCity.DataVisualization.Options.ValueScaleType.Ordinal) {
                     if (remove) {
                         dimension._removeValue(dimensionValue);
                     }
@@ -637,7 +637,7 @@ set {
             this.previousDisplayValue = null;
             this.displayValue = null;
             if (this.model == null) {
-                if (this.GetCartesianPlotView()._showNulls()!=GrapeCity.DataVisualization.Chart.ShowNulls.Zero) {
+                if (this.GetCartesianPlotView()._showNulls()!=GrapeCity.DataVisualization.Options.ShowNulls.Zeros) {
                     return;
                 }
                 this.displayValue = 0;

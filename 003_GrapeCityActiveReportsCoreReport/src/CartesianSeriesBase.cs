@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ScaleType = GrapeCity.DataVisualization.Options.ValueScaleType;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

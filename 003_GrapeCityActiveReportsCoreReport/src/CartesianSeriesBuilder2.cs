@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using GrapeCity.DataVisualization.Options;
+using ScaleType = GrapeCity.DataVisualization.Options.ValueScaleType;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using GrapeCity.DataVisualization.Chart;
 using GrapeCity.DataVisualization.Options;
+using DataScaleType = GrapeCity.DataVisualization.Options.ValueScaleType;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 	internal abstract class CartesianSeriesView2<TGroupView, TPointView> : SeriesViewBase<TGroupView, TPointView, ICartesianSeriesDataModel>, ICartesianSeriesView, ISeriesPointView, IView, IInterfaceQuery, IHoverable, ISelectable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding, IAxesSeries, ISeriesModel where TGroupView : ICartesianGroupView where TPointView : ICartesianPointView

@@ -242,14 +242,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
               new RegionSize(j.width, b.height))._size;
             var m = f.clone();
             m.height = l.height;
-            if (k.position == GrapeCity.DataVisualization.Chart.Position.Top) {
+            if (k.position == GrapeCity.DataVisualization.Options.AxisPosition.Top) {
               m.Top = f.Top - m.height;
               c._lineCartesianCoordinateSystemContent = f.clone();
               k._layout(a, m, c);
               c._lineCartesianCoordinateSystemContent = null;
               continue;
             }
-            if (k.position == GrapeCity.DataVisualization.Chart.Position.Bottom) {
+            if (k.position == GrapeCity.DataVisualization.Options.AxisPosition.Bottom) {
               m.Top = f.bottom;
               c._lineCartesianCoordinateSystemContent = f.clone();
               k._layout(a, m, c);
@@ -261,7 +261,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       axisView._clear();
       {
         var positionedViews = ArrayExtensions.filter<IAxisView>(this._horizontalAxisViews(),
-          view => view.position != GrapeCity.DataVisualization.Chart.Position.None
+          view => view.position != GrapeCity.DataVisualization.Options.AxisPosition.None
         );
         ArrayExtensions.forEach<IAxisView>(positionedViews, view => axisView.AddAxisView(view));
       }

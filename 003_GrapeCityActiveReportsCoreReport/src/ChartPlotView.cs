@@ -7,6 +7,7 @@ using GrapeCity.DataVisualization.Chart;
 using GrapeCity.DataVisualization.Css;
 using GrapeCity.DataVisualization.Options;
 using GrapeCity.DataVisualization.TypeScript;
+using DimensionType = GrapeCity.DataVisualization.Options.ValueOptionType;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

@@ -209,7 +209,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             else
             {
-                bool isHorizontal = this.GetOwner()._getDefinition()._orientation == IAxisView.AxisOrientation.Horizontal;
+                bool isHorizontal = this.GetOwner()._getDefinition()._orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal;
                 bool isNear = this.GetOwner().position == IAxisView.AxisPosition.Near;
                 var titlePadding = this.GetOwner()._getDefinition()._option.titleStyle.padding;
 
@@ -260,7 +260,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return;
             }
 
-            bool isHorizontal = this.GetOwner()._getDefinition()._orientation == IAxisView.AxisOrientation.Horizontal;
+            bool isHorizontal = this.GetOwner()._getDefinition()._orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal;
             bool isNear = this.GetOwner().position == IAxisView.AxisPosition.Near;
             ISize textSize = this._textView()._getMeasureInfo()._size;
             ISize measuredSize = this.measureResult._size;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using GrapeCity.ActiveReports.Core.Rendering;
 using GrapeCity.DataVisualization.Options;
+using ValueLabels = GrapeCity.DataVisualization.Options.AxisPosition;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

@@ -341,6 +341,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         string Name { get; }
         string _dataSource { get; }
         DataType GetDataType();
+        string _name { get; }
+        DataType _type();
     }
     interface IDateParser2
     {

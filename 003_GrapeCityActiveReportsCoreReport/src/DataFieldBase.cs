@@ -44,6 +44,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return this.dataType;
         }
 
+        public string _name => this.Name;
+
+        public DataType _type() => this.GetDataType();
+
         public virtual bool equalsWith(IFieldDefinition o)
         {
             if (this == o)

@@ -1,5 +1,6 @@
 using GrapeCity.DataVisualization.Options;
 using System.Collections.Generic;
+using AxisBoundarySettings = GrapeCity.DataVisualization.Options.ValueOptionType;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

@@ -1,3 +1,4 @@
+using AxisOrientation = GrapeCity.DataVisualization.Chart.Orientation;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 	using GrapeCity.DataVisualization.Options;

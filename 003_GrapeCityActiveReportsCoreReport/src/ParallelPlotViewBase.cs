@@ -1,3 +1,5 @@
+using ScaleType = GrapeCity.DataVisualization.Options.ValueScaleType;
+using AxisType = GrapeCity.DataVisualization.Options.AxisType;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     using System;

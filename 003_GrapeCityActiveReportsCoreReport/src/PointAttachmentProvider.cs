@@ -1,4 +1,5 @@
 using GrapeCity.DataVisualization.Options;
+using AxisOrientation = GrapeCity.DataVisualization.Chart.Orientation;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using GrapeCity.DataVisualization.Chart;
 using GrapeCity.DataVisualization.Options;
+using StylePosition = GrapeCity.DataVisualization.Options.LinePosition;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using GrapeCity.DataVisualization.Options;
+using AxisOrientation = GrapeCity.DataVisualization.Chart.Orientation;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using PolarAxisPosition = GrapeCity.DataVisualization.Options.AxisPosition;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

@@ -4,6 +4,7 @@ using System;
 using GrapeCity.DataVisualization.Basic;
 using System.Collections.Generic;
 using GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends;
+using _DataFieldType = GrapeCity.DataVisualization.Options.DataType;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     class ScaleModelBuilder

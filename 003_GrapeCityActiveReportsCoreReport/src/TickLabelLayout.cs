@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System;
 using GrapeCity.DataVisualization.Ticks;
 using GrapeCity.DataVisualization.Options;
+using AxisOrientation = GrapeCity.DataVisualization.Chart.Orientation;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

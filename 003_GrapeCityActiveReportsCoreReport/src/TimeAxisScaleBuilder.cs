@@ -1,4 +1,5 @@
 using GrapeCity.ActiveReports;
+using chartAxisScaleRangeType = GrapeCity.DataVisualization.Options.ValueOptionType;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

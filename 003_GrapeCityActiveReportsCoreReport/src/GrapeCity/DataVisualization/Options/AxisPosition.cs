@@ -18,6 +18,8 @@ namespace GrapeCity.DataVisualization.Options
         Inside,
         Bottom,
         opposite,
-        top
+        top,
+        Top,
+        outside
     }
 }

@@ -8,6 +8,10 @@ namespace GrapeCity.DataVisualization.Options
         Date,
         Decimal,
         Boolean,
-        number
+        number,
+        String,
+        _Date = Date,
+        _String = String,
+        _Boolean = Boolean
     }
 }

@@ -8,6 +8,8 @@ namespace GrapeCity.DataVisualization.Options
         Cross,
         Level,
         Category,
-        Value
+        Value,
+        None,
+        Y
     }
 }

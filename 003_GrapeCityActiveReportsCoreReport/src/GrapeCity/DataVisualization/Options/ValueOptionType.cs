@@ -14,6 +14,9 @@ namespace GrapeCity.DataVisualization.Options
         Percent,
         HeaderFooterWidthCalc,
         Number,
-        NumberPixelPercentageCalc
+        NumberPixelPercentageCalc,
+        Keyword,
+        Constant,
+        Fix
     }
 }

@@ -16,6 +16,9 @@ namespace GrapeCity.DataVisualization.Options
         _linear,
         pareto,
         percent,
-        proportion
+        proportion,
+        Category,
+        Continuous,
+        Percentage
     }
 }
