@@ -27,7 +27,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         public IntervalAxisLabelLayout(T view, IAxisDefinition definition)
             : base(view, definition) { }
-        protected override ITickRotateLine _buildMajorTickView(
+        protected override ITickRotateLine CreateTickLine(
             double value, AxisLabelView2 tick)
         {
             return new IntervalTickLineView(
@@ -39,7 +39,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             return new IntervalAxisTickLabel(
                     this, text, value, key,
-                    path, WordWrapUtils._wordWrapSeparators());
+                    path, labelLayoutPolicy._wordWrapSeparators());
         }
         protected override IHierarchyNode CreateLabelNode(
             string text, double value,
@@ -54,8 +54,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IRenderState state)
         {
             var intervals = _getDefinition() as IAxisIntervalInfo;
-            AxisIntervalHelper._hideAxisTicks(_majorTicks(), intervals._majorTickInterval);
-            AxisIntervalHelper._hideAxisTicks(_minorTicks(), intervals._minorTickInterval);
+            AxisIntervalHelper._hideAxisTicks(GetMajorTickViews(), intervals._majorTickInterval);
+            AxisIntervalHelper._hideAxisTicks(GetMinorTickViews(), intervals._minorTickInterval);
 
             AxisIntervalHelper._hideAxisLabels(this._majorTickLabelViews(), intervals._labelInterval);
 
@@ -68,7 +68,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         public IntervalAxisLabelLayout2(T view, IAxisDefinition definition)
             : base(view, definition) { }
-        protected override ITickRotateLine _buildMajorTickView(
+        protected override ITickRotateLine CreateTickLine(
             double value, AxisLabelView2 tick)
         {
             return new IntervalTickLineView(
@@ -80,7 +80,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             return new IntervalAxisTickLabel(
                     this, text, value, key,
-                    path, WordWrapUtils._wordWrapSeparators());
+                    path, labelLayoutPolicy._wordWrapSeparators());
         }
         protected override IHierarchyNode CreateLabelNode(
             string text, double value,
@@ -95,8 +95,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IRenderState state)
         {
             var intervals = _getDefinition() as IAxisIntervalInfo;
-            AxisIntervalHelper._hideAxisTicks(_majorTicks(), intervals._majorTickInterval);
-            AxisIntervalHelper._hideAxisTicks(_minorTicks(), intervals._minorTickInterval);
+            AxisIntervalHelper._hideAxisTicks(GetMajorTickViews(), intervals._majorTickInterval);
+            AxisIntervalHelper._hideAxisTicks(GetMinorTickViews(), intervals._minorTickInterval);
 
             AxisIntervalHelper._hideAxisLabels(this._majorTickLabelViews(), intervals._labelInterval);
 

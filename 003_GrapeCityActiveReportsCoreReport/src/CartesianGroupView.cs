@@ -188,7 +188,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         }
                     }
 
-                    ojz(h);
+                    __rect_(h);
                     _setBackgroundRectangle(b);
                     a.restoreTransform();
                 }

@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     protected override double GetDefaultPadding()
     {
-      if (_plotModel is ICategoryPlotModel && _xAxisView() != null && _xAxisView()._scaleModel._scale is IDataTickScale)
+      if (_plotDataModel_ is ICategoryPlotModel && _xAxisView() != null && _xAxisView()._scaleModel._scale is IDataTickScale)
       {
         if (GetAxisMode() == AxisMode.Cartesian)
         {
@@ -84,7 +84,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     public override bool showSymbol()
     {
-      return EnumHelpers._toNonNullBoolean(_plotDefinition._plotConfigOption.symbols, true);
+      return EnumHelpers._toNonNullBoolean(_plotDefinition_._plotConfigOption.symbols, true);
     }
 	}
 }

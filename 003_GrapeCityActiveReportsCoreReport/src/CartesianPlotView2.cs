@@ -85,7 +85,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (groupViews == null)
             {
                 groupViews = new System.Collections.Generic.List<T1>();
-                foreach (var group in ojx._groups())
+                foreach (var group in _plotDataModel_._groups())
                 {
                     var view = CreateGroupView(
                     group, groupViews.Count);
@@ -101,7 +101,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         protected DvOptions.ClippingMode GetClippingMode(
         )
         {
-            return ojw._plotConfigOption.clippingMode;
+            return _plotDefinition_._plotConfigOption.clippingMode;
         }
 
         protected override void _applyConditionFormattingRule(
@@ -140,7 +140,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         )
         {
             return _getLayoutView()
-            ._coordinateSystemView(ojw.coordinateSystemDefinition)
+            ._coordinateSystemView(_plotDefinition_.coordinateSystemDefinition)
             as
             ICartesianCoordinateSystem;
         }
@@ -162,7 +162,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if (!cachedXOffset.HasValue)
             {
-                var offsetList = ojw._plotConfigOption.offset;
+                var offsetList = _plotDefinition_._plotConfigOption.offset;
                 if (offsetList.Count > 0)
                 {
                     if (offsetList[0] != null)
@@ -189,7 +189,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if (!cachedYOffset.HasValue)
             {
-                var offsetList = ojw._plotConfigOption.offset;
+                var offsetList = _plotDefinition_._plotConfigOption.offset;
                 if (offsetList.Count > 1)
                 {
                     if (offsetList[1] != null)
@@ -233,7 +233,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public virtual bool _isSwapedAxes(
         )
         {
-            return ojw._plotConfigOption.swapAxes;
+            return _plotDefinition_._plotConfigOption.swapAxes;
         }
 
         public bool _reversed(
@@ -433,7 +433,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             _attachCategoryDataModels(axisList);
             ICoordinateSystemView csView = _getLayoutView()
-            ._coordinateSystemView(ojw.coordinateSystemDefinition);
+            ._coordinateSystemView(_plotDefinition_.coordinateSystemDefinition);
             if (csView != null)
             {
                 if (csView is ICartesianCoordinateSystem)
@@ -466,9 +466,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public void _attachCategoryDataModels(
         List<IAxis2> a)
         {
-            if (ojx is ICategoryPlotModel)
+            if (_plotDataModel_ is ICategoryPlotModel)
             {
-                foreach (var d in (ojx as ICategoryPlotModel)._getHierarchicalDimensions())
+                foreach (var d in (_plotDataModel_ as ICategoryPlotModel)._getHierarchicalDimensions())
                 {
                     foreach (var view in GetGroupViews())
                         view
@@ -724,8 +724,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         protected IPlotLayout GetCartesianLayout(
         )
         {
-            var plugins = ojw._plotConfigOption.plugins;
-            var plugingCol = ojw._pluginCollection;
+            var plugins = _plotDefinition_._plotConfigOption.plugins;
+            var plugingCol = _plotDefinition_._pluginCollection;
             return PlotLayoutBuilders.defaultBuildInCartesianPlotLayoutBuilders()
             ._cartesianPlotLayout(this, plugins, plugingCol);
         }
@@ -758,19 +758,19 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public virtual DvOptions.ShowNulls _showNulls(
         )
         {
-            return ojw._plotConfigOption.showNulls;
+            return _plotDefinition_._plotConfigOption.showNulls;
         }
 
         public virtual DvOptions.ShowNulls _showNaNs(
         )
         {
-            return ojw._plotConfigOption.showNaNs;
+            return _plotDefinition_._plotConfigOption.showNaNs;
         }
 
         public double _innerRadius(
         )
         {
-            var innerRadius = ojw._plotConfigOption.innerRadius;
+            var innerRadius = _plotDefinition_._plotConfigOption.innerRadius;
             if (innerRadius.HasValue)
                 return innerRadius.Value;
             return ChartDataLoader.GetDoubleValue(0);
@@ -779,13 +779,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public double _sweep(
         )
         {
-            return ojw._plotConfigOption.sweep;
+            return _plotDefinition_._plotConfigOption.sweep;
         }
 
         public double _startAngle(
         )
         {
-            return ojw._plotConfigOption.startAngle;
+            return _plotDefinition_._plotConfigOption.startAngle;
         }
 
         protected Nullable<double> ComputeMinDistance(
@@ -1444,7 +1444,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         IRenderSurface context,
         IRenderState options)
         {
-            ojv._flush(
+            _adornerRenderer_._flush(
             context, options);
         }
 
@@ -1468,7 +1468,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             views,
             new Func<IView, IView, double>(
             (v1, v2) =>
-            ojw
+            _plotDefinition_
             ._visualViewOrderComparer
             ._compare(
             v1, v2)));
@@ -1514,7 +1514,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public bool _isStack(
         )
         {
-            return ojw._isStack(
+            return _plotDefinition_._isStack(
             );
         }
 
@@ -1526,24 +1526,24 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 StringFormatBuilders._defaultBuildInstringFormatBuilders(
                 )
                 ._stringFormating(
-                null, ojw._pluginCollection);
+                null, _plotDefinition_._pluginCollection);
             return stringFormatter;
         }
 
         public ICartesianPlotDefinition _getCartesianPlotDefinition()
         {
-            return ojw;
+            return _plotDefinition_;
         }
 
         public ICartesianPlotDataModel _getCartesianPlotDataModel()
         {
-            return ojx;
+            return _plotDataModel_;
         }
 
         protected DvOptions.AxisMode GetAxisMode(
         )
         {
-            return ojw._getAxisMode(
+            return _plotDefinition_._getAxisMode(
             );
         }
 
@@ -1579,7 +1579,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             return EnumHelpers
             ._toNonNullBoolean(
-            ojw._plotConfigOption.symbols, false);
+            _plotDefinition_._plotConfigOption.symbols, false);
         }
 
         public override List<IChartPointView> _getPointViews(

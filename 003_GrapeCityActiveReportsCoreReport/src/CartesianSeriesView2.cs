@@ -169,7 +169,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				if (propertyName != null)
 				{
-					foreach (TPointView pointView in _getViewArray())
+					foreach (TPointView pointView in GetPointViews())
 					{
 						IMarkerStyle pointStyle = pointView.style;
 						if (pointStyle != null)
@@ -198,9 +198,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 		protected virtual void ApplySeriesStyle(IStyle2 style, IRenderState plr)
 		{
-			ChartOptionConverter._applyStyleOption(style, _getOption()._getDvConfigOption().style);
+			ChartOptionConverter._applyStyleOption(style, GetDefinition()._getDvConfigOption().style);
 			ChartOptionConverter._applyDataPointStyleOption(style, _getCartesianSeriesDataModel()._seriesStyle());
-			ChartOptionConverter._applyDataPointStyleOption(style, _getOption()._plotConfigOption.style);
+			ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.style);
 			ChartOptionConverter._applyDataPointStyleOption(style, _internalStyle());
 		}
 		protected void ApplyPointStyle(IStyle2 style, IRenderState plr)
@@ -209,9 +209,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				if (_isSelected())
 				{
-					ChartOptionConverter._applyDataPointStyleOption(style, _getOption()._getDvConfigOption().selectedStyle);
+					ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._getDvConfigOption().selectedStyle);
 					ChartOptionConverter._applyDataPointStyleOption(style, _defaultSelectedStyle());
-					ChartOptionConverter._applyDataPointStyleOption(style, _getOption()._plotConfigOption.selectedStyle);
+					ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.selectedStyle);
 					if (plr.apiSelectedStyle != null)
 					{
 						ChartOptionConverter._applyDataPointStyleOption(style, plr.apiSelectedStyle);
@@ -219,14 +219,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				}
 				else
 				{
-					ChartOptionConverter._applyDataPointStyleOption(style, _getOption()._getDvConfigOption().unselectedStyle);
-					ChartOptionConverter._applyDataPointStyleOption(style, _getOption()._plotConfigOption.unselectedStyle);
+					ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._getDvConfigOption().unselectedStyle);
+					ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.unselectedStyle);
 					ChartOptionConverter._applyDataPointStyleOption(style, _defaultUnselectedStyle());
 				}
 			}
 			if (_isHover())
 			{
-				ChartOptionConverter._applyDataPointStyleOption(style, _getOption()._plotConfigOption.hoverStyle);
+				ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.hoverStyle);
 			}
 		}
 		protected void ApplyStyles(IStyle2 style, IRenderState plr)
@@ -268,7 +268,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				Double itemACount = _getCartesianGroupView()._getCartesianGroupDataModel()._x()._dimensionValues().Count;
 				Double? itemAStepIndex = itemA._getXValueIndex();
 				Int32 itemBIndex = itemB._index();
-				Double length = _getViewArray().Count;
+				Double length = GetPointViews().Count;
 				Double? itemBStepIndex = itemB._getXValueIndex();
 				Int32 itemAIndex = itemA._index();
 				if (!itemAStepIndex.HasValue || itemBIndex < 0 || itemAIndex < 0 || !itemBStepIndex.HasValue)
@@ -315,7 +315,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				{
 					foreach (Int32 item in rdrosterZ)
 					{
-						TPointView _itemView = _getViewArray()[item];
+						TPointView _itemView = GetPointViews()[item];
 						_DataScaleFilteredType? dataScaleFilteredType = _itemView._dataScaleFilteredType;
 						if (dataScaleFilteredType == _DataScaleFilteredType.DataPoint)
 						{
@@ -380,7 +380,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				return false;
 			}
-			if (_itemAIndex + 1 == _itemBIndex || _itemAIndex == _getViewArray().Count - 1 && _itemBIndex == 0)
+			if (_itemAIndex + 1 == _itemBIndex || _itemAIndex == GetPointViews().Count - 1 && _itemBIndex == 0)
 			{
 				return true;
 			}
@@ -394,7 +394,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			}
 			else
 			{
-				for (Int32 i = _itemAIndex + 1; i < _getViewArray().Count; i++)
+				for (Int32 i = _itemAIndex + 1; i < GetPointViews().Count; i++)
 				{
 					lct.Add(i);
 				}
@@ -405,7 +405,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			}
 			foreach (Int32 item in lct)
 			{
-				TPointView _itemView = _getViewArray()[item];
+				TPointView _itemView = GetPointViews()[item];
 				_DataScaleFilteredType? dataScaleFilteredType = _itemView._dataScaleFilteredType;
 				if (dataScaleFilteredType == _DataScaleFilteredType.DataPoint)
 				{
@@ -441,11 +441,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 		public override SeriesStyle _getSeriesStyle()
 		{
-			return _me._seriesStyle();
+			return model._seriesStyle();
 		}
 		public override IPointKeyProvider _getDetailValue()
 		{
-			return _me._detailValue();
+			return model._detailValue();
 		}
 		public override Boolean _isVisible()
 		{
@@ -457,7 +457,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 		public ICartesianSeriesDataModel _getCartesianSeriesDataModel()
 		{
-			return _me;
+			return model;
 		}
 		public ICartesianGroupView _getCartesianGroupView()
 		{
@@ -465,11 +465,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 		public List<ICartesianPointView> _getCartesianPointViews()
 		{
-			return ArrayExtensions.asArray<ICartesianPointView>(_getViewArray());
+			return ArrayExtensions.asArray<ICartesianPointView>(GetPointViews());
 		}
 		public Boolean _hasSelectedPointView()
 		{
-			foreach (TPointView _pointView in _getViewArray())
+			foreach (TPointView _pointView in GetPointViews())
 			{
 				if (_pointView._isSelected())
 				{
@@ -480,7 +480,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 		public void _traverseCartesianPointView<TContext>(IViewVisitor<ICartesianPointView, TContext> traverser, TContext context) where TContext : IEventState
 		{
-			ViewArrayTraverser._traverseViewArray<ICartesianPointView, TPointView, TContext>(traverser, _getViewArray(), context);
+			ViewArrayTraverser._traverseViewArray<ICartesianPointView, TPointView, TContext>(traverser, GetPointViews(), context);
 		}
 		public override IInterfaceQuery queryInterface(String id)
 		{

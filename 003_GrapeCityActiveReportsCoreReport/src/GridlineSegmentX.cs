@@ -16,7 +16,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public override void _unvisualizeGridline(List<double> labelPositions)
 		{
-			double valueInPerpendicularOrientation = orientation == dml.Horizontal ? startPoint.X : startPoint.Y;
+			double valueInPerpendicularOrientation = orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal ? startPoint.X : startPoint.Y;
 			if (labelPositions.IndexOf(valueInPerpendicularOrientation) != -1)
 				_visible = false;
 		}
@@ -41,7 +41,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		{
 			graphic.beginTransform();
 			StyleBuilder._clearStyle(graphic);
-			var gridlineId = isMajor ? cac.xv : cac.xw;
+			var gridlineId = isMajor ? "ActiveReports_Chart_ValueAxis_MajorGridline" : "ActiveReports_Chart_ValueAxis_MinorGridline";
 			if (isMajor)
 			{
 				StyleBuilder._applyStyle(graphic, GetDefaultMajorLineStyle());

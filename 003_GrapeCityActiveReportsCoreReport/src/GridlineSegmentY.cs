@@ -17,7 +17,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public override void _unvisualizeGridline(List<double> labelPositions)
 		{
-			double valueInPerpendicularOrientation = orientation == dml.Horizontal ? startPoint.X : startPoint.Y;
+			double valueInPerpendicularOrientation = orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal ? startPoint.X : startPoint.Y;
 			if (labelPositions.IndexOf(valueInPerpendicularOrientation) != -1)
 				_visible = false;
 		}

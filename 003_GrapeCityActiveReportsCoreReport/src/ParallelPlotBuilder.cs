@@ -13,7 +13,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		public override void _initialize()
 		{
 			IDataSource dataSource = this.sourceData;
-			IQueryBuilder a = cac._defaultBuildInQueryBuilders()._dataSourceQuery(dataSource, null, this._definition()._pluginCollection);
+			IQueryBuilder a = QueryBuilderRegistry._defaultBuildInQueryBuilders()._dataSourceQuery(dataSource, null, this._definition()._pluginCollection);
 			this.categoryValues = ArrayExtensions.toArray<ICategoryValue>(this.CreateDataFields(dataSource, this.seriesDefinition));
 			List<DataFieldSpec> list = new List<DataFieldSpec>();
 			ICategoryValue[] array = this.categoryValues;

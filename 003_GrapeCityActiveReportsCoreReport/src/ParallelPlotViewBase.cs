@@ -53,7 +53,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected override void _attachCoordinateSystem(List<IAxis2> axes)
         {
-            var categoryValues = ojx._getCategoryValues();
+            var categoryValues = _plotDataModel_._getCategoryValues();
             axisViews = CreateAxisViews(categoryValues, axes.filter(axis => axis.type == AxisType.Y));
         }
 
@@ -113,11 +113,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if (pointGroups == null)
             {
-                var valueDefinitions = ojx._definition()._getValueDefinitions();
+                var valueDefinitions = _plotDataModel_._definition()._getValueDefinitions();
                 var valueDefinition = valueDefinitions.Length == 1 ? valueDefinitions.Get(0) : null;
                 if (valueDefinition != null)
                 {
-                    pointGroups = BuildPointGroups(valueDefinition, ojx._getCategoryValues());
+                    pointGroups = BuildPointGroups(valueDefinition, _plotDataModel_._getCategoryValues());
                     AssignPointValues();
                 }
                 else
@@ -131,7 +131,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         protected IDimension FindPointGroup(ICategoryValue categoryValue)
         {
             var groups = GetPointGroups();
-            var index = ojx._getCategoryValues().indexOf(categoryValue);
+            var index = _plotDataModel_._getCategoryValues().indexOf(categoryValue);
             return index >= 0 && index < groups.Count
                 ? groups.Get(index)
                 : null;
@@ -209,7 +209,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         protected List<T1> CreateSeriesViews()
         {
             var list = new List<T1>();
-            foreach (var seriesModel in ojx._getSeriesList())
+            foreach (var seriesModel in _plotDataModel_._getSeriesList())
             {
                 var seriesView = CreateSeriesView(seriesModel);
                 if (seriesView == null) continue;
@@ -242,7 +242,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             private set => visualViews = value; // the value is set in the constructor
         }
 
-        public IParallelPlotDataModel _getParallelPlotDataModel() => ojx;
+        public IParallelPlotDataModel _getParallelPlotDataModel() => _plotDataModel_;
         public List<IAxisView2> _getAxisViews() => axisViews;
         public IParallelSeriesView[] _getParallelSeriesViews() => parallelSeriesViews.asArray<IParallelSeriesView>().toArray<IParallelSeriesView>();
 
@@ -278,7 +278,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 axisView._render(renderSurface, renderState);
             }
             var list = _visualViews.slice();
-            var comparer = ojw._visualViewOrderComparer;
+            var comparer = _plotDefinition_._visualViewOrderComparer;
             if (comparer != null)
             {
                 orderedViews = list;

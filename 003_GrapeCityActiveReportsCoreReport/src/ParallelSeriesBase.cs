@@ -18,13 +18,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             T2 seriesModel = default;
             T0 plotView = Owner;
             identity = ObjectExtensions.toString((object)ArrayExtensions.indexOf<IParallelSeriesView>(plotView._getParallelSeriesViews(), (IParallelSeriesView)this));
-            seriesModel = DataModel;
+            seriesModel = model;
             detailValue = seriesModel._getDetailValue();
             if (detailValue != null)
             {
                 identity = (AggregateValue)identity + detailValue._key();
             }
-            seriesModel = DataModel;
+            seriesModel = model;
             valueDefinition = seriesModel._getValueDefinition();
             identity = identity + valueDefinition._getIdentifier();
             if (valueDefinition is IAggregatedValueEncoding)
@@ -41,7 +41,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             ParallelSeriesBase<T0, T1, T2>.SeriesStyleHandler handler = new ParallelSeriesBase<T0, T1, T2>.SeriesStyleHandler();
             handler.owner = this;
-            T2 seriesModel = DataModel;
+            T2 seriesModel = model;
             handler.style = new ChartSeriesStyle(seriesModel._getSeriesStyle());
             handler.style.propertyChanged = handler.OnStylePropertyChanged;
             return handler.style;
@@ -133,7 +133,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         protected void ApplySeriesStyles(IStyle2 style)
         {
             ChartOptionConverter._applyStyleOption(style, GetDefinition()._getDvConfigOption().style);
-            T2 seriesModel = DataModel;
+            T2 seriesModel = model;
             ChartOptionConverter._applyDataPointStyleOption(style, seriesModel._getSeriesStyle());
             ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.style);
             ChartOptionConverter._applyDataPointStyleOption(style, _internalStyle());
@@ -164,17 +164,17 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         public override SeriesStyle _getSeriesStyle()
         {
-            T2 seriesModel = DataModel;
+            T2 seriesModel = model;
             return seriesModel._getSeriesStyle();
         }
         public override IPointKeyProvider _getDetailValue()
         {
-            T2 seriesModel = DataModel;
+            T2 seriesModel = model;
             return seriesModel._getDetailValue();
         }
         public IParallelSeriesDataModel _getParallelSeriesDataModel()
         {
-            return (IParallelSeriesDataModel)DataModel;
+            return (IParallelSeriesDataModel)model;
         }
         public override IPlotViewBase _getPlotView()
         {
@@ -209,7 +209,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 IPointKeyProvider detailValue;
                 T2 seriesModel;
-                seriesModel = DataModel;
+                seriesModel = model;
                 detailValue = seriesModel._getDetailValue();
                 if (detailValue != null)
                 {

@@ -572,7 +572,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					AxisLabelView2 line = CreateTickLine(isRadial, value.Value, cx, cy, axisRadius, angle, tickSize, tickLength, lineOffset, labelRadius, inside);
 					if (line != null)
 					{
-						ITickRotateLine view = __n0fadc3f98005e994954db744(tick, line);
+						ITickRotateLine view = CreateTickLine(tick, line);
 						if (view != null)
 						{
 							ArrayExtensions.Push(GetMajorTickViews(), new[] { view });
@@ -609,7 +609,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 						AxisLabelView2 line = CreateTickLine(isRadial, value.Value, cx, cy, axisRadius, angle, tickSize, tickLength, lineOffset, labelRadius, inside);
 						if (line != null)
 						{
-							ITickRotateLine view = __n0fadc3f98005e994954db744(tick, line);
+							ITickRotateLine view = CreateTickLine(tick, line);
 							if (view != null)
 							{
 								ArrayExtensions.Push(GetMinorTickViews(), new[] { view });

@@ -202,7 +202,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                                                                              majorTicks, minorTicks, index, isOutside);
                             if (label != null)
                             {
-                                ITickRotateLine tickLine = this.__n0fadc3f98005e994954db744(tick, label);
+                                ITickRotateLine tickLine = this.CreateTickLine(tick, label);
                                 this.GetMinorTickViews().Add(tickLine);
                             }
                         }
