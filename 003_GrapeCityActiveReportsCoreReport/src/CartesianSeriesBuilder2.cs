@@ -59,7 +59,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         return;
       }
-      IQueryBuilder query = QueryBuilders._defaultBuildInQueryBuilders()._dataSourceQuery(this.sourceData, null, this._definition()._pluginCollection);
+      IQueryBuilder query = QueryBuilderRegistry._defaultBuildInQueryBuilders()._dataSourceQuery(this.sourceData, null, this._definition()._pluginCollection);
       List<GroupingSpec> groupings = new List<GroupingSpec>();
       groupings.Push<GroupingSpec>(new GroupingSpec(new DataFieldDefinition(detailProvider._dataFieldDefinition, detailProvider._sortDefinition, null, default(DateMode?)), null));
       TreeTraversal._traverseDFS<IDataNode>(query.groupBy(groupings).query().groups, (node, index) =>
@@ -105,7 +105,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         List<DataFieldFilter> filters = new List<DataFieldFilter>();
         List<DataFieldSpec> fields = new List<DataFieldSpec>();
         List<AggregateDefinition> aggregates = new List<AggregateDefinition>();
-        IQueryBuilder query = QueryBuilders._defaultBuildInQueryBuilders()._dataSourceQuery(this.sourceData, null, this._definition()._pluginCollection);
+        IQueryBuilder query = QueryBuilderRegistry._defaultBuildInQueryBuilders()._dataSourceQuery(this.sourceData, null, this._definition()._pluginCollection);
         if (xEncoding != null && yEncoding != null)
         {
           fields.Push<DataFieldSpec>(new DataFieldSpec(xEncoding._getXDataFieldDefinition()));

@@ -77,14 +77,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (widthSpecified != null)
                 switch (widthSpecified.type)
                 {
-                    case dvtSizeOptionType.headerFooterWidth when EnumHelpers._equalWithEnum<HeaderFooterWidthOptionType>(widthSpecified.value, default(HeaderFooterWidthOptionType)):
+                    case ValueOptionType.HeaderFooterWidthCalc when EnumHelpers._equalWithEnum<HeaderFooterWidthOptionType>(widthSpecified.value, default(HeaderFooterWidthOptionType)):
                         width = ChartDataLoader.GetDoubleValue(39);
                         widthAuto = true;
                         break;
-                    case dvtSizeOptionType.number:
+                    case ValueOptionType.Number:
                         width = (double)widthSpecified.value;
                         break;
-                    case dvtSizeOptionType.percent:
+                    case ValueOptionType.Percentage:
                         width = (double)widthSpecified.value * area.width;
                         break;
                 }
@@ -98,11 +98,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (maxHeightSpecified == null && heightSpecified != null)
                 switch (heightSpecified.type)
                 {
-                    case dvtSizeOptionType.percent:
+                    case ValueOptionType.Percentage:
                         height = (double)heightSpecified.value * area.height;
                         heightAuto = true;
                         break;
-                    case dvtSizeOptionType.number:
+                    case ValueOptionType.Number:
                         height = (double)heightSpecified.value;
                         heightAuto = true;
                         break;
@@ -110,10 +110,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             else if (maxHeightSpecified != null)
                 switch (maxHeightSpecified.type)
                 {
-                    case dvtSizeOptionType.percent:
+                    case ValueOptionType.Percentage:
                         height = maxHeight = (double)maxHeightSpecified.value * area.height;
                         break;
-                    case dvtSizeOptionType.number:
+                    case ValueOptionType.Number:
                         height = maxHeight = (double)maxHeightSpecified.value;
                         break;
                 }

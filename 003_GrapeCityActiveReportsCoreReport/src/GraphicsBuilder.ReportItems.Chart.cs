@@ -114,7 +114,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				_update4DiscreteLegend(a);
 			}
 
-			_updateAxisValues(a);
+			ApplyLegendAdopter(a);
 		}
 
 		private void _update4DiscreteLegend(IPlotView2 a)
@@ -205,7 +205,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// <inheritdoc />
 		protected override void UpdateLegend(IPlotView2 a)
 		{
-			_updateAxisValues(a);
+			ApplyLegendAdopter(a);
 		}
 	}
 
@@ -242,7 +242,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		{
 			_freeze();
 			_updateColors(a);
-			_updateAxisValues(a);
+			ApplyLegendAdopter(a);
 		}
 
 		private List<ICartesianPlotView> _getCartesianPlotViews(IPlotView2 a, ILegendDescriptor b)

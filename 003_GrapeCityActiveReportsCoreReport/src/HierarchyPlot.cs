@@ -95,7 +95,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (detail != null && detail._dataFieldDefinitions.Count > 0)
             {
                 List<IDataFieldDefinition> dataFields = detail._dataFieldDefinitions;
-                IQueryBuilder builder = QueryBuilders._defaultBuildInQueryBuilders()._dataSourceQuery(dataSource, null, _definition()._pluginCollection);
+                IQueryBuilder builder = QueryBuilderRegistry._defaultBuildInQueryBuilders()._dataSourceQuery(dataSource, null, _definition()._pluginCollection);
                 string text = "";
                 UnknownDataField groupField = new UnknownDataField(text, null);
                 double num = 0.0;

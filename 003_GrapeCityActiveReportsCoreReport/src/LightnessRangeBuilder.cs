@@ -21,12 +21,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
       List<IPluginConfig> plugins = plotView._getDefinition()._plotAreaOption.plugins;
       PluginCollection pluginCollection = plotView._getDefinition()._pluginCollection;
-      List<IChartPointView> dataPoints = DataSourceHelper._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(this.legend, plugins, pluginCollection)._getPointViews(plotView, this.legend);
+      List<IChartPointView> dataPoints = DataSourceHelper._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(this._legend, plugins, pluginCollection)._getPointViews(plotView, this._legend);
       double num1 = double.MaxValue;
       double num2 = double.MinValue;
       foreach (IChartPointView pointView in dataPoints)
       {
-        double? nullable1 = (double?) pointView._getAggregateValue(this.legendDefinition._getFieldDefinition()._dataField, new Aggregate?(this.legendDefinition._aggregate));
+        double? nullable1 = (double?) pointView._getAggregateValue(this._definition._getFieldDefinition()._dataField, new Aggregate?(this._definition._aggregate));
         if (nullable1.HasValue)
         {
           if (!double.IsNaN(nullable1.Value))
@@ -39,8 +39,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
       }
       List<double> rangeValues = this.ComputeRange(num1, num2, (double) dataPoints.Count);
-      this.legend._minimum = new double?(ArrayExtensions.Get<double>(rangeValues, 0));
-      this.legend._maximum = new double?(ArrayExtensions.Get<double>(rangeValues, 1));
+      this._legend._minimum = new double?(ArrayExtensions.Get<double>(rangeValues, 0));
+      this._legend._maximum = new double?(ArrayExtensions.Get<double>(rangeValues, 1));
     }
 
     private List<double> ComputeRange(double min, double max, double count)
@@ -75,6 +75,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       return x;
     }
 
-    protected override void UpdateLegend(IPlotView2 plotView) => this.UpdateLegendCore(plotView);
+    protected override void UpdateLegend(IPlotView2 plotView) => this.ApplyLegendAdopter(plotView);
   }
 }

@@ -164,7 +164,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 List<DataFieldSpec> summaryByItems = new List<DataFieldSpec>();
                 List<AggregateDefinition> filters = new List<AggregateDefinition>();
 
-                IQueryBuilder iDataSourceQuery = QueryBuilders._defaultBuildInQueryBuilders()._dataSourceQuery(this.sourceData, null, this._definition()._pluginCollection);
+                IQueryBuilder iDataSourceQuery = QueryBuilderRegistry._defaultBuildInQueryBuilders()._dataSourceQuery(this.sourceData, null, this._definition()._pluginCollection);
                 if (xEncodingDefinition != null && stockValueEncodingDefinition != null) {
                     INumberDataFieldDefinition highFieldDefinition = stockValueEncodingDefinition._highFieldDefinition;
                     INumberDataFieldDefinition lowFieldDefinition = stockValueEncodingDefinition._lowFieldDefinition;

@@ -111,11 +111,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
                 switch (autoValue.type)
                 {
-                    case dvtSizeOptionType.number:
+                    case GrapeCity.DataVisualization.Options.ValueOptionType.Number:
                         spans.Add((double)autoValue.value);
                         specifiedSpanSum += (double)autoValue.value;
                         break;
-                    case dvtSizeOptionType.blank:
+                    case GrapeCity.DataVisualization.Options.ValueOptionType.FRATIO:
                         spans.Add(0);
                         spanBlankCount += (double)autoValue.value;
                         break;
@@ -143,7 +143,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
                 switch (autoValue.type)
                 {
-                    case dvtSizeOptionType.number:
+                    case GrapeCity.DataVisualization.Options.ValueOptionType.Number:
                         ArrayExtensions.Set(spans, i, (double)autoValue.value);
                         break;
                     default:
@@ -160,7 +160,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var numberSpanCount = 0;
             foreach (var span in specifiedValues)
             {
-                if (span.type == dvtSizeOptionType.number)
+                if (span.type == GrapeCity.DataVisualization.Options.ValueOptionType.Number)
                     numberSpanCount += 1;
             }
             return !(numberSpanCount == specifiedValues.Count && specifiedValues.Count >= 1);

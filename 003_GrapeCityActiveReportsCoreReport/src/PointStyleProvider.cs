@@ -64,10 +64,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
         }
 
-        protected override void __n5f4ccc7f5a249fe3e80d6add(IStyle2 a, T0 b)
+        protected override void ApplyPointStyleOptions(IStyle2 a, T0 b)
         {
             double? c = default(double?);
-            base.__n5f4ccc7f5a249fe3e80d6add(a, b);
+            base.ApplyPointStyleOptions(a, b);
             ChartOptionConverter._applyTextStyleOption(a, b._getPlotView()._getDefinition()._getDvConfigOption().textStyle);
             ChartOptionConverter._applyTextStyleOption(a, b._getPlotView()._getDefinition()._plotConfigOption.textStyle);
             ChartOptionConverter._applyTextStyleOption(a, b._getPlotView()._dataPointDataLabelOption().textStyle);

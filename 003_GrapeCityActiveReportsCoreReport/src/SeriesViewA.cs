@@ -62,7 +62,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				var xGroups = new List<DataFieldFilter>();
 				var yGroups = new List<GroupingSpec>();
 				var measures = new List<AggregateDefinition>();
-				var query = QueryBuilders._defaultBuildInQueryBuilders()._dataSourceQuery(sourceData, null, _definition()._pluginCollection);
+				var query = QueryBuilderRegistry._defaultBuildInQueryBuilders()._dataSourceQuery(sourceData, null, _definition()._pluginCollection);
 				if (detailGroupingData != null)
 				{
 					ArrayExtensions.Push(yGroups, new GroupingSpec(new DataFieldDefinition(detailGroupingData._dataFieldDefinition, detailGroupingData._sortDefinition, null, null), null));

@@ -13,12 +13,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             System.Collections.Generic.List<IPluginConfig> plugins = chart._getDefinition()._plotAreaOption.plugins;
             PluginCollection _pluginCollection = chart._getDefinition()._pluginCollection;
-            System.Collections.Generic.List<IChartPointView> points = LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(model, plugins, _pluginCollection)._getPointViews(chart, model);
+            System.Collections.Generic.List<IChartPointView> points = LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(_legend, plugins, _pluginCollection)._getPointViews(chart, _legend);
             double minColorValue = ChartDataLoader.GetDoubleValue(39);
             double maxColorValue = ChartDataLoader.GetDoubleValue(33);
             foreach (IChartPointView point in points)
             {
-                System.Nullable<double> colorValue = (System.Nullable<double>)point._getAggregateValue(definition._getFieldDefinition()._dataField, definition._aggregate);
+                System.Nullable<double> colorValue = (System.Nullable<double>)point._getAggregateValue(_definition._getFieldDefinition()._dataField, _definition._aggregate);
                 if (colorValue == null)
                     continue;
                 if (double.IsNaN(colorValue.Value))
@@ -34,13 +34,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 }
             }
 
-            model._minValue = minColorValue;
-            model._maxValue = maxColorValue;
+            _legend._minValue = minColorValue;
+            _legend._maxValue = maxColorValue;
         }
 
         protected override void UpdateLegend(IPlotView2 chart)
         {
-            _updateLegendFieldDefinition(chart);
+            ApplyLegendAdopter(chart);
         }
         #endregion
     }

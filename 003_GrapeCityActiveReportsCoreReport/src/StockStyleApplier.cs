@@ -22,24 +22,24 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return StyleBuilder._buildStyle
 (null, null, null, "", ChartDataLoader.GetIntValue(1), null, null);
         }
-        protected override void __n5f4ccc7f5a249fe3e80d6add(IStyle2 style, TPointView pointView)
+        protected override void ApplyPointStyleOptions(IStyle2 style, TPointView pointView)
         {
             // plot style option
             ChartOptionConverter._applyStyleOption(style, pointView._getPlotView
 ()._getDefinition()._getDvConfigOption().style);
             // plot style
-            omm(style, GetPlotStyle(pointView));
+            ApplyStyleOption(style, GetPlotStyle(pointView));
             if (pointView._isAlternate() && pointView._getPlotView()._getDefinition()._plotConfigOption.altStyle == null)
             {
                 StyleBuilder._applyFill
 (style, ChartColor.None());
             }
             // series style
-            omm(style, pointView._getCartesianSeriesView()._getCartesianSeriesDataModel()._seriesStyle
+            ApplyStyleOption(style, pointView._getCartesianSeriesView()._getCartesianSeriesDataModel()._seriesStyle
 ());
-            omm(style, pointView._getCartesianSeriesView()._internalStyle
+            ApplyStyleOption(style, pointView._getCartesianSeriesView()._internalStyle
 ());
-            omm(style, pointView._internalStyle
+            ApplyStyleOption(style, pointView._internalStyle
 ());
         }
         protected IMarkerStyle GetPlotStyle(TPointView pointView)

@@ -6,6 +6,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal class StyleApplier2<TItemModel> : StyleApplierBase<TItemModel> where TItemModel : ICartesianPointView
     {
+        public StyleApplier2(bool isSymbolStyle = false, IPointColorBuilder colorBuilder = null) : base(isSymbolStyle, colorBuilder)
+        {
+        }
+
         protected override TItemModel CastToSeriesView(IChartPointView definition)
         {
             if (definition is ICartesianPointView)

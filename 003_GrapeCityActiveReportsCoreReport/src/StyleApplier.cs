@@ -36,17 +36,17 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// </summary>
 		/// <param name="a"></param>
 		/// <param name="b"></param>
-		protected override void __n5f4ccc7f5a249fe3e80d6add(IStyle2 a, PTView b)
+		protected override void ApplyPointStyleOptions(IStyle2 a, PTView b)
 		{
 			// Styles are layered from general to specific: chart base, plot, series, series
 			// internal, then point internal. Each later layer is applied over the earlier ones, so
 			// reordering these calls changes which value wins.
 			ChartOptionConverter._applyStyleOption(a, b._getPlotView()._getDefinition()._getDvConfigOption().style);
 
-			omm(a, SelectStyle(b)); // plot style
-			omm(a, b._getCartesianSeriesView()._getCartesianSeriesDataModel()._seriesStyle()); // series style
-			omm(a, b._getCartesianSeriesView()._internalStyle()); // series internal style
-			omm(a, b._internalStyle()); // point internal style
+			ApplyStyleOption(a, SelectStyle(b)); // plot style
+			ApplyStyleOption(a, b._getCartesianSeriesView()._getCartesianSeriesDataModel()._seriesStyle()); // series style
+			ApplyStyleOption(a, b._getCartesianSeriesView()._internalStyle()); // series internal style
+			ApplyStyleOption(a, b._internalStyle()); // point internal style
 		}
 		protected IMarkerStyle SelectStyle(PTView a)
 		{

@@ -83,7 +83,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			ArrayExtensions.Push<AggregateDefinition>(aggregates, ArrayExtensions.toArray<AggregateDefinition>(this.CollectFieldDefinitions()));
 			ArrayExtensions.Push<AggregateDefinition>(aggregates, ArrayExtensions.toArray<AggregateDefinition>(this.CollectTextFields()));
 			ArrayExtensions.Push<AggregateDefinition>(aggregates, ArrayExtensions.toArray<AggregateDefinition>(this.CollectTooltipFields()));
-			List<IDataNode> groups = QueryBuilders._defaultBuildInQueryBuilders()._dataSourceQuery(dataSource, null, this._definition()._pluginCollection).filter(filters).orderBy(sorts).groupBy(groupings).aggregate(aggregates).query().groups;
+			List<IDataNode> groups = QueryBuilderRegistry._defaultBuildInQueryBuilders()._dataSourceQuery(dataSource, null, this._definition()._pluginCollection).filter(filters).orderBy(sorts).groupBy(groupings).aggregate(aggregates).query().groups;
 			var allSeries = new List<IParallelSeriesDataModel>();
 			if (detailDefinition != null)
 			{
@@ -148,7 +148,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			var values = new List<ICategoryValue>();
 			IDataFieldDefinition dataField = encoding._getDataFieldDefinition();
 			FilterDefinition categoryFilter = encoding._excludeNulls ? FilterDefinition._categoryFilter : null;
-			IQueryBuilder query = QueryBuilders._defaultBuildInQueryBuilders()._dataSourceQuery(dataSource, null, this._definition()._pluginCollection);
+			IQueryBuilder query = QueryBuilderRegistry._defaultBuildInQueryBuilders()._dataSourceQuery(dataSource, null, this._definition()._pluginCollection);
 			var sorts = new List<SortSpec>();
 			ArrayExtensions.Push<SortSpec>(sorts, new SortSpec[] { new SortSpec(encoding._dataSliceSortDefinition, dataField) });
 			var groupings = new List<GroupingSpec>();

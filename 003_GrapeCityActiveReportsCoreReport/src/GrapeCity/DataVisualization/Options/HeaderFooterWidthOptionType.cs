@@ -1,0 +1,7 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum HeaderFooterWidthOptionType
+    {
+        Auto
+    }
+}
