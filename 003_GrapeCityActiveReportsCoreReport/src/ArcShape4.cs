@@ -66,7 +66,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		{
 			ITracker option = this.option;
 			renderer.beginTransform();
-			renderer.fill = ChartColor.None();
+			renderer.Fill = ChartColor.None();
 			StyleBuilder._applyStrokeStyle(renderer, this.GetStrokeStyle());
 			ChartOptionConverter._applyLineStyleFromStyleOption(renderer, option.style);
 			double radius = this._radius;

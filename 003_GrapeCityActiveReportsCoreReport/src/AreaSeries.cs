@@ -40,7 +40,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 if (!_lineAspect.HasValue)
                 {
-                    return omy()._plotConfigOption.lineAspect;
+                    return GetDefinition()._plotConfigOption.lineAspect;
                 }
                 return _lineAspect.Value;
             }
@@ -84,10 +84,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             base.LayoutPointViews(surface, rectangle, state);
             _areaSegments = BuildAreaSegments(_viewportPointViews(), Owner._getBaseLine());
         }
-        protected override void ApplySeriesColor(IStyle2 style)
+        protected override void _applyItemSelector(IStyle2 style)
         {
             ICartesianBaseLineOwner owner = Owner;
-            IColor defaultColor = omy()._getPaletteColorProvider()._defaultColor();
+            IColor defaultColor = GetDefinition()._getPaletteColorProvider()._defaultColor();
             ICartesianSeriesDataModel dataModel = _getCartesianSeriesDataModel();
             if (defaultColor != null)
             {
@@ -98,7 +98,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 double maxValue = double.MinValue;
                 double minValue = double.MaxValue;
-                foreach (ISymbolPointView pointView in omx())
+                foreach (ISymbolPointView pointView in GetPointViews())
                 {
                     if (pointView != null)
                     {
@@ -192,14 +192,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         protected override void ApplySeriesStyle(IStyle2 style, IRenderState state)
         {
-            ChartOptionConverter._applyStyleOption(style, omy()._getDvConfigOption().style);
-            if (state._altStyle && omy()._plotConfigOption.altStyle != null)
+            ChartOptionConverter._applyStyleOption(style, GetDefinition()._getDvConfigOption().style);
+            if (state._altStyle && GetDefinition()._plotConfigOption.altStyle != null)
             {
-                ChartOptionConverter._applyDataPointStyleOption(style, omy()._plotConfigOption.altStyle);
+                ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.altStyle);
             }
             else
             {
-                ChartOptionConverter._applyDataPointStyleOption(style, omy()._plotConfigOption.style);
+                ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.style);
             }
             ChartOptionConverter._applyDataPointStyleOption(style, _getCartesianSeriesDataModel()._seriesStyle());
             ChartOptionConverter._applyDataPointStyleOption(style, _internalStyle());
@@ -228,7 +228,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     return style.strokeWidth;
                 }
             }
-            style = omy()._plotConfigOption.style;
+            style = GetDefinition()._plotConfigOption.style;
             if (style != null)
             {
                 if (style.strokeWidth != null)
@@ -548,7 +548,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         public List<ISymbolPointView> _getSymbolCartesianPointViews()
         {
-            return omx();
+            return GetPointViews();
         }
         public double _getAreaSeriesSegmentLength()
         {

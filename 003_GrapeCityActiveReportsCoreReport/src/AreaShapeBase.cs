@@ -384,12 +384,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				return;
 			}
 
-			IColor fill = surface.fill;
+			IColor fill = surface.Fill;
 			// The fill is cleared so that drawing the polygon again only strokes its outline. It
 			// is restored afterwards so later pieces keep their fill.
-			surface.fill = ChartColor.None();
+			surface.Fill = ChartColor.None();
 			surface.drawPolygon(xs, ys, null, null);
-			surface.fill = fill;
+			surface.Fill = fill;
 		}
 
 		private List<IPoint> ToPoints(List<double> xs, List<double> ys)

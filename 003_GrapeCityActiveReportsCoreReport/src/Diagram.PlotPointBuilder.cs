@@ -78,8 +78,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             var points = new List<IPoint>();
             AreaShapeWithCap segments = new AreaShapeWithCap(xs, ys, null, null);
-            List<double> curveXs = segments._xs;
-            List<double> curveYs = segments._ys;
+            List<double> curveXs = segments.Xs;
+            List<double> curveYs = segments.Ys;
             double count = MathHelper.hgg(curveXs.Count, curveYs.Count);
             for (int index = ChartDataLoader.GetIntValue(0); index < count; index++)
             {

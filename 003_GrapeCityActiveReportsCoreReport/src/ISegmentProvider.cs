@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ISegmentProvider : ICurveSegmentView
+    internal interface ISegmentProvider : ICurveSegmentView, ISegmentsProvider, IPathMetrics, IShapePoints, IInterfaceQuery
     {
     }
 }

@@ -5,7 +5,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ISelectionStyleOption
+    internal interface ISelectionStyleOption : IMarkerStyle
     {
         bool adorners { get; }
     }

@@ -205,7 +205,7 @@ internal class RankNodeView : LineSeriesBase<IRankflowPlotView, IRankflowNode, I
 	{
 		return ShowNulls.ShowAsZero;
 	}
-	protected override ShowNulls __neefe88bc224c114c7f95d5e9()
+	protected override ShowNulls GetShowNaNs()
 	{
 		return ShowNulls.ShowAsZero;
 	}
@@ -215,15 +215,15 @@ internal class RankNodeView : LineSeriesBase<IRankflowPlotView, IRankflowNode, I
 		return new RectangleElement2(this, plot, item, null);
 	}
 	
-	protected override CurveSegmentFactory<IRankflowNode, ISegmentProvider> __nacfed174ab0c127d2c66675f()
+	protected override CurveSegmentFactory<IRankflowNode, ISegmentProvider> CreateSegmentFactory()
 	{
 		return (view, children, style) => new RankflowNodePath(view, children, style);
 	}
 
-	protected override void __n3114c4ff5dc468eb97abec67(IStyle2 __style)
+	protected override void ApplyCustomStyles(IStyle2 __style)
 	{
 		var oldStroke = __style.stroke;
-		base.__n3114c4ff5dc468eb97abec67(__style);
+		base.ApplyCustomStyles(__style);
 		if (oldStroke != __style.stroke)
 			__style.Fill = __style.stroke;
 	}
@@ -232,7 +232,7 @@ internal class RankNodeView : LineSeriesBase<IRankflowPlotView, IRankflowNode, I
 		TContext context)
 		where TContext : IEventState
 	{
-		ViewArrayTraverser._traverseViewArray(visitor, omx(), context);
+		ViewArrayTraverser._traverseViewArray(visitor, GetPointViews(), context);
 	}
 }
 

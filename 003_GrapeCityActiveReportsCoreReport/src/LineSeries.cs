@@ -10,7 +10,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		private CurveSegmentFactory<ISymbolPointView, ISegmentProvider> _segmentFactory;
 
 		public GrapeCity.DataVisualization.Options.LineAspect lineAspect { get { 
-				return (_lineAspect == null) ? omy()._plotConfigOption.lineAspect : _lineAspect.Value; } set { 
+				return (_lineAspect == null) ? GetDefinition()._plotConfigOption.lineAspect : _lineAspect.Value; } set { 
 				_lineAspect = value; 
 	} }
 
@@ -72,9 +72,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			_segments = CreateSegments(pointViews);
 		}
 
-		protected override void __n3114c4ff5dc468eb97abec67(IStyle2 style) {
+		protected override void _applyItemSelector(IStyle2 style) {
 			ICartesianGroupView groupView = Owner;
-			IColor defaultColor = omy()._getPaletteColorProvider()._defaultColor();
+			IColor defaultColor = GetDefinition()._getPaletteColorProvider()._defaultColor();
 			ICartesianSeriesDataModel dataModel = _getCartesianSeriesDataModel();
 			if (defaultColor != null) {
 				style.stroke = defaultColor;
@@ -88,7 +88,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			if (dataModel._getGradientColorScale() != null) {
 				var max = ChartDataLoader.GetDoubleValue(33);
 				var min = ChartDataLoader.GetDoubleValue(39);
-				foreach (var pointView in omx()) {
+				foreach (var pointView in GetPointViews()) {
 					if (pointView != null) {
 						var scaleValue = groupView._getYScaleValue(pointView);
 						var upper = scaleValue.upperY;
@@ -272,7 +272,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 
 		public List<ISymbolPointView> _getSymbolCartesianPointViews() {
-			return omx();
+			return GetPointViews();
 		}
 
 		public double _getSeriesSegmentLength() {
@@ -309,7 +309,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public void _renderSeriesGraphicShape(IRenderSurface surface, IRenderState state, List<ICurveSegmentView> curves) {
 			surface.beginTransform();
-			__n3114c4ff5dc468eb97abec67(surface);
+			_applyItemSelector(surface);
 			ApplySeriesStyle(surface, state);
 			surface.Fill = ChartColor.None();
 			state._interactionStyle = StyleBuilder._buildStyle(default(double?), null, default(double?), null, default(double?), null, default(bool?));
@@ -372,13 +372,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		private void ApplyInteractionStyle(IStyle2 style, IRenderState state) {
 			if (state.hasSelectionInPlotArea) {
 				if (!_isSelected()) {
-					ChartOptionConverter._applyDataPointStyleOption(style, omy()._getDvConfigOption().unselectedStyle);
-					ChartOptionConverter._applyDataPointStyleOption(style, omy()._plotConfigOption.unselectedStyle);
-					ChartOptionConverter._applyDataPointStyleOption(style, ond());
+					ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._getDvConfigOption().unselectedStyle);
+					ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.unselectedStyle);
+					ChartOptionConverter._applyDataPointStyleOption(style, InternalUnselectedStyle());
 				} else {
-					ChartOptionConverter._applyDataPointStyleOption(style, omy()._getDvConfigOption().selectedStyle);
-					ChartOptionConverter._applyDataPointStyleOption(style, omy()._plotConfigOption.selectedStyle);
-					ChartOptionConverter._applyDataPointStyleOption(style, onb());
+					ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._getDvConfigOption().selectedStyle);
+					ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.selectedStyle);
+					ChartOptionConverter._applyDataPointStyleOption(style, InternalSelectedStyle());
 					if (state.apiSelectedStyle != null) {
 						ChartOptionConverter._applyDataPointStyleOption(style, state.apiSelectedStyle);
 					}
@@ -386,7 +386,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			}
 
 			if (_isHover()) {
-				ChartOptionConverter._applyDataPointStyleOption(style, omy()._plotConfigOption.hoverStyle);
+				ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.hoverStyle);
 			}
 		}
 

@@ -35,7 +35,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
       segments = new List<ChartSegment>();
       // Filtered points are dropped before grouping, so the points on either side of a filtered
       // one are tested for connection directly.
-      List<TPointView> points = ArrayExtensions.filter<TPointView>(omx(), point => !point._isFiltered());
+      List<TPointView> points = ArrayExtensions.filter<TPointView>(GetPointViews(), point => !point._isFiltered());
       List<List<TPointView>> groups = SplitIntoGroups(points);
       if (groups.Count <= 0) {
         return;
@@ -92,7 +92,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
     /// </summary>
     protected bool ShouldConnect(TPointView current, TPointView next) {
       ShowNulls showNulls = GetShowNulls();
-      ShowNulls showNaNs = __neefe88bc224c114c7f95d5e9();
+      ShowNulls showNaNs = GetShowNaNs();
       if ((int)showNulls != 0 && (int)showNaNs != 0) {
         return true;
       }
@@ -119,13 +119,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
     protected void ApplyStrokeStyle(IStyle2 target, IStyle2 source) {
       StyleBuilder._applyStrokeStyle(target, source);
     }
-    protected override void __n77022c4c9bd86bc2abff74ba(IStyle2 style) {
+    protected override void ApplyDefaultStyles(IStyle2 style) {
       StyleBuilder._applyStyle(style, GetDefaultLineStyle());
     }
-    protected override void __n3114c4ff5dc468eb97abec67(IStyle2 style) {
+    protected override void ApplyCustomStyles(IStyle2 style) {
       // Precedence is palette default, then explicit series color, then value gradient; each later
       // source overwrites the earlier one.
-      IColor paletteColor = omy()._getPaletteColorProvider()._defaultColor();
+      IColor paletteColor = GetDefinition()._getPaletteColorProvider()._defaultColor();
       if (paletteColor != null) {
         style.stroke = paletteColor;
       }
@@ -133,7 +133,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
       if (seriesColor != null) {
         style.stroke = seriesColor;
       }
-      TSeriesModel model = omw;
+      TSeriesModel model = model;
       IColorScale colorScale = model._getGradientColorScale();
       if (colorScale == null) {
         return;
@@ -142,7 +142,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
       double min = ChartDataLoader.GetDoubleValue(39);
       // Only values that are present and not NaN widen the min/max range the gradient's color
       // stops are computed over.
-      foreach (TPointView point in omx()) {
+      foreach (TPointView point in GetPointViews()) {
         double? value = point._getValue()._value();
         if (value.HasValue && !DoubleHelper.isNaN(value)) {
           if (value.Value > max) {
@@ -208,7 +208,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
     public GrapeCity.DataVisualization.Options.LineAspect lineAspect {
       get {
         if (!lineAspectOverride.HasValue) {
-          return omy()._plotConfigOption.lineAspect;
+          return GetDefinition()._plotConfigOption.lineAspect;
         }
         return lineAspectOverride.Value;
       }
@@ -238,8 +238,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
       // interaction), so later layers override earlier ones.
       surface.beginTransform();
       StyleBuilder._clearStyle(surface);
-      __n77022c4c9bd86bc2abff74ba(surface);
-      __n3114c4ff5dc468eb97abec67(surface);
+      ApplyDefaultStyles(surface);
+      ApplyCustomStyles(surface);
       ApplySeriesStyles(surface);
       state._interactionStyle = StyleBuilder._buildStyle(default(Nullable<double>), null, default(Nullable<double>), null, default(Nullable<double>), null, default(Nullable<bool>));
       ApplyInteractionStyle(state._interactionStyle, state);
@@ -273,20 +273,20 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
       // layered on top of either.
       if (state.hasSelectionInPlotArea) {
         if (_isSelected()) {
-          ChartOptionConverter._applyDataPointStyleOption(style, omy()._getDvConfigOption().selectedStyle);
-          ChartOptionConverter._applyDataPointStyleOption(style, omy()._plotConfigOption.selectedStyle);
-          ChartOptionConverter._applyDataPointStyleOption(style, onb());
+          ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._getDvConfigOption().selectedStyle);
+          ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.selectedStyle);
+          ChartOptionConverter._applyDataPointStyleOption(style, InternalSelectedStyle());
           if (state.apiSelectedStyle != null) {
             ChartOptionConverter._applyDataPointStyleOption(style, state.apiSelectedStyle);
           }
         } else {
-          ChartOptionConverter._applyDataPointStyleOption(style, omy()._getDvConfigOption().unselectedStyle);
-          ChartOptionConverter._applyDataPointStyleOption(style, omy()._plotConfigOption.unselectedStyle);
-          ChartOptionConverter._applyDataPointStyleOption(style, ond());
+          ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._getDvConfigOption().unselectedStyle);
+          ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.unselectedStyle);
+          ChartOptionConverter._applyDataPointStyleOption(style, InternalUnselectedStyle());
         }
       }
       if (_isHover()) {
-        ChartOptionConverter._applyDataPointStyleOption(style, omy()._plotConfigOption.hoverStyle);
+        ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.hoverStyle);
       }
     }
     /// <summary>
