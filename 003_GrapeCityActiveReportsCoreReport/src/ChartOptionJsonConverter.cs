@@ -4,7 +4,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class ChartOptionJsonConverter : JsonConverterBase
+    internal class ChartOptionJsonConverter : PropertyBagConverter
     {
         public override bool _canConvert(object value)
         {
@@ -31,7 +31,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 writer._writeValue((object)json);
                 return;
             }
-            this.WriteOptionProperties(writer, option, serializer);
+            this.WriteProperties(writer, option, serializer);
         }
 
         public static readonly ChartOptionJsonConverter _defaultConverter = new ChartOptionJsonConverter();

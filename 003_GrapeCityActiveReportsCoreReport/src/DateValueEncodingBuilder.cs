@@ -7,7 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
         public IValueEncoding _buildValueEncodingDefinition(IPlotDefinition2 plotDefinition, IFieldAggregate option) {
             if (option != null) {
                 if (option.type == "___1~!2__2!3~_3!!~!!2__~3!2_!1!____~2_2!1__2_~!!3!31!2__~_23_21!!!~_3!3_2_22_2~_~_3!_3_23___12_!32!2_113!!") {
-                    IRangeFieldOption rangeOption = option as IRangeFieldOption;
+                    RangeFieldOption rangeOption = option as RangeFieldOption;
                     List<string> labels = new List<string>();
                     if (rangeOption.label != null) {
                         labels.Add(rangeOption.label.lower);

@@ -11,6 +11,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         Definition.DisplayType Display { get; }
 
+        Definition.AxisType Axis { get; }
+
         Definition.ReferenceLineAggregateType AggregateType { get; }
 
         Definition.DetailLevel DetailLevel { get; }

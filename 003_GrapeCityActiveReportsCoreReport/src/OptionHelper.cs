@@ -124,7 +124,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 style = CreateStyle(overlay),
                 display = ((OverlayDisplay)Enum.Parse(typeof(OverlayDisplay), overlay.Display.ToString())),
-                Axis = overlay.Axis == GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.Axis.X ? AxisType.X : AxisType.Y,
+                Axis = overlay.Axis == GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.AxisType.X ? AxisType.X : AxisType.Y,
                 start = overlay.Start,
                 End = overlay.End
             };
@@ -134,7 +134,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             var annotation = new CustomLabelAnnotation
             {
-                Type = "Text",
+                type = "Text",
                 display = OverlayDisplay.Front,
                 angle = 0.0,
                 pointPath = "center",
@@ -158,8 +158,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var options = new List<ConditionOption>();
             // The pin is added before the needle, and both are drawn in front, so the needle is
             // drawn over the pin.
-            var pin = new RotatedBox();
-            pin.Type = "Ellipse";
+            var pin = new ShapeOptions();
+            pin.type = "Ellipse";
             pin.style = new StyleOption();
             pin.pointPath = "center";
             pin.position = AnnotationPosition.Center;
@@ -171,7 +171,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             pin.display = OverlayDisplay.Front;
             options.Add(pin);
             var needle = new RangeOptions();
-            needle.Type = "Needle";
+            needle.type = "Needle";
             needle.style = new StyleOption();
             needle.display = OverlayDisplay.Front;
             needle.width = pointer.NeedleWidth.ToPoints();
@@ -191,7 +191,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 style = CreateStyle(overlay),
                 display = ((OverlayDisplay)Enum.Parse(typeof(OverlayDisplay), overlay.Display.ToString())),
-                Axis = overlay.Axis == GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.Axis.X ? AxisType.X : AxisType.Y,
+                Axis = overlay.Axis == GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.AxisType.X ? AxisType.X : AxisType.Y,
                 aggregate = ((ReferenceLineAggregate)Enum.Parse(typeof(ReferenceLineAggregate), overlay.AggregateType.ToString())),
                 detailLevel = ((DetailLevel)Enum.Parse(typeof(DetailLevel), overlay.DetailLevel.ToString())),
                 legendText = overlay.LegendLabel,

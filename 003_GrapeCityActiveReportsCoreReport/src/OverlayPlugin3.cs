@@ -30,7 +30,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					{
 						strictMode = ((IStrictModeOption)condition)._strictMode;
 					}
-					return new PointOverlayDefinition(plot, new RotatedBox(option.option(), strictMode));
+					return new PointOverlayDefinition(plot, new ShapeOptions(option.option(), strictMode));
 				}
 			}
 			return null;

@@ -3,7 +3,7 @@ using System.Text.Json;
 using GrapeCity.DataVisualization.Options;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class ShapeOptions : Annotation2, ChartOverlay, IAnnotation2, ConditionOption, IChartOption
+    internal class ShapeOptions : Annotation2, ChartOverlay, ISizedLabel, IAnnotation2, ConditionOption, IChartOption
     {
         private double _width;
         private double _height;

@@ -54,7 +54,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 string value = JsonElementReader.GetText(json);
                 int num5;
-                if (EnumHelper._isNullOrEmptyString(value))
+                if (EnumHelpers._isNullOrEmptyString(value))
                 {
                     num5 = 0;
                 }
@@ -167,7 +167,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                             }
                             if (num15 == 0)
                             {
-                                ValueOptionType valueOptionType = EnumHelper._enumValueToEnum<ValueOptionType>(magicRawOrNull.Value, typeof(ValueOptionType));
+                                ValueOptionType valueOptionType = EnumHelpers._enumValueToEnum<ValueOptionType>(magicRawOrNull.Value, typeof(ValueOptionType));
                                 int num17;
                                 if (valueOptionType == ValueOptionType.Pixel || valueOptionType == ValueOptionType.NumberPixelPercentageCalc)
                                 {

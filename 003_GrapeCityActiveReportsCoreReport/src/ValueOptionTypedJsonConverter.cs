@@ -54,7 +54,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 string value = JsonElementReader.GetText(json);
                 int num6;
-                if (EnumHelper._isNullOrEmptyString(value))
+                if (EnumHelpers._isNullOrEmptyString(value))
                 {
                     num6 = 0;
                 }
@@ -150,7 +150,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                             }
                             if (num12 == 0)
                             {
-                                ValueOptionType magic = EnumHelper._enumValueToEnum<ValueOptionType>(magicRawOrNull.Value, typeof(ValueOptionType));
+                                ValueOptionType magic = EnumHelpers._enumValueToEnum<ValueOptionType>(magicRawOrNull.Value, typeof(ValueOptionType));
                                 int num13;
                                 if (magic == ValueOptionType.Pixel || magic == ValueOptionType.NumberPixelPercentageCalc)
                                 {
