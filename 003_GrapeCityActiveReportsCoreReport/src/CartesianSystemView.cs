@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 
-  internal class CartesianSystemView :
+  internal class CategoryAxisSystemView :
     CoordinateSystemView2<IPlotView, ICoordinateSystemDefinition, ICartesianRenderable>,
     IAxisViewHost
   {
@@ -16,7 +16,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     #region Public Constructors
 
-    public CartesianSystemView(IPlotView a, ICoordinateSystemDefinition b) : base(a, b) {
+    public CategoryAxisSystemView(IPlotView a, ICoordinateSystemDefinition b) : base(a, b) {
       this.horizontalAxisViews = new List<IAxisView>();
     }
 
@@ -242,14 +242,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
               new RegionSize(j.width, b.height))._size;
             var m = f.clone();
             m.height = l.height;
-            if (k.position == GrapeCity.DataVisualization.Chart.Position.Top) {
+            if (k.position == GrapeCity.DataVisualization.Options.AxisPosition.Top) {
               m.Top = f.Top - m.height;
               c._lineCartesianCoordinateSystemContent = f.clone();
               k._layout(a, m, c);
               c._lineCartesianCoordinateSystemContent = null;
               continue;
             }
-            if (k.position == GrapeCity.DataVisualization.Chart.Position.Bottom) {
+            if (k.position == GrapeCity.DataVisualization.Options.AxisPosition.Bottom) {
               m.Top = f.bottom;
               c._lineCartesianCoordinateSystemContent = f.clone();
               k._layout(a, m, c);
@@ -261,7 +261,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       axisView._clear();
       {
         var positionedViews = ArrayExtensions.filter<IAxisView>(this._horizontalAxisViews(),
-          view => view.position != GrapeCity.DataVisualization.Chart.Position.None
+          view => view.position != GrapeCity.DataVisualization.Options.AxisPosition.None
         );
         ArrayExtensions.forEach<IAxisView>(positionedViews, view => axisView.AddAxisView(view));
       }
