@@ -149,7 +149,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		#endregion
 	}
 
-	internal class CartesianLegendPlugin : bxp, ILegendLayerDefinitionBuilderHost, IInterfaceQuery, ILegendLayerDefinition, IPlugin
+	internal class CartesianLegendPlugin : DefaultLegendLayerDefinition, ILegendLayerDefinitionBuilderHost, IInterfaceQuery, ILegendLayerDefinition, IPlugin
 	{
 		public static readonly CartesianLegendPlugin _defaultPlugin = new CartesianLegendPlugin();
 

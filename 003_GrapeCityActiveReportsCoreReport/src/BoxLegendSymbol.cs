@@ -28,7 +28,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             else
             {
-                var style = LegendStyleFactory._buildLegendSymbolStyle(this, mr, false);
+                var style = symbolStyleBuilder._buildLegendSymbolStyle(this, mr, false);
 
                 mm.beginTransform();
 

@@ -1,6 +1,7 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface IIconOption
+    internal interface IIconOption : BackgroundStyle
     {
+        IColorOption iconColor { get; set; }
     }
 }

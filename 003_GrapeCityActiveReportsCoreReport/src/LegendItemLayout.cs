@@ -61,7 +61,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// </summary>
         double calcTotalWidth(List<LegendBounds> list,AlignmentGroupLayout groupLayout)
         {
-            return ArrayExtensions.reduce<double, LegendBounds>(list, (total, o) => total + o.rect.width + groupLayout.d().Value, 0);
+            return ArrayExtensions.reduce<double, LegendBounds>(list, (total, o) => total + o.rect.width + groupLayout.next().Value, 0);
         }
 
         public void layout()
@@ -83,18 +83,18 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var groupLayout = new AlignmentGroupLayout(ArrayExtensions.Map(legendAll, o => o.margin), false);
 
             // The first left entry is offset by one leading spacing value.
-            double left = groupLayout.d().Value;
+            double left = groupLayout.next().Value;
 
             foreach (var o in legend)
             {
                 o.rect.Left = rect.Left + left;
 
-                left += o.rect.width + groupLayout.d().Value;
+                left += o.rect.width + groupLayout.next().Value;
             }
 
             // The calls to a and b come before the middle and right widths are measured and before
             // the middle group is placed, so that ordering is kept.
-            groupLayout.a();
+            groupLayout.clear();
 
             var widthMiddle = calcTotalWidth(middleLegend, groupLayout);
             var widthRight = calcTotalWidth(legendInv, groupLayout);
@@ -109,7 +109,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
 
             double right = rect.Left + lineWidth;
-            double cellWidth = groupLayout.e().Value;
+            double cellWidth = groupLayout.back().Value;
             double _right = cellWidth;
 
             for (int k = legendInv.Count - 1; k >= 0; k--)
@@ -117,19 +117,19 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 var o = legendInv[k];
 
                 o.rect.Left = right - o.rect.width - _right;
-                cellWidth = groupLayout.e().Value;
+                cellWidth = groupLayout.back().Value;
                 _right += o.rect.width + cellWidth;
             }
 
             // Centres the middle group in the gap left between the left and right groups.
             left += ((lineWidth - left - _right) - widthMiddle + cellWidth) / 2;
 
-            groupLayout.b();
+            groupLayout.reset();
 
             foreach (var o in middleLegend)
             {
                 o.rect.Left = rect.Left + left;
-                left += o.rect.width + groupLayout.d().Value;
+                left += o.rect.width + groupLayout.next().Value;
             }
 
             // After horizontal placement, vertical placement is done for all entries in the same

@@ -8,7 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected override ILegendContainerView CreateContentView()
         {
-            return new LegendContainerView(this, new RadialShapeView(this));
+            return new ColorBarContentView(this, new RadialShapeView(this));
         }
 
         protected override void RenderOverlay(IRenderSurface gCRenderingContext0, IRenderState state)

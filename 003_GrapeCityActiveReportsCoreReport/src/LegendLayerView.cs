@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class LegendLayerView : bxr
+    internal partial class LegendLayerView : BackLegendLayerView
     {
         private readonly ILegendOptions _legendOption;
         private readonly ILegendListView _legendListView;

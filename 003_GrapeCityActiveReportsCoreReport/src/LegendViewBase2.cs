@@ -239,7 +239,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var offset = GetAlignmentOffset(legendViews, _isVertical());
 
             var sizeLayout = new LegendSizeLayout(CloneItemSize(bounds.Size), _isVertical(), offset);
-            sizeLayout.a(surface, legendViews);
+            sizeLayout.fit(surface, legendViews);
 
             var sizes = MeasureLegendViews(legendViews, surface);
             var originalSizes = sizes[ChartDataLoader.GetIntValue(0)];
@@ -340,7 +340,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if (_isVertical())
             {
-                return VerticalAlignment.a(view._option.vAlign);
+                return VerticalAlignment.GetBucketIndex(view._option.vAlign);
             }
             return LegendItemLayout.GetAlignFactor(view._option.hAlign);
         }
@@ -362,7 +362,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 ArrayExtensions.Push(ordered, ArrayExtensions.toArray(group));
             }
             var groupLayout = new AlignmentGroupLayout(ArrayExtensions.Map<Margin, ILegendView>(ordered, view => view._margin()), isVertical);
-            return groupLayout.f();
+            return groupLayout.total();
         }
 
         protected override void DrawOverlay(IRenderSurface surface, IRectangle bounds, IRenderState state)

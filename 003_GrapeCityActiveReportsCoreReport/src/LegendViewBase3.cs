@@ -29,7 +29,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected ILegendView CreateLinearColorLegendView(IPlotView2 plotView, ILinearColorLegend legend)
         {
-            return new bzg(plotView, legend);
+            return new LinearColorLegendView(plotView, legend);
         }
 
         public IInterfaceQuery queryInterface(string type)

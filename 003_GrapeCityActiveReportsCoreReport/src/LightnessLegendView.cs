@@ -11,7 +11,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
     }
 
-    protected override ILegendContainerView CreateContentView() => new LegendContainerView(this, new LegendSwatch(this, this.source._minLightness, this.source._maxLightness));
+    protected override ILegendContainerView CreateContentView() => new ColorBarContentView(this, new LegendSwatch(this, this.source._minLightness, this.source._maxLightness));
 
     protected override void RenderOverlay(
       IRenderSurface surface,

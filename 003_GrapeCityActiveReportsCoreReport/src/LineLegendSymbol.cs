@@ -33,7 +33,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IRectangle rt,
             IRenderState mr)
         {
-            var style = LegendStyleFactory._buildLegendSymbolStyle(this, mr, false);
+            var style = symbolStyleBuilder._buildLegendSymbolStyle(this, mr, false);
 
             mm.beginTransform();
 

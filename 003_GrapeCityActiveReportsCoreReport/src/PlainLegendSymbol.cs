@@ -16,7 +16,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             mm.beginTransform();
 
-            var style = LegendStyleFactory._buildLegendSymbolStyle(this, mr, false);
+            var style = symbolStyleBuilder._buildLegendSymbolStyle(this, mr, false);
 
             StyleBuilder._applyStyle(mm, style);
 

@@ -34,7 +34,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return new LegendSymbolView(this, data);
         }
 
-        protected override double __n484a6faa015631815fedf69a()
+        protected override double GetTitleSpacing()
         {
             return ChartDataLoader.GetDoubleValue(36);
         }

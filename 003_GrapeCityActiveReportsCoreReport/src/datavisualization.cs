@@ -668,7 +668,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     /// The orientation type comes from the chart namespace, while the other enums come from the
     /// options namespace.
     /// </summary>
-    internal interface ILegend2 : IChartOption, ILayoutOptions
+    internal partial interface ILegend2 : IChartOption, ILayoutOptions
     {
         Margin margin { get; set; }
         System.Nullable<GrapeCity.DataVisualization.Chart.Orientation> orientation { get; set; }

@@ -1,4 +1,4 @@
-namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+namespace GrapeCity.DataVisualization.Options
 {
     public enum SjsLegendPosition
     {
