@@ -1,6 +1,7 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ILegendRuleItem
+    internal interface ILegendRuleItem : IInterfaceQuery
     {
+        ILegendRule buildRule(IPlotDefinition2 plotDefinition, string ruleType);
     }
 }

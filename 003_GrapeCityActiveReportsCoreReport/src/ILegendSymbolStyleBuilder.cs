@@ -1,6 +1,7 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ILegendSymbolStyleBuilder
+    internal interface ILegendSymbolStyleBuilder : ILegendSymbolStyleBuilder2
     {
+        IStyle2 _buildLegendSymbolTextStyle(ILegendSymbol symbol, IRenderState state);
     }
 }

@@ -1,6 +1,7 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ILineLegendSymbolStyleBuilder
+    internal interface ILineLegendSymbolStyleBuilder : ILegendSymbolStyleBuilder2
     {
+        IStyle2 _buildLegendSymbolLineStyle(ILegendSymbol symbol, IRenderState state);
     }
 }

@@ -99,7 +99,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private IShape BuildLabelShape()
         {
             IRectangle val = GetLabelView()._getRectangle();
-            return new RotatedShape(val.center.X, val.center.Y, val.width, val.height);
+            return new RotatedShape(val.center.X, val.center.Y, val.width, val.height, 0);
         }
 
         protected override PaddingOption3 GetPadding()

@@ -37,7 +37,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public string title => Data._title();
 
-        public double? Size => Data._size;
+        public double? Size => Data.Size;
 
         public IColor color => Data._color();
 
@@ -572,9 +572,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         protected virtual ISize MeasureSymbolSize(IRenderSurface a, ISize b)
         {
             double c = 0.7;
-            if(Data._size != null && Data._getSymbol()._showSymbol())
+            if(Data.Size != null && Data._getSymbol()._showSymbol())
             {
-                return Data._getSymbol()._measureSymbolSize(a, (double)Data._size);
+                return Data._getSymbol()._measureSymbolSize(a, (double)Data.Size);
             }
             if (b.height > 0)
             {

@@ -52,7 +52,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       if (this.style == null)
       {
         IColor iconColor = this.GetIconColor();
-        this.style = StyleBuilder._buildStyle(new double?(), (System.Text.Json.JsonElement?) null, new double?(), (System.Text.Json.JsonElement?) null, new double?(), (System.Text.Json.JsonElement?) null, new bool?());
+        this.style = StyleBuilder._buildStyle(new double?(), (string) null, new double?(), (string) null, new double?(), (string) null, new bool?());
         this.style.stroke = iconColor;
         this.style.Fill = this.BuildFillColor(iconColor);
       }

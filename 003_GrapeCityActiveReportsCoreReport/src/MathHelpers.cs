@@ -14,13 +14,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public static double _radianToDegree(double radian) => radian * 180 / Math.PI;
 
         // Sets the item at index, first growing the list with the fill value up to it.
-        public static void _assignValueToArray<T>(List<T> list, int index, T value, T fill)
+        public static void _assignValueToArray<T>(List<T> list, double index, T value, T fill)
         {
             while (list.Count <= index)
             {
                 list.Add(fill);
             }
-            list[index] = value;
+            list[(int)index] = value;
         }
 
         // Rounds to the given number of decimals.

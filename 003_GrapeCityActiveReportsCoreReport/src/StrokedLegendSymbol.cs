@@ -30,7 +30,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private IStyle2 initProp()
         {
-            var style = StyleBuilder._buildStyle(opacity: null, color: null, fillOpacity: null, fill: null, strokeOpacity: null, stroke: null, border: null);
+            var style = StyleBuilder._buildStyle(fillOpacity: null, fill: null, strokeOpacity: null, stroke: null);
             if (this.fill != null)
             {
                 style.Fill = this.fill;
