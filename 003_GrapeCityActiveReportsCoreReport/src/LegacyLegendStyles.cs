@@ -8,7 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     /// </summary>
     static class LegacyLegendStyles
     {
-        public static void CopyStyles(LegendDefinition chartOutputLegendProperties, LegendSeries legend, LegacyLegendStyle legendSerialize)
+        public static void CopyStyles(LegacyLegendDefinition chartOutputLegendProperties, LegendSeries legend, LegacyLegendStyle legendSerialize)
         {
             // With no saved style, nothing is copied, not even the size limits.
             if (legendSerialize != null)

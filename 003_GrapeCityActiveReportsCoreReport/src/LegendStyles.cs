@@ -11,7 +11,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     /// </summary>
     static class LegendStyles
     {
-        public static void CopyStyles(LegendDefinition chartOutputLegendProperties, LegendSeries legend, LegacyLegendStyle legendSerialize)
+        public static void CopyStyles(LegacyLegendDefinition chartOutputLegendProperties, LegendSeries legend, LegacyLegendStyle legendSerialize)
         {
             if (chartOutputLegendProperties != null)
             {
