@@ -8,12 +8,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		public AnnotationOverlayDefinition(IPlotDefinition2 plot, TOption option) : base(plot, option, EnumHelpers._toNonNullEnum(option.display, GrapeCity.DataVisualization.Options.OverlayDisplay.Always)) { this._legendOverlayDefinition = new LegendDefinition(plot); } 
 		public IAnnotation2 _getAnnotationOverlayOption()
 		{
-			return (IAnnotation2)oax;
+			return (IAnnotation2)overlayOption;
 		}
 		public override IOverlayViewBase _buildOverlayView(IPlotViewBase view)
 		{
 			string pointPath;
-			TOption option = oax;
+			TOption option = overlayOption;
 			pointPath = option.pointPath;
 			if(pointPath != null && pointPath != "")
 			{

@@ -17,7 +17,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             set { }
         }
         [ValueConverter(typeof(NullableIntJsonConverter), new object[] { true, typeof(AxisType), AxisType.Y })]
-        public AxisType Axis
+        public AxisType axis
         {
             get => _axis;
             set { if ( _axis != value) { _axis = value; } }
@@ -35,7 +35,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             set { var oldValue = _start; var newValue = value; if ( !( oldValue == newValue) ) { _start = value; } }
         }
         [ValueConverter(typeof(NullableDoubleConverter), new object[] { true })]
-        public double? End
+        public double? end
         {
             get => _end;
             set { var oldValue = _end; var newValue = value; if ( !( oldValue == newValue) ) { _end = value; } }

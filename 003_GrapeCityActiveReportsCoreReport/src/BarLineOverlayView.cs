@@ -25,7 +25,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// </summary>
         public IStyledElement _getBarLineOverlayOption()
         {
-            return oax;
+            return overlayOption;
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <para>BarLine叠加视图。</para></returns>
         public override IOverlayViewBase _buildOverlayView(IPlotViewBase targetPlotDefinition)
         {
-            if (oax.type == TextResources.DecodeText("", 61550) && targetPlotDefinition is ICartesianPlotView && targetPlotDefinition is IBarSeriesView)
+            if (overlayOption.type == TextResources.DecodeText("", 61550) && targetPlotDefinition is ICartesianPlotView && targetPlotDefinition is IBarSeriesView)
             {
                 var annotation = targetPlotDefinition as IBarSeriesView;
                 if (annotation._getCartesianPlotDataModel() is ICategoryPlotModel)

@@ -19,7 +19,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var box = _junctionLayouter.GetBox();
             if (_dataLabelOption.vAlign == GrapeCity.DataVisualization.Options.VAlign.Center)
             {
-                _junctionLayouter._setPointerType(GrapeCity.DataVisualization.Chart.BubblePointerType.None);
+                _junctionLayouter._setPointerType(BubblePointerType.None);
                 return PointTransforms._transformPoint(a, box.center, null);
             }
 

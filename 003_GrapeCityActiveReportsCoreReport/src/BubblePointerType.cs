@@ -5,6 +5,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         Left,
         Right,
         Top,
-        Bottom
+        Bottom,
+        None
     }
 }

@@ -145,7 +145,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	{
 		#region Fields
 
-		protected readonly GroupView _groupView;
+		protected readonly GroupView ChartHost;
 
 		protected IView _parentView;
 
@@ -154,7 +154,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		public OverlayElementBase(TView overlayView, GroupView groupView)
 			: base(overlayView)
 		{
-			_groupView = groupView;
+			ChartHost = groupView;
 			_parentView = overlayView._getCartesianPlotView();
 		}
 
@@ -173,7 +173,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public ICartesianGroupView _getCartesianGroupView()
 		{
-			return _groupView._getCartesianGroupView();
+			return ChartHost._getCartesianGroupView();
 		}
 
 		public override IOverlayViewBase _getOverlayView()

@@ -39,7 +39,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var _horizontalAxisView = _groupView._horizontalAxisView();
             var _verticalAxisView = _groupView._verticalAxisView();
 
-            if (_option.axis == AxisName.horizontal)
+            if (_option.axis == GrapeCity.DataVisualization.Options.AxisType.horizontal)
             {
                 if (ite())
                 {

@@ -289,7 +289,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         var fieldDefinition = fieldDefinitions[index];
                         if (fieldDefinition != null)
                         {
-                            if (fieldDefinition._dataField._type() == DataFieldType.Date)
+                            if (fieldDefinition._dataField._type() == DataType.Date)
                             {
                                 if (ScriptOperators._isString(value))
                                 {

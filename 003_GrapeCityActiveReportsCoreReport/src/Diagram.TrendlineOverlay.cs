@@ -13,7 +13,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         public TrendlineOption _getTrendlineOverlayOption()
         {
-            return oax;
+            return overlayOption;
         }
         public override IOverlayViewBase _buildOverlayView(IPlotViewBase plotView)
         {

@@ -2,5 +2,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface ExponentialAverageOption
     {
+        double? period { get; }
     }
 }

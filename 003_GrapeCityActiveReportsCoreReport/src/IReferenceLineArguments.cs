@@ -8,5 +8,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal interface IReferenceLineArguments
     {
         PercentileType percentileType { get; set; }
+        double k { get; }
     }
 }

@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public LineOverlayOption2 _getNeedleOverlayOption()
         {
-            return _overlayOption;
+            return overlayOption;
         }
 
         public override IOverlayViewBase _buildOverlayView(IPlotViewBase coreChart)

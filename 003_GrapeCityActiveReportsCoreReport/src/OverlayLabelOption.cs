@@ -8,6 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal interface OverlayLabelOption
     {
         bool display { get; set; }
+        string text { get; set; }
         JsonElement? option();
         OverlayLabelPosition position { get; set; }
         BackgroundStyle style { get; set; }

@@ -17,7 +17,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             set { if ( _style != value) { value ??= new StyleOption(); _style = value; } }
         }
         [ValueConverter(typeof(StringConverter), new object[] { false })]
-        public string Text
+        public string text
         {
             get => _text;
             set { if ( _text != value) { _text = value; } }

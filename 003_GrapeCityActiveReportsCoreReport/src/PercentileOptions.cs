@@ -8,7 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private PercentileType _percentileType;
         [ValueConverter(typeof(NullableDoubleConverter), new object[] { false, 0 })]
         [Validator(typeof(DoubleValidator), new object[] { false, 0, 1, true })]
-        public double Percentile
+        public double k
         {
             get => _percentile;
             set { value = new DoubleValidator(false, new double? ( 0 ), new double? ( 1 ), true, false).validate(value, "k", this); if ( _percentile != value) { _percentile = value; } }

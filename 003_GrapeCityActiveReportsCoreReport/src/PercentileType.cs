@@ -2,6 +2,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     public enum PercentileType
     {
-        Exclusive
+        Exclusive,
+        INC
     }
 }

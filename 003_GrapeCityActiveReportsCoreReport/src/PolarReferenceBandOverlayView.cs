@@ -43,7 +43,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var _verticalAxisView = _groupView._verticalAxisView();
 
             // align direction is H 
-            if (_option.axis == AxisName.horizontal)
+            if (_option.axis == GrapeCity.DataVisualization.Options.AxisType.horizontal)
             {
                 if (ite())
                 {

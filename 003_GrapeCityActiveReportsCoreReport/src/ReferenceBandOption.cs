@@ -9,6 +9,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         OverlayDisplay? display { get; set; }
         double? start { get; set; }
+        double? end { get; set; }
+        AxisType axis { get; set; }
         BackgroundStyle style { get; set; }
     }
 }

@@ -11,7 +11,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public ReferenceBandOption _getReferenceBandOverlayOption()
         {
-            return oax;
+            return overlayOption;
         }
 
         public override IOverlayViewBase _buildOverlayView(IPlotViewBase a)

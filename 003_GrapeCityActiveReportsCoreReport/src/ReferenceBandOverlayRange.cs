@@ -13,7 +13,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             ReferenceBandOption rboOption = _referenceBandOverlay._referenceBandOverlayDefinition()._getReferenceBandOverlayOption();
             double num = Math.Max(_referenceBandOverlay._start(), _referenceBandOverlay.End());
             double num2 = Math.Min(_referenceBandOverlay._start(), _referenceBandOverlay.End());
-            if (rboOption.axis != OverlayAxis.X)
+            if (rboOption.axis != AxisType.X)
             {
                 if (this.IsInRange(num, minY, maxY))
                 {

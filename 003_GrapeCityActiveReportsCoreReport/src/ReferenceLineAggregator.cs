@@ -29,7 +29,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         case ReferenceLineAggregate.Median:
                             return ChartStatistics.Median(values);
                         case ReferenceLineAggregate.Percentile:
-                            if (referenceLineOption.arguments.percentileType == ReferenceLinePercentileType.INC)
+                            if (referenceLineOption.arguments.percentileType == PercentileType.INC)
                                 return ChartStatistics.PercentileINC(values, referenceLineOption.arguments.k);
                             return ChartStatistics.PercentileEXC(values, referenceLineOption.arguments.k);
                         default:

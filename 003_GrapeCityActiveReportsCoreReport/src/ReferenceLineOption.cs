@@ -8,6 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal interface ReferenceLineOption : ConditionOption
     {
         ReferenceLineAggregate? aggregate { get; set; }
+        AxisType axis { get; set; }
         IReferenceLineArguments arguments { get; set; }
         List<AggregateValue> detailKey { get; set; }
         DetailLevel detailLevel { get; set; }

@@ -42,7 +42,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             set { if ( _field != value) { _field = value; } }
         }
         [ValueConverter(typeof(NullableIntJsonConverter), new object[] { true, typeof(AxisType), AxisType.Y })]
-        public AxisType Axis
+        public AxisType axis
         {
             get => _axis;
             set { if ( _axis != value) { _axis = value; } }

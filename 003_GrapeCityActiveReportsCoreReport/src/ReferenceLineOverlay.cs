@@ -12,7 +12,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             _legendOverlayDefinition = new LegendDefinition(plotDefinition);
         }
 
-        public ReferenceLineOption _getReferenceLineOverlayOption() => _overlayOption;
+        public ReferenceLineOption _getReferenceLineOverlayOption() => overlayOption;
 
         public override IOverlayViewBase? _buildOverlayView(IPlotViewBase groupView)
         {

@@ -59,7 +59,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             if (this.GetDataStore() != null)
             {
-                ValueBox formula = this.GetDataStore().get(StyleSheetMetaProperties.symbolShape, true);
+                ValueBox formula = this.GetDataStore().ReadValue(StyleSheetMetaProperties.symbolShape, true);
                 if (formula != null)
                 {
                     if (formula.value == null)

@@ -22,7 +22,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			IPoint point;
 			if (flag)
 			{
-				this._textElement._setPointerType(GrapeCity.DataVisualization.Chart.BubblePointerType.None);
+				this._textElement._setPointerType(BubblePointerType.None);
 				point = PointTransforms._transformPoint(_transform, borderBox.center, null);
 			}
 			else

@@ -76,7 +76,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var symbol = this._rectangleBoxTextSymbolAnnotation();
             if (GetDataStore() != null)
             {
-                var csfSymbol = GetDataStore().get("symbol", true);
+                var csfSymbol = GetDataStore().ReadValue("symbol", true);
                 if (csfSymbol != null)
                 {
                     if (csfSymbol.value == null)

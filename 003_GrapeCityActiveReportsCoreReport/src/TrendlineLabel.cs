@@ -1,3 +1,4 @@
+using LinePlacement = GrapeCity.DataVisualization.Options.AnnotationPlacement;
 using GrapeCity.DataVisualization.Chart;
 using GrapeCity.DataVisualization.Options;
 using System.Text.Json;

@@ -11,7 +11,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             : base( _plotDefinition_, _option_, default( GrapeCity.DataVisualization.Options.OverlayDisplay ) )
         {
         }
-        public IConnectorOption _getWaterfallConnectLineOverlayOption() { return oax; }
+        public IConnectorOption _getWaterfallConnectLineOverlayOption() { return overlayOption; }
         public override IOverlayViewBase _buildOverlayView( IPlotViewBase _plotView_ )
         {
             if( _plotView_ is IBarSeriesView _local147_ )

@@ -1,0 +1,11 @@
+namespace GrapeCity.DataVisualization.Options
+{
+    public enum AnnotationPlacement
+    {
+        Inside,
+        Outside,
+        End,
+        INSIDE = Inside,
+        OUTSIDE = Outside
+    }
+}
