@@ -74,7 +74,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     double ? joinValue = default(double?);
                     IRadialAxisLayout xAxis = default(IRadialAxisLayout);
                     xAxis = rangeView._getCartesianGroupView()._xAxisView() as IRadialAxisLayout;
-                    joinValue = xAxis._scaleModel._value(rangeView._varibility().join);
+                    joinValue = xAxis._scaleModel._value(rangeView._varibility().JoinValue);
                     // The X axis scale value is used directly as the angle. Value throws if the
                     // scale returns null.
                     angle = joinValue.Value;
@@ -84,7 +84,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     double ? joinValue = default(double?);
                     double joinRadius = default(double);
-                    joinValue = axis._scaleModel._value(rangeView._varibility().join);
+                    joinValue = axis._scaleModel._value(rangeView._varibility().JoinValue);
                     joinRadius = joinValue.Value;
                     info.point = new Point2D(MathHelper.cos(angle) * joinRadius + axis.CenterX, MathHelper.sin(angle) * joinRadius + axis.CenterY);
                 }

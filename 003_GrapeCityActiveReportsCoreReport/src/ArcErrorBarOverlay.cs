@@ -47,9 +47,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected override void EnsureInitialized()
         {
-            if (!DoubleHelper.isNaN(_varibility().plus))
+            if (!DoubleHelper.isNaN(_varibility().Plus))
             {
-                plusItems._setContent(CreateErrorBarShape(_varibility().plus));
+                plusItems._setContent(CreateErrorBarShape(_varibility().Plus));
             }
             if (!DoubleHelper.isNaN(_varibility().minus))
             {
@@ -63,9 +63,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             bool endCap = _errorBarOverlayView()._erroBarDefinition()._getErrorBarOption().endCap;
 
             // get start value
-            double? value = _varibility().join;
+            double? value = _varibility().JoinValue;
 
-            if (ite() == isYRelated)
+            if (_isSwapedAxes() == isYRelated)
             {
                 IRadialAxisLayout lineAxis = GetHorizontalAxis();
                 ArrowShape arrow = new ArrowShape(errorAmount >= 0, endCap);

@@ -25,9 +25,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected override void EnsureInitialized()
         {
-            if (!DoubleHelper.isNaN(_varibility().plus))
+            if (!DoubleHelper.isNaN(_varibility().Plus))
             {
-                plusItems._setContent(CreateErrorBarLine(_varibility().plus));
+                plusItems._setContent(CreateErrorBarLine(_varibility().Plus));
             }
             if (!DoubleHelper.isNaN(_varibility().minus))
             {
@@ -40,7 +40,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             bool endCap = _errorBarOverlayView()._erroBarDefinition()._getErrorBarOption().endCap;
             bool isYRelated = _errorBarOverlayView()._isYRelated();
             IAxisView axis = this._getAxisBy(isYRelated);
-            double? value = _varibility().join;
+            double? value = _varibility().JoinValue;
             ErrorBarShape attachedLine = new ErrorBarShape(isYRelated, errorAmount >= 0, endCap);
             double? value2 = axis._scaleModel._value(value);
             double? num = axis._scaleModel._value((double?)(((value.HasValue ? value.GetValueOrDefault() : 0.0) + errorAmount)));

@@ -41,7 +41,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             if (_option.axis == GrapeCity.DataVisualization.Options.AxisType.horizontal)
             {
-                if (ite())
+                if (_isSwapedAxes())
                 {
                     var _startCoordinates = _verticalAxisView._scaleModel._value(_start);
                     var _endCoordinates = _verticalAxisView._scaleModel._value(_end);
@@ -78,7 +78,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             else
             {
-                if (ite())
+                if (_isSwapedAxes())
                 {
                     var _startCoordinates = _horizontalAxisView._scaleModel._value(_start);
                     var _endCoordinates = _horizontalAxisView._scaleModel._value(_end);

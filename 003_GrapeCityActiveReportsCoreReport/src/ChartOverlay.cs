@@ -1,6 +1,9 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ChartOverlay
+    internal interface ChartOverlay : IAnnotation2
     {
+        double width { get; }
+        double height { get; }
+        double? angle { get; }
     }
 }

@@ -36,38 +36,38 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 DrawFunnelConnector(graphicsDC, (FunnelSeriesView)point0, (FunnelSeriesView)point1);
             }
-            else if (point0 is RotatedLayoutContext && point1 is RotatedLayoutContext && isInverted())
+            else if (point0 is RotatedLayoutContext && point1 is RotatedLayoutContext && _isSwapedAxes())
             {
-                startPoint = new Point2D((IsExclusive(_seriesView._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed(), IsDecreasing((RotatedLayoutContext)point0)) ? ((RotatedLayoutContext)point0)._getRectangle().left : ((RotatedLayoutContext)point0)._getRectangle().right), (_seriesView._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed() ? ((RotatedLayoutContext)point0)._getRectangle().bottom : ((RotatedLayoutContext)point0)._getRectangle().top));
-                endPoint = new Point2D((IsExclusive(_seriesView._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed(), IsDecreasing((RotatedLayoutContext)point1)) ? ((RotatedLayoutContext)point1)._getRectangle().left : ((RotatedLayoutContext)point1)._getRectangle().right), (_seriesView._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed() ? ((RotatedLayoutContext)point1)._getRectangle().top : ((RotatedLayoutContext)point1)._getRectangle().bottom));
+                startPoint = new Point2D((IsExclusive(ChartHost._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed(), IsDecreasing((RotatedLayoutContext)point0)) ? ((RotatedLayoutContext)point0)._getRectangle().Left : ((RotatedLayoutContext)point0)._getRectangle().right), (ChartHost._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed() ? ((RotatedLayoutContext)point0)._getRectangle().bottom : ((RotatedLayoutContext)point0)._getRectangle().Top));
+                endPoint = new Point2D((IsExclusive(ChartHost._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed(), IsDecreasing((RotatedLayoutContext)point1)) ? ((RotatedLayoutContext)point1)._getRectangle().Left : ((RotatedLayoutContext)point1)._getRectangle().right), (ChartHost._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed() ? ((RotatedLayoutContext)point1)._getRectangle().Top : ((RotatedLayoutContext)point1)._getRectangle().bottom));
             }
-            else if (point0 is RotatedLayoutContext && point1 is RotatedLayoutContext && !isInverted())
+            else if (point0 is RotatedLayoutContext && point1 is RotatedLayoutContext && !_isSwapedAxes())
             {
-                var y1 = (((IsExclusive(_seriesView._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed(), IsDecreasing((RotatedLayoutContext)point0)))) ? ((RotatedLayoutContext)point0)._getRectangle().bottom : ((RotatedLayoutContext)point0)._getRectangle().top);
-                startPoint = new Point2D((_seriesView._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed() ? ((RotatedLayoutContext)point0)._getRectangle().left : ((RotatedLayoutContext)point0)._getRectangle().right), y1);
-                y1 = (((IsExclusive(_seriesView._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed(), IsDecreasing((RotatedLayoutContext)point1)))) ? ((RotatedLayoutContext)point1)._getRectangle().bottom : ((RotatedLayoutContext)point1)._getRectangle().top);
-                endPoint = new Point2D((_seriesView._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed() ? ((RotatedLayoutContext)point1)._getRectangle().right : ((RotatedLayoutContext)point1)._getRectangle().left), y1);
+                var y1 = (((IsExclusive(ChartHost._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed(), IsDecreasing((RotatedLayoutContext)point0)))) ? ((RotatedLayoutContext)point0)._getRectangle().bottom : ((RotatedLayoutContext)point0)._getRectangle().Top);
+                startPoint = new Point2D((ChartHost._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed() ? ((RotatedLayoutContext)point0)._getRectangle().Left : ((RotatedLayoutContext)point0)._getRectangle().right), y1);
+                y1 = (((IsExclusive(ChartHost._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed(), IsDecreasing((RotatedLayoutContext)point1)))) ? ((RotatedLayoutContext)point1)._getRectangle().bottom : ((RotatedLayoutContext)point1)._getRectangle().Top);
+                endPoint = new Point2D((ChartHost._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed() ? ((RotatedLayoutContext)point1)._getRectangle().right : ((RotatedLayoutContext)point1)._getRectangle().Left), y1);
             }
             else if (point0 is IDonutBarPointView && point1 is IDonutBarPointView)
             {
                 startPie = point0 as IDonutBarPointView;
                 endPie = point1 as IDonutBarPointView;
-                if (isInverted())
+                if (_isSwapedAxes())
                 {
-                    var angle = ((IsExclusive(_seriesView._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed(), IsDecreasing(startPie))) ? startPie._getStartAngle() : startPie._getStartAngle() + startPie._getSweep());
-                    var radius = (_seriesView._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed() ? startPie._getInnerRadius() : startPie._getRadius());
+                    var angle = ((IsExclusive(ChartHost._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed(), IsDecreasing(startPie))) ? startPie._getStartAngle() : startPie._getStartAngle() + startPie._getSweep());
+                    var radius = (ChartHost._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed() ? startPie._getInnerRadius() : startPie._getRadius());
                     startPoint = startPie._getPointCoordOnDonutShape(angle, radius);
-                    angle = ((IsExclusive(_seriesView._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed(), IsDecreasing(endPie))) ? endPie._getStartAngle() : endPie._getStartAngle() + endPie._getSweep());
-                    radius = (_seriesView._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed() ? endPie._getRadius() : endPie._getInnerRadius());
+                    angle = ((IsExclusive(ChartHost._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed(), IsDecreasing(endPie))) ? endPie._getStartAngle() : endPie._getStartAngle() + endPie._getSweep());
+                    radius = (ChartHost._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed() ? endPie._getRadius() : endPie._getInnerRadius());
                     endPoint = endPie._getPointCoordOnDonutShape(angle, radius);
                 }
                 else
                 {
-                    var angle = ((IsExclusive(_seriesView._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed(), IsDecreasing(startPie))) ? startPie._getStartAngle() : startPie._getStartAngle() + startPie._getSweep());
-                    var radius = (_seriesView._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed() ? startPie._getInnerRadius() : startPie._getRadius());
+                    var angle = ((IsExclusive(ChartHost._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed(), IsDecreasing(startPie))) ? startPie._getStartAngle() : startPie._getStartAngle() + startPie._getSweep());
+                    var radius = (ChartHost._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed() ? startPie._getInnerRadius() : startPie._getRadius());
                     startPoint = startPie._getPointCoordOnDonutShape(angle, radius);
-                    angle = ((IsExclusive(_seriesView._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed(), IsDecreasing(endPie))) ? endPie._getStartAngle() : endPie._getStartAngle() + endPie._getSweep());
-                    radius = (_seriesView._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed() ? endPie._getRadius() : endPie._getInnerRadius());
+                    angle = ((IsExclusive(ChartHost._getCartesianGroupView()._verticalAxisView()._scaleModel._getReversed(), IsDecreasing(endPie))) ? endPie._getStartAngle() : endPie._getStartAngle() + endPie._getSweep());
+                    radius = (ChartHost._getCartesianGroupView()._horizontalAxisView()._scaleModel._getReversed() ? endPie._getRadius() : endPie._getInnerRadius());
                     endPoint = endPie._getPointCoordOnDonutShape(angle, radius);
                 }
             }
@@ -94,7 +94,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         protected override void RenderContent(IRenderSurface graphicsDC, IRenderState clipRectViewList)
         {
-            var groupView = _seriesView._getCartesianGroupView();
+            var groupView = ChartHost._getCartesianGroupView();
             if (clipRectViewList._renderLabel)
             {
                 graphicsDC.beginTransform();

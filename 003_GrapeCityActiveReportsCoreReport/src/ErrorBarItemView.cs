@@ -1,7 +1,7 @@
 using GrapeCity.DataVisualization.Options;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal abstract class ErrorBarItemView : OverlayElementBase<IErrorBarOverlay>, IErrorBarPointView, IChartElement, IOverlayView2, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding, IErrorBarOverlay2, IOverlayItem
+    internal abstract partial class ErrorBarItemView : OverlayElementBase<IErrorBarOverlay>, IErrorBarPointView, IChartElement, IOverlayView2, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding, IErrorBarOverlay2, IOverlayItem
     {
         protected ContentBox<IShapeGeometry> plusItems;
         protected ContentBox<IShapeGeometry> minusItems;

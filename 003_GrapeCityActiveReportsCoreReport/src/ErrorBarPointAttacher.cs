@@ -87,7 +87,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     double ? joinValue = default(double?);
                     IRadialAxisLayout yAxis = default(IRadialAxisLayout);
                     yAxis = rangeView._getCartesianGroupView()._yAxisView() as IRadialAxisLayout;
-                    joinValue = yAxis._scaleModel._value(rangeView._varibility().join);
+                    joinValue = yAxis._scaleModel._value(rangeView._varibility().JoinValue);
                     // The scaled join value is used directly as an angle in the same units that
                     // MathHelper.cos and sin expect. Value throws if the scale returns null.
                     angle = joinValue.Value;
@@ -97,7 +97,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     double ? joinValue = default(double?);
                     double joinRadius = default(double);
-                    joinValue = axis._scaleModel._value(rangeView._varibility().join);
+                    joinValue = axis._scaleModel._value(rangeView._varibility().JoinValue);
                     joinRadius = joinValue.Value;
                     info.point = new Point2D(MathHelper.cos(angle) * joinRadius + axis.CenterX, MathHelper.sin(angle) * joinRadius + axis.CenterY);
                 }

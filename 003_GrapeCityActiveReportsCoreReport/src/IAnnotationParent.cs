@@ -5,8 +5,8 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface IAnnotationParent
+    internal interface IAnnotationParent : IAnnotationViewDefinition
     {
-        List<IAnnotationView> _getAnnotationOverlayItemViews();
+        ICartesianPlotView _getCartesianPlotView();
     }
 }

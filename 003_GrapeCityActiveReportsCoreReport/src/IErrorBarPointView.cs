@@ -3,7 +3,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	/// <summary>
 	/// Error bar view attached to one cartesian point view.
 	/// </summary>
-	internal interface IErrorBarPointView : IChartElement, IOverlayView2, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding
+	internal partial interface IErrorBarPointView : IChartElement, IOverlayView2, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding
 	{
 		IErrorBarOverlay _errorBarOverlayView();
 

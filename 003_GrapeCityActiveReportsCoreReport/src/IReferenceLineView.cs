@@ -5,7 +5,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	/// <summary>
 	/// A single reference line, with its value, its label and its legend entry.
 	/// </summary>
-	internal interface IReferenceLineView : IChartElement, IOverlayView2, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding
+	internal partial interface IReferenceLineView : IChartElement, IOverlayView2, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding
 	{
 		/// <summary>
 		/// Injects the layouter used to place this line's label.

@@ -17,7 +17,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
 
         /// <summary>
-        /// The four fields hold either angles or radii, depending on the band's axis and on ite().
+        /// The four fields hold either angles or radii, depending on the band's axis and on _isSwapedAxes().
         /// If any scale value is null, they fall back to 0, and RenderContent then skips the band
         /// because the sweep is 0.
         /// </summary>
@@ -45,7 +45,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             // align direction is H 
             if (_option.axis == GrapeCity.DataVisualization.Options.AxisType.horizontal)
             {
-                if (ite())
+                if (_isSwapedAxes())
                 {
                     var _sCoordinates = _verticalAxisView._scaleModel._value(_start);
                     var _eCoordinates = _verticalAxisView._scaleModel._value(_end);
@@ -84,7 +84,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 // In this branch the band is a full ring: the angle runs from 0 to TwoPi, and only
                 // the radii come from start and end.
-                if (ite())
+                if (_isSwapedAxes())
                 {
                     var _sCoordinates = _horizontalAxisView._scaleModel._value(_start);
                     var _eCoordinates = _horizontalAxisView._scaleModel._value(_end);

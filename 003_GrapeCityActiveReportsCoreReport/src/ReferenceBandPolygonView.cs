@@ -72,7 +72,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 // 2.1) x-axis is segmented.
                 // 2.2) x-axis is not segmented.
 
-                if (ite())
+                if (_isSwapedAxes())
                 {
                     double? xStart = valueAxisView._scaleModel._value(startValue);
                     double? xEnd = valueAxisView._scaleModel._value(endValue);
@@ -143,7 +143,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             else
             {
-                if (ite())
+                if (_isSwapedAxes())
                 {
                     // 2.1
                     double? yStart = categoryAxisView._scaleModel._value(startValue);

@@ -16,7 +16,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			var axisx = vga._horizontalAxisView();
 			var axisy = vga._verticalAxisView();
 			var lval = this._value();
-			if ( this.Xor( ite(), ref_line.axis == GrapeCity.DataVisualization.Options.AxisType.X ) )
+			if ( this.Xor( _isSwapedAxes(), ref_line.axis == GrapeCity.DataVisualization.Options.AxisType.X ) )
 			{
 				var axismax = axisy._scaleModel._value( axisy._scaleModel._maximum );
 				var axismin = axisy._scaleModel._value( axisy._scaleModel._minimum );

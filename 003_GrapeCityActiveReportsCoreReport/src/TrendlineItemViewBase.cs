@@ -4,7 +4,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal abstract class TrendlineItemViewBase : OverlayElementBase<ITrendlineOverlay>, ITrendlineLabelView, IChartElement, IOverlayView2, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding, ISeriesNameOverlay, IOverlayItem
+    internal abstract partial class TrendlineItemViewBase : OverlayElementBase<ITrendlineOverlay>, ITrendlineLabelView, IChartElement, IOverlayView2, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding, ISeriesNameOverlay, IOverlayItem
     {
         private readonly SeriesSlice slice;    // slice
         private string label;
@@ -493,7 +493,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (xValues != null && yValues != null)
             {
                 ComputeCurve();
-                shape = PlotPointBuilder._visualize(_cartesianGroupView._getCartesianGroupView(), xValues, yValues, true);
+                shape = PlotPointBuilder._visualize(ChartHost._getCartesianGroupView(), xValues, yValues, true);
             }
         }
 

@@ -47,7 +47,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 ICartesianGroupView _local139_ = itc._getCartesianGroupView();
                 var invertX = _local139_._horizontalAxisView()._scaleModel._getReversed();
                 var invertY = _local139_._verticalAxisView()._scaleModel._getReversed();
-                if( ite() )
+                if( _isSwapedAxes() )
                 {
                     connectPoint1 = new Point2D( HasMixedDirection( invertX, IsIncreasingStep( point1_ as RotatedLayoutContext ) ) ? ( point1_ as RotatedLayoutContext )._getRectangle().right : ( point1_ as RotatedLayoutContext )._getRectangle().left,
                         invertY ? ( point1_ as RotatedLayoutContext )._getRectangle().top : ( point1_ as RotatedLayoutContext )._getRectangle().bottom );

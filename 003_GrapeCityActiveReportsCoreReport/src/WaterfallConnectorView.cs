@@ -29,7 +29,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             ICartesianGroupView groupView = itc._getCartesianGroupView();
             bool horizontalReversed = groupView._horizontalAxisView()._scaleModel._getReversed();
             bool verticalReversed = groupView._verticalAxisView()._scaleModel._getReversed();
-            if (ite())
+            if (_isSwapedAxes())
             {
               x1 = GetHorizontalEdge(startView, horizontalReversed);
               x2 = typeHolder.waterfallType == "Absolute" ? GetHorizontalEdge(endView, horizontalReversed) : x1;

@@ -1,0 +1,10 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+    internal partial interface ITrendlineLabelView
+    {
+        /// <summary>
+        /// The cartesian group the item is drawn in (its overlay element's group view).
+        /// </summary>
+        ICartesianGroupView _getCartesianGroupView();
+    }
+}
