@@ -5,9 +5,9 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class chartLabelLayoutHelper
+    internal class RadialLabelArranger
     {
-        public static void arountCircle(List<IPieOffsetView> labels, double centerX, double centerY, double radius)
+        public static void arountCircle(List<IPieOffsetView> labels, double radius, double centerX, double centerY)
         {
             var leftlabels = new List<IPieOffsetView>();
             var rightlabels = new List<IPieOffsetView>();

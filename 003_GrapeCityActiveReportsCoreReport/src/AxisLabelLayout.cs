@@ -140,7 +140,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
 
             IRectangle rect = remainingRect.clone();
-            ISize size = @group._measure(levelContext, rect.Size)._size;
+            ISize size = @group._measure(levelContext, rect.Size).Size;
             if (!labelOutside)
             {
                 rect.Top = remainingRect.bottom - size.height;

@@ -114,7 +114,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 alignRight = false;
             }
             IRectangle titleRect = bounds.clone();
-            ISize titleSize = unitLabel._measure(surface, titleRect.Size)._size;
+            ISize titleSize = unitLabel._measure(surface, titleRect.Size).Size;
             if (alignRight)
             {
                 titleRect.Left = titleRect.right - titleSize.width;

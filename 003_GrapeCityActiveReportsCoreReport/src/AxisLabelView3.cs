@@ -23,7 +23,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (!(labelsPosition == AxisPosition.None))
             {
                 var labelPaddingConfig = this.GetLabelStyle().padding;
-                double xTotalPadding = labelPaddingConfig == null ? OptionsProvider._getDefaultLabelPadding() * 2 : labelPaddingConfig.left.value + labelPaddingConfig.right.value;
+                double xTotalPadding = labelPaddingConfig == null ? _getDefinition()._getDefaultLabelPadding() * 2 : labelPaddingConfig.left.value + labelPaddingConfig.right.value;
 
                 shouldReducedSize = this.MeasureLabelsBounds(graphics, size);
                 _mutyLabelWidth += shouldReducedSize.width;
@@ -123,8 +123,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     continue;
                 }
 
-                var xPadding = OptionsProvider._getDefaultLabelPadding();
-                var yPadding = OptionsProvider._getDefaultLabelPadding();
+                var xPadding = _getDefinition()._getDefaultLabelPadding();
+                var yPadding = _getDefinition()._getDefaultLabelPadding();
                 var labelPadding = this.GetLabelStyle().padding;
                 if (labelPadding != null)
                 {

@@ -61,7 +61,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             var horizontal = GetOwner()._getDefinition()._orientation != AxisOrientation.Vertical;
             var owner      = GetOwner().position == AxisPosition.Left;
-            var boundsSize = _textView()._getMeasureInfo()._size;
+            var boundsSize = _textView()._getMeasureInfo().Size;
             if (!horizontal)
             {
                 var polarAxisView = (IRadialAxisLayout) GetOwner();

@@ -109,7 +109,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                             double p = ChartDataLoader.GetDoubleValue(0);
                             foreach (CartesianPointView q in o.Encodings) 
                             {
-                                ISize r = q._measure(a, new RegionSize(ChartDataLoader.GetDoubleValue(39), ChartDataLoader.GetDoubleValue(39)))._size;
+                                ISize r = q._measure(a, new RegionSize(ChartDataLoader.GetDoubleValue(39), ChartDataLoader.GetDoubleValue(39))).Size;
                                 if ((int)(m.Group) == ChartDataLoader.GetIntValue(1)) 
                                 {
                                     p += r.height;

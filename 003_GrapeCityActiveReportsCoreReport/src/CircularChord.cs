@@ -224,7 +224,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             double offset = labelOption.offset;
             // The text is measured within the label's maximum width before any placement, since
             // every branch below anchors by the measured size.
-            ISize rectangle = Measure(model, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39)))._size;
+            ISize rectangle = Measure(model, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39))).Size;
             ISankeyRadialNodeView nodeView = GetSankeyItem();
             ISankeyRadialCoordinateView sankeyRadialCoordinateSystemView = nodeView._sankeyPlotView()._getSankeyRadialCoordinateSystemView();
             double radian = sankeyRadialCoordinateSystemView._normalizeRadian(nodeView._getLocation()._radian);

@@ -262,8 +262,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             bool isHorizontal = this.GetOwner()._getDefinition()._orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal;
             bool isNear = this.GetOwner().position == IAxisView.AxisPosition.Near;
-            ISize textSize = this._textView()._getMeasureInfo()._size;
-            ISize measuredSize = this.measureResult._size;
+            ISize textSize = this._textView()._getMeasureInfo().Size;
+            ISize measuredSize = this.measureResult.Size;
             double left = default, top = default, centerX = default, centerY = default;
 
             if (isHorizontal)

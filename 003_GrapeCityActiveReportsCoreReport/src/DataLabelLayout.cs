@@ -246,7 +246,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       placement = __option.placement;
       position = _position();
       // The height limit comes from ChartDataLoader; the width is limited by maxWidth.
-      textSizeNew = _measure(renderer, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39)))._size;
+      textSizeNew = _measure(renderer, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39))).Size;
       offset = __option.offset;
       textPosition = _getNewPosition(position, placement, rect, plotView._rectangle(), offset, textSizeNew);
       _layoutPoint(renderer, state, textPosition, placement, offset, textSizeNew, lineRect);

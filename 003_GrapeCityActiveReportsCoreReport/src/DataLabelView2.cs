@@ -259,7 +259,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			}
 			ICartesianPlotView plotView = pointView._getPlotView() as ICartesianPlotView;
 			IRectangle labelsRectangle = plotView._getLayoutView()._dataLabelsRectangle();
-			ISize size = _measure(a, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39)))._size;
+			ISize size = _measure(a, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39))).Size;
 			RdlTextPosition position = _position();
 			IRectangle pointRectangle = pointView._getRectangle();
 			double offset = __option.offset;

@@ -125,7 +125,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             GrapeCity.DataVisualization.Options.Position position = ResolvePlacement(textPosition, placement);
             bounds = pointView._getRectangle();
             IRectangle labelsRect = plotView._getLayoutView()._dataLabelsRectangle();
-            ISize size = _measure(surface, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39)))._size;
+            ISize size = _measure(surface, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39))).Size;
             double offset = __option.offset;
             IPoint anchor = bounds.center.clone();
             IPoint label;

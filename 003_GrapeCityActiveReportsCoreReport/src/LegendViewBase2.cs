@@ -328,7 +328,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             for (var i = ChartDataLoader.GetIntValue(0); i < count; i += ChartDataLoader.GetIntValue(1))
             {
                 var view = views[i];
-                var size = view._measure(surface, new RegionSize(ChartDataLoader.GetDoubleValue(39), ChartDataLoader.GetDoubleValue(39)))._size;
+                var size = view._measure(surface, new RegionSize(ChartDataLoader.GetDoubleValue(39), ChartDataLoader.GetDoubleValue(39))).Size;
                 ArrayExtensions.Push(originalSizes, size);
                 size = ApplyGroupSize(size, view._option);
                 ArrayExtensions.Push(adjustedSizes, size);

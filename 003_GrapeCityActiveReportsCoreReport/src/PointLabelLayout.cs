@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
         }
 
-        protected override List<IPieOffsetView> GenerateLabelViews()
+        protected override List<IPieOffsetView> CreateLabelViews()
         {
             List<IPieOffsetView> rel = new List<IPieOffsetView>();
 
@@ -44,7 +44,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 offset = (rect.width < rect.height ? rect.width : rect.height) / 2.0 + (double.IsNaN(option.offset) ? 0 : option.offset);
                 var color = pointView._getLegendColor() ?? pointView._getCartesianSeriesView().color;
                 var barSeriesView = pointView._getPlotView() as IBarSeriesView;
-                return new InterlacedLabel(option, pointView, angle, offset, textanchor.X, textanchor.Y, labelDef, barSeriesView, color);
+                return new PieOffsetLabelView(option, pointView, angle, offset, textanchor.X, textanchor.Y, labelDef, barSeriesView, color);
             }
             else if (labelOwner is ICartesianPointView)
             {
@@ -69,7 +69,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 double textX = centerX + Math.Cos(angle) * xValue.Value;
                 double textY = centerY + Math.Sin(angle) * xValue.Value;
                 var color = labelOwner._getLegendColor() ?? pointView._getCartesianSeriesView().color;
-                return new InterlacedLabel(option, labelOwner, angle, offset, textX, textY, labelDef, labelOwner._getPlotView(), color);
+                return new PieOffsetLabelView(option, labelOwner, angle, offset, textX, textY, labelDef, labelOwner._getPlotView(), color);
             }
             return null;
         }

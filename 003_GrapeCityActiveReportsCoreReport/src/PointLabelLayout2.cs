@@ -24,7 +24,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private void LayoutLabel(IRenderSurface graphics, CartesianReferenceLineLabelView labelView, dr.OverlayLabelPosition position, double strokeWidth, double r, IRenderState viewport)
         {
-            var measureResult = labelView._measure(graphics, null)._size;
+            var measureResult = labelView._measure(graphics, null).Size;
             IRectangle bound = new Rectangle(0, 0, measureResult.width, measureResult.height);
             var plotView = _view._getCartesianGroupView()._getCartesianPlotView();
             var cx = plotView._cx();

@@ -425,7 +425,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             ICartesianGroupView groupView = pointView._getCartesianSeriesView()._getCartesianGroupView();
 
             // real size of the label
-            ISize resultSize = _measure(canvas, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39)))._size;
+            ISize resultSize = _measure(canvas, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39))).Size;
             double? offset = __option.offset;
             IPoint startPoint = null; // end point of the connecting line
             IPoint endPoint = null; // the start point of the label

@@ -28,7 +28,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IRectangle labelsRect = groupView._getCartesianPlotView()._getLayoutView()._dataLabelsRectangle();
             // The label is measured against the maximum width and a fixed height limit taken from
             // the loader's setting 39; the resulting size drives every rectangle below.
-            ISize size = _measure(surface, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39)))._size;
+            ISize size = _measure(surface, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39))).Size;
             double offset = __option.offset;
             IPoint anchor = bounds.center.clone();
             IPoint label = null;

@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             var cartesianGroupView = _view._getCartesianGroupView();
             var labelView = _view._labelView();
-            var labelSize = labelView._measure(rendererService, null)._size;
+            var labelSize = labelView._measure(rendererService, null).Size;
             IRectangle labelBound = new Rectangle(0, 0, labelSize.width, labelSize.height);
             OverlayLabelPosition labelPosition = _label.position;
             var xs = _view.GetXValues();

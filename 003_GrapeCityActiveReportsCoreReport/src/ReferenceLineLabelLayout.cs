@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             dr.AxisType axisType = view._cartesianReferenceLineOverlayView()._referenceLineOverlayDefinition()._getReferenceLineOverlayOption().axis;
             var isSwapedAxes = view._getCartesianGroupView()._getCartesianPlotView()._isSwapedAxes();
             var labelView = view._labelView();
-            var measureResult = labelView._measure(graphics, null)._size;
+            var measureResult = labelView._measure(graphics, null).Size;
             IRectangle bound = new Rectangle(0, 0, measureResult.width, measureResult.height);
             bool isX = axisType == dr.AxisType.X;
             dr.OverlayLabelPosition position = label.position;

@@ -97,7 +97,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         label._setAutoOverflow(axis._autoOverflow);
                         wrappedSize=GetWrappedLabelSize(axis,policy,renderer,area.Size,label,rowLabels.Count,angle);
                         label._measure(renderer,wrappedSize);
-                        var size=label._textView()._getMeasureInfo()._size;
+                        var size=label._textView()._getMeasureInfo().Size;
                         maxHeight=System.Math.Max(size.height,maxHeight);
                         maxWidth=System.Math.Max(size.width,maxWidth);
                     }
@@ -105,7 +105,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 double extent=maxWidth*System.Math.Sin(System.Math.Abs(radian))+maxHeight*System.Math.Cos(System.Math.Abs(radian));
                 foreach(var label in rowLabels){
                     var labelPosition=axis._labels();
-                    var size=labelPosition==GrapeCity.DataVisualization.Options.AxisPosition.None ? new RegionSize(0,0):label._textView()._getMeasureInfo()._size;
+                    var size=labelPosition==GrapeCity.DataVisualization.Options.AxisPosition.None ? new RegionSize(0,0):label._textView()._getMeasureInfo().Size;
                     var value=axis._scaleModel._value(label.tick);
                     if(value==null||DoubleHelper.isNaN(value)){
                         label._visible=false;

@@ -4,7 +4,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class RowOption : OptionBase, IRowLayout, IChartOption
+    internal class RowOption : OptionBase, IRowOption, IChartOption
     {
         int _row;
 

@@ -23,7 +23,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var maxWidth = this.GetMaxWidth(this.labelOption);
             var offset = this.labelOption.offset;
 
-            var size = this.Measure(context, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39)))._size;
+            var size = this.Measure(context, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39))).Size;
             double x = rectangle.Left;
             double y = rectangle.Top;
 

@@ -46,7 +46,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IPlotViewBase plotView; GrapeCity.DataVisualization.Options.TextPosition textPosition; GrapeCity.DataVisualization.Options.Placement placement; GrapeCity.DataVisualization.Options.Position position; IRectangle labelsRect; ISize size; double offset; IPoint anchor; IPoint labelPoint; TView view = pointView;
             plotView = view._getPlotView(); textPosition = _position(); placement = __option.placement; position = ResolvePosition(textPosition, placement);
             view = pointView;
-            bounds = view._getRectangle(); labelsRect = plotView._getLayoutView()._dataLabelsRectangle(); size = _measure(surface, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39)))._size; offset = __option.offset;
+            bounds = view._getRectangle(); labelsRect = plotView._getLayoutView()._dataLabelsRectangle(); size = _measure(surface, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39))).Size; offset = __option.offset;
             anchor = bounds.center.clone(); labelPoint = null; if ((int)textPosition == 0) { textPosition = ComputeTextPosition(position, size, plotView._rectangle(), offset); }
             if ((int)position == ChartDataLoader.GetIntValue(1))
             {
@@ -145,7 +145,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             plotView = view._getPlotView();
             position = ResolvePosition(textPosition, placement);
             view = pointView;
-            bounds = view._getRectangle(); labelsRect = plotView._getLayoutView()._dataLabelsRectangle(); size = _measure(surface, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39)))._size; offset = __option.offset; anchor = bounds.center.clone(); labelPoint = null;
+            bounds = view._getRectangle(); labelsRect = plotView._getLayoutView()._dataLabelsRectangle(); size = _measure(surface, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39))).Size; offset = __option.offset; anchor = bounds.center.clone(); labelPoint = null;
             if ((int)textPosition == 0) { textPosition = ComputeTextPosition(position, size, plotView._rectangle(), offset); }
             if ((int)position == ChartDataLoader.GetIntValue(1))
             {

@@ -73,7 +73,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IPointView bis = _sunburstPointView();
             // The height bound passed to measuring comes from ChartDataLoader, and only the width
             // is bounded by maxWidth.
-            ISize _size = _measure(gfx, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39)))._size;
+            ISize _size = _measure(gfx, new RegionSize(maxWidth, ChartDataLoader.GetDoubleValue(39))).Size;
             IPoint _center = bis._getCenter();
             // Outside labels are clamped to the plot's data-label rectangle, not to the rectangle
             // passed in as rs.

@@ -462,7 +462,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				labelInterval = value;
 			}
 		}
-		public TickIntervalPolicy(ICoordinateSystemDefinition coordinateSystem, IAxis2 axis, GrapeCity.DataVisualization.Chart.Orientation orientation, IAxisIntervals intervals) : base(coordinateSystem, axis, orientation, new enc())
+		public TickIntervalPolicy(ICoordinateSystemDefinition coordinateSystem, IAxis2 axis, GrapeCity.DataVisualization.Chart.Orientation orientation, IAxisIntervals intervals) : base(coordinateSystem, axis, orientation, new AxisIntervalViewBuilder())
 		{
 			_majorTickInterval = intervals.majorTickInterval;
 			_minorTickInterval = intervals.minorTickInterval;

@@ -30,7 +30,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             set
             {
-                markerOptions = ((value == null) ? new MarkerOptions2(null, null) : dft._textPlotTextSymbolOptionCloneMarker._cloneOf(value));
+                markerOptions = ((value == null) ? new MarkerOptions2(null, null) : TextSymbolOptionCloneMaker._textPlotTextSymbolOptionCloneMarker._cloneOf(value));
                 double? value2 = markerOptions.width;
                 double? value3 = markerOptions.height;
                 symbolSize.width = ResolveDimension(value2);

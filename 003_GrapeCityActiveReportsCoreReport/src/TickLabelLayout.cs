@@ -30,7 +30,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 						maxLabelSize.height -= offset;
 					}
 				}
-				var s = labelView._measure( g, maxLabelSize )._size;
+				var s = labelView._measure( g, maxLabelSize ).Size;
 				if( size.width < s.width )
 				{
 					size.width = s.width;
@@ -60,7 +60,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				maxLabelSize = GetWrappedLabelSize( axis, rg, g, maxSize, current, majorTickLabelViews.Count, angle );
 			}
-			var o = current._measure( g, maxLabelSize )._size;
+			var o = current._measure( g, maxLabelSize ).Size;
 			g.restoreTransform();
 			return o;
 		}
@@ -110,7 +110,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				labelView._setAutoOverflow( axis._autoOverflow );
 				maxLabelSize = GetWrappedLabelSize( axis, rg, g, areaRectangle.Size, labelView, labelViews.Count, angle );
 				labelView._measure( g, maxLabelSize );
-				var size = labelView._textView()._getMeasureInfo()._size;
+				var size = labelView._textView()._getMeasureInfo().Size;
 				width = size.width > width ? size.width : width;
 				height = size.height > height ? size.height : height;
 			}
@@ -125,7 +125,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					continue;
 				}
 				
-				var viewSize = axis._labels() == GrapeCity.DataVisualization.Options.AxisPosition.None ? new RegionSize(0, 0) : labelView._textView()._getMeasureInfo()._size;
+				var viewSize = axis._labels() == GrapeCity.DataVisualization.Options.AxisPosition.None ? new RegionSize(0, 0) : labelView._textView()._getMeasureInfo().Size;
 				var location = labelView.Tick;
 				if( !isHorizontal )
 				{
@@ -406,7 +406,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			var targetLabelSize = default( ISize);
 			if( (int)labelView._textOverflow() != 0)
 			{
-				var viewSize = labelView._measure( g, null )._size;
+				var viewSize = labelView._measure( g, null ).Size;
 				var out_maxSize = default( ISize );
 				if( isHorizontal == false )
 				{

@@ -19,6 +19,10 @@ namespace GrapeCity.DataVisualization.Options
         Primary,
         polygonal,
         radial,
-        Value
+        Value,
+        BESTFITFREE,
+        FREE,
+        throughCenter,
+        stacked
     }
 }

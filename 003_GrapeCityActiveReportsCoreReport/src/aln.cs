@@ -1,0 +1,14 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+    // View builder of the text categories coordinate system (TextCategoryDefinition): its view is the category axis
+    // system view, which the mirrored text categories view extends.
+    internal class aln : ICoordinateSystemViewBuilder
+    {
+        public static readonly aln _viewBuilder = new aln();
+
+        public ICoordinateSystemView _buildCoordinateSystemView(IPlotView plotView, ICoordinateSystemDefinition definition)
+        {
+            return new CategoryAxisSystemView(plotView, definition);
+        }
+    }
+}
