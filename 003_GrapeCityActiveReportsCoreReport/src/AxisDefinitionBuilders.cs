@@ -15,7 +15,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public static AxisDefinitionBuilders _defaultBuildInAxisDefinitionBuilders()
         {
             if (_defaultInstance == null)
-                _defaultInstance = new AxisDefinitionBuilders(new List<IAxisDefinitionBuilder>(), global::GrapeCity.DataVisualization.Chart._pluginType.build);
+                _defaultInstance = new AxisDefinitionBuilders(new List<IAxisDefinitionBuilder>(), _pluginType);
             return _defaultInstance;
         }
 

@@ -149,7 +149,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return (AggregateValue)(double)(point as ICartesianPointView)._getCartesianSeriesView()._getCartesianSeriesDataModel()._index();
             return ReadPointAggregate(point, binding);
         }
-        protected override void _applyLegendProperties(IPlotView2 plot)
+        protected override void InitializeLegend(IPlotView2 plot)
         {
             List<IPluginConfig> plugins = plot._getDefinition()._plotAreaOption.plugins;
             PluginCollection pluginCollection = plot._getDefinition()._pluginCollection;
@@ -162,18 +162,18 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 if (point._isEmptyModel())
                     continue;
 
-                AggregateValue key = _getPointKey(point, _binding);
+                AggregateValue key = _getPointKey(point, _definition);
                 List<IChartPointView> points = _legend._dataPointKeysMap._get(key);
                 if (points == null)
                 {
                     points = new List<IChartPointView>();
                     _legend._dataPointKeysMap._set(key, points);
-                    AggregateValue value = ReadPointAggregate(point, _binding);
+                    AggregateValue value = ReadPointAggregate(point, _definition);
                     string text = formatter != null
-                        ? formatter.format(_binding._getFieldDefinition()._format, value, null)
+                        ? formatter.format(_definition._getFieldDefinition()._format, value, null)
                         : value.toString();
                     PointLegendItem item = new PointLegendItem(_legend, text, key, value, formatter);
-                    item._setSymbol(_createSymbol());
+                    item._setSymbol(BuildLegendSymbol());
                     items.Push(item);
                 }
                 points.Push(point);

@@ -13,7 +13,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return new ScaleRangeLayoutPolicy(new PaddingOption2(null, null));
         }
 
-        protected override IAxisView _buildAxisViewImpl(ICoordinateSystemView coordinateView, IAxisDefinition axisInfo)
+        protected override IAxisView BuildAxisView(ICoordinateSystemView coordinateView, IAxisDefinition axisInfo)
         {
             return new AxisViewPlugin().buildAxisView(coordinateView, axisInfo);
         }

@@ -23,7 +23,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private double? xOffsetValue;
         private double? yOffsetValue;
 
-        public CartesianGroupView(T0 a, bdz b, ICartesianPlotDataModel c) : base(a, b, c)
+        public CartesianGroupView(T0 a, ICartesianCoordinatePlot b, ICartesianPlotDataModel c) : base(a, b, c)
         {
             labelSpacing = ChartDataLoader.GetDoubleValue(31);
             backgroundRectangle = Rectangle.ReadOnlyRect;

@@ -33,7 +33,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     IChartOption jsonArguments = ((viewInfo != null) ? viewInfo.arguments : null);
                     bool? strictMode = ((jsonArguments is IStrictModeOption) ? ((IStrictModeOption)jsonArguments)._strictMode : null);
-                    IRadiusOptions radiusOptions = ((jsonArguments is IRadiusOptions) ? ((IRadiusOptions)jsonArguments) : new RadiusOptions((jsonArguments != null) ? jsonArguments.option() : null, strictMode));
+                    RadiusOption radiusOptions = ((jsonArguments is RadiusOption) ? ((RadiusOption)jsonArguments) : new RadiusOptions((jsonArguments != null) ? jsonArguments.option() : null, strictMode));
                     return new RadialLayout(radiusOptions.radius);
                 }
             }

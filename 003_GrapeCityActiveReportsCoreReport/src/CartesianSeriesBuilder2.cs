@@ -67,7 +67,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       {
         foreach (ICartesianGroupDataModel group in valueFirstGroups)
         {
-          ICartesianSeriesDataModel series = this.CreateSeries(group, new DetailValueKey(detailProvider, node.Key), node._dataSlices);
+          ICartesianSeriesDataModel series = this.CreateSeries(group, new DetailPointKey(detailProvider, node.Key), node._dataSlices);
           group._seriesList().Push<ICartesianSeriesDataModel>(series);
         }
       }, 0);
@@ -145,7 +145,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
               pointSeries = group._seriesList().Get<ICartesianSeriesDataModel>(0);
               if (detailProvider != null)
               {
-                pointKey = new DetailValueKey(detailProvider, item.Item._get(detailProvider._dataFieldDefinition._dataField._name));
+                pointKey = new DetailPointKey(detailProvider, item.Item._get(detailProvider._dataFieldDefinition._dataField._name));
                 pointSeries = seriesByDetail._get(pointKey._key());
               }
               SingleSeriesPoint point = new SingleSeriesPoint(this, group, item._dataSlices, xValue, pointYValues, pointKey, item.Item);

@@ -7,5 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
 
         public ISymbolDefinitionEnumerator __symbolDefinitionIterator { get; set; }
+
+        public System.Collections.Generic.List<ILegendDescriptor> _definitions { get; } = new System.Collections.Generic.List<ILegendDescriptor>();
     }
 }

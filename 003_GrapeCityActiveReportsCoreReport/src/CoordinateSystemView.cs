@@ -12,7 +12,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		protected override ICoordinateSystemLayoutPolicy CreateFallbackLayoutBuilder()
 		{
-			return new csb();
+			return new RadarCoordinateSystemLayout();
 		}
 
 		protected override void LayoutCore(IRenderSurface surface, IRectangle bounds, IRenderState state)

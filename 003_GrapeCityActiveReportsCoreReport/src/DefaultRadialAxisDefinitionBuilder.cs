@@ -46,7 +46,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 definition = parent as ICartesianCoordinateSystem;
                 var axisView = axisDefinition._orientation == (Orientation)ChartDataLoader.GetIntValue(1)
                     ? new RadialAxisView2(definition, axisDefinition) as IAxisView
-                    : (axisDefinition._orientation == 0 ? new dst(definition, axisDefinition) as IAxisView : null);
+                    : (axisDefinition._orientation == 0 ? new PolarAxisView(definition, axisDefinition) as IAxisView : null);
                 return axisView;
             }
             return null;

@@ -17,7 +17,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				return policy;
 			}
-			return new ekd();
+			return new ParallelCoordinateSystemLayout();
 		}
 
 		protected override ICategoryAxisLineView CreateAxisView(ICoordinateSystemView view, IAxisDefinition axisDefinition)

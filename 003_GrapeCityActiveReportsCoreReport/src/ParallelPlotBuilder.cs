@@ -52,7 +52,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					if (detailEncodingDefinition != null)
 					{
 						AggregateValue im = dataSlice.Item._get(detailEncodingDefinition._dataFieldDefinition._dataField._name);
-						pointKey = new ctw(detailEncodingDefinition, im);
+						pointKey = new DetailPointKey(detailEncodingDefinition, im);
 					}
 					IParallelSeriesDataModel series = this.CreateSeries(dataSlice._dataSlices, this.seriesDefinition, pointKey);
 					List<IParallelPointDataModel> list7 = new List<IParallelPointDataModel>();
