@@ -17,6 +17,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			this._titleSize = (titleSize ?? new RegionSize(ChartDataLoader.GetDoubleValue(0), ChartDataLoader.GetDoubleValue(0)));
 		}
 
+		public ISize _size => this.Size;
+
 		private ISize linesSize;
 		private ISize lablesSize;
 		private ISize labelSize;

@@ -37,5 +37,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 this.maxValue = value;
             }
         }
+
+        public double? _min => this.MinValue;
+
+        public double? _max => this.MaxValue;
     }
 }

@@ -135,7 +135,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// 获取最小值的实现。
         /// </summary>
         /// <returns>最小值。</returns>
-        protected override double __n896a07f308ca0082cabd7083()
+        protected override double ComputeMin()
         {
             return this.RangeStart;
         }
@@ -144,7 +144,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// 获取最大值的实现。
         /// </summary>
         /// <returns>最大值。</returns>
-        protected override double __ncbed2ec1955a7f1786006537()
+        protected override double ComputeMax()
         {
             return this.RangeEnd;
         }
@@ -163,7 +163,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// 获取加上空白后的最大值的实现。
         /// </summary>
         /// <returns>值域最大值。</returns>
-        protected override double __n673513ec885120a8cabb9aa8()
+        protected override double ComputeNiceMax()
         {
             // Domain padding in data units widens the maximum directly.
             return this.RangeEnd + this.domainPadding[1];
@@ -185,7 +185,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// 计算值域起点的实现。
         /// </summary>
         /// <returns>加上空白后的值域起点。</returns>
-        protected override double __nadf55b04cde93a2dd6bc0f29()
+        protected override double ComputeStart()
         {
             // +1 when the range runs upward and -1 when it is reversed, so the start padding
             // always moves inward from rangeFrom toward rangeTo.
@@ -283,7 +283,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             this._refresh();
             var max = this.CurrentRange.MaxValue.Value;
             var min = this.CurrentRange.MinValue.Value;
-            var minValue = __nadf55b04cde93a2dd6bc0f29();
+            var minValue = ComputeStart();
             var maxValue = ComputeEnd();
             if (max == min)
             {

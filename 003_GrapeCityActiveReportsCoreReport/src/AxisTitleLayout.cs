@@ -28,7 +28,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			return VAlign.Bottom;
 		}
 
-		protected override IRegion CreateRegion()
+		protected override IRegion GetClipRegion()
 		{
 			IRectangle rect = this._rectangle();
 			ISize baseSi = this._textView()._getMeasureInfo().Size;
@@ -39,7 +39,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				return RegionBuilder.defaultRegionBuilder.buildRectangleRegion(rect.Left, rect.Top, rect.width, rect.height);
 			}
 
-			return base.CreateRegion();
+			return base.GetClipRegion();
 		}
 
 		/// <summary>

@@ -7,7 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			: base(axisView)
 		{
 		}
-		protected override GrapeCity.DataVisualization.Options.HAlign GetHorizontalAlignment()
+		protected override GrapeCity.DataVisualization.Options.HAlign DefaultHorizontalAlign()
 		{
 			IParallelAxisOptionSource optionSource = (IParallelAxisOptionSource)(object)Owner._getCoordinateSystemView()._getDefinition();
 			int titlePosition = (optionSource._getParallelAxisOption() != null) ? (int)optionSource._getParallelAxisOption().titlePosition : ChartDataLoader.GetIntValue(0);
@@ -17,7 +17,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			}
 			return (GrapeCity.DataVisualization.Options.HAlign)ChartDataLoader.GetIntValue(3);
 		}
-		protected override IRegion CreateRegion()
+		protected override IRegion GetClipRegion()
 		{
 			IRectangle rectangle = _rectangle();
 			ISize textSize = _textView()._getMeasureInfo().Size;
@@ -25,7 +25,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				return RegionBuilder.defaultRegionBuilder.buildRectangleRegion(rectangle.Left, rectangle.Top, rectangle.width, rectangle.height);
 			}
-			return base.CreateRegion();
+			return base.GetClipRegion();
 		}
 		protected override void LayoutCore(IRenderSurface surface, IRectangle bounds, IRenderState state)
 		{

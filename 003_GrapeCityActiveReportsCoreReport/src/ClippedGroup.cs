@@ -7,6 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         private double tick;
         private IRegion clipping;
+        double TickLabelView.tick => this.Tick;
         public double Tick
         {
             get

@@ -105,6 +105,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         IRenderer2 renderEngine { get; }
 
+        IColor fill { get; set; }
+
         /// <summary>
         /// Every beginRender needs a matching endRender, and every beginTransform needs a matching
         /// restoreTransform.

@@ -342,6 +342,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     internal interface IAxisSizeView : IMeasureInfo
     {
+        ISize _size { get; }
+
         ISize _linesSize { get; }
 
         /// <summary>
@@ -685,6 +687,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         double X { get; set; }
         double Y { get; set; }
+        double x { get; set; }
+        double y { get; set; }
     }
 
     /// <summary>
@@ -694,6 +698,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         double Left { get; set; }
         double Top { get; set; }
+        double left { get; set; }
+        double top { get; set; }
+        ISize size { get; }
         double width { get; set; }
         double height { get; set; }
         double right { get; }

@@ -87,7 +87,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       this.RangeEnd = range.MaxValue.Value;
     }
 
-    protected void UpdateValueRange() => this.CurrentRange = this.calculator.calculateValueRange(this.ComputeNiceMin(), this.ComputeMaxValue());
+    protected void UpdateValueRange() => this.CurrentRange = this.calculator.calculateValueRange(this.ComputeNiceMin(), this.ComputeNiceMax());
 
     /// <summary>
     /// The base minimum replaces niceMin only when the domain has a usable start and the base value
@@ -105,10 +105,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     /// <summary>
     /// This mirrors the minimum: it widens past niceMax only when the domain has a usable end.
     /// </summary>
-    protected override double ComputeMaxValue()
+    protected override double ComputeNiceMax()
     {
       double? domain = ArrayExtensions.Get<double?>(this._getDomain(), ChartDataLoader.GetIntValue(1));
-      double num = base.ComputeMaxValue();
+      double num = base.ComputeNiceMax();
       if (domain.HasValue && !DoubleHelper.isNaN(domain) && num > this.niceMax)
         return num;
       return this.niceMax;

@@ -57,10 +57,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       return this.niceMin;
     }
 
-    protected override double ComputeMaxValue()
+    protected override double ComputeNiceMax()
     {
       double? domain = ArrayExtensions.Get<double?>(this._getDomain(), ChartDataLoader.GetIntValue(1));
-      double num = base.ComputeMaxValue();
+      double num = base.ComputeNiceMax();
       if (domain.HasValue && !DoubleHelper.isNaN(domain) && num > this.niceMax)
         return num;
       return this.niceMax;
@@ -119,7 +119,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       this.RangeEnd = range.MaxValue.Value;
     }
 
-    protected void UpdateValueRange() => this.CurrentRange = this.calculator.calculateValueRange(this.ComputeNiceMin(), this.ComputeMaxValue());
+    protected void UpdateValueRange() => this.CurrentRange = this.calculator.calculateValueRange(this.ComputeNiceMin(), this.ComputeNiceMax());
 
     protected override void OnRefresh()
     {

@@ -395,6 +395,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 }
             }
         }
+        public double x { get => X; set => X = value; }
+
+        public double y { get => Y; set => Y = value; }
+
         public IPoint clone()
         {
             return new Point2D(X, Y);

@@ -6,6 +6,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal class RadialLabelView : AxisLabelFormatter, IRadialLabelView, TickLabelView, IAxisLabelView, IShapeView, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IHoverableModel, IElementView, IChartBinding, ITickValue
     {
         public double Tick { get; private set; }
+        double TickLabelView.tick => this.Tick;
 
         public RadialLabelView(IAxisView axisView, string valueString, double tick, AggregateValue value, List<AggregateValue> ptValue) : base(axisView, valueString, value, ptValue, null)
         {

@@ -55,6 +55,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     public ISize Size { get { return new RegionSize(width, height); } }
 
+    public double left { get => Left; set => Left = value; }
+
+    public double top { get => Top; set => Top = value; }
+
+    public ISize size => Size;
+
     #endregion Properties 
 
     #region Methods (6) 

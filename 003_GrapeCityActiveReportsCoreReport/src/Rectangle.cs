@@ -138,6 +138,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       }
     }
 
+    public double left { get => Left; set => Left = value; }
+
+    public double top { get => Top; set => Top = value; }
+
+    public ISize size => Size;
+
     #endregion Properties 
 
     #region Methods (6) 

@@ -78,6 +78,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             set { if (renderEngine != null) renderEngine.Fill = value; }
         }
 
+        public IColor fill { get => Fill; set => Fill = value; }
+
         public double? strokeOpacity
         {
             get { return renderEngine != null ? renderEngine.strokeOpacity : null; }

@@ -5,9 +5,10 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface TickLabelView
+    internal interface TickLabelView : IAxisLabelView, ITickValue
     {
-        double Tick { get; }
+        new double Tick { get; }
+        double tick { get; }
         RotatedShape _getRotatedRectangle();
         void _layout(IRenderSurface dc, IRectangle rectangle, IRenderState measureResult);
         IMeasureInfo _measure(IRenderSurface dc, ISize constraintSize);
