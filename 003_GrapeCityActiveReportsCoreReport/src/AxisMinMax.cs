@@ -38,8 +38,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
         }
 
-        public double? _min => this.MinValue;
+        public double? _min { get => this.MinValue; set => this.MinValue = value; }
 
-        public double? _max => this.MaxValue;
+        public double? _max { get => this.MaxValue; set => this.MaxValue = value; }
     }
 }

@@ -5,7 +5,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ILabelStyleOption
+    internal interface ILabelStyleOption : TextStyle
     {
         HAlign? alignment { get; set; }
         TextOverflow? overflow { get; set; }
