@@ -26,16 +26,16 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			this.seriesStyle = this.FindSeriesStyle(a._definition()._plotConfigOption.seriesStyles, d);
 		}
 
-		protected SeriesStyle FindSeriesStyle(List<SeriesStyle> a, IPointKeyProvider b)
+		protected SeriesStyle FindSeriesStyle(List<global::SeriesStyle> a, IPointKeyProvider b)
 		{
-			foreach (SeriesStyle style in a)
+			foreach (global::SeriesStyle style in a)
 			{
 				if (b != null)
 				{
 					T0 definition = this.valueDefinition;
 					if (definition._getIdentifier() == style.valueField && ChartOptionConverter._isDataEqualsConfigData(b._key(), style.key))
 					{
-						return SeriesStyleOptionCloner._seriesStyleOptionCloneMarker._cloneOf(style);
+						return (SeriesStyle)SeriesStyleOptionCloner._seriesStyleOptionCloneMarker._cloneOf(style);
 					}
 				}
 			}

@@ -1,9 +1,9 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
   /// <summary>
-  /// Line series over the ela plot view whose points are created as scatter points.
+  /// Line series over the scatter plot view whose points are created as scatter points.
   /// </summary>
-  internal class LineSeries2 : LineSeriesBase<ela, IParallelSymbolPointView, IParallelSeriesDataModel> {
-    public LineSeries2(ela plotView, IParallelSeriesDataModel seriesModel) : base(plotView, seriesModel) {
+  internal class LineSeries2 : LineSeriesBase<IScatterPlotView, IParallelSymbolPointView, IParallelSeriesDataModel> {
+    public LineSeries2(IScatterPlotView plotView, IParallelSeriesDataModel seriesModel) : base(plotView, seriesModel) {
     }
     protected override IParallelSymbolPointView CreatePointView(ICategoryValue category, IParallelPointDataModel pointModel) {
       // Passing null leaves the scatter point's last argument unset.

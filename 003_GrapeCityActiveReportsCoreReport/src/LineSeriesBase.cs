@@ -133,7 +133,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
       if (seriesColor != null) {
         style.stroke = seriesColor;
       }
-      TSeriesModel model = model;
+      TSeriesModel model = this.model;
       IColorScale colorScale = model._getGradientColorScale();
       if (colorScale == null) {
         return;

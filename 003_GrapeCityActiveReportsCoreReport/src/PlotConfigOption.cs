@@ -33,5 +33,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         ISelectionStyleOption? unselectedStyle { get; set; }
         TextStyle? unselectedTextStyle { get; set; }
         VAlign? vAlign { get; set; }
+        LineAspect lineAspect { get; set; }
+        List<ITracker> trackers { get; set; }
+        IMarkerStyle? altStyle { get; set; }
+        List<global::SeriesStyle>? seriesStyles { get; set; }
+        GradientFillDirection? gradientFillDirection { get; set; }
     }
 }

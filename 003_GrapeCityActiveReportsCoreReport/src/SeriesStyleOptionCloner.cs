@@ -10,7 +10,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             bool? strictMode = source is IStrictModeOption ? ((IStrictModeOption)source)._strictMode : default(bool?);
             JsonElement? json = default(JsonElement?);
-            SeriesStyleOption clone = new SeriesStyleOption(json, strictMode);
+            SelectionNodeStyle clone = new SelectionNodeStyle(json, strictMode);
             clone._setOption(source.option());
             this.CopyProperties(source, clone);
             return clone;

@@ -63,7 +63,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 			return result;
 		}
 	}
-	internal class LineSeriesView<T1> : ParallelPlotView<T1, IParallelSeriesView, IPlotDataModel, IParallelPlotDataModel>, ILinePlotView, IAxisLayout, IParallelPlotView, IPlotViewBase, IView, IInterfaceQuery, IIdentifiable, IElementView, IChartBinding where T1 : IPlotAreaView {
+	internal class LineSeriesView<T1> : ParallelPlotViewBase<T1, IParallelSeriesView, IPlotDataModel, IParallelPlotDataModel>, ILinePlotView, IAxisLayout, IParallelPlotView, IPlotViewBase, IView, IInterfaceQuery, IIdentifiable, IElementView, IChartBinding where T1 : IPlotAreaView {
 		public LineSeriesView(T1 baseView, IPlotDataModel plotDef, IParallelPlotDataModel configCategoryDef) : base(baseView, plotDef, configCategoryDef) {
 		}
 
@@ -141,11 +141,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 			}
 			return null;
 		}
-		protected override void ApplyLineStyle(IStyle2 strokeStyle) {
+		protected override void ApplyDefaultStyles(IStyle2 strokeStyle) {
 			StyleBuilder._applyStyle(strokeStyle, CreateDefaultLineStyle());
 		}
-		protected override void ApplyStrokeColor(IStyle2 strokeStyle) {
-			IColor result = GetPlotOwner()._getPaletteColorProvider()._defaultColor();
+		protected override void ApplyCustomStyles(IStyle2 strokeStyle) {
+			IColor result = GetDefinition()._getPaletteColorProvider()._defaultColor();
 			if (result != null) {
 				strokeStyle.stroke = result;
 			}
