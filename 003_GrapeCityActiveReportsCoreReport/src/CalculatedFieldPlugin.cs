@@ -65,7 +65,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					while (f.MoveNext())
 					{
 						IDataSource g = f.Current;
-						if (e != null && (g._schema._name == null || ArrayExtensions.indexOf<string>(e, g._schema._name) < ChartDataLoader.GetIntValue(0)))
+						if (e != null && (g._schema.Name == null || ArrayExtensions.indexOf<string>(e, g._schema.Name) < ChartDataLoader.GetIntValue(0)))
 						{
 							continue;
 						}
@@ -105,7 +105,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			IDateParser2 d = null;
 			IFieldDefinition f = null;
 			object g;
-			e = c._schema._name;
+			e = c._schema.Name;
 			f = new UnknownDataField(b, e);
 			g = EnumHelpers.getPropertyValue(a, b);
 			if (!(f is IChartDataField))

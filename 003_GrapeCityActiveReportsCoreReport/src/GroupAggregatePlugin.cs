@@ -22,7 +22,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         foreach (var f in a._dataSources)
         {
           if (d != null)
-          if (f._schema._name == null || ArrayExtensions.indexOf(d,f._schema._name) < 0)
+          if (f._schema.Name == null || ArrayExtensions.indexOf(d,f._schema.Name) < 0)
           continue;
 
           var g = b as IGroupTransform;
@@ -221,7 +221,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
       var b = a._schema._fields;
       var j = a._items;
-      string c = a._schema._name;
+      string c = a._schema.Name;
 
       foreach (var e in j)
       {

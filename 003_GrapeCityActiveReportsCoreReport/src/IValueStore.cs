@@ -32,7 +32,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			}
 			this[key] = value;
 		}
-		public bool HasKey(T0 key)
+		public bool _has(T0 key)
 		{
 			if (key == null)
 				return _hasUndefinedValue;
@@ -43,8 +43,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			Clear();
 			_hasUndefinedValue = false;
 		}
-		public int Size => Count + (_hasUndefinedValue ? 1 : 0);
-		public List<T0> KeyList => this.Keys.ToList();
+		public int _size => Count + (_hasUndefinedValue ? 1 : 0);
+		public List<T0> _keys => this.Keys.ToList();
 	}
 
 	abstract class PropertyBagConverter : IJsonConverter

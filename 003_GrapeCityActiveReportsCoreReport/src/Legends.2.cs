@@ -24,54 +24,54 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	{
 		public PivotQueryBase()
 		{
-			groupings = new List<GroupingSpec>();
-			sorts = new List<SortSpec>();
-			filters = new List<DataFieldFilter>();
-			aggregates = new List<AggregateDefinition>();
-			selections = new List<DataFieldSpec>();
+			Groupings = new List<GroupingSpec>();
+			SortItems = new List<SortSpec>();
+			Filters = new List<DataFieldFilter>();
+			AggregateFields = new List<AggregateDefinition>();
+			SelectFields = new List<DataFieldSpec>();
 		}
 
 		public abstract DataQuery query();
 
 		public IQueryBuilder groupBy(List<GroupingSpec> specs)
 		{
-			ArrayExtensions.Push(groupings, ArrayExtensions.toArray(specs));
+			ArrayExtensions.Push(Groupings, ArrayExtensions.toArray(specs));
 			return this;
 		}
 
 		public IQueryBuilder orderBy(List<SortSpec> specs)
 		{
-			ArrayExtensions.Push(sorts, ArrayExtensions.toArray(specs));
+			ArrayExtensions.Push(SortItems, ArrayExtensions.toArray(specs));
 			return this;
 		}
 
 		public IQueryBuilder filter(List<DataFieldFilter> specs)
 		{
-			ArrayExtensions.Push(filters, ArrayExtensions.toArray(specs));
+			ArrayExtensions.Push(Filters, ArrayExtensions.toArray(specs));
 			return this;
 		}
 
 		public IQueryBuilder aggregate(List<AggregateDefinition> specs)
 		{
-			ArrayExtensions.Push(aggregates, ArrayExtensions.toArray(specs));
+			ArrayExtensions.Push(AggregateFields, ArrayExtensions.toArray(specs));
 			return this;
 		}
 
 		public IQueryBuilder select(List<DataFieldSpec> specs)
 		{
-			ArrayExtensions.Push(selections, ArrayExtensions.toArray(specs));
+			ArrayExtensions.Push(SelectFields, ArrayExtensions.toArray(specs));
 			return this;
 		}
 
-		protected List<GroupingSpec> groupings;
+		protected List<GroupingSpec> Groupings;
 
-		protected List<SortSpec> sorts;
+		protected List<SortSpec> SortItems;
 
-		protected List<DataFieldFilter> filters;
+		protected List<DataFieldFilter> Filters;
 
-		protected List<AggregateDefinition> aggregates;
+		protected List<AggregateDefinition> AggregateFields;
 
-		protected List<DataFieldSpec> selections;
+		protected List<DataFieldSpec> SelectFields;
 	}
 
 	internal class DataQuery
