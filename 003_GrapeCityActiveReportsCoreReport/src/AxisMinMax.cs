@@ -37,5 +37,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 this.maxValue = value;
             }
         }
+
+        public double? _min { get => this.MinValue; set => this.MinValue = value; }
+
+        public double? _max { get => this.MaxValue; set => this.MaxValue = value; }
     }
 }
