@@ -27,7 +27,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		#region Properties
 		[ValueConverter(typeof(NullableDoubleConverter), new object[] { true, null, true })]
 		[Validator(typeof(IntRangeValidator), new object[] { true, null, 0, null })]
-		public int? RowIndex {
+		public int? row {
 			get {
 				return _rowIndex;
 			}

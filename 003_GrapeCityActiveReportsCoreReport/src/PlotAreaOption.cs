@@ -15,6 +15,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         List<IPluginConfig> plugins { get; }
         BackgroundStyle style { get; }
         TextStyle textStyle { get; }
-        int? column { get; }
+        int? column { get; set; }
+        int? row { get; set; }
+        SizeOption innerMinSize { get; }
     }
 }

@@ -17,5 +17,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         JsonElement? option();
         TextOverflow? overflow { get; set; }
         TextWritingMode? writingMode { get; set; }
+        global::TextDecorationOptions textDecoration { get; set; }
     }
 }

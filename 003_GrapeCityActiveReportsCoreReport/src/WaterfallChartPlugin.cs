@@ -6,7 +6,7 @@ using GrapeCity.DataVisualization.Chart;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     using System.Text.Json;
-    internal class WaterfallChartPlugin : IPlotDefinitionFactory
+    internal class WaterfallChartPlugin : IPlotDefinitionFactory, IInterfaceQuery, IPlugin
     {
         public WaterfallChartPlugin()
         {

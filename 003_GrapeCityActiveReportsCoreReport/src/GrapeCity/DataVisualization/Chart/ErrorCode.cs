@@ -84,6 +84,10 @@ namespace GrapeCity.DataVisualization.Chart
         LegendTypeError,
         InvalidStrokeWidth,
         E_type,
-        ChartOption_Invalid_Array_Length_Not_Greater_Than
+        ChartOption_Invalid_Array_Length_Not_Greater_Than,
+        FilterNotSupported,
+        InvalidValueRange,
+        ValueAboveMaximum,
+        InvalidNumber
     }
 }

@@ -25,6 +25,9 @@ namespace GrapeCity.DataVisualization.Options
         SeriesPoint,
         SeNode,
         OhlcBar,
-        YAxis
+        YAxis,
+        IAnnotationLabel,
+        TextBlock,
+        CoordinateSystemsView
     }
 }

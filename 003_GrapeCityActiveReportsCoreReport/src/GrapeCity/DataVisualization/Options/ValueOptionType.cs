@@ -14,6 +14,7 @@ namespace GrapeCity.DataVisualization.Options
         Percent,
         HeaderFooterWidthCalc,
         Number,
-        NumberPixelPercentageCalc
+        NumberPixelPercentageCalc,
+        Value
     }
 }
