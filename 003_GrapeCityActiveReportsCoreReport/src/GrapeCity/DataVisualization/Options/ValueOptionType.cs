@@ -18,5 +18,6 @@ namespace GrapeCity.DataVisualization.Options
         Keyword,
         Constant,
         Fix
+        Value
     }
 }
