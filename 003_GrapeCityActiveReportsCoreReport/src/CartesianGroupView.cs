@@ -23,7 +23,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private double? xOffsetValue;
         private double? yOffsetValue;
 
-        public CartesianGroupView(T0 a, bdz b, ICartesianPlotDataModel c) : base(a, b, c)
+        public CartesianGroupView(T0 a, ICartesianCoordinatePlot b, ICartesianPlotDataModel c) : base(a, b, c)
         {
             labelSpacing = ChartDataLoader.GetDoubleValue(31);
             backgroundRectangle = Rectangle.ReadOnlyRect;
@@ -109,7 +109,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                             double p = ChartDataLoader.GetDoubleValue(0);
                             foreach (CartesianPointView q in o.Encodings) 
                             {
-                                ISize r = q._measure(a, new RegionSize(ChartDataLoader.GetDoubleValue(39), ChartDataLoader.GetDoubleValue(39)))._size;
+                                ISize r = q._measure(a, new RegionSize(ChartDataLoader.GetDoubleValue(39), ChartDataLoader.GetDoubleValue(39))).Size;
                                 if ((int)(m.Group) == ChartDataLoader.GetIntValue(1)) 
                                 {
                                     p += r.height;
@@ -188,7 +188,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         }
                     }
 
-                    ojz(h);
+                    __rect_(h);
                     _setBackgroundRectangle(b);
                     a.restoreTransform();
                 }

@@ -7,6 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         private double tick;
         private IRegion clipping;
+        double TickLabelView.tick => this.Tick;
         public double Tick
         {
             get
@@ -209,7 +210,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             else
             {
-                bool isHorizontal = this.GetOwner()._getDefinition()._orientation == IAxisView.AxisOrientation.Horizontal;
+                bool isHorizontal = this.GetOwner()._getDefinition()._orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal;
                 bool isNear = this.GetOwner().position == IAxisView.AxisPosition.Near;
                 var titlePadding = this.GetOwner()._getDefinition()._option.titleStyle.padding;
 
@@ -260,10 +261,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return;
             }
 
-            bool isHorizontal = this.GetOwner()._getDefinition()._orientation == IAxisView.AxisOrientation.Horizontal;
+            bool isHorizontal = this.GetOwner()._getDefinition()._orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal;
             bool isNear = this.GetOwner().position == IAxisView.AxisPosition.Near;
-            ISize textSize = this._textView()._getMeasureInfo()._size;
-            ISize measuredSize = this.measureResult._size;
+            ISize textSize = this._textView()._getMeasureInfo().Size;
+            ISize measuredSize = this.measureResult.Size;
             double left = default, top = default, centerX = default, centerY = default;
 
             if (isHorizontal)
