@@ -405,7 +405,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 e = (b as PointAttachmentInfo2).yposition;
             }
 
-            IRectangle f = junctionView._box();
+            IRectangle f = junctionView.GetBox();
             // Any position other than Near (including an unset one) inverts which box edge is
             // chosen below.
             bool h = junctionView._position(default(GrapeCity.DataVisualization.Options.BELROVANPosition?)) != GrapeCity.DataVisualization.Options.BELROVANPosition.Near;
@@ -482,7 +482,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 f = ((PointAttachmentInfo2)b).yposition;
             }
 
-            IRectangle g = junctionView._box();
+            IRectangle g = junctionView.GetBox();
             if ((e == 0.0 && f == 0.0))
             {
                 return PointTransforms._transformPoint(a, g.center, null);

@@ -4,7 +4,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class DataLabelOption : global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.AnnotationOptionBase, global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.IDataLabel, global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.ILabelBase, global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.IChartOption
+    internal class DataLabelOption : global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.AnnotationOptionBase, global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.IMultiFunctionalDataLabelOption, global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.ILabelBase, global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.IChartOption
     {
         string _offset;
         GrapeCity.DataVisualization.Options.Placement _placement;

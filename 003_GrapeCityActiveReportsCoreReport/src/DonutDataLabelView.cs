@@ -36,7 +36,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			if (standardJunction == null || context == null)
 				return null;
 			connectingLine._setContent(standardJunction);
-			connectingLine._bind(context);
+			connectingLine.Bind(context);
 			return connectingLine;
 		}
 

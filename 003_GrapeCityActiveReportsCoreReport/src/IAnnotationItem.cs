@@ -5,11 +5,12 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface IAnnotationItem
+    internal interface IAnnotationItem : IChartOption
     {
         double? angle { get; }
         OverlayDisplay? display { get; set; }
         string offset { get; }
+        string label { get; }
         GrapeCity.DataVisualization.Options.Placement placement { get; }
         string pointPath { get; }
         GrapeCity.DataVisualization.Options.AnnotationPosition position { get; }

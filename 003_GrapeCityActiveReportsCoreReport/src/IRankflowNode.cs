@@ -8,6 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal interface IRankflowNode : ICurvePointView, IParallelPointView
     {
         IMeasureInfo _measure(IRenderSurface surface, ISize size);
+        IRectangle _getRectangle();
         void _setRectangle(IRectangle rectangle);
     }
 }

@@ -9,5 +9,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// Gets radius of the reference line at the current intermediate state.
 		/// </summary>
 		double _getRadius();
+
+		ICartesianGroupView _getCartesianGroupView();
 	}
 }

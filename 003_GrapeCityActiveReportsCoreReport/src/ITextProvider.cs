@@ -1,6 +1,5 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ITextProvider
-    {
-    }
+    // Gives a chart element's text when it is read (ChartElementBase.Text).
+    internal delegate string ITextProvider();
 }

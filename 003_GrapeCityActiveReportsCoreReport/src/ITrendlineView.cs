@@ -37,6 +37,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// </summary>
 		List<double> GetXValues();
 		List<double> GetYValues();
+
+		ICartesianGroupView _getCartesianGroupView();
 	}
 	/// <summary>
 	/// Overlay that holds trendline item views and their default style.

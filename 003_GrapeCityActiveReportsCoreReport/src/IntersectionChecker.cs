@@ -3,7 +3,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     using System.Collections.Generic;
     using GrapeCity.DataVisualization.Chart;
 
-    internal class IntersectionChecker
+    internal partial class IntersectionChecker
     {
         private static bool IntersectsAnyRectangle(RotatedShape shape, List<IRectangle> rectangles)
         {
@@ -13,7 +13,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     throw new ChartFormatException(ErrorCode.ArgumentInvalid, new object[] { rectangle });
                 }
-                else if (GeometryUtils._whetherIntersect(shape, new RotatedShape((rectangle.Left + rectangle.right) / 16, (rectangle.Top + rectangle.bottom) / 16, rectangle.width, rectangle.height, 0)))
+                else if (GeometryUtils._whetherIntersect(shape, new RotatedShape((rectangle.Left + rectangle.right) / 2, (rectangle.Top + rectangle.bottom) / 2, rectangle.width, rectangle.height, 0)))
                 {
                     return true;
                 }

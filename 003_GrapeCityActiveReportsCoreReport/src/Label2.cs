@@ -284,10 +284,10 @@ internal class RankTextView : TextDataLabelViewBase<IRankflowNode>, IRankflowTex
 	
 	public RankflowPlotConfig _getTextOption()
 	{
-		return __option;
+		return __option as RankflowPlotConfig;
 	}
 	
-	protected override HAlign __nfbe22f8ae0cd70535fb732d4()
+	protected override HAlign GetDefaultHAlign()
 	{
 		return HAlign.Left;
 	}

@@ -50,12 +50,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected double GetCenterX()
         {
-            return ((ICartesianPointView)Owner)._getCartesianSeriesView()._getCartesianGroupView()._cx();
+            return ((ICartesianPointView)Owner)._getCartesianSeriesView()._getCartesianGroupView().CenterX();
         }
 
         protected double GetCenterY()
         {
-            return ((ICartesianPointView)Owner)._getCartesianSeriesView()._getCartesianGroupView()._cy();
+            return ((ICartesianPointView)Owner)._getCartesianSeriesView()._getCartesianGroupView().CenterY();
         }
 
         public IRectangle _rectangle()

@@ -5,14 +5,11 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface RankflowPlotConfig
+    // The text option of a rankflow label: a data label option with the label's size.
+    internal interface RankflowPlotConfig : DataLabelOptions2
     {
-        IFormat format { get; }
         double? height { get; set; }
-        double? maxWidth { get; set; }
-        JsonElement? option();
         bool showNullRankflowLabel { get; set; }
-        string template { get; }
         double? width { get; set; }
     }
 }

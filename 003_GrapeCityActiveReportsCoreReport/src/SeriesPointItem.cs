@@ -3,7 +3,7 @@ using GrapeCity.DataVisualization.Chart.Options;
 using GrapeCity.DataVisualization.Chart.CSharp;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal abstract class SeriesPointItem<T0> : ChartElementBase<T0>, IPointItem, IChartElement2, ILabelView, IOverlappable, IShapeView, IView, IInterfaceQuery, IElementView, IChartBinding, IIdentifiable where T0 : ChartItemBase
+    internal abstract partial class SeriesPointItem<T0> : ChartElementBase<T0>, IPointItem, IChartElement2, ILabelView, IOverlappable, IShapeView, IView, IInterfaceQuery, IElementView, IChartBinding, IIdentifiable where T0 : ChartItemBase
     {
         private string cachedId;
         protected IChartPointView pointView;

@@ -53,7 +53,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 }
 
                 labelContainer._setContent(dataLabelContentDefinition);
-                labelContainer._bind(agentFactory);
+                labelContainer.Bind(agentFactory);
             }
 
             return labelContainer;

@@ -60,7 +60,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		{
 			return BorderStyles._defaultTextStyle();
 		}
-		protected override IRegion __n1f3fc9ca5ea8221fcac930e2()
+		protected override IRegion GetClipRegion()
 		{
 			System.Nullable<GrapeCity.DataVisualization.Options.TextOverflow> overflow;
 			IRectangle rectangle;

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class ValueFormatter
+    internal partial class ValueFormatter
     {
     }
 }

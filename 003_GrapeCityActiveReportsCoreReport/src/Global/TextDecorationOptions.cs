@@ -1,4 +1,7 @@
 // Declared in the global namespace: its callers name it as global::TextDecorationOptions, beside a class of the same name in the part.
-internal interface TextDecorationOptions
+internal interface TextDecorationOptions : GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.IChartOption
 {
+    bool? overline { get; set; }
+    bool? lineThrough { get; set; }
+    bool? underline { get; set; }
 }
