@@ -309,7 +309,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             return default(System.Nullable<double>);
         }
-        protected override IDataLabelView __n1ffad09302ebe76872c58430(IDataLabelDefinition labelDefinition)
+        protected override IDataLabelView _makeLabelContainerView_(IDataLabelDefinition labelDefinition)
         {
             var labelOption = this._dataPointDataLabelOption();
             if ((labelOption != null) && ((object)labelOption == (object)labelDefinition._getDataLabelOption()))
@@ -322,7 +322,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     }
                 }
             }
-            return base.__n1ffad09302ebe76872c58430(labelDefinition);
+            return base._makeLabelContainerView_(labelDefinition);
         }
         public virtual bool _isRectangleBar()
         {

@@ -381,13 +381,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// The visual views are gathered from every group before the base render runs, so the base
         /// render already sees them. The list is appended to on each call and is not cleared here.
         /// </summary>
-        protected override void __nf581dfef8831c1633ffe6f53(IRenderSurface surface, IRectangle bounds, IRenderState state)
+        protected override void BuildVisualViews(IRenderSurface surface, IRectangle bounds, IRenderState state)
         {
             foreach (ICartesianGroupView group in GetGroupViews())
             {
                 group._traverseCartesianSeriesView<IEventState>(new IViewVisitor<ICartesianSeriesView, IEventState>(AddVisualView), null);
             }
-            base.__nf581dfef8831c1633ffe6f53(surface, bounds, state);
+            base.BuildVisualViews(surface, bounds, state);
         }
 
         /// <summary>
