@@ -43,7 +43,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public IDataValueConverter _build(IPluginConfig config){
             if(config!=null){
-                PluginArguments arguments=config.arguments;
+                IChartOption arguments=config.arguments;
                 if(arguments==null){
                     return new DataValueConverter2(null);
                 }

@@ -137,7 +137,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public static IIdentifierExpression At()
         {
-            return new AtIdentifierNode();
+            return new AtExpression();
         }
 
         public static IIdentifierExpression _ident(string name)

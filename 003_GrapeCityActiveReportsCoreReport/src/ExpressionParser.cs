@@ -27,7 +27,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				ICalculationEngine engine = CalculationEngineRegistry._defaultBuildInCalculationEngineBuilders()._calculationEngine("js", context, configs, plugins);
 				if (engine != null)
 				{
-					return DataValueConverter.FromObject(engine.evaluate("var __deprecated_in_5_12_1_feature__=0;" + TemplateStringHelper._normalize(syntax.syntaxExpression)));
+					return DataValueConverter.FromObject(engine.evaluate("var __deprecated_in_5_12_1_feature__=0;" + TemplateStringHelper._normalize(syntax.syntaxExpression), null));
 				}
 				return null;
 			}

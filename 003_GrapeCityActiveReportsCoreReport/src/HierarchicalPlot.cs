@@ -61,7 +61,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     /// </summary>
     public IHierarchicalPlotDefinition _getHierarchicalPlotDefinition()
     {
-      return def_16d0;
+      return _plotDefinition_;
     }
 
     /// <summary>
@@ -69,7 +69,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     /// </summary>
     public IHierarchicalPlot _getHierarchicalPlotDataModel()
     {
-      return data_2332;
+      return _plotDataModel_;
     }
 
     /// <summary>
@@ -89,8 +89,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         back_point_view_layout_policy_cd42 =
           HierarchicalPointViewLayoutPolicyList._buildInHierarchicalPointViewLayoutPolicyBuilders()
             .hierarchicalPointViewLayoutPolicy(this,
-              def_16d0._plotConfigOption.plugins,
-              def_16d0._pluginCollection);
+              _plotDefinition_._plotConfigOption.plugins,
+              _plotDefinition_._pluginCollection);
       return back_point_view_layout_policy_cd42;
     }
 
@@ -101,7 +101,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
       if (back_string_formatting_88ee == null)
         back_string_formatting_88ee = StringFormatBuilders._defaultBuildInstringFormatBuilders()
-          ._stringFormating(null, def_16d0._pluginCollection);
+          ._stringFormating(null, _plotDefinition_._pluginCollection);
       return back_string_formatting_88ee;
     }
 

@@ -202,7 +202,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public string valueDefinition => model._valueDefinition();
 
-        public AggregateValue detail => model.key;
+        public AggregateValue detail => model.Key;
 
         public string Name => this._getName();
 
@@ -246,7 +246,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         
         public List<string> GetPath() => model.GetPath();
         
-        public AggregateValue GetKey() => model.key;
+        public AggregateValue GetKey() => model.Key;
 
         public double _percentageDetail()
         {

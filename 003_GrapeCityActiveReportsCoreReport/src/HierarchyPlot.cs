@@ -143,13 +143,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     string format = null;
                     if (formatter != null)
                     {
-                        format = formatter.format(ArrayExtensions.Get(dataFields, depth)._format, node.key, null);
+                        format = formatter.format(ArrayExtensions.Get(dataFields, depth)._format, node.Key, null);
                     }
                     else
                     {
-                        format = ((node.key != null) ? node.key.toString() : "");
+                        format = ((node.Key != null) ? node.Key.toString() : "");
                     }
-                    DataNode child = new DataNode(format, parent, plotDefinition, node._dataSlices, node.key, node.Item._get(label), node.Item);
+                    DataNode child = new DataNode(format, parent, plotDefinition, node._dataSlices, node.Key, node.Item._get(label), node.Item);
                     ArrayExtensions.Push(parent._getChildren(), new IHierarchyValueNode[] { child });
                     return child;
                 });

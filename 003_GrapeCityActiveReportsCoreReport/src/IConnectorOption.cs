@@ -1,6 +1,7 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface IConnectorOption
+    internal interface IConnectorOption : ConditionOption
     {
+        BackgroundStyle connectorLineStyle { get; }
     }
 }

@@ -8,5 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal interface IConnectorSettings
     {
         BackgroundStyle connectorLineStyle { get; }
+
+        bool connectorLines { get; }
     }
 }

@@ -15,5 +15,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         IMarkerStyle hoverStyle { get; set; }
         ISelectionStyleOption selectedStyle { get; set; }
         ISelectionStyleOption unselectedStyle { get; set; }
+        ICornerRadius borderRadius { get; }
     }
 }

@@ -6,7 +6,7 @@ using GrapeCity.DataVisualization.Options;
 using GrapeCity.DataVisualization.Charts;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-internal class SankeyNodeStyleProcessor:SankeyPointStyleBuilder
+internal partial class SankeyNodeStyleProcessor:SankeyPointStyleBuilder
 {
 	protected override void ApplyGradientStyles(IStyle2 style,ISankeyFlowView flow,GrapeCity.DataVisualization.Options.SankeyColorMode colorMode,IMarkerStyle markerStyle)
 	{

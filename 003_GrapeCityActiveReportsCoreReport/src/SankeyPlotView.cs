@@ -26,7 +26,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
         }
         
         public ISankeyXyPlotDefinition _getSankeyXyPlotDefinition() {
-            return this.plotDefinition;
+            return this._plotDefinition_;
         }
         
         public List<ISankeyXyNodeView> _getSourceNodeViews() {
@@ -38,7 +38,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
         }
         
         public override ISankeyPlotDataModel _getSankeyPlotDefinition() {
-            return this.plotDefinition;
+            return this._plotDefinition_;
         }
         
         public override void _traverseNodeView<TContext>(IViewVisitor<ISankeyNodeView, TContext> action, TContext context) {

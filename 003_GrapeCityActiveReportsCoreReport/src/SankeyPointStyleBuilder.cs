@@ -14,7 +14,7 @@ using GrapeCity.ActiveReports.Core;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal class SankeyPointStyleBuilder : StyleApplierBase<ISankeyFlowView>
+	internal partial class SankeyPointStyleBuilder : StyleApplierBase<ISankeyFlowView>
 	{
 		override public IStyle2 _buildSelectedPointStyle(IChartPointView a, ISelectionStyleOption b)
 		{
@@ -58,7 +58,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				a.stroke = b;
 			}
 		}
-		override protected void ApplyPointStyle(IStyle2 a, ISankeyFlowView b)
+		override protected void ApplyPointStyleOptions(IStyle2 a, ISankeyFlowView b)
 		{
 			var flow = b._getSankeyPlotView()._getSankeyPlotDefinition()._getSankeyPlotConfigOption().flow;
 			var mode = flow.colorMode;

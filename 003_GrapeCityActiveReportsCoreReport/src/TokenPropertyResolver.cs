@@ -1,3 +1,4 @@
+using LegendVisualType = GrapeCity.DataVisualization.Chart.LegendVisualType;
 using System.Collections.Generic;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
