@@ -8,12 +8,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     #region Classes
 
-    internal abstract class FlowViewBase : PlotElement<ISankeyPlotView, ISankeyFlowDataModel>, ISankeyFlowView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, ISankeyFlowModel, IChartItem, ISeriesElement, ITokenValueResolver, IIdentifierResolver, IDefaultFormatProvider
+    internal abstract partial class FlowViewBase : PlotElement<ISankeyPlotView, ISankeyFlowDataModel>, ISankeyFlowView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, ISankeyFlowModel, IChartItem, ISeriesElement, ITokenValueResolver, IIdentifierResolver, IDefaultFormatProvider
     {
         private readonly ILabelBase textLabel;
         private readonly TooltipOption flowTooltip;
         private readonly IFormatter stringFormatting;
-        protected IPath flowPath;
+        protected IPath FlowPath;
         private double showWeight;
 
         public abstract ISankeyPlotView _getSankeyPlotView();
@@ -139,7 +139,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return null;
             HitTester hitTester = new HitTester();
 
-            if (this.flowPath != null && (hitTester.contain(this.flowPath, point.X, point.Y) || hitTester.containStroke(this.flowPath, this._getStrokeWidth(styleBuilder._buildPointStyle(this).strokeWidth), point.X, point.Y)))
+            if (this.FlowPath != null && (hitTester.contain(this.FlowPath, point.X, point.Y) || hitTester.containStroke(this.FlowPath, this._getStrokeWidth(styleBuilder._buildPointStyle(this).strokeWidth), point.X, point.Y)))
             {
                 PlotElementInfo hitInfo = new PlotElementInfo(point, this, this, (ElementType)ChartDataLoader.GetIntValue(58), null);
                 if (filter != null && !filter.predicate(hitInfo))

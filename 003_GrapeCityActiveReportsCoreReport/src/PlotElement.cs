@@ -622,7 +622,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     if (this.htmlProvider == null)
                     {
-                        this.htmlProvider = new TooltipContent(this);
+                        this.htmlProvider = new TooltipContent2(this);
                     }
                     return this.htmlProvider;
                 }

@@ -7,7 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	/// <summary>
 	/// Provides a tooltip provider in html format.
 	/// </summary>
-	internal class TooltipContent : IHtmlProvider, IInterfaceQuery
+	internal class TooltipContent2 : IHtmlProvider, IInterfaceQuery
 	{
 		/// <summary>
 		/// Specifies the chart instance.
@@ -27,7 +27,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// Initializes a new instance of the <see cref="TooltipContent" /> class.
 		/// </summary>
 		/// <param name="chart">Specifies the chart instance.</param>
-		public TooltipContent(IChartPointView chart)
+		public TooltipContent2(IChartPointView chart)
 		{
 			this._chart = chart;
 		}

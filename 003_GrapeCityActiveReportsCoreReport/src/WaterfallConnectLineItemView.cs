@@ -44,7 +44,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IPoint connectPoint2 = null;
             if( ( point1_ as RotatedLayoutContext ) != null && ( point2_ as RotatedLayoutContext ) != null )
             {
-                ICartesianGroupView _local139_ = itc._getCartesianGroupView();
+                ICartesianGroupView _local139_ = ChartHost._getCartesianGroupView();
                 var invertX = _local139_._horizontalAxisView()._scaleModel._getReversed();
                 var invertY = _local139_._verticalAxisView()._scaleModel._getReversed();
                 if( _isSwapedAxes() )
@@ -68,7 +68,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         protected override void RenderContent( IRenderSurface _context_, IRenderState _deviceAdapter_ )
         {
         if( _deviceAdapter_._renderLabel ) return;
-        ICartesianGroupView _local141_ = itc._getCartesianGroupView();
+        ICartesianGroupView _local141_ = ChartHost._getCartesianGroupView();
         IBarSeriesView plotView = _local141_._getCartesianPlotView() as IBarSeriesView;
         _context_.beginTransform();
         IRegion clippingRegion = _local141_._getCartesianPlotView()._getClippingRegion();

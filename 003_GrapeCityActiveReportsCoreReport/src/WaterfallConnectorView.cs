@@ -26,7 +26,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
           IWaterfallTypeHolder typeHolder = endPoint as IWaterfallTypeHolder;
           if (typeHolder != null)
           {
-            ICartesianGroupView groupView = itc._getCartesianGroupView();
+            ICartesianGroupView groupView = ChartHost._getCartesianGroupView();
             bool horizontalReversed = groupView._horizontalAxisView()._scaleModel._getReversed();
             bool verticalReversed = groupView._verticalAxisView()._scaleModel._getReversed();
             if (_isSwapedAxes())

@@ -17,7 +17,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       priority = ChartDataLoader.GetDoubleValue(36);
     }
 
-    public override IOverlayDefinition _buildWaterfallOverlayDefinition(IPlotDefinition2 plotDefinition) => !(plotDefinition is IWaterfallPlotDefinition) || !plotDefinition._plotConfigOption.bar.waterfall.connectorLines ? null : new WaterfallOverlayView(plotDefinition, kcs(plotDefinition._plotConfigOption.bar.waterfall));
+    public override IOverlayDefinition _buildWaterfallOverlayDefinition(IPlotDefinition2 plotDefinition) => !(plotDefinition is IWaterfallPlotDefinition) || !plotDefinition._plotConfigOption.bar.waterfall.connectorLines ? null : new WaterfallOverlayView(plotDefinition, CreateConnectorOption(plotDefinition._plotConfigOption.bar.waterfall));
 
     public string Name
     {
