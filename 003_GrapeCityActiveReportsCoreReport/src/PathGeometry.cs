@@ -347,10 +347,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         double xValue;
         double yValue;
 
-        public Point2D(double a, double b)
+        public Point2D(double x, double y)
         {
-            xValue = a;
-            yValue = b;
+            xValue = x;
+            yValue = y;
         }
 
         public double X

@@ -325,7 +325,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IPathCommandBuilder builder = PathCommandBuilder._defaultPathCommandBuilder;
             var commands = new List<IPathCommand>();
 
-            ArrayExtensions.Push(commands, new[]
+            ArrayExtensions.Push(commands, new IPathCommand[]
             {
                 builder._buildMoveToPathCommand(startLowerPoint.X, startLowerPoint.Y, false, 0, 0),
                 builder._buildSvgArcToPathCommand(startLower._radius, startUpper._radius, 0, 0, 1, startUpperPoint.X, startUpperPoint.Y, false, 0, 0),

@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         protected override ILegendDefinition BuildColorEncodingLegend(IPlotDefinition2 scope, IGroupedItems baselineDefinition, IMutableSankeyEncodings container) { return null; }
         protected override ILegendDefinition BuildShapeEncodingLegend(IPlotDefinition2 scope, AggregateEncoding colorDefinition, IMutableSankeyEncodings container) { return null; }
         protected override ILegendDefinition BuildSizeEncodingLegend(IPlotDefinition2 scope, BinEncoding sizeDefinition, IMutableSankeyEncodings container) { return null; }
-        protected override ILegendDefinition __n1add800a5124b47273590edf(IPlotDefinition2 scope, IAggregateSort backgroundColorDefinition, IMutableSankeyEncodings container) { return null; }
-        protected override ILegendDefinition __neff8cf1c8c7be4f5905ec17b(IPlotDefinition2 scope, ColorEncoding lightnessDefinition, IMutableSankeyEncodings container) { return null; }
+        protected override ILegendDefinition BuildBackgroundColorEncodingLegend(IPlotDefinition2 scope, IAggregateSort backgroundColorDefinition, IMutableSankeyEncodings container) { return null; }
+        protected override ILegendDefinition BuildLightnessEncodingLegend(IPlotDefinition2 scope, ColorEncoding lightnessDefinition, IMutableSankeyEncodings container) { return null; }
     }
 }

@@ -112,16 +112,16 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return list;
         }
 
-        protected override IDataLabelView __n1ffad09302ebe76872c58430(IDataLabelDefinition label)
+        protected override IDataLabelView _makeLabelContainerView_(IDataLabelDefinition label)
         {
             if (ojw._getNodeTextOption() is DataLabelOptions2 datalabelOption && ReferenceEquals(datalabelOption, label._getDataLabelOption()))
             {
-                if (datalabelOption.overlappingLabels == OverlappingLabels.@default)
+                if (datalabelOption.overlappingLabels == OverlappingLabels.Default)
                 {
                     datalabelOption.overlappingLabels = OverlappingLabels.hide;
                 }
             }
-            return base.__n1ffad09302ebe76872c58430(label);
+            return base._makeLabelContainerView_(label);
         }
 
         public override void Draw(IRenderSurface renderer, IRenderState context)

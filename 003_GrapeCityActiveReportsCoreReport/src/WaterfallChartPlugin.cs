@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if( _graph_.type == TextResources.DecodeText( "솨", 58239 ) )
             {
-                return new ayc<IPlotAreaDefinition>( _plotData_, _plotData_._findDataSchema( _graph_.data ), _graph_, null, null, null );
+                return new WaterfallChartPlot<IPlotAreaDefinition>( _plotData_, _plotData_._findDataSchema( _graph_.data ), _graph_, null, null, null );
             }
             return null;
         }

@@ -13,12 +13,12 @@ using GrapeCity.ActiveReports.Core.Rdl;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-  internal class WaterfallPlotDefinition<TDefinition> : PlotDefinitionBase<TDefinition>, IAreaChartModel, ICartesianPlotDefinition, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where TDefinition : IPlotDefinition
+  internal partial class WaterfallPlotDefinition<TDefinition> : PlotDefinitionBase<TDefinition>, IAreaChartModel, ICartesianPlotDefinition, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where TDefinition : IPlotDefinition
   {
     protected override List<IOverlayDefinition> BuildOverlayDefinitions(List<ConditionOption> options, List<IPluginConfig> configs, PluginCollection plugins)
     {
       List<IOverlayDefinition> definitions = base.BuildOverlayDefinitions(options, configs, plugins);
-      IOverlayDefinition waterfall = OverlayBuilderRegistry._builders()._waterfall(this, configs, plugins);
+      IOverlayDefinition waterfall = WaterfallPluginRegistry._builders()._waterfall(this, configs, plugins);
 
       if (waterfall != null)
       {

@@ -7,11 +7,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         public IPlotViewBase _buildPlotView( IPlotAreaView _zContext_, IPlotDefinition2 _plotDefinition_, IPlotData _groupView_ )
         {
-            if( _plotDefinition_ is IPieChartModel _local150_ )
+            if( _plotDefinition_ is IWaterfallPlotDefinition _local150_ )
             {
                 if( _groupView_ is ICartesianPlotDataModel _local151_ )
                 {
-                    return new azi<IPlotAreaView, ICartesianBaseLineOwner>( _zContext_, _local150_, _local151_ );
+                    return new WaterfallPlotView<IPlotAreaView>( _zContext_, _local150_, _local151_ );
                 }
             }
             return null;
