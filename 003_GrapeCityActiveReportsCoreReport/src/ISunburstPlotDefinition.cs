@@ -5,9 +5,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ISunburstPlotDefinition
+    internal interface ISunburstPlotDefinition : IHierarchicalPlotDefinition
     {
-        IMultiFieldDetailEncoding _detailDefinition();
-        PlotConfigOption _plotConfigOption { get; }
     }
 }

@@ -5,7 +5,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     using GrapeCity.ActiveReports.Core.Rendering.Dom;
     using System.Text.Json;
 
-    internal class RankflowChartDefinition<T> : ParallelPlotBase<T, IEncodingCollection>, IRankflowPlotDataModel, IPlotDataModel, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost
+    internal partial class RankflowChartDefinition<T> : ParallelPlotBase<T, IEncodingCollection>, IRankflowPlotDataModel, IPlotDataModel, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost
         where T : IPlotDefinition
     {
         private readonly RankflowOption rankflowOption;

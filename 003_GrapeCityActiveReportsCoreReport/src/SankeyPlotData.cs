@@ -43,7 +43,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 var aggregate = valueEncoding._getAggregate();
                 var showNulls = definition._plotOption.config.showNulls;
                 var showNaNs = definition._plotOption.config.showNaNs;
-                var query = QueryBuilderFactory._defaultBuildInQueryBuilders()._dataSourceQuery(this.sourceData, null, this._definition()._pluginCollection);
+                var query = QueryBuilderRegistry._defaultBuildInQueryBuilders()._dataSourceQuery(this.sourceData, null, this._definition()._pluginCollection);
                 if (aggregate.HasValue)
                 {
                     var groupings = new List<GroupingSpec>();
@@ -51,7 +51,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     ArrayExtensions.Push(groupings, new[]
                     {
                         new GroupingSpec(
-                            new GroupingClause(
+                            new MultiGroupingDefinition(
                                 new List<IDataFieldDefinition>
                                 {
                                     categoryEncoding._fromFieldDefinition,

@@ -6,7 +6,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 internal class SunburstPlotViewLayoutBuilders:PluginRegistryBase<ISunburstPlotLayoutBuilder>
 {public const string _pluginType="SunburstPlotViewLayout";
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-public static SunburstPlotViewLayoutBuilders _defaultBuildInSunburstPlotViewLayoutBuilderCollection(){if(defaultCollection==null){defaultCollection=new SunburstPlotViewLayoutBuilders(new System.Collections.Generic.List<ISunburstPlotLayoutBuilder>(){new SunburstLayoutBuilder()},TextResources.DecodeText("",59755));}
+public static SunburstPlotViewLayoutBuilders _defaultBuildInSunburstPlotViewLayoutBuilderCollection(){if(defaultCollection==null){defaultCollection=new SunburstPlotViewLayoutBuilders(new System.Collections.Generic.List<ISunburstPlotLayoutBuilder>(){new PolarPlotLayoutBuilder()},TextResources.DecodeText("",59755));}
 return defaultCollection;}
 private static SunburstPlotViewLayoutBuilders defaultCollection;
 public SunburstPlotViewLayoutBuilders(List<ISunburstPlotLayoutBuilder> builders,string pluginType):base(builders,pluginType){}
