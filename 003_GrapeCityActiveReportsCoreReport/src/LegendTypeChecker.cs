@@ -202,7 +202,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				return false;
 			}
-			if (ColorOptionEqualityComparer._colorOptionEqualityComparer._equalsWith(a.fill, b.fill) == false)
+			if (ColorOptionEqualityComparer._colorOptionEqualityComparer._equalsWith(a.Fill, b.Fill) == false)
 			{
 				return false;
 			}

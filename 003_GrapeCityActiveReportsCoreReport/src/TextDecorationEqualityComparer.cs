@@ -7,9 +7,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	/// <summary>
 	/// Text decorations are equal when overline, line-through and underline all match.
 	/// </summary>
-	internal class TextDecorationEqualityComparer : IValueEquality<TextDecorationOptions>
+	internal class TextDecorationEqualityComparer : IValueEquality<global::TextDecorationOptions>
 	{
-		public bool _equalsWith(TextDecorationOptions first, TextDecorationOptions second)
+		public bool _equalsWith(global::TextDecorationOptions first, global::TextDecorationOptions second)
 		{
 
 			if (first == second)
