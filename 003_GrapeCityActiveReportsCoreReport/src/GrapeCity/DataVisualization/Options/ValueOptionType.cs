@@ -17,7 +17,7 @@ namespace GrapeCity.DataVisualization.Options
         NumberPixelPercentageCalc,
         Keyword,
         Constant,
-        Fix
+        Fix,
         Value
     }
 }
