@@ -2,13 +2,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 	internal class AnnotationJunctionLayouterProvider
 	{
-		public static JunctionLayouter _build(AnnotationOption _definition, IShapeGeometry _element)
+		public static JunctionLayouter _build(IPieDataLabel _definition, IShapeGeometry _element)
 		{
 			bool flag = _element is ChartTextItem;
 			JunctionLayouter result;
 			if (flag)
 			{
-				result = new ShapeAnnotationJunctionLayouter(_definition, _element as ChartTextItem);
+				result = new FarthestPointJunctionLayouter(_definition, _element as ChartTextItem);
 			}
 			else
 			{

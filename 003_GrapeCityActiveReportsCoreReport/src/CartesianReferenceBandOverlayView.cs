@@ -341,7 +341,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             if (fill != null)
             {
-                context.fill = fill;
+                context.Fill = fill;
             }
 
             if (strokeOpacity != null)

@@ -12,7 +12,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// <param name="_text">文本。</param>
 		/// <param name="_annotation">注释定义。</param>
 		/// <returns>注释元素。</returns>
-		public static ChartItemBase _build(ITextHolder _text, AnnotationOption _annotation)
+		public static ChartItemBase _build(ITextHolder _text, IPieDataLabel _annotation)
 		{
 			bool flag = _annotation.shape == DataLabelShapeType.Bubble;
 			ChartItemBase result;

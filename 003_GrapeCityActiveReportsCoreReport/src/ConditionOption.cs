@@ -9,5 +9,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         List<OverlayRule> rules { get; set; }
         string type { get; }
+        GrapeCity.DataVisualization.Options.OverlayDisplay? display { get; }
     }
 }

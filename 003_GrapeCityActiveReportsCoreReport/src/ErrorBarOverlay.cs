@@ -6,11 +6,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public ErrorBarOverlay(IPlotDefinition2 overlay, IErrorBarConfig fx) : base(overlay, fx, EnumHelpers._toNonNullEnum<OverlayDisplay>(fx.display, OverlayDisplay.ForeGround)) { }
         public IErrorBarConfig _getErrorBarOption()
         {
-            return this.option;
+            return this.overlayOption;
         }
         public override IOverlayViewBase _buildOverlayView(IPlotViewBase items)
         {
-            if (this.option.type != "")
+            if (this.overlayOption.type != "")
             {
                 return null;
             }

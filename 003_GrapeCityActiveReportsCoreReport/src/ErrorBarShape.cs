@@ -172,14 +172,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		{
 			if (_path != null)
 			{
-				a.drawPath(_path, PathFillType.FillNonZero);
+				a.drawPath(_path, PathFillType.FillNonZero, default(LineCap), default(LineJoin));
 			}
 
 			// _capPath is built on every refresh, so Draw must follow at least one _renderRefresh
 			// when the cap is shown.
 			if (_showCap)
 			{
-				a.drawPath(_capPath, PathFillType.FillNonZero);
+				a.drawPath(_capPath, PathFillType.FillNonZero, default(LineCap), default(LineJoin));
 			}
 		}
 

@@ -6,6 +6,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	internal interface IRectangleBoxTextAnnotationView : IPointBindable, IScatterPointCoordinates, IAnnotationView, IOverlayView2, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IElementView,
 		IChartBinding, IChartElement, ILayoutRotator
 	{
-		RectangleBoxTextSymbolOverlayViewModelOption _rectangleBoxTextSymbolAnnotation();
+		TextAnnotationShape _rectangleBoxTextSymbolAnnotation();
 	}
 }

@@ -70,8 +70,9 @@ namespace GrapeCity.DataVisualization.Chart.Axis { }
 namespace GrapeCity.DataVisualization.Chart.Base { }
 namespace GrapeCity.DataVisualization.Chart.CSharp { }
 namespace GrapeCity.DataVisualization.Chart.Canvas.SerDeRules { }
-namespace GrapeCity.DataVisualization.Chart.Canvas.VisualClips { }
-namespace GrapeCity.DataVisualization.Chart.CanvasTable { }
+// Imported by `using static` (files of the error bars and overlay ranges) and used for nothing: empty static classes.
+namespace GrapeCity.DataVisualization.Chart.Canvas { internal static class VisualClips { } }
+namespace GrapeCity.DataVisualization.Chart { internal static class CanvasTable { } }
 namespace GrapeCity.DataVisualization.Chart.Cartesian.Axis.Views.CategoryAxis { }
 namespace GrapeCity.DataVisualization.Chart.Cartesian.Layout.Primitives { }
 namespace GrapeCity.DataVisualization.Chart.Cartesian.Layouts { }

@@ -4,9 +4,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	{
 		private readonly IChartPointView _point;
 
-		private readonly AnnotationOption _annotation;
+		private readonly IPieDataLabel _annotation;
 
-		public JunctionLayouterBuilder(IChartPointView _point, AnnotationOption _annotation)
+		public JunctionLayouterBuilder(IChartPointView _point, IPieDataLabel _annotation)
 		{
 			this._point = _point;
 			this._annotation = _annotation;
@@ -14,7 +14,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public ChartLabelElement _build()
 		{
-			AnnotationOption annotation = this._annotation;
+			IPieDataLabel annotation = this._annotation;
 			ChartLabelElement result = new ChartLabelElement(this._point, this._annotation.connectingLineStyle);
 			result.rotate = annotation.angle;
 			result.relativeRotate = annotation.relativeAngle;

@@ -26,7 +26,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     {
                         bool? strictMode = condition is IStrictModeOption ? ((IStrictModeOption)condition)._strictMode : null;
                         AxisRangeOptions axisRange = new AxisRangeOptions(option.option(), strictMode);
-                        if (axisRange.start.HasValue && axisRange.End.HasValue)
+                        if (axisRange.start.HasValue && axisRange.end.HasValue)
                         {
                             return new ReferenceBandOverlayDefinition(plotDefinition, axisRange);
                         }

@@ -11,7 +11,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// <param name="_point">point定义。</param>
 		/// <param name="_style">样式定义。</param>
 		/// <returns>AttachmentInfo提供器构造器。</returns>
-		public static IAttachmentAgentFactory _build(IChartPointView _point, AnnotationOption _style)
+		public static IAttachmentAgentFactory _build(IChartPointView _point, IPieDataLabel _style)
 		{
 			AttachmentAgentManager _attachmentInfoProvider = null;
 			bool flag = _point is ISymbolPointView;

@@ -67,13 +67,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private OverlayItemView CreateItemView(dr.AxisMode axisMode, IReferenceBandOverlay overlay, GroupView groupView)
         {
-            if (axisMode == dr.AxisMode.MidPoint)
+            if (axisMode == dr.AxisMode.Radial)
             {
-                return new ReferenceBandMidPointView(overlay, groupView);
+                return new PolarReferenceBandOverlayView(overlay, groupView);
             }
-            if (axisMode == dr.AxisMode.Edge)
+            if (axisMode == dr.AxisMode.Polygonal)
             {
-                return new ReferenceBandEdgeView(overlay, groupView);
+                return new CartesianReferenceBandOverlayView(overlay, groupView);
             }
             return new ReferenceBandPolygonView(overlay, groupView);
         }

@@ -19,7 +19,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected override IAnnotation CreateOverlayDefinition()
         {
-            return new RectangleBoxTextSymbolOverlayViewModelOption(null,
+            return new TextAnnotationShape(null,
                 null,
                 this._option().position,
                 this._option().placement,
@@ -40,7 +40,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected override void OnAnnotationChanged(IAnnotation option)
         {
-            var opt = option as RectangleBoxTextSymbolOverlayViewModelOption;
+            var opt = option as TextAnnotationShape;
             string text = this.Text2;
             if (ExcelExpression._isExcelExpression(text))
             {
@@ -176,9 +176,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             set { _rectangleBoxTextSymbolAnnotation().symbol = value; }
         }
 
-        public RectangleBoxTextSymbolOverlayViewModelOption _rectangleBoxTextSymbolAnnotation()
+        public TextAnnotationShape _rectangleBoxTextSymbolAnnotation()
         {
-            return this.Annotation as RectangleBoxTextSymbolOverlayViewModelOption;
+            return this.Annotation as TextAnnotationShape;
         }
 
         public IAnnotationGroup _option()

@@ -4,11 +4,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 	internal class TextAnnotationJunctionLayouter : JunctionLayouter
 	{
-		private readonly AnnotationOption _annotation;
+		private readonly IPieDataLabel _annotation;
 
 		private readonly BubblePointerShape _textElement;
 
-		public TextAnnotationJunctionLayouter(AnnotationOption _annotation, BubblePointerShape _textElement)
+		public TextAnnotationJunctionLayouter(IPieDataLabel _annotation, BubblePointerShape _textElement)
 		{
 			this._annotation = _annotation;
 			this._textElement = _textElement;

@@ -36,13 +36,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
         }
 
-        public RectangleBoxTextSymbolAnnotation _rectangleBoxTextSymbolAnnotation() => this.Annotation as RectangleBoxTextSymbolAnnotation;
+        public TextAnnotationShape _rectangleBoxTextSymbolAnnotation() => this.Annotation as TextAnnotationShape;
 
         public IAnnotationGroup _option() => _getAnnotationOverlayView()._getAnnotationOverlayDefinition()._getAnnotationOverlayOption() as IAnnotationGroup;
         protected override IAnnotation CreateAnnotation()
         {
             var option = _option();
-            return new RectangleBoxTextSymbolAnnotation(null, null, option.position, option.placement, option.textStyle.overflow, option.textStyle.alignment)
+            return new TextAnnotationShape(null, null, option.position, option.placement, option.textStyle.overflow, option.textStyle.alignment)
             {
                 rotate = option.angle,
                 symbol = option.symbol,
@@ -51,7 +51,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         protected override void OnAnnotationChanged(IAnnotation corePlot)
         {
-            var annotationTextBoxSymbol = (corePlot as RectangleBoxTextSymbolAnnotation);
+            var annotationTextBoxSymbol = (corePlot as TextAnnotationShape);
             var text = this.Text2;
             if (ExcelExpression._isExcelExpression(text))
             {

@@ -4,7 +4,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface TrendlineOption : ConditionOption
     {
-        GrapeCity.DataVisualization.Options.OverlayDisplay? display { get; }
         BackgroundStyle style { get; }
         string label { get; }
         List<string> @field { get; }

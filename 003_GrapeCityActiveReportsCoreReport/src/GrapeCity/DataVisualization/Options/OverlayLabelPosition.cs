@@ -7,6 +7,9 @@ namespace GrapeCity.DataVisualization.Options
         BottomCenter,
         BottomLeft,
         TopRight,
-        BottomRight
+        BottomRight,
+        MiddleLeft,
+        MiddleRight,
+        MiddleCenter
     }
 }
