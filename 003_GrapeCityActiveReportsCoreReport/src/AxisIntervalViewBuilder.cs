@@ -27,7 +27,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         public IntervalAxisLabelLayout(T view, IAxisDefinition definition)
             : base(view, definition) { }
-        protected override ITickRotateLine _buildMajorTickView(
+        protected override ITickRotateLine CreateTickLine(
             double value, AxisLabelView2 tick)
         {
             return new IntervalTickLineView(
@@ -39,7 +39,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             return new IntervalAxisTickLabel(
                     this, text, value, key,
-                    path, WordWrapUtils._wordWrapSeparators());
+                    path, labelLayoutPolicy._wordWrapSeparators());
         }
         protected override IHierarchyNode CreateLabelNode(
             string text, double value,
@@ -54,8 +54,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IRenderState state)
         {
             var intervals = _getDefinition() as IAxisIntervalInfo;
-            AxisIntervalHelper._hideAxisTicks(_majorTicks(), intervals._majorTickInterval);
-            AxisIntervalHelper._hideAxisTicks(_minorTicks(), intervals._minorTickInterval);
+            AxisIntervalHelper._hideAxisTicks(GetMajorTickViews(), intervals._majorTickInterval);
+            AxisIntervalHelper._hideAxisTicks(GetMinorTickViews(), intervals._minorTickInterval);
 
             AxisIntervalHelper._hideAxisLabels(this._majorTickLabelViews(), intervals._labelInterval);
 
@@ -68,7 +68,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         public IntervalAxisLabelLayout2(T view, IAxisDefinition definition)
             : base(view, definition) { }
-        protected override ITickRotateLine _buildMajorTickView(
+        protected override ITickRotateLine CreateTickLine(
             double value, AxisLabelView2 tick)
         {
             return new IntervalTickLineView(
@@ -80,7 +80,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             return new IntervalAxisTickLabel(
                     this, text, value, key,
-                    path, WordWrapUtils._wordWrapSeparators());
+                    path, labelLayoutPolicy._wordWrapSeparators());
         }
         protected override IHierarchyNode CreateLabelNode(
             string text, double value,
@@ -95,8 +95,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IRenderState state)
         {
             var intervals = _getDefinition() as IAxisIntervalInfo;
-            AxisIntervalHelper._hideAxisTicks(_majorTicks(), intervals._majorTickInterval);
-            AxisIntervalHelper._hideAxisTicks(_minorTicks(), intervals._minorTickInterval);
+            AxisIntervalHelper._hideAxisTicks(GetMajorTickViews(), intervals._majorTickInterval);
+            AxisIntervalHelper._hideAxisTicks(GetMinorTickViews(), intervals._minorTickInterval);
 
             AxisIntervalHelper._hideAxisLabels(this._majorTickLabelViews(), intervals._labelInterval);
 
@@ -149,7 +149,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return (AggregateValue)(double)(point as ICartesianPointView)._getCartesianSeriesView()._getCartesianSeriesDataModel()._index();
             return ReadPointAggregate(point, binding);
         }
-        protected override void _applyLegendProperties(IPlotView2 plot)
+        protected override void InitializeLegend(IPlotView2 plot)
         {
             List<IPluginConfig> plugins = plot._getDefinition()._plotAreaOption.plugins;
             PluginCollection pluginCollection = plot._getDefinition()._pluginCollection;
@@ -162,18 +162,18 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 if (point._isEmptyModel())
                     continue;
 
-                AggregateValue key = _getPointKey(point, _binding);
+                AggregateValue key = _getPointKey(point, _definition);
                 List<IChartPointView> points = _legend._dataPointKeysMap._get(key);
                 if (points == null)
                 {
                     points = new List<IChartPointView>();
                     _legend._dataPointKeysMap._set(key, points);
-                    AggregateValue value = ReadPointAggregate(point, _binding);
+                    AggregateValue value = ReadPointAggregate(point, _definition);
                     string text = formatter != null
-                        ? formatter.format(_binding._getFieldDefinition()._format, value, null)
+                        ? formatter.format(_definition._getFieldDefinition()._format, value, null)
                         : value.toString();
                     PointLegendItem item = new PointLegendItem(_legend, text, key, value, formatter);
-                    item._setSymbol(_createSymbol());
+                    item._setSymbol(BuildLegendSymbol());
                     items.Push(item);
                 }
                 points.Push(point);

@@ -3,9 +3,10 @@ using System.Collections.Generic;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class RadialLabelView : AxisLabelFormatter, IRadialLabelView, TickLabelView, IAxisLabelView, IShapeView, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IHoverableModel, IElementView, IChartBinding, ITickValue
+    internal class RadialLabelView : AxisLabelFormatter, TickLabelView, IAxisLabelView, IShapeView, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IHoverableModel, IElementView, IChartBinding, ITickValue
     {
         public double Tick { get; private set; }
+        double TickLabelView.tick => this.Tick;
 
         public RadialLabelView(IAxisView axisView, string valueString, double tick, AggregateValue value, List<AggregateValue> ptValue) : base(axisView, valueString, value, ptValue, null)
         {
@@ -17,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             get
             {
                 var axis = _getAxisView();
-                if (axis._getScaleType() != AxisScaleType.Value)
+                if (axis._getScaleType() != GrapeCity.DataVisualization.Options.ValueScaleType.Linear)
                 {
                     return labelText;
                 }
