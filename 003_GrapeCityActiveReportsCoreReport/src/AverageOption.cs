@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface AverageOption
+    internal interface AverageOption : TrendlineOption
     {
         IForecastOption forecast { get; }
     }

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface CumulativeAverageOption
+    internal interface CumulativeAverageOption : TrendlineOption
     {
     }
 }

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ExponentialAverageOption
+    internal interface ExponentialAverageOption : TrendlineOption
     {
         double? period { get; }
     }

@@ -5,8 +5,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface IAnnotationParent : IAnnotationViewDefinition
+    internal interface IAnnotationParent : IAnnotationViewDefinition, IOverlayView
     {
-        ICartesianPlotView _getCartesianPlotView();
     }
 }

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface IBandOverlayOption
+    internal interface IBandOverlayOption : TrendlineOption
     {
         double? period { get; }
     }

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ICartesianOverlay
+    internal interface ICartesianOverlay : TrendlineOption
     {
         IForecastOption forecast { get; }
         double? intercept { get; }

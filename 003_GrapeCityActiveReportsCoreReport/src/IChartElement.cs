@@ -5,13 +5,8 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface IChartElement
+    internal interface IChartElement : IOverlayView2
     {
         PlotElementInfo _hitTest(IPoint point, int tolerance, IPredicate<PlotElementInfo> filter);
-        void _initializeStyle();
-        void _layout(IRenderSurface surface, IRenderState state);
-        void _render(IRenderSurface a, IRenderState b);
-        void _runConditionalFormatRules();
-        IOverlayItem _toOverlayItemModel();
     }
 }

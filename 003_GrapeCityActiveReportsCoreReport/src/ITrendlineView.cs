@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	/// A readonly source interface.
 	/// </summary>
 	/// <see cref="IChartElement"/>
-	internal partial interface ITrendlineLabelView : IChartElement, IOverlayView2, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding
+	internal interface ITrendlineLabelView : IChartElement, IOverlayView2, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding
 	{
 		/// <summary>
 		/// Returns the label text.
