@@ -477,7 +477,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             else if (a == "IGridView")
             {
-                return new GridLineCollection(ArrayExtensions.concat(_majorGridLineViews(), _minorGridLineViews()));
+                return new GridLinesProvider(ArrayExtensions.concat(_majorGridLineViews(), _minorGridLineViews()));
             }
             else if (a == "ILabelView")
             {
@@ -516,7 +516,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 }
             }
 
-            a._setReversed(IsReversed());
+            a._setReversed(ReadReversedOption());
             if (a is IDateScale)
             {
                 (a as IDateScale)._setBaseDateMode(GetBaseDateMode());
@@ -551,7 +551,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public List<IDimension> _getDimensions()
         {
-            return ArrayExtensions.asArray(axisModel._getDimensions());
+            return ArrayExtensions.asArray<IDimension>(axisModel._getDimensions());
         }
 
         public AggregateValue _getTokenValue(string a, List<AggregateValue> b)
@@ -1299,7 +1299,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return null;
         }
 
-        private double? GetLabelAngle()
+        protected virtual double? GetLabelAngle()
         {
             var c = axisDefinition;
             var a = c._option.labelAngle;

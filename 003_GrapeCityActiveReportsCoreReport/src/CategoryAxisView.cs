@@ -37,7 +37,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		{
 			return null;
 		}
-		protected override IRotateLineProvider CreateRotateLine(double width, double height)
+		protected override IRotateLineProvider CreateGroupTickLine(double width, double height)
 		{
 			return null;
 		}

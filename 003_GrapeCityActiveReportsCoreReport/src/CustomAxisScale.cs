@@ -77,7 +77,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return base.ComputeMajorUnit(unit, range);
         }
 
-        protected override double ComputeNiceMin(double start, double unit)
+        protected override double CalculateNiceMin(double start, double unit)
         {
             // A fixed or forced start, or a widened range, is kept as it is instead of rounded
             // down.
@@ -85,7 +85,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 return start;
             }
-            return base.ComputeNiceMin(start, unit);
+            return base.CalculateNiceMin(start, unit);
         }
 
         protected override double ComputeNiceMax(double end, double unit)

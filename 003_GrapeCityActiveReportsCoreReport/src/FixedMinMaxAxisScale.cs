@@ -19,7 +19,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <summary>
         /// Rounding is skipped only for an end with a fixed value; the other end is still rounded.
         /// </summary>
-        protected override double ComputeNiceMin(double start) => this.min.HasValue ? start : base.ComputeNiceMin(start);
+        protected override double CalculateNiceMin(double start) => this.min.HasValue ? start : base.CalculateNiceMin(start);
 
         protected override double ComputeNiceMax(double end) => this.max.HasValue ? end : base.ComputeNiceMax(end);
 

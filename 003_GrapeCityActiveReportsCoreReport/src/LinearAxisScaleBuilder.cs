@@ -2,7 +2,7 @@ using GrapeCity.ActiveReports.Core.Data.ExpressionInfo.Internal.Resolvers;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class LinearAxisScaleBuilder : IAxisBuilder
+    internal partial class LinearAxisScaleBuilder : IAxisBuilder
     {
         public static readonly LinearAxisScaleBuilder defaultLinearAxisScaleBuilder = new LinearAxisScaleBuilder();
 

@@ -78,7 +78,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected void UpdateValueRange()
         {
-            CurrentRange = calculator.calculateValueRange(ComputeNiceMin(), __n673513ec885120a8cabb9aa8());
+            CurrentRange = calculator.calculateValueRange(ComputeNiceMin(), ComputeNiceMax());
         }
 
         public override List<double> ticks()
@@ -179,7 +179,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         _setMajorTicks(c);
                     }
 
-                    List<double>  d = calculator.generateMinorTicks(ComputeNiceMin(), __n673513ec885120a8cabb9aa8(), _getActualMajorUnit(), _getActualMinorUnit());
+                    List<double>  d = calculator.generateMinorTicks(ComputeNiceMin(), ComputeNiceMax(), _getActualMajorUnit(), _getActualMinorUnit());
                     e = calculator.generateLabels((double)a, (double)b, _getActualMajorUnit());
                     _setMinorTicks(d);
                 }

@@ -2,7 +2,7 @@ using GrapeCity.ActiveReports.Core.Data.ExpressionInfo.Internal.Resolvers;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class LogAxisScaleBuilder : IAxisBuilder
+    internal partial class LogAxisScaleBuilder : IAxisBuilder
     {
         public static readonly LogAxisScaleBuilder defaultLogAxisScaleBuilder = new LogAxisScaleBuilder();
 

@@ -9,6 +9,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public static double hgh(double first, double second) => Math.Min(first, second);
 
+        public static T hgh<T>(T first, T second) where T : IComparable<T> => first.CompareTo(second) <= 0 ? first : second;
+
         public static double hgg(double first, double second) => Math.Min(first, second);
 
         public static double hgf(params double[] values) => max(values);

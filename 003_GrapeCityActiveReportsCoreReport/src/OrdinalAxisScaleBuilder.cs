@@ -7,7 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     /// Reads the fixed limits of an ordinal axis; only a Constant range type counts, anything else
     /// gives null.
     /// </summary>
-    internal class OrdinalAxisScaleBuilder : IAxisBuilder
+    internal partial class OrdinalAxisScaleBuilder : IAxisBuilder
     {
         private double? GetMinimum(IAxis2 axis)
         {

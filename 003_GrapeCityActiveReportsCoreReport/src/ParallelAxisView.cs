@@ -25,7 +25,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		{
 			return null;
 		}
-		protected override IRotateLineProvider CreateRotateLine(double start, double end)
+		protected override IRotateLineProvider CreateGroupTickLine(double start, double end)
 		{
 			return null;
 		}

@@ -11,7 +11,7 @@ internal class AngularGridLine : ReferenceLineElement
     protected override void LayoutContent(IRenderSurface snapshot, IRenderState chartMarkerOptions)
     {
         xValues = new List<double>();
-        var cartesianGroupView = _groupView._getCartesianGroupView();
+        var cartesianGroupView = ChartHost._getCartesianGroupView();
         var verticalAxisView = cartesianGroupView._verticalAxisView();
         yValues = new List<double>();
         var markerAngle = _value();
@@ -93,7 +93,7 @@ internal class RadialPolylineShape : ReferenceLineElement, IReferenceCircleView,
     
     protected override void LayoutContent(IRenderSurface snapshot, IRenderState chartMarkerOptions)
     {
-        var cartesianGroupView = _groupView._getCartesianGroupView();
+        var cartesianGroupView = ChartHost._getCartesianGroupView();
         var horizontalAxisView = cartesianGroupView._horizontalAxisView();
         var verticalAxisView = cartesianGroupView._verticalAxisView(); 
         var markerAngle = _value();
@@ -148,7 +148,7 @@ internal class RadialPolygonShape : ReferenceLineElement
     protected override void LayoutContent(IRenderSurface snapshot, IRenderState chartMarkerOptions)
     {
         xValues = new List<double>();
-        var cartesianGroupView = _groupView._getCartesianGroupView();
+        var cartesianGroupView = ChartHost._getCartesianGroupView();
         var horizontalAxisView = cartesianGroupView._horizontalAxisView();
         var verticalAxisView = cartesianGroupView._verticalAxisView(); 
         var markerAngle = _value();

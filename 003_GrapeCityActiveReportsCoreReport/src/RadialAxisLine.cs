@@ -18,7 +18,7 @@ internal class RadialAxisLine : ReferenceLineElement, IReferenceCircleView, IRef
     
     protected override void LayoutContent(IRenderSurface snapshot, IRenderState chartMarkerOptions)
     {    
-        var cartesianGroupView = _groupView._getCartesianGroupView();
+        var cartesianGroupView = ChartHost._getCartesianGroupView();
         var horizontalAxisView = cartesianGroupView._horizontalAxisView();
         var verticalAxisView = cartesianGroupView._verticalAxisView();
         
