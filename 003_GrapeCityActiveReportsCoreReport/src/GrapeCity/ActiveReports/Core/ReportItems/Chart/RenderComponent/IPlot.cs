@@ -18,5 +18,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.RenderComponent
     ILegendSeries SizeLegend { get; }
 
     ILegendSeries ShapeLegend { get; }
+
+    int SeriesCount { get; }
+
+    int CategoriesCount { get; }
+
+    GrapeCity.ActiveReports.Core.ReportItems.Chart.CategorizedPoints DataPointCollection { get; }
   }
 }

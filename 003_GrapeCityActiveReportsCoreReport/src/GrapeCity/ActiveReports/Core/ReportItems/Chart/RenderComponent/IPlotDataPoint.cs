@@ -10,5 +10,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.RenderComponent
     IMarker Marker { get; }
 
     GrapeCity.ActiveReports.Extensibility.Rendering.Components.IStyle Style { get; }
+
+    object[] DataValues { get; }
+
+    GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.DataSeries DataSeriesDefinition { get; }
+
+    IGroupInfo SeriesGroupInfo { get; }
+
+    IGroupInfo CategoryGroupInfo { get; }
   }
 }

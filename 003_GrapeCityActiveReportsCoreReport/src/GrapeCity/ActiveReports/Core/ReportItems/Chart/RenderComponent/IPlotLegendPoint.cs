@@ -2,5 +2,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.RenderComponent
 {
   public interface IPlotLegendPoint
   {
+    object Value { get; }
+
+    GrapeCity.ActiveReports.Extensibility.Rendering.Components.IAction Action { get; }
   }
 }
