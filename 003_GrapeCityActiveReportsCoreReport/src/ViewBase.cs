@@ -95,6 +95,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public virtual void _layoutData()
         {
+            foreach (IPlotView view in _getLayoutViews())
+            {
+                view._layoutData();
+            }
         }
 
         public virtual void _layout(IRenderSurface surface, IRectangle bounds, IRenderState state)
