@@ -60,7 +60,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		{
 			return BorderStyles._defaultTextStyle();
 		}
-		protected override IRegion __n1f3fc9ca5ea8221fcac930e2()
+		protected override IRegion GetClipRegion()
 		{
 			System.Nullable<GrapeCity.DataVisualization.Options.TextOverflow> overflow;
 			IRectangle rectangle;
@@ -462,7 +462,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				labelInterval = value;
 			}
 		}
-		public TickIntervalPolicy(ICoordinateSystemDefinition coordinateSystem, IAxis2 axis, GrapeCity.DataVisualization.Chart.Orientation orientation, IAxisIntervals intervals) : base(coordinateSystem, axis, orientation, new enc())
+		public TickIntervalPolicy(ICoordinateSystemDefinition coordinateSystem, IAxis2 axis, GrapeCity.DataVisualization.Chart.Orientation orientation, IAxisIntervals intervals) : base(coordinateSystem, axis, orientation, new AxisIntervalViewBuilder())
 		{
 			_majorTickInterval = intervals.majorTickInterval;
 			_minorTickInterval = intervals.minorTickInterval;
