@@ -42,5 +42,29 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public static explicit operator ScriptDate(AggregateValue value) => value?.Value as ScriptDate;
 
         public static string operator +(AggregateValue left, AggregateValue right) => Convert.ToString(left?.Value) + Convert.ToString(right?.Value);
+
+        /// <summary>
+        /// The value as a number, as a script reads it: a date as its time value.
+        /// </summary>
+        public double valueOf() => Value is ScriptDate date ? date.valueOf() : DoubleHelper.ToNumber(Value);
+
+        public static bool operator ==(AggregateValue left, bool right) => left?.Value is bool value && value == right;
+
+        public static bool operator !=(AggregateValue left, bool right) => !(left == right);
+
+        /// <summary>
+        /// Texts compare by their characters, other values by their numbers.
+        /// </summary>
+        public static bool operator <(AggregateValue left, AggregateValue right) => Compare(left, right) < 0;
+
+        public static bool operator >(AggregateValue left, AggregateValue right) => Compare(left, right) > 0;
+
+        private static double Compare(AggregateValue left, AggregateValue right)
+        {
+            if (left?.Value is string leftText && right?.Value is string rightText)
+                return string.CompareOrdinal(leftText, rightText);
+            double difference = (left?.valueOf() ?? double.NaN) - (right?.valueOf() ?? double.NaN);
+            return double.IsNaN(difference) ? 0 : difference;
+        }
     }
 }

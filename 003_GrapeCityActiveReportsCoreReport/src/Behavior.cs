@@ -87,12 +87,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       // with one or none this returns null rather than dividing by zero.
       if (filtered != null && filtered.Count > 1) {
         int count = filtered.Count;
-        double? sum = ArrayExtensions.reduce(filtered, delegate(double? a, double? b) {
+        double? sum = ArrayExtensions.reduce<double?>(filtered, delegate(double? a, double? b) {
           if ((a == null || b == null)) return null as double?;
           return (a + b) as double?;
         }, (double?)(0));
         double avg = (double)sum.Value / count;
-        double? variance = ArrayExtensions.reduce(filtered,
+        double? variance = ArrayExtensions.reduce<double?>(filtered,
           (agg, n) => agg + (n - avg) * (n - avg), (double?)(0));
         // Sample standard deviation scaled by the multiplier. Example: values 2, 4, 6 give mean 4,
         // squared deviations 4+0+4=8, 8/2=4, sqrt 2; with scale 1.5 each bar is 3.
@@ -127,12 +127,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       if (filtered != null && filtered.Count > 1)
       {
         int count = filtered.Count;
-        double? sum = ArrayExtensions.reduce(filtered, delegate(double? a, double? b) {
+        double? sum = ArrayExtensions.reduce<double?>(filtered, delegate(double? a, double? b) {
           if ((a == null || b == null)) return null as double?;
           return (a + b) as double?;
         }, (double?)(0));
         double avg = (double)sum.Value / count;
-        double? variance = ArrayExtensions.reduce(filtered,
+        double? variance = ArrayExtensions.reduce<double?>(filtered,
           (agg, n) => agg + (n - avg) * (n - avg), (double?)(0));
         // Standard error is the sample deviation divided by sqrt(n). Example: values 2, 4, 6 give
         // 2/sqrt(3), about 1.155.

@@ -334,7 +334,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     var plotAreaJson = new ChartOptions(default(JsonElement?), null) {
                         column = 0,
-                        RowIndex = i
+                        row = i
                     };
                     var view = CreateView(CreatePlotAreaDefinition(plotAreaJson, new List<PlotOption2> {plotOptions[i]}),
                         ObjectExtensions.toString(plotAreaViews.Count));

@@ -1,13 +1,9 @@
-using System.Collections.Generic;
-using System.Text.Json;
-using GrapeCity.DataVisualization.Chart;
-using GrapeCity.DataVisualization.Options;
-
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface DataFieldBinding : ILegendDescriptor
+    /// <summary>
+    /// A legend descriptor bound to an aggregated data field (its field definition and aggregate).
+    /// </summary>
+    internal interface DataFieldBinding : ILegendDescriptor, IAggregatedFieldEncoding
     {
-        Aggregate _aggregate { get; }
-        IDataFieldDefinition _getFieldDefinition();
     }
 }

@@ -52,11 +52,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (name != null && !EnumHelpers._isNullOrWhiteSpace(name))
             {
                 if (DictionaryExtensions.GetOrDefault<string, IDataSource>(this.dataSourcesByName, name) == null)
-                    return (IDataSource)new ItemsSourceCollection(new List<object>(), (string)null, new DataSchemaBuilder()._buildEmptyDataSchema());
+                    return (IDataSource)new ItemsSourceCollection(new List<object>(), (List<int>)null, new DataSchemaBuilder()._buildEmptyDataSchema());
                 return DictionaryExtensions.GetOrDefault<string, IDataSource>(this.dataSourcesByName, name);
             }
             if (this.defaultDataSource == null)
-                return (IDataSource)new ItemsSourceCollection(new List<object>(), (string)null, new DataSchemaBuilder()._buildEmptyDataSchema());
+                return (IDataSource)new ItemsSourceCollection(new List<object>(), (List<int>)null, new DataSchemaBuilder()._buildEmptyDataSchema());
             return this.defaultDataSource;
         }
     }

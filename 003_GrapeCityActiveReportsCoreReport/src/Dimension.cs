@@ -9,6 +9,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         JsonElement? option();
         ValueOptionType type { get; }
-        double value { get; }
+        double value { get; set; }
     }
 }

@@ -1,12 +1,10 @@
-using System.Collections.Generic;
-using System.Text.Json;
-using GrapeCity.DataVisualization.Chart;
-using GrapeCity.DataVisualization.Options;
-
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ISelectionStyleOption
+    /// <summary>
+    /// The style of a selected (or unselected) data point: a marker style that may show adorners.
+    /// </summary>
+    internal interface ISelectionStyleOption : IMarkerStyle
     {
-        bool adorners { get; }
+        bool adorners { get; set; }
     }
 }

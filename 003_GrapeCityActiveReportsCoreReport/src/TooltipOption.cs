@@ -8,7 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     internal interface TooltipOption
     {
         JsonElement? option();
-        string scope { get; }
+        string scope { get; set; }
         BackgroundStyle style { get; }
         string template { get; }
         TextStyle textStyle { get; }

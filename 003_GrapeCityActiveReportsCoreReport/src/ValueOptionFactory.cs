@@ -82,7 +82,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             pV.value = value;
             return pV;
         }
-        public static Dimension _pixelValueOption(double value, System.Nullable<JsonElement> option)
+        public static Dimension _pixelValueOption(double value, System.Nullable<JsonElement> option = null)
         {
             var pV = new LengthValue(default(JsonElement?), default(bool?));
             pV._setOption(option);
@@ -90,7 +90,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             pV.value = value;
             return pV;
         }
-        public static Dimension _percentageValueOption(double value, System.Nullable<JsonElement> option)
+        public static Dimension _percentageValueOption(double value, System.Nullable<JsonElement> option = null)
         {
             var pV = new LengthValue(default(JsonElement?), default(bool?));
             pV._setOption(option);

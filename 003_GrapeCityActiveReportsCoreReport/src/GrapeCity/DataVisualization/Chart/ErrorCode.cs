@@ -88,6 +88,7 @@ namespace GrapeCity.DataVisualization.Chart
         FilterNotSupported,
         InvalidValueRange,
         ValueAboveMaximum,
-        InvalidNumber
+        InvalidNumber,
+        Parse
     }
 }
