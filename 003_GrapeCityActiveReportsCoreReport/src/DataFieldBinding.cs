@@ -1,10 +1,8 @@
-using System.Collections.Generic;
-using System.Text.Json;
-using GrapeCity.DataVisualization.Chart;
-using GrapeCity.DataVisualization.Options;
-
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
+    /// <summary>
+    /// A legend descriptor bound to an aggregated data field (its field definition and aggregate).
+    /// </summary>
     internal interface DataFieldBinding : ILegendDescriptor, IAggregatedFieldEncoding
     {
     }
