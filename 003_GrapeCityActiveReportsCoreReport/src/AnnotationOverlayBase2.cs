@@ -24,7 +24,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if (objectModel != null)
             {
-                var rendererHandler = objectModel._queryAttachmentAgent(base.type, this);
+                var rendererHandler = objectModel._queryAttachmentAgent("wdwjTScbA8BL5xQVh3wj5V1xA/s", this);
                 if (rendererHandler != null)
                 {
                     _bindAttachmentAgent(rendererHandler);

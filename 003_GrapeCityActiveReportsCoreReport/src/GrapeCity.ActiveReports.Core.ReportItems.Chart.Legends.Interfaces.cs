@@ -1093,7 +1093,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	{
 		IPlotDefinition2 _buildPlotDefinition(IPlotAreaDefinition plotAreaDefinition, PlotOption2 option, ICoordinateSystemHolder coordinateSystems);
 	}
-	internal interface IPlotAdditionView : IView, IInterfaceQuery
+	internal partial interface IPlotAdditionView : IView, IInterfaceQuery
 	{
 		IPlotViewBase _getPlotView();
 		GrapeCity.DataVisualization.Options.OverlayDisplay _getOverlayDisplay();

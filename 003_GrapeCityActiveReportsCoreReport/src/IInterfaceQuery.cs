@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal interface IInterfaceQuery
+	internal partial interface IInterfaceQuery
 	{
 		/// <summary>
 		/// Looks up another interface of the same object by a string key.

@@ -9,12 +9,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
         }
 
-        protected override IPlotData __n8b9794607bbcacfe485db95b(ICartesianPlotDefinition plotDefinition, ICategoryEncodingDefinition categoryEncoding, IDataSource dataSource)
+        protected override IPlotData _buildCartesianCategoryData(ICartesianPlotDefinition plotDefinition, ICategoryEncodingDefinition categoryEncoding, IDataSource dataSource)
         {
             return new SeriesViewA(dataSource, plotDefinition, categoryEncoding);
         }
 
-        protected override IPlotData __n54f6c2c8befae0d0c8ac7725(ICartesianPlotDefinition plotDefinition, IDataSource dataSource)
+        protected override IPlotData _buildLinearData(ICartesianPlotDefinition plotDefinition, IDataSource dataSource)
         {
             return null;
         }

@@ -22,7 +22,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// Checks the stroke and legend text of the reference line option.
         /// </summary>
         /// <returns></returns>
-        protected override bool CheckNeedShow()
+        protected override bool ShouldInitializeItemStyles()
         {
             ReferenceLineOption option = _referenceLineOverlayDefinition()._getReferenceLineOverlayOption();
             if (option.style != null && option.style.stroke != null)
@@ -61,7 +61,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// </summary>
         /// <param name="dataPoint"></param>
         /// <returns></returns>
-        protected override bool CheckForIncludeSize(SeriesSlice dataPoint)
+        protected override bool MatchesDetailKey(SeriesSlice dataPoint)
         {
             return ChartDataLoader.GetIntValue(1) != 0;
         }

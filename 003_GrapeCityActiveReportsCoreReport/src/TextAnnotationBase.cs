@@ -133,8 +133,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             IPoint innerCenter = inner.center;
             IPoint outterCenter = outter.center;
-            ISize size = inner.size;
-            ISize outterSize = outter.size;
+            ISize size = inner.Size;
+            ISize outterSize = outter.Size;
 
             var translate = Vector2D2.pointSub(innerCenter, outterCenter);
             switch (placement)

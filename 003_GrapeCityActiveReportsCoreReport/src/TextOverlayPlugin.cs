@@ -53,6 +53,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
         }
 
+        double IPlugin.priority => Priority;
+
         public IOverlayDefinition _buildOverlayDefinition(IPlotDefinition2 plotDefinition, IChartOption option, IPluginConfig config)
         {
             if (plotDefinition is IAreaChartModel || plotDefinition is ILineChartModel || plotDefinition is IBarChartModel || plotDefinition is IPieChartModel || plotDefinition is IScatterChartModel)

@@ -478,7 +478,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return;
             }
 
-            var val = trendline.Calculate(ArrayExtensions.asArray(entr.XValues), ArrayExtensions.asArray(entr.YValues));
+            var val = trendline.Calculate(ArrayExtensions.asArray<double>(entr.XValues), ArrayExtensions.asArray<double>(entr.YValues));
 
             if (val.Xs != null && val.Ys != null)
             {

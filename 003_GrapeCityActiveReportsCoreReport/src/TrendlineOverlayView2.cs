@@ -13,7 +13,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
         }
 
-        protected override bool __n7097acaff887f30a1ada2cdc()
+        protected override bool ShouldInitializeItemStyles()
         {
             TrendlineOption option = definition._getTrendlineOverlayOption();
             if (option.style != null)
