@@ -21,7 +21,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     if (option.type == "RectangleOverlayOption")
                     {
                         bool? strictMode = (option is IStrictModeOption) == false ? default(bool?) : (option as IStrictModeOption)._strictMode;
-                        return new TextOverlayDefinition2(overlayLib, new RectangleOverlayOption(defxmllabel.option(), strictMode));
+                        return new TextOverlayDefinition2(overlayLib, new ImageAnnotation(defxmllabel.option(), strictMode));
                     }
                 }
             }

@@ -364,7 +364,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				if ( this.lineValue != null )
 				{
 					var ret = ( AggregateValue ) lineValue;
-					if ( this.IsDateTimeAxis( itc._getCartesianGroupView()._getCartesianPlotView(), this._cartesianReferenceLineOverlayView()._referenceLineOverlayDefinition()._getReferenceLineOverlayOption().axis ) )
+					if ( this.IsDateTimeAxis( ChartHost._getCartesianGroupView()._getCartesianPlotView(), this._cartesianReferenceLineOverlayView()._referenceLineOverlayDefinition()._getReferenceLineOverlayOption().axis ) )
 					{
 						ret = new ScriptDate( this.lineValue, null );
 					}

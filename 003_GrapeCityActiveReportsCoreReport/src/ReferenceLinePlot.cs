@@ -11,7 +11,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		{
 			this.xValues = new List< double > ();
 			this.yValues = new List< double > ();
-			var vga = itc._getCartesianGroupView();
+			var vga = ChartHost._getCartesianGroupView();
 			var ref_line = this._cartesianReferenceLineOverlayView()._referenceLineOverlayDefinition()._getReferenceLineOverlayOption();
 			var axisx = vga._horizontalAxisView();
 			var axisy = vga._verticalAxisView();

@@ -117,7 +117,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		private bool _isAvailableToAttach( IAnnotationPlacement attchement )
 		{
-			return ( attchement != null && attchement.placement == AnnotationPlacement.Inside );
+			return ( attchement != null && attchement.placement == Placement.Inside );
 		}
 
 		public override bool _filter(IInterfaceQuery series)

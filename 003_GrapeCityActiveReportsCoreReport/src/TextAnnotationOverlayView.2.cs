@@ -3,9 +3,9 @@ using System.Linq;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class TextAnnotationOverlayView : AnnotationOverlayBase3<IPlotViewBase, IAnnotationDefinition, IAnnotationView>, IBoundingRectProvider, IInterfaceQuery
+    internal class TextGroupOverlayView : AnnotationOverlayBase3<IPlotViewBase, IAnnotationDefinition, IAnnotationView>, IBoundingRectProvider, IInterfaceQuery
     {
-        public TextAnnotationOverlayView(IPlotViewBase plotView, IAnnotationDefinition overlayDefinition) : base(plotView, overlayDefinition)
+        public TextGroupOverlayView(IPlotViewBase plotView, IAnnotationDefinition overlayDefinition) : base(plotView, overlayDefinition)
         {
         }
 
@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             return this.CreateItemView(this, point);
         }
-        private TextAnnotationViewBase CreateItemView(TextAnnotationOverlayView textAnnotationOverlayView, ICartesianPointView pointView)
+        private TextAnnotationViewBase CreateItemView(TextGroupOverlayView textAnnotationOverlayView, ICartesianPointView pointView)
         {
             return textAnnotationOverlayView.AnnotationType() == "Textbox" ? new TextboxAnnotationView(textAnnotationOverlayView, pointView) : null;
         }

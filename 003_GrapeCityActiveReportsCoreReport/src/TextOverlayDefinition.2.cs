@@ -47,7 +47,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public override ILegendItemBuilder _getLegendItemsBuilder()
         {
-            return new TextLegendItemBuilder();
+            return new AnnotationLegendItemBuilder();
         }
     }
 }

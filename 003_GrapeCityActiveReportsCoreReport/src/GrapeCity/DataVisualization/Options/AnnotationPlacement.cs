@@ -2,10 +2,8 @@ namespace GrapeCity.DataVisualization.Options
 {
     public enum AnnotationPlacement
     {
-        Inside,
-        Outside,
-        End,
-        INSIDE = Inside,
-        OUTSIDE = Outside
+        INSIDE,
+        OUTSIDE,
+        End
     }
 }

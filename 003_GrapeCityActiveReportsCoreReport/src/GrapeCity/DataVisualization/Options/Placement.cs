@@ -11,6 +11,7 @@ namespace GrapeCity.DataVisualization.Options
         right,
         top,
         left,
-        bottom
+        bottom,
+        Inside
     }
 }
