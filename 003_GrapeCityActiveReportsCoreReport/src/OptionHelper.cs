@@ -124,9 +124,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 style = CreateStyle(overlay),
                 display = ((OverlayDisplay)Enum.Parse(typeof(OverlayDisplay), overlay.Display.ToString())),
-                Axis = overlay.Axis == GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.AxisType.X ? AxisType.X : AxisType.Y,
+                axis = overlay.Axis == GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.AxisType.X ? AxisType.X : AxisType.Y,
                 start = overlay.Start,
-                End = overlay.End
+                end = overlay.End
             };
         }
 
@@ -191,7 +191,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 style = CreateStyle(overlay),
                 display = ((OverlayDisplay)Enum.Parse(typeof(OverlayDisplay), overlay.Display.ToString())),
-                Axis = overlay.Axis == GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.AxisType.X ? AxisType.X : AxisType.Y,
+                axis = overlay.Axis == GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.AxisType.X ? AxisType.X : AxisType.Y,
                 aggregate = ((ReferenceLineAggregate)Enum.Parse(typeof(ReferenceLineAggregate), overlay.AggregateType.ToString())),
                 detailLevel = ((DetailLevel)Enum.Parse(typeof(DetailLevel), overlay.DetailLevel.ToString())),
                 legendText = overlay.LegendLabel,

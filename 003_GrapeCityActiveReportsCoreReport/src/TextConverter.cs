@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				var text = JsonElementReader.GetText(element);
 				return new OverlayLabelOptions(default(System.Nullable<System.Text.Json.JsonElement>), context.strictMode) {
-					Text = text
+					text = text
 				};
 			}
 			ThrowConversionError(element, context, (GrapeCity.DataVisualization.Chart.ErrorCode)ChartDataLoader.GetIntValue(17));
