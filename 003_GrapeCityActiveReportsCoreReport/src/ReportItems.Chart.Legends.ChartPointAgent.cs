@@ -117,7 +117,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		private bool _isAvailableToAttach( IAnnotationPlacement attchement )
 		{
-			return ( attchement != null && attchement.placement == Placement.Inside );
+			return ( attchement != null && attchement.placement == AnnotationPlacement.Inside );
 		}
 
 		public override bool _filter(IInterfaceQuery series)

@@ -11,7 +11,6 @@ namespace GrapeCity.DataVisualization.Options
         right,
         top,
         left,
-        bottom,
-        Inside
+        bottom
     }
 }
