@@ -68,7 +68,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return new PointAttachmentInfo2(anchor,Vector2D2.horizon(),Vector2D2.vertical(),xDirection,yDirection){swapped=swapped,xposition=xPosition,yposition=yPosition};
         }
     }
-    internal class LabelShapeOption : ChartElementBase<IImageShapeView> {
+    internal partial class LabelShapeOption : ChartElementBase<IImageShapeView> {
         private string _shape;
         private readonly IPlotViewBase _plotView;
         private IDataLabelLayout _option;

@@ -36,7 +36,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
       var f = CreateLabelView(a._plotView(), d, e, c);
       if (f != null) {
         var h = new AttachmentAgent[ChartDataLoader.GetIntValue(3)];
-        h[ChartDataLoader.GetIntValue(0)] = new PointAttachmentProvider1(a, c, e);
+        h[ChartDataLoader.GetIntValue(0)] = new RadialStackAttachmentAgent(a, c, e);
         h[ChartDataLoader.GetIntValue(1)] = new PointAttachmentProvider2(a, c, e);
         IAttachmentAgentFactory g = new AttachmentAgentManager(h);
         if (e == null || g == null)
