@@ -538,7 +538,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 }
             }
 
-            var domManager = ControlService._domManager(_getLayoutView()._getPlotAreaView()._getDvView());
+            var domManager = ControlService._domManager(_getLayoutView()._getPlotAreaView().GetDvView());
             if (domManager == null) return null;
             var rect = _rectangle();
             var size = new RegionSize(rect.width / _horizontalViewSize, rect.height / _verticalViewSize);

@@ -391,7 +391,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return null;
             }
 
-            var zoomButtonFactory = ControlService._domManager(_getLayoutView()._getPlotAreaView()._getDvView());
+            var zoomButtonFactory = ControlService._domManager(_getLayoutView()._getPlotAreaView().GetDvView());
             if (zoomButtonFactory == null)
             {
                 return null;

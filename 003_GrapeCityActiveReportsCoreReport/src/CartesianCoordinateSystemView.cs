@@ -5,13 +5,13 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-  internal class CartesianCoordinateSystemView : CartesianGroupView2<ICartesianPlotView, ICoordinateSeriesView>, ICoordinateGroupView, ICartesianGroupView, IView, IInterfaceQuery
+  internal class CartesianCoordinateSystemView : CartesianGroupView2<ICartesianPlotView, ICartesianSeriesPoints>, ICoordinateGroupView, ICartesianGroupView, IView, IInterfaceQuery
   {
     public CartesianCoordinateSystemView(ICartesianPlotView plotView, ICartesianGroupDataModel group) : base(plotView, group)
     {
     }
 
-    protected override ICoordinateSeriesView CreateSeriesView(ICartesianSeriesDataModel series, int index)
+    protected override ICartesianSeriesPoints CreateSeriesView(ICartesianSeriesDataModel series, int index)
     {
       return new CartesianSeriesPoints(this, series);
     }

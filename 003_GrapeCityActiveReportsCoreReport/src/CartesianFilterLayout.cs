@@ -24,9 +24,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private void filterNegativeValues(ICartesianPlotView cartesianPlotView)
         {
-            cartesianPlotView._traverseCartesianGroupView<object>((gv, arg) =>
+            cartesianPlotView._traverseCartesianGroupView<IEventState>((gv, arg) =>
             {
-                gv._traverseCartesianSeriesView<object>((sv, arg1) =>
+                gv._traverseCartesianSeriesView<IEventState>((sv, arg1) =>
                 {
                     foreach (var pt in sv._getCartesianPointViews())
                     {

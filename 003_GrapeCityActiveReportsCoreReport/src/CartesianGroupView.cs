@@ -219,7 +219,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 double? b;
                 b = default(double?);
-                a = StyleBuilder._buildStyle(b, default(double?), b, default(double?), b, default(double?), default(bool?));
+                a = StyleBuilder._buildStyle(b, null, b, null, b, null, default(bool?));
                 a.fontSize = "";
                 a.textFill = "";
                 defaultTextStyle = a;

@@ -3,7 +3,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     using System.Collections.Generic;
     using GrapeCity.DataVisualization.Chart;
-    internal abstract class CartesianGroupView2<TPlot, TSeries> : ChartElement3<TPlot>, ICartesianGroupView, IView, IInterfaceQuery
+    internal abstract class CartesianGroupView2<TPlot, TSeries> : ChartElement3<TPlot>, ICartesianGroupView, IView, IInterfaceQuery, global::CartesianGroupView2
        where TPlot : ICartesianPlotView
        where TSeries : ICartesianSeriesView
     {

@@ -13,5 +13,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		List<double> XValues();
 
 		List<double> YValues();
+
+		ICartesianGroupView _getCartesianGroupView();
 	}
 }

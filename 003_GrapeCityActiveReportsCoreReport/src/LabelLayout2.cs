@@ -72,7 +72,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				if (!(this.animationStarted))
 				{
 					this.animationStarted = true;
-					var chartView = this.plotView._getLayoutView()._getPlotAreaView()._getDvView();
+					var chartView = this.plotView._getLayoutView()._getPlotAreaView().GetDvView();
 					var control = ControlService._control(chartView);
 					var scheduler = EmptyLabelFactory.Create(chartView);
 					if (((scheduler == null) || (control == null)))

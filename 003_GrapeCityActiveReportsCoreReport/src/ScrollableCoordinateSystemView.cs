@@ -284,7 +284,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				if (this.referenceGroup != null)
 				{
 					TView coordinateSystemView = this.Owner;
-					if (ControlService._render(coordinateSystemView._getLayoutView()._getPlotAreaView()._getDvView()) != null)
+					if (ControlService._render(coordinateSystemView._getLayoutView()._getPlotAreaView().GetDvView()) != null)
 					{
 						return this;
 					}
@@ -307,7 +307,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			if (this.referenceGroup != null)
 			{
 				TView coordinateSystemView = this.Owner;
-				IRenderSurface renderContextIn = ControlService._render(coordinateSystemView._getLayoutView()._getPlotAreaView()._getDvView());
+				IRenderSurface renderContextIn = ControlService._render(coordinateSystemView._getLayoutView()._getPlotAreaView().GetDvView());
 				if (renderContextIn != null)
 				{
 					renderContextIn.startReferenceGroup(this.referenceGroup);

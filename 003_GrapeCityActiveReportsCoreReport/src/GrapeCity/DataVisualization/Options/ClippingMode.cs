@@ -2,6 +2,8 @@ namespace GrapeCity.DataVisualization.Options
 {
     public enum ClippingMode
     {
-        None
+        None,
+        Clip,
+        Fit
     }
 }

@@ -1,6 +1,0 @@
-namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
-{
-    internal interface ICoordinateSeriesView
-    {
-    }
-}
