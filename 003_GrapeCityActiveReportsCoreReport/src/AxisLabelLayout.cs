@@ -404,7 +404,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                             maxTickLabelX - minTickLabelX,
                             maxTickLabelY - minTickLabelY
                         );
-                        if (GetOrientation() == AxisPosition.Less)
+                        if (_position() == AxisPosition.Less)
                         {
                             if (padding != null)
                             {
@@ -415,7 +415,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                                     padding.right.value;
                             }
                         }
-                        else if (GetOrientation() == AxisPosition.Center)
+                        else if (_position() == AxisPosition.Center)
                         {
                             if (padding != null)
                             {

@@ -1,6 +1,7 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ChartItemBase
+    // A chart item that a label or annotation holds as its content: a shape geometry.
+    internal interface ChartItemBase : IShapeGeometry
     {
     }
 }

@@ -130,7 +130,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			var a = _getOption().labelAngle;
 			// On a horizontal axis a set angle is shifted by -90, so labelAngle 0 yields -90. An
 			// unset angle stays 0 here, so the text is not rotated.
-			if (GetChartView()._getDefinition()._orientation == DvOption.Orientation.Horizontal)
+			if (GetChartView()._getDefinition()._orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal)
 			{
 				return a != null ? a.Value - 90 : 0.0;
 			}
@@ -167,7 +167,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			if (GetChartView().position == DvOption.AxisPosition.None) { _visible = false; return; }
 			var d = GetChartView()._getDefinition()._option;
 			if (d.labels == DvOption.AxisPosition.None) { _visible = false; return; }
-			var e = GetChartView()._getDefinition()._orientation == DvOption.Orientation.Horizontal;
+			var e = GetChartView()._getDefinition()._orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal;
 			var f = _textView()._getMeasureInfo().Size;
 			ISize g = f.clone();
 			if (_getOption().labelAngle != null)

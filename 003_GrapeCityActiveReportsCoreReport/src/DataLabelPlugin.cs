@@ -35,24 +35,24 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			}
 		}
 
-		private double priority;
+		private double _priority;
 
-		public double Priority
+		public double priority
 		{
 			get
 			{
-				return this.priority;
+				return this._priority;
 			}
 			private set
 			{
-				this.priority = value;
+				this._priority = value;
 			}
 		}
 
 		public DataLabelPlugin()
 		{
 			this.Name = "ReportLabelBuilderPlugin";
-			this.Priority = ChartDataLoader.GetDoubleValue(49);
+			this.priority = ChartDataLoader.GetDoubleValue(49);
 			this.Type = "x";
 		}
 

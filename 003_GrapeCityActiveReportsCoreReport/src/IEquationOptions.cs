@@ -1,6 +1,10 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
+    // Options of a trendline's equation box (EquationOptions): its frame style and its position in the plot.
     internal interface IEquationOptions
     {
+        BackgroundStyle style { get; }
+        double? left { get; }
+        double? top { get; }
     }
 }

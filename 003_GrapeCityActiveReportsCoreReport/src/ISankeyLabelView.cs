@@ -5,7 +5,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
   /// </summary>
   internal interface ISankeyLabelView : IOverlappable, IShapeView, IView, IInterfaceQuery
   {
-    string Text { get; }
+    string _text { get; }
 
     /// <summary>
     /// Places the label using the given surface and state.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class LabelBoxView : CartesianFunctionalTrendlineOverlayItem
+    internal partial class LabelBoxView : CartesianFunctionalTrendlineOverlayItem
     {
         private double? _translateX;
 

@@ -70,7 +70,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       StyleBuilder._applyStroke(textStyle, this.CreateTextFormat());
       ChartOptionConverter._applyLineStyleFromStyleOption(textStyle, this.Owner._getPlotView()._getDefinition()._getDvConfigOption().style);
       ChartOptionConverter._applyLineStyleFromStyleOption(textStyle, this.Owner._getPlotView()._getDefinition()._getPlotAreaOption().style);
-      ChartOptionConverter._applyLineStyleFromStyleOption(textStyle, this.option.style);
+      ChartOptionConverter._applyLineStyleFromStyleOption(textStyle, this.__option.style);
       return textStyle;
     }
 
@@ -81,7 +81,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     protected void DrawConnectingLines(IRenderSurface g, IRenderState _renderContext)
     {
-      if (this.option.connectingLineStyle == null)
+      if (this.__option.connectingLineStyle == null)
         return;
       g.beginTransform();
       this.ApplyConnectingLineStyle(g);
@@ -92,7 +92,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     protected void ApplyConnectingLineStyle(IRenderSurface g)
     {
       IStyle2 connectingLineStyle = null;
-      BackgroundStyle lineStyleObj = this.option.connectingLineStyle;
+      BackgroundStyle lineStyleObj = this.__option.connectingLineStyle;
       if (lineStyleObj != null)
       {
         connectingLineStyle = StyleBuilder._buildStyle(new double?(), null, new double?(), null, new double?(), null, new bool?());

@@ -5,7 +5,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		public OverlappingLabelRenderer2(ISunburstPlotView plotView) : base(plotView._dataPointDataLabelOption().overlappingLabels)
 		{
 		}
-		protected override void __n5af0acca57065538ce20fc86(IRenderSurface surface, IRenderState state, ILabelView label)
+		protected override void _renderDataLabelViewListItem(IRenderSurface surface, IRenderState state, ILabelView label)
 		{
 			DonutPointView pointView = (label as IPointLabelView)._getPointView() as DonutPointView;
 			if (pointView._isEmptyModel() || !pointView._isVisible())

@@ -149,7 +149,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       // nothing is drawn when it is zero or negative.
       context.availableHeight = context.info._getHeight() - context.strokeWidth * 2.0 + ChartDataLoader.GetDoubleValue(70);
       context.availableWidth = context.info._getWidth() - context.strokeWidth * 2.0 + ChartDataLoader.GetDoubleValue(70);
-      context.metrics = a.measureMultiLineString(context.info._getText(), context.availableWidth, this.ResolveOverflow(), (string) null);
+      context.metrics = a.measureMultiLineString(context.info._getText(), context.availableWidth, this.ResolveOverflow(), null);
       // Text is centred vertically inside the stroke; when it is taller than the inner area the
       // offset clamps to zero, so it starts at the top.
       context.top = context.info._getTop() + context.strokeWidth + Math.Max((context.info._getHeight() - context.strokeWidth * 2.0 - context.metrics.Size.height) / 2.0, 0.0);
@@ -169,7 +169,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       double maxWidth = this.maxWidth;
       if (!this.fixedWidth.HasValue)
       {
-        ITextMetricsResult casInfo = a.measureMultiLineString(text, maxWidth - num, txtOverflow, (string) null);
+        ITextMetricsResult casInfo = a.measureMultiLineString(text, maxWidth - num, txtOverflow, null);
         // Auto width: text is measured against maxWidth minus the stroke, capped at maxWidth, then
         // one stroke is added, so with maxWidth 100, stroke 2 and text 120 wide the width is 102.
         info._setWidth(Math.Min(casInfo.Size.width + num, maxWidth) + num);
@@ -177,7 +177,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       }
       else
       {
-        ITextMetricsResult casInfo = a.measureMultiLineString(text, this.fixedWidth.Value - num, txtOverflow, (string) null);
+        ITextMetricsResult casInfo = a.measureMultiLineString(text, this.fixedWidth.Value - num, txtOverflow, null);
         // Fixed width: text wraps within the width minus the stroke; only the height follows the
         // text.
         info._setWidth(this.fixedWidth.Value + num);
@@ -211,7 +211,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       internal void DrawText(IRenderSurface j)
       {
         IRectangle rect = new Rectangle(this.info._getLeft() + this.strokeWidth, this.top, this.availableWidth, this.metrics.Size.height);
-        j.drawMultiLineString(this.info._getText(), rect, this.overflow, this.owner.ResolveAlignment(), (string) null, (string) null, (string) null);
+        j.drawMultiLineString(this.info._getText(), rect, this.overflow, this.owner.ResolveAlignment(), null, null, null);
       }
     }
   }

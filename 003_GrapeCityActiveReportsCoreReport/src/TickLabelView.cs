@@ -18,6 +18,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         void _setTextLocation(IPoint location);
         TextOverflow _textOverflow();
         ITextView _textView();
-        bool _visible { get; }
+        bool _visible { get; set; }
     }
 }
