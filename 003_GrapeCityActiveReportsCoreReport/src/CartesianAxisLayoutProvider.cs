@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 using GrapeCity.DataVisualization.Options;
+using DimensionType = GrapeCity.DataVisualization.Options.ValueOptionType;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 	internal partial class CartesianAxisLayoutProvider : CoordinateSystemLayoutBase<ICartesianAxisTraversal>
 	{
 		public static readonly IValueEquality<IRectangle> _rectanglePixelRoundEqualityComparer =
-			new PixelRoundEqualityComparer(ChartDataLoader.GetDoubleValue(29));
+			new RectangleComparer(ChartDataLoader.GetDoubleValue(29));
 
 		protected override ICartesianAxisTraversal FilterView(ICoordinateSystemView view)
 		{

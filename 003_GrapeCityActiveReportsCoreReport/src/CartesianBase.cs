@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal abstract class CartesianSystemBase : PolarViewBase<IPlotView, ICoordinateSystemDefinition, ICartesianScrollable>, ICartesianCoordinateSystem
+    internal abstract class CartesianSystemBase : PolarViewBase<IPlotView, ICoordinateSystemDefinition, ICartesianScrollable>, ICartesianCoordinateSystem, IScrollHost
     {
         private IScrollable scrollbarManager;
         private readonly System.Collections.Generic.List<IAxisView> horizontalAxisViews = new System.Collections.Generic.List<IAxisView>();
@@ -471,7 +471,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     var groupName = TextResources.DecodeText("", 60939);
                     var region = RegionBuilder.defaultRegionBuilder.buildRectangleRegion(new System.Nullable<double>(rectangle.Left), new System.Nullable<double>(rectangle.Top), new System.Nullable<double>(rectangle.width), new System.Nullable<double>(rectangle.height));
 
-                    surface.drawGroup(groupName, region, default(IPlugin), new RenderCallback(groupSurface => closure.Renderer.Owner._renderCartesianSystem(groupSurface, closure.RenderContext)));
+                    surface.drawGroup(groupName, region, default(IMatrix), new RenderCallback(groupSurface => closure.Renderer.Owner._renderCartesianSystem(groupSurface, closure.RenderContext)));
                 }
                 else
                 {

@@ -50,7 +50,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		protected virtual IPlotData _buildLinearData(ICartesianPlotDefinition definition, IDataSource dataSource)
 		{
-			return new CartesianSeriesBuilder(dataSource, definition);
+			return new CartesianSeriesBuilder2(dataSource, definition);
 		}
 
 		protected virtual IPlotData CreateMarkerView(ICartesianPlotDefinition definition, IDataSource dataSource)

@@ -28,7 +28,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	/// <summary>
 	/// Coordinate system definition for the plain cartesian xy chart type.
 	/// </summary>
-	internal class CartesianXyPlot : CoordinateSystemDefinitionBase
+	internal partial class CartesianXyPlot : CoordinateSystemDefinitionBase
 	{
 		/// <summary>
 		/// Hides the base ChartType constant, so the value read depends on the static type used.

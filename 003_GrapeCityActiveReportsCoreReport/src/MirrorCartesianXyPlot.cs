@@ -3,7 +3,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	/// <summary>
 	/// This is mirror cartesian xy class.
 	/// </summary>
-	internal class MirrorCartesianXyPlot : CoordinateSystemDefinitionBase
+	internal partial class MirrorCartesianXyPlot : CoordinateSystemDefinitionBase
 	{
 		/// <summary>
 		/// The "new" modifier hides the ChartType constant inherited from

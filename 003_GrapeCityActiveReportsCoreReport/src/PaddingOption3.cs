@@ -7,9 +7,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface PaddingOption3
     {
-        Dimension bottom { get; }
-        Dimension left { get; }
-        Dimension right { get; }
-        Dimension top { get; }
+        Dimension bottom { get; set; }
+        Dimension left { get; set; }
+        Dimension right { get; set; }
+        Dimension top { get; set; }
     }
 }
