@@ -163,12 +163,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     public override void Draw(IRenderSurface context)
      {
       if (this.arcPath != null)
-       context.drawPath(this.arcPath);
+       context.drawPath(this.arcPath, default, default, default);
       // The tick path is null when the flag is off; both checks are kept so drawing never passes
       // null.
       if (this.showEndMark is true &&
                 this.endMarkPath != null)
-       context.drawPath(this.endMarkPath);
+       context.drawPath(this.endMarkPath, default, default, default);
      }
 
     public override Boolean _contain(IPoint point)

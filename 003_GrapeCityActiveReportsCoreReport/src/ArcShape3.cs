@@ -141,7 +141,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 												////---------------边上是否有与圆相交的点--------------
 			var v = new Vector2D(x2 - x1, y2 - y1).normal(); //单位法向量
 			var center1 = v.scalar(p0.dot(v));
-			var point = new Point2D(center1.X + x1, center1.Y + y1); //垂直点
+			var point = new Point2D(center1.x + x1, center1.y + y1); //垂直点
 			var d = GeometryUtils.DisPointToPoint(point, center); //圆心到线段所在直线的垂直距离
 			var sweepAngle = this.sweepAngle;
 			if (d > radius) //大于半径说明不相交

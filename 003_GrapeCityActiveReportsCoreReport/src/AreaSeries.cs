@@ -267,7 +267,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         bool IsEmptyValue(ICartesianPointView pointView)
         {
-            return pointView._dataScaleFilteredType.GetValueOrDefault() == PointType.EmptyValue;
+            return pointView._dataScaleFilteredType.GetValueOrDefault() == GrapeCity.DataVisualization.Chart._DataScaleFilteredType.FilteredByDataValue;
         }
         public ITooltipContentHost queryRelatedTooltipViewModel(double x, double y)
         {
@@ -589,12 +589,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 surface.beginTransform();
                 StyleBuilder._clearStyle(surface);
                 state._altStyle = false;
-                IStyle2 style = StyleBuilder._buildStyle(default(double?), default(double?), default(double?), default(double?), default(double?), default(double?), default(bool?));
+                IStyle2 style = StyleBuilder._buildStyle(default(double?), null, default(double?), null, default(double?), null, default(bool?));
                 ApplyStyles(style, state);
                 if (HasNegativeRange(piece))
                 {
                     state._altStyle = true;
-                    IStyle2 altStyle = StyleBuilder._buildStyle(default(double?), default(double?), default(double?), default(double?), default(double?), default(double?), default(bool?));
+                    IStyle2 altStyle = StyleBuilder._buildStyle(default(double?), null, default(double?), null, default(double?), null, default(bool?));
                     ApplyStyles(altStyle, state);
                     style.Fill = altStyle.Fill;
                     style.fillOpacity = altStyle.fillOpacity;

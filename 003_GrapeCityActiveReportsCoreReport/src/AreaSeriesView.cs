@@ -66,7 +66,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			return result;
 		}
 
-		protected override void __nddb2ee5d167e3970d20fedf3(IRenderSurface surface, IRectangle bounds, IRenderState state)
+		protected override void LayoutSeriesViews(IRenderSurface surface, IRectangle bounds, IRenderState state)
 		{
 			IScaleRange range = this._yAxisView()._scaleModel._scale._valueRange();
 			// The array has slots beyond the two filled here. The remaining slots stay null when
@@ -85,7 +85,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			// The base line is replaced before the base render runs, so series drawn in that call
 			// read this pass's value from _getBaseLine.
 			this.baseLine = new BaseLinePointBuilder(this, baseValue);
-			base.__nddb2ee5d167e3970d20fedf3(surface, bounds, state);
+			base.LayoutSeriesViews(surface, bounds, state);
 		}
 
 	}

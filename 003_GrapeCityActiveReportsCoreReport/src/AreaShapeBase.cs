@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal class AreaShapeBase<TSeriesArea, TPoint> : IAreaPieceView
+	internal partial class AreaShapeBase<TSeriesArea, TPoint> : IAreaPieceView
 		where TSeriesArea : IAreaSeriesTraversal
 		where TPoint : IPosition
 	{

@@ -155,10 +155,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     public override void Draw(IRenderSurface context)
      {
       if (this.linePath != null)
-       context.drawPath(this.linePath);
+       context.drawPath(this.linePath, default, default, default);
       if (this.showEndMark is true &&
                 this.endMarkPath != null)
-       context.drawPath(this.endMarkPath);
+       context.drawPath(this.endMarkPath, default, default, default);
      }
 
     public override Boolean _contain(IPoint point)

@@ -1,6 +1,8 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface IAreaSeries
+    internal interface IAreaSeries : IAreaSeriesTraversal, IAreaPointTraversal, IPointsTraversal
     {
+        void _traverseAreaPiece<TContext>(AreaPieceVisitor<IAreaPieceView, TContext> visitor, TContext context)
+            where TContext : IEventState;
     }
 }

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ISeriesHost
+    internal interface ISeriesHost : ICartesianPlotView
     {
     }
 }
