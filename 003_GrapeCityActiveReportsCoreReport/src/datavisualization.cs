@@ -596,7 +596,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         BackgroundStyle connectingLineStyle { get; set; }
     }
 
-    internal interface IPieDataLabel : ILabelBase, IChartOption
+    internal interface IPieDataLabel : ILabelBase, IChartOption, IAnnotationPlacementOption
     {
         string offset { get; set; }
         GrapeCity.DataVisualization.Options.Placement placement { get; set; }
