@@ -602,10 +602,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return false;
         }
 
-        protected override void __n41f1205f05fa29770b205afe(
+        protected override void __layoutDatForCreateOutputData(
         )
         {
-            base.__n41f1205f05fa29770b205afe();
+            base.__layoutDatForCreateOutputData();
             ApplyLayout();
         }
 
@@ -1247,7 +1247,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public IRegion _getClippingRegion(
         )
         {
-            return __n1f3fc9ca5ea8221fcac930e2();
+            return GetClipRegion();
         }
 
         public IRectangle _getOutlineRectangle(
@@ -1406,7 +1406,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return hasOutOfRange & hasLimits;
         }
 
-        protected override IRegion __n1f3fc9ca5ea8221fcac930e2(
+        protected override IRegion GetClipRegion(
         )
         {
             IRegion cs = null;

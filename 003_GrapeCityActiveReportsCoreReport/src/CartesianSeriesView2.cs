@@ -183,7 +183,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 		protected override void LayoutPointViews(IRenderSurface context, IRectangle parentLayoutResult, IRenderState phase)
 		{
-			_setLayoutResult(parentLayoutResult.clone());
+			SetRectangle(parentLayoutResult.clone());
 			foreach (ICartesianPointView pointView in _viewportPointViews())
 			{
 				pointView._layout(context, phase);
@@ -210,7 +210,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				if (_isSelected())
 				{
 					ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._getDvConfigOption().selectedStyle);
-					ChartOptionConverter._applyDataPointStyleOption(style, _defaultSelectedStyle());
+					ChartOptionConverter._applyDataPointStyleOption(style, InternalSelectedStyle());
 					ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.selectedStyle);
 					if (plr.apiSelectedStyle != null)
 					{
@@ -221,7 +221,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				{
 					ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._getDvConfigOption().unselectedStyle);
 					ChartOptionConverter._applyDataPointStyleOption(style, GetDefinition()._plotConfigOption.unselectedStyle);
-					ChartOptionConverter._applyDataPointStyleOption(style, _defaultUnselectedStyle());
+					ChartOptionConverter._applyDataPointStyleOption(style, InternalUnselectedStyle());
 				}
 			}
 			if (_isHover())

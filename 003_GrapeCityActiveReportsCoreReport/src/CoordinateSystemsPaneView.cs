@@ -331,7 +331,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             coordinateSystemViews = BuildCoordinateSystemViews((IPlotAreaDefinition)definition);
             foreach (IPlotDefinition2 plotDefinition in CollectPlotDefinitions())
             {
-                IDataSource dataSource = dataSources._dataSource(plotDefinition._dataSchema._name);
+                IDataSource dataSource = dataSources._dataSource(plotDefinition._dataSchema.Name);
                 AddPlotView(plotDefinition, dataSource);
             }
         }
