@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal class ParallelCoordinateSystemFactory<TPlotDefinition>: ParallelPlotBase<TPlotDefinition, IEncodingCollection>, ehz, IPlotDataModel, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where TPlotDefinition: IPlotDefinition
+	internal partial class ParallelCoordinateSystemFactory<TPlotDefinition>: ParallelPlotBase<TPlotDefinition, IEncodingCollection>, ehz, IPlotDataModel, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where TPlotDefinition: IPlotDefinition
 	{
 		protected override IEncodingCollection CreateEncodingsDefinition()
 		{

@@ -4,7 +4,7 @@ using GrapeCity.ActiveReports.Core.Rdl;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class ParallelPlotDefinitionFactory<T0> : ParallelPlotBase<T0, IEncodingCollection>, IParallelPlotDefinition, IPlotDataModel, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where T0 : IPlotDefinition
+    internal partial class ParallelPlotDefinitionFactory<T0> : ParallelPlotBase<T0, IEncodingCollection>, IParallelPlotDefinition, IPlotDataModel, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where T0 : IPlotDefinition
     {
         protected override IEncodingCollection CreateEncodingsDefinition()
         {

@@ -113,7 +113,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if (pointGroups == null)
             {
-                var valueDefinitions = _plotDataModel_._definition()._getValueDefinitions();
+                var valueDefinitions = _plotDefinition_._getValueDefinitions();
                 var valueDefinition = valueDefinitions.Length == 1 ? valueDefinitions.Get(0) : null;
                 if (valueDefinition != null)
                 {

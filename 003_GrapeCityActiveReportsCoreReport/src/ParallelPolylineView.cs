@@ -57,7 +57,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			}
 			return null;
 		}
-		protected override void ApplyDefaultStyle(IStyle2 style)
+		protected override void ApplyDefaultStyles(IStyle2 style)
 		{
 			StyleBuilder._applyFill(style, _getParallelPlotView()._getDefinition()._getPaletteColorProvider()._defaultColor());
 			IColor seriesColor = color;

@@ -48,7 +48,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         protected override void LayoutPointViews(IRenderSurface surface, IRectangle bounds, IRenderState state)
         {
-            SetBounds(bounds.clone());
+            SetRectangle(bounds.clone());
             LayoutViews(surface, state);
         }
         protected void LayoutViews(IRenderSurface surface, IRenderState state)

@@ -51,7 +51,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             base.BuildVisualViews(surface, bounds, state);
         }
 
-        protected override IAxisView2 CreateAxisView(ICategoryValue categoryValue, IAxis2 axis, IDimension dimension)
+        protected override IAxisView2 CreateDimensionAxis(ICategoryValue categoryValue, IAxis2 axis, IDimension dimension)
         {
             return new DefaultAxisRenderer(this, axis, categoryValue, dimension);
         }
