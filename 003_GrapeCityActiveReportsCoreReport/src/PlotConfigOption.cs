@@ -40,5 +40,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         GradientFillDirection? gradientFillDirection { get; set; }
         List<Dimension> offset { get; }
         double? innerRadius { get; }
+        List<Dimension> offset { get; set; }
+        double? innerRadius { get; set; }
     }
 }
