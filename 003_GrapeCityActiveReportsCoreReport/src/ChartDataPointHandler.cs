@@ -26,36 +26,36 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				return ReadValue(dataPoint, zone);
 			}
 		}
-		protected override void _preBuildProp(IPlotView2 plotView)
+		protected override void Prepare(IPlotView2 plotView)
 		{
 			var pluginRegistry = plotView._getDefinition()._plotAreaOption.plugins;
 			var pluginCollection = plotView._getDefinition()._pluginCollection;
 			var formatter = StringFormatBuilders._defaultBuildInstringFormatBuilders()._stringFormating(null, plotView._getDefinition()._pluginCollection);
-			var pointViews = LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(Context, pluginRegistry, pluginCollection)._getPointViews(plotView, Context);
+			var pointViews = LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(legend, pluginRegistry, pluginCollection)._getPointViews(plotView, legend);
 			List<PointLegendItem> dataPoints = new List<PointLegendItem>();
-			foreach (var zone in ChartZones)
+			foreach (var zone in definitions)
 			{
 				foreach (var pointView in pointViews)
 				{
 					if (!pointView._isEmptyModel() && pointView._getPlotView()._getDefinition() == zone._getPlotDefinition())
 					{
 						var x = ResolveDataPointKey(pointView, zone);
-						var points = Context._dataPointKeysMap._get(x);
+						var points = legend._dataPointKeysMap._get(x);
 						if (points == null)
 						{
 							points = new List<IChartPointView>();
-							Context._dataPointKeysMap._set(x, points);
+							legend._dataPointKeysMap._set(x, points);
 							var rawValue = ReadValue(pointView, zone);
 							string valueText = formatter != null ? formatter.format(zone._getFieldDefinition()._format, rawValue, null) : rawValue.toString();
-							var dataPoint = new PointLegendItem(Context, valueText, x, rawValue, formatter);
-							dataPoint._setSymbol(getSymbol());
+							var dataPoint = new PointLegendItem(legend, valueText, x, rawValue, formatter);
+							dataPoint._setSymbol(BuildLegendSymbol());
 							dataPoints.Add(dataPoint);
 						}
 						points.Add(pointView);
 					}
 				}
 			}
-			Context.__items.AddRange(dataPoints.ToArray());
+			legend.__items.AddRange(dataPoints.ToArray());
 		}
 	}
 	internal class LinearScalePlugin : ValueAxisScale, IAxisScalePolicyProvider, IInterfaceQuery, IPlugin
@@ -181,7 +181,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				if (state is IBarSeriesView)
 				{
 					if (state._getCartesianPlotDefinition()._getAxisMode() ==
-						CoordinateAxisMode._cross)
+						AxisMode.Cross)
 					{
 						return new StackedValueCalculator();
 					}
