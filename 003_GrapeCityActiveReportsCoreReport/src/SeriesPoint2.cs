@@ -113,9 +113,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             seriesStyle = FindMatchingStyle(plot._definition()._plotConfigOption.seriesStyles);
         }
 
-        protected SeriesStyle FindMatchingStyle(List<SeriesStyle> so)
+        protected SeriesStyle FindMatchingStyle(List<global::SeriesStyle> so)
         {         
-            foreach (SeriesStyle o in so)
+            foreach (global::SeriesStyle o in so)
             {
                 // A style matches only when both its value field and its key agree with this
                 // series; with no value definition or no detail value, no style matches and null
@@ -129,7 +129,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
                 // The first match wins and a clone is returned, so later changes to this series'
                 // style do not touch the shared plot configuration.
-                return SeriesStyleOptionCloner._seriesStyleOptionCloneMarker._cloneOf(o);
+                return (SeriesStyle)SeriesStyleOptionCloner._seriesStyleOptionCloneMarker._cloneOf(o);
                 
             }
 
@@ -149,7 +149,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public bool? _symbols()
         {
             bool? symbols = Plot2()._definition()._plotConfigOption.symbols;
-            var seriesStyle = _seriesStyle();
+            var seriesStyle = _seriesStyle() as global::SeriesStyle;
 
             // A per-series symbols setting overrides the plot-level one only when it is set;
             // otherwise the plot value, possibly null, is kept.

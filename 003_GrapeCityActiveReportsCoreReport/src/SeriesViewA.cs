@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using ScaleType = GrapeCity.DataVisualization.Options.ValueScaleType;
+using GroupType = GrapeCity.DataVisualization.Options.Group;
 using GrapeCity.DataVisualization;
 using GrapeCity.DataVisualization.Charting;
 using GrapeCity.DataVisualization.Charting.Common;
@@ -45,7 +47,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					default:
 						foreach (var model in categoryModels)
 						{
-							ArrayExtensions.Push(xAxisValues, model.key);
+							ArrayExtensions.Push(xAxisValues, model.Key);
 						}
 						break;
 				}
@@ -133,7 +135,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				{
 					foreach (var groupNode in queryResult.groups)
 					{
-						if (DataValueEqualityComparer._dataValueTypeEqualityComparer._equalsWith(groupNode.key, mirror._mirrorDimension()._key()))
+						if (DataValueEqualityComparer._dataValueTypeEqualityComparer._equalsWith(groupNode.Key, mirror._mirrorDimension()._key()))
 						{
 							nodes = groupNode._getChildren();
 							break;
@@ -150,7 +152,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					var detailGroup = ArrayExtensions.Get(detailGroups, 0);
 					foreach (var detailValue in nodes)
 					{
-						var grouping = new DetailGroupKey(detailGroup, detailValue.key);
+						var grouping = new DetailPointKey(detailGroup, detailValue.Key);
 						TraverseSeriesTree(item_, grouping, detailValue._getChildren(), categoryFields, xAxisDefinition, yAxisDefinition, xDimensionValues, yDimensionValues, pointsByKey);
 					}
 				}
@@ -173,7 +175,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			}
 			return result;
 		}
-		protected override List<IDimensionValue> ResolveValueDimensionValues(IDataNode node, IValueEncoding valueEncoding, IDimension dimension, IValueStore<AggregateValue, IDimensionValue> dimensionValues)
+		protected override List<IDimensionValue> GetValueDimensionValues(IDataNode node, IValueEncoding valueEncoding, IDimension dimension, IValueStore<AggregateValue, IDimensionValue> dimensionValues)
 		{
 			var keys = new List<AggregateValue>();
 			AggregateValue lowHighOpen = default(AggregateValue);

@@ -7,6 +7,7 @@ namespace GrapeCity.DataVisualization.Options
         Cluster,
         None,
         Left,
-        Mirror
+        Mirror,
+        Overlay
     }
 }
