@@ -5,7 +5,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class SymbolDataPointView : CartesianPointViewBase<ICartesianSeriesView, ICartesianPointDataModel>, ISymbolPointView, ICartesianPointView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, IRectangleView, IBoundingBox, ISeriesElement, ITokenValueResolver, IIdentifierResolver, IDefaultFormatProvider, IMarkerView, ICurvePointView, IPosition, IDrawable
+    internal partial class SymbolDataPointView : CartesianPointViewBase<ICartesianSeriesView, ICartesianPointDataModel>, ISymbolPointView, ICartesianPointView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, IRectangleView, IBoundingBox, ISeriesElement, ITokenValueResolver, IIdentifierResolver, IDefaultFormatProvider, IMarkerView, ICurvePointView, IPosition, IDrawable
     {
         private readonly ElementCollection columnMarkerPackable;
         private ISymbolDefinition symbolDefinition;

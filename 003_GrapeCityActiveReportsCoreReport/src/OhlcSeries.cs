@@ -344,11 +344,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if ((this._getPlotView() as ICartesianPlotView)._xAxisView() is IAxisLabelMeasure)
             {
-                if (option.type == CrosshairType.cross)
+                if (option.type == GrapeCity.DataVisualization.Options.TrackerType.Cross)
                 {
                     return this.CreateCrossTrackers(option);
                 }
-                if (option.type == CrosshairType.vertical)
+                if (option.type == GrapeCity.DataVisualization.Options.TrackerType.Level)
                 {
                     return new List<IHitTracker>
                     {

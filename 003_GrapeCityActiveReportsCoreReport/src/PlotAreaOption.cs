@@ -18,5 +18,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         int? column { get; set; }
         int? row { get; set; }
         SizeOption innerMinSize { get; }
+        PaddingOption3 padding { get; }
+        Margin plotsMargin { get; }
+        BackgroundStyle plotAreaStyle { get; }
     }
 }

@@ -193,7 +193,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             List<IPluginConfig> a = _definition._plotAreaOption.plugins;
             PluginCollection b = _definition._pluginCollection;
-            ILegendLayerDefinition c = LegendLayerDefinitions._buildInLegendLayerDefinitionBuilders()._legendLayerDefinition(a, b);
+            ILegendLayerDefinition c = LegendLayerDefinitionRegistry._buildInLegendLayerDefinitionBuilders()._legendLayerDefinition(a, b);
             List<ILegendView> d = new LegendViewBuilder(c._getLegendViewBuilder())._buildLegendViews(this);
             if (c._backLegendLayerViewBuilder!=null) {
                 _backLegendLayer = c._backLegendLayerViewBuilder._buildLegendLayerView(this, d);

@@ -78,7 +78,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 			if (swapAxes)
 			{
-				double columns = MathUtil.ceil(rect.width / w);
+				double columns = MathHelper.ceil(rect.width / w);
 				for (int i = ChartDataLoader.GetIntValue(0); i < columns; i += ChartDataLoader.GetIntValue(1))
 				{
 					double y = rect.center.y - h / ChartDataLoader.GetDoubleValue(16);
@@ -102,7 +102,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				return;
 			}
 
-			double rows = MathUtil.ceil(rect.height / h);
+			double rows = MathHelper.ceil(rect.height / h);
 			for (int i = ChartDataLoader.GetIntValue(0); i < rows; i += ChartDataLoader.GetIntValue(1))
 			{
 				double x = rect.center.x - w / ChartDataLoader.GetDoubleValue(16);

@@ -4,7 +4,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends{
 /// <summary>
 ///パラレルチャートシンボルデータポイントレイアウトビュー
 ///    </summary>
-    internal abstract class SymbolPoint<T0, T1> : SymbolPointBase<T0, T1>, IParallelSymbolPointView, IParallelPointView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, IMarkerView, IRectangleView, ICurvePointView, IPosition where T0 : IParallelSeriesView where T1 : IParallelPointDataModel {
+    internal abstract partial class SymbolPoint<T0, T1> : SymbolPointBase<T0, T1>, IParallelSymbolPointView, IParallelPointView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, IMarkerView, IRectangleView, ICurvePointView, IPosition where T0 : IParallelSeriesView where T1 : IParallelPointDataModel {
 /// <summary>
 ///アドーンレイアウトクラスです。
 ///    </summary>

@@ -5,7 +5,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends{
 /// <summary>
 ///     パラレルチャートデータポイントレイアウトビュー
 ///   </summary>
-    internal abstract class SymbolPointBase<T0, T1> : PlotElement<T0, T1>, IParallelPointView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, IPointDataModel, IChartItem, ISeriesElement, ITokenValueResolver, IIdentifierResolver, IDefaultFormatProvider where T0 : IParallelSeriesView where T1 : IParallelPointDataModel {
+    internal abstract partial class SymbolPointBase<T0, T1> : PlotElement<T0, T1>, IParallelPointView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, IPointDataModel, IChartItem, ISeriesElement, ITokenValueResolver, IIdentifierResolver, IDefaultFormatProvider where T0 : IParallelSeriesView where T1 : IParallelPointDataModel {
 /// <summary>
 ///親のシリーズビューの値該当項目です。
 ///    </summary>
