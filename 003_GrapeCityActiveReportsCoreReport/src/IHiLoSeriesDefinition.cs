@@ -1,6 +1,7 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface IHiLoSeriesDefinition
+    // Definition of a high-low plot (HiLoPlotDefinition): a cartesian plot definition its plot view is built from.
+    internal interface IHiLoSeriesDefinition : ICartesianPlotDefinition
     {
     }
 }

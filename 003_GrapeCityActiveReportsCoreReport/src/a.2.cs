@@ -105,7 +105,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return null;
         }
     }
-    internal abstract class PlotDefinitionBase<T0> : PlotBase<T0, IEncodingsDefinitionSource>, ICartesianPlotDefinition, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where T0 : IPlotDefinition
+    internal abstract partial class PlotDefinitionBase<T0> : PlotBase<T0, IEncodingsDefinitionSource>, ICartesianPlotDefinition, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where T0 : IPlotDefinition
     {
         public bool _isStack()
         {

@@ -1,0 +1,12 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+    // Definition of a high-low plot: a cartesian plot whose view the high-low plot view builder (PlotViewBuilder3)
+    // builds.
+    internal class HiLoPlotDefinition<T0> : PlotDefinitionBase<T0>, IHiLoSeriesDefinition where T0 : IPlotDefinition
+    {
+        public HiLoPlotDefinition(T0 definition, ISchema schema, PlotOption2 option, ILegendSymbolViewBuilder symbolViewBuilder)
+            : base(definition, schema, option, new PlotViewBuilder3(), new ViewFactoryBase(), new ChartEncodingBuilder(null, null), symbolViewBuilder)
+        {
+        }
+    }
+}
