@@ -1,3 +1,4 @@
+using GrapeCity.DataVisualization.Options;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     /// <summary>
