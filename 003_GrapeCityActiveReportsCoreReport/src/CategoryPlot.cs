@@ -238,7 +238,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 					var pointDetail = point._detailValue();
 					var seriesDetail = series._detailValue();
 					var matches = pointDetail != null && seriesDetail != null
-						? DetailValueComparers._detailValueEqualityComparer._equalsWith(pointDetail, seriesDetail)
+						? DetailValueEqualityComparer._detailValueEqualityComparer._equalsWith(pointDetail, seriesDetail)
 						: pointDetail == null && seriesDetail == null;
 					if (!matches)
 					{

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal abstract class ChartItemListBase<TItem> : LinkedLegendBase, ILegendDataPointsMapHost, IItemizedLegend, ILegend, IInterfaceQuery where TItem : LegendItemBase
+    internal abstract class ChartItemListBase<TItem> : LegendModel, ILegendDataPointsMapHost, IItemizedLegend, ILegend, IInterfaceQuery where TItem : LegendItemBase
     {
         private System.Collections.Generic.List<TItem> itemsField;
 

@@ -28,7 +28,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             get
             {
                 IAxisView axisView = this._getAxisView();
-                if (axisView._getScaleType() == forte.chart.ScaleType.Linear)
+                if (axisView._getScaleType() == GrapeCity.DataVisualization.Options.ValueScaleType.Linear)
                 {
                     if (this.HasDimensionValue(this.Tick, axisView))
                     {
@@ -209,8 +209,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             else
             {
-                bool isHorizontal = this.GetOwner()._getDefinition()._orientation == IAxisView.AxisOrientation.Horizontal;
-                bool isNear = this.GetOwner().position == IAxisView.AxisPosition.Near;
+                bool isHorizontal = this.GetOwner()._getDefinition()._orientation == AxisOrientation.Horizontal;
+                bool isNear = this.GetOwner().position == GrapeCity.DataVisualization.Options.AxisPosition.Near;
                 var titlePadding = this.GetOwner()._getDefinition()._option.titleStyle.padding;
 
                 if (isHorizontal)
@@ -248,7 +248,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return;
             }
 
-            if (this.GetOwner().position == IAxisView.AxisPosition.None)
+            if (this.GetOwner().position == GrapeCity.DataVisualization.Options.AxisPosition.None)
             {
                 this._visible = false;
                 return;
@@ -260,8 +260,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return;
             }
 
-            bool isHorizontal = this.GetOwner()._getDefinition()._orientation == IAxisView.AxisOrientation.Horizontal;
-            bool isNear = this.GetOwner().position == IAxisView.AxisPosition.Near;
+            bool isHorizontal = this.GetOwner()._getDefinition()._orientation == AxisOrientation.Horizontal;
+            bool isNear = this.GetOwner().position == GrapeCity.DataVisualization.Options.AxisPosition.Near;
             ISize textSize = this._textView()._getMeasureInfo()._size;
             ISize measuredSize = this.measureResult._size;
             double left = default, top = default, centerX = default, centerY = default;

@@ -14,7 +14,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 DataSourceBuilderRegistry.defaultBuilders = new DataSourceBuilderRegistry(new List<IDataSourceBuilder>()
         {
-          (IDataSourceBuilder) dae._defaultDataSourceBuilder
+          (IDataSourceBuilder) ItemsDataSourceBuilder._defaultDataSourceBuilder
         }, TextResources.DecodeText("", 59136));
             }
             return DataSourceBuilderRegistry.defaultBuilders;

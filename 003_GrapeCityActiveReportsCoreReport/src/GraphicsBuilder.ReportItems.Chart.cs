@@ -77,7 +77,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				var customLegendItemKey = _combineKey(definition.title, definition.ruleType);
 				var customLegendItemRule = LegendItemRuleBuilder._defaultBuildInCustomLegendItemRuleBuilders()._rule(_definition._getPlotDefinition(), definition.ruleType, customLegendItems, customLegendPlugin);
 				var valueCustomLegendItem = new RuleLegendItem(_legend, definition.title, customLegendItemRule, customLegendItemKey, legendStringFormatting);
-				valueCustomLegendItem._setSymbol(_buildDefaultLegendSymbol());
+				valueCustomLegendItem._setSymbol(BuildLegendSymbol());
 				valueCustomLegendItems.Push(valueCustomLegendItem);
 			}
 			var dataPointsPolicys = LegendPolicyBuilders._defaultBuildInLegendDataPointsPolicyBuilders()._dataPointsPolicy(_legend, customLegendItems, customLegendPlugin)._getPointViews(a, _legend);
@@ -119,12 +119,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		private void _update4DiscreteLegend(IPlotView2 a)
 		{
-			_freeze();
+			SortItems();
 			foreach (var item in _legend.__items)
 			{
 				if (item is RuleLegendItem)
 				{
-					var color = _paletteColorContainerView()._colorWithValue(((RuleLegendItem)item).key);
+					var color = GetValueColorProvider()._colorWithValue(((RuleLegendItem)item).key);
 					if (color == null)
 					{
 						color = _dataPointColor(a);
@@ -141,7 +141,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		private IColor _dataPointColor(IPlotView2 a)
 		{
-			return _colorIterator(a)._next(true);
+			return GetColorIterator(a)._next(true);
 		}
 	}
 
@@ -240,7 +240,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// <inheritdoc />
 		protected override void UpdateLegend(IPlotView2 a)
 		{
-			_freeze();
+			SortItems();
 			_updateColors(a);
 			ApplyLegendAdopter(a);
 		}
@@ -349,7 +349,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		private IColor _paletteColorContainerView(IPlotView2 a)
 		{
-			return _colorIterator(a)._next(true);
+			return GetColorIterator(a)._next(true);
 		}
 
 		private IColor _colorByTint(IColor colorContainer, double index, double count)
@@ -404,7 +404,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 							var formatString1 = owner._getFormatString(category, definition);
 							var valueConfigPointKeySupport = new LegendItemKey(owner._legend, valueDefinition, formatString2, formatString1, formatter);
-							valueConfigPointKeySupport._setSymbol(owner._buildDefaultLegendSymbol());
+							valueConfigPointKeySupport._setSymbol(owner.BuildLegendSymbol());
 							legendItems.Push(valueConfigPointKeySupport);
 						}
 

@@ -531,7 +531,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 	}
 
-	internal sealed class CharCodeConverter // jsString
+	internal sealed partial class CharCodeConverter // jsString
 	{
 		public static string fromCharCode(params int[] a)
 		{

@@ -11,6 +11,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         List<IGroupSort> details { get; set; }
         ITypeOptions layout { get; }
         IGroupedItems color { get; set; }
+        IAggregateSort backgroundColor { get; }
         ColorEncoding lightness { get; }
         AggregateEncoding shape { get; set; }
         BinEncoding size { get; set; }

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface IPointsConfigOption
     {
+        List<IAxis2> axes { get; }
     }
 }

@@ -9,5 +9,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         Aggregate? aggregate { get; }
         OrderType order { get; }
+        string @field { get; }
     }
 }

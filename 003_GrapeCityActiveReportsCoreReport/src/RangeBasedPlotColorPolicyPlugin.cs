@@ -193,7 +193,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if (plotView is ICartesianPlotView cartesianPlotView)
             {
-                if (cartesianPlotView._getCartesianPlotDefinition()._getAxisMode() == XAxisMode.value)
+                if (cartesianPlotView._getCartesianPlotDefinition()._getAxisMode() == GrapeCity.DataVisualization.Options.AxisMode.Value)
                 {
                     var args = clientOption?.arguments;
                     bool? strictMode = (args is IStrictModeOption argForStrict) ? argForStrict._strictMode : null;

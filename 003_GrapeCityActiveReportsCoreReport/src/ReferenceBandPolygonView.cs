@@ -61,7 +61,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             // The band spans from start to end along one axis and covers the whole scale range of
             // the other axis; each branch pairs those two extents differently.
-            if (option.axis == yy.YIsScale)
+            if (option.axis == GrapeCity.DataVisualization.Options.AxisType.Y)
             {
                 // Coordinates of a band are calculated depending on how a chart group is configured.
                 // Possible variations:

@@ -9,6 +9,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         ISankeyFlow flow { get; set; }
         double? innerRadius { get; set; }
+        double sweep { get; set; }
+        double startAngle { get; set; }
         SankeyNodeConfig node { get; set; }
         List<DataLabelOptions2>? text { get; set; }
         List<TooltipOption>? tooltip { get; set; }

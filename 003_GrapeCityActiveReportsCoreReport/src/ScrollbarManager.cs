@@ -7,7 +7,7 @@ internal partial class ScrollbarManager : IScrollable, IDisposableView
   {
   private IScrollbar hScrollbar;
   private IScrollbar vScrollbar;
-  private Dictionary<string, cod> subscriptions;
+  private Dictionary<string, EventSubscription> subscriptions;
   public const double VSCROLLBAR_WIDTH_OR_HSCROLLBAR_HEIGHT = 11;
   private IScrollHost owner;
   public IScrollHost _owner

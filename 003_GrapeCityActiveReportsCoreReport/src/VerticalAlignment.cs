@@ -112,7 +112,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				var available = size.height; var total = ChartDataLoader.GetDoubleValue(0);
 				foreach (var legend in legends) {
 					if (legend is ItemizedLegendView)
-						(legend as ItemizedLegendView)._defaultItemizedLegendContentView()._init(size);
+						(legend as ItemizedLegendView)._defaultItemizedLegendContentView().Init(size);
 					var measured = legend._measure(surface, new RegionSize(size.width, size.height)).Size;
 					total += measured.height;
 				}
@@ -146,7 +146,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				var available = size.width; var total = ChartDataLoader.GetDoubleValue(0);
 				foreach (var legend in legends) {
 					if (legend is ItemizedLegendView)
-						(legend as ItemizedLegendView)._defaultItemizedLegendContentView()._init(size);
+						(legend as ItemizedLegendView)._defaultItemizedLegendContentView().Init(size);
 					var measured = legend._measure(surface, new RegionSize(size.width, size.height)).Size;
 					total += measured.width;
 				}

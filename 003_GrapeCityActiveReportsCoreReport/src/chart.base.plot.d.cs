@@ -106,7 +106,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					var g = _seriesList().Get(f);
 					if (g._detailValue() != null)
 					{
-						if (ctx._detailValueEqualityComparer._equalsWith(d, g._detailValue()))
+						if (DetailValueEqualityComparer._detailValueEqualityComparer._equalsWith(d, g._detailValue()))
 						{
 							e = f;
 							break;
@@ -122,7 +122,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					if (p is ICartesianPointDataModel l)
 					{
 						var m = l._detailValue();
-						if ((m != null && d != null && ctx._detailValueEqualityComparer._equalsWith(m, d)) || (m == null && d == null))
+						if ((m != null && d != null && DetailValueEqualityComparer._detailValueEqualityComparer._equalsWith(m, d)) || (m == null && d == null))
 						{
 							c.SetEntry(e, c.GetOrDefault(e).Value + MathHelper.abs(l._value()));
 						}

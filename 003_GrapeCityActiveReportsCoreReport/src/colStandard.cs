@@ -76,7 +76,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public IWaterfallPlotDefinition _getWaterfallPlotDefinition()
         {
             // Returns null when the plot definition is not a waterfall definition.
-            return (object) plotDefinition as IWaterfallPlotDefinition;
+            return (object) _getDefinition() as IWaterfallPlotDefinition;
         }
 
         public override bool _isRectangleBar()
@@ -99,10 +99,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             // numerical one.
             if ((int) c == ChartDataLoader.GetIntValue(3) || (int) c == ChartDataLoader.GetIntValue(1))
             {
-                return CreateCategoricalPointView(a, b);
+                return _buildBullet(a, b);
             }
 
-            return CreateNumericalPointView(a, b);
+            return _buildBarPoint(a, b);
         }
     }
 

@@ -550,12 +550,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public override ISchema _findDataSchema(string name)
         {
-            return DataSchemaProvider._findDataSchema(name);
+            return definition._findDataSchema(name);
         }
 
         public override IChartConfig _getDvConfigOption()
         {
-            return DataSchemaProvider._dvConfigOption;
+            return definition._dvConfigOption;
         }
 
         public override PlotAreaOption _getPlotAreaOption()

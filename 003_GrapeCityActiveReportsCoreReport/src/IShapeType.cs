@@ -1,0 +1,12 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+    /// <summary>
+    /// Kinds of shapes (a shape's ShapeKind).
+    /// </summary>
+    internal static class IShapeType
+    {
+        public const string polygon = "polygon";
+
+        public const string polyline = "polyline";
+    }
+}
