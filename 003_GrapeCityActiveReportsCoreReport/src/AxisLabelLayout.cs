@@ -140,7 +140,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
 
             IRectangle rect = remainingRect.clone();
-            ISize size = @group._measure(levelContext, rect.Size)._size;
+            ISize size = @group._measure(levelContext, rect.Size).Size;
             if (!labelOutside)
             {
                 rect.Top = remainingRect.bottom - size.height;
@@ -404,7 +404,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                             maxTickLabelX - minTickLabelX,
                             maxTickLabelY - minTickLabelY
                         );
-                        if (GetOrientation() == AxisPosition.Less)
+                        if (_position() == AxisPosition.Less)
                         {
                             if (padding != null)
                             {
@@ -415,7 +415,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                                     padding.right.value;
                             }
                         }
-                        else if (GetOrientation() == AxisPosition.Center)
+                        else if (_position() == AxisPosition.Center)
                         {
                             if (padding != null)
                             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using GrapeCity.DataVisualization.Options;
+using AxisOrientation = GrapeCity.DataVisualization.Chart.Orientation;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
@@ -60,7 +61,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             var horizontal = GetOwner()._getDefinition()._orientation != AxisOrientation.Vertical;
             var owner      = GetOwner().position == AxisPosition.Left;
-            var boundsSize = _textView()._getMeasureInfo()._size;
+            var boundsSize = _textView()._getMeasureInfo().Size;
             if (!horizontal)
             {
                 var polarAxisView = (IRadialAxisLayout) GetOwner();

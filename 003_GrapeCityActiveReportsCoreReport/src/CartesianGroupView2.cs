@@ -3,7 +3,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     using System.Collections.Generic;
     using GrapeCity.DataVisualization.Chart;
-    internal abstract class CartesianGroupView2<TPlot, TSeries> : ChartElement3<TPlot>, ICartesianGroupView, IView, IInterfaceQuery
+    internal abstract class CartesianGroupView2<TPlot, TSeries> : ChartElement3<TPlot>, ICartesianGroupView, IView, IInterfaceQuery, global::CartesianGroupView2
        where TPlot : ICartesianPlotView
        where TSeries : ICartesianSeriesView
     {
@@ -122,22 +122,22 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     var i = c._attachAxisView(e, f, g);
                     if (h != null)
                     {
-                        if (h._getDefinition()._orientation == DCO.Orientation.Horizontal)
+                        if (h._getDefinition()._orientation == Orientation.Horizontal)
                         {
                             HorizontalAxis = h;
                         }
-                        else if (h._getDefinition()._orientation == DCO.Orientation.Vertical)
+                        else if (h._getDefinition()._orientation == Orientation.Vertical)
                         {
                             VerticalAxis = h;
                         }
                     }
                     if (i != null)
                     {
-                        if (i._getDefinition()._orientation == DCO.Orientation.Horizontal)
+                        if (i._getDefinition()._orientation == Orientation.Horizontal)
                         {
                             HorizontalAxis = i;
                         }
-                        else if (i._getDefinition()._orientation == DCO.Orientation.Vertical)
+                        else if (i._getDefinition()._orientation == Orientation.Vertical)
                         {
                             VerticalAxis = i;
                         }

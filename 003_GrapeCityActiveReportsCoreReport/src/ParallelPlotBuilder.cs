@@ -13,7 +13,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		public override void _initialize()
 		{
 			IDataSource dataSource = this.sourceData;
-			IQueryBuilder a = cac._defaultBuildInQueryBuilders()._dataSourceQuery(dataSource, null, this._definition()._pluginCollection);
+			IQueryBuilder a = QueryBuilderRegistry._defaultBuildInQueryBuilders()._dataSourceQuery(dataSource, null, this._definition()._pluginCollection);
 			this.categoryValues = ArrayExtensions.toArray<ICategoryValue>(this.CreateDataFields(dataSource, this.seriesDefinition));
 			List<DataFieldSpec> list = new List<DataFieldSpec>();
 			ICategoryValue[] array = this.categoryValues;
@@ -52,7 +52,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					if (detailEncodingDefinition != null)
 					{
 						AggregateValue im = dataSlice.Item._get(detailEncodingDefinition._dataFieldDefinition._dataField._name);
-						pointKey = new ctw(detailEncodingDefinition, im);
+						pointKey = new DetailPointKey(detailEncodingDefinition, im);
 					}
 					IParallelSeriesDataModel series = this.CreateSeries(dataSlice._dataSlices, this.seriesDefinition, pointKey);
 					List<IParallelPointDataModel> list7 = new List<IParallelPointDataModel>();

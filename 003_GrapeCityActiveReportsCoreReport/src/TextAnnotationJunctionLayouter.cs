@@ -4,11 +4,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 	internal class TextAnnotationJunctionLayouter : JunctionLayouter
 	{
-		private readonly AnnotationOption _annotation;
+		private readonly IPieDataLabel _annotation;
 
 		private readonly BubblePointerShape _textElement;
 
-		public TextAnnotationJunctionLayouter(AnnotationOption _annotation, BubblePointerShape _textElement)
+		public TextAnnotationJunctionLayouter(IPieDataLabel _annotation, BubblePointerShape _textElement)
 		{
 			this._annotation = _annotation;
 			this._textElement = _textElement;
@@ -22,7 +22,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			IPoint point;
 			if (flag)
 			{
-				this._textElement._setPointerType(GrapeCity.DataVisualization.Chart.BubblePointerType.None);
+				this._textElement._setPointerType(BubblePointerType.None);
 				point = PointTransforms._transformPoint(_transform, borderBox.center, null);
 			}
 			else

@@ -15,6 +15,9 @@ namespace GrapeCity.DataVisualization.Options
         HeaderFooterWidthCalc,
         Number,
         NumberPixelPercentageCalc,
+        Keyword,
+        Constant,
+        Fix,
         Value
     }
 }

@@ -3,8 +3,8 @@ using System;
 namespace GrapeCity.Enterprise.Data.Expressions
 {
     /// <summary>
-    /// Two expressions joined by an operator, e.g. x + y. Given no text of its own, its text is the
-    /// two operands and the operator in parentheses, "(x + y)".
+    /// An expression made of an operator and its two operands. Made with no text, its text is the operation in
+    /// parentheses, "(left op right)", each operand without its leading "=".
     /// </summary>
     public sealed class CompoundExpressionInfo : ExpressionInfo
     {
@@ -19,13 +19,14 @@ namespace GrapeCity.Enterprise.Data.Expressions
             OperatorType = operatorType;
         }
 
+        /// <summary>The type of the operation's result.</summary>
         public Type ResultType { get; }
 
         public ExpressionInfo InfoLeft { get; }
 
         public ExpressionInfo InfoRight { get; }
 
-        /// <summary>The operator, as written in the expression ("+", "-", "*", "/", "&amp;" …).</summary>
+        /// <summary>The operator, as the expression writes it (such as "+" or "&amp;").</summary>
         public string OperatorType { get; }
     }
 }
