@@ -46,11 +46,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public static string operator +(AggregateValue left, AggregateValue right) => Convert.ToString(left?.Value) + Convert.ToString(right?.Value);
 
-        /// <summary>
-        /// The value as a number, as a script reads it: a date as its time value.
-        /// </summary>
-        public double valueOf() => Value is ScriptDate date ? date.valueOf() : DoubleHelper.ToNumber(Value);
-
         public static bool operator ==(AggregateValue left, bool right) => left?.Value is bool value && value == right;
 
         public static bool operator !=(AggregateValue left, bool right) => !(left == right);

@@ -49,8 +49,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         System.Collections.Generic.List<ILegendItemView> _legendItemViews();
 
-        void Init(ISize size);
-
         /// <summary>
         /// The size of all items before clipping; it is compared with the available size to decide
         /// scrolling.
