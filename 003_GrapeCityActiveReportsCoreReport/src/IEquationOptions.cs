@@ -1,8 +1,5 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    // Options of a trendline's equation box (EquationOptions): its frame style and its position in the plot.
-    internal interface IEquationOptions
-    {
     // Options of a trendline's equation box (EquationOptions): its text, its frame style and its position in the plot.
     internal interface IEquationOptions : IPositioned
     {
