@@ -41,7 +41,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     groupDefinitionForSorting = groupDefinition;
                 }
-                var dateMode = (dataFieldDefinitions.Count == 1 && dataFieldDefinitions[0]._dataField._type() == GrapeCity.DataVisualization.Options.ElementType.DateTime) ? category.dateMode : default(DateMode?);
+                var dateMode = (dataFieldDefinitions.Count == 1 && dataFieldDefinitions[0]._dataField._type() == GrapeCity.DataVisualization.Options.DataType.DateTime) ? category.dateMode : default(DateMode?);
 
                 return new CategoryEncodingDefinition(
                     context,

@@ -336,7 +336,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public IPointView _getParentPointView()
 		{
-			return this._parentView;
+			return this._parentPointView;
 		}
 
 		public void _traversePointView<TContext>(IViewVisitor<IPointView, TContext> action, TContext traverseContext) where TContext : IEventState

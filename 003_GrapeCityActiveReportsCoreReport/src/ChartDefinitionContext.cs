@@ -66,7 +66,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected override ILegendInitializer CreateInitializer()
         {
-            return new LinearColorLegendInitializer(this, this.definition);
+            return new LinearLegendUpdater(this, this.definition);
         }
 
         public System.Collections.Generic.List<double> _ticks()

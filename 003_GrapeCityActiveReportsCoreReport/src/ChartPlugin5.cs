@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (options.type == "stockValuePoint")
             {
                 options.encodings.values = TrendlineOptionParser._fromEncodingOption(options.encodings);
-                return new CartesianChartSeriesDefinition<IPlotAreaDefinition>(
+                return new HiLoPlotDefinition<IPlotAreaDefinition>(
                     owner, 
                     owner._findDataSchema(options.data), 
                     options,

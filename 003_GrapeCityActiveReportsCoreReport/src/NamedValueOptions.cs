@@ -8,7 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private object _value;
         [ValueConverter(typeof(StringConverter), new object[] { true })]
         [Validator(typeof(StringValidator), new object[] { true, true, true })]
-        public string Name
+        public string name
         {
             get => _name;
             set { value = new StringValidator(true, true, true).validate(value, "name", this); if ( _name != value) { _name = value; } }

@@ -12,7 +12,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		{
 			if (sd.type == ChartType.Bar)
 			{
-				return new HorizontalBarSeriesPlot<IPlotAreaDefinition>(chart, chart._findDataSchema(sd.data), sd, null, null, null);
+				return new CartesianCoordinatePlot<IPlotAreaDefinition>(chart, chart._findDataSchema(sd.data), sd, null, null, null);
 			}
 
 			return null;

@@ -7,6 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal interface PropertyDefinition
     {
+        string name { get; set; }
         object value { get; set; }
     }
 }

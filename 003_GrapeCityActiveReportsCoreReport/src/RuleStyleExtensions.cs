@@ -193,7 +193,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             //Null or empty properties are not rendered in acjson
             if (!String.IsNullOrEmpty(value?.ToString()))
             {
-                theme.properties.Add(new NamedValueOptions { Name = name, value = value });
+                theme.properties.Add(new NamedValueOptions { name = name, value = value });
             }
             return name + (value?.ToString() ?? "");
         }

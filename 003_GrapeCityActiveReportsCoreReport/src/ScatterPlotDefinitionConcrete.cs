@@ -5,7 +5,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
   /// <summary>
   /// Base of a hierarchical plot definition.
   /// </summary>
-  internal abstract class EncodingsDefinitionBase<T> : PlotBase<T, IEncodingsDefinition3>, IHierarchicalPlotDefinition, IPlotDefinition2,
+  internal abstract partial class EncodingsDefinitionBase<T> : PlotBase<T, IEncodingsDefinition3>, IHierarchicalPlotDefinition, IPlotDefinition2,
       IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost
       where T : IPlotDefinition
   {

@@ -10,7 +10,7 @@ using GrapeCity.DataVisualization.Chart.Components.Models;
 using GrapeCity.DataVisualization.Chart.Components.Views;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-internal class SunburstPlotDefinition<TPlot>:EncodingsDefinitionBase<TPlot>,ISunburstPlotDefinition,IHierarchicalPlotDefinition,IPlotDefinition2,IChartPluginHost,IAxisProvider,IPlotProvider,ILegendOptionPickPolicyProvider,IPaletteColorProviderHost where TPlot:IPlotDefinition{
+internal partial class SunburstPlotDefinition<TPlot>:EncodingsDefinitionBase<TPlot>,ISunburstPlotDefinition,IHierarchicalPlotDefinition,IPlotDefinition2,IChartPluginHost,IAxisProvider,IPlotProvider,ILegendOptionPickPolicyProvider,IPaletteColorProviderHost where TPlot:IPlotDefinition{
 public override string _getType(){
 return TextResources.DecodeText("",58950);}
 public override string _getCoordinateSystemType(){

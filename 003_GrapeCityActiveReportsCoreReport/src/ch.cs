@@ -150,7 +150,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 if (coordinate is IHierarchicalPlot)
                 {
-                    return new TreeMapPlotView<IPlotAreaView>(_chart, _definition as ITreeMapPlotDefinition, coordinate as IHierarchicalPlot);
+                    return new TreeMapView<IPlotAreaView>(_chart, _definition as ITreeMapPlotDefinition, coordinate as IHierarchicalPlot);
                 }
             }
             return null;

@@ -401,7 +401,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
         }
         public static readonly MarkerOverlayPlugin _defaultPlugin = new MarkerOverlayPlugin();
     }
-    internal abstract class CoordinateSystemBase<TPlotDefinition> : PlotDefinitionBase<TPlotDefinition> where TPlotDefinition : IPlotDefinition {
+    internal abstract partial class CoordinateSystemBase<TPlotDefinition> : PlotDefinitionBase<TPlotDefinition> where TPlotDefinition : IPlotDefinition {
         public override string _getCoordinateSystemType() {
             return TextResources.DecodeText("", 63258);
         }

@@ -34,7 +34,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <param name="condition">条件。</param>
         public ExpressionFilter2(string condition)
         {
-            evaluator = new DefaultExpressionEvaluator(condition);
+            evaluator = new ExpressionEvaluator2(condition);
         }
 
         /// <summary>
