@@ -38,8 +38,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         IMarkerStyle? altStyle { get; set; }
         List<global::SeriesStyle>? seriesStyles { get; set; }
         GradientFillDirection? gradientFillDirection { get; set; }
-        List<Dimension> offset { get; }
-        double? innerRadius { get; }
         List<Dimension> offset { get; set; }
         double? innerRadius { get; set; }
     }
