@@ -451,8 +451,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var dvAxis = new DynamicVisualization.Axis()
             {
                 Type = IsCategoryAxis ? 
-                    DynamicVisualization.AxisType.Categorical : 
-                    DynamicVisualization.AxisType.Quantitative,
+                    DynamicVisualization.AxisType.X : 
+                    DynamicVisualization.AxisType.Y,
                 AxisLine = axis.Visible,
                 Format = dvFormat,
                 LabelStyle = new PageReportModel.Style(),

@@ -184,7 +184,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			if (source != null)
 			{
 				var overlay = new Overlay { AggregateType = EnumConverter.ConvertReferenceLineAggregateType(source.AggregateType) };
-				overlay.Axis = source.Axis == ReferenceLineAxis.Primary ? AxisType.Primary : AxisType.Secondary;
+				overlay.Axis = source.Axis == ReferenceLineAxis.Primary ? AxisType.X : AxisType.Y;
 				overlay.BackwardForecastPeriod = source.BackwardForecastPeriod;
 				overlay.DetailLevel = source.DetailLevel == ReferenceLineDetailLevel.List ? DetailLevel.List : DetailLevel.Item;
 				overlay.Display = source.Display == ReferenceLineDisplay.Axis ? DisplayType.Axis : DisplayType.Plot;
