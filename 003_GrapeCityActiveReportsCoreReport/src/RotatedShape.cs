@@ -217,7 +217,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			var minY = MathHelper.min(ArrayExtensions.toArray<double>(yValues));
 			return new Rectangle(minX, minY, MathHelper.max(ArrayExtensions.toArray<double>(xValues)) - minX, MathHelper.max(ArrayExtensions.toArray<double>(yValues)) - minY);
 		}
-		public RotatedShape(double x, double y, double width, double height, double angle)
+		public RotatedShape(double x, double y, double width, double height, double angle = 0)
 		{
 			isDirty = true;
 			centerPoint = new Point2D(x, y);

@@ -171,7 +171,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 		}
 		public IPlotDefinition2 _buildPlotDefinition(IPlotAreaDefinition dataContainer, PlotOption2 plotConfig, ICoordinateSystemHolder configCategoryOption) {
 			if (plotConfig.type == "") {
-				if (plotConfig.config.axisMode == AxisMode.Cartesian) {
+				if (plotConfig.config.axisMode == GrapeCity.DataVisualization.Options.AxisMode.Cartesian) {
 					IPlotDataModel view = null;
 					if (plotConfig.config.swapAxes) {
 						view = new ScatterPlotDefinition<IPlotAreaDefinition>(dataContainer, dataContainer._findDataSchema(plotConfig.data), plotConfig, "", new ScatterPlotViewBuilder(), new PlotDataBuilder(), new ScatterLegendBuilder(false, false), null);
