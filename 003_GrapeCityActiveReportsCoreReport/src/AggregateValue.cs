@@ -21,9 +21,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public override string ToString() => Convert.ToString(Value);
 
-        /// <summary>The value as a number; a date gives its time value.</summary>
-        public double valueOf() => Value is ScriptDate date ? date.valueOf() : (double)this;
-
         public static implicit operator AggregateValue(double value) => new AggregateValue(value, null);
 
         public static implicit operator AggregateValue(double? value) => value.HasValue ? new AggregateValue(value.Value, null) : null;
@@ -45,11 +42,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public static explicit operator ScriptDate(AggregateValue value) => value?.Value as ScriptDate;
 
         public static string operator +(AggregateValue left, AggregateValue right) => Convert.ToString(left?.Value) + Convert.ToString(right?.Value);
-
-        /// <summary>
-        /// The value as a number, as a script reads it: a date as its time value.
-        /// </summary>
-        public double valueOf() => Value is ScriptDate date ? date.valueOf() : DoubleHelper.ToNumber(Value);
 
         public static bool operator ==(AggregateValue left, bool right) => left?.Value is bool value && value == right;
 
