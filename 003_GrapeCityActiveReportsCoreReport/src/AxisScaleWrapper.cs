@@ -6,7 +6,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	/// Forwards range, units and ticks to the wrapped scale. Readers that return nullable values
 	/// give null when no scale is set.
 	/// </summary>
-	internal class AxisScaleWrapper : IAxisScaleModel
+	internal partial class AxisScaleWrapper : IAxisScaleModel
 	{
 		private IAxisScale2 scale;
 

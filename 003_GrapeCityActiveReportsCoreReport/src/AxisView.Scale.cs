@@ -10,6 +10,15 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return axisDefinition._option.reversed ?? false;
         }
 
+        /// <summary>
+        /// For an axis without a scale of its own: where it crosses the other axis, its own origin, else the
+        /// other axis's minimum.
+        /// </summary>
+        public void _adjustOrigin(IAxis2 option, IAxisView axisView)
+        {
+            actualOrigin = GetOrigin() ?? axisView._scaleModel._minimum;
+        }
+
         private void ApplyScaleOptions(IAxisScale2 scale, ValueScaleType scaleType, IAxis2 option)
         {
             if (option.origin.HasValue)

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal abstract class CartesianSystemBase : PolarViewBase<IPlotView, ICoordinateSystemDefinition, ICartesianScrollable>, ICartesianCoordinateSystem, IScrollHost
+    internal abstract partial class CartesianSystemBase : PolarViewBase<IPlotView, ICoordinateSystemDefinition, ICartesianScrollable>, ICartesianCoordinateSystem, IScrollHost
     {
         private IScrollable scrollbarManager;
         private readonly System.Collections.Generic.List<IAxisView> horizontalAxisViews = new System.Collections.Generic.List<IAxisView>();

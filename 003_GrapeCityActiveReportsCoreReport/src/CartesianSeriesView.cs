@@ -4,7 +4,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-  class CartesianSeriesView : CartesianSeriesView2<ICartesianGroupView, ISymbolPointView>, IBarSeriesView, ICartesianSeriesView, ISeriesPointView, IView, IInterfaceQuery, IHoverable, ISelectable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding
+  class CartesianSeriesView : CartesianSeriesView2<ICartesianGroupView, ISymbolPointView>, ICartesianSeriesView, ISeriesPointView, IView, IInterfaceQuery, IHoverable, ISelectable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding
   {
     public CartesianSeriesView(ICartesianGroupView groupView, ICartesianSeriesDataModel series) : base(groupView, series)
     {

@@ -2,7 +2,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class ValueAxisScale : ILinearScaleCalculator, IAxisScale, IInterfaceQuery
+    internal partial class ValueAxisScale : ILinearScaleCalculator, IAxisScale, IInterfaceQuery
     {
         public virtual IScaleRange calculateMinMax(double? a, double? b)
         {
