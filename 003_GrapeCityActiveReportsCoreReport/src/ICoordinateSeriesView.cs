@@ -1,0 +1,6 @@
+namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
+{
+    internal interface ICoordinateSeriesView
+    {
+    }
+}
