@@ -50,7 +50,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 			if (Data.Size.HasValue)
 			{
-				if (_getLegendView()._getDefinition()._getPlotDefinition() is bdz)
+				if (_getLegendView()._getDefinition()._getPlotDefinition() is ICartesianCoordinatePlot)
 				{
 					return Data._getSymbol()._measureSymbolSize(renderSurface, Data.Size.Value);
 				}

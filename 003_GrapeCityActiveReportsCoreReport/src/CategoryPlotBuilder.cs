@@ -98,7 +98,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
             ISortDefinition sortDefinition;
             if (plotDefinition is ICartesianPlotDefinition) {
                 var cartesian = plotDefinition as ICartesianPlotDefinition;
-                if (plotDefinition is bdz) {
+                if (plotDefinition is ICartesianCoordinatePlot) {
                     return null;
                 }
 

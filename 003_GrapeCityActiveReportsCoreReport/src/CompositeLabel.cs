@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GrapeCity.DataVisualization.Ticks;
+using ScaleType = GrapeCity.DataVisualization.Options.ValueScaleType;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

@@ -1,3 +1,4 @@
+using ScaleType = GrapeCity.DataVisualization.Options.ValueScaleType;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     using System.Collections.Generic;

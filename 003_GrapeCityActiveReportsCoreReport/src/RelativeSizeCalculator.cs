@@ -1,3 +1,4 @@
+using DimensionType = GrapeCity.DataVisualization.Options.ValueOptionType;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 	/// <summary>

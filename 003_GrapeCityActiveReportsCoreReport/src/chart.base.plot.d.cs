@@ -204,7 +204,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					f.Push(new GroupingSpec(new DataFieldDefinition(j._getXDataFieldDefinition(), j._sortDefinition, o), null));
 				}
 				g.Push(CollectTextFields().toArray<AggregateDefinition>());
-				var q = cac._defaultBuildInQueryBuilders()._dataSourceQuery(c, null, _definition()._pluginCollection).aggregate(g).groupBy(f).query();
+				var q = QueryBuilderRegistry._defaultBuildInQueryBuilders()._dataSourceQuery(c, null, _definition()._pluginCollection).aggregate(g).groupBy(f).query();
 				var k = new IValueStore<AggregateValue, IDimensionValue>();
 				foreach (var p in q.groups)
 				{

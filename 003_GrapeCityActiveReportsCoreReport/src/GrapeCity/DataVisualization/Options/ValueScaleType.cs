@@ -19,6 +19,7 @@ namespace GrapeCity.DataVisualization.Options
         proportion,
         Category,
         Continuous,
-        Percentage
+        Percentage,
+        categorical
     }
 }
