@@ -211,7 +211,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             else
             {
                 bool isHorizontal = this.GetOwner()._getDefinition()._orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal;
-                bool isNear = this.GetOwner().position == IAxisView.AxisPosition.Near;
+                bool isNear = this.GetOwner().position == GrapeCity.DataVisualization.Options.AxisPosition.Near;
                 var titlePadding = this.GetOwner()._getDefinition()._option.titleStyle.padding;
 
                 if (isHorizontal)
@@ -249,7 +249,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return;
             }
 
-            if (this.GetOwner().position == IAxisView.AxisPosition.None)
+            if (this.GetOwner().position == GrapeCity.DataVisualization.Options.AxisPosition.None)
             {
                 this._visible = false;
                 return;
@@ -262,7 +262,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
 
             bool isHorizontal = this.GetOwner()._getDefinition()._orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal;
-            bool isNear = this.GetOwner().position == IAxisView.AxisPosition.Near;
+            bool isNear = this.GetOwner().position == GrapeCity.DataVisualization.Options.AxisPosition.Near;
             ISize textSize = this._textView()._getMeasureInfo().Size;
             ISize measuredSize = this.measureResult.Size;
             double left = default, top = default, centerX = default, centerY = default;
