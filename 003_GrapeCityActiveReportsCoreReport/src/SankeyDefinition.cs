@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface SankeyDefinition
+    internal interface SankeyDefinition : IPolarCoordinateSystemDefinition
     {
     }
 }
