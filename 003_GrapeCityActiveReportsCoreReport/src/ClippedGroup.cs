@@ -29,7 +29,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             get
             {
                 IAxisView axisView = this._getAxisView();
-                if (axisView._getScaleType() == forte.chart.ScaleType.Linear)
+                if (axisView._getScaleType() == GrapeCity.DataVisualization.Options.ValueScaleType.Linear)
                 {
                     if (this.HasDimensionValue(this.Tick, axisView))
                     {
