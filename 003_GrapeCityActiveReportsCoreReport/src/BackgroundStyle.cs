@@ -5,11 +5,10 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface BackgroundStyle
+    internal interface BackgroundStyle : IChartOption
     {
         IColorOption fill { get; set; }
         double? fillOpacity { get; set; }
-        JsonElement? option();
         IColorOption stroke { get; set; }
         string strokeDasharray { get; set; }
         double? strokeOpacity { get; set; }

@@ -95,11 +95,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         public IFunnelShape _globalBarOption()
         {
-            return _cartesianPlotView()._getDvConfigOption().bar;
+            return GetDefinition()._getDvConfigOption().bar;
         }
         public IChartOptionsSerializable _plotBarOption()
         {
-            return _cartesianPlotView()._plotConfigOption.bar;
+            return GetDefinition()._plotConfigOption.bar;
         }
 
         public double _barBottom()

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface IBarPlotDefinition
+    internal interface IBarPlotDefinition : ICartesianPlotDefinition
     {
     }
 }

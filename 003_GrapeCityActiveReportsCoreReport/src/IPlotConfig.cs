@@ -20,5 +20,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         IEnumerable<ICustomLabel> CustomLabels { get; }
 
         IEnumerable<IPointer> Pointers { get; }
+
+        IBarSettings Bar { get; }
     }
 }

@@ -22,7 +22,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public IShape BuildShape()
         {
             IRectangle val = GetOwner()._symbolRectangle();
-            return new RotatedShape(val.center.X, val.center.Y, val.width, val.height);
+            return new RotatedShape(val.center.X, val.center.Y, val.width, val.height, 0);
         }
 
         public override PlotElementInfo _hitTest(IPoint point, int zLevel, IPredicate<PlotElementInfo> predicate)

@@ -68,7 +68,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		protected override void LayoutPointViews(IRenderSurface surface, IRectangle rectangle, IRenderState state) {
 			base.LayoutPointViews(surface, rectangle, state);
-			var pointViews = _viewportPointViews().asArray();
+			var pointViews = _viewportPointViews().asArray<ISymbolPointView>();
 			_segments = CreateSegments(pointViews);
 		}
 
@@ -352,7 +352,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			var segments = new List<ChartSegment>();
 			var groups = GroupPoints(pointViews);
 			for (var groupIndex = ChartDataLoader.GetIntValue(0); groupIndex < groups.Count; groupIndex ++) {
-				var groupPoints = groups.Get(groupIndex).asArray();
+				var groupPoints = groups.Get(groupIndex).asArray<ISymbolPointView>();
 				var placedPoints = new List<ISymbolPointView>();
 				groupPoints.forEach(pointView => {
 					var coordinate = GetCoordinate(pointView);

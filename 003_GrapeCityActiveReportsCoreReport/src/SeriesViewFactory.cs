@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-  class SeriesViewFactory : CartesianGroupView2<ICartesianPlotView, IBarSeriesView>
+  class SeriesViewFactory : CartesianGroupView2<ICartesianPlotView, ICartesianSeriesView>
   {
     public SeriesViewFactory(IBarPlotView plotView, ICartesianGroupDataModel group) : base(plotView, group)
     {
@@ -9,7 +9,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
     #region override
 
-    protected override IBarSeriesView CreateSeriesView(ICartesianSeriesDataModel seriesPoint, int index)
+    protected override ICartesianSeriesView CreateSeriesView(ICartesianSeriesDataModel seriesPoint, int index)
     {
       return new CartesianSeriesView(this, seriesPoint);
     }

@@ -155,7 +155,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 			}
 		}
 	}
-	internal class ScatterPlotDefinition<T1> : ParallelPlotBase<T1, IEncodingCollection>, IParallelPlotDefinition, IPlotDataModel, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where T1 : IPlotDefinition {
+	internal partial class ScatterPlotDefinition<T1> : ParallelPlotBase<T1, IEncodingCollection>, IParallelPlotDefinition, IPlotDataModel, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where T1 : IPlotDefinition {
 		protected override IEncodingCollection CreateEncodingsDefinition() {
 			return new EncodingDefinitions2(null, new List<IDetailEncoding>(), new List<IValueEncoding>(), null, null, null, null, null, new List<IAggregatedFieldEncoding>(), new List<IAggregatedFieldEncoding>());
 		}
@@ -171,7 +171,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 		}
 		public IPlotDefinition2 _buildPlotDefinition(IPlotAreaDefinition dataContainer, PlotOption2 plotConfig, ICoordinateSystemHolder configCategoryOption) {
 			if (plotConfig.type == "") {
-				if (plotConfig.config.axisMode == AxisMode.Cartesian) {
+				if (plotConfig.config.axisMode == GrapeCity.DataVisualization.Options.AxisMode.Cartesian) {
 					IPlotDataModel view = null;
 					if (plotConfig.config.swapAxes) {
 						view = new ScatterPlotDefinition<IPlotAreaDefinition>(dataContainer, dataContainer._findDataSchema(plotConfig.data), plotConfig, "", new ScatterPlotViewBuilder(), new PlotDataBuilder(), new ScatterLegendBuilder(false, false), null);
