@@ -13,7 +13,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Rendering
 
             // A style that is not a ChartColorStyle throws on the cast; a null style gives a null
             // color.
-            var fill = ((ChartColorStyle)point.style.fill)?.color;
+            var fill = ((ChartColorStyle)point.style.Fill)?.color;
             var stroke = ((ChartColorStyle)point.style.stroke)?.color;
             var symbolFill = ((ChartColorStyle)point.style.symbolFill)?.color;
 
@@ -23,7 +23,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Rendering
 			BackGroundColor = fill.ToColor();
 			BorderColor = stroke.ToColor();
 			MarkerBackGroundColor = symbolFill.ToColor();
-			Label = pd.dataLabel?.text;
+			Label = pd.dataLabel?.Text;
 		}
 
 		public RectangleF Bounds { get; }
