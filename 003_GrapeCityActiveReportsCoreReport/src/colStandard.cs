@@ -76,7 +76,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public IWaterfallPlotDefinition _getWaterfallPlotDefinition()
         {
             // Returns null when the plot definition is not a waterfall definition.
-            return (object) plotDefinition as IWaterfallPlotDefinition;
+            return (object) _getDefinition() as IWaterfallPlotDefinition;
         }
 
         public override bool _isRectangleBar()
@@ -99,14 +99,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             // numerical one.
             if ((int) c == ChartDataLoader.GetIntValue(3) || (int) c == ChartDataLoader.GetIntValue(1))
             {
-                return CreateCategoricalPointView(a, b);
+                return _buildBullet(a, b);
             }
 
-            return CreateNumericalPointView(a, b);
+            return _buildBarPoint(a, b);
         }
     }
 
-    internal class WaterfallChartPlot<T0> : WaterfallPlotDefinition<T0>, IWaterfallPlotDefinition, IAreaChartModel, ICartesianPlotDefinition, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where T0 : IPlotDefinition
+    internal partial class WaterfallChartPlot<T0> : WaterfallPlotDefinition<T0>, IWaterfallPlotDefinition, IAreaChartModel, ICartesianPlotDefinition, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where T0 : IPlotDefinition
     {
         public IConnectorSettings _getWaterfallOption()
         {
