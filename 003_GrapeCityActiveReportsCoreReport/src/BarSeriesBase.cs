@@ -8,7 +8,7 @@ using System.Drawing;
 using System.Linq;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal abstract class BarSeriesBase<TPointModel> : CartesianPointViewBase<ICartesianSeriesView, TPointModel>, IDrawable, IStackPointView, ICartesianPointView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, IRectangleView, IBoundingBox, ISeriesElement, ITokenValueResolver, IIdentifierResolver, IDefaultFormatProvider where TPointModel : ICartesianPointDataModel
+    internal abstract partial class BarSeriesBase<TPointModel> : CartesianPointViewBase<ICartesianSeriesView, TPointModel>, IDrawable, IStackPointView, ICartesianPointView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, IRectangleView, IBoundingBox, ISeriesElement, ITokenValueResolver, IIdentifierResolver, IDefaultFormatProvider where TPointModel : ICartesianPointDataModel
     {
         private readonly ElementCollection elements;
         public override IInterfaceQuery queryInterface(string name)

@@ -537,7 +537,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		public AxisLabelRuleBinder(OverlayRule rule, System.Collections.Generic.List<IPluginConfig> plugins, PluginCollection pluginCollection = null) : base(rule, plugins, pluginCollection)
 		{
 		}
-		protected override IAxisLabelView FindTarget(ActionDefinition action)
+		protected override IAxisLabelView SelectTarget(ActionDefinition action)
 		{
 			if (action.targetElement == TextResources.DecodeText("", 63516))
 			{

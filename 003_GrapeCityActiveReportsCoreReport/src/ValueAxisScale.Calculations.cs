@@ -52,7 +52,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <summary>
         /// The ticks from min to max, one unit apart; the last may pass max by less than the tolerance.
         /// </summary>
-        public List<double> calculateTicks(double? min, double? max, double unit, double tolerance)
+        public virtual List<double> calculateTicks(double? min, double? max, double unit, double tolerance)
         {
             List<double> ticks = new List<double>();
             if (!min.HasValue || !max.HasValue || !(unit > 0))

@@ -43,7 +43,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Rendering
 		/// Returns the axis-aligned bounding box of a shape in canvas coordinates. For unknown
 		/// shape types, a null shape, or missing values, it returns an empty rectangle.
 		/// </summary>
-		internal static RectangleF GetShapeBounds(IShape shape)
+		internal static RectangleF GetShapeBounds(Legends.IShape shape)
 		{
 			try
 			{
