@@ -83,9 +83,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var strictMode = (span as IStrictModeOption)?._strictMode;
             JsonElement? option = span.option();
             if (option.HasValue) {
-                return new JsonSankeyConfig(span.option(), strictMode);
+                return new SankeyState(span.option(), strictMode);
             }
-            return new JsonSankeyConfig((JsonElement?) null, strictMode);
+            return new SankeyState((JsonElement?) null, strictMode);
         }
 
         private DataLabelOptions2 _readNodeTextOption(PlotOption2 series)

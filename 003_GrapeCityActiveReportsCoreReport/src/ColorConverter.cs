@@ -24,7 +24,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             // A null or empty string maps to transparent rather than failing.
             if (!string.IsNullOrEmpty(color))
-                return ColorTranslator.FromHtml(color);
+                return System.Drawing.ColorTranslator.FromHtml(color);
             else
                 return System.Drawing.Color.Transparent;
         }

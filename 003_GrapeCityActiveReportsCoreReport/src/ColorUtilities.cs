@@ -206,7 +206,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 else if (color is ILinearGradient)
                 {
                     var linearGradient = (color as ILinearGradient);
-                    if (linearGradient.gradientUnits != default(GradientUnits))
+                    if (linearGradient.gradientUnits != default(GrapeCity.DataVisualization.Options.GradientUnits))
                     {
                         return null;
                     }

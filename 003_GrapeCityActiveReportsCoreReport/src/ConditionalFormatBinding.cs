@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal class ConditionalFormatBinding : PropertyApplier<IOverlayView2>
+	internal partial class ConditionalFormatBinding : PropertyApplier<IOverlayView2>
 	{
 		private readonly IKeyedValueAccessor _formattableObject;
 

@@ -1,6 +1,7 @@
 using System;
 using GrapeCity.DataVisualization.Chart;
 using GrapeCity.DataVisualization.Options;
+using FontWeight = GrapeCity.ActiveReports.PageReportModel.FontWeight;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {

@@ -12,7 +12,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public GrapeCity.DataVisualization.Options.ColorOptionType type { get => default(GrapeCity.DataVisualization.Options.ColorOptionType); set { } }
 
-        [global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.ValueConverterAttribute(typeof(global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.GradientStopsConverter), new object[] {
+        [global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.ValueConverterAttribute(typeof(global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.ColorStopListConverter), new object[] {
             true})]
 public List<global::GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.IGradientStop> colorStops
         {

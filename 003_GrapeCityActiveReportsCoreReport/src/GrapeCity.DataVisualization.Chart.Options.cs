@@ -56,7 +56,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 else
                 {
                     var strictMode = arg is IStrictModeOption ? (arg as IStrictModeOption)._strictMode : null;
-                    return new StrictDonutOptions(arg.option(), strictMode);
+                    return new DonutOption(arg.option(), strictMode);
                 }
             }
 
@@ -207,7 +207,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public IInterfaceQuery queryInterface(string a)
         {
-            if (a == GrapeCity.DataVisualization.Chart.Plugin.type)
+            if (a == Plugin.type)
             {
                 return this;
             }

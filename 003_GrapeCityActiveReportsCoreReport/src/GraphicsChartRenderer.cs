@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			if (area.ReportItem == null)
 				return;
 
-			var chart = (I.IChart)area.ReportItem;
+			var chart = (RenderComponent.IChart)area.ReportItem;
 			var textLayoutService = new TextLayoutService(area.ReportItem.Style.Language);
 
 			var bounds = new RectangleF(area.Left, area.Top, area.Width, area.Height);

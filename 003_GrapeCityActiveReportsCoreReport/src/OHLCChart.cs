@@ -239,7 +239,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         categoryValues = null;
                         seriesGroup = seriesChartDataSource._seriesList().Get(0);
                         if (detailDefinition != null) {
-                            categoryValues = new CategoryValues(detailDefinition, item.Item._get(detailDefinition._dataFieldDefinition._dataField._name));
+                            categoryValues = new DetailPointKey(detailDefinition, item.Item._get(detailDefinition._dataFieldDefinition._dataField._name));
                             seriesGroup = dictionary3._get(categoryValues._key());
                         }
 

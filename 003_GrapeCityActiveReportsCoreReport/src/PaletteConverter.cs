@@ -18,9 +18,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
       if (JsonElementReader.IsNull(a)) {
         return null;
       }
-      int? o = ScriptOperators._toEnumValueOrNull(a, typeof(GrapeCity.DataVisualization.Options.Palette));
+      int? o = ScriptOperators._toEnumValueOrNull(a, typeof(GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.ChartPalette));
       if (o.HasValue) {
-        return ArrayExtensions.Map<PaletteColor, string>(PaletteProvider.getPaletteColors(EnumHelpers._enumValueToString(o.Value, typeof(GrapeCity.DataVisualization.Options.Palette))), (string p) => {
+        return ArrayExtensions.Map<PaletteColor, string>(PaletteProvider.getPaletteColors(EnumHelpers._enumValueToString(o.Value, typeof(GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.ChartPalette))), (string p) => {
           return new PaletteItem(default(System.Text.Json.JsonElement?), b.strictMode) {type = GrapeCity.DataVisualization.Options.PaletteItemType.Color, color = ColorOptionFactory._buildCssColorOptionFromCss(p)};
         });
       }

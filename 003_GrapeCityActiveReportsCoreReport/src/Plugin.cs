@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class Plugin : CoordinateSystemLayoutBase<ISankeyRadialCoordinateView>, ICoordinateSystemLayoutPolicy, ICoordinateSystemLayoutPolicyBuilder, IInterfaceQuery, IPlugin
+    internal partial class Plugin : CoordinateSystemLayoutBase<ISankeyRadialCoordinateView>, ICoordinateSystemLayoutPolicy, ICoordinateSystemLayoutPolicyBuilder, IInterfaceQuery, IPlugin
     {
         public Plugin()
         {

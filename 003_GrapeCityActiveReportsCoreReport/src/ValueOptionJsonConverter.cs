@@ -307,7 +307,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             if (num2 == 0)
             {
-                return NumberHelper.parseFloat(JsonElementReader.GetText(magicJson));
+                return DoubleHelper.parseFloat(JsonElementReader.GetText(magicJson));
             }
             int num3;
             if (JsonElementReader.IsNumber(magicJson))

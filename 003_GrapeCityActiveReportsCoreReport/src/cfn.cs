@@ -91,7 +91,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				{
 					if (parent == null)
 					{
-						IParallelSeriesDataModel created = this.CreateSeries(node._dataSlices, this.seriesDefinition, new SeriesPointKeyProvider(detailDefinition, node.Key));
+						IParallelSeriesDataModel created = this.CreateSeries(node._dataSlices, this.seriesDefinition, new DetailPointKey(detailDefinition, node.Key));
 						ArrayExtensions.Push<IParallelSeriesDataModel>(allSeries, new IParallelSeriesDataModel[] { created });
 						return created;
 					}

@@ -46,6 +46,10 @@ namespace GrapeCity.ActiveReports.Layout
 
         public string Format => Text(_style.Format);
 
+        public string WritingMode => Text(_style.WritingMode);
+
+        public string Language => Text(_style.Language);
+
         public Length PaddingLeft => Size(_style.PaddingLeft);
 
         public Length PaddingTop => Size(_style.PaddingTop);

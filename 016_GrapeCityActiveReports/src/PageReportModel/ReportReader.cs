@@ -304,6 +304,8 @@ namespace GrapeCity.ActiveReports.PageReportModel
             style.VerticalAlign = Expression(e, "VerticalAlign");
             style.WrapMode = Expression(e, "WrapMode");
             style.Format = Expression(e, "Format");
+            style.WritingMode = Expression(e, "WritingMode");
+            style.Language = Expression(e, "Language");
             style.PaddingLeft = Expression(e, "PaddingLeft");
             style.PaddingTop = Expression(e, "PaddingTop");
             style.PaddingRight = Expression(e, "PaddingRight");

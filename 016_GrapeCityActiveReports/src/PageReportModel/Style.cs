@@ -32,6 +32,10 @@ namespace GrapeCity.ActiveReports.PageReportModel
 
         public ExpressionInfo Format { get; set; }
 
+        public ExpressionInfo WritingMode { get; set; }
+
+        public ExpressionInfo Language { get; set; }
+
         /// <summary>The angle, in degrees, the item's text is turned by.</summary>
         public ExpressionInfo Angle { get; set; }
 

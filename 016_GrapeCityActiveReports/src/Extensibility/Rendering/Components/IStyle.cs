@@ -27,6 +27,12 @@ namespace GrapeCity.ActiveReports.Extensibility.Rendering.Components
 
         string WrapMode { get; }
 
+        string Format { get; }
+
+        string WritingMode { get; }
+
+        string Language { get; }
+
         Length PaddingLeft { get; }
 
         Length PaddingTop { get; }

@@ -7,6 +7,7 @@ using GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition;
 using GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends;
 using GrapeCity.ActiveReports.Core.ReportItems.Chart.RenderComponent;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
+using IShape = GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.IShape;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Rendering
 {
