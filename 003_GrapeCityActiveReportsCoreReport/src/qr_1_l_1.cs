@@ -155,7 +155,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 			}
 		}
 	}
-	internal class ScatterPlotDefinition<T1> : ParallelPlotBase<T1, IEncodingCollection>, IParallelPlotDefinition, IPlotDataModel, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where T1 : IPlotDefinition {
+	internal partial class ScatterPlotDefinition<T1> : ParallelPlotBase<T1, IEncodingCollection>, IParallelPlotDefinition, IPlotDataModel, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where T1 : IPlotDefinition {
 		protected override IEncodingCollection CreateEncodingsDefinition() {
 			return new EncodingDefinitions2(null, new List<IDetailEncoding>(), new List<IValueEncoding>(), null, null, null, null, null, new List<IAggregatedFieldEncoding>(), new List<IAggregatedFieldEncoding>());
 		}

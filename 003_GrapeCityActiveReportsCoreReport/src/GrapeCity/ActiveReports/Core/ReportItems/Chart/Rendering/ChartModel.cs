@@ -7,6 +7,7 @@ using GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition;
 using GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends;
 using GrapeCity.ActiveReports.Core.ReportItems.Chart.RenderComponent;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
+using IShape = GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.IShape;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Rendering
 {
@@ -43,7 +44,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Rendering
 		/// Returns the axis-aligned bounding box of a shape in canvas coordinates. For unknown
 		/// shape types, a null shape, or missing values, it returns an empty rectangle.
 		/// </summary>
-		internal static RectangleF GetShapeBounds(IShape shape)
+		internal static RectangleF GetShapeBounds(Legends.IShape shape)
 		{
 			try
 			{
