@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal class AreaShapeBase<TSeriesArea, TPoint> : IAreaPieceView
+	internal partial class AreaShapeBase<TSeriesArea, TPoint> : IAreaPieceView
 		where TSeriesArea : IAreaSeriesTraversal
 		where TPoint : IPosition
 	{
@@ -384,12 +384,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				return;
 			}
 
-			IColor fill = surface.fill;
+			IColor fill = surface.Fill;
 			// The fill is cleared so that drawing the polygon again only strokes its outline. It
 			// is restored afterwards so later pieces keep their fill.
-			surface.fill = ChartColor.None();
+			surface.Fill = ChartColor.None();
 			surface.drawPolygon(xs, ys, null, null);
-			surface.fill = fill;
+			surface.Fill = fill;
 		}
 
 		private List<IPoint> ToPoints(List<double> xs, List<double> ys)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using GrapeCity.DataVisualization.Options;
+using ScaleType = GrapeCity.DataVisualization.Options.ValueScaleType;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
@@ -59,14 +60,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         return;
       }
-      IQueryBuilder query = QueryBuilders._defaultBuildInQueryBuilders()._dataSourceQuery(this.sourceData, null, this._definition()._pluginCollection);
+      IQueryBuilder query = QueryBuilderRegistry._defaultBuildInQueryBuilders()._dataSourceQuery(this.sourceData, null, this._definition()._pluginCollection);
       List<GroupingSpec> groupings = new List<GroupingSpec>();
       groupings.Push<GroupingSpec>(new GroupingSpec(new DataFieldDefinition(detailProvider._dataFieldDefinition, detailProvider._sortDefinition, null, default(DateMode?)), null));
       TreeTraversal._traverseDFS<IDataNode>(query.groupBy(groupings).query().groups, (node, index) =>
       {
         foreach (ICartesianGroupDataModel group in valueFirstGroups)
         {
-          ICartesianSeriesDataModel series = this.CreateSeries(group, new DetailValueKey(detailProvider, node.Key), node._dataSlices);
+          ICartesianSeriesDataModel series = this.CreateSeries(group, new DetailPointKey(detailProvider, node.Key), node._dataSlices);
           group._seriesList().Push<ICartesianSeriesDataModel>(series);
         }
       }, 0);
@@ -105,7 +106,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         List<DataFieldFilter> filters = new List<DataFieldFilter>();
         List<DataFieldSpec> fields = new List<DataFieldSpec>();
         List<AggregateDefinition> aggregates = new List<AggregateDefinition>();
-        IQueryBuilder query = QueryBuilders._defaultBuildInQueryBuilders()._dataSourceQuery(this.sourceData, null, this._definition()._pluginCollection);
+        IQueryBuilder query = QueryBuilderRegistry._defaultBuildInQueryBuilders()._dataSourceQuery(this.sourceData, null, this._definition()._pluginCollection);
         if (xEncoding != null && yEncoding != null)
         {
           fields.Push<DataFieldSpec>(new DataFieldSpec(xEncoding._getXDataFieldDefinition()));
@@ -144,7 +145,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
               pointSeries = group._seriesList().Get<ICartesianSeriesDataModel>(0);
               if (detailProvider != null)
               {
-                pointKey = new DetailValueKey(detailProvider, item.Item._get(detailProvider._dataFieldDefinition._dataField._name));
+                pointKey = new DetailPointKey(detailProvider, item.Item._get(detailProvider._dataFieldDefinition._dataField._name));
                 pointSeries = seriesByDetail._get(pointKey._key());
               }
               SingleSeriesPoint point = new SingleSeriesPoint(this, group, item._dataSlices, xValue, pointYValues, pointKey, item.Item);

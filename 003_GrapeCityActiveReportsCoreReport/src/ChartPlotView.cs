@@ -7,6 +7,7 @@ using GrapeCity.DataVisualization.Chart;
 using GrapeCity.DataVisualization.Css;
 using GrapeCity.DataVisualization.Options;
 using GrapeCity.DataVisualization.TypeScript;
+using DimensionType = GrapeCity.DataVisualization.Options.ValueOptionType;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
@@ -334,7 +335,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     var plotAreaJson = new ChartOptions(default(JsonElement?), null) {
                         column = 0,
-                        RowIndex = i
+                        row = i
                     };
                     var view = CreateView(CreatePlotAreaDefinition(plotAreaJson, new List<PlotOption2> {plotOptions[i]}),
                         ObjectExtensions.toString(plotAreaViews.Count));

@@ -7,6 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         private double tick;
         private IRegion clipping;
+        double TickLabelView.tick => this.Tick;
         public double Tick
         {
             get
@@ -28,7 +29,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             get
             {
                 IAxisView axisView = this._getAxisView();
-                if (axisView._getScaleType() == forte.chart.ScaleType.Linear)
+                if (axisView._getScaleType() == GrapeCity.DataVisualization.Options.ValueScaleType.Linear)
                 {
                     if (this.HasDimensionValue(this.Tick, axisView))
                     {
@@ -209,8 +210,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             else
             {
-                bool isHorizontal = this.GetOwner()._getDefinition()._orientation == IAxisView.AxisOrientation.Horizontal;
-                bool isNear = this.GetOwner().position == IAxisView.AxisPosition.Near;
+                bool isHorizontal = this.GetOwner()._getDefinition()._orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal;
+                bool isNear = this.GetOwner().position == GrapeCity.DataVisualization.Options.AxisPosition.Near;
                 var titlePadding = this.GetOwner()._getDefinition()._option.titleStyle.padding;
 
                 if (isHorizontal)
@@ -248,7 +249,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return;
             }
 
-            if (this.GetOwner().position == IAxisView.AxisPosition.None)
+            if (this.GetOwner().position == GrapeCity.DataVisualization.Options.AxisPosition.None)
             {
                 this._visible = false;
                 return;
@@ -260,10 +261,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return;
             }
 
-            bool isHorizontal = this.GetOwner()._getDefinition()._orientation == IAxisView.AxisOrientation.Horizontal;
-            bool isNear = this.GetOwner().position == IAxisView.AxisPosition.Near;
-            ISize textSize = this._textView()._getMeasureInfo()._size;
-            ISize measuredSize = this.measureResult._size;
+            bool isHorizontal = this.GetOwner()._getDefinition()._orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal;
+            bool isNear = this.GetOwner().position == GrapeCity.DataVisualization.Options.AxisPosition.Near;
+            ISize textSize = this._textView()._getMeasureInfo().Size;
+            ISize measuredSize = this.measureResult.Size;
             double left = default, top = default, centerX = default, centerY = default;
 
             if (isHorizontal)

@@ -95,7 +95,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (detail != null && detail._dataFieldDefinitions.Count > 0)
             {
                 List<IDataFieldDefinition> dataFields = detail._dataFieldDefinitions;
-                IQueryBuilder builder = QueryBuilders._defaultBuildInQueryBuilders()._dataSourceQuery(dataSource, null, _definition()._pluginCollection);
+                IQueryBuilder builder = QueryBuilderRegistry._defaultBuildInQueryBuilders()._dataSourceQuery(dataSource, null, _definition()._pluginCollection);
                 string text = "";
                 UnknownDataField groupField = new UnknownDataField(text, null);
                 double num = 0.0;
@@ -143,13 +143,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     string format = null;
                     if (formatter != null)
                     {
-                        format = formatter.format(ArrayExtensions.Get(dataFields, depth)._format, node.key, null);
+                        format = formatter.format(ArrayExtensions.Get(dataFields, depth)._format, node.Key, null);
                     }
                     else
                     {
-                        format = ((node.key != null) ? node.key.toString() : "");
+                        format = ((node.Key != null) ? node.Key.toString() : "");
                     }
-                    DataNode child = new DataNode(format, parent, plotDefinition, node._dataSlices, node.key, node.Item._get(label), node.Item);
+                    DataNode child = new DataNode(format, parent, plotDefinition, node._dataSlices, node.Key, node.Item._get(label), node.Item);
                     ArrayExtensions.Push(parent._getChildren(), new IHierarchyValueNode[] { child });
                     return child;
                 });

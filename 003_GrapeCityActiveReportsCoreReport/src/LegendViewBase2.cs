@@ -239,7 +239,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var offset = GetAlignmentOffset(legendViews, _isVertical());
 
             var sizeLayout = new LegendSizeLayout(CloneItemSize(bounds.Size), _isVertical(), offset);
-            sizeLayout.a(surface, legendViews);
+            sizeLayout.fit(surface, legendViews);
 
             var sizes = MeasureLegendViews(legendViews, surface);
             var originalSizes = sizes[ChartDataLoader.GetIntValue(0)];
@@ -328,7 +328,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             for (var i = ChartDataLoader.GetIntValue(0); i < count; i += ChartDataLoader.GetIntValue(1))
             {
                 var view = views[i];
-                var size = view._measure(surface, new RegionSize(ChartDataLoader.GetDoubleValue(39), ChartDataLoader.GetDoubleValue(39)))._size;
+                var size = view._measure(surface, new RegionSize(ChartDataLoader.GetDoubleValue(39), ChartDataLoader.GetDoubleValue(39))).Size;
                 ArrayExtensions.Push(originalSizes, size);
                 size = ApplyGroupSize(size, view._option);
                 ArrayExtensions.Push(adjustedSizes, size);
@@ -340,7 +340,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if (_isVertical())
             {
-                return VerticalAlignment.a(view._option.vAlign);
+                return VerticalAlignment.GetBucketIndex(view._option.vAlign);
             }
             return LegendItemLayout.GetAlignFactor(view._option.hAlign);
         }
@@ -362,7 +362,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 ArrayExtensions.Push(ordered, ArrayExtensions.toArray(group));
             }
             var groupLayout = new AlignmentGroupLayout(ArrayExtensions.Map<Margin, ILegendView>(ordered, view => view._margin()), isVertical);
-            return groupLayout.f();
+            return groupLayout.total();
         }
 
         protected override void DrawOverlay(IRenderSurface surface, IRectangle bounds, IRenderState state)

@@ -347,10 +347,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         double xValue;
         double yValue;
 
-        public Point2D(double a, double b)
+        public Point2D(double x, double y)
         {
-            xValue = a;
-            yValue = b;
+            xValue = x;
+            yValue = y;
         }
 
         public double X
@@ -395,6 +395,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 }
             }
         }
+        public double x { get => X; set => X = value; }
+
+        public double y { get => Y; set => Y = value; }
+
         public IPoint clone()
         {
             return new Point2D(X, Y);

@@ -15,6 +15,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         List<IPluginConfig> plugins { get; }
         BackgroundStyle style { get; }
         TextStyle textStyle { get; }
-        int? column { get; }
+        int? column { get; set; }
+        int? row { get; set; }
+        SizeOption innerMinSize { get; }
+        PaddingOption3 padding { get; }
+        Margin plotsMargin { get; }
+        BackgroundStyle plotAreaStyle { get; }
     }
 }

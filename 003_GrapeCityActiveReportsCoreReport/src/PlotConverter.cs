@@ -12,6 +12,10 @@ using ea = GrapeCity.ActiveReports.Core.ReportItems.Chart.Legacy.Definition.Aggr
 using Action = GrapeCity.ActiveReports.PageReportModel.Action;
 using SortType = GrapeCity.ActiveReports.Core.ReportItems.Chart.Legacy.Definition.SortType;
 using TextEncodingTarget = GrapeCity.ActiveReports.Core.ReportItems.Chart.Legacy.Definition.TextEncodingTarget;
+using Line = GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.Line;
+using DataValue = GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.DataValue;
+using CategoryGrouping = GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.CategoryGrouping;
+using SeriesGrouping = GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.SeriesGrouping;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
@@ -180,7 +184,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			if (source != null)
 			{
 				var overlay = new Overlay { AggregateType = EnumConverter.ConvertReferenceLineAggregateType(source.AggregateType) };
-				overlay.Axis = source.Axis == ReferenceLineAxis.Primary ? AxisType.Primary : AxisType.Secondary;
+				overlay.Axis = source.Axis == ReferenceLineAxis.Primary ? AxisType.X : AxisType.Y;
 				overlay.BackwardForecastPeriod = source.BackwardForecastPeriod;
 				overlay.DetailLevel = source.DetailLevel == ReferenceLineDetailLevel.List ? DetailLevel.List : DetailLevel.Item;
 				overlay.Display = source.Display == ReferenceLineDisplay.Axis ? DisplayType.Axis : DisplayType.Plot;
@@ -218,7 +222,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			}
 			return null;
 		}
-		static DataSeriesCollection ConvertDataSeries(System.Collections.ObjectModel.Collection<LegacyEncodings> values, LegacyChartPlot plot)
+		static DataSeriesCollection ConvertDataSeries(System.Collections.ObjectModel.Collection<LegacyEncodings.LegacyValuesEncoding> values, LegacyChartPlot plot)
         {
 			var dataSeries = new DataSeriesCollection();
 			if (values != null && values.Count > 0)

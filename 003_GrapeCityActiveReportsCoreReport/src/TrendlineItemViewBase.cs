@@ -4,7 +4,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal abstract class TrendlineItemViewBase : OverlayElementBase<ITrendlineOverlay>, ITrendlineLabelView, IChartElement, IOverlayView2, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding, ISeriesNameOverlay, IOverlayItem
+    internal abstract partial class TrendlineItemViewBase : OverlayElementBase<ITrendlineOverlay>, ITrendlineLabelView, IChartElement, IOverlayView2, IView, IInterfaceQuery, IHoverable, IIdentifiable, IConditionalFormattingHost, IElementView, IChartBinding, ISeriesNameOverlay, IOverlayItem
     {
         private readonly SeriesSlice slice;    // slice
         private string label;
@@ -478,7 +478,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return;
             }
 
-            var val = trendline.Calculate(ArrayExtensions.asArray(entr.XValues), ArrayExtensions.asArray(entr.YValues));
+            var val = trendline.Calculate(ArrayExtensions.asArray<double>(entr.XValues), ArrayExtensions.asArray<double>(entr.YValues));
 
             if (val.Xs != null && val.Ys != null)
             {
@@ -493,7 +493,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (xValues != null && yValues != null)
             {
                 ComputeCurve();
-                shape = PlotPointBuilder._visualize(_cartesianGroupView._getCartesianGroupView(), xValues, yValues, true);
+                shape = PlotPointBuilder._visualize(ChartHost._getCartesianGroupView(), xValues, yValues, true);
             }
         }
 

@@ -44,10 +44,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IPoint connectPoint2 = null;
             if( ( point1_ as RotatedLayoutContext ) != null && ( point2_ as RotatedLayoutContext ) != null )
             {
-                ICartesianGroupView _local139_ = itc._getCartesianGroupView();
+                ICartesianGroupView _local139_ = ChartHost._getCartesianGroupView();
                 var invertX = _local139_._horizontalAxisView()._scaleModel._getReversed();
                 var invertY = _local139_._verticalAxisView()._scaleModel._getReversed();
-                if( ite() )
+                if( _isSwapedAxes() )
                 {
                     connectPoint1 = new Point2D( HasMixedDirection( invertX, IsIncreasingStep( point1_ as RotatedLayoutContext ) ) ? ( point1_ as RotatedLayoutContext )._getRectangle().right : ( point1_ as RotatedLayoutContext )._getRectangle().left,
                         invertY ? ( point1_ as RotatedLayoutContext )._getRectangle().top : ( point1_ as RotatedLayoutContext )._getRectangle().bottom );
@@ -68,7 +68,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         protected override void RenderContent( IRenderSurface _context_, IRenderState _deviceAdapter_ )
         {
         if( _deviceAdapter_._renderLabel ) return;
-        ICartesianGroupView _local141_ = itc._getCartesianGroupView();
+        ICartesianGroupView _local141_ = ChartHost._getCartesianGroupView();
         IBarSeriesView plotView = _local141_._getCartesianPlotView() as IBarSeriesView;
         _context_.beginTransform();
         IRegion clippingRegion = _local141_._getCartesianPlotView()._getClippingRegion();

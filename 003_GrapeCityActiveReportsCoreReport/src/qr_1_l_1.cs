@@ -63,7 +63,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 			return result;
 		}
 	}
-	internal class LineSeriesView<T1> : ParallelPlotView<T1, IParallelSeriesView, IPlotDataModel, IParallelPlotDataModel>, ILinePlotView, IAxisLayout, IParallelPlotView, IPlotViewBase, IView, IInterfaceQuery, IIdentifiable, IElementView, IChartBinding where T1 : IPlotAreaView {
+	internal class LineSeriesView<T1> : ParallelPlotViewBase<T1, IParallelSeriesView, IPlotDataModel, IParallelPlotDataModel>, ILinePlotView, IAxisLayout, IParallelPlotView, IPlotViewBase, IView, IInterfaceQuery, IIdentifiable, IElementView, IChartBinding where T1 : IPlotAreaView {
 		public LineSeriesView(T1 baseView, IPlotDataModel plotDef, IParallelPlotDataModel configCategoryDef) : base(baseView, plotDef, configCategoryDef) {
 		}
 
@@ -141,11 +141,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 			}
 			return null;
 		}
-		protected override void ApplyLineStyle(IStyle2 strokeStyle) {
+		protected override void ApplyDefaultStyles(IStyle2 strokeStyle) {
 			StyleBuilder._applyStyle(strokeStyle, CreateDefaultLineStyle());
 		}
-		protected override void ApplyStrokeColor(IStyle2 strokeStyle) {
-			IColor result = GetPlotOwner()._getPaletteColorProvider()._defaultColor();
+		protected override void ApplyCustomStyles(IStyle2 strokeStyle) {
+			IColor result = GetDefinition()._getPaletteColorProvider()._defaultColor();
 			if (result != null) {
 				strokeStyle.stroke = result;
 			}
@@ -155,7 +155,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 			}
 		}
 	}
-	internal class ScatterPlotDefinition<T1> : ParallelPlotBase<T1, IEncodingCollection>, IParallelPlotDefinition, IPlotDataModel, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where T1 : IPlotDefinition {
+	internal partial class ScatterPlotDefinition<T1> : ParallelPlotBase<T1, IEncodingCollection>, IParallelPlotDefinition, IPlotDataModel, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where T1 : IPlotDefinition {
 		protected override IEncodingCollection CreateEncodingsDefinition() {
 			return new EncodingDefinitions2(null, new List<IDetailEncoding>(), new List<IValueEncoding>(), null, null, null, null, null, new List<IAggregatedFieldEncoding>(), new List<IAggregatedFieldEncoding>());
 		}
@@ -171,7 +171,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 		}
 		public IPlotDefinition2 _buildPlotDefinition(IPlotAreaDefinition dataContainer, PlotOption2 plotConfig, ICoordinateSystemHolder configCategoryOption) {
 			if (plotConfig.type == "") {
-				if (plotConfig.config.axisMode == AxisMode.Cartesian) {
+				if (plotConfig.config.axisMode == GrapeCity.DataVisualization.Options.AxisMode.Cartesian) {
 					IPlotDataModel view = null;
 					if (plotConfig.config.swapAxes) {
 						view = new ScatterPlotDefinition<IPlotAreaDefinition>(dataContainer, dataContainer._findDataSchema(plotConfig.data), plotConfig, "", new ScatterPlotViewBuilder(), new PlotDataBuilder(), new ScatterLegendBuilder(false, false), null);

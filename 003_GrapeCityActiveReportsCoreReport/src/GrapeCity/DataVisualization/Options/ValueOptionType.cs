@@ -14,6 +14,10 @@ namespace GrapeCity.DataVisualization.Options
         Percent,
         HeaderFooterWidthCalc,
         Number,
-        NumberPixelPercentageCalc
+        NumberPixelPercentageCalc,
+        Keyword,
+        Constant,
+        Fix,
+        Value
     }
 }
