@@ -21,6 +21,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public override string ToString() => Convert.ToString(Value);
 
+        /// <summary>The value as a number; a date gives its time value.</summary>
+        public double valueOf() => Value is ScriptDate date ? date.valueOf() : (double)this;
+
         public static implicit operator AggregateValue(double value) => new AggregateValue(value, null);
 
         public static implicit operator AggregateValue(double? value) => value.HasValue ? new AggregateValue(value.Value, null) : null;
