@@ -18,6 +18,7 @@ namespace GrapeCity.DataVisualization.Options
         Keyword,
         Constant,
         Fix,
-        Value
+        Value,
+        Pixels
     }
 }
