@@ -6,5 +6,23 @@ namespace GrapeCity.ActiveReports.Rendering.Components
     /// </summary>
     public class InteractiveArea
     {
+        /// <summary>
+        /// An area with its id, its region of the page (null when regions were not asked for), its action and tooltip.
+        /// </summary>
+        public InteractiveArea(string id, GrapeCity.ActiveReports.Drawing.RegionEx region, GrapeCity.ActiveReports.Extensibility.Rendering.Components.IAction action, Tooltip tooltip = null)
+        {
+            Id = id;
+            Region = region;
+            Action = action;
+            Tooltip = tooltip;
+        }
+
+        public string Id { get; }
+
+        public GrapeCity.ActiveReports.Drawing.RegionEx Region { get; }
+
+        public GrapeCity.ActiveReports.Extensibility.Rendering.Components.IAction Action { get; }
+
+        public Tooltip Tooltip { get; }
     }
 }
