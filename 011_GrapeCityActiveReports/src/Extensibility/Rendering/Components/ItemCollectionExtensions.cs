@@ -33,6 +33,8 @@ namespace GrapeCity.ActiveReports.Extensibility.Rendering.Components
 
             public int Count => _items.Value.Count;
 
+            public T this[int index] => _items.Value[index];
+
             public IEnumerator<T> GetEnumerator() => _items.Value.GetEnumerator();
 
             IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

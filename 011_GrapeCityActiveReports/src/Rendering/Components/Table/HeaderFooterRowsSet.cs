@@ -20,6 +20,8 @@ namespace GrapeCity.ActiveReports.Rendering.Components.Table
 
         public int Count => _rows.Count;
 
+        public ITableRow this[int index] => _rows[index];
+
         public IEnumerator<ITableRow> GetEnumerator() => _rows.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

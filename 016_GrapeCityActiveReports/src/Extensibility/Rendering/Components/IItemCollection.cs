@@ -8,5 +8,7 @@ namespace GrapeCity.ActiveReports.Extensibility.Rendering.Components
     public interface IItemCollection<out T> : IEnumerable<T>
     {
         int Count { get; }
+
+        T this[int index] { get; }
     }
 }
