@@ -12,5 +12,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		public const string _cartesianPlotLayoutPolicyBuilder = "ICartesianPlotLayoutPolicyBuilder";
 
 		public const string _plotLayoutPolicyBuilder = "IPlotLayoutPolicyBuilder";
+
+		public const string IPlotColorPolicyPlugin = "IPlotColorPolicyPlugin";
 	}
 }

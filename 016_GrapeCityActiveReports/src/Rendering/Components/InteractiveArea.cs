@@ -24,5 +24,10 @@ namespace GrapeCity.ActiveReports.Rendering.Components
         public GrapeCity.ActiveReports.Extensibility.Rendering.Components.IAction Action { get; }
 
         public Tooltip Tooltip { get; }
+
+        /// <summary>
+        /// The number of the page the area is on.
+        /// </summary>
+        public int PageNumber { get; set; }
     }
 }
