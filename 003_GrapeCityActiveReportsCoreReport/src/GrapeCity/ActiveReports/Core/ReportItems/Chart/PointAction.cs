@@ -27,5 +27,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart
     public IAction Action { get; set; }
 
     public IDataToolTip ToolTip { get; set; }
+
+    public double Opacity { get; set; }
   }
 }

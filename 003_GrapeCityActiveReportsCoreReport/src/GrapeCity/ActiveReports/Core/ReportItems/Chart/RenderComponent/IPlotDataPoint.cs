@@ -18,5 +18,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.RenderComponent
     IGroupInfo SeriesGroupInfo { get; }
 
     IGroupInfo CategoryGroupInfo { get; }
+
+    IDataToolTip ToolTip { get; }
+
+    double Opacity { get; }
   }
 }
