@@ -5,7 +5,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface AggregateEncoding
+    internal interface AggregateEncoding : IFieldLabel, IChartOption
     {
         Aggregate? aggregate { get; set; }
         ISortOrder sort { get; set; }

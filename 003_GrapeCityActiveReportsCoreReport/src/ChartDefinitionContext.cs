@@ -79,7 +79,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             INumericFieldDefinition definition = this.definition;
             if (definition != null)
             {
-                double? number = dataPointKey._getAggregateValue(definition._getFieldDefinition()._dataField, definition._aggregate);
+                double? number = (double?)dataPointKey._getAggregateValue(definition._getFieldDefinition()._dataField, definition._aggregate);
                 if (number.HasValue)
                 {
                     var scaled = this._linearScale()._scaleValue(number.Value);

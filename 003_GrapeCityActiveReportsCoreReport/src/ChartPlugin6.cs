@@ -16,7 +16,7 @@ internal class ChartPlugin6:ValueAxisScale,IAxisScalePolicyProvider,IInterfaceQu
 	{
 		Name=TextResources.DecodeText("",60953);
 		Type=TextResources.DecodeText("",60461);
-		Priority=ChartDataLoader.GetDoubleValue(0);
+		priority=ChartDataLoader.GetDoubleValue(0);
 	}
 	public string Name
 	{
@@ -40,7 +40,7 @@ internal class ChartPlugin6:ValueAxisScale,IAxisScalePolicyProvider,IInterfaceQu
 			_type=value;
 		}
 	}
-	public double Priority
+	public double priority
 	{
 		get
 		{

@@ -128,7 +128,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// Nullable style values. null means the property is not set.
         /// </summary>
         double? fillOpacity { get; set; }
-        IColor Fill2 { get; set; }
+        IColor fill { get; set; }
         double? strokeOpacity { get; set; }
         IColor stroke { get; set; }
         double? strokeWidth { get; set; }
@@ -174,7 +174,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         LineCap lineCap { get; }
         LineJoin lineJoin { get; }
         double? fillOpacity { get; set; }
-        IColor Fill2 { get; set; }
+        IColor fill { get; set; }
         double? strokeOpacity { get; set; }
         IColor stroke { get; set; }
         double? strokeWidth { get; set; }
@@ -186,7 +186,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         List<double> xs { get; }
         List<double> ys { get; }
         double? fillOpacity { get; set; }
-        IColor Fill2 { get; set; }
+        IColor fill { get; set; }
         double? strokeOpacity { get; set; }
         IColor stroke { get; set; }
         double? strokeWidth { get; set; }
@@ -200,7 +200,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         double width { get; }
         double height { get; }
         double? fillOpacity { get; set; }
-        IColor Fill2 { get; set; }
+        IColor fill { get; set; }
         double? strokeOpacity { get; set; }
         IColor stroke { get; set; }
         double? strokeWidth { get; set; }

@@ -14,7 +14,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			return _instance;
 		}
 
-		protected override IEvaluableExpression CreateNew(string name, IValueStore<string, IEvaluableExpression> parameters)
+		protected override IEvaluableExpression PostBuild(string name, IValueStore<string, IEvaluableExpression> parameters)
 		{
 			return new CachedBuilder(name, parameters);
 		}

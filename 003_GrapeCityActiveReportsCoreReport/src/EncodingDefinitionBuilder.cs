@@ -96,10 +96,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     protected override ILegendDefinition BuildSizeEncodingLegend(IPlotDefinition2 plotDefinition, BinEncoding encoding,
       IEncodingsDefinitionWritable2 target) =>
       null;
-    protected override ILegendDefinition BuildSortEncodingLegend(IPlotDefinition2 plotDefinition, IAggregateSort encoding,
+    protected override ILegendDefinition BuildBackgroundColorEncodingLegend(IPlotDefinition2 plotDefinition, IAggregateSort encoding,
       IEncodingsDefinitionWritable2 target) =>
       null;
-    protected override ILegendDefinition BuildColorEncodingLegend(IPlotDefinition2 plotDefinition, ColorEncoding encoding,
+    protected override ILegendDefinition BuildColorEncodingLegend(IPlotDefinition2 plotDefinition, IGroupedItems encoding,
       IEncodingsDefinitionWritable2 target) =>
       null;
   }

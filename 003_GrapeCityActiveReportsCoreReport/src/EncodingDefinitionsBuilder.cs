@@ -69,7 +69,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			return null;
 		}
 
-		protected override ILegendDefinition __n1add800a5124b47273590edf(IPlotDefinition2 a, IAggregateSort b, IMutableEncodingCollection outline)
+		protected override ILegendDefinition BuildBackgroundColorEncodingLegend(IPlotDefinition2 a, IAggregateSort b, IMutableEncodingCollection outline)
 		{
 			return null;
 		}

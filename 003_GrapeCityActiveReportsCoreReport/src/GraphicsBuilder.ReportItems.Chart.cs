@@ -141,7 +141,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		private IColor _dataPointColor(IPlotView2 a)
 		{
-			return GetColorIterator(a)._next(true);
+			return GetColorIterator(a).Next(true);
 		}
 	}
 
@@ -162,7 +162,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				if (a is SeriesCollection seriesCollection)
 				{
-					var definitions = seriesCollection._definitions.asArray();
+					var definitions = seriesCollection._definitions.asArray<ICustomLegendDefinition>();
 					return new LegendItemBuilder(seriesCollection, definitions);
 				}
 			}
@@ -349,7 +349,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		private IColor _paletteColorContainerView(IPlotView2 a)
 		{
-			return GetColorIterator(a)._next(true);
+			return GetColorIterator(a).Next(true);
 		}
 
 		private IColor _colorByTint(IColor colorContainer, double index, double count)

@@ -29,7 +29,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class PolarCoordinateSystemDefinition : CoordinateSystemDefinitionBase, IPolarOptionHost, ICoordinateSystemDefinition, IAxisProvider, IPlotProvider
+    internal partial class PolarCoordinateSystemDefinition : CoordinateSystemDefinitionBase, IPolarOptionHost, ICoordinateSystemDefinition, IAxisProvider, IPlotProvider
     {
         /// <summary>
         /// The new modifier hides the base constant, so code that reaches this type through the

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface IAreaChartModel
+    internal interface IAreaChartModel : ICartesianPlotDefinition
     {
     }
 }

@@ -5,7 +5,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface ISeriesElement : IInterfaceQuery
+    internal interface ISeriesElement : ITokenValueResolver, IIdentifierResolver, IInterfaceQuery
     {
         string _getDefaultFormat(IExpressionSyntax syntax);
         string _getDefaultFormatType();

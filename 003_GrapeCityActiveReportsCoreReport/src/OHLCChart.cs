@@ -357,7 +357,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return null;
         }
 
-        protected override ILegendDefinition BuildColorEncodingLegend(IPlotDefinition2 a, ColorEncoding b, IEncodingsDefinition c) {
+        protected override ILegendDefinition BuildColorEncodingLegend(IPlotDefinition2 a, IGroupedItems b, IEncodingsDefinition c) {
             return null;
         }
     }

@@ -97,7 +97,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             // range.
             return rangeOptions.Select(option => new TitledRangeOption
             {
-                Maximum = option.To,
+                to = option.To,
                 title = string.IsNullOrEmpty(option.Title) ? null : option.Title
             })
                     .ToList<IRangeOption>();

@@ -13,7 +13,7 @@ using GrapeCity.ActiveReports.Core.Rdl;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-  internal class WaterfallPlotDefinition<TDefinition> : PlotDefinitionBase<TDefinition>, IAreaChartModel, ICartesianPlotDefinition, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where TDefinition : IPlotDefinition
+  internal partial class WaterfallPlotDefinition<TDefinition> : PlotDefinitionBase<TDefinition>, IAreaChartModel, ICartesianPlotDefinition, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where TDefinition : IPlotDefinition
   {
     protected override List<IOverlayDefinition> BuildOverlayDefinitions(List<ConditionOption> options, List<IPluginConfig> configs, PluginCollection plugins)
     {

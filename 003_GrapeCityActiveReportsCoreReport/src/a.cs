@@ -4,7 +4,7 @@ using System.Text.Json;
 using GrapeCity.DataVisualization;
 using GrapeCity.DataVisualization.Options;
 #region PlotOption
-internal class PlotOption : OptionBase, PlotConfigOption, IChartOption, IInterfaceQuery{
+internal partial class PlotOption : OptionBase, PlotConfigOption, IChartOption, IInterfaceQuery{
  private AxisMode _axisMode;
  private bool? _symbols;
  private bool _swapAxes;

@@ -106,7 +106,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
     }
 
-    internal class WaterfallChartPlot<T0> : WaterfallPlotDefinition<T0>, IWaterfallPlotDefinition, IAreaChartModel, ICartesianPlotDefinition, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where T0 : IPlotDefinition
+    internal partial class WaterfallChartPlot<T0> : WaterfallPlotDefinition<T0>, IWaterfallPlotDefinition, IAreaChartModel, ICartesianPlotDefinition, IPlotDefinition2, IChartPluginHost, IAxisProvider, IPlotProvider, ILegendOptionPickPolicyProvider, IPaletteColorProviderHost where T0 : IPlotDefinition
     {
         public IConnectorSettings _getWaterfallOption()
         {

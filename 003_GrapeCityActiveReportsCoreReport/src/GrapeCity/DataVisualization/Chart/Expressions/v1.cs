@@ -7,5 +7,11 @@ namespace GrapeCity.DataVisualization.Chart.Expressions
         public const string expressionValueConvertPluginPath = "v1.expressionValueConvertPluginPath";
 
         public const string expressionValueConvertPath = "v1.expressionValueConvertPath";
+
+        public const string overlayDetailKeyPolicyPluginPath = "v1.overlayDetailKeyPolicyPluginPath";
+
+        public const string overlayDetailKeyPolicyProviderPath = "v1.overlayDetailKeyPolicyProviderPath";
+
+        public const string overlayDetailKeyPolicyPath = "v1.overlayDetailKeyPolicyPath";
     }
 }
