@@ -16,7 +16,7 @@ ICartesianPlotView, IPlotViewBase, IView, IInterfaceQuery, IIdentifiable, IEleme
     {
         public ChartViewBase(TPlotAreaView plotAreaView, ICartesianPlotDefinition definition, ICartesianPlotDataModel dataModel) : base(plotAreaView, definition, dataModel)
         { }
-        protected override IDataLabelView __n1ffad09302ebe76872c58430(IDataLabelDefinition dataLabel)
+        protected override IDataLabelView _makeLabelContainerView_(IDataLabelDefinition dataLabel)
         {
             var dataLabelOption = _dataPointDataLabelOption();
             if (dataLabelOption != null && dataLabelOption == dataLabel._getDataLabelOption())
@@ -27,7 +27,7 @@ ICartesianPlotView, IPlotViewBase, IView, IInterfaceQuery, IIdentifiable, IEleme
 = (GrapeCity.DataVisualization.Options.OverlappingLabels)ChartDataLoader.GetIntValue(1);
                 }
             }
-            return base.__n1ffad09302ebe76872c58430
+            return base._makeLabelContainerView_
 (dataLabel);
         }
         public bool radial { get { return 0 != 0; } }

@@ -173,7 +173,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			}
 			return result;
 		}
-		protected override List<IDimensionValue> ResolveValueDimensionValues(IDataNode node, IValueEncoding valueEncoding, IDimension dimension, IValueStore<AggregateValue, IDimensionValue> dimensionValues)
+		protected override List<IDimensionValue> GetValueDimensionValues(IDataNode node, IValueEncoding valueEncoding, IDimension dimension, IValueStore<AggregateValue, IDimensionValue> dimensionValues)
 		{
 			var keys = new List<AggregateValue>();
 			AggregateValue lowHighOpen = default(AggregateValue);

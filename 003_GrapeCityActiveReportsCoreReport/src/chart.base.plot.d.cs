@@ -291,7 +291,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			return false;
 		}
 
-		protected virtual ICartesianPointDataModel __n8cd7613cbba05ca501511efb(ICartesianGroupDataModel a, ISlice b, IDimensionValue c, List<IDimensionValue> d, IPointKeyProvider e, IValueStore<string, AggregateValue> f = null)
+		protected virtual ICartesianPointDataModel CreatePoint(ICartesianGroupDataModel a, ISlice b, IDimensionValue c, List<IDimensionValue> d, IPointKeyProvider e, IValueStore<string, AggregateValue> f = null)
 		{
 			if (!HasCategoryValues(c, d))
 			{

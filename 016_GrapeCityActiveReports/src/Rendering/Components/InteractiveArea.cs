@@ -6,5 +6,7 @@ namespace GrapeCity.ActiveReports.Rendering.Components
     /// </summary>
     public class InteractiveArea
     {
+        /// <summary>The number of the page the area is on.</summary>
+        public int PageNumber { get; set; }
     }
 }
