@@ -183,7 +183,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         if (option == "fill")
         {
           IColorOption fillOption = ToPaintOrNull(value);
-          baseSelector.style.fill = fillOption;
+          baseSelector.style.Fill = fillOption;
           return;
         }
 

@@ -368,7 +368,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		public override void draw(IRenderTarget registry)
 		{
 			registry.fillOpacity = fillOpacity;
-			registry.fill = fill;
+			registry.Fill = fill;
 			registry.strokeOpacity = strokeOpacity;
 			registry.stroke = stroke;
 			registry.strokeWidth = strokeWidth;

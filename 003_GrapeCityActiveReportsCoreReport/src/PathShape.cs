@@ -171,7 +171,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			target.scalingStroke = this.scalingStroke;
 			target.strokeWidth = this.strokeWidth;
 			target.strokeOpacity = this.strokeOpacity;
-			target.fill = this.fill;
+			target.Fill = this.fill;
 			target.renderPath(this.path, this.fillType, this.lineCap, this.lineJoin, this.clipping, this.transform);
 		}
 	}

@@ -144,7 +144,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			target.scalingStroke = this.scalingStroke;
 			target.strokeWidth = this.strokeWidth;
 			target.strokeOpacity = this.strokeOpacity;
-			target.fill = this.fill;
+			target.Fill = this.fill;
 			target.renderPolygon(this.xs, this.ys, this.clipping, this.transform);
 		}
 	}

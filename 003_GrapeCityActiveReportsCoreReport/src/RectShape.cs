@@ -175,7 +175,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			target.scalingStroke = this.scalingStroke;
 			target.strokeWidth = this.strokeWidth;
 			target.strokeOpacity = this.strokeOpacity;
-			target.fill = this.fill;
+			target.Fill = this.fill;
 			target.renderRect(this.left, this.top, this.width, this.height, this.clipping, this.transform);
 		}
 	}
