@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     protected override List<IOverlayDefinition> BuildOverlayDefinitions(List<ConditionOption> options, List<IPluginConfig> configs, PluginCollection plugins)
     {
       List<IOverlayDefinition> definitions = base.BuildOverlayDefinitions(options, configs, plugins);
-      IOverlayDefinition waterfall = OverlayBuilderRegistry._builders()._waterfall(this, configs, plugins);
+      IOverlayDefinition waterfall = WaterfallPluginRegistry._builders()._waterfall(this, configs, plugins);
 
       if (waterfall != null)
       {

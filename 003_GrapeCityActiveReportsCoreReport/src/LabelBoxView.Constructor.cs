@@ -4,11 +4,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     internal partial class LabelBoxView
     {
-        /// <summary>
-        /// An equation label in a box: placed at the option's left/top when both are given, framed with its style.
-        /// </summary>
+        // A trendline's equation box: framed with the options' style and, when the options give both, moved to their
+        // left and top.
         public LabelBoxView(ITrendlineLabelView view, List<MathExpression> expressionItems, IEquationOptions options)
-            : base(view, expressionItems, options)
+            : base(view, expressionItems, options as IPositioned)
         {
             _translateX = options.left;
             _translateY = options.top;
