@@ -11,9 +11,10 @@ using System.Numerics; namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.
 	/// </summary>
 	internal class RectangleElement2 : SymbolPointBase<IRankflowSeriesView, IParallelPointDataModel>, IRankflowNode, IParallelPointView, IChartPointView, IView, IInterfaceQuery, IHoverable, IAdornedView, ISelectable, IIdentifiable, IConditionalFormattingHost, ILegendColorStyle, ILegendShapeStyle, ILegendSizeStyle, ILegendLightnessStyle, ILegendBackgroundStyle, IAnimatable, IElementView, IChartBinding, ICurvePointView, IPosition, IRectangleView, IMeasurable
 	{
-		public RectangleElement2(AdornerLocator adornerLocator)
+		public RectangleElement2(IRankflowSeriesView seriesView, ICategoryValue categoryValue, IParallelPointDataModel pointData, IPointStyleBuilder styleBuilder)
+			: base(seriesView, categoryValue, pointData, styleBuilder)
 		{
-			_adornerLocator = adornerLocator;
+			_adornerLocator = DefaultAdornerBuilder._getDefaultBuilderCallback();
 		}
 
 		private readonly AdornerLocator _adornerLocator;
