@@ -6,6 +6,7 @@ namespace GrapeCity.ActiveReports.Rendering.Components
     /// </summary>
     public class InteractiveArea
     {
+        /// <summary>The number of the page the area is on.</summary>
         /// <summary>
         /// An area with its id, its region of the page (null when regions were not asked for), its action and tooltip.
         /// </summary>
