@@ -60,7 +60,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     StyleOptionMerger._mergeDataPointStyleOption(_getDataPointStyleOption(), seriesStyle);
 
                     // A null symbols value on the series style keeps the base decision.
-                    showSymbolOverride = seriesStyle.symbols;
+                    showSymbolOverride = (seriesStyle as global::SeriesStyle)?.symbols;
                 }
             }
         }

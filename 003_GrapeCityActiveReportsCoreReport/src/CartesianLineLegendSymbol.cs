@@ -44,7 +44,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     StyleOptionMerger._mergeDataPointStyleOption(_getDataPointStyleOption(), seriesStyle);
 
-                    showSymbolOverride = seriesStyle.symbols;
+                    showSymbolOverride = (seriesStyle as global::SeriesStyle)?.symbols;
                 }
             }
         }

@@ -10,6 +10,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		public const string ILegendDataPointsPolicy = nameof(Legends.ILegendDataPointsPolicy);
 		public const string ISunburstNode = nameof(Legends.ISunburstNode);
 		public const string IHierarchyPointLayoutPolicyBuilder = nameof(Legends.IHierarchyPointLayoutPolicyBuilder);
+		// Hidden interface names that TrendlineItemViewBase answers: not shipped and not decoded; each constant is a
+		// stable token made from its own name.
+		public const string m31d3aec5931c61b9a023787c = "IInterfaceQuery.m31d3aec5931c61b9a023787c";
+		public const string m25d048904be32e2a5dea5466 = "IPlotAdditionView.m25d048904be32e2a5dea5466";
 	}
 
 	/// <summary>

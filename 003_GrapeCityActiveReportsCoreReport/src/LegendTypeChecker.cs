@@ -194,7 +194,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				return false;
 			}
-			if (a.symbols != b.symbols)
+			if ((a as global::SeriesStyle)?.symbols != (b as global::SeriesStyle)?.symbols)
 			{
 				return false;
 			}

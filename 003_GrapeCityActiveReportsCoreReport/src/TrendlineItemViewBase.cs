@@ -123,7 +123,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public override IInterfaceQuery queryInterface(string a)
         {
-            return a == IInterfaceQuery.m31d3aec5931c61b9a023787c ? this : base.queryInterface(a);
+            return a == InterfaceQueryTokens.m31d3aec5931c61b9a023787c ? this : base.queryInterface(a);
         }
     }
 
@@ -437,7 +437,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public override IInterfaceQuery queryInterface(string a)
         {
-            return a == IPlotAdditionView.m25d048904be32e2a5dea5466 ? this : base.queryInterface(a);
+            return a == InterfaceQueryTokens.m25d048904be32e2a5dea5466 ? this : base.queryInterface(a);
         }
     }
 
