@@ -96,7 +96,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             // Every output point, including those added in the loop, is divided by this same
             // factor.
-            double f = period * (period + 1) / 16;
+            double f = period * (period + 1) / 2;
             var resultX = new List<double> { ArrayExtensions.Get(xValues, period - 1) };
             var resultY = new List<double> { total / f };
 
@@ -104,12 +104,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             // x.
             for (double j = period; j < xValues.Count; j++)
             {
-                // total2 must be moved to the new window before total is updated, because the
-                // total update reads it.
-                total2 = total2 + ArrayExtensions.Get(yValues, j) - ArrayExtensions.Get(yValues, j - period);
+                // total must be updated before total2 moves to the new window, because the
+                // total update reads the old window's sum.
                 total = total + period * ArrayExtensions.Get(yValues, j) - total2;
+                total2 = total2 + ArrayExtensions.Get(yValues, j) - ArrayExtensions.Get(yValues, j - period);
                 resultX.Add(ArrayExtensions.Get(xValues, j));
-                resultY.Add(total / (period * (period + 1) / 16));
+                resultY.Add(total / (period * (period + 1) / 2));
             }
 
             return new PointSeries2(resultX, resultY);
