@@ -40,5 +40,39 @@ namespace Tests.Part003
 			Assert.Equal(2, result.PlotArea.Axes.Count);
 			Assert.Equal(new[] { "Plot0" }, result.PlotArea.Axes[1].Plots);
 		}
+
+		[Theory]
+		[InlineData(Classic.ChartType.Column, Classic.ChartSubtype.Plain, Dv.PlotType.Column, 1)]
+		[InlineData(Classic.ChartType.Doughnut, Classic.ChartSubtype.Plain, Dv.PlotType.Pie, 0)]
+		[InlineData(Classic.ChartType.Radar, Classic.ChartSubtype.Stacked, Dv.PlotType.RadarArea, 1)]
+		[InlineData(Classic.ChartType.Stock, Classic.ChartSubtype.Candlestick, Dv.PlotType.Candlestick, 1)]
+		public void SeriesTypeAndSubtypeOfACombinedChartGiveThePlotTypeAndPiesTakeNoCategories(Classic.ChartType type, Classic.ChartSubtype subtype, Dv.PlotType plotType, int categoryGroupings)
+		{
+			var chart = BarChart(type, subtype);
+			chart.Type = Classic.ChartType.Line;
+			var plot = ChartConverter.Convert(chart).Plots[0];
+
+			Assert.Equal(plotType, plot.Type);
+			Assert.Equal(categoryGroupings, plot.CategoryGroupings.Count);
+		}
+
+		[Fact]
+		public void DoughnutSlicesFillTheirBandAroundAHalfRadiusHole()
+		{
+			var plot = ChartConverter.Convert(BarChart(Classic.ChartType.Doughnut, Classic.ChartSubtype.Plain)).Plots[0];
+
+			Assert.Equal(1, plot.Config.Bar.Width);
+			Assert.Equal(0.5, plot.Config.InnerRadius);
+		}
+
+		[Fact]
+		public void StackedTo100PercentGivesAPercentageValueAxis()
+		{
+			var axes = ChartConverter.Convert(BarChart(Classic.ChartType.Column, Classic.ChartSubtype.Stacked100)).PlotArea.Axes;
+
+			Assert.Equal(Dv.ValueScaleType.Percentage, axes[1].Scale);
+			Assert.Equal("p0", (string)axes[1].Format);
+			Assert.NotEqual(Dv.ValueScaleType.Percentage, axes[0].Scale);
+		}
 	}
 }
