@@ -26,8 +26,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 // name d and the fallback c are not passed to either half.
                 if (b == Legacy.Definition.AggregateType.Range)
                     return ExpressionInfo.FromString
-                        ("=" + Convert(a, Legacy.Definition.AggregateType.Max).Expression +
-                         " - " + Convert(a, Legacy.Definition.AggregateType.Min).Expression);
+                        ("=" + Convert(a, Legacy.Definition.AggregateType.Max).Expression.TrimStart('=') +
+                         " - " + Convert(a, Legacy.Definition.AggregateType.Min).Expression.TrimStart('='));
 
                 var aggregateMethod = GetAggregateMethod(b);
 
@@ -45,8 +45,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         : ExpressionInfo.FromString("=" + aggregateMethod + "(" + UpdateFunctionExpression(function, b).Expression + ")");
 
                 return d != null
-                    ? ExpressionInfo.FromString("=" + aggregateMethod + "(" + a.Expression + ",\"" + d + "\")")
-                    : ExpressionInfo.FromString("=" + aggregateMethod + "(" + a.Expression + ")");
+                    ? ExpressionInfo.FromString("=" + aggregateMethod + "(" + a.Expression.TrimStart('=') + ",\"" + d + "\")")
+                    : ExpressionInfo.FromString("=" + aggregateMethod + "(" + a.Expression.TrimStart('=') + ")");
             }
 
             // The fallback runs with None as its own fallback, so the recursion stops after one
