@@ -26,15 +26,24 @@ namespace Tests.Part003
 		}
 
 		[Fact]
-		public void ExponentialFitRecoversItsCurveAndSkipsValuesItCannotTake()
+		public void ExponentialFitRecoversItsCurve()
 		{
 			var fit = new LinearFitModel();
 			fit._fit(X, Y(x => 2 * Math.Exp(0.5 * x)));
 			Assert.Equal(2 * Math.Exp(3), fit._getFunction().Evaluate(6).Value, 6);
+		}
 
+		[Fact]
+		public void FitsThatCannotBeMadeGiveNoTrendline()
+		{
 			var withZero = new LinearFitModel();
 			withZero._fit(X, new List<double?> { 1, 2, 0, 4, 5 });
 			Assert.Null(withZero._getFunction());
+
+			var oneX = new PolynomialForecastModel(2, 1);
+			oneX._fit(new List<double?> { 2, 2, 2 }, new List<double?> { 1, 2, 3 });
+			Assert.Null(oneX._getFunction());
+			Assert.Null(oneX._getRSquare());
 		}
 
 		[Fact]
