@@ -1,3 +1,4 @@
+using System.Linq;
 using GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends;
 using GrapeCity.Enterprise.Data.Expressions;
 using Xunit;
@@ -73,6 +74,24 @@ namespace Tests.Part003
 			Assert.Equal(Dv.ValueScaleType.Percentage, axes[1].Scale);
 			Assert.Equal("p0", (string)axes[1].Format);
 			Assert.NotEqual(Dv.ValueScaleType.Percentage, axes[0].Scale);
+		}
+
+		[Fact]
+		public void ClassicLegendGoesToTheColorShapeAndSizeLegendsOfEveryPlot()
+		{
+			var chart = BarChart(Classic.ChartType.Column, Classic.ChartSubtype.Plain);
+			chart.ChartData.Add(chart.ChartData[0]);
+			chart.Legend = new Classic.Legend { Visible = true, Layout = Classic.LegendLayout.Row, Position = Classic.LegendPosition.BottomCenter };
+
+			var plots = ChartConverter.Convert(chart).Plots;
+
+			Assert.Equal(new[] { "Plot0", "Plot1" }, plots.Select(p => p.Name));
+			foreach (Dv.LegendSeries legend in plots.SelectMany(p => new Dv.LegendSeries[] { p.ColorSeries, p.ShapeSeries, p.SizeSeries }))
+			{
+				Assert.False(legend.Hidden);
+				Assert.Equal(Dv.Orientation.Horizontal, legend.Orientation);
+				Assert.Equal(Dv.Position.Bottom, legend.Position);
+			}
 		}
 	}
 }
