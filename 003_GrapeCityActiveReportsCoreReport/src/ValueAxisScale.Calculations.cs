@@ -20,19 +20,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
 
         /// <summary>
-        /// The range widened to take in the origin.
+        /// The range widened to take in the origin, as the linear scale calculator widens it.
         /// </summary>
         public IScaleRange adjustMinMaxByOrigin(double min, double max, double origin)
-        {
-            if (!DoubleHelper.isNaN(origin))
-            {
-                if (origin < min)
-                    min = origin;
-                else if (origin > max)
-                    max = origin;
-            }
-            return new AxisMinMax(min, max);
-        }
+            => new LinearAxisScale().adjustMinMaxByOrigin(min, max, origin);
 
         /// <summary>
         /// A round step (1, 2 or 5 times a power of ten) that splits the span into about the tick number given;
