@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml.Linq;
 using GrapeCity.ActiveReports.Configuration;
+using GrapeCity.ActiveReports.Core.Rendering;
 using GrapeCity.ActiveReports.Document;
 using GrapeCity.ActiveReports.PageReportModel;
 
@@ -38,6 +39,19 @@ namespace GrapeCity.ActiveReports
 
         /// <summary>The template's folder; external images are found relative to it.</summary>
         internal string BaseDirectory { get; private set; }
+
+        /// <summary>The report's name.</summary>
+        public string ReportName => Report?.Name;
+
+        /// <summary>The template's folder.</summary>
+        public string ReportFolder => BaseDirectory;
+
+        /// <summary>Finds the files the report names (a data source's file) beside the template.</summary>
+        public ResourceLocator ResourceLocator =>
+            new DefaultResourceLocator(BaseDirectory == null ? null : new Uri(BaseDirectory + Path.DirectorySeparatorChar));
+
+        /// <summary>The report's themes: none, since the library reads no themes (a stand-in).</summary>
+        internal ThemeService ThemeService { get; } = new ThemeService();
 
         /// <summary>The document that runs this report; the last one created for it.</summary>
         public PageDocument Document

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using GrapeCity.ActiveReports.Configuration;
+using GrapeCity.ActiveReports.Core.Rendering.ReportParameters;
 using GrapeCity.ActiveReports.Core.Rendering.Data;
 using GrapeCity.ActiveReports.Document;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components.Table;
@@ -42,7 +43,7 @@ namespace GrapeCity.ActiveReports.Layout
 
         private Report Report => _document.PageReport.Report;
 
-        public string ReportName => Report.Name;
+        public string ReportName => _document.PageReport.ReportName;
 
         public string BaseDirectory => _document.PageReport.BaseDirectory;
 
@@ -124,8 +125,7 @@ namespace GrapeCity.ActiveReports.Layout
                 var connectionString = Convert.ToString(source.ConnectionProperties.ConnectString.Evaluate(scope), CultureInfo.InvariantCulture);
                 if (adapter != null && adapter.IsSetConnectionStringSupported)
                 {
-                    var baseUri = pageReport.BaseDirectory == null ? null : new Uri(pageReport.BaseDirectory + System.IO.Path.DirectorySeparatorChar);
-                    adapter.SetConnectionString(connection, connectionString, new DbConnectionAdapterContext(new DefaultResourceLocator(baseUri)));
+                    adapter.SetConnectionString(connection, connectionString, new DbConnectionAdapterContext(pageReport.ResourceLocator));
                 }
                 else
                     connection.ConnectionString = connectionString;
@@ -149,25 +149,7 @@ namespace GrapeCity.ActiveReports.Layout
                 return given;
             var parameter = Report.ReportParameters.FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase))
                 ?? throw new InvalidOperationException("The report has no parameter " + name);
-            var scope = new DataScope(this, null, -1);
-            var values = parameter.DefaultValue.Values.Select(v => ToDataType(v.Evaluate(scope), parameter.DataType)).ToArray();
-            if (parameter.MultiValue)
-                return values;
-            return values.FirstOrDefault();
-        }
-
-        private static object ToDataType(object value, string dataType)
-        {
-            if (value == null)
-                return null;
-            switch (dataType)
-            {
-                case "Integer": return Convert.ToInt32(value, CultureInfo.InvariantCulture);
-                case "Float": return Convert.ToDouble(value, CultureInfo.InvariantCulture);
-                case "DateTime": return Convert.ToDateTime(value, CultureInfo.InvariantCulture);
-                case "Boolean": return Convert.ToBoolean(value, CultureInfo.InvariantCulture);
-                default: return value;
-            }
+            return ParametersHelper.DefaultValue(parameter, new DataScope(this, null, -1));
         }
 
         private void LayOutSection(Body body, PageGeometry geometry, PageSection header, PageSection footer)

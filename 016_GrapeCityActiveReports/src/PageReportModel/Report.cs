@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GrapeCity.Enterprise.Data.Expressions;
 
 namespace GrapeCity.ActiveReports.PageReportModel
 {
@@ -10,6 +11,9 @@ namespace GrapeCity.ActiveReports.PageReportModel
         public string Name { get; set; }
 
         public string Description { get; set; }
+
+        /// <summary>The language of the report's texts (an expression).</summary>
+        public ExpressionInfo Language { get; set; }
 
         public Length Width { get; set; }
 

@@ -21,6 +21,7 @@ namespace GrapeCity.ActiveReports.PageReportModel
             {
                 Name = (string)root.Attribute("Name"),
                 Description = Text(root, "Description"),
+                Language = Expression(root, "Language"),
                 Width = Size(root, "Width"),
                 PageWidth = Size(root, "PageWidth"),
                 PageHeight = Size(root, "PageHeight"),
