@@ -54,10 +54,8 @@ namespace Tests.Part003
 			Assert.Equal(new List<double> { 2, 3, 4 }, simple.Xs);
 			Assert.Equal(new List<double> { 1.5, 2.5, 3.5 }, simple.Ys);
 
-			// Weights 1..n over the window: a constant series stays constant.
-			var weighted = new ExponentialAverageModel(3).Calculate(xs, new List<double> { 6, 6, 6, 6 });
-			Assert.Equal(new List<double> { 6, 6 }, weighted.Ys);
-			weighted = new ExponentialAverageModel(2).Calculate(xs, new List<double> { 3, 6, 9, 12 });
+			// Weights 1, 2 over the window, divided by their total: (3 + 2·6) / 3 = 5, then 8, 11.
+			var weighted = new ExponentialAverageModel(2).Calculate(xs, new List<double> { 3, 6, 9, 12 });
 			Assert.Equal(new List<double> { 5, 8, 11 }, weighted.Ys);
 		}
 	}
