@@ -132,6 +132,7 @@ namespace Tests.Part011
 			public string ToolTip => null;
 			public TargetDeviceKind TargetDevice => TargetDeviceKind.All;
 			public object GetService(System.Type serviceType) => null;
+			public void Initialize(IDataScope dataContext, GrapeCity.ActiveReports.Extensibility.Rendering.IPropertyBag properties) { }
 		}
 	}
 }

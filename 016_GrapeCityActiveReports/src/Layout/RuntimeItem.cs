@@ -1,8 +1,10 @@
 using System;
 using System.Globalization;
+using GrapeCity.ActiveReports.Extensibility.Rendering;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
 using GrapeCity.ActiveReports.PageReportModel;
 using GrapeCity.ActiveReports.Rendering.Components;
+using GrapeCity.ActiveReports.Rendering.Components.Interfaces;
 using GrapeCity.Enterprise.Data.Expressions;
 
 namespace GrapeCity.ActiveReports.Layout
@@ -62,6 +64,11 @@ namespace GrapeCity.ActiveReports.Layout
         public TargetDeviceKind TargetDevice => TargetDeviceKind.All;
 
         public virtual object GetService(Type serviceType) => null;
+
+        /// <summary>A built-in item takes its data scope and values when it is made.</summary>
+        public void Initialize(IDataScope dataContext, IPropertyBag properties)
+        {
+        }
     }
 
     /// <summary>A placed text box; its value is evaluated once, when first read.</summary>

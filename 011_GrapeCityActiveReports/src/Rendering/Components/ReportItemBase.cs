@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using GrapeCity.ActiveReports.Extensibility.Rendering;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
 using GrapeCity.ActiveReports.PageReportModel;
 using GrapeCity.ActiveReports.Rendering.Components.Interfaces;
@@ -48,6 +49,11 @@ namespace GrapeCity.ActiveReports.Rendering.Components
         public TargetDeviceKind TargetDevice => RomUtils.GetTargetDevice(_definition);
 
         public virtual object GetService(Type serviceType) => null;
+
+        /// <summary>A built-in item takes its data scope and values when it is made.</summary>
+        public void Initialize(IDataScope dataContext, IPropertyBag properties)
+        {
+        }
 
         private string Text(ExpressionInfo value) => value == null ? null : Convert.ToString(_dataScope.Evaluate(value), CultureInfo.InvariantCulture);
     }

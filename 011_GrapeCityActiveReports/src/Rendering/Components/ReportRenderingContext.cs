@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
 using GrapeCity.ActiveReports.Layout;
@@ -9,12 +10,13 @@ using GrapeCity.Enterprise.Data.Expressions.Evaluation;
 namespace GrapeCity.ActiveReports.Rendering.Components
 {
     /// <summary>
-    /// The rendering context of the report items: styles evaluated as the engine evaluates them, and
-    /// the toggle items a reader clicked.
+    /// The rendering context of the report items: styles evaluated as the engine evaluates them, the
+    /// toggle items a reader clicked, and the services added to it.
     /// </summary>
-    internal sealed class ReportRenderingContext : IReportRenderingContext
+    internal sealed class ReportRenderingContext : IReportRenderingContext, IServiceContainer
     {
         private readonly HashSet<string> _toggled;
+        private readonly Dictionary<Type, object> _services = new Dictionary<Type, object>();
 
         public ReportRenderingContext(IEnumerable<string> toggledItems = null)
         {
@@ -25,5 +27,10 @@ namespace GrapeCity.ActiveReports.Rendering.Components
             new RuntimeStyle(style, dataScope as IExpressionScope ?? dataScope.EvaluationContext.AsExpressionScope());
 
         public bool IsToggled(string toggleItem) => toggleItem != null && _toggled.Contains(toggleItem);
+
+        public object GetService(Type serviceType) =>
+            serviceType == typeof(IServiceContainer) ? this : _services.TryGetValue(serviceType, out var service) ? service : null;
+
+        public void AddService(Type serviceType, object serviceInstance) => _services[serviceType] = serviceInstance;
     }
 }

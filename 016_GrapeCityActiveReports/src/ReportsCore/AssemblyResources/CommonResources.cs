@@ -41,15 +41,33 @@ namespace GrapeCity.ActiveReports.ReportsCore.AssemblyResources {
             }
         }
         
+        internal static string ErrBarcodeFit {
+            get {
+                return ResourceManager.GetString("ErrBarcodeFit", resourceCulture);
+            }
+        }
+        
         internal static string ExcelDataProviderCaption {
             get {
                 return ResourceManager.GetString("ExcelDataProviderCaption", resourceCulture);
             }
         }
         
+        internal static string HtmlBodyNodeNotFound {
+            get {
+                return ResourceManager.GetString("HtmlBodyNodeNotFound", resourceCulture);
+            }
+        }
+        
         internal static string JsonDataProviderCaption {
             get {
                 return ResourceManager.GetString("JsonDataProviderCaption", resourceCulture);
+            }
+        }
+        
+        internal static string MapLicenseBanner {
+            get {
+                return ResourceManager.GetString("MapLicenseBanner", resourceCulture);
             }
         }
         
@@ -92,6 +110,12 @@ namespace GrapeCity.ActiveReports.ReportsCore.AssemblyResources {
         internal static string SqliteDataProviderCaption {
             get {
                 return ResourceManager.GetString("SqliteDataProviderCaption", resourceCulture);
+            }
+        }
+        
+        internal static string TocLicenseBanner {
+            get {
+                return ResourceManager.GetString("TocLicenseBanner", resourceCulture);
             }
         }
         

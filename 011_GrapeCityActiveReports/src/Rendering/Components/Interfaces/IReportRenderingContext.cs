@@ -1,12 +1,14 @@
+using System;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
 using GrapeCity.ActiveReports.PageReportModel;
 
 namespace GrapeCity.ActiveReports.Rendering.Components.Interfaces
 {
     /// <summary>
-    /// What report items are rendered in: their styles evaluated in a scope, and the items a reader toggled.
+    /// What report items are rendered in: their styles evaluated in a scope, the items a reader toggled, and the
+    /// services the renderer's item factory reads (the reporting configuration).
     /// </summary>
-    internal interface IReportRenderingContext
+    internal interface IReportRenderingContext : IServiceProvider
     {
         IStyle CreateStyle(Style style, IDataScopeInternal dataScope);
 

@@ -1,5 +1,6 @@
 using System;
 using GrapeCity.ActiveReports.PageReportModel;
+using GrapeCity.ActiveReports.Rendering.Components.Interfaces;
 
 namespace GrapeCity.ActiveReports.Extensibility.Rendering.Components
 {
@@ -32,5 +33,8 @@ namespace GrapeCity.ActiveReports.Extensibility.Rendering.Components
         string ToolTip { get; }
 
         TargetDeviceKind TargetDevice { get; }
+
+        /// <summary>Gives the item the data scope and the properties it renders with.</summary>
+        void Initialize(IDataScope dataContext, IPropertyBag properties);
     }
 }
