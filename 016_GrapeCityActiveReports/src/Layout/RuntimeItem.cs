@@ -23,7 +23,7 @@ namespace GrapeCity.ActiveReports.Layout
 
         public DataScope Scope { get; }
 
-        /// <summary>The runtime item for a template item: text box, line, image, or a frame for the rest.</summary>
+        /// <summary>The runtime item for a template item: text box, line, image, chart (converted to the chart definition), or a frame for the rest.</summary>
         public static RuntimeItem Create(ReportItem definition, DataScope scope)
         {
             switch (definition)
@@ -31,6 +31,7 @@ namespace GrapeCity.ActiveReports.Layout
                 case PageReportModel.TextBox textBox: return new RuntimeTextBox(textBox, scope);
                 case PageReportModel.Line line: return new RuntimeLine(line, scope);
                 case PageReportModel.Image image: return new Rendering.Core.MemoryImage(image, scope);
+                case PageReportModel.Chart chart: return new Core.ReportItems.Chart.ChartComponent(Core.ReportItems.Chart.Legends.ChartConverter.Convert(chart), scope);
                 default: return new RuntimeRectangle(definition, scope);
             }
         }

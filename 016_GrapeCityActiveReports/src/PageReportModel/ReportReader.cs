@@ -172,6 +172,9 @@ namespace GrapeCity.ActiveReports.PageReportModel
                 case "Tablix":
                     item = ReadTablix(e);
                     break;
+                case "Chart":
+                    item = ReadChart(e);
+                    break;
                 case "FixedPage":
                     var fixedPage = new FixedPage();
                     fixedPage.Pages.AddRange(Children(e, "Pages", "Page").Select(p =>
@@ -248,6 +251,67 @@ namespace GrapeCity.ActiveReports.PageReportModel
                 yield return member;
             }
         }
+
+        // A chart of the classic model: its type, series with their data points, category and series
+        // groupings, axes, title, legend and plot area. Values missing from the template keep the model's defaults.
+        private static Chart ReadChart(XElement e)
+        {
+            var chart = new Chart { Type = EnumValue(e, "Type", ChartType.Column), Subtype = EnumValue(e, "Subtype", ChartSubtype.Plain), Palette = EnumValue(e, "Palette", ChartPalette.Default) };
+            chart.PointWidth = int.TryParse(Text(e, "PointWidth"), out var width) ? width : (int?)null;
+            chart.ChartCustomPaletteColors.AddRange(Children(e, "ChartCustomPaletteColors", "ChartCustomPaletteColor").Select(c => new ExpressionInfo(c.Value)));
+            chart.ChartData.AddRange(Children(e, "ChartData", "ChartSeries").Select(s =>
+            {
+                var series = new ChartSeries { Type = EnumValue(s, "Type", chart.Type), Subtype = EnumValue(s, "Subtype", chart.Subtype), ValueAxisName = Text(s, "ValueAxisName") };
+                series.DataPoints.AddRange(Children(s, "DataPoints", "DataPoint").Select(p =>
+                {
+                    var point = new ChartDataPoint { Style = ReadStyle(Child(p, "Style")), ToolTip = Expression(p, "ToolTip") ?? ExpressionInfo.EmptyString };
+                    point.DataValues.AddRange(Children(p, "DataValues", "DataValue").Select(v => new DataValue { Name = Expression(v, "Name"), Value = Expression(v, "Value") }));
+                    var label = Child(p, "DataLabel");
+                    if (label != null)
+                        point.DataLabel = new ChartDataLabel { Visible = Flag(label, "Visible", false), Value = Expression(label, "Value"), Position = EnumValue(label, "Position", DataLabelPosition.Auto) };
+                    return point;
+                }));
+                return series;
+            }));
+            chart.CategoryGroupings.AddRange(Children(e, "CategoryGroupings", "CategoryGrouping").Select(g => new CategoryGrouping { DynamicCategories = ReadChartGroups(Child(g, "DynamicCategories")) }));
+            chart.SeriesGroupings.AddRange(Children(e, "SeriesGroupings", "SeriesGrouping").Select(g => new SeriesGrouping { DynamicSeries = ReadChartGroups(Child(g, "DynamicSeries")) }));
+            chart.CategoryAxis = new ChartAxis { Axis = ReadAxis(Child(Child(e, "CategoryAxis"), "Axis")) };
+            chart.ChartValueAxes.AddRange(e.Elements().Where(c => c.Name.LocalName == "ValueAxis").Select(a => new ChartAxis { Axis = ReadAxis(Child(a, "Axis")) }));
+            var title = Child(e, "Title");
+            chart.Title = new ChartTitle { Caption = Expression(title, "Caption"), Style = ReadStyle(Child(title, "Style")), Position = EnumValue(title, "Position", ChartTitlePosition.Center) };
+            var legend = Child(e, "Legend");
+            chart.Legend = new Legend { Visible = Flag(legend, "Visible", false), Layout = EnumValue(legend, "Layout", LegendLayout.Column), Position = EnumValue(legend, "Position", LegendPosition.RightCenter), Style = ReadStyle(Child(legend, "Style")) };
+            chart.PlotArea = new ChartPlotArea { Style = ReadStyle(Child(Child(e, "PlotArea"), "Style")) };
+            return chart;
+        }
+
+        private static ChartDynamicGroups ReadChartGroups(XElement e)
+        {
+            var groups = new ChartDynamicGroups { Grouping = ReadGrouping(Child(e, "Grouping")) ?? new Grouping() };
+            groups.Sorting.AddRange(Children(e, "Sorting", "SortBy").Select(s => new SortBy { SortExpression = Expression(s, "SortExpression"), Direction = EnumValue(s, "Direction", SortByDirection.Asc) }));
+            return groups;
+        }
+
+        private static Axis ReadAxis(XElement e) => new Axis
+        {
+            Name = (string)e?.Attribute("Name") ?? Text(e, "Name"),
+            Visible = Flag(e, "Visible", false),
+            Style = ReadStyle(Child(e, "Style")),
+            Title = new ChartAxisTitle { Caption = Expression(Child(e, "Title"), "Caption"), Style = ReadStyle(Child(Child(e, "Title"), "Style")) },
+            Location = EnumValue(e, "Location", Axis.AxisLocation.Min),
+            LogScale = Flag(e, "LogScale", false),
+            Scalar = Flag(e, "Scalar", false),
+            Reverse = Flag(e, "Reverse", false),
+            Min = Expression(e, "Min"),
+            Max = Expression(e, "Max"),
+            CrossAt = Expression(e, "CrossAt"),
+            MajorInterval = Expression(e, "MajorInterval"),
+            MinorInterval = Expression(e, "MinorInterval"),
+            MajorTickMarks = EnumValue(e, "MajorTickMarks", TickMarks.None),
+            MinorTickMarks = EnumValue(e, "MinorTickMarks", TickMarks.None),
+            MajorGridLines = new ChartGridLines { ShowGridLines = Flag(Child(e, "MajorGridLines"), "ShowGridLines", false), Style = ReadStyle(Child(Child(e, "MajorGridLines"), "Style")) },
+            MinorGridLines = new ChartGridLines { ShowGridLines = Flag(Child(e, "MinorGridLines"), "ShowGridLines", false), Style = ReadStyle(Child(Child(e, "MinorGridLines"), "Style")) },
+        };
 
         // Table cells hold their items in ReportItems; tablix cells in CellContents.
         private static IEnumerable<TableRow> ReadRows(XElement parent, string rowsName, string rowName, string cellsName, string cellName)
@@ -345,6 +409,9 @@ namespace GrapeCity.ActiveReports.PageReportModel
             var text = Text(e, name);
             return text == null ? null : new ExpressionInfo(text);
         }
+
+        private static T EnumValue<T>(XElement e, string name, T defaultValue) where T : struct =>
+            System.Enum.TryParse(Text(e, name), true, out T value) ? value : defaultValue;
 
         private static Length Size(XElement e, string name) => Length.Parse(Text(e, name));
 

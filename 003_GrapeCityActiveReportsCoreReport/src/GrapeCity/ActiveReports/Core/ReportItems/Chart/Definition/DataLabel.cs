@@ -8,7 +8,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition
 	/// </summary>
 	public class DataLabel
 	{
-		public ExpressionInfo Value { get; set; }
+		public ExpressionInfo Value { get; set; } = ExpressionInfo.EmptyString;
 
 		public TextPosition TextPosition { get; set; }
 

@@ -7,7 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition
 	/// </summary>
 	public class DataToolTip
 	{
-		public ExpressionInfo Value { get; set; }
+		public ExpressionInfo Value { get; set; } = ExpressionInfo.EmptyString;
 
 		public ExpressionInfo Format { get; set; }
 	}
