@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using GrapeCity.ActiveReports;
 using GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition;
 using GrapeCity.ActiveReports.Document;
@@ -62,7 +63,8 @@ namespace Tests.Part003
 		[Fact]
 		public void SeriesGroupsSplitEachCategoryAndLeaveNoPointWhereTheyShareNoRow()
 		{
-			var template = File.ReadAllText(Template).Replace("<CategoryAxis>",
+			// This template also leaves its value axis out: the chart still converts, with a default one.
+			var template = Regex.Replace(File.ReadAllText(Template), "<ValueAxis>.*</ValueAxis>", "").Replace("<CategoryAxis>",
 				"<SeriesGroupings><SeriesGrouping><DynamicSeries><Grouping Name=\"ByKind\"><GroupExpressions><GroupExpression>=Fields!Kind.Value</GroupExpression></GroupExpressions></Grouping></DynamicSeries></SeriesGrouping></SeriesGroupings><CategoryAxis>");
 			var plot = LaidOutChart(template, ("North", "A", 10), ("South", "A", 25), ("South", "B", 15), ("West", "B", 30)).Plots.Single();
 

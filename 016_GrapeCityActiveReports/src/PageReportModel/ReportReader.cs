@@ -277,6 +277,9 @@ namespace GrapeCity.ActiveReports.PageReportModel
             chart.SeriesGroupings.AddRange(Children(e, "SeriesGroupings", "SeriesGrouping").Select(g => new SeriesGrouping { DynamicSeries = ReadChartGroups(Child(g, "DynamicSeries")) }));
             chart.CategoryAxis = new ChartAxis { Axis = ReadAxis(Child(Child(e, "CategoryAxis"), "Axis")) };
             chart.ChartValueAxes.AddRange(e.Elements().Where(c => c.Name.LocalName == "ValueAxis").Select(a => new ChartAxis { Axis = ReadAxis(Child(a, "Axis")) }));
+            // Like the category axis, a value axis the template leaves out has the defaults (the chart's conversion reads the first).
+            if (chart.ChartValueAxes.Count == 0)
+                chart.ChartValueAxes.Add(new ChartAxis { Axis = ReadAxis(null) });
             var title = Child(e, "Title");
             chart.Title = new ChartTitle { Caption = Expression(title, "Caption"), Style = ReadStyle(Child(title, "Style")), Position = EnumValue(title, "Position", ChartTitlePosition.Center) };
             var legend = Child(e, "Legend");
