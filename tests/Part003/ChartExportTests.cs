@@ -16,6 +16,7 @@ namespace Tests.Part003
 	/// engine places it: read, converted to the chart definition, and evaluated over the rows of its data set.
 	/// Drawing it stops in the chart's option validators (see the README), so the job is checked up to there.
 	/// </summary>
+	[Collection("Printer")]
 	public class ChartExportTests
 	{
 		private static readonly string Template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "Part003", "Chart.rdlx");
@@ -39,6 +40,29 @@ namespace Tests.Part003
 					args.Data = table;
 				};
 				return (IChart)document.Layout[0].BodyArea.Children.Single().ReportItem;
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
+		public void ATemplateWithAChartExportsFromTheProgramsStart()
+		{
+			var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "chart-" + Guid.NewGuid().ToString("N"))).FullName;
+			try
+			{
+				var table = new DataTable("Rows");
+				table.Columns.Add("Name", typeof(string));
+				table.Columns.Add("Amount", typeof(decimal));
+				table.Rows.Add("North", 10m);
+				table.Rows.Add("South", 40m);
+				table.WriteXml(Path.Combine(folder, "Rows.xml"), XmlWriteMode.WriteSchema);
+				var output = Path.Combine(folder, "chart.pdf");
+
+				Assert.Equal(0, (int)typeof(ReportView.ExportService).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "single", "pdf", Template, output, folder } }));
+				Assert.StartsWith("%PDF", File.ReadAllText(output));
 			}
 			finally
 			{

@@ -24,9 +24,14 @@ namespace GrapeCity.ActiveReports.Export.Rdf.Internal
 
 		public override ControlType GetControlType() => ControlType.Image;
 
+		/// <summary>
+		/// Draws the chart item's box (background and border). The chart itself (<see cref="DrawChart"/>) is not drawn:
+		/// with the chart's hidden constant table not shipped, the validator of its data labels' angle
+		/// (NullableDoubleAngleValidator.toRange, which every chart's options reach) loops without end (README, part 003).
+		/// </summary>
 		public override void RenderContents(RenderContext context, ILayoutArea area, Page page, RectangleF bounds)
 		{
-			DrawChart(area, page, bounds, context.Measurer);
+			RenderBackground(context, area, page, bounds);
 			RenderBorder(context, area, page, bounds);
 		}
 

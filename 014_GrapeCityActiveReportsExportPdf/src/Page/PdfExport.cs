@@ -31,7 +31,7 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Page
 {
 	/// <summary>
 	/// Lays a page report out and writes its pages as PDF. Each page of the layout becomes a page of the section
-	/// document's model: the text boxes, lines, rectangles, images and charts (drawn as part 009 draws them) of its header, body and footer at their
+	/// document's model: the text boxes, lines, rectangles and images of its header (a chart: its box, as part 009 draws it), body and footer at their
 	/// positions, with their fonts, colours, backgrounds and borders. The PDF core of the section export
 	/// (<see cref="CorePdfExport"/>, on PDFsharp) writes those pages with the document information, viewer
 	/// preferences, watermark, attachments and security of the settings, and the document map of the layout as
@@ -281,9 +281,6 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Page
 					case ITextBox textBox:
 						WriteBackground(style, bounds);
 						WriteText(textBox, style, bounds);
-						break;
-					case GrapeCity.ActiveReports.Core.ReportItems.Chart.RenderComponent.IChart _:
-						GrapeCity.ActiveReports.Export.Rdf.Internal.SvgImageControlRenderer.DrawChart(area, _page, bounds, null);
 						break;
 					default:
 						WriteBackground(style, bounds);
