@@ -1,56 +1,39 @@
 // Stand-in for the barcode engine, which the library does not hold: it draws every barcode as Code 39 (digits,
-// capital letters and "-. $/+%"; small letters are taken as capitals, other characters left out), bars over the
-// caption, through the drawing device it is given.
+// capital letters and "-. $/+%"; small letters are taken as capitals, other characters left out), encoded by the
+// ZXing.Net package, bars over the caption, through the drawing device it is given.
+using System.Collections.Generic;
 using System.Drawing;
-using System.Text;
+using System.Linq;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components.Barcode;
+using ZXing;
+using ZXing.OneD;
 
 namespace GrapeCity.ActiveReports.BarCodes
 {
 	internal static class BarcodeEngine
 	{
-		private const string Alphabet = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-. $/+%*";
-
-		/// <summary>The nine elements of each character of Alphabet, bar and space in turn; 1 is a wide one.</summary>
-		private static readonly string[] Patterns =
-		{
-			"000110100", "100100001", "001100001", "101100000", "000110001", "100110000", "001110000", "000100101",
-			"100100100", "001100100", "100001001", "001001001", "101001000", "000011001", "100011000", "001011000",
-			"000001101", "100001100", "001001100", "000011100", "100000011", "001000011", "101000010", "000010011",
-			"100010010", "001010010", "000000111", "100000110", "001000110", "000010110", "110000001", "011000001",
-			"111000000", "010010001", "110010000", "011010000", "010000101", "110000100", "011000100", "010101000",
-			"010100010", "010001010", "000101010", "010010100"
-		};
-
-		/// <summary>Narrow elements a character takes: six narrow, three wide of three each, one narrow gap.</summary>
-		private const int ModulesPerCharacter = 16;
+		private const string Alphabet = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-. $/+%";
 
 		/// <summary>
 		/// Draws the barcode of the text in the upright frame (twips): the bars fill its width above the caption.
 		/// </summary>
 		public static void Draw(IDrawingDevice device, string text, RectangleF frame)
 		{
-			var symbol = new StringBuilder("*");
-			foreach (var c in (text ?? string.Empty).ToUpperInvariant())
-				if (c != '*' && Alphabet.IndexOf(c) >= 0)
-					symbol.Append(c);
-			symbol.Append('*');
-
+			var symbol = new string((text ?? string.Empty).ToUpperInvariant().Where(c => Alphabet.IndexOf(c) >= 0).ToArray());
 			var captionHeight = string.IsNullOrEmpty(text) ? 0 : device.MeasureString(text).Height;
 			var barHeight = frame.Height - captionHeight;
-			var narrow = frame.Width / (symbol.Length * ModulesPerCharacter - 1);
-			var x = frame.X;
-			foreach (var c in symbol.ToString())
+			// ZXing encodes no empty text: a barcode with nothing to encode draws no bars.
+			var modules = symbol.Length > 0 ? new Code39Writer().encode(symbol, BarcodeFormat.CODE_39, 0, 1, new Dictionary<EncodeHintType, object> { { EncodeHintType.MARGIN, 0 } }) : null;
+			var narrow = modules == null ? 0 : frame.Width / modules.Width;
+			for (var start = 0; start < (modules?.Width ?? 0); start++)
 			{
-				var pattern = Patterns[Alphabet.IndexOf(c)];
-				for (var i = 0; i < pattern.Length; i++)
-				{
-					var width = pattern[i] == '1' ? narrow * 3 : narrow;
-					if (i % 2 == 0)
-						device.FillRectangle(new RectangleF(x, frame.Y, width, barHeight));
-					x += width;
-				}
-				x += narrow;
+				if (!modules[start, 0])
+					continue;
+				var end = start;
+				while (end + 1 < modules.Width && modules[end + 1, 0])
+					end++;
+				device.FillRectangle(new RectangleF(frame.X + start * narrow, frame.Y, (end - start + 1) * narrow, barHeight));
+				start = end;
 			}
 			if (captionHeight > 0)
 				device.DrawString(text, new RectangleF(frame.X, frame.Y + barHeight, frame.Width, captionHeight));
