@@ -1,27 +1,13 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     /// <summary>
-    /// A plugin the chart renderer registers for its charts. What it provides is named only by the
-    /// hidden plugin type strings of the part, so it answers only as a plugin.
+    /// A plugin the chart renderer registers for its charts. Like <see cref="TitleElement"/>, what it provides is named
+    /// only by the hidden plugin type strings of the part, so it answers only as a plugin.
     /// </summary>
-    internal class SeriesElement : IInterfaceQuery, IPlugin
+    internal class SeriesElement : TitleElement
     {
-        public SeriesElement()
+        public SeriesElement() : base(nameof(SeriesElement))
         {
-            Name = nameof(SeriesElement);
-            Type = nameof(SeriesElement);
-            priority = 0;
-        }
-
-        public string Name { get; private set; }
-
-        public string Type { get; private set; }
-
-        public double priority { get; private set; }
-
-        public IInterfaceQuery queryInterface(string name)
-        {
-            return name == nameof(IPlugin) ? this : null;
         }
     }
 }

@@ -6,10 +6,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     /// </summary>
     internal class TitleElement : IInterfaceQuery, IPlugin
     {
-        public TitleElement()
+        public TitleElement() : this(nameof(TitleElement))
         {
-            Name = nameof(TitleElement);
-            Type = nameof(TitleElement);
+        }
+
+        protected TitleElement(string name)
+        {
+            Name = name;
+            Type = name;
             priority = 0;
         }
 
