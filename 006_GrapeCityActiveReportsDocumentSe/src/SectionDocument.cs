@@ -90,6 +90,12 @@ namespace GrapeCity.ActiveReports.Document
 		/// </summary>
 		public event EventHandler PrintAborted;
 
+		/// <summary>Raises <see cref="PrintProgress"/>: a page of the document has printed.</summary>
+		internal void OnPrintProgress(EventArgs e) => PrintProgress?.Invoke(this, e);
+
+		/// <summary>Raises <see cref="PrintAborted"/>: the print job was cancelled.</summary>
+		internal void OnPrintAborted(EventArgs e) => PrintAborted?.Invoke(this, e);
+
 		/// <summary>
 		/// Gets or sets the resolver of the fonts that the document uses; null for the global fonts.
 		/// </summary>

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using GrapeCity.ActiveReports.Document;
 using GrapeCity.ActiveReports.Document.Section;
+using GrapeCity.ActiveReports.Win.Internal;
 using Page = GrapeCity.ActiveReports.Document.Section.Page;
 using SystemPrinting = System.Drawing.Printing;
 using WinForms = System.Windows.Forms;
@@ -14,7 +15,8 @@ namespace GrapeCity.ActiveReports
     /// <summary>
     /// Prints documents on this machine's default printer: each page of a section document on an
     /// upright sheet of its size (a wide page turned onto it, as a printer prints landscape), its
-    /// texts, lines, rectangles and images drawn as the page records them (positions in inches).
+    /// texts, lines, rectangles and images drawn as the page records them (positions in inches);
+    /// the document's PrintProgress and PrintAborted are raised as the job goes.
     /// </summary>
     public static partial class PrintExtension
     {
@@ -25,7 +27,11 @@ namespace GrapeCity.ActiveReports
             if (document.Pages.Count == 0)
                 return;
             using (var print = new SystemPrinting.PrintDocument())
+            using (var relay = new PrintEventRelay((sender, e) => document.OnPrintProgress(e), (sender, e) => document.OnPrintAborted(e)))
             {
+                // The document tells its PrintProgress after each printed page and PrintAborted when the job is cancelled.
+                var controller = new ProgressPrintController(print.PrintController);
+                print.PrintController = controller;
                 var index = 0;
                 print.QueryPageSettings += (sender, e) => SetUp(e.PageSettings, document.Pages[index], print.PrinterSettings);
                 SetUp(print.DefaultPageSettings, document.Pages[0], print.PrinterSettings);
@@ -44,7 +50,15 @@ namespace GrapeCity.ActiveReports
                         if (dialog.ShowDialog() != WinForms.DialogResult.OK)
                             return;
                 }
-                print.Print();
+                relay.Attach(controller);
+                try
+                {
+                    print.Print();
+                }
+                finally
+                {
+                    relay.Detach(controller);
+                }
             }
         }
 

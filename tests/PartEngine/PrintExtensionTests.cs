@@ -1,9 +1,11 @@
 using System;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Xml;
 using GrapeCity.ActiveReports;
 using GrapeCity.ActiveReports.Document;
 using GrapeCity.ActiveReports.Document.Section;
@@ -33,18 +35,11 @@ namespace Tests.PartEngine
 				page.DrawLine(1, 2, 5, 2);
 				document.Pages.Add(page);
 			}
-			var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
-			var before = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf") : new string[0];
+			var before = Printed();
 
 			PrintExtension.Print(document);
 
-			// Other jobs may print at the same time: the job is the new PDF that holds the marker.
-			string printed = null;
-			for (var i = 0; i < 180 && printed == null; i++)
-			{
-				Thread.Sleep(500);
-				printed = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf").Except(before).FirstOrDefault(f => Run("pdftotext", "\"" + f + "\" -").Contains(marker)) : null;
-			}
+			var printed = WaitForJob(before, marker);
 			Assert.NotNull(printed);
 			var pages = Run("pdftotext", "-layout \"" + printed + "\" -").Split('\f').Where(p => p.Trim().Length > 0).ToArray();
 			Assert.Equal(2, pages.Length);
@@ -53,6 +48,47 @@ namespace Tests.PartEngine
 			// The second sheet is turned: wider than high, or rotated a quarter turn.
 			var info = Run("pdfinfo", "-f 1 -l 2 \"" + printed + "\"");
 			Assert.NotEqual(Turned(info, 1), Turned(info, 2));
+		}
+
+		[Fact]
+		public void ASectionReportTellsItsPrintProgressOncePerPrintedPage()
+		{
+			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			var table = new DataTable("Orders");
+			table.Columns.Add("Customer", typeof(string));
+			table.Columns.Add("Total", typeof(double));
+			for (var i = 1; i <= 70; i++)
+				table.Rows.Add(marker + " " + i, i * 40.5);
+			var report = new SectionReport();
+			using (var reader = XmlReader.Create(Path.Combine(AppContext.BaseDirectory, "data", "Part016", "Orders.rpx")))
+				report.LoadLayout(reader);
+			report.DataSource = table;
+			report.Run();
+			var progress = 0;
+			report.PrintProgress += (sender, e) => progress++;
+			var before = Printed();
+
+			PrintExtension.Print(report.Document);
+
+			Assert.True(report.Document.Pages.Count >= 2);
+			Assert.Equal(report.Document.Pages.Count, progress);
+			Assert.NotNull(WaitForJob(before, marker));
+		}
+
+		private static readonly string Folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+
+		private static string[] Printed() => Directory.Exists(Folder) ? Directory.GetFiles(Folder, "*.pdf") : new string[0];
+
+		// Other jobs may print at the same time: the job is the new PDF that holds the marker.
+		private static string WaitForJob(string[] before, string marker)
+		{
+			string printed = null;
+			for (var i = 0; i < 180 && printed == null; i++)
+			{
+				Thread.Sleep(500);
+				printed = Printed().Except(before).FirstOrDefault(f => Run("pdftotext", "\"" + f + "\" -").Contains(marker));
+			}
+			return printed;
 		}
 
 		// Whether a printed sheet shows wider than high: its size, turned by its rotation.
