@@ -69,6 +69,28 @@ namespace Tests.Part013
 		}
 
 		[Fact]
+		public void PreviewRedrawsOnceAfterATitleIsEdited()
+		{
+			using (var wizard = new WizardForm(TwoSeriesChart(), null))
+			{
+				wizard.Show();
+				wizard.NextPage();
+				Find<CollectionEditor>(wizard.CurrentPage, "collectionEditor").SelectedItem = wizard.PreviewControl.Titles[0];
+				Application.DoEvents();
+				var invalidated = 0;
+				wizard.PreviewControl.Invalidated += (sender, e) => invalidated++;
+
+				Find<TextBox>(wizard.CurrentPage, "textBoxTitle").Text = "Revenue";
+				Assert.True(invalidated > 0);
+				// Drawing the chart changes nothing in it, so the repaint asks for no other.
+				invalidated = 0;
+				Application.DoEvents();
+				Application.DoEvents();
+				Assert.Equal(0, invalidated);
+			}
+		}
+
+		[Fact]
 		public void TitleAddedInTheWizardIsNumberedAfterTheExistingOnes()
 		{
 			var chart = TwoSeriesChart();

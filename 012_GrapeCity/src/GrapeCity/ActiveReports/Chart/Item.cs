@@ -51,7 +51,14 @@ namespace GrapeCity.ActiveReports.Chart
 				dirty = value;
 				if (value && parent != null)
 					parent.IsDirty = true;
+				if (value)
+					MarkedDirty();
 			}
+		}
+
+		/// <summary>Called when this item is marked dirty, after its parents are.</summary>
+		protected virtual void MarkedDirty()
+		{
 		}
 
 		bool IGraphItem.IsAttachable

@@ -87,6 +87,13 @@ namespace GrapeCity.ActiveReports.Chart
 
 		public bool BeginningInit { get; set; }
 
+		/// <summary>A change anywhere below tells the chart, when it refreshes by itself.</summary>
+		protected override void MarkedDirty()
+		{
+			if (owner != null && AutoRefresh)
+				owner.SetDirty(true);
+		}
+
 		private T Attach<T>(T item) where T : class
 		{
 			IGraphItem graphItem = item as IGraphItem;
