@@ -51,6 +51,24 @@ namespace Tests.Part018
 			Assert.Equal("everyone", customer.Value);
 		}
 
+		// The run cancels the caller's report before it starts; the viewer's handler of that cancel must not stop the
+		// run that follows.
+		[Fact]
+		public async Task ACallersReportRunsAgainAndAgainInTheViewer()
+		{
+			var report = new GrapeCity.ActiveReports.SectionReport();
+			report.LoadLayout(Path.Combine(AppContext.BaseDirectory, "data", "Part018", "Greeting.rpx"));
+			var model = new ViewerModel();
+			var viewerReport = new RpxReport(null, model);
+			viewerReport.LoadFromReport(report);
+
+			for (var i = 0; i < 20; i++)
+			{
+				await viewerReport.RunAsync();
+				Assert.Single(model.Document.Pages);
+			}
+		}
+
 		// Under Mono the report's domain is not set up from the test runner's shadow copy, so the report runs in
 		// this domain, as IsolatedRpxReport does when it cannot set one up.
 		[Fact]

@@ -14,6 +14,7 @@ namespace GrapeCity.Viewer.Common.Model
 	{
 		private readonly SynchronizationContext _context;
 		private readonly IDocumentConsumer _model;
+		private volatile bool _loading;
 
 		protected RdfDocumentReportBase(SynchronizationContext context, IDocumentConsumer model)
 		{
@@ -91,7 +92,15 @@ namespace GrapeCity.Viewer.Common.Model
 			try
 			{
 				var document = CreateDocument();
-				LoadDocument(document);
+				_loading = true;
+				try
+				{
+					LoadDocument(document);
+				}
+				finally
+				{
+					_loading = false;
+				}
 				SetDocument(new DocumentModel(document, NumberOfPages));
 			}
 			catch (Exception exception)
@@ -101,9 +110,14 @@ namespace GrapeCity.Viewer.Common.Model
 		});
 
 		/// <summary>
-		/// Asks the run in progress to stop, without waiting for it.
+		/// Asks the run in progress (one loading its document) to stop, without waiting for it; with none in
+		/// progress it does nothing, so a run that cancels its report before it starts is not stopped.
 		/// </summary>
-		protected void CallCancelAsync() => Task.Run(() => GracefullyStopReportLoading());
+		protected void CallCancelAsync()
+		{
+			if (_loading)
+				Task.Run(() => GracefullyStopReportLoading());
+		}
 
 		protected void SetDocument(DocumentModel document) => Send(() => _model.SetDocument(document));
 
