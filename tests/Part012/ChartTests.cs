@@ -112,6 +112,22 @@ namespace Tests.Part012
 		}
 	
 		[Fact]
+		public void AChartSavedWithoutDataLoadsBackItsSeriesWithoutPoints()
+		{
+			var doc = new XmlDocument();
+			var root = doc.CreateElement("SharpChart");
+			doc.AppendChild(root);
+			Persistence.ToXml(TwoSeriesChart(), root, false);
+
+			var loaded = new SharpGraphCore();
+			Persistence.FromXml(loaded, root);
+
+			Assert.Equal(new[] { "South", "North" }, loaded.Series.Cast<Series>().Select(s => s.Name));
+			Assert.Equal(ChartType.Line, loaded.Series["North"].Type);
+			Assert.Empty(loaded.Series["North"].Points);
+		}
+
+		[Fact]
 		public void ADataSourceWithoutTheBoundXMemberIsRefusedAndTheOldOneKept()
 		{
 			var chart = TwoSeriesChart();

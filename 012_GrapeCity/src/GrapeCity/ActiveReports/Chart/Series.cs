@@ -220,6 +220,13 @@ namespace GrapeCity.ActiveReports.Chart
 				GetXvalue(holder.Owner, 0);
 		}
 
+		/// <summary>The points are the series' data: an export or import without data leaves them out.</summary>
+		internal override System.Reflection.PropertyInfo[] GetSerializableProperties(GraphXmlSerializationContext context)
+		{
+			System.Reflection.PropertyInfo[] properties = base.GetSerializableProperties(context);
+			return context.IncludeData ? properties : Array.FindAll(properties, p => p.Name != "Points");
+		}
+
 		internal override object CreateEngineObject()
 		{
 			return new SeriesElement();
