@@ -127,6 +127,32 @@ namespace Tests.Part012
 			Assert.Empty(loaded.Series["North"].Points);
 		}
 
+		private sealed class FrameDrawer : ICustomBorderDrawer
+		{
+			public readonly System.Collections.Generic.List<RectangleF> Drawn = new System.Collections.Generic.List<RectangleF>();
+
+			public BorderSizes MeasureBorder() => new BorderSizes(3, 3, 3, 3);
+
+			public void DrawBorder(RectangleF drawSpace, object drawer) => Drawn.Add(drawSpace);
+		}
+
+		[Fact]
+		public void TheAreaCustomBorderIsDrawnAroundTheAreaAndTheLegend()
+		{
+			var chart = TwoSeriesChart();
+			var chartBorder = new FrameDrawer();
+			var areaBorder = new FrameDrawer();
+			chart.ChartCustomBorderDrawer = chartBorder;
+			chart.AreaCustomBorderDrawer = areaBorder;
+			using (var bitmap = new Bitmap(400, 300))
+			using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+				chart.DrawContent(new Canvas(graphics), new Rectangle(0, 0, 400, 300));
+			Assert.Equal(new[] { new RectangleF(0, 0, 400, 300) }, chartBorder.Drawn);
+			// One frame around the area, one around the legend, both inside the chart's.
+			Assert.Equal(2, areaBorder.Drawn.Count);
+			Assert.All(areaBorder.Drawn, r => Assert.True(r.Left >= 3 && r.Right <= 397 && r.Width > 0, r.ToString()));
+		}
+
 		[Fact]
 		public void ADataSourceWithoutTheBoundXMemberIsRefusedAndTheOldOneKept()
 		{

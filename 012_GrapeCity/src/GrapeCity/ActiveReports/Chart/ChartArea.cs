@@ -118,6 +118,7 @@ namespace GrapeCity.ActiveReports.Chart
 			AreaElement element = (AreaElement)engineObject;
 			element.SwapAxes = axesSwapped;
 			element.BackColor = backColor;
+			element.CustomBorder = AreaCustomBorder;
 			element.VerticalRotation = projection != null ? projection.VerticalRotation : 0f;
 			element.XAxisElement = axes.Count > 0 ? axes[0].GetEngineObject(seqNum) : null;
 			element.YAxisElement = axes.Count > 1 ? axes[1].GetEngineObject(seqNum) : null;

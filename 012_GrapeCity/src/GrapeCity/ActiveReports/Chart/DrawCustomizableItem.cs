@@ -1,3 +1,5 @@
+using ActiveReports.Chart.Internal;
+
 namespace GrapeCity.ActiveReports.Chart
 {
 	/// <summary>
@@ -34,6 +36,21 @@ namespace GrapeCity.ActiveReports.Chart
 		}
 
 		internal abstract object CreateEngineObject();
+
+		/// <summary>The chart's AreaCustomBorderDrawer, for the areas and legends it goes around; null without one.</summary>
+		internal IDrawTarget AreaCustomBorder
+		{
+			get
+			{
+				for (IGraphItem item = ((IGraphItem)this).Parent; item != null; item = item.Parent)
+				{
+					SharpGraphPropertyHolder holder = item as SharpGraphPropertyHolder;
+					if (holder != null && holder.Owner != null && holder.Owner.AreaCustomBorderDrawer != null)
+						return new BorderDrawerAdapter(holder.Owner.AreaCustomBorderDrawer);
+				}
+				return null;
+			}
+		}
 
 		internal virtual void UpdateEngineObject(object engineObject, int seqNum)
 		{

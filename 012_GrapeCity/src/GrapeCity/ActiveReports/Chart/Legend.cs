@@ -78,6 +78,7 @@ namespace GrapeCity.ActiveReports.Chart
 		internal override void UpdateEngineObject(object engineObject, int seqNum)
 		{
 			((LayoutItem)engineObject).Visible = visible;
+			((LayoutItem)engineObject).CustomBorder = AreaCustomBorder;
 		}
 	}
 }

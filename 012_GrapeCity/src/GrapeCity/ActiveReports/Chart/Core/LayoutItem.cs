@@ -15,6 +15,9 @@ namespace GrapeCity.ActiveReports.Chart.Core
 
 		public BorderBox Border { get; set; }
 
+		/// <summary>A custom border: its measured sides are kept free of the children, and it is drawn over the content.</summary>
+		public IDrawTarget CustomBorder { get; set; }
+
 		/// <summary>The bounds given by the last Arrange.</summary>
 		public RectangleF Bounds { get; private set; }
 
@@ -42,6 +45,11 @@ namespace GrapeCity.ActiveReports.Chart.Core
 		{
 			if (Border != null && Border.Width > 0)
 				bounds.Inflate(-Border.Width, -Border.Width);
+			if (CustomBorder != null)
+			{
+				DrawCanvas sides = CustomBorder.GetCanvas();
+				bounds = RectangleF.FromLTRB(bounds.Left + sides.cap, bounds.Top + sides.car, bounds.Right - sides.caq, bounds.Bottom - sides.cas);
+			}
 			return bounds;
 		}
 
@@ -50,6 +58,8 @@ namespace GrapeCity.ActiveReports.Chart.Core
 			if (!Visible)
 				return;
 			DrawContent(context);
+			if (CustomBorder != null)
+				CustomBorder.Draw(Bounds, context);
 			if (Border != null)
 				Border.Draw(context, Bounds);
 			if (Layout != null)
