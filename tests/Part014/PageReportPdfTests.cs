@@ -153,6 +153,14 @@ namespace Tests.Part014
 			}
 		}
 
+		// Settings.SizeToFit: "equivalent to calling the ViewerPreferences method with the FitWindow argument".
+		[Fact]
+		public void SizeToFitFitsTheViewerWindowAsFitWindowDoes()
+		{
+			using (var pdf = PdfReader.Open(Render(1, s => s.SizeToFit = true), PdfDocumentOpenMode.Import))
+				Assert.True(pdf.Internals.Catalog.Elements.GetDictionary("/ViewerPreferences").Elements.GetBoolean("/FitWindow"));
+		}
+
 		[Fact]
 		public void AttachmentsAreEmbedded()
 		{

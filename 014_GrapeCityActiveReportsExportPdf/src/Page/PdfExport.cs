@@ -142,7 +142,7 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Page
 			options.HideToolbar = viewer.HideToolbar;
 			options.HideMenubar = viewer.HideMenubar;
 			options.HideWindowUI = viewer.HideWindowUI;
-			options.FitWindow = viewer.FitWindow;
+			options.FitWindow = viewer.FitWindow || viewer.SizeToFit;
 			options.CenterWindow = viewer.CenterWindow;
 			options.DisplayTitle = viewer.DisplayTitle;
 

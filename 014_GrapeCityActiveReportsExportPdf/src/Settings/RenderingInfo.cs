@@ -28,6 +28,8 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Settings
 		public bool HideMenubar { get; set; }
 		public bool HideWindowUI { get; set; }
 		public bool FitWindow { get; set; }
+		/// <summary>The rendering setting SizeToFit, which asks for the same as FitWindow.</summary>
+		public bool SizeToFit { get; set; }
 		public bool CenterWindow { get; set; }
 		public bool DisplayTitle { get; set; }
 	}
