@@ -161,6 +161,33 @@ namespace Tests.Part014
 				Assert.True(pdf.Internals.Catalog.Elements.GetDictionary("/ViewerPreferences").Elements.GetBoolean("/FitWindow"));
 		}
 
+		// PdfRenderingExtension: "A font factory supplied by the report takes precedence over the global fonts."
+		[Fact]
+		public void TheTextIsWrittenInTheFamiliesTheReportsFontsFactoryNames()
+		{
+			var document = new PageDocument(new PageReport(new FileInfo(Template)));
+			document.LocateDataSource += (sender, args) => args.Data = new DataTable();
+			var streams = new MemoryStreamProvider();
+			new PdfRenderingExtension().Render(new SerifReport(document), streams, new Settings());
+			var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+			using (var pdf = streams.GetPrimaryStream().OpenStream())
+			using (var output = File.Create(file))
+			{
+				pdf.Position = 0;
+				pdf.CopyTo(output);
+			}
+			using (var process = Process.Start(new ProcessStartInfo("pdffonts", "\"" + file + "\"") { RedirectStandardOutput = true, UseShellExecute = false }))
+				Assert.Contains("DejaVu Serif", process.StandardOutput.ReadToEnd());
+		}
+
+		private sealed class SerifReport : GrapeCity.ActiveReports.Extensibility.Rendering.Components.IReport, GrapeCity.ActiveReports.Drawing.Core.IFontsFactory
+		{
+			private readonly PageDocument _document;
+			public SerifReport(PageDocument document) => _document = document;
+			public object GetService(Type serviceType) => serviceType == typeof(GrapeCity.ActiveReports.Drawing.Core.IFontsFactory) ? this : _document.GetService(serviceType);
+			public GrapeCity.Documents.Text.FontCollection GetFonts(GrapeCity.ActiveReports.Drawing.FontInfo fontInfo) => new GrapeCity.Documents.Text.FontCollection { new GrapeCity.Documents.Text.Font("DejaVu Serif") };
+		}
+
 		[Fact]
 		public void AttachmentsAreEmbedded()
 		{

@@ -46,7 +46,7 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Page
 		private readonly IFontsFactory _fonts;
 		private readonly ExportSettings _exportSettings;
 
-		/// <param name="fonts">The fonts the layout measures text with.</param>
+		/// <param name="fonts">The fonts the layout measures text with and the writer draws it in.</param>
 		/// <param name="renderersFactory">The renderers of the report items; the items are drawn here, so none is asked for.</param>
 		/// <param name="exportSettings">The image converter and the line breaking of the report.</param>
 		public PdfExport(IFontsFactory fonts, RenderersFactory renderersFactory, ExportSettings exportSettings)
@@ -74,8 +74,9 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Page
 			}));
 			cancel.ThrowIfCancellationRequested();
 
-			// The core writer sets PDFsharp's font resolver, which measuring text below needs.
-			var writer = new CorePdfExport(null, new CorePdfExport.ExportSettings { LineBreaking = _exportSettings.LineBreaking });
+			// The core writer sets PDFsharp's font resolver, which measuring text below needs; it draws the text in the
+			// families that the report's fonts factory names, as the section export does.
+			var writer = new CorePdfExport(new GrapeCity.ActiveReports.FontResolver.CustomDocumentFontsFactory(_fonts), new CorePdfExport.ExportSettings { LineBreaking = _exportSettings.LineBreaking });
 			var first = Math.Max(1, settings.StartPage);
 			var last = settings.EndPage > 0 ? Math.Min(settings.EndPage, tree.PageCount) : tree.PageCount;
 			var pages = new List<SectionPage>();
