@@ -20,7 +20,7 @@ namespace Tests.PartEngine
 		private static readonly string Template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "PartEngine", "Rows.rdlx");
 
 		/// <summary>Rows.rdlx written into a folder of its own with the given data source and query; the detail rows' texts.</summary>
-		private static string[] DetailTexts(string folder, string provider, string connectString, string commandText)
+		private static string[] DetailTexts(string folder, string provider, string connectString, string commandText, object located = null)
 		{
 			var dataSource = "<DataSources><DataSource Name=\"Data\"><ConnectionProperties><DataProvider>" + provider + "</DataProvider><ConnectString>"
 				+ System.Security.SecurityElement.Escape(connectString) + "</ConnectString></ConnectionProperties></DataSource></DataSources>";
@@ -29,6 +29,8 @@ namespace Tests.PartEngine
 			var path = Path.Combine(folder, "Own.rdlx");
 			File.WriteAllText(path, text);
 			var document = new PageDocument(new PageReport(new FileInfo(path)));
+			if (located != null)
+				document.LocateDataSource += (sender, e) => e.Data = located;
 			return Texts(document.Layout[0].BodyArea).Skip(4).Take(6).ToArray();
 		}
 
@@ -45,6 +47,32 @@ namespace Tests.PartEngine
 			{
 				File.WriteAllText(Path.Combine(folder, fileName), content);
 				Assert.Equal(new[] { "Ann", "2", "Bob", "3", "Total", "5" }, DetailTexts(folder, provider, connectString, commandText));
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
+		public class Customer
+		{
+			public Row[] Orders => new[] { new Row { Name = "Ann", Amount = 2 }, new Row { Name = "Bob", Amount = 3 } };
+		}
+
+		public class Row
+		{
+			public string Name { get; set; }
+			public int Amount { get; set; }
+		}
+
+		// The object a LocateDataSource handler gives goes to the OBJECT provider, whose query names the member holding the rows.
+		[Fact]
+		public void AnObjectDataSourceReadsTheMemberItsQueryNamesOfTheHandlersObject()
+		{
+			var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N"))).FullName;
+			try
+			{
+				Assert.Equal(new[] { "Ann", "2", "Bob", "3", "Total", "5" }, DetailTexts(folder, "OBJECT", "", "Orders", new Customer()));
 			}
 			finally
 			{

@@ -95,7 +95,8 @@ namespace GrapeCity.ActiveReports.Layout
             {
                 var definition = Report.DataSets.FirstOrDefault(d => string.Equals(d.Name, dataSetName, StringComparison.OrdinalIgnoreCase))
                     ?? throw new InvalidOperationException("The report has no data set " + dataSetName);
-                rows = new DataSetRows(definition, _document.OnLocateDataSource(definition) ?? ReadDataSource(definition));
+                var located = _document.OnLocateDataSource(definition);
+                rows = new DataSetRows(definition, ReadDataSource(definition, located) ?? located);
                 _rows.Add(dataSetName, rows);
             }
             return rows;
@@ -106,8 +107,10 @@ namespace GrapeCity.ActiveReports.Layout
         /// source, through the data provider the source names: those of the report's configuration,
         /// else the built-in ones. The provider's connection adapter sets the connection string, so
         /// a file it names is found beside the template. Null when there is no such provider.
+        /// Data a handler gave goes to the provider's connection when its adapter takes a locator
+        /// (the query then picks from it: an object's member, a data set's table); else null.
         /// </summary>
-        private System.Data.DataTable ReadDataSource(PageReportModel.DataSet dataSet)
+        private System.Data.DataTable ReadDataSource(PageReportModel.DataSet dataSet, object located)
         {
             var source = Report.DataSources.FirstOrDefault(s => string.Equals(s.Name, dataSet.Query.DataSourceName, StringComparison.OrdinalIgnoreCase));
             if (source == null)
@@ -122,6 +125,8 @@ namespace GrapeCity.ActiveReports.Layout
             var scope = new DataScope(this, null, -1);
             using (var connection = factory.CreateConnection())
             {
+                if (located != null && !(adapter is IDbConnectionAdapterWithDataSource withData && withData.SetDataSourceLocator(connection, args => args.Data = located)))
+                    return null;
                 var connectionString = Convert.ToString(source.ConnectionProperties.ConnectString.Evaluate(scope), CultureInfo.InvariantCulture);
                 if (adapter != null && adapter.IsSetConnectionStringSupported)
                 {
