@@ -80,6 +80,32 @@ namespace Tests.PartEngine
 			}
 		}
 
+		// The DataSet provider's reader lists no fields (it finds them by name): its rows are read by the data set's fields,
+		// from the DataSet file the connect string names, or from the table a LocateDataSource handler gives.
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void ADataSetDataSourceReadsItsTableFromItsFileOrFromTheHandler(bool fromHandler)
+		{
+			var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N"))).FullName;
+			try
+			{
+				var table = new System.Data.DataTable("Rows");
+				table.Columns.Add("Name", typeof(string));
+				table.Columns.Add("Amount", typeof(int));
+				table.Rows.Add("Ann", 2);
+				table.Rows.Add("Bob", 3);
+				var file = Path.Combine(folder, "rows.xml");
+				table.WriteXml(file, System.Data.XmlWriteMode.WriteSchema);
+				var texts = fromHandler ? DetailTexts(folder, "DATASET", "", "Rows", table) : DetailTexts(folder, "DATASET", file, "Rows");
+				Assert.Equal(new[] { "Ann", "2", "Bob", "3", "Total", "5" }, texts);
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
 		// The servers .ci/run starts here: PostgreSQL (PGPORT, PGPASSWORD) and MariaDB (MYSQL_PORT, MYSQL_USER, MYSQL_PASSWORD).
 		[Theory]
 		[InlineData("POSTGRESQL")]

@@ -60,14 +60,19 @@ namespace GrapeCity.ActiveReports.Layout
             }
         }
 
-        /// <summary>The rows of a data reader; read field by field, since not every provider's reader describes its schema.</summary>
-        public static DataTable FromReader(IDataReader reader)
+        /// <summary>
+        /// The rows of a data reader; read field by field, since not every provider's reader describes its schema.
+        /// A reader that lists no fields (the DataSet provider's finds them by name) is read by the data set's fields.
+        /// </summary>
+        public static DataTable FromReader(IDataReader reader, PageReportModel.DataSet definition = null)
         {
             var table = new DataTable();
-            for (var i = 0; i < reader.FieldCount; i++)
+            var ordinals = reader.FieldCount > 0 || definition == null ? Enumerable.Range(0, reader.FieldCount).ToArray()
+                : definition.Fields.Where(f => f.Value == null).Select(f => reader.GetOrdinal(f.DataField ?? f.Name)).Distinct().ToArray();
+            foreach (var i in ordinals)
                 table.Columns.Add(reader.GetName(i), reader.GetFieldType(i));
             while (reader.Read())
-                table.Rows.Add(Enumerable.Range(0, reader.FieldCount).Select(reader.GetValue).ToArray());
+                table.Rows.Add(ordinals.Select(reader.GetValue).ToArray());
             return table;
         }
 

@@ -139,7 +139,7 @@ namespace GrapeCity.ActiveReports.Layout
                 {
                     command.CommandText = Convert.ToString(dataSet.Query.CommandText.Evaluate(scope), CultureInfo.InvariantCulture);
                     using (var reader = command.ExecuteReader())
-                        return DataSetRows.FromReader(reader);
+                        return DataSetRows.FromReader(reader, dataSet);
                 }
             }
         }

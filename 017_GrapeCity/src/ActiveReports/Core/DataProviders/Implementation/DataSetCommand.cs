@@ -31,6 +31,7 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
     {
       if (connection == null)
         throw new ArgumentNullException(ResourceLoader.LookupResource(899));
+      DbConnection = connection;
 
       _dataSet = connection.SourceDataSet;
       _dataView = connection.SourceDataView;
