@@ -88,6 +88,11 @@ namespace GrapeCity.ActiveReports.Layout
         {
             if (!section.IsVisible() || (section.m_layoutAction & (byte)LayoutAction.PrintSection) == 0)
                 return;
+            // Its subreports run into a buffer as high as the page body and grow the section to what they use;
+            // OutputLayout draws them where the section lands.
+            if (section.HasSubReports())
+                section.SR_QueryLayout(_process.m_report, new QueryLayoutData { m_execID = _nextUniqueID, m_execID2 = _nextUniqueID,
+                    m_page = _page, m_targetRect = new RectangleF(_destRect.X, _destRect.Y, SectionWidth, BodyHeight), m_bParentAtStartOfPage = _used == 0 });
             var item = new LayoutItem
             {
                 pSection = section,
@@ -185,7 +190,8 @@ namespace GrapeCity.ActiveReports.Layout
         /// <summary>The x offset of the current column in the destination rectangle; sections take one column.</summary>
         public float GetLocationX(ReportProcess process) => 0;
 
-        public bool LayoutListIsEmpty() => _items.Count == 0;
+        /// <summary>Whether no section waits for a page (those placed and buffered for a later output count as laid out).</summary>
+        public bool LayoutListIsEmpty() => _items.All(i => i.m_bReadyForOutput);
 
         /// <summary>Whether no section is placed on the page.</summary>
         public bool IsEmpty() => !_items.Any(i => i.m_bReadyForOutput);

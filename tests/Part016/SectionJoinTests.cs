@@ -1,0 +1,47 @@
+using System.Data;
+using System.Linq;
+using GrapeCity.ActiveReports;
+using GrapeCity.ActiveReports.Document.Section;
+using GrapeCity.ActiveReports.SectionReportModel;
+using Xunit;
+
+namespace Tests.Part016
+{
+	public class SectionJoinTests
+	{
+		private static DataTable Column(string name, params string[] values)
+		{
+			var table = new DataTable(name);
+			table.Columns.Add(name, typeof(string));
+			foreach (var value in values)
+				table.Rows.Add(value);
+			return table;
+		}
+
+		[Fact]
+		public void SubReportRunsForEachRecordAndItsSectionGrows()
+		{
+			var child = new SectionReport();
+			var childDetail = new Detail { Name = "ChildDetail", Height = 0.2f };
+			childDetail.Controls.Add(new TextBox { Name = "txtItem", DataField = "Item", Width = 2f, Height = 0.2f });
+			child.Sections.Add(childDetail);
+			child.DataSource = Column("Item", Enumerable.Range(1, 5).Select(i => "Item " + i).ToArray());
+
+			var report = new SectionReport();
+			var detail = new Detail { Name = "Detail1", Height = 0.5f };
+			detail.Controls.Add(new TextBox { Name = "txtName", DataField = "Name", Width = 1f, Height = 0.2f });
+			detail.Controls.Add(new SubReport { Name = "Items", Report = child, Left = 1f, Width = 3f, Height = 0.5f });
+			report.Sections.Add(new ReportHeader { Name = "ReportHeader1", Height = 0f });
+			report.Sections.Add(detail);
+			report.Sections.Add(new ReportFooter { Name = "ReportFooter1", Height = 0f });
+			report.DataSource = Column("Name", "A", "B");
+			report.Run();
+
+			var texts = report.Document.Pages[0].CanvasItems.OfType<DrawText2>().Where(t => !t.Text.StartsWith("Evaluation")).ToList();
+			Assert.Equal(new[] { "A", "Item 1", "Item 2", "Item 3", "Item 4", "Item 5", "B", "Item 1", "Item 2", "Item 3", "Item 4", "Item 5" },
+				texts.Select(t => t.Text).ToArray());
+			// The first record's section grew to its five child rows (1 inch), so the second starts below them.
+			Assert.Equal(texts[0].Bounds.Y + 1f, texts[6].Bounds.Y, 3);
+		}
+	}
+}
