@@ -69,9 +69,19 @@ namespace GrapeCity.ActiveReports
 
         public bool Contains(Section section) => List.Contains(section);
 
-        protected override void OnInsertComplete(int index, object value) => FireChanged();
+        protected override void OnInsertComplete(int index, object value)
+        {
+            FireChanged();
+            _report.OnSectionAdded(new SectionEventArgs((Section)value, index));
+        }
 
-        protected override void OnRemoveComplete(int index, object value) => FireChanged();
+        protected override void OnRemove(int index, object value) => _report.OnSectionRemoving(new SectionEventArgs((Section)value, index));
+
+        protected override void OnRemoveComplete(int index, object value)
+        {
+            FireChanged();
+            _report.OnSectionRemoved(new SectionEventArgs((Section)value, index));
+        }
 
         protected override void OnClearComplete() => FireChanged();
 

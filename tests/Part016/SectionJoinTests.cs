@@ -43,5 +43,35 @@ namespace Tests.Part016
 			// The first record's section grew to its five child rows (1 inch), so the second starts below them.
 			Assert.Equal(texts[0].Bounds.Y + 1f, texts[6].Bounds.Y, 3);
 		}
+
+		[Fact]
+		public void AddingAndRemovingSectionsRaisesTheReportsSectionEvents()
+		{
+			var report = new SectionReport();
+			var log = new System.Collections.Generic.List<string>();
+			report.SectionAdded += (s, e) => log.Add("added " + e.Section.Name + " " + e.SectionIndex);
+			report.SectionRemoving += (s, e) => log.Add("removing " + e.Section.Name);
+			report.SectionRemoved += (s, e) => log.Add("removed " + e.Section.Name);
+			var detail = new Detail { Name = "Detail1" };
+			report.Sections.Add(detail);
+			report.Sections.Remove(detail);
+			Assert.Equal(new[] { "added Detail1 0", "removing Detail1", "removed Detail1" }, log);
+		}
+
+		[Fact]
+		public void AddingAndRemovingControlsRaisesTheSectionsControlEventsOnlyForItsOwnControls()
+		{
+			var report = new SectionReport();
+			var detail = new Detail { Name = "Detail1", Height = 0.2f };
+			report.Sections.Add(detail);
+			var log = new System.Collections.Generic.List<string>();
+			detail.ControlAdded += (s, e) => log.Add("added " + e.Control.Name);
+			detail.ControlRemoved += (s, e) => log.Add("removed " + e.Control.Name);
+			var label = new Label { Name = "Label1", Text = "x", Width = 1f, Height = 0.2f };
+			detail.Controls.Add(label);
+			report.Run();
+			detail.Controls.Remove(label);
+			Assert.Equal(new[] { "added Label1", "removed Label1" }, log);
+		}
 	}
 }

@@ -95,9 +95,19 @@ namespace GrapeCity.ActiveReports.SectionReportModel
             return controls;
         }
 
-        protected override void OnInsertComplete(int index, object value) => OnChanged();
+        protected override void OnInsertComplete(int index, object value)
+        {
+            OnChanged();
+            if (this == _section.Controls)
+                _section.OnControlAdded(new ARControlEventArgs((ARControl)value));
+        }
 
-        protected override void OnRemoveComplete(int index, object value) => OnChanged();
+        protected override void OnRemoveComplete(int index, object value)
+        {
+            OnChanged();
+            if (this == _section.Controls)
+                _section.OnControlRemoved(new ARControlEventArgs((ARControl)value));
+        }
 
         protected override void OnClearComplete() => OnChanged();
 
