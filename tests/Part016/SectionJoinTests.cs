@@ -73,5 +73,56 @@ namespace Tests.Part016
 			detail.Controls.Remove(label);
 			Assert.Equal(new[] { "added Label1", "removed Label1" }, log);
 		}
+
+		private static SectionReport FromLayout(string sections, DataTable data)
+		{
+			var report = new SectionReport();
+			using (var reader = System.Xml.XmlReader.Create(new System.IO.StringReader("<ActiveReportsLayout Version=\"3.6\" PrintWidth=\"9360\"><Sections>" + sections + "</Sections></ActiveReportsLayout>")))
+				report.LoadLayout(reader);
+			report.DataSource = data;
+			report.Run();
+			return report;
+		}
+
+		[Fact]
+		public void PageTotalSumsTheRecordsOfItsOwnPage()
+		{
+			var data = new DataTable("Orders");
+			data.Columns.Add("Total", typeof(double));
+			for (int i = 1; i <= 80; i++)
+				data.Rows.Add(i);
+			var report = FromLayout(@"<Section Type=""PageHeader"" Name=""PageHeader1"" Height=""0"" />
+<Section Type=""Detail"" Name=""Detail1"" Height=""288"">
+<Control Type=""AR.Field"" Name=""txtTotal"" DataField=""Total"" OutputFormat=""0"" Left=""0"" Top=""0"" Width=""1440"" Height=""288"" /></Section>
+<Section Type=""PageFooter"" Name=""PageFooter1"" Height=""288"">
+<Control Type=""AR.Field"" Name=""txtPage"" DataField=""Total"" SummaryType=""PageTotal"" SummaryFunc=""Sum"" OutputFormat=""Page 0"" Left=""0"" Top=""0"" Width=""1440"" Height=""288"" /></Section>", data);
+
+			Assert.True(report.Document.Pages.Count >= 2);
+			foreach (var page in report.Document.Pages)
+			{
+				var texts = page.CanvasItems.OfType<DrawText2>().Select(t => t.Text).ToList();
+				var records = texts.Where(t => char.IsDigit(t[0])).Sum(int.Parse);
+				Assert.Contains("Page " + records, texts);
+			}
+		}
+
+		[Fact]
+		public void RunningSummaryOverTheGroupStartsAgainInEachGroupAndOverAllGoesOn()
+		{
+			var data = new DataTable("Orders");
+			data.Columns.Add("Region", typeof(string));
+			data.Columns.Add("Total", typeof(double));
+			data.Rows.Add("North", 1.0);
+			data.Rows.Add("North", 2.0);
+			data.Rows.Add("South", 4.0);
+			var report = FromLayout(@"<Section Type=""GroupHeader"" Name=""RegionHeader"" DataField=""Region"" Height=""0"" />
+<Section Type=""Detail"" Name=""Detail1"" Height=""288"">
+<Control Type=""AR.Field"" Name=""txtGroup"" DataField=""Total"" SummaryType=""SubTotal"" SummaryRunning=""Group"" SummaryGroup=""RegionHeader"" OutputFormat=""Group 0"" Left=""0"" Top=""0"" Width=""1440"" Height=""288"" />
+<Control Type=""AR.Field"" Name=""txtAll"" DataField=""Total"" SummaryType=""SubTotal"" SummaryRunning=""All"" OutputFormat=""All 0"" Left=""1440"" Top=""0"" Width=""1440"" Height=""288"" /></Section>
+<Section Type=""GroupFooter"" Name=""RegionFooter"" Height=""0"" />", data);
+
+			Assert.Equal(new[] { "Group 1", "All 1", "Group 3", "All 3", "Group 4", "All 7" },
+				report.Document.Pages[0].CanvasItems.OfType<DrawText2>().Select(t => t.Text).Where(t => !t.StartsWith("Evaluation")).ToArray());
+		}
 	}
 }

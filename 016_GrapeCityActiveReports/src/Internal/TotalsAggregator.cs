@@ -128,18 +128,25 @@ namespace GrapeCity.ActiveReports.Internal
                 total.Reset();
         }
 
-        /// <summary>Starts the subtotals of a group (and of the groups inside it) anew.</summary>
+        /// <summary>Starts the subtotals of a group (and of the groups inside it) anew; those running over the whole report go on.</summary>
         public void ResetGroupTotals(int groupIndex)
         {
-            foreach (var total in Totals.Where(t => t.GetSMType() == SummaryType.SubTotal && t.groupIndex >= groupIndex && t.GetSMRunning() == 0))
+            foreach (var total in Totals.Where(t => t.GetSMType() == SummaryType.SubTotal && t.groupIndex >= groupIndex && t.GetSMRunning() != (int)SummaryRunning.All))
                 total.Reset();
         }
 
-        /// <summary>Adds the queued values of the first count records to the totals that queue (page totals).</summary>
+        /// <summary>
+        /// Adds the queued values of the first count records (those of the page ending) to the totals that queue;
+        /// a page total keeps only these.
+        /// </summary>
         public void UnQueuePageTotals(int count)
         {
             foreach (var total in Totals)
+            {
+                if (total.GetSMType() == SummaryType.PageTotal)
+                    total.ResetFigures();
                 total.UnQueue(count);
+            }
         }
 
         public void SaveTotalsData(BinaryWriter writer, int sectionIndex)
@@ -229,12 +236,18 @@ namespace GrapeCity.ActiveReports.Internal
 
             public void Reset()
             {
+                ResetFigures();
+                _queue.Clear();
+            }
+
+            /// <summary>Forgets the values added; those queued stay.</summary>
+            public void ResetFigures()
+            {
                 count = total = sqTotal = 0;
                 dcount = dtotal = dsqTotal = 0;
                 min = double.MaxValue;
                 max = double.MinValue;
                 _distinct.Clear();
-                _queue.Clear();
             }
 
             public void AddNew(double value)
