@@ -124,5 +124,27 @@ namespace Tests.Part016
 			Assert.Equal(new[] { "Group 1", "All 1", "Group 3", "All 3", "Group 4", "All 7" },
 				report.Document.Pages[0].CanvasItems.OfType<DrawText2>().Select(t => t.Text).Where(t => !t.StartsWith("Evaluation")).ToArray());
 		}
+
+		[Fact]
+		public void GroupHeaderWithRepeatStyleOnPageStartsEachPageOfItsGroup()
+		{
+			var data = new DataTable("Orders");
+			data.Columns.Add("Region", typeof(string));
+			data.Columns.Add("Customer", typeof(string));
+			for (int i = 1; i <= 60; i++)
+				data.Rows.Add("North", "Customer " + i);
+			data.Rows.Add("South", "Customer 61");
+			var report = FromLayout(@"<Section Type=""GroupHeader"" Name=""RegionHeader"" DataField=""Region"" RepeatStyle=""1"" Height=""288"">
+<Control Type=""AR.Field"" Name=""txtRegion"" DataField=""Region"" Left=""0"" Top=""0"" Width=""1440"" Height=""288"" /></Section>
+<Section Type=""Detail"" Name=""Detail1"" Height=""288"">
+<Control Type=""AR.Field"" Name=""txtCustomer"" DataField=""Customer"" Left=""0"" Top=""0"" Width=""2880"" Height=""288"" /></Section>
+<Section Type=""GroupFooter"" Name=""RegionFooter"" Height=""0"" />", data);
+
+			var pages = report.Document.Pages.Select(p => p.CanvasItems.OfType<DrawText2>().Where(t => !t.Text.StartsWith("Evaluation"))
+				.OrderBy(t => t.Bounds.Y).Select(t => t.Text).ToList()).ToList();
+			Assert.Equal(2, pages.Count);
+			Assert.Equal("North", pages[1][0]);
+			Assert.Equal(new[] { "North", "South" }, pages.SelectMany(p => p).Where(t => !t.StartsWith("Customer")).Skip(1));
+		}
 	}
 }

@@ -34,6 +34,8 @@ namespace GrapeCity.ActiveReports.Layout
         private bool _dirty;
         private bool _progressiveOutputLocked;
         private uint _nextUniqueID;
+        // The group headers whose footers are not laid out yet, with the item of each that was placed last.
+        private readonly Dictionary<Section, LayoutItem> _openGroups = new Dictionary<Section, LayoutItem>();
 
         internal bool m_bCommitState;
         internal bool m_bStartsAtNewPage;
@@ -107,6 +109,11 @@ namespace GrapeCity.ActiveReports.Layout
                 m_uniqueID = _nextUniqueID++,
                 m_bLastPiece = true
             };
+            var sections = _process.m_report.Sections;
+            if (section.Type == SectionType.GroupHeader)
+                _openGroups[section] = item;
+            else if (section.Type == SectionType.GroupFooter)
+                _openGroups.Remove(sections[sections.Count - 1 - sections.IndexOf(section)]);
             AddPiece(item);
         }
 
@@ -246,6 +253,7 @@ namespace GrapeCity.ActiveReports.Layout
         public void ClearLayout()
         {
             _items.Clear();
+            _openGroups.Clear();
             _used = 0;
             _pageFull = false;
         }
@@ -328,6 +336,21 @@ namespace GrapeCity.ActiveReports.Layout
                 _items.Remove(item);
                 any = true;
             }
+            // A group going on to the next page starts it with its header again, as the header's RepeatStyle asks.
+            int at = 0;
+            var sectionList = _process.m_report.Sections;
+            foreach (var open in _openGroups.OrderBy(g => sectionList.IndexOf(g.Key)).ToList())
+            {
+                var header = open.Value;
+                if (!header.m_bOutputCompleted || header.m_repStyle == RepeatStyle.None || header.m_repStyle == RepeatStyle.OnColumn)
+                    continue;
+                var repeat = header.Clone();
+                repeat.bRepeatPiece = true;
+                repeat.m_bOutputCompleted = false;
+                repeat.m_uniqueID = _nextUniqueID++;
+                _items.Insert(at++, repeat);
+                _openGroups[open.Key] = repeat;
+            }
             _used = 0;
             _pageFull = false;
             m_bCommitState = false;
@@ -369,6 +392,8 @@ namespace GrapeCity.ActiveReports.Layout
             public RectangleF m_renderRect;
             public float m_splitRange;
             public float m_splitStart;
+
+            public LayoutItem Clone() => (LayoutItem)MemberwiseClone();
         }
 
         /// <summary>Where on which page a section is drawn, and which part of it (inches from its top).</summary>
