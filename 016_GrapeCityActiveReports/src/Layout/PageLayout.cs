@@ -34,6 +34,8 @@ namespace GrapeCity.ActiveReports.Layout
         private bool _dirty;
         private bool _progressiveOutputLocked;
         private uint _nextUniqueID;
+        // The group headers whose footers are not laid out yet, with the item of each that was placed last.
+        private readonly Dictionary<Section, LayoutItem> _openGroups = new Dictionary<Section, LayoutItem>();
 
         internal bool m_bCommitState;
         internal bool m_bStartsAtNewPage;
@@ -88,6 +90,11 @@ namespace GrapeCity.ActiveReports.Layout
         {
             if (!section.IsVisible() || (section.m_layoutAction & (byte)LayoutAction.PrintSection) == 0)
                 return;
+            // Its subreports run into a buffer as high as the page body and grow the section to what they use;
+            // OutputLayout draws them where the section lands.
+            if (section.HasSubReports())
+                section.SR_QueryLayout(_process.m_report, new QueryLayoutData { m_execID = _nextUniqueID, m_execID2 = _nextUniqueID,
+                    m_page = _page, m_targetRect = new RectangleF(_destRect.X, _destRect.Y, SectionWidth, BodyHeight), m_bParentAtStartOfPage = _used == 0 });
             var item = new LayoutItem
             {
                 pSection = section,
@@ -102,6 +109,11 @@ namespace GrapeCity.ActiveReports.Layout
                 m_uniqueID = _nextUniqueID++,
                 m_bLastPiece = true
             };
+            var sections = _process.m_report.Sections;
+            if (section.Type == SectionType.GroupHeader)
+                _openGroups[section] = item;
+            else if (section.Type == SectionType.GroupFooter)
+                _openGroups.Remove(sections[sections.Count - 1 - sections.IndexOf(section)]);
             AddPiece(item);
         }
 
@@ -185,7 +197,8 @@ namespace GrapeCity.ActiveReports.Layout
         /// <summary>The x offset of the current column in the destination rectangle; sections take one column.</summary>
         public float GetLocationX(ReportProcess process) => 0;
 
-        public bool LayoutListIsEmpty() => _items.Count == 0;
+        /// <summary>Whether no section waits for a page (those placed and buffered for a later output count as laid out).</summary>
+        public bool LayoutListIsEmpty() => _items.All(i => i.m_bReadyForOutput);
 
         /// <summary>Whether no section is placed on the page.</summary>
         public bool IsEmpty() => !_items.Any(i => i.m_bReadyForOutput);
@@ -240,6 +253,7 @@ namespace GrapeCity.ActiveReports.Layout
         public void ClearLayout()
         {
             _items.Clear();
+            _openGroups.Clear();
             _used = 0;
             _pageFull = false;
         }
@@ -322,6 +336,21 @@ namespace GrapeCity.ActiveReports.Layout
                 _items.Remove(item);
                 any = true;
             }
+            // A group going on to the next page starts it with its header again, as the header's RepeatStyle asks.
+            int at = 0;
+            var sectionList = _process.m_report.Sections;
+            foreach (var open in _openGroups.OrderBy(g => sectionList.IndexOf(g.Key)).ToList())
+            {
+                var header = open.Value;
+                if (!header.m_bOutputCompleted || header.m_repStyle == RepeatStyle.None || header.m_repStyle == RepeatStyle.OnColumn)
+                    continue;
+                var repeat = header.Clone();
+                repeat.bRepeatPiece = true;
+                repeat.m_bOutputCompleted = false;
+                repeat.m_uniqueID = _nextUniqueID++;
+                _items.Insert(at++, repeat);
+                _openGroups[open.Key] = repeat;
+            }
             _used = 0;
             _pageFull = false;
             m_bCommitState = false;
@@ -363,6 +392,8 @@ namespace GrapeCity.ActiveReports.Layout
             public RectangleF m_renderRect;
             public float m_splitRange;
             public float m_splitStart;
+
+            public LayoutItem Clone() => (LayoutItem)MemberwiseClone();
         }
 
         /// <summary>Where on which page a section is drawn, and which part of it (inches from its top).</summary>
