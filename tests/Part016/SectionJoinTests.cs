@@ -146,5 +146,52 @@ namespace Tests.Part016
 			Assert.Equal("North", pages[1][0]);
 			Assert.Equal(new[] { "North", "South" }, pages.SelectMany(p => p).Where(t => !t.StartsWith("Customer")).Skip(1));
 		}
+
+		[Fact]
+		public void SectionTallerThanThePageGoesOnOnTheNextPageWithNoLineLostOrShownTwice()
+		{
+			var lines = Enumerable.Range(1, 80).Select(i => "Line " + i).ToArray();
+			var report = FromLayout(@"<Section Type=""Detail"" Name=""Detail1"" Height=""288"">
+<Control Type=""AR.Field"" Name=""txtLines"" Text=""" + string.Join("&#10;", lines) + @""" Left=""0"" Top=""72"" Width=""2880"" Height=""288"" /></Section>", Column("Name", "A"));
+
+			Assert.Equal(2, report.Document.Pages.Count);
+			// The lines of the grown text box that each page shows inside the box's clip.
+			var shown = report.Document.Pages.SelectMany(page =>
+			{
+				var items = page.CanvasItems.ToList();
+				var box = items.OfType<DrawText2>().Single(t => t.Lines.Length == lines.Length);
+				var clip = items.Take(items.IndexOf(box)).OfType<IntersectClip>().Last().Rectangle;
+				float line = box.Bounds.Height / lines.Length;
+				return box.Lines.Where((l, i) => box.Bounds.Y + i * line >= clip.Top - 1e-3f && box.Bounds.Y + (i + 1) * line <= clip.Bottom + 1e-3f);
+			});
+			Assert.Equal(lines, shown);
+		}
+
+		[Fact]
+		public void SectionThatDoesNotFitIsCutBetweenItsControlsUnlessKeepTogetherMovesItWhole()
+		{
+			foreach (var keepTogether in new[] { 0, 1 })
+			{
+				// Four 2-inch records fill 8 inches of the 9-inch page body; the fifth has 1 inch left.
+				var report = FromLayout(@"<Section Type=""Detail"" Name=""Detail1"" Height=""2880"" KeepTogether=""" + keepTogether + @""">
+<Control Type=""AR.Field"" Name=""txtTop"" DataField=""Name"" Left=""0"" Top=""0"" Width=""1440"" Height=""288"" />
+<Control Type=""AR.Field"" Name=""txtBottom"" DataField=""Name"" Left=""0"" Top=""2592"" Width=""1440"" Height=""288"" /></Section>", Column("Name", "R1", "R2", "R3", "R4", "R5"));
+
+				var pages = report.Document.Pages.Select(p => p.CanvasItems.OfType<DrawText2>().Count(t => t.Text == "R5")).ToArray();
+				Assert.Equal(keepTogether == 1 ? new[] { 0, 2 } : new[] { 1, 1 }, pages);
+			}
+		}
+
+		[Fact]
+		public void PageBreakControlStartsANewPageInsideTheSection()
+		{
+			var report = FromLayout(@"<Section Type=""Detail"" Name=""Detail1"" Height=""1440"">
+<Control Type=""AR.Label"" Name=""lblBefore"" Caption=""Before"" Left=""0"" Top=""0"" Width=""1440"" Height=""288"" />
+<Control Type=""AR.PageBreak"" Name=""PageBreak1"" Left=""0"" Top=""720"" Width=""1440"" Height=""0"" />
+<Control Type=""AR.Label"" Name=""lblAfter"" Caption=""After"" Left=""0"" Top=""864"" Width=""1440"" Height=""288"" /></Section>", Column("Name", "A"));
+
+			var pages = report.Document.Pages.Select(p => string.Join(" ", p.CanvasItems.OfType<DrawText2>().Select(t => t.Text).Where(t => !t.StartsWith("Evaluation")))).ToArray();
+			Assert.Equal(new[] { "Before", "After" }, pages);
+		}
 	}
 }

@@ -15,7 +15,8 @@ namespace GrapeCity.ActiveReports.Layout
     /// section; the layout keeps a snapshot of the section's data with it and places it below the ones before,
     /// in the destination rectangle of the page less the space kept for the page footer (the page header goes
     /// first, after the report header on the first page). A section that does
-    /// not fit fills the page and waits, with its snapshot, for the next page. When the page is done, the
+    /// not fit is cut where the section says (see Cut): the piece above fills the page, and the rest, or the whole
+    /// section, waits with its snapshot for the next page. When the page is done, the
     /// placed sections are drawn on it in order (the page footer at its bottom) and leave the list.
     /// </summary>
     internal class PageLayout : IDisposable
@@ -105,6 +106,7 @@ namespace GrapeCity.ActiveReports.Layout
                 m_repStyle = section.m_repeatStyle,
                 m_newPage = section.m_newPage,
                 m_height = section.Height,
+                m_splitRange = section.Height,
                 m_instanceID = _nextUniqueID,
                 m_uniqueID = _nextUniqueID++,
                 m_bLastPiece = true
@@ -158,18 +160,59 @@ namespace GrapeCity.ActiveReports.Layout
                 _pageFull = true;
                 return;
             }
-            if (_used + item.m_height > BodyHeight + Epsilon && !(firstBody && IsBody(item)))
+            float range = item.m_height - item.m_splitStart, cut = Cut(item, firstBody);
+            if (cut < 0)
             {
                 _pageFull = true;
                 return;
             }
-            item.m_renderRect = new RectangleF(0, _used, SectionWidth, item.m_height);
-            item.m_splitRange = item.m_height;
-            _used += item.m_height;
+            if (cut < item.m_height - Epsilon)
+            {
+                // The rest of the section waits for the next page as the item's last piece.
+                var rest = item.Clone();
+                rest.m_splitStart = cut;
+                rest.m_uniqueID = _nextUniqueID++;
+                _items.Insert(_items.IndexOf(item) + 1, rest);
+                item.m_bLastPiece = false;
+                range = cut - item.m_splitStart;
+            }
+            item.m_renderRect = new RectangleF(0, _used, SectionWidth, range);
+            item.m_splitRange = range;
+            _used += range;
             item.m_bReadyForOutput = true;
             _didOutput = true;
-            if (item.m_newPage == NewPage.After || item.m_newPage == NewPage.BeforeAfter || _used >= BodyHeight - Epsilon)
+            if (!item.m_bLastPiece || item.m_newPage == NewPage.After || item.m_newPage == NewPage.BeforeAfter || _used >= BodyHeight - Epsilon)
                 _pageFull = true;
+        }
+
+        // Where the body item is cut to fit the space left: at the end of the section when the rest fits; else, with the
+        // item's data, at the first commit's Section.CalcSplitPoint (an enabled PageBreak control, or between controls),
+        // or through its flexible controls (SmartCut), or at the page edge at the top of a page. -1 when the item waits
+        // whole for the next page: nothing fits, or KeepTogether keeps a section that fits on a page whole.
+        private float Cut(LayoutItem item, bool firstBody)
+        {
+            var section = item.pSection;
+            float space = BodyHeight - _used, end = item.m_height;
+            if (!IsBody(item) || end - item.m_splitStart <= space + Epsilon && !(section.m_breakList?.Count > 0))
+                return end;
+            if (section.m_bKeepTogether && item.m_splitStart == 0 && end <= BodyHeight + Epsilon && !firstBody)
+                return -1;
+            var current = section.BackupData();
+            section.RestoreData(item.m_SectionData);
+            section.SpanListDirty = true;
+            section.PrepareBreakList();
+            bool pageBreak = false;
+            float start = item.m_splitStart, cut = section.CalcSplitPoint(start, space, ref pageBreak);
+            // A PageBreak at the start of the section moves it to a new page once: at the top of a page it is passed.
+            if (pageBreak && cut <= start && firstBody)
+                cut = section.CalcSplitPoint(start + Epsilon, space - Epsilon, ref pageBreak);
+            if (cut <= start && !pageBreak)
+                cut = section.SmartCut(start + space);
+            section.RestoreData(current);
+            section.PrepareBreakList();
+            if (cut <= start + Epsilon)
+                return firstBody ? start + space : -1;
+            return Math.Min(cut, end);
         }
 
         private static bool IsBody(LayoutItem item) => item.m_sectType != SectionType.PageHeader && item.m_sectType != SectionType.PageFooter;
@@ -179,6 +222,15 @@ namespace GrapeCity.ActiveReports.Layout
         {
             _used = 0;
             _pageFull = false;
+            // The pieces of a section that are not output yet are joined again, to be cut anew.
+            for (int i = _items.Count - 1; i > 0; i--)
+            {
+                if (!_items[i - 1].m_bLastPiece && _items[i - 1].m_instanceID == _items[i].m_instanceID)
+                {
+                    _items[i - 1].m_bLastPiece = _items[i].m_bLastPiece;
+                    _items.RemoveAt(i);
+                }
+            }
             foreach (var item in _items)
                 item.m_bReadyForOutput = false;
             foreach (var item in _items.ToList())
@@ -213,8 +265,8 @@ namespace GrapeCity.ActiveReports.Layout
 
         public bool ContainDetailSections() => _items.Any(i => i.m_sectType == SectionType.Detail);
 
-        /// <summary>The detail sections placed on the page, whose values the page totals hold.</summary>
-        public int GetDetailCountForTotals() => _items.Count(i => i.m_sectType == SectionType.Detail && i.m_bReadyForOutput);
+        /// <summary>The detail sections that start on the page, whose values the page totals hold.</summary>
+        public int GetDetailCountForTotals() => _items.Count(i => i.m_sectType == SectionType.Detail && i.m_bReadyForOutput && i.m_splitStart == 0);
 
         public bool IsDirty() => _dirty;
 
@@ -301,11 +353,11 @@ namespace GrapeCity.ActiveReports.Layout
                 var region = new RenderRegion
                 {
                     m_page = _page,
-                    outRect = new RectangleF(_destRect.X, _destRect.Y + y, SectionWidth, item.m_height),
-                    drawStartPos = 0,
-                    drawEndPos = item.m_height
+                    outRect = new RectangleF(_destRect.X, _destRect.Y + y, SectionWidth, item.m_splitRange),
+                    drawStartPos = item.m_splitStart,
+                    drawEndPos = item.m_splitStart + item.m_splitRange
                 };
-                item.m_renderRect = new RectangleF(0, y, SectionWidth, item.m_height);
+                item.m_renderRect = new RectangleF(0, y, SectionWidth, item.m_splitRange);
                 var section = item.pSection;
                 var current = section.BackupData();
                 section.RestoreData(item.m_SectionData);
@@ -315,7 +367,9 @@ namespace GrapeCity.ActiveReports.Layout
                 }
                 else
                 {
-                    _process.BeforePrintSection(section, region);
+                    // As the first commit's ReportProcess.OutputFixup: BeforePrint on the first piece, AfterPrint on the last.
+                    if (item.m_splitStart == 0 || section.HasSubReports())
+                        _process.BeforePrintSection(section, region);
                     section.Render(region, DrawingLog);
                     if (section.HasSubReports())
                     {
@@ -327,9 +381,11 @@ namespace GrapeCity.ActiveReports.Layout
                         exec.m_targetRect = new RectangleF(region.outRect.X, region.outRect.Y, region.outRect.Width, item.m_splitRange);
                         exec.m_bParentAtStartOfPage = true;
                         section.SR_Render(exec);
-                        section.SR_Cleanup(item.m_instanceID);
+                        if (item.m_bLastPiece)
+                            section.SR_Cleanup(item.m_instanceID);
                     }
-                    _process.AfterPrintSection(section, region);
+                    if (item.m_bLastPiece)
+                        _process.AfterPrintSection(section, region);
                 }
                 section.RestoreData(current);
                 item.m_bOutputCompleted = true;

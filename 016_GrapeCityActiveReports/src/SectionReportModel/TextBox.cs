@@ -90,6 +90,15 @@ namespace GrapeCity.ActiveReports.SectionReportModel
 
         protected override bool CanCutCore(float pos) => true;
 
+        /// <summary>Moves the cut up to the bottom of the last whole line of the text above it.</summary>
+        protected override bool CalcCutCore(ref float pos)
+        {
+            float line = MeasureTextHeight(_text, m_size.Width) / LayoutLines(Report?.TextLayout, _text, m_size.Width, WordWrap).Length;
+            if (line > 0)
+                pos = (float)Math.Floor(pos / line + 1e-4f) * line;
+            return true;
+        }
+
         protected override void QuickSave(BinaryWriter binWriter)
         {
             base.QuickSave(binWriter);
