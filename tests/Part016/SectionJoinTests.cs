@@ -45,6 +45,31 @@ namespace Tests.Part016
 		}
 
 		[Fact]
+		public void SubReportLongerThanThePageGoesOnOnTheNextPage()
+		{
+			var child = new SectionReport();
+			var childDetail = new Detail { Name = "ChildDetail", Height = 0.2f };
+			childDetail.Controls.Add(new TextBox { Name = "txtItem", DataField = "Item", Width = 2f, Height = 0.2f });
+			child.Sections.Add(childDetail);
+			child.DataSource = Column("Item", Enumerable.Range(1, 60).Select(i => "Item " + i).ToArray());
+
+			var report = new SectionReport();
+			var detail = new Detail { Name = "Detail1", Height = 0.5f };
+			detail.Controls.Add(new TextBox { Name = "txtName", DataField = "Name", Width = 1f, Height = 0.2f });
+			detail.Controls.Add(new SubReport { Name = "Items", Report = child, Left = 1f, Width = 3f, Height = 0.5f });
+			report.Sections.Add(new ReportHeader { Name = "ReportHeader1", Height = 0f });
+			report.Sections.Add(detail);
+			report.Sections.Add(new ReportFooter { Name = "ReportFooter1", Height = 0f });
+			report.DataSource = Column("Name", "A");
+			report.Run();
+
+			// 45 rows of 0.2 inch fill the 9-inch page body; the other 15 follow on the next page.
+			var pages = report.Document.Pages.Select(p => p.CanvasItems.OfType<DrawText2>().Where(t => !t.Text.StartsWith("Evaluation")).Select(t => t.Text).ToList()).ToList();
+			Assert.Equal(new[] { 46, 15 }, pages.Select(p => p.Count));
+			Assert.Equal(new[] { "A" }.Concat(Enumerable.Range(1, 60).Select(i => "Item " + i)), pages.SelectMany(p => p));
+		}
+
+		[Fact]
 		public void AddingAndRemovingSectionsRaisesTheReportsSectionEvents()
 		{
 			var report = new SectionReport();

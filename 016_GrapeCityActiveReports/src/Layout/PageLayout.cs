@@ -30,6 +30,7 @@ namespace GrapeCity.ActiveReports.Layout
         private float _baseWidth;
         private float _footerReserve;
         private float _used;
+        private float _outputUsed;
         private bool _pageFull;
         private bool _didOutput;
         private bool _dirty;
@@ -160,13 +161,14 @@ namespace GrapeCity.ActiveReports.Layout
                 _pageFull = true;
                 return;
             }
+            bool subReportsGoOn = SubReportsGoOn(item, firstBody);
             float range = item.m_height - item.m_splitStart, cut = Cut(item, firstBody);
             if (cut < 0)
             {
                 _pageFull = true;
                 return;
             }
-            if (cut < item.m_height - Epsilon)
+            if (cut < item.m_height - Epsilon || subReportsGoOn)
             {
                 // The rest of the section waits for the next page as the item's last piece.
                 var rest = item.Clone();
@@ -195,7 +197,8 @@ namespace GrapeCity.ActiveReports.Layout
             float space = BodyHeight - _used, end = item.m_height;
             if (!IsBody(item) || end - item.m_splitStart <= space + Epsilon && !(section.m_breakList?.Count > 0))
                 return end;
-            if (section.m_bKeepTogether && item.m_splitStart == 0 && end <= BodyHeight + Epsilon && !firstBody)
+            // Its subreports were laid out for a page body, so a section with subreports moves whole too.
+            if ((section.m_bKeepTogether && end <= BodyHeight + Epsilon || section.HasSubReports()) && item.m_splitStart == 0 && !firstBody)
                 return -1;
             var current = section.BackupData();
             section.RestoreData(item.m_SectionData);
@@ -215,12 +218,33 @@ namespace GrapeCity.ActiveReports.Layout
             return Math.Min(cut, end);
         }
 
+        // Whether the body item's subreports go on past it. A later piece first lays them out on from its split
+        // position in the space left (the first commit's Section.SR_QueryLayout), and the section grows with them.
+        private bool SubReportsGoOn(LayoutItem item, bool firstBody)
+        {
+            var section = item.pSection;
+            if (!IsBody(item) || !section.HasSubReports())
+                return false;
+            var current = section.BackupData();
+            section.RestoreData(item.m_SectionData);
+            if (item.m_splitStart > 0)
+            {
+                section.SR_QueryLayout(_process.m_report, new QueryLayoutData { m_execID = item.m_instanceID, m_execID2 = item.m_uniqueID, m_page = _page, m_splitPos = item.m_splitStart,
+                    m_targetRect = new RectangleF(_destRect.X, _destRect.Y + _used, SectionWidth, BodyHeight - _used), m_bParentAtStartOfPage = firstBody });
+                item.m_height = section.Height;
+                item.m_SectionData = section.BackupData();
+            }
+            bool goOn = section.SubReportsInProgress();
+            section.RestoreData(current);
+            return goOn;
+        }
+
         private static bool IsBody(LayoutItem item) => item.m_sectType != SectionType.PageHeader && item.m_sectType != SectionType.PageFooter;
 
         /// <summary>Places all items of the list again from the top of the page, in order.</summary>
         public void ReLayout()
         {
-            _used = 0;
+            _used = _outputUsed = 0;
             _pageFull = false;
             // The pieces of a section that are not output yet are joined again, to be cut anew.
             for (int i = _items.Count - 1; i > 0; i--)
@@ -242,7 +266,11 @@ namespace GrapeCity.ActiveReports.Layout
 
         public float SpaceLeft() => BodyHeight - _used;
 
-        public float SpaceUsed() => _used;
+        /// <summary>
+        /// The space used on the page; after the page is output, the space it used, until the next layout. A subreport's
+        /// position (SE_QueryPos) is this, and the first commit's SR_Render takes one falling to zero at its output as its end.
+        /// </summary>
+        public float SpaceUsed() => Math.Max(_used, _outputUsed);
 
         public float GetLayoutDataYPos() => _used;
 
@@ -373,6 +401,7 @@ namespace GrapeCity.ActiveReports.Layout
                     section.Render(region, DrawingLog);
                     if (section.HasSubReports())
                     {
+                        section.SR_Commit(item.m_instanceID, item.m_uniqueID, item.m_splitStart, item.m_splitStart + item.m_splitRange, _page);
                         var exec = default(SubReportRenderArgs);
                         exec.m_execID = item.m_instanceID;
                         exec.m_execID2 = item.m_uniqueID;
@@ -386,6 +415,8 @@ namespace GrapeCity.ActiveReports.Layout
                     }
                     if (item.m_bLastPiece)
                         _process.AfterPrintSection(section, region);
+                    else // the later pieces go on from what this one drew (as ReportProcess.FixUpGroupTotals keeps it)
+                        item.m_SectionData = section.ResaveData(item.m_SectionData);
                 }
                 section.RestoreData(current);
                 item.m_bOutputCompleted = true;
@@ -407,6 +438,7 @@ namespace GrapeCity.ActiveReports.Layout
                 _items.Insert(at++, repeat);
                 _openGroups[open.Key] = repeat;
             }
+            _outputUsed = _used;
             _used = 0;
             _pageFull = false;
             m_bCommitState = false;
