@@ -36,7 +36,7 @@ namespace Tests.Part005
 		[Fact]
 		public void PagesPrintedToTheVirtualPrinterComeBackInOrderWithTheirOrientation()
 		{
-			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8).Replace('f', 'g'); // no "ff": pdftotext reads it as a ligature
 			var pages = new[] { marker + " one", marker + " two" };
 			var outFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
 			var before = Directory.Exists(outFolder) ? Directory.GetFiles(outFolder, "*.pdf") : new string[0];

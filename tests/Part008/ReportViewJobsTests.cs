@@ -262,7 +262,7 @@ namespace Tests.Part008
 		[Fact]
 		public void SinglePrintPrintsThePagesInOrderAndExportPrintsAWidePageLandscape()
 		{
-			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8).Replace('f', 'g'); // no "ff": pdftotext reads it as a ligature
 			var folder = NewFolder();
 			var before = PrintedFiles();
 			Assert.Equal(0, Start("single", "print", CopyOfTemplate(folder, "Long", marker + " long"), Path.Combine(folder, "unused"), DataFolder(60)));
@@ -285,7 +285,7 @@ namespace Tests.Part008
 		[Fact]
 		public void MergePrintPrintsEveryPageInOrder()
 		{
-			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8).Replace('f', 'g'); // no "ff": pdftotext reads it as a ligature
 			var folder = NewFolder();
 			var first = CopyOfTemplate(folder, "First", marker + " first");
 			var second = CopyOfTemplate(folder, "Second", marker + " second");

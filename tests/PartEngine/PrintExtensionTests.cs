@@ -25,7 +25,7 @@ namespace Tests.PartEngine
 		[Fact]
 		public void ASectionDocumentIsPrintedPageByPageOnSheetsOfItsOrientation()
 		{
-			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8).Replace('f', 'g'); // no "ff": pdftotext reads it as a ligature
 			var document = new SectionDocument();
 			foreach (var (text, landscape) in new[] { (marker + " one", false), (marker + " two", true) })
 			{
@@ -53,7 +53,7 @@ namespace Tests.PartEngine
 		[Fact]
 		public void ASectionReportTellsItsPrintProgressOncePerPrintedPage()
 		{
-			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			var marker = "job" + Guid.NewGuid().ToString("N").Substring(0, 8).Replace('f', 'g'); // no "ff": pdftotext reads it as a ligature
 			var table = new DataTable("Orders");
 			table.Columns.Add("Customer", typeof(string));
 			table.Columns.Add("Total", typeof(double));
