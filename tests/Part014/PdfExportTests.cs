@@ -1,6 +1,10 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using GrapeCity.ActiveReports.Core.Document;
 using GrapeCity.ActiveReports.Document;
 using GrapeCity.ActiveReports.Document.Section;
 using System.Drawing;
@@ -47,9 +51,9 @@ namespace Tests.Part014
 		}
 
 		// The text of a PDF as poppler's pdftotext reads it; its exit code tells whether it could open the file.
-		private static string PdfToText(string file, out int exitCode, string password = null)
+		private static string PdfToText(string file, out int exitCode, string password = null, string options = "")
 		{
-			var arguments = (password == null ? "" : "-upw " + password + " ") + "\"" + file + "\" -";
+			var arguments = options + (password == null ? "" : "-upw " + password + " ") + "\"" + file + "\" -";
 			using (var process = Process.Start(new ProcessStartInfo("pdftotext", arguments) { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false }))
 			{
 				var text = process.StandardOutput.ReadToEnd();
@@ -75,6 +79,26 @@ namespace Tests.Part014
 			var text = PdfToText(Export(Document("Quarterly totals")), out var exitCode);
 			Assert.Equal(0, exitCode);
 			Assert.Contains("Quarterly totals", text);
+		}
+
+		// The lines that the document's text layout broke are drawn at the line height it measured them with (which
+		// the section layout places and splits them by), not at the PDF font's own height.
+		[Fact]
+		public void TextLinesStandAtTheLineHeightOfTheDocumentsTextLayout()
+		{
+			var document = new SectionDocument();
+			var page = document.CreatePage();
+			page.Width = 8.5f;
+			page.Height = 11f;
+			page.Font = new DrawingFont("Arial", 10);
+			var layout = document.TextLayoutService.Layout(string.Join("\n", Enumerable.Range(1, 40).Select(i => "Line" + i)), page.Font, 5, new TextLayoutParams { MultiLine = true });
+			page.DrawText(layout.Strings, 1, 1, 5, layout.Size.Height);
+			document.Pages.Add(page);
+			var tops = Regex.Matches(PdfToText(Export(document), out _, null, "-bbox "), "yMin=\"([0-9.]+)\"[^>]*>Line")
+				.Cast<Match>().Select(m => double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
+			Assert.Equal(40, tops.Length);
+			var spread = layout.Size.Height * 72 * 39 / 40;
+			Assert.InRange(tops[39] - tops[0], spread - 0.5, spread + 0.5);
 		}
 
 		[Fact]

@@ -224,6 +224,7 @@ namespace GrapeCity.ActiveReports.Core.Export.Pdf.Section
 			private XColor _backColor = XColors.Transparent;
 			private XColor _foreColor = XColors.Black;
 			private XFont _font;
+			private DrawingFont _documentFont;
 			private double _penWidth = 1;
 			private PenStyles _penStyle = PenStyles.Solid;
 			private CanvasType _alignment = CanvasType.TextLeft;
@@ -245,7 +246,7 @@ namespace GrapeCity.ActiveReports.Core.Export.Pdf.Section
 					{
 						case BackColor back: _backColor = ToXColor(back.Color); break;
 						case ForeColor fore: _foreColor = ToXColor(fore.Color); break;
-						case SelectFont select: _font = _owner.ToXFont(_page.Fonts[select.FontIndex]); break;
+						case SelectFont select: _font = _owner.ToXFont(_documentFont = _page.Fonts[select.FontIndex]); break;
 						case PenWidth pen: _penWidth = pen.PenThickness * PointsPerInch / 96; break;
 						case TextAngle angle: _textAngle = angle.Angle; break;
 						case SettingItem setting when setting.Type == CanvasType.PenStyle: _penStyle = (PenStyles)setting.Value; break;
@@ -294,7 +295,9 @@ namespace GrapeCity.ActiveReports.Core.Export.Pdf.Section
 				// At a quarter turn the text runs along the box's height: it is laid out in the box turned back.
 				if (Math.Abs(_textAngle) % 1800 == 900)
 					bounds = new XRect(bounds.Center.X - bounds.Height / 2, bounds.Center.Y - bounds.Width / 2, bounds.Height, bounds.Width);
-				var lineHeight = font.GetHeight();
+				// The lines stand at the height that the document's text layout measured them with, where it gives one.
+				var lineHeight = _documentFont != null && _page.TextLayoutService is Core.Document.ITextLineHeightService layout
+					? layout.GetLineHeight(_documentFont) * PointsPerInch : font.GetHeight();
 				var top = bounds.Top;
 				if (_verticalAlignment == VerticalTextAlignment.Middle)
 					top += (bounds.Height - lineHeight * text.Lines.Length) / 2;
