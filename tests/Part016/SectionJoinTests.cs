@@ -218,5 +218,25 @@ namespace Tests.Part016
 			var pages = report.Document.Pages.Select(p => string.Join(" ", p.CanvasItems.OfType<DrawText2>().Select(t => t.Text).Where(t => !t.StartsWith("Evaluation")))).ToArray();
 			Assert.Equal(new[] { "Before", "After" }, pages);
 		}
+
+		[Fact]
+		public void ReportInfoWithSummaryGroupCountsThePagesOfItsGroup()
+		{
+			var data = new DataTable("Orders");
+			data.Columns.Add("Region", typeof(string));
+			data.Columns.Add("Customer", typeof(string));
+			foreach (var region in new[] { "North", "South" })
+				for (int i = 1; i <= 50; i++)
+					data.Rows.Add(region, "Customer " + i);
+			const string info = @"<Control Type=""AR.ReportInfo"" Name=""{0}"" FormatString=""Page {{PageNumber}} of {{PageCount}}"" SummaryGroup=""RegionHeader"" SummaryRunning=""Group"" Left=""3000"" Top=""0"" Width=""2880"" Height=""288"" />";
+			var report = FromLayout(@"<Section Type=""GroupHeader"" Name=""RegionHeader"" DataField=""Region"" NewPage=""1"" RepeatStyle=""1"" Height=""288"">" + string.Format(info, "infoHeader") + @"</Section>
+<Section Type=""Detail"" Name=""Detail1"" Height=""288"">
+<Control Type=""AR.Field"" Name=""txtCustomer"" DataField=""Customer"" Left=""0"" Top=""0"" Width=""2880"" Height=""288"" /></Section>
+<Section Type=""GroupFooter"" Name=""RegionFooter"" Height=""288"">" + string.Format(info, "infoFooter") + "</Section>", data);
+
+			var shown = report.Document.Pages.Select(p => string.Join(", ", p.CanvasItems.OfType<DrawText2>().Select(t => t.Text).Where(t => t.StartsWith("Page ")))).ToArray();
+			// Each group starts a page, and its header starts its next page again.
+			Assert.Equal(new[] { "Page 1 of 2", "Page 2 of 2, Page 2 of 2", "Page 1 of 2", "Page 2 of 2, Page 2 of 2" }, shown);
+		}
 	}
 }

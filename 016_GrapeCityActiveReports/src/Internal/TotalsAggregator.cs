@@ -43,17 +43,25 @@ namespace GrapeCity.ActiveReports.Internal
                 section.m_bGlobalNeedsFixUp = false;
                 foreach (ARControl control in section.Controls)
                 {
-                    SummaryTotal total;
+                    var totals = new List<SummaryTotal>();
                     if (control is TextBox textBox && textBox.SummaryType != SummaryType.None)
-                        total = new SummaryTotal(textBox, s, GroupIndexOf(textBox, section, s));
-                    else if (control is ReportInfo reportInfo && reportInfo.FormatString.Contains("{PageCount}"))
-                        total = new SummaryTotal(reportInfo, s);
-                    else
-                        continue;
-                    section.m_totalsInfo.Add(total);
-                    Totals.Add(total);
-                    TotalsForGlobalStored.Add(total);
-                    section.m_bGlobalNeedsFixUp |= !KnownWhenFormatted(total.GetSMType(), section.Type);
+                        totals.Add(new SummaryTotal(textBox, s, GroupIndexOf(textBox, section, s)));
+                    else if (control is ReportInfo reportInfo)
+                    {
+                        // The pages of the report, or of the group its SummaryGroup names; a running one gives the page number in that group.
+                        int group = HeaderIndexOf(reportInfo.SummaryGroup);
+                        if (reportInfo.FormatString.Contains("{PageCount}"))
+                            totals.Add(new SummaryTotal(reportInfo, s, group, SummaryRunning.None));
+                        if (reportInfo.SummaryRunning != SummaryRunning.None && reportInfo.FormatString.Contains("{PageNumber}"))
+                            totals.Add(new SummaryTotal(reportInfo, s, group, reportInfo.SummaryRunning));
+                    }
+                    foreach (var total in totals)
+                    {
+                        section.m_totalsInfo.Add(total);
+                        Totals.Add(total);
+                        TotalsForGlobalStored.Add(total);
+                        section.m_bGlobalNeedsFixUp |= !KnownWhenFormatted(total.GetSMType(), section.Type);
+                    }
                 }
             }
         }
@@ -78,7 +86,7 @@ namespace GrapeCity.ActiveReports.Internal
         {
             var headers = _report.Sections.Cast<Section>().Where(x => x.Type == Document.Section.SectionType.GroupHeader).ToList();
             if (!string.IsNullOrEmpty(textBox.SummaryGroup))
-                return headers.FindIndex(h => h.Name == textBox.SummaryGroup);
+                return HeaderIndexOf(textBox.SummaryGroup);
             if (textBox.SummaryType != SummaryType.SubTotal)
                 return -1;
             if (section.Type == Document.Section.SectionType.GroupHeader)
@@ -89,6 +97,45 @@ namespace GrapeCity.ActiveReports.Internal
                 return headers.Count - 1 - footersAfter;
             }
             return headers.Count - 1;
+        }
+
+        // The index of the group header of that name, counting from the outermost group; -1 for none.
+        private int HeaderIndexOf(string name)
+            => string.IsNullOrEmpty(name) ? -1 : _report.Sections.Cast<Section>().Where(x => x.Type == Document.Section.SectionType.GroupHeader).ToList().FindIndex(h => h.Name == name);
+
+        /// <summary>
+        /// The items of the layout that its next output draws, in order. A repeated group header among them takes
+        /// its own copy of the header's data, for its own page number.
+        /// </summary>
+        public List<Layout.PageLayout.LayoutItem> ItemsReadyForOutput(Layout.PageLayout layout)
+        {
+            var items = Enumerable.Range(0, layout.GetListCount()).Select(layout.GetItem).Where(i => i.m_bReadyForOutput).ToList();
+            foreach (var item in items.Where(i => i.bRepeatPiece))
+            {
+                var live = item.pSection.BackupData();
+                item.pSection.RestoreData(item.m_SectionData);
+                item.m_SectionData = item.pSection.BackupData();
+                item.pSection.RestoreData(live);
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// After the items are output: a group header's first piece starts its group's pages (the process's
+        /// groupPageCounters), each item fixes up the running page counts up to it, and a group footer's last
+        /// piece the page counts of its group.
+        /// </summary>
+        public void FixUpPageCounts(List<Layout.PageLayout.LayoutItem> output)
+        {
+            foreach (var item in output)
+            {
+                int group = item.pSection.m_groupIndex;
+                if (item.m_sectType == Document.Section.SectionType.GroupHeader && !item.bRepeatPiece && item.m_splitStart <= 0)
+                    _process.groupPageCounters[group] = _report.GetRunningPageNo();
+                _process.FixupGroupPageCounts(item.m_instanceID, -1, true);
+                if (item.m_sectType == Document.Section.SectionType.GroupFooter && item.m_bLastPiece)
+                    _process.FixupGroupPageCounts(item.m_instanceID, group, false);
+            }
         }
 
         /// <summary>Gives the summary text boxes of the section the results of their totals.</summary>
@@ -194,15 +241,21 @@ namespace GrapeCity.ActiveReports.Internal
                 Reset();
             }
 
-            /// <summary>The page count of a report info control ({PageCount}), known when the report ends.</summary>
-            public SummaryTotal(ReportInfo reportInfo, int sectionIndex)
+            /// <summary>
+            /// The page count of a report info control ({PageCount}), known when the report or its group ends; a
+            /// running one gives its page number ({PageNumber}) when its page is output.
+            /// </summary>
+            public SummaryTotal(ReportInfo reportInfo, int sectionIndex, int groupIndex, SummaryRunning running)
             {
                 Control = reportInfo;
                 m_reportInfo = reportInfo;
                 this.sectionIndex = sectionIndex;
-                groupIndex = -1;
+                this.groupIndex = groupIndex;
+                _running = running;
                 Reset();
             }
+
+            private readonly SummaryRunning _running;
 
             public ARControl Control { get; }
 
@@ -225,7 +278,7 @@ namespace GrapeCity.ActiveReports.Internal
             public SummaryType GetSMType() => m_pField?.SummaryType ?? SummaryType.PageCount;
 
             /// <summary>0 when the total starts anew with each group or page, else how far it runs on.</summary>
-            public int GetSMRunning() => m_pField == null ? 0 : (int)m_pField.SummaryRunning;
+            public int GetSMRunning() => (int)(m_pField?.SummaryRunning ?? _running);
 
             /// <summary>Whether null values count as records; only for counts.</summary>
             public bool GetCountNullValuesCR11787() => false;
