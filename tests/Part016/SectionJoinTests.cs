@@ -218,5 +218,25 @@ namespace Tests.Part016
 			var pages = report.Document.Pages.Select(p => string.Join(" ", p.CanvasItems.OfType<DrawText2>().Select(t => t.Text).Where(t => !t.StartsWith("Evaluation")))).ToArray();
 			Assert.Equal(new[] { "Before", "After" }, pages);
 		}
+
+		[Fact]
+		public void MultiColumnDetailPlacesRecordsInItsColumnsDownAcrossOrAcrossDown()
+		{
+			foreach (var across in new[] { false, true })
+			{
+				// Two 3-inch columns 0.5 inch apart in the 6.5-inch print width; 3-inch records, three to a column of the 9-inch body.
+				var report = FromLayout(@"<Section Type=""Detail"" Name=""Detail1"" Height=""4320"" ColumnCount=""2"" ColumnSpacing=""720"" ColumnDirection=""" + (across ? 1 : 0) + @""">
+<Control Type=""AR.Field"" Name=""txtName"" DataField=""Name"" Left=""0"" Top=""0"" Width=""1440"" Height=""288"" /></Section>", Column("Name", "1", "2", "3", "4", "5", "6", "7", "8"));
+
+				var texts = report.Document.Pages.SelectMany((p, page) => p.CanvasItems.OfType<DrawText2>().Where(t => !t.Text.StartsWith("Evaluation"))
+					.Select(t => new { Record = int.Parse(t.Text) - 1, Page = page, t.Bounds.X, t.Bounds.Y })).OrderBy(t => t.Record).ToList();
+				Assert.Equal(Enumerable.Range(0, 8), texts.Select(t => t.Record));
+				foreach (var t in texts)
+				{
+					int k = t.Record % 6, column = across ? k % 2 : k / 3, row = across ? k / 2 : k % 3;
+					Assert.Equal(new object[] { t.Record / 6, texts[0].X + column * 3.5f, texts[0].Y + row * 3f }, new object[] { t.Page, t.X, t.Y });
+				}
+			}
+		}
 	}
 }

@@ -16,7 +16,8 @@ namespace GrapeCity.ActiveReports.Layout
     /// in the destination rectangle of the page less the space kept for the page footer (the page header goes
     /// first, after the report header on the first page). A section that does
     /// not fit is cut where the section says (see Cut): the piece above fills the page, and the rest, or the whole
-    /// section, waits with its snapshot for the next page. When the page is done, the
+    /// section, waits with its snapshot for the next page. A multi-column detail goes in its columns (see InColumns): down
+    /// across, a section that waits goes on in the next column first; across, the records fill each row of columns. When the page is done, the
     /// placed sections are drawn on it in order (the page footer at its bottom) and leave the list.
     /// </summary>
     internal class PageLayout : IDisposable
@@ -36,6 +37,9 @@ namespace GrapeCity.ActiveReports.Layout
         private bool _dirty;
         private bool _progressiveOutputLocked;
         private uint _nextUniqueID;
+        // The column of a multi-column detail that sections go in, the top of its columns (of its row, across), and the lowest bottom.
+        private int _column;
+        private float _columnTop, _columnBottom;
         // The group headers whose footers are not laid out yet, with the item of each that was placed last.
         private readonly Dictionary<Section, LayoutItem> _openGroups = new Dictionary<Section, LayoutItem>();
 
@@ -58,6 +62,15 @@ namespace GrapeCity.ActiveReports.Layout
         private float BodyHeight => _destRect.Height - _footerReserve;
 
         private float SectionWidth => _baseWidth > 0 ? _baseWidth : _destRect.Width;
+
+        // The detail, and the group headers and footers with ColumnLayout, go in the columns of a multi-column detail
+        // (the process keeps the detail's ColumnCount, ColumnDirection and ColumnSpacing); the others take the whole width.
+        private bool InColumns(Section section) => _process.nColumns > 1 && (section.Type == SectionType.Detail
+            || (section.Type == SectionType.GroupHeader || section.Type == SectionType.GroupFooter) && section.m_bColumnLayout);
+
+        private float ColumnWidth => (SectionWidth - (_process.nColumns - 1) * _process.colSpacing) / _process.nColumns;
+
+        private float Width(Section section) => InColumns(section) ? ColumnWidth : SectionWidth;
 
         public void SetBaseWidth(float width) => _baseWidth = width;
 
@@ -96,7 +109,7 @@ namespace GrapeCity.ActiveReports.Layout
             // OutputLayout draws them where the section lands.
             if (section.HasSubReports())
                 section.SR_QueryLayout(_process.m_report, new QueryLayoutData { m_execID = _nextUniqueID, m_execID2 = _nextUniqueID,
-                    m_page = _page, m_targetRect = new RectangleF(_destRect.X, _destRect.Y, SectionWidth, BodyHeight), m_bParentAtStartOfPage = _used == 0 });
+                    m_page = _page, m_targetRect = new RectangleF(_destRect.X, _destRect.Y, Width(section), BodyHeight), m_bParentAtStartOfPage = _used == 0 });
             var item = new LayoutItem
             {
                 pSection = section,
@@ -161,29 +174,47 @@ namespace GrapeCity.ActiveReports.Layout
                 _pageFull = true;
                 return;
             }
+            bool columns = InColumns(item.pSection);
+            if (!columns)
+                _used = Math.Max(_used, _columnBottom);
             bool subReportsGoOn = SubReportsGoOn(item, firstBody);
             float range = item.m_height - item.m_splitStart, cut = Cut(item, firstBody);
             if (cut < 0)
             {
-                _pageFull = true;
+                // Down across, a section that waits goes on in the next column of the page.
+                if (columns && NextColumn())
+                    Place(item);
+                else
+                    _pageFull = true;
                 return;
             }
+            LayoutItem rest = null;
             if (cut < item.m_height - Epsilon || subReportsGoOn)
             {
-                // The rest of the section waits for the next page as the item's last piece.
-                var rest = item.Clone();
+                // The rest of the section waits for the next page (or column) as the item's last piece.
+                rest = item.Clone();
                 rest.m_splitStart = cut;
                 rest.m_uniqueID = _nextUniqueID++;
                 _items.Insert(_items.IndexOf(item) + 1, rest);
                 item.m_bLastPiece = false;
                 range = cut - item.m_splitStart;
             }
-            item.m_renderRect = new RectangleF(0, _used, SectionWidth, range);
+            item.m_renderRect = new RectangleF(columns ? GetLocationX(_process) : 0, _used, Width(item.pSection), range);
             item.m_splitRange = range;
             _used += range;
+            _columnBottom = Math.Max(_columnBottom, _used);
+            if (columns && _process.colDir == ColumnDirection.AcrossDown) // the next record goes right of this one, or starts a new row
+                _used = ++_column < _process.nColumns ? _columnTop : _columnBottom;
+            if (!columns || _column == _process.nColumns)
+                ResetRunningNewColumnValues();
             item.m_bReadyForOutput = true;
             _didOutput = true;
-            if (!item.m_bLastPiece || item.m_newPage == NewPage.After || item.m_newPage == NewPage.BeforeAfter || _used >= BodyHeight - Epsilon)
+            if (columns && (rest != null || _used >= BodyHeight - Epsilon) && NextColumn())
+            {
+                if (rest != null)
+                    Place(rest);
+            }
+            else if (!item.m_bLastPiece || item.m_newPage == NewPage.After || item.m_newPage == NewPage.BeforeAfter || _used >= BodyHeight - Epsilon)
                 _pageFull = true;
         }
 
@@ -230,7 +261,7 @@ namespace GrapeCity.ActiveReports.Layout
             if (item.m_splitStart > 0)
             {
                 section.SR_QueryLayout(_process.m_report, new QueryLayoutData { m_execID = item.m_instanceID, m_execID2 = item.m_uniqueID, m_page = _page, m_splitPos = item.m_splitStart,
-                    m_targetRect = new RectangleF(_destRect.X, _destRect.Y + _used, SectionWidth, BodyHeight - _used), m_bParentAtStartOfPage = firstBody });
+                    m_targetRect = new RectangleF(_destRect.X, _destRect.Y + _used, Width(section), BodyHeight - _used), m_bParentAtStartOfPage = firstBody });
                 item.m_height = section.Height;
                 item.m_SectionData = section.BackupData();
             }
@@ -239,12 +270,23 @@ namespace GrapeCity.ActiveReports.Layout
             return goOn;
         }
 
+        // Down across, moves on to the top of the next column of the page, if there is one.
+        private bool NextColumn()
+        {
+            if (_process.colDir != ColumnDirection.DownAcross || _column >= _process.nColumns - 1)
+                return false;
+            _column++;
+            _used = _columnTop;
+            return true;
+        }
+
         private static bool IsBody(LayoutItem item) => item.m_sectType != SectionType.PageHeader && item.m_sectType != SectionType.PageFooter;
 
         /// <summary>Places all items of the list again from the top of the page, in order.</summary>
         public void ReLayout()
         {
             _used = _outputUsed = 0;
+            ResetRunningNewColumnValues();
             _pageFull = false;
             // The pieces of a section that are not output yet are joined again, to be cut anew.
             for (int i = _items.Count - 1; i > 0; i--)
@@ -274,8 +316,8 @@ namespace GrapeCity.ActiveReports.Layout
 
         public float GetLayoutDataYPos() => _used;
 
-        /// <summary>The x offset of the current column in the destination rectangle; sections take one column.</summary>
-        public float GetLocationX(ReportProcess process) => 0;
+        /// <summary>The x offset of the current column of a multi-column detail in the destination rectangle.</summary>
+        public float GetLocationX(ReportProcess process) => _column * (ColumnWidth + process.colSpacing);
 
         /// <summary>Whether no section waits for a page (those placed and buffered for a later output count as laid out).</summary>
         public bool LayoutListIsEmpty() => _items.All(i => i.m_bReadyForOutput);
@@ -325,9 +367,11 @@ namespace GrapeCity.ActiveReports.Layout
         {
         }
 
-        /// <summary>Starts the first column again; sections take one column.</summary>
+        /// <summary>Starts the first column again, below what is placed.</summary>
         public void ResetRunningNewColumnValues()
         {
+            _column = 0;
+            _columnTop = _columnBottom = _used;
         }
 
         public void ClearLayout()
@@ -335,6 +379,7 @@ namespace GrapeCity.ActiveReports.Layout
             _items.Clear();
             _openGroups.Clear();
             _used = 0;
+            ResetRunningNewColumnValues();
             _pageFull = false;
         }
 
@@ -381,11 +426,11 @@ namespace GrapeCity.ActiveReports.Layout
                 var region = new RenderRegion
                 {
                     m_page = _page,
-                    outRect = new RectangleF(_destRect.X, _destRect.Y + y, SectionWidth, item.m_splitRange),
+                    outRect = new RectangleF(_destRect.X + item.m_renderRect.X, _destRect.Y + y, Width(item.pSection), item.m_splitRange),
                     drawStartPos = item.m_splitStart,
                     drawEndPos = item.m_splitStart + item.m_splitRange
                 };
-                item.m_renderRect = new RectangleF(0, y, SectionWidth, item.m_splitRange);
+                item.m_renderRect = new RectangleF(item.m_renderRect.X, y, Width(item.pSection), item.m_splitRange);
                 var section = item.pSection;
                 var current = section.BackupData();
                 section.RestoreData(item.m_SectionData);
@@ -440,6 +485,7 @@ namespace GrapeCity.ActiveReports.Layout
             }
             _outputUsed = _used;
             _used = 0;
+            ResetRunningNewColumnValues();
             _pageFull = false;
             m_bCommitState = false;
             return any;
