@@ -1328,9 +1328,7 @@ namespace GrapeCity.ActiveReports.Internal
 			}
 			else
 			{
-				List<PageLayout.LayoutItem> output = m_aggregator.ItemsReadyForOutput(m_pageLayout);
 				m_bAnyOutputAtAll = m_pageLayout.OutputLayout();
-				m_aggregator.FixUpPageCounts(output);
 			}
 
 			// After output, detail controls get back the data that the repeat-to-fill copies

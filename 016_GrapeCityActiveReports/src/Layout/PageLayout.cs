@@ -420,6 +420,7 @@ namespace GrapeCity.ActiveReports.Layout
         public bool OutputLayout()
         {
             bool any = false;
+            var output = _process.m_aggregator.ItemsReadyForOutput(this);
             foreach (var item in _items.Where(i => i.m_bReadyForOutput).ToList())
             {
                 float y = item.m_sectType == SectionType.PageFooter ? _destRect.Height - item.m_height : item.m_renderRect.Y;
@@ -488,6 +489,8 @@ namespace GrapeCity.ActiveReports.Layout
             ResetRunningNewColumnValues();
             _pageFull = false;
             m_bCommitState = false;
+            // The group page counts of what was output (the first commit's FixupGroupPageCounts).
+            _process.m_aggregator.FixUpPageCounts(output);
             return any;
         }
 
