@@ -18,14 +18,14 @@ namespace Tests.Part016
 			return table;
 		}
 
-		[Fact]
-		public void SubReportRunsForEachRecordAndItsSectionGrows()
+		// A report whose detail shows each name with a subreport of that many item rows (0.2 inch each), run.
+		private static SectionReport RunWithSubReport(int items, params string[] names)
 		{
 			var child = new SectionReport();
 			var childDetail = new Detail { Name = "ChildDetail", Height = 0.2f };
 			childDetail.Controls.Add(new TextBox { Name = "txtItem", DataField = "Item", Width = 2f, Height = 0.2f });
 			child.Sections.Add(childDetail);
-			child.DataSource = Column("Item", Enumerable.Range(1, 5).Select(i => "Item " + i).ToArray());
+			child.DataSource = Column("Item", Enumerable.Range(1, items).Select(i => "Item " + i).ToArray());
 
 			var report = new SectionReport();
 			var detail = new Detail { Name = "Detail1", Height = 0.5f };
@@ -34,8 +34,15 @@ namespace Tests.Part016
 			report.Sections.Add(new ReportHeader { Name = "ReportHeader1", Height = 0f });
 			report.Sections.Add(detail);
 			report.Sections.Add(new ReportFooter { Name = "ReportFooter1", Height = 0f });
-			report.DataSource = Column("Name", "A", "B");
+			report.DataSource = Column("Name", names);
 			report.Run();
+			return report;
+		}
+
+		[Fact]
+		public void SubReportRunsForEachRecordAndItsSectionGrows()
+		{
+			var report = RunWithSubReport(5, "A", "B");
 
 			var texts = report.Document.Pages[0].CanvasItems.OfType<DrawText2>().Where(t => !t.Text.StartsWith("Evaluation")).ToList();
 			Assert.Equal(new[] { "A", "Item 1", "Item 2", "Item 3", "Item 4", "Item 5", "B", "Item 1", "Item 2", "Item 3", "Item 4", "Item 5" },
@@ -47,21 +54,7 @@ namespace Tests.Part016
 		[Fact]
 		public void SubReportLongerThanThePageGoesOnOnTheNextPage()
 		{
-			var child = new SectionReport();
-			var childDetail = new Detail { Name = "ChildDetail", Height = 0.2f };
-			childDetail.Controls.Add(new TextBox { Name = "txtItem", DataField = "Item", Width = 2f, Height = 0.2f });
-			child.Sections.Add(childDetail);
-			child.DataSource = Column("Item", Enumerable.Range(1, 60).Select(i => "Item " + i).ToArray());
-
-			var report = new SectionReport();
-			var detail = new Detail { Name = "Detail1", Height = 0.5f };
-			detail.Controls.Add(new TextBox { Name = "txtName", DataField = "Name", Width = 1f, Height = 0.2f });
-			detail.Controls.Add(new SubReport { Name = "Items", Report = child, Left = 1f, Width = 3f, Height = 0.5f });
-			report.Sections.Add(new ReportHeader { Name = "ReportHeader1", Height = 0f });
-			report.Sections.Add(detail);
-			report.Sections.Add(new ReportFooter { Name = "ReportFooter1", Height = 0f });
-			report.DataSource = Column("Name", "A");
-			report.Run();
+			var report = RunWithSubReport(60, "A");
 
 			// 45 rows of 0.2 inch fill the 9-inch page body; the other 15 follow on the next page.
 			var pages = report.Document.Pages.Select(p => p.CanvasItems.OfType<DrawText2>().Where(t => !t.Text.StartsWith("Evaluation")).Select(t => t.Text).ToList()).ToList();
