@@ -92,6 +92,25 @@ namespace Tests.Part010
 		}
 
 		[Fact]
+		public void ATextBoxsFontColoursAlignmentAndBorderGoToItsCell()
+		{
+			var report = new PageReport(new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "Part010", "Styled.rdlx")));
+			var file = Export(new PageDocument(report), Settings(SheetMode.SingleSheet, true));
+
+			using (var document = SpreadsheetDocument.Open(new MemoryStream(file), false))
+			{
+				var styles = document.WorkbookPart.WorkbookStylesPart.Stylesheet;
+				var format = styles.CellFormats.Elements<S.CellFormat>().ElementAt((int)Tests.Part007.WorkbookTests.Cell(document, "A1").StyleIndex.Value);
+				var font = styles.Fonts.Elements<S.Font>().ElementAt((int)format.FontId.Value);
+				Assert.Equal(("Courier New", 14.0, "FFFF0000"), (font.FontName.Val.Value, font.FontSize.Val.Value, font.Color.Rgb.Value));
+				Assert.NotNull(font.Bold);
+				Assert.Equal("FFFFFF00", styles.Fills.Elements<S.Fill>().ElementAt((int)format.FillId.Value).PatternFill.ForegroundColor.Rgb.Value);
+				Assert.Equal((S.HorizontalAlignmentValues.Right, S.VerticalAlignmentValues.Center), (format.Alignment.Horizontal.Value, format.Alignment.Vertical.Value));
+				Assert.Equal(S.BorderStyleValues.Thin, styles.Borders.Elements<S.Border>().ElementAt((int)format.BorderId.Value).BottomBorder.Style.Value);
+			}
+		}
+
+		[Fact]
 		public void OneSheetPerPageGivesEachPageASheetOfItsOwn()
 		{
 			var sheets = Sheets(Export(Document(40), Settings(SheetMode.OneSheetPerPage, true)));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -8,7 +9,10 @@ using GrapeCity.ActiveReports.Export.Excel;
 using GrapeCity.ActiveReports.Extensibility.Layout;
 using GrapeCity.ActiveReports.Extensibility.Rendering;
 using GrapeCity.ActiveReports.Extensibility.Rendering.Components;
+using GrapeCity.ActiveReports.Rendering.Tools;
 using GrapeCity.SpreadBuilder;
+using GrapeCity.SpreadBuilder.Cells;
+using GrapeCity.SpreadBuilder.Style;
 using PaperSizes = GrapeCity.ActiveReports.Export.Excel.Page.ExcelRenderingExtensionPageSettings.PaperSizes;
 using SheetMode = GrapeCity.ActiveReports.Export.Excel.Page.SheetMode;
 
@@ -16,8 +20,9 @@ namespace GrapeCity.ActiveReports.Rendering.Export
 {
     /// <summary>
     /// Turns a laid-out report into a workbook: every text box of the layout becomes a cell at
-    /// its row and column, merged over the rows and columns it spans. The rows and columns are
-    /// cut at the edges of the text boxes, and take the heights and widths between those edges.
+    /// its row and column, merged over the rows and columns it spans, in the text box's font,
+    /// colours, alignment and borders. The rows and columns are cut at the edges of the text
+    /// boxes, and take the heights and widths between those edges.
     /// </summary>
     public sealed class ExcelExport
     {
@@ -31,7 +36,7 @@ namespace GrapeCity.ActiveReports.Rendering.Export
         private readonly Action<Stream, Stream, string> _encrypt;
 
         /// <param name="metricsProvider">Measures text while the report is laid out.</param>
-        /// <param name="renderersFactory">The renderers of the report items; the cells take text only, so none is asked for.</param>
+        /// <param name="renderersFactory">The renderers of the report items; the cells take text and its style only, so none is asked for.</param>
         /// <param name="encrypt">Writes an xlsx package (first stream) encrypted with a password to the output (second stream).</param>
         public ExcelExport(ITextMetricsProvider metricsProvider, RenderersFactory renderersFactory, Action<Stream, Stream, string> encrypt)
         {
@@ -143,7 +148,7 @@ namespace GrapeCity.ActiveReports.Rendering.Export
             foreach (var child in area.Children)
             {
                 if (child.ReportItem is ITextBox textBox)
-                    boxes.Add(new PlacedText(textBox.ContentValue, left + child.Left, top + child.Top, child.Width, child.Height));
+                    boxes.Add(new PlacedText(textBox.ContentValue, textBox.Style, left + child.Left, top + child.Top, child.Width, child.Height));
                 else
                     AddTexts(child, left + child.Left, top + child.Top, boxes);
             }
@@ -159,6 +164,8 @@ namespace GrapeCity.ActiveReports.Rendering.Export
                 int lastRow = Index(rows, box.Top + box.Height) - 1, lastColumn = Index(columns, box.Left + box.Width) - 1;
                 if (!string.IsNullOrEmpty(box.Text))
                     sheet.Cell(row, column).Value = box.Text;
+                if (box.Style != null)
+                    SetStyle(sheet.Cell(row, column), box.Style);
                 if (lastRow > row || lastColumn > column)
                     sheet.MergeCells((ushort)row, (ushort)column, (ushort)Math.Max(0, lastRow - row), (ushort)Math.Max(0, lastColumn - column));
             }
@@ -188,6 +195,52 @@ namespace GrapeCity.ActiveReports.Rendering.Export
         }
 
         /// <summary>
+        /// Gives the cell what the text box's style sets: font, text and background colour, alignment and borders.
+        /// </summary>
+        private static void SetStyle(DDCell cell, IStyle style)
+        {
+            if (!string.IsNullOrEmpty(style.FontFamily))
+                cell.FontName = style.FontFamily;
+            if (!style.FontSize.IsEmpty)
+                cell.FontSize = style.FontSize.ToPoints();
+            var weight = style.FontWeight ?? string.Empty;
+            if (weight.IndexOf("bold", StringComparison.OrdinalIgnoreCase) >= 0 || weight == "Heavy" || (int.TryParse(weight, out var number) && number >= 600))
+                cell.FontBold = true;
+            if (string.Equals(style.FontStyle, "Italic", StringComparison.OrdinalIgnoreCase))
+                cell.FontItalic = true;
+            if (string.Equals(style.TextDecoration, "Underline", StringComparison.OrdinalIgnoreCase))
+                cell.FontUnderlineStyle = FontUnderlineStyles.Single;
+            if (string.Equals(style.TextDecoration, "LineThrough", StringComparison.OrdinalIgnoreCase))
+                cell.FontStrikeOut = true;
+            var color = style.Color.ToColor(Color.Empty);
+            if (!color.IsEmpty)
+                cell.ForeColor = color;
+            var backColor = style.BackgroundColor.ToColor(Color.Transparent);
+            if (backColor.A != 0)
+                cell.FillColor = backColor;
+            if (Enum.TryParse(style.TextAlign, true, out HorzAlignments alignment))
+                cell.Alignment = alignment;
+            // Excel puts text at the bottom when no alignment is given; a report puts it at the top.
+            cell.VertAlignment = Enum.TryParse(style.VerticalAlign, true, out VertAlignments vertical) ? vertical : VertAlignments.Top;
+            SetBorder(style.LeftBorderStyle ?? style.DefaultBorderStyle, style.LeftBorderColor ?? style.DefaultBorderColor, s => cell.BorderLeftStyle = s, c => cell.BorderLeftColor = c);
+            SetBorder(style.TopBorderStyle ?? style.DefaultBorderStyle, style.TopBorderColor ?? style.DefaultBorderColor, s => cell.BorderTopStyle = s, c => cell.BorderTopColor = c);
+            SetBorder(style.RightBorderStyle ?? style.DefaultBorderStyle, style.RightBorderColor ?? style.DefaultBorderColor, s => cell.BorderRightStyle = s, c => cell.BorderRightColor = c);
+            SetBorder(style.BottomBorderStyle ?? style.DefaultBorderStyle, style.BottomBorderColor ?? style.DefaultBorderColor, s => cell.BorderBottomStyle = s, c => cell.BorderBottomColor = c);
+        }
+
+        /// <summary>
+        /// A border the style draws: a line Excel has by the same name (Dashed, Dotted, Double, DashDot) keeps it, any other
+        /// line is thin; "None" or none draws no line.
+        /// </summary>
+        private static void SetBorder(string borderStyle, string color, Action<BorderLineStyle> setStyle, Action<Color> setColor)
+        {
+            if (string.IsNullOrEmpty(borderStyle) || string.Equals(borderStyle, "None", StringComparison.OrdinalIgnoreCase))
+                return;
+            setStyle(Enum.TryParse(borderStyle, true, out BorderLineStyle line) && line != BorderLineStyle.None ? line : BorderLineStyle.Thin);
+            setColor(color.ToColor(Color.Black));
+        }
+
+        /// <summary>
         /// The sorted distinct edges, whole twips apart at least, so that rounding leaves no hairline rows.
         /// </summary>
         private static float[] Edges(IEnumerable<float> positions) =>
@@ -197,9 +250,10 @@ namespace GrapeCity.ActiveReports.Rendering.Export
 
         private sealed class PlacedText
         {
-            public PlacedText(string text, float left, float top, float width, float height)
+            public PlacedText(string text, IStyle style, float left, float top, float width, float height)
             {
                 Text = text;
+                Style = style;
                 Left = left;
                 Top = top;
                 Width = width;
@@ -207,6 +261,7 @@ namespace GrapeCity.ActiveReports.Rendering.Export
             }
 
             public string Text { get; }
+            public IStyle Style { get; }
             public float Left { get; }
             public float Top { get; }
             public float Width { get; }
