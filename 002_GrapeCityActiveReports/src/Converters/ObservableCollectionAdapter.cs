@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
@@ -16,6 +17,7 @@ namespace GrapeCity.ActiveReports.Converters
     {
         private readonly ObservableCollection<TSource> _collection;
         private readonly Func<TSource, int, TTarget> _convert;
+        private readonly List<TSource> _subscribed = new List<TSource>();
 
         public ObservableCollectionAdapter(ObservableCollection<TSource> collection, Func<TSource, int, TTarget> convert)
         {
@@ -33,6 +35,7 @@ namespace GrapeCity.ActiveReports.Converters
             foreach (TSource v in _collection)
             {
                 v.PropertyChanged += OnPropertyChanged;
+                _subscribed.Add(v);
             }
         }
 
@@ -43,6 +46,7 @@ namespace GrapeCity.ActiveReports.Converters
                 foreach (INotifyPropertyChanged item in e.OldItems)
                 {
                     item.PropertyChanged -= OnPropertyChanged;
+                    _subscribed.Remove((TSource)item);
                 }
             }
 
@@ -51,6 +55,35 @@ namespace GrapeCity.ActiveReports.Converters
                 foreach (INotifyPropertyChanged item in e.NewItems)
                 {
                     item.PropertyChanged += OnPropertyChanged;
+                    _subscribed.Add((TSource)item);
+                }
+            }
+
+            List<TTarget> added = null;
+            if (e.Action == NotifyCollectionChangedAction.Add && e.NewItems != null)
+            {
+                added = new List<TTarget>();
+                foreach (TSource item in e.NewItems)
+                {
+                    var target = Convert(item);
+                    Insert(e.NewStartingIndex + added.Count, target);
+                    added.Add(target);
+                }
+            }
+            else if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                foreach (TSource item in _subscribed)
+                {
+                    item.PropertyChanged -= OnPropertyChanged;
+                }
+
+                _subscribed.Clear();
+                base.ClearItems();
+                for (var i = 0; i < _collection.Count; i++)
+                {
+                    _collection[i].PropertyChanged += OnPropertyChanged;
+                    _subscribed.Add(_collection[i]);
+                    Add(_convert(_collection[i], i));
                 }
             }
 
@@ -63,10 +96,10 @@ namespace GrapeCity.ActiveReports.Converters
             switch (e.Action)
             {
                 case NotifyCollectionChangedAction.Add:
-                    // Items are converted here through Convert, which passes the adapter's current
+                    // Items were converted above through Convert, which passes the adapter's current
                     // Count as the index, not the source position.
                     eventArgs = new NotifyCollectionChangedEventArgs(e.Action,
-                        e.NewItems?.Cast<TSource>().Select(Convert).ToList(), e.NewStartingIndex);
+                        added, e.NewStartingIndex);
                     break;
                 case NotifyCollectionChangedAction.Reset:
                     eventArgs = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset);
@@ -137,6 +170,7 @@ namespace GrapeCity.ActiveReports.Converters
             // Subscribes to the item; the collection-changed handler has already subscribed new
             // items, so an added item may be subscribed twice.
             i.PropertyChanged += OnPropertyChanged;
+            _subscribed.Add(i);
             var res = _convert(i, Count);
             return res;
         }
