@@ -79,6 +79,9 @@ namespace GrapeCity.ActiveReports.Viewer.Wpf.Internal
 			private readonly Guid _guid;
 			private const int LargeBitmapSize = 10000000;
 
+			[DllImport("user32.dll")]
+			private static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
 			public double Zoom { get; set; } = 1.0;
 
 			/// <summary>
@@ -184,17 +187,18 @@ namespace GrapeCity.ActiveReports.Viewer.Wpf.Internal
 					return new BitmapImage();
 				}
 				// Caps the bitmap near ten million pixels. At 4000 by 5000 the ratio is 2, so each
-				// side is divided by 2, giving 2000 by 2500, and the drawing scale is halved to
-				// match.
+				// side is divided by the square root of 2, giving about 2829 by 3536, and the
+				// drawing scale is reduced to match.
 				var ratio = (float)width * height / LargeBitmapSize;
 				if (ratio > 1)
 				{
 					// Forces collection of earlier bitmaps before a large allocation.
 					GC.Collect();
 					GC.WaitForPendingFinalizers();
-					width = (int)Math.Ceiling(width / ratio);
-					height = (int)Math.Ceiling(height / ratio);
-					scale /= ratio;
+					var factor = (float)Math.Sqrt(ratio);
+					width = (int)Math.Ceiling(width / factor);
+					height = (int)Math.Ceiling(height / factor);
+					scale /= factor;
 				}
 				var windowDc = IntPtr.Zero;
 				var bitmap = IntPtr.Zero;
@@ -235,7 +239,7 @@ namespace GrapeCity.ActiveReports.Viewer.Wpf.Internal
 					}
 					if (windowDc != IntPtr.Zero)
 					{
-						DC.DeleteDC(windowDc);
+						ReleaseDC(IntPtr.Zero, windowDc);
 					}
 				}
 				var ms = new System.IO.MemoryStream();
