@@ -115,13 +115,15 @@ namespace GrapeCity.ActiveReports.Viewer.Wpf.View
         {
             _viewModel = DataContext as SinglePageViewModel;
 
-            // A data context that is not a SinglePageViewModel keeps the previous listeners and
-            // view model subscriptions alive.
+            // Listeners on the previous view model are released before subscribing to the new
+            // one, so old models no longer drive this control.
+            _disposables.Dispose();
+            _disposables = new DisposablesCollection();
+
+            // A data context that is not a SinglePageViewModel leaves the control without view
+            // model subscriptions.
             if (_viewModel != null)
             {
-                // Listeners on the previous view model are released before subscribing to the new
-                // one, so old models no longer drive this control.
-                _disposables.Dispose();
                 _disposables = new DisposablesCollection {
                     _viewModel.Listen(m => m.ScrollbarEnabled, () => { UpdateScrollbarEnabled(); }),
                     _viewModel.Listen(m => m.Document, () =>
@@ -165,13 +167,13 @@ namespace GrapeCity.ActiveReports.Viewer.Wpf.View
             if (canvas == null)
                 return;
 
+            // The canvas is cleared first, so a null highlight page removes the previous
+            // rectangles from the screen.
+            canvas.Children.Clear();
+
             var highlightPage = _viewModel.HighlightPage;
             if (highlightPage == null)
                 return;
-
-            // The canvas is cleared only after a highlight page exists; a null highlight page
-            // leaves the previous rectangles on screen.
-            canvas.Children.Clear();
 
             var pageView = _viewModel.PageView;
             if (pageView == null)
