@@ -72,7 +72,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <param name="value">定义域的空白。</param>
         public void _setDomainPadding(List<double> value)
         {
-            if (value.Count == 3)
+            if (value.Count == 2)
             {
                 this.domainPadding = value;
                 this.NotifyDomainChanged();
@@ -100,7 +100,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <param name="value">值域的空白。</param>
         public void _setRangePadding(List<double> value)
         {
-            if (value.Count == 3)
+            if (value.Count == 2)
             {
                 this.rangePadding = value;
                 this.NotifyRangeChanged();
@@ -313,7 +313,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         protected void LoadRangeLimits()
         {
             var range = this._getRange();
-            if(range.Count==3)
+            if(range.Count==2)
             {
                 // For a reversed axis the two range ends are swapped, so rangeFrom is greater than
                 // rangeTo and the padding signs flip.
