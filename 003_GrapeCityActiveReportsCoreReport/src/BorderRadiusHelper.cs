@@ -60,18 +60,18 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 error_args[ChartDataLoader.GetIntValue(0)] = border_radius_percent;
                 throw new ChartTypeException((ErrorCode)ChartDataLoader.GetIntValue(27), error_args);
             }
-            var x_sum = _getTotalCssPixelValueWithRatio(border_radius_percent.horizontalRadius.topLeft, rect_width) + _getTotalCssPixelValueWithRatio(border_radius_percent.horizontalRadius.topRight, rect_width);
+            var x_sum = border_radius_percent.horizontalRadius is null ? ChartDataLoader.GetDoubleValue(0) : _getTotalCssPixelValueWithRatio(border_radius_percent.horizontalRadius.topLeft, rect_width) + _getTotalCssPixelValueWithRatio(border_radius_percent.horizontalRadius.topRight, rect_width);
             double y_sum_limit;
             double y_sum;
             {
-                var y_sum2 = _getTotalCssPixelValueWithRatio(border_radius_percent.verticalRadius.topLeft, rect_height) + _getTotalCssPixelValueWithRatio(border_radius_percent.verticalRadius.bottomLeft, rect_height);
-                var y_sum1 = _getTotalCssPixelValueWithRatio(border_radius_percent.verticalRadius.topRight, rect_height) + _getTotalCssPixelValueWithRatio(border_radius_percent.verticalRadius.bottomRight, rect_height);
+                var y_sum2 = border_radius_percent.verticalRadius is null ? ChartDataLoader.GetDoubleValue(0) : _getTotalCssPixelValueWithRatio(border_radius_percent.verticalRadius.topLeft, rect_height) + _getTotalCssPixelValueWithRatio(border_radius_percent.verticalRadius.bottomLeft, rect_height);
+                var y_sum1 = border_radius_percent.verticalRadius is null ? ChartDataLoader.GetDoubleValue(0) : _getTotalCssPixelValueWithRatio(border_radius_percent.verticalRadius.topRight, rect_height) + _getTotalCssPixelValueWithRatio(border_radius_percent.verticalRadius.bottomRight, rect_height);
                 y_sum_limit = rect_height;
                 // The larger of the left and right vertical sums is used. Taking the maximum with
                 // the height keeps this term at or above 1.
                 y_sum = Math.Max(y_sum_limit, Math.Max(y_sum2, y_sum1));
             }
-            var x_sum2 = _getTotalCssPixelValueWithRatio(border_radius_percent.horizontalRadius.bottomLeft, rect_width) + _getTotalCssPixelValueWithRatio(border_radius_percent.horizontalRadius.bottomRight, rect_width);
+            var x_sum2 = border_radius_percent.horizontalRadius is null ? ChartDataLoader.GetDoubleValue(0) : _getTotalCssPixelValueWithRatio(border_radius_percent.horizontalRadius.bottomLeft, rect_width) + _getTotalCssPixelValueWithRatio(border_radius_percent.horizontalRadius.bottomRight, rect_width);
             var x_sum_final = Math.Max(rect_width, Math.Max(x_sum, x_sum2));
             // Uses the worst overflow on either axis, so both axes shrink by the same factor and
             // the corner shapes keep their proportions.
@@ -94,14 +94,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 new List<double>());
             // Must be computed before the radii below, because every radius is divided by it.
             var @R = _ratioOfConvertPercentageToPixel(border_radius_percent, rect_width, rect_height);
-            var lt_x = _getCssPixelValueWithRatio(border_radius_percent.horizontalRadius.topLeft, rect_width, @R);
-            var lt_y = _getCssPixelValueWithRatio(border_radius_percent.verticalRadius.topLeft, rect_height, @R);
-            var rt_x = _getCssPixelValueWithRatio(border_radius_percent.horizontalRadius.topRight, rect_width, @R);
-            var rt_y = _getCssPixelValueWithRatio(border_radius_percent.verticalRadius.topRight, rect_height, @R);
-            var lb_x = _getCssPixelValueWithRatio(border_radius_percent.horizontalRadius.bottomLeft, rect_width, @R);
-            var lb_y = _getCssPixelValueWithRatio(border_radius_percent.verticalRadius.bottomLeft, rect_height, @R);
-            var rb_x = _getCssPixelValueWithRatio(border_radius_percent.horizontalRadius.bottomRight, rect_width, @R);
-            var rb_y = _getCssPixelValueWithRatio(border_radius_percent.verticalRadius.bottomRight, rect_height, @R);
+            var lt_x = border_radius_percent.horizontalRadius is null ? ChartDataLoader.GetDoubleValue(0) : _getCssPixelValueWithRatio(border_radius_percent.horizontalRadius.topLeft, rect_width, @R);
+            var lt_y = border_radius_percent.verticalRadius is null ? ChartDataLoader.GetDoubleValue(0) : _getCssPixelValueWithRatio(border_radius_percent.verticalRadius.topLeft, rect_height, @R);
+            var rt_x = border_radius_percent.horizontalRadius is null ? ChartDataLoader.GetDoubleValue(0) : _getCssPixelValueWithRatio(border_radius_percent.horizontalRadius.topRight, rect_width, @R);
+            var rt_y = border_radius_percent.verticalRadius is null ? ChartDataLoader.GetDoubleValue(0) : _getCssPixelValueWithRatio(border_radius_percent.verticalRadius.topRight, rect_height, @R);
+            var lb_x = border_radius_percent.horizontalRadius is null ? ChartDataLoader.GetDoubleValue(0) : _getCssPixelValueWithRatio(border_radius_percent.horizontalRadius.bottomLeft, rect_width, @R);
+            var lb_y = border_radius_percent.verticalRadius is null ? ChartDataLoader.GetDoubleValue(0) : _getCssPixelValueWithRatio(border_radius_percent.verticalRadius.bottomLeft, rect_height, @R);
+            var rb_x = border_radius_percent.horizontalRadius is null ? ChartDataLoader.GetDoubleValue(0) : _getCssPixelValueWithRatio(border_radius_percent.horizontalRadius.bottomRight, rect_width, @R);
+            var rb_y = border_radius_percent.verticalRadius is null ? ChartDataLoader.GetDoubleValue(0) : _getCssPixelValueWithRatio(border_radius_percent.verticalRadius.bottomRight, rect_height, @R);
             // Eight segments go clockwise from the top edge: top, top-right corner, right,
             // bottom-right, bottom, bottom-left, left, top-left. final_x and final_y must stay
             // index-aligned with each other and with lerper_sizes. Each corner's control point is

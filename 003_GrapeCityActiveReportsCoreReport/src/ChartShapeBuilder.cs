@@ -19,14 +19,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             // One shared ratio scales all eight radii, so percentage and pixel radii are resolved
             // against the same box.
             double ratio = BorderRadiusHelper._ratioOfConvertPercentageToPixel(borderRadius, width, height);
-            leftTopX = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.topLeft, width, ratio);
-            leftTopY = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.topLeft, height, ratio);
-            rightTopX = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.topRight, width, ratio);
-            rightTopY = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.topRight, height, ratio);
-            rightBottomX = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.bottomRight, width, ratio);
-            rightBottomY = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.bottomRight, height, ratio);
-            leftBottomX = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.bottomLeft, width, ratio);
-            leftBottomY = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.bottomLeft, height, ratio);
+            leftTopX = borderRadius.horizontalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.topLeft, width, ratio);
+            leftTopY = borderRadius.verticalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.topLeft, height, ratio);
+            rightTopX = borderRadius.horizontalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.topRight, width, ratio);
+            rightTopY = borderRadius.verticalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.topRight, height, ratio);
+            rightBottomX = borderRadius.horizontalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.bottomRight, width, ratio);
+            rightBottomY = borderRadius.verticalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.bottomRight, height, ratio);
+            leftBottomX = borderRadius.horizontalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.bottomLeft, width, ratio);
+            leftBottomY = borderRadius.verticalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.bottomLeft, height, ratio);
             var builder = PathCommandBuilder._defaultPathCommandBuilder;
             var cmds = new List<IPathCommand>();
             // The outline runs clockwise in screen coordinates, starting just right of the
@@ -62,14 +62,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (BorderRadiusHelper._isValueEmpty(borderRadius.horizontalRadius) && BorderRadiusHelper._isValueEmpty(borderRadius.verticalRadius)) return null;
             double ratio = BorderRadiusHelper._ratioOfConvertPercentageToPixel(borderRadius, thickness, arcLength);
 
-            double leftTopX = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.topLeft, thickness, ratio);
-            double leftTopY = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.topLeft, arcLength, ratio);
-            double rightTopX = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.topRight, thickness, ratio);
-            double rightTopY = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.topRight, arcLength, ratio);
-            double rightBottomX = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.bottomRight, thickness, ratio);
-            double rightBottomY = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.bottomRight, arcLength, ratio);
-            double leftBottomX = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.bottomLeft, thickness, ratio);
-            double leftBottomY = BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.bottomLeft, arcLength, ratio);
+            double leftTopX = borderRadius.horizontalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.topLeft, thickness, ratio);
+            double leftTopY = borderRadius.verticalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.topLeft, arcLength, ratio);
+            double rightTopX = borderRadius.horizontalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.topRight, thickness, ratio);
+            double rightTopY = borderRadius.verticalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.topRight, arcLength, ratio);
+            double rightBottomX = borderRadius.horizontalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.bottomRight, thickness, ratio);
+            double rightBottomY = borderRadius.verticalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.bottomRight, arcLength, ratio);
+            double leftBottomX = borderRadius.horizontalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.horizontalRadius.bottomLeft, thickness, ratio);
+            double leftBottomY = borderRadius.verticalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(borderRadius.verticalRadius.bottomLeft, arcLength, ratio);
 
             double endAngle = startAngle + sweepAngle;
             // Radii measured along the arc become angles by dividing by midRadius. For example, 8

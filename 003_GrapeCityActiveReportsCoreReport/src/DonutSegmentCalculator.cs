@@ -356,17 +356,17 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     double ratiosOfPercentageToPixelInRadiusDirection = BorderRadiusHelper._ratioOfConvertPercentageToPixel(thisPointSeriesDefinition, innerRadiusForCalculatingPercantage, outerRadiusPercentageTransferRatioRadius);
                     double ratiosOfPercentageToPixelInCircleDirection = BorderRadiusHelper._ratioOfConvertPercentageToPixel(thisPointSeriesDefinition, innerRadiusForCalculatingPercantage, outerRadiusPercentageTransferRatioCircle);
 
-                    double leftTopHorizontalRadius = BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.horizontalRadius.topLeft, innerRadiusForCalculatingPercantage, ratiosOfPercentageToPixelInRadiusDirection);
-                    double leftTopVerticalRadius = BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.verticalRadius.topLeft, outerRadiusPercentageTransferRatioRadius, ratiosOfPercentageToPixelInRadiusDirection);
+                    double leftTopHorizontalRadius = thisPointSeriesDefinition.horizontalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.horizontalRadius.topLeft, innerRadiusForCalculatingPercantage, ratiosOfPercentageToPixelInRadiusDirection);
+                    double leftTopVerticalRadius = thisPointSeriesDefinition.verticalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.verticalRadius.topLeft, outerRadiusPercentageTransferRatioRadius, ratiosOfPercentageToPixelInRadiusDirection);
 
-                    double rightTopHorizontalRadius = BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.horizontalRadius.topRight, innerRadiusForCalculatingPercantage, ratiosOfPercentageToPixelInCircleDirection);
-                    double rightTopVerticalRadius = BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.verticalRadius.topRight, outerRadiusPercentageTransferRatioCircle, ratiosOfPercentageToPixelInCircleDirection);
+                    double rightTopHorizontalRadius = thisPointSeriesDefinition.horizontalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.horizontalRadius.topRight, innerRadiusForCalculatingPercantage, ratiosOfPercentageToPixelInCircleDirection);
+                    double rightTopVerticalRadius = thisPointSeriesDefinition.verticalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.verticalRadius.topRight, outerRadiusPercentageTransferRatioCircle, ratiosOfPercentageToPixelInCircleDirection);
 
-                    double rightBottomHorizontalRadius = BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.horizontalRadius.bottomRight, innerRadiusForCalculatingPercantage, ratiosOfPercentageToPixelInCircleDirection);
-                    double rightBottomVerticalRadius = BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.verticalRadius.bottomRight, outerRadiusPercentageTransferRatioCircle, ratiosOfPercentageToPixelInCircleDirection);
+                    double rightBottomHorizontalRadius = thisPointSeriesDefinition.horizontalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.horizontalRadius.bottomRight, innerRadiusForCalculatingPercantage, ratiosOfPercentageToPixelInCircleDirection);
+                    double rightBottomVerticalRadius = thisPointSeriesDefinition.verticalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.verticalRadius.bottomRight, outerRadiusPercentageTransferRatioCircle, ratiosOfPercentageToPixelInCircleDirection);
 
-                    double leftBottomHorizontalRadius = BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.horizontalRadius.bottomLeft, innerRadiusForCalculatingPercantage, ratiosOfPercentageToPixelInRadiusDirection);
-                    double leftBottomVerticalRadius = BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.verticalRadius.bottomLeft, outerRadiusPercentageTransferRatioRadius, ratiosOfPercentageToPixelInRadiusDirection);
+                    double leftBottomHorizontalRadius = thisPointSeriesDefinition.horizontalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.horizontalRadius.bottomLeft, innerRadiusForCalculatingPercantage, ratiosOfPercentageToPixelInRadiusDirection);
+                    double leftBottomVerticalRadius = thisPointSeriesDefinition.verticalRadius is null ? 0 : BorderRadiusHelper._getCssPixelValueWithRatio(thisPointSeriesDefinition.verticalRadius.bottomLeft, outerRadiusPercentageTransferRatioRadius, ratiosOfPercentageToPixelInRadiusDirection);
 
                     // The corner radius along the circle is an arc length; dividing by the radius
                     // turns it into an angle, so each arc ends that far before its corner.
