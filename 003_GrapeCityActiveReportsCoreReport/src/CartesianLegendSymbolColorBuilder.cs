@@ -34,7 +34,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var legend = itemView.Data._legend as IItemizedLegend;
             if (legend != null)
             {
-                return !ArrayExtensions.AnyMatch(ArrayExtensions.Map(legend._items(), item => item._getSymbol() as ISameColorLegendSymbol), symbol => symbol._sameColor() == null);
+                return !ArrayExtensions.AnyMatch(ArrayExtensions.Map(legend._items(), item => item._getSymbol() as ISameColorLegendSymbol), symbol => symbol == null || symbol._sameColor() == null);
             }
             else
             {
