@@ -501,7 +501,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 dvAxis.Scale = DynamicVisualization.ValueScaleType.Logarithmic;
             }
-            else if (axis.Scalar && IsCategoryAxis)
+            else if (!axis.Scalar && IsCategoryAxis)
             {
                 dvAxis.Scale = DynamicVisualization.ValueScaleType.Ordinal;
             }
