@@ -24,9 +24,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected override void GenerateTicks()
         {
-            // The major ticks are updated with an end of 0 before the real end is read; the full
+            // The major ticks are updated with the real end; the full
             // tick rebuild then uses RangeEnd.
-            double end = 0.0;
+            double end = this.RangeEnd;
             double start = this.RangeStart;
             this.UpdateMajorTicks(start, end);
             end = this.RangeEnd;
