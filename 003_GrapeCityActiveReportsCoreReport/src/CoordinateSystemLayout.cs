@@ -193,12 +193,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			lines = axis._measure(surface, new RegionSize(suggested, available.height));
 			if (axis._hasOtherSide())
 			{
-				width = lines._linesSize.height > suggested ? suggested : lines._linesSize.height;
-				lwidth = lines._lablesSize.height;
+				width = lines._linesSize.width > suggested ? suggested : lines._linesSize.width;
+				lwidth = lines._lablesSize.width;
 			}
 			else
 			{
-				width = lines._size.height > suggested ? suggested : lines._size.height;
+				width = lines._size.width > suggested ? suggested : lines._size.width;
 			}
 			double? nullable = axis._getForceWidth(available.width);
 			if (nullable.HasValue)
@@ -561,7 +561,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				originB = crossAxis._scaleModel._value(acutalorigin);
 			}
-			Rectangle layoutAxisRect = new Rectangle(0, drawRect.Top, drawRect.height, left), layoutAxisRectR = hasOtherSide == true ? new Rectangle(0, drawRect.Top, drawRect.height, right) : null;
+			Rectangle layoutAxisRect = new Rectangle(0, drawRect.Top, left, drawRect.height), layoutAxisRectR = hasOtherSide == true ? new Rectangle(0, drawRect.Top, right, drawRect.height) : null;
 			if (originB != null)
 			{
 				if (position == Position.left)
