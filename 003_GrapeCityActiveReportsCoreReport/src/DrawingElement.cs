@@ -215,7 +215,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			if (draw)
 			{
 				System.Nullable<double> strokeWidth = surface.strokeWidth;
-				double lineWidth = (double)strokeWidth.Value;
+				double lineWidth = (double)strokeWidth.GetValueOrDefault();
 				// The rectangle is offset by a share of the stroke width and shrunk by the full
 				// width, so the border is drawn inside the laid-out bounds rather than spilling
 				// past them.

@@ -556,7 +556,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		if ((ColorUtilities._isTransparent(surface.fill) == false) || ((surface.strokeWidth != null) && (surface.strokeWidth > 0))) {
 			IRectangle rectangle = this.GetVisibleRectangle();
 			System.Nullable<double> strokeWidth = surface.strokeWidth;
-			double stroke = strokeWidth.Value;
+			double stroke = strokeWidth.GetValueOrDefault();
 			surface.drawRect(rectangle.Left + stroke / 2, rectangle.Top + stroke / 2, rectangle.width - stroke, rectangle.height - stroke, null, null);
 		}
 		surface.restoreTransform();
