@@ -80,7 +80,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 plot.config.rules = RuleBuilder.CreateRules(chart, p, (IExpressionEvaluatorService)((IServiceProvider)chart).GetService(typeof(IExpressionEvaluatorService)));
 
                 //处理size和shape
-                string sizeName = GetLegendName(p.Definition.SizeSeries, plot.encodings.details.FirstOrDefault()?.field);
+                string sizeName = GetLegendName(p.Definition.SizeSeries, plot.encodings.details?.FirstOrDefault()?.field);
                 if (!string.IsNullOrEmpty(sizeName))
                 {
                     SizeEncoding size = new SizeEncoding(null, null)
@@ -91,7 +91,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     plot.encodings.size = size;
                 }
 
-                string shapeName = GetLegendName(p.Definition.ShapeSeries, plot.encodings.details.FirstOrDefault()?.field);
+                string shapeName = GetLegendName(p.Definition.ShapeSeries, plot.encodings.details?.FirstOrDefault()?.field);
                 if (!string.IsNullOrEmpty(shapeName))
                 {
                     ShapeEncoding shape = new ShapeEncoding(null, null)
@@ -101,7 +101,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     plot.encodings.shape = shape;
                 }
 
-                string colorName = GetLegendName(p.Definition.ColorSeries, plot.encodings.details.FirstOrDefault()?.field);
+                string colorName = GetLegendName(p.Definition.ColorSeries, plot.encodings.details?.FirstOrDefault()?.field);
                 // In DataValues mode the colour always comes from the synthetic "VALUESNAME"
                 // field, whatever GetLegendName returned.
                 colorName = (p.Definition.ColorSeries.Mode == LegendMode.DataValues) ? "VALUESNAME" : colorName;
@@ -308,10 +308,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 // that category is stacked in details. Any earlier detail grouping is dropped.
                 dvplot.encodings.values = new List<IFieldAggregate>() { new DataField2(null, null) { field = valueFieldsString } };
                 dvplot.encodings.details = new List<IGroupSort>() { new DataGroupingOptions(null, null) { field = categoryName, group = Group.Stack } };
-                // color is read without a null check, so it must already be set; that holds only
-                // when a colour name was produced earlier. Colour stays off if it was off, and
-                // otherwise switches to the unpivot category.
-                dvplot.encodings.color = new AggregateOptions(null, null) { field = string.IsNullOrEmpty(dvplot.encodings.color.field) ? null : categoryName };
+                // color is unset when no colour name was produced earlier. Colour stays off if it
+                // was off or unset, and otherwise switches to the unpivot category.
+                dvplot.encodings.color = new AggregateOptions(null, null) { field = string.IsNullOrEmpty(dvplot.encodings.color?.field) ? null : categoryName };
                 // text must not be null. CreateTextField always returns a list.
                 dvplot.encodings.text.Add(new AggregateOption2(null, null) { field = valueFieldsString });
 
