@@ -24,7 +24,7 @@ using PO = GrapeCity.DataVisualization.Physical.PhysicalOption;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     /// <summary>
-    /// Counterpart of ErrorBarPointAttacher for plots with swapped axes in Cluster or Both mode.
+    /// Counterpart of ErrorBarPointAttacher for plots with swapped axes on radial layouts.
     /// Here the join for an X-related overlay becomes an angle, and for a Y-related overlay it
     /// becomes a radius.
     /// </summary>
@@ -42,7 +42,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             GrapeCity.DataVisualization.Options.AxisMode mode = plotView._getCartesianPlotDefinition()._getAxisMode();
             if (plotView._isSwapedAxes())
             {
-                return mode == GrapeCity.DataVisualization.Options.AxisMode.Cluster || mode == GrapeCity.DataVisualization.Options.AxisMode.Both;
+                return rangeView._getCartesianGroupView()._horizontalAxisView() is IRadialAxisLayout;
             }
 
             return false;

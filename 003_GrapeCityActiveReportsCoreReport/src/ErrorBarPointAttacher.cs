@@ -38,7 +38,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
 
         /// <summary>
-        /// Applies only to unswapped plots whose axis mode is Cluster or Both; every other
+        /// Applies only to unswapped plots whose horizontal axis is a radial layout; every other
         /// combination is left to other agents.
         /// </summary>
         public override bool _filter(IInterfaceQuery query)
@@ -47,7 +47,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             GrapeCity.DataVisualization.Options.AxisMode mode = plotView._getCartesianPlotDefinition()._getAxisMode();
             if (plotView._isSwapedAxes() == false)
             {
-                return mode == GrapeCity.DataVisualization.Options.AxisMode.Cluster || mode == GrapeCity.DataVisualization.Options.AxisMode.Both;
+                return rangeView._getCartesianGroupView()._horizontalAxisView() is IRadialAxisLayout;
             }
 
             return false;
