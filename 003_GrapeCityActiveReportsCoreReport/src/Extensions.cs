@@ -122,7 +122,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             _scales = new List<double>() { 1, 1 };
             // Fractions of the scaled image size at which the label box is centred, set through
             // _setShapeLocation.
-            _positions = new List<double>() { 29, 29 };
+            _positions = new List<double>() { 0.5, 0.5 };
             // Top-left offset of the label box in local coordinates, rebuilt by _adjustInnerBox on
             // every refresh.
             _circles = new List<double>() { 0, 0 };
