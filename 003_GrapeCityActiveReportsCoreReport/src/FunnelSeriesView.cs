@@ -96,12 +96,12 @@ internal class FunnelSeriesView: BarSeriesBase<ICartesianPointDataModel>, IFunne
 	/// <summary>
 	/// Precedence, lowest to highest: style width, then the selected or unselected width, then the
 	/// selected width set through the API, then the hover width. The selection widths apply only
-	/// when the plot area has no selection.
+	/// when the plot area has a selection.
 	/// </summary>
 	public IMargins _getStrokeWidth(IRenderState state)
 	{
 		IMargins result = _getStyleStrokeWidth();
-		if (!state.hasSelectionInPlotArea)
+		if (state.hasSelectionInPlotArea)
 		{
 			if (_isSelected())
 			{
