@@ -129,7 +129,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         // Stock types are exempt because their several values form one series
                         // rather than separate ones.
                         if (plot.Definition.Type != Definition.PlotType.HighLowOpenClose &&
-                            plot.Definition.Type != Definition.PlotType.HighLowClose)
+                            plot.Definition.Type != Definition.PlotType.HighLowClose &&
+                            plot.Definition.Type != Definition.PlotType.Candlestick)
                         {
                             var dataValueName =
                                 string.Join("-", dataPoint.DataSeriesDefinition.Values.Select(a => DvOptionBuilder.GetCaptionOrValueText(a, eval, true, false)));
@@ -319,9 +320,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 var legendItemId = 0;
                 foreach (var itemModel in legendItem.items)
                 {
-                    // Throws if the legend's plot had no matching render plot, since
-                    // plotDictionary then lacks that key.
-                    IAction action = FindLegendAction(plotDictionary[plotModel], itemModel, legendItemId, legendType);
+                    // A legend plot with no matching render plot is not in plotDictionary and
+                    // gets no areas.
+                    if (!plotDictionary.TryGetValue(plotModel, out var dataPlot))
+                        break;
+                    IAction action = FindLegendAction(dataPlot, itemModel, legendItemId, legendType);
 
                     legendItemId++;
 
@@ -681,7 +684,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 // Upper wick: the part above the body scales the body's pixel height by (High -
                 // Open) / |Open - Close|. With a 20 px body, Open 10, Close 6 and High 12, the
                 // wick is 20 * 2 / 4 = 10 px above leftTop.Y.
-                if (highValue < upperValue && upperValue!=null)
+                if (highValue < upperValue && upperValue!=null && highValue != lowValue)
                 {
                     var ytop = cand.leftTop.Y;
                     var diff3 = Math.Abs(cand.leftTop.Y - cand.rightBottom.Y);
@@ -699,7 +702,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 }
                 // Lower wick: mirrors the upper one, extending below rightBottom.Y by (Close -
                 // Low) / |Open - Close| of the body height.
-                if (lowValue > lowerValue && lowerValue != null)
+                if (lowValue > lowerValue && lowerValue != null && highValue != lowValue)
                 {
                     var yBottom = cand.rightBottom.Y;
                     var diff3 = Math.Abs(cand.leftTop.Y - cand.rightBottom.Y);
