@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
 
         /// <summary>
-        /// Maps alignment to an index into the three-slot view table: Left 0, Right 0.5, anything
+        /// Maps alignment to an index into the three-slot view table: Left 0, Right 2, anything
         /// else including null 1.
         /// </summary>
         public static double GetAlignFactor(HAlign? hAlign)
@@ -32,7 +32,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 case HAlign.Left:
                     return 0;
                 case HAlign.Right:
-                    return 0.5;
+                    return 2;
             }
 
             return 1;
