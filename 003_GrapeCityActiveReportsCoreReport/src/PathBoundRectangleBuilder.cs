@@ -550,7 +550,7 @@ internal class PathBoundRectangleBuilder : IPathBoundsBuilder
 		}
 		else if (point1.X <= 0 && point1.Y > 0)
 		{
-			if (point2.X > point1.X && point2.Y >= 0)
+			if (point2.X <= 0 && point2.X > point1.X && point2.Y >= 0)
 			{
 				bounds = this.expandPathBounds(bounds, transformedPointOnStartY.X, transformedPointOnStartY.Y);
 			}
