@@ -249,7 +249,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             // forward pass.
             while (current.getNext(labels) != first)
             {
-                for (var other = after.getNext(labels); other != current; other = other.getPrevious(labels))
+                for (var other = before.getNext(labels); other != current; other = other.getPrevious(labels))
                 {
                     if (TryShiftLabel(current, other, area, false, false) == false)
                     {
