@@ -169,13 +169,15 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var _cx = _plotView._getCenter().x;
             var _cy = _plotView._getCenter().y;
 
-            // Only the size of the sweep is used. It always starts at start, so when end is below
-            // start the arc runs from start in the positive direction, not toward end.
+            // Only the size of the sweep is used. It starts at the smaller of start and end, so
+            // the arc always runs in the positive direction across the band.
             var _drawAngle = end - start;
+            var _startAngle = start;
 
             if (_drawAngle < 0)
             {
                 _drawAngle = -_drawAngle;
+                _startAngle = end;
             }
 
             // A sweep of zero, which is also the fallback when the scale gave no values, draws
@@ -190,7 +192,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         _cy,
                         outerRadius,
                         innerRadius,
-                        start,
+                        _startAngle,
                         _drawAngle,
                         null,
                         null);
@@ -202,7 +204,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         _cy,
                         innerRadius,
                         outerRadius,
-                        start,
+                        _startAngle,
                         _drawAngle,
                         null,
                         null);
