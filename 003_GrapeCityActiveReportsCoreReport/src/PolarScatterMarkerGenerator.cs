@@ -120,12 +120,12 @@ internal class RadialPolylineShape : ReferenceLineElement, IReferenceCircleView,
         {
             // Clamps the last vertex to exactly d + e so floating-point drift in the steps never
             // overshoots or misses the end of the arc.
-            if (h - d >= e)
+            if (MathHelper.abs(h - d) >= MathHelper.abs(e))
                 h = d + e;
             ArrayExtensions.Push(bs, new IPoint[] { new Point2D(a + MathHelper.cos(h) * c, b + MathHelper.sin(h) * c) });
-            // Stops only once the end angle has been emitted; this test relies on e being
-            // positive, because with a negative sweep it never passes and the loop keeps running.
-            if (h - d >= e) break;
+            // Stops only once the end angle has been emitted; magnitudes are compared so a
+            // negative sweep ends the same way.
+            if (MathHelper.abs(h - d) >= MathHelper.abs(e)) break;
             h += i;
         }
 
