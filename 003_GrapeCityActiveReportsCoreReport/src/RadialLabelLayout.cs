@@ -33,6 +33,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IPoint anchor = bounds.center.clone();
             IPoint label = null;
             GrapeCity.DataVisualization.Options.TextPosition position = _position();
+            if (position != GrapeCity.DataVisualization.Options.TextPosition.center && !GetAngle().HasValue)
+                position = GrapeCity.DataVisualization.Options.TextPosition.center;
             // A centred label sits on the shape's centre, so the label point equals the anchor and
             // no clamping to the label area is done.
             if (position == GrapeCity.DataVisualization.Options.TextPosition.center)
@@ -44,7 +46,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 IPoint center = GetCenter();
                 // GetAngle returns null when the axes are not swapped and the point has no display
-                // value; Value would then throw here.
+                // value; such points are laid out as centred above.
                 double angle = GetAngle().Value;
                 double radius = GetRadius(groupView._verticalAxisView() as IRadialAxisLayout, angle).Value;
                 // Auto is resolved once from the geometry and then handled as the concrete inside
