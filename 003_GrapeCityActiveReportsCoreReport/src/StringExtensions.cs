@@ -61,10 +61,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
             if (searchString == null) {
                 return -1;
             }
-            // Searches the whole string for its last occurrence and then checks it against
-            // position, so with "abab", "ab" and position 1 the hit at 2 is rejected and -1 is
-            // returned, not 0.
-            int ind = @this.LastIndexOf(searchString);
+            // Searches only the prefix that a match starting at position could occupy, so with
+            // "abab", "ab" and position 1 the hit at 0 is returned.
+            int ind = @this.Substring(0, (int)Math.Min(@this.Length, Math.Max(position, 0) + searchString.Length)).LastIndexOf(searchString);
             position = position < 0 ? 0 : position;
             return ind >= 0 && position >= ind ? ind : -1;
         }
