@@ -82,7 +82,7 @@ namespace GrapeCity.ActiveReports.Win.Internal
 				new DDPaperSize(PaperKind.Number9Envelope, paperSizeResolver.ResolvePaperName(PaperKind.Number9Envelope), 388, 888),
 				new DDPaperSize(PaperKind.Number10Envelope, paperSizeResolver.ResolvePaperName(PaperKind.Number10Envelope), 413, 950),
 				new DDPaperSize(PaperKind.Number11Envelope, paperSizeResolver.ResolvePaperName(PaperKind.Number11Envelope), 450, 1038),
-				new DDPaperSize(PaperKind.Number12Envelope, paperSizeResolver.ResolvePaperName(PaperKind.Number12Envelope), 450, 1100),
+				new DDPaperSize(PaperKind.Number12Envelope, paperSizeResolver.ResolvePaperName(PaperKind.Number12Envelope), 475, 1100),
 				new DDPaperSize(PaperKind.Number14Envelope, paperSizeResolver.ResolvePaperName(PaperKind.Number14Envelope), 500, 1150),
 				new DDPaperSize(PaperKind.CSheet, paperSizeResolver.ResolvePaperName(PaperKind.CSheet), 0, 0),
 				new DDPaperSize(PaperKind.DSheet, paperSizeResolver.ResolvePaperName(PaperKind.DSheet), 0, 0),
