@@ -23,6 +23,9 @@ namespace GrapeCity.ActiveReports.Win.Internal
 		[DllImport("kernel32", EntryPoint = "GlobalUnlock", SetLastError = true)]
 		private static extern bool GlobalUnlockExtern(nint hMem);
 
+		[DllImport("gdi32", EntryPoint = "DeleteEnhMetaFile", SetLastError = true)]
+		private static extern bool DeleteEnhMetaFileExtern(nint hemf);
+
 		public static byte[] UnmanagedWmfFromImage(Image image, int mappingMode)
 		{
 			Bitmap tempBitmap = null;
@@ -30,6 +33,7 @@ namespace GrapeCity.ActiveReports.Win.Internal
 			nint graphicsContext = System.IntPtr.Zero;
 			nint result = System.IntPtr.Zero;
 			Metafile tempMeta = null;
+			nint tempMetaHandle = System.IntPtr.Zero;
 			try
 			{
 				MemoryStream tempMetaStream = new MemoryStream();
@@ -59,7 +63,7 @@ namespace GrapeCity.ActiveReports.Win.Internal
 			
 				uint dwSize = 0;
 				// get the size of the metafile so we know how much to copy
-                nint tempMetaHandle = tempMeta.GetHenhmetafile(); // get the meta file handle
+                tempMetaHandle = tempMeta.GetHenhmetafile(); // get the meta file handle
 
 				dwSize = GetWinMetaFileBitsExtern (tempMetaHandle, 0, System.IntPtr.Zero, mappingMode, graphicsContext);
 
@@ -105,6 +109,8 @@ namespace GrapeCity.ActiveReports.Win.Internal
 					}
 					if(tempMeta != null)
 						tempMeta.Dispose();
+					if(tempMetaHandle != System.IntPtr.Zero)
+						DeleteEnhMetaFileExtern (tempMetaHandle);
 					// The HDC must be released before graphics is disposed; reversing the two
 					// would dispose a Graphics that still holds its device context.
 					if(graphicsContext != System.IntPtr.Zero)
