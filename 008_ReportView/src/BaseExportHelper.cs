@@ -267,7 +267,9 @@ namespace ReportView
                 this.reports[searchReportName] = report;
             }
             catch (System.Exception ex)
-            { }
+            {
+                throw;
+            }
         }
         public virtual void ReloadReport(string rptName, string rptTemplateName, string projectName, string rptPath, string exportPath, string type)
         {
@@ -482,6 +484,7 @@ namespace ReportView
             }
             catch (System.Exception)
             {
+                throw;
             }
         }
 
