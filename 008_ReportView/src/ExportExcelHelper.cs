@@ -43,6 +43,7 @@ namespace ReportView
         /// </summary>
         public void Export()
         {
+            Exception saveError = null;
             try
             {
                 foreach (KeyValuePair<string, ExcelPackage> item in packageMap)
@@ -63,13 +64,28 @@ namespace ReportView
                     }
 
                     // Each merged workbook is written only here, so ReloadReport must have been
-                    // called for every report before this runs. Any failure is swallowed, and
-                    // workbooks after the failing one are not saved.
-                    item.Value.SaveAs(new FileInfo(item.Key));
+                    // called for every report before this runs. A failure to save one workbook
+                    // does not stop the others; the first such failure is rethrown afterwards.
+                    try
+                    {
+                        item.Value.SaveAs(new FileInfo(item.Key));
+                    }
+                    catch (Exception ex)
+                    {
+                        if (saveError == null)
+                        {
+                            saveError = ex;
+                        }
+                    }
                 }
             }
             catch (Exception)
             {
+            }
+
+            if (saveError != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(saveError).Throw();
             }
         }
 
@@ -332,7 +348,21 @@ namespace ReportView
                             }
 
                             // 添加工作表
-                            packageMap[xlsPath].Workbook.Worksheets.Add(rptName, worksheet);
+                            var sheets = packageMap[xlsPath].Workbook.Worksheets;
+                            var sheetKey = xlsPath + "|" + rptName;
+                            var sheetName = rptName;
+                            int sheetIndex;
+                            if (!sheetNameMap.TryGetValue(sheetKey, out sheetIndex))
+                            {
+                                sheetIndex = 1;
+                            }
+                            while (sheets[sheetName] != null)
+                            {
+                                sheetIndex++;
+                                sheetName = rptName + "(" + sheetIndex + ")";
+                            }
+                            sheetNameMap[sheetKey] = sheetIndex;
+                            sheets.Add(sheetName, worksheet);
                         }
                     }
                 }

@@ -29,6 +29,9 @@ namespace OfficeOpenXml
         /// <summary>Adds a copy of a worksheet (of any package) under the given name.</summary>
         public ExcelWorksheet Add(string name, ExcelWorksheet copy) => new ExcelWorksheet(_worksheets.Add(name, copy.Inner));
 
+        /// <summary>The worksheet of that name, or null where the workbook has none.</summary>
+        public ExcelWorksheet this[string name] => _worksheets[name] == null ? null : new ExcelWorksheet(_worksheets[name]);
+
         public IEnumerator<ExcelWorksheet> GetEnumerator() => _worksheets.Select(w => new ExcelWorksheet(w)).ToList().GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
