@@ -56,8 +56,8 @@ namespace ReportView
         /// <param name="rptPath">报表文件路径</param>
         public void ExportToExcel(string excelPath, string rptPath)
         {
-            // Every failure, from template load through rendering to file write, is swallowed. The
-            // caller gets no signal, and the target file may be left partial or missing.
+            // A failure from template load through rendering to file write is passed on to the
+            // caller. The target file may be left partial or missing.
             try
             {
                 // 从文件创建PageReport对象
@@ -350,6 +350,7 @@ namespace ReportView
             }
             catch
             {
+                throw;
             }
         }
 
@@ -360,7 +361,7 @@ namespace ReportView
         /// <param name="rptPath">报表文件路径</param>
         public void ExportToPdf(string excelPath, string rptPath)
         {
-            // Every failure is swallowed, the same as in the Excel export.
+            // Every failure is passed on to the caller, the same as in the Excel export.
             try
             {
                 // 从文件创建PageReport对象
@@ -482,6 +483,7 @@ namespace ReportView
             }
             catch
             {
+                throw;
             }
         }
 
