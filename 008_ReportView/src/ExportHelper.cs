@@ -248,10 +248,10 @@ namespace ReportView
                                 // 数据清洗：去除前后空白字符
 
                                 var cellValue = cell.Text.Trim();
-                                // Every non-empty cell is rewritten as trimmed text. This happens
-                                // before the numeric check, so cells not turned into numbers stay
-                                // stored as strings.
-                                cell.Value = cellValue;
+                                // Every text cell is rewritten as trimmed text; numbers, dates and
+                                // formulas keep their values. This happens before the numeric check,
+                                // so text cells not turned into numbers stay stored as strings.
+                                if (cell.Value is string && string.IsNullOrEmpty(cell.Formula)) cell.Value = cellValue;
 
                                 if (!string.IsNullOrEmpty(cellValue))
                                 {

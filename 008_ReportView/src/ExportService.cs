@@ -262,7 +262,7 @@ namespace ReportView
                     if (string.IsNullOrEmpty(cellText)) continue;
 
                     // 去除前后空格
-                    cell.Value = cellText;
+                    if (cell.Value is string && string.IsNullOrEmpty(cell.Formula)) cell.Value = cellText;
 
                     // 检测数值格式
                     if (double.TryParse(cellText, out var numericValue))

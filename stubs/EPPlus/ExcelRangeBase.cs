@@ -21,6 +21,8 @@ namespace OfficeOpenXml
             set => _range.Value = value;
         }
 
+        public string Formula => _range.Formula;
+
         public ExcelCellAddress Start => new ExcelCellAddress(_range.Start.Row, _range.Start.Column);
 
         public ExcelRangeBase Offset(int rowOffset, int columnOffset) => new ExcelRangeBase(_range.Offset(rowOffset, columnOffset));
