@@ -59,8 +59,7 @@ namespace GrapeCity.ActiveReports.Export.Rdf
             var layoutEngineFactory = report.GetService(typeof(ILayoutEngineFactory)) as ILayoutEngineFactory;
             if (layoutEngineFactory == null)
             {
-                // Without a layout engine factory, or if layout fails, no stream is created and
-                // nothing is written.
+                // Without a layout engine factory no stream is created and nothing is written.
                 return;
             }
             var engine = layoutEngineFactory.GetLayoutEngine();
@@ -72,7 +71,7 @@ namespace GrapeCity.ActiveReports.Export.Rdf
             }
             catch(Exception)
             {
-                return;    
+                throw;
             }
 
             // The page count comes from the tree captured by OnLayoutNotify during layout.

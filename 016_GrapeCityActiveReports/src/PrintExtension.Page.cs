@@ -9,8 +9,8 @@ namespace GrapeCity.ActiveReports
     {
         /// <summary>
         /// Prints a page report: rendered into a section document, which is printed page by page;
-        /// the print dialog comes first when the settings ask for it. A report whose layout fails gives the
-        /// renderer no pages (it writes no stream then): nothing is printed, and the error says so.
+        /// the print dialog comes first when the settings ask for it. A report that the renderer cannot lay
+        /// out (it writes no stream then, or throws) prints nothing, and the error says so.
         /// </summary>
         public static void Print(PageDocument document, PrinterSettings settings)
         {
