@@ -261,10 +261,10 @@ namespace GrapeCity.ActiveReports.Rendering.Components.Table
         {
           var value = Convert.ToInt32(lastDataScope.GetFieldValue(i));
           // The scope key is the constant string argument, or the empty string when there is no
-          // argument or it is not a constant string. Two RowNumber fields with the same key make
-          // Add throw.
+          // argument or it is not a constant string. Two RowNumber fields with the same key keep
+          // the later value.
           var scope = functionExpr.Arguments.Length == 0 ? string.Empty : functionExpr.Arguments[0].EvalConstString() ?? string.Empty;
-          result.Add(scope, value);
+          result[scope] = value;
         }
       }
 
