@@ -138,7 +138,7 @@ namespace ActiveReports.Chart.Internal
 				float width = area.fpm;
 				float height = dnr - dnq;
 				RectangleF rectangle = new RectangleF(x, y, width, height);
-				Backdrop backdrop = area.fpi.fks;
+				Backdrop backdrop = (area.fpi != null) ? area.fpi.fks : area.fpk.fks;
 				// A vertical gradient is replaced by a plain backdrop built from eme; any other
 				// style is fitted to the face rectangle.
 				if (backdrop.emc == BackdropStyle.Gradient && backdrop.Gradient == BackdropGradient.Vertical)
@@ -164,7 +164,7 @@ namespace ActiveReports.Chart.Internal
 				float width = Math.Abs(end.X - start.X);
 				float height = area.fpm;
 				RectangleF rectangle = new RectangleF(x, y, width, height);
-				Backdrop backdrop = area.fpi.fks;
+				Backdrop backdrop = (area.fpi != null) ? area.fpi.fks : area.fpk.fks;
 				if (backdrop.emc == BackdropStyle.Gradient && backdrop.Gradient == BackdropGradient.Vertical)
 				{
 					backdrop = new Backdrop(backdrop.eme);
