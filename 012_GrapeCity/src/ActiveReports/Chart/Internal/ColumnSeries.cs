@@ -40,7 +40,7 @@ namespace ActiveReports.Chart.Internal
 		protected override void GetIndexRange(SeriesData a, out int b, out int e)
 		{
 			b = Math.Max((int)fvf.flb.fiw, 0);
-			e = Math.Min((int)fvf.flb.fix - 1, a.fru.Count);
+			e = Math.Min((int)fvf.flb.fix - 1, a.fru.Count - 1);
 		}
 
 		public override int GetSeriesIndex(SeriesIndexes a)
