@@ -124,7 +124,13 @@ namespace ActiveReports.Chart.Internal
 					if (this.storedRemaining > 0)
 					{
 						int length = Math.Min(count, this.storedRemaining);
+						long before = this.bitReader.bitPosition;
 						this.bitReader.ReadAlignedBytes(buffer, offset, length);
+						length = (int)((this.bitReader.bitPosition - before) >> 3);
+						if (length <= 0)
+						{
+							throw new InvalidDataException();
+						}
 						this.window.WriteBytes(buffer, offset, length);
 						offset += length;
 						count -= length;
