@@ -63,13 +63,14 @@ namespace ActiveReports.Chart.Internal
 					{
 						continue;
 					}
-					points[i] = new PointF(i, (float)data[i]);
+					points[count] = new PointF(i, (float)data[i]);
 					count++;
 				}
 				// With fewer than two non-null points, no curve is added and the bounds come from
 				// an empty path.
 				if (count > 1)
 				{
+					Array.Resize(ref points, count);
 					path.AddCurve(points, 0.5f);
 				}
 				RectangleF bounds = path.GetBounds();
