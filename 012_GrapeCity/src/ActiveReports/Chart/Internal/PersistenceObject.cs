@@ -398,7 +398,8 @@ namespace ActiveReports.Chart.Internal
 				// Add throws when the object is already registered or the id already exists in the
 				// repository.
 				pS.RegisteredComponents.Add(pObject, idAtt.Value);
-				pS.Repository.RegisteredComponents.Add(pObject, idAtt.Value);
+				if (pS.Repository != null)
+					pS.Repository.RegisteredComponents.Add(pObject, idAtt.Value);
 			}
 		}
 
@@ -408,7 +409,7 @@ namespace ActiveReports.Chart.Internal
 			// calling assembly and mscorlib, so a type in any other assembly is not found.
 			foreach (var prefix in __typePrefixes)
 			{
-				var type = Type.GetType(prefix + "." + typeName);
+				var type = Type.GetType(prefix + typeName);
 
 				if (type != null)
 					return type;
