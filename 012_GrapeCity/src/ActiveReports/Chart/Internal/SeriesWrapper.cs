@@ -39,7 +39,7 @@ namespace ActiveReports.Chart.Internal
 
 		public int Offset => wrapped.FirstIndex;
 
-		public bool HasData => wrapped.IsEmpty;
+		public bool HasData => !wrapped.IsEmpty;
 
 		int ISeriesData.FirstIndex => Offset;
 
