@@ -453,7 +453,7 @@ namespace GrapeCity.ActiveReports.Chart.Drawing.Drawing2D
                         // control points so the same shape is drawn backwards.
                         _segments.Add(curr.Type == SegmentType.BezierTo
                             ? PathSegment.CreateBezierTo(curr.ControlPoint1, curr.Point, segment.EndPoint)
-                            : curr.Type == SegmentType.LineTo ? PathSegment.CreateLineTo(segment.Point) : PathSegment.CreateMoveTo(segment.Point));
+                            : curr.Type == SegmentType.LineTo ? PathSegment.CreateLineTo(segment.EndPoint) : PathSegment.CreateMoveTo(segment.EndPoint));
                         break;
                 }
                 curr = segment;
@@ -915,8 +915,8 @@ namespace GrapeCity.ActiveReports.Chart.Drawing.Drawing2D
             if (appendToPath)
             {
                 // An arc continues an open figure with a line to its start point. It starts a new
-                // figure only when the path is empty or the last segment is closed.
-                _segments.Add(_segments.Count > 0 && !_segments.Last().IsClosed ? PathSegment.CreateLineTo(new PointF((float)xs, (float)ys)) : PathSegment.CreateMoveTo(new PointF((float)xs, (float)ys)));
+                // figure only when the path is empty or the last segment is a figure end.
+                _segments.Add(_segments.Count > 0 && _segments.Last().Type != SegmentType.FigureEnd ? PathSegment.CreateLineTo(new PointF((float)xs, (float)ys)) : PathSegment.CreateMoveTo(new PointF((float)xs, (float)ys)));
             }
 
             _segments.Add(PathSegment.CreateBezierTo(
@@ -1217,7 +1217,7 @@ namespace GrapeCity.ActiveReports.Chart.Drawing.Drawing2D
             // The curve counts as flat when the squared distance of the control points from the
             // chord is below precision times the squared chord length. The midpoint is then
             // emitted as the single sample.
-            if ((s + t) * (s + t) < precision * (dx * dx + dy * dy))
+            if ((s + t) * (s + t) <= precision * (dx * dx + dy * dy))
             {
                 addPointAction(new PointF(x6, y6));
                 return;
