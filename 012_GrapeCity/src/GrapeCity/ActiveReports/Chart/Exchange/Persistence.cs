@@ -23,7 +23,7 @@ namespace GrapeCity.ActiveReports.Chart.Exchange
 				// Sorts "Modes" ahead of every other property, and the rest by ordinal-culture
 				// name. Export and import both walk this order, so anything that depends on the
 				// chart's modes is written and read after them.
-				return (x.Name == "Modes" && y.Name != "Modes") ? -1 : x.Name.CompareTo(y.Name);
+				return (x.Name == "Modes" && y.Name != "Modes") ? -1 : (y.Name == "Modes" && x.Name != "Modes") ? 1 : x.Name.CompareTo(y.Name);
 			}
 		}
 
@@ -86,8 +86,8 @@ namespace GrapeCity.ActiveReports.Chart.Exchange
 		public static void ToXml(ISharpGraph sharpChartControl, string fileName, bool includeData)
 		{
 			var document = new XmlDocument();
-			// The root element is named "SharpChart". The file form of FromXml reads the first
-			// child of the document as the root, so it expects this layout.
+			// The root element is named "SharpChart". The file form of FromXml reads the document
+			// element as the root, so it expects this layout.
 			var rootElement = document.CreateElement("SharpChart");
 			document.AppendChild(rootElement);
 			ToXml(sharpChartControl, rootElement, includeData);
@@ -186,9 +186,9 @@ namespace GrapeCity.ActiveReports.Chart.Exchange
 		{
 			var document = new XmlDocument();
 			document.Load(fileName);
-			// FirstChild is cast to XmlElement, so an XML declaration or comment before the root
-			// causes a cast failure.
-			var rootElement = (XmlElement)document.FirstChild;
+			// The document element is taken as the root, so an XML declaration or comment before
+			// it is skipped.
+			var rootElement = document.DocumentElement;
 			FromXml(sharpChartControl, rootElement, includeData);
         }
 	}
