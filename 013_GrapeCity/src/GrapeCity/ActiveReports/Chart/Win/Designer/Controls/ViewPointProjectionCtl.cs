@@ -545,13 +545,16 @@ namespace GrapeCity.ActiveReports.Chart.Win.Designer.Controls
                 vr += yAngle * 180;
             }
             // The clamp to [-90, 90] keeps the value inside the trackbar range, where an
-            // out-of-range Value would throw. The cast truncates toward zero, so drags of less
-            // than a whole degree per move are dropped.
-            this.trackBarHorizontalRotation.Value = (int)Math.Min(Math.Max(hr, -90), 90);
-            this.trackBarVerticalRotation.Value = (int)Math.Min(Math.Max(vr, -90), 90);
+            // out-of-range Value would throw. The cast truncates toward zero, so the last position
+            // only advances on an axis once that axis has moved by a whole degree or hit a limit.
+            int newHr = (int)Math.Min(Math.Max(hr, -90), 90);
+            int newVr = (int)Math.Min(Math.Max(vr, -90), 90);
+            if (newHr != this.trackBarHorizontalRotation.Value || Math.Abs(hr) >= 90) _lastMousePos.X = e.X;
+            if (newVr != this.trackBarVerticalRotation.Value || Math.Abs(vr) >= 90) _lastMousePos.Y = e.Y;
+            this.trackBarHorizontalRotation.Value = newHr;
+            this.trackBarVerticalRotation.Value = newVr;
             nudHR.Value = -this.trackBarHorizontalRotation.Value;
             nudVR.Value = this.trackBarVerticalRotation.Value;
-            _lastMousePos = new Point(e.X, e.Y);
             _projection.HorizontalRotation = -this.trackBarHorizontalRotation.Value;
             _projection.VerticalRotation = this.trackBarVerticalRotation.Value;
         }
