@@ -993,7 +993,8 @@ namespace GrapeCity.ActiveReports.Chart.Win.Designer
 			this._currentAxis.Title = this.txtTitle.Text;
 			// The collection editor is told about the new title so the item name it lists stays in
 			// step with the title.
-			this.collMgr.UpdateItemName(_currentAxis);
+			if (this.collMgr != null)
+				this.collMgr.UpdateItemName(_currentAxis);
 		}
 
 		private void cbVisible_CheckedChanged(object sender, EventArgs e)

@@ -227,7 +227,7 @@ namespace GrapeCity.ActiveReports.Chart.Win.Designer
 
         private CollectionEditor collMgr;
         /// <summary>
-        /// May stay null, and the name handler calls it without a check.
+        /// May stay null, and the name handler then skips the name update.
         /// </summary>
         public CollectionEditor CollMgr { set { collMgr = value; } }
 
@@ -338,7 +338,8 @@ namespace GrapeCity.ActiveReports.Chart.Win.Designer
         private void textBoxWallRangeName_Validated(object sender, System.EventArgs e)
         {
             currentItem.Name = textBoxWallRangeName.Text;
-            collMgr.UpdateItemName(currentItem);
+            if(collMgr != null)
+                collMgr.UpdateItemName(currentItem);
         }
 
         private void comboBoxWallRangeAxis_SelectedIndexChanged(object sender, System.EventArgs e)
