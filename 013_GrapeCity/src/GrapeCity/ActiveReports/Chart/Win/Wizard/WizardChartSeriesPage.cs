@@ -666,8 +666,9 @@ namespace GrapeCity.ActiveReports.Chart.Win.Wizard
         private void populateChartTypeCombo(ChartTypeDesc typeDesc)
         {
             // The type list is filled only when the wizard's chart type differs from the last one
-            // loaded. Items are only added here and never cleared.
+            // loaded. Old items are cleared before the new ones are added.
             if (this.lastChartType == typeDesc.Type) return;
+            this.cboSeriesChartType.Items.Clear();
             foreach (ChartTypeDesc item in ChartTypeDesc.GetDescs(typeDesc.Category, typeDesc.SubId, typeDesc.IsCandle))
             {
                 this.cboSeriesChartType.Items.Add(item);
@@ -718,7 +719,7 @@ namespace GrapeCity.ActiveReports.Chart.Win.Wizard
                 if (this.seriesConfig.IsXY)
                     point.XValue = newValue;
                 else
-                    point.XValue = (string)args.ProposedValue;
+                    point.XValue = Convert.ToString(args.ProposedValue);
                 return;
             }
 
@@ -947,7 +948,13 @@ namespace GrapeCity.ActiveReports.Chart.Win.Wizard
             // The config is read again after the type changes, because the binding slots depend on
             // it.
             this.seriesConfig = currentSeries.ChartConfig;
+            SeriesBinding.SetComboBoxModels(wizardForm.PreviewControl, this.seriesConfig, this.bindPanels);
+            this.membersChartType = currentSeries.Type;
             SeriesBinding.SetComboBoxMembers(this.seriesConfig, this.currentSeries, this.bindPanels);
+            if (tabControl1.SelectedTab == tabPagePointData)
+                displayPointsData();
+            else
+                isPointDataDisplayDelayed = true;
         }
 
         private void dsEdit_Load(object sender, System.EventArgs e)
