@@ -51,7 +51,7 @@ namespace GrapeCity.ActiveReports.Chart.Win.Wizard
             IDesigner designer = wizardForm.DesignerHost.GetDesigner(currentDataSource);
             if (designer != null && designer.Verbs.Count > 0)
             {
-                designer.Verbs[5].Invoke();
+                designer.Verbs[0].Invoke();
                 wizardForm.OnDataSourceChanged(this);
             }
         }
@@ -153,7 +153,7 @@ namespace GrapeCity.ActiveReports.Chart.Win.Wizard
                 // The initial source is taken from the preview's host; it is null when that host
                 // is not a component.
                 currentDataSource = wizardForm.PreviewControl.ParentHost as IComponent;
-                buttonEditDataSource.Enabled = true;
+                buttonEditDataSource.Enabled = currentDataSource != null && AdaptersNames.Contains(currentDataSource.GetType().FullName);
                 isFillingDataSourceCombo = false;
             }
         }
