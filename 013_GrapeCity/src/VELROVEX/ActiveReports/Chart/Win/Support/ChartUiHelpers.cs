@@ -75,8 +75,8 @@ namespace VELROVEX.ActiveReports.Chart.Win.Support
             // Layout is suspended so removing and adding children causes a single layout pass at
             // ResumeLayout.
             parent.SuspendLayout();
-            foreach(Control child in parent.Controls)
-                parent.Controls.Remove(child);
+            for(int i = parent.Controls.Count - 1; i >= 0; --i)
+                parent.Controls.Remove(parent.Controls[i]);
             if(support != null)
             {
                 parent.Controls.Add(support);
