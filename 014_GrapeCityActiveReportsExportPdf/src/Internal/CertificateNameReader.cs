@@ -38,7 +38,7 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Internal
 
 		public string GetDistinguishedName()
 		{
-			return _readableCert.IssuerDN.ToString();
+			return _readableCert.SubjectDN.ToString();
 		}
 
 		/// <summary>

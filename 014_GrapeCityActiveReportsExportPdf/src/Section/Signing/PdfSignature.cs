@@ -129,7 +129,7 @@ namespace GrapeCity.ActiveReports.Export.Pdf.Section.Signing
 					// A failure while reading the common name is swallowed and leaves the previous
 					// Name in place; the distinguished name is still read.
 					try { Name = new SignatureField<string>(helper.GetName()); } catch(System.Exception) { }
-					// GetDistinguishedName returns the certificate's issuer DN.
+					// GetDistinguishedName returns the certificate's subject DN.
 					DistinguishedName = new SignatureField<string>(helper.GetDistinguishedName());
 				}
 				else
