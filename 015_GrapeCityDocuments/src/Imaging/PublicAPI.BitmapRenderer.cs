@@ -61,10 +61,12 @@ namespace GrapeCity.Documents.Imaging
 				else
 				{
 					var region2 = clipRegion.Clone();
-					// The combined region is passed on separately as the bounds region for
-					// FillRegion2, while the non-solid path keeps the brush transform.
-					var region3 = region2.CombineWithRegion(region, RegionCombineMode.Intersect, regionTransform);
-					FillRegion2(region2, null, brush, region3, Matrix3x2.Identity, brushTransform);
+					// The original region, mapped as it is without a clip, is passed on separately
+					// as the bounds region for FillRegion2, while the non-solid path keeps the brush
+					// transform.
+					region2.CombineWithRegion(region, RegionCombineMode.Intersect, regionTransform);
+					region.b(regionTransform, brushTransform);
+					FillRegion2(region2, null, brush, region, Matrix3x2.Identity, brushTransform);
 				}
 			}
 		}
