@@ -349,6 +349,8 @@ namespace GrapeCity.ActiveReports.Data
 				// Passing null for the first segment makes GetTargetObject read from the current
 				// row.
 				tmp = this.GetTargetObject(tmp, values[i-1]);
+				if (tmp == null)
+					break;
 				if (tmp != null && i == values.Length)
 				{
 					return tmp;
