@@ -368,7 +368,7 @@ namespace GrapeCity.ActiveReports.Internal
                     }
                     if (info.DistinctIndex[i] != -1)
                     {
-                        ((WatermarkImage)control).SetSecondaryBoundValue(cache.GetFieldValue(dataField));
+                        ((WatermarkImage)control).SetSecondaryBoundValue(cache.GetFieldValue(_report.AllFieldsInternal()[info.DistinctIndex[i]].Name));
                     }
                 }
             }
@@ -781,7 +781,7 @@ namespace GrapeCity.ActiveReports.Internal
 
         /// <summary>
         /// Reverses RSUpdateTotals for one record and uses the same queue-or-add rule. Totals are
-        /// matched to this section's DistinctIndex by their position in the list.
+        /// matched to their own section's bindings by control.
         /// </summary>
         public void RSUndoUpdateTotals(Section section, List<TotalsAggregator.SummaryTotal> totals)
         {
@@ -821,7 +821,9 @@ namespace GrapeCity.ActiveReports.Internal
                 {
                     dval = 0.0;
                 }
-                if (info.DistinctIndex[i] != -1)
+                BindingInfo totalInfo = _bindingMap[_report.Sections[total.sectionIndex]];
+                int bindingIndex = (totalInfo == null) ? -1 : Array.IndexOf(totalInfo.Bindings, total.Control);
+                if (bindingIndex != -1 && totalInfo.DistinctIndex[bindingIndex] != -1)
                 {
                     object distinctValue = null;
                     if (fields.Contains(total.m_pField.DataField))
@@ -834,9 +836,8 @@ namespace GrapeCity.ActiveReports.Internal
                     }
                     if (distinctValue == null)
                     {
-                        // A missing distinct value ends the loop, so the totals after it are not
-                        // undone.
-                        break;
+                        // A missing distinct value is undone under an empty key, as it was added.
+                        distinctValue = "";
                     }
                     if (total.GetSMType() == SummaryType.PageTotal || (total.GetSMType() == SummaryType.GrandTotal && total.GetSMRunning() != 0 && section.Type == Document.Section.SectionType.GroupHeader))
                     {

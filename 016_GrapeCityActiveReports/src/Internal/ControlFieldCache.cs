@@ -39,6 +39,15 @@ namespace GrapeCity.ActiveReports.Internal
           this._nameTable[control.DataField] = binding;
           this._items.Add(binding);
         }
+        // A text box's distinct field and a barcode's supplement field are cached too, for their
+        // secondary values.
+        string secondaryField = control is TextBox textBox ? textBox.DistinctField : (control as Barcode)?.SupplementDataField;
+        if (!string.IsNullOrEmpty(secondaryField) && this._nameTable[secondaryField] == null)
+        {
+          ControlFieldCache.FieldBinding secondaryBinding = new ControlFieldCache.FieldBinding(secondaryField);
+          this._nameTable[secondaryField] = secondaryBinding;
+          this._items.Add(secondaryBinding);
+        }
       }
     }
 
