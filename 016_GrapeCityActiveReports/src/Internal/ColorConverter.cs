@@ -178,7 +178,7 @@ namespace GrapeCity.ActiveReports.Internal
             /// </summary>
             public int Compare(Color x, Color y)
             {
-                int result = (int)(x.GetHue() * 10000000) - (int)(y.GetHue() * 10000000);
+                int result = ((long)(x.GetHue() * 10000000)).CompareTo((long)(y.GetHue() * 10000000));
                 if (result == 0)
                 {
                     result = (int)(x.GetSaturation() * 10000000) - (int)(y.GetSaturation() * 10000000);
