@@ -51,6 +51,9 @@ namespace GrapeCity.ActiveReports.Internal
             
 		private static XmlNode GetNodeNameAttribute(XmlNode node)
 		{
+			if (node.Attributes == null)
+				return null;
+
 			XmlNode attribute = node.Attributes.GetNamedItem("Name");
 
 			if (attribute == null)
