@@ -80,7 +80,7 @@ namespace GrapeCity.ActiveReports.Internal
 				}
 				else
 				{
-					inputStr = inputStr.Replace(unitSymbol, "");
+					inputStr = string.IsNullOrEmpty(unitSymbol) ? inputStr : inputStr.Replace(unitSymbol, "");
 				}
 
                 var defaultValue = GetDefaultValue();
