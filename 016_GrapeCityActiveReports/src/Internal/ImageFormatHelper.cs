@@ -105,8 +105,9 @@ namespace GrapeCity.ActiveReports.Internal
     {
       using (MemoryStream stream = new MemoryStream())
       {
-        // The stream is not rewound before being read back.
+        // The stream is rewound before being read back.
         image.SaveToStream((Stream) stream);
+        stream.Position = 0L;
         return GrapeCity.ActiveReports.Document.Drawing.Image.FromStream((Stream) stream);
       }
     }
