@@ -53,10 +53,10 @@ namespace GrapeCity.ActiveReports.Internal
                         if (settings != null)
                         {
                             // The standard name/value handler reads the add/remove/clear entries
-                            // under Settings; the parent is passed along, so parent values may be
-                            // merged in.
+                            // under Settings; no parent collection is passed, so only these
+                            // entries are read.
                             NameValueSectionHandler handler = new NameValueSectionHandler();
-                            var result = (System.Collections.Specialized.NameValueCollection)handler.Create(parent, configContext, settings);
+                            var result = (System.Collections.Specialized.NameValueCollection)handler.Create(null, configContext, settings);
                             SettingsCopier.SetFrom(info.Settings, result);
                         }
                     }
