@@ -260,7 +260,7 @@ namespace GrapeCity.ActiveReports.Internal
 			}
 
 			pPageHeaderSection = (pageHeaderIndex == -1) ? null : m_sections[pageHeaderIndex];
-			pPageFooterSection = (pageHeaderIndex == -1) ? null : m_sections[pageFooterIndex];
+			pPageFooterSection = (pageFooterIndex == -1) ? null : m_sections[pageFooterIndex];
 			pReportHeaderSection = (reportHeaderIndex == -1) ? null : m_sections[reportHeaderIndex];
 			pReportFooterSection = (reportFooterIndex == -1) ? null : m_sections[reportFooterIndex];
 
@@ -1497,7 +1497,7 @@ namespace GrapeCity.ActiveReports.Internal
 				{
 					pageFooterBindingCache = new ControlFieldCache();
 					pageFooterBindingCache.PrepareCache(pPageFooterSection);
-					pageHeaderBindingCache.Update(m_report);
+					pageFooterBindingCache.Update(m_report);
 				}
 			}
 			else
@@ -2186,7 +2186,7 @@ namespace GrapeCity.ActiveReports.Internal
 			m_report.PrinterPageSettings = new PrinterPageSettings(isLandscape, m_report.PrinterPageSettings.PaperWidth, m_report.PrinterPageSettings.PaperHeight);
 			GrapeCity.ActiveReports.Document.Section.PageOrientation nOrientation = m_report.PrinterPageSettings.IsLandscape
 				? GrapeCity.ActiveReports.Document.Section.PageOrientation.Landscape
-				: unchecked((GrapeCity.ActiveReports.Document.Section.PageOrientation)(-1));
+				: GrapeCity.ActiveReports.Document.Section.PageOrientation.Portrait;
 			GrapeCity.ActiveReports.Document.Section.Margins pPageMargins = m_report.GetCurrentPageMargins();
 			// Page geometry is recomputed only when the orientation or margins changed since the
 			// last page.
