@@ -1152,7 +1152,7 @@ namespace GrapeCity.ActiveReports.Internal
 					var strKey = _scriptData.GetCompareString();
 					// A later entry with the same key overwrites the index, so the older cache
 					// entry is never reached through the lookup again. The list only ever grows.
-					__scriptCacheHashtable[strKey] = __scriptCache.IndexOf(ccr);
+					__scriptCacheHashtable[strKey] = __scriptCache.Count - 1;
 				}
 			}
 
