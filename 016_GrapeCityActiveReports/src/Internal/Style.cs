@@ -672,6 +672,7 @@ namespace GrapeCity.ActiveReports.Internal
 				while ( true )
 				{
 					m_parentStyle = value;
+					m_isFontDirty = true;
 					ResetCachedData();
 					break;
 				}
