@@ -22,9 +22,10 @@ namespace GrapeCity.ActiveReports.JpCalendar
                 if (error != null)
                     DateTimeFormat.CustomJpCalendar = new JapaneseCalendarEx(error);
             }
-            // This always overwrites the assignment above: a valid configuration gives a
+            // Without a read error, a valid configuration gives a
             // configured calendar, otherwise the result is null.
-            DateTimeFormat.CustomJpCalendar = reader.IsValid ? JpCalendarConfigurator.ConfigureJpCalendar(reader) : null;
+            if (error == null)
+                DateTimeFormat.CustomJpCalendar = reader.IsValid ? JpCalendarConfigurator.ConfigureJpCalendar(reader) : null;
         }
 
         /// <summary>
