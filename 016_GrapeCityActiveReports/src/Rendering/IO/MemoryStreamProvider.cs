@@ -127,7 +127,9 @@ namespace GrapeCity.ActiveReports.Rendering.IO
                 if (_stream.IsClosed)
                 {
                     byte[] buffer = _stream.ToArray();
-                    _stream = new TrackingMemoryStream(buffer, 0, buffer.Length, true, true);
+                    _stream = new TrackingMemoryStream();
+                    _stream.Write(buffer, 0, buffer.Length);
+                    _stream.Position = 0;
                 }
                 return _stream;
             }
