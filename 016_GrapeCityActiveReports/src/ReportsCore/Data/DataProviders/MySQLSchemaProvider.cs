@@ -90,13 +90,14 @@ namespace GrapeCity.ActiveReports.ReportsCore.Data.DataProviders
 					ON KCU2.CONSTRAINT_CATALOG = RC.UNIQUE_CONSTRAINT_CATALOG  
 					AND KCU2.CONSTRAINT_SCHEMA = RC.UNIQUE_CONSTRAINT_SCHEMA 
 					AND KCU2.CONSTRAINT_NAME = RC.UNIQUE_CONSTRAINT_NAME 
+					AND KCU2.TABLE_NAME = RC.REFERENCED_TABLE_NAME 
 					AND KCU2.ORDINAL_POSITION = KCU1.ORDINAL_POSITION ";
 
 #pragma warning restore CS1591
 
 		/// <summary>
 		/// Throws unless the connection is already open. Tables are keyed by name plus schema, and
-		/// every table a foreign key touches must be among them, or the dictionary lookup throws.
+		/// foreign keys touching a table not among them are skipped.
 		/// </summary>
 		public DataSchema GetSchema(DbConnection connection)
 		{
@@ -119,6 +120,8 @@ namespace GrapeCity.ActiveReports.ReportsCore.Data.DataProviders
 
 			// This stays lazy, so the lookups run when DataSchema enumerates the keys.
 			var foreignKeys = GetForeignKeys(connection)
+				.Where(k => tables.ContainsKey(new DbName(k.SourceTableName, k.SourceTableSchema))
+					&& tables.ContainsKey(new DbName(k.TargetTableName, k.TargetTableSchema)))
 				.Select(k => new
 				{
 					k,
