@@ -33,10 +33,10 @@ namespace GrapeCity.ActiveReports.ReportsCore.Tools
       // A missing or non-positive resolution falls back to 96 dpi.
       dpiX = dpiX > 0 ? dpiX : 96;
       dpiY = dpiY > 0 ? dpiY : 96;
-      return GetImageWithGcDoc(buffer, width, height, dpiX, dpiY, repeatOption);
+      return GetImageWithGcDoc(buffer, width, height, dpiX, dpiY, repeatOption, fonts);
     }
 
-    private static ImageInfo GetImageWithGcDoc(DataVisualizerInfo buffer, int width, int height, float dpiX, float dpiY, BackgroundRepeatOption? repeatOption = null)
+    private static ImageInfo GetImageWithGcDoc(DataVisualizerInfo buffer, int width, int height, float dpiX, float dpiY, BackgroundRepeatOption? repeatOption = null, IFontsFactory fonts = null)
     {
       using (var bitmap = new GcBitmap(width, height,
         false, dpiX, dpiY))
@@ -46,7 +46,7 @@ namespace GrapeCity.ActiveReports.ReportsCore.Tools
         // gives 2880 units, two inches.
         using (var gcBitmapGraphics = bitmap.CreateGraphics(Color.Transparent))
         using (var manager = new ImageManager(ImageConverterService.InstanceExport))
-        using (var canvas = new GraphicsCanvas(gcBitmapGraphics, GlobalFonts.Fonts, new GraphicsCanvas.CanvasSettings { ImageManager = manager }))
+        using (var canvas = new GraphicsCanvas(gcBitmapGraphics, fonts ?? GlobalFonts.Fonts, new GraphicsCanvas.CanvasSettings { ImageManager = manager }))
           DataVisualizerRenderer.Render(buffer, canvas, new RectangleF(0, 0, width * 1440 / dpiX, height * 1440 / dpiY), null, repeatOption);
         // The stream is not disposed here; the caller receives it inside the ImageInfo, rewound to
         // the start.
