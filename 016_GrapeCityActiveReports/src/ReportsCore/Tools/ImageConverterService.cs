@@ -50,7 +50,14 @@ namespace GrapeCity.ActiveReports.ReportsCore.Tools
       if (imageInfo == null || imageInfo.Stream == null)
         return new ImageInfo();
       // Rotation runs first for both kinds, so viewers also get upright JPEGs.
-      imageInfo = ApplyExifRotation(imageInfo);
+      try
+      {
+        imageInfo = ApplyExifRotation(imageInfo);
+      }
+      catch (Exception)
+      {
+        return new ImageInfo();
+      }
       switch (_converterType)
       {
         case ConverterTypeEnum.Viewer:
