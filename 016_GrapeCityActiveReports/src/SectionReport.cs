@@ -1026,7 +1026,7 @@ namespace GrapeCity.ActiveReports
             // non-file URI leave the locator as it is.
             if (!string.IsNullOrEmpty(reader.BaseURI) && Uri.TryCreate(reader.BaseURI, UriKind.RelativeOrAbsolute, out var uri) && uri.Scheme == "file")
             {
-                var directory = new FileInfo(uri.AbsolutePath).Directory?.FullName;
+                var directory = new FileInfo(uri.LocalPath).Directory?.FullName;
                 SetResourceLocatorUri(directory, true);
             }
 
