@@ -441,8 +441,8 @@ namespace GrapeCity.ActiveReports.SectionReportModel
 			}
 
 			// A fresh engine is made from the start-of-report template so that earlier field
-			// values don't remain in the text. The engine that was there before is replaced
-			// without being disposed.
+			// values don't remain in the text. The engine that was there before is disposed
+			// unless an identity still holds it.
 			if (_rtfValueAtReportStart != null)
 			{
 				if (SectionReport.RichTextService == null)
@@ -450,7 +450,12 @@ namespace GrapeCity.ActiveReports.SectionReportModel
 					return;
 				}
 
+				var previous = _ddword;
 				DDWord = SectionReport.RichTextService.CreateRichText();
+				if (previous != null && !_rtfMap.Values.Contains(previous))
+				{
+					previous.Dispose();
+				}
 
 				DDWord.RTBWidth = Size.Width;
 				DDWord.EnableFields = true;
@@ -1252,7 +1257,7 @@ namespace GrapeCity.ActiveReports.SectionReportModel
 				{
 					_rtfMap[_currentIdentity] = DDWord.Clone();
 				}
-				else if (_currentIdentity != _previousIdentity)
+				else if (_currentIdentity != _previousIdentity && _rtfMap[_currentIdentity] != DDWord)
 				{
 					_rtfMap[_currentIdentity].Dispose();
 					_rtfMap[_currentIdentity] = DDWord.Clone();
