@@ -2291,7 +2291,7 @@ namespace GrapeCity.ActiveReports.SectionReportModel
                     bounds.Bottom - 0.00001 > m_height))
                 {
                     cs.SaveClip();
-                    cs.IntersectClip(pageOffset.X, pageOffset.Y, pageWidth, drawEndPos - drawStartPos);
+                    cs.IntersectClip(pageOffset.X, pageOffset.Y, pageWidth, paintHeight);
                     bClipping = true;
                 }
                 float heightStart = 0;
@@ -3046,7 +3046,7 @@ namespace GrapeCity.ActiveReports.SectionReportModel
                 }
                 else
                 {
-                    prop.SetValue(this, Color.Transparent);
+                    prop.SetValue(this, Color.White);
                 }
             }
 
