@@ -88,12 +88,12 @@ namespace GrapeCity.ActiveReports
 			// The name is rewritten before any lookup, so both the framework search and the
 			// referenced assemblies see the rewritten name.
 			name = General.ScriptUpdater.ReplaceDataDynamicsNames(name);
-			Type type = Type.GetType(name, throwOnError, ignoreCase);
+			Type type = Type.GetType(name, false, ignoreCase);
 			if (type == null && _assemblies != null)
 			{
-				// Assemblies are tried in dictionary order and the first match wins; with
-				// throwOnError true the first assembly that lacks the type throws.
-				type = _assemblies.Values.Select((Assembly a) => a.GetType(name, throwOnError, ignoreCase)).FirstOrDefault((Type t) => t != null);
+				// Assemblies are tried in dictionary order and the first match wins; an
+				// assembly that lacks the type is skipped.
+				type = _assemblies.Values.Select((Assembly a) => a.GetType(name, false, ignoreCase)).FirstOrDefault((Type t) => t != null);
 			}
 			if (type == null && throwOnError)
 			{
