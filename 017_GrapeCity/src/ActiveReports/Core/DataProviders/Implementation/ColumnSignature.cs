@@ -3,8 +3,7 @@ using System;
 namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
 {
   /// <summary>
-  /// Name and type of a column. Equality compares only the name, while the hash also mixes in the
-  /// type.
+  /// Name and type of a column. Equality and the hash use only the name.
   /// </summary>
   internal struct ColumnSignature
   {
@@ -57,8 +56,8 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
 
     public override int GetHashCode()
     {
-      // Two signatures with the same name but different types are Equal yet may hash differently.
-      return Name.GetHashCode() + Type.GetHashCode();
+      // Only the name is hashed, matching Equals.
+      return Name.GetHashCode();
     }
   }
 }
