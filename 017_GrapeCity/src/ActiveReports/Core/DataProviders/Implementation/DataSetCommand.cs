@@ -122,9 +122,9 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
 
     private void UpdateDataView(DataTable dataTable)
     {
-      // This uses the table's shared DefaultView, so the sort and filter applied here also apply
-      // to other users of that view.
-      _dataView = dataTable.DefaultView;
+      // This uses a new view of the table, so the sort and filter applied here do not apply
+      // to other users of the table.
+      _dataView = new DataView(dataTable);
       UpdateDataView(_dataView);
     }
 
