@@ -227,11 +227,14 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
         return _currentRow.Row[map.Column];
 
       if (map.Kind == OrdinalMapKind.FieldWithSingleRelation)
-        return _currentRow.Row.GetParentRow(map.Relation)[map.Column];
+      {
+        var parentRow = _currentRow.Row.GetParentRow(map.Relation);
+        return parentRow == null ? (object)DBNull.Value : parentRow[map.Column];
+      }
 
       // A nested path walks each parent relation in turn, starting from the current row.
       var rw = GetParentRow(_currentRow.Row, map.Relations);
-      return rw[map.Column];
+      return rw == null ? (object)DBNull.Value : rw[map.Column];
     }
 
     private static DataRow GetParentRow(DataRow row, DataRelation[] relations)
@@ -245,7 +248,7 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
         // dotted column name; the walk ends there.
         if (relation == null)
           break;
-        result = result.GetParentRow(relation);
+        result = result?.GetParentRow(relation);
       }
       return result;
     }
