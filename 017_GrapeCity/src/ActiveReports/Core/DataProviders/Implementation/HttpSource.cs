@@ -63,7 +63,7 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
 
 					foreach (var valuePair in deserialize)
 					{
-						if (valuePair.Key.Replace(".", "").Equals(ContentTypeHeader, StringComparison.InvariantCultureIgnoreCase))
+						if (valuePair.Key.Replace(".", "").Replace("-", "").Equals(ContentTypeHeader, StringComparison.InvariantCultureIgnoreCase))
 							defaultContentType = valuePair.Value;
 						else
 							request.Headers.Add(valuePair.Key, valuePair.Value);
