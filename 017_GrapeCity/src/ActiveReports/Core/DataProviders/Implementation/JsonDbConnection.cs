@@ -208,13 +208,13 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
 		protected override ForeignKeyInfo[] GetSchemaForeignKeys()
 		{
 			// Every array path containing a dot becomes a child table of the path before its last
-			// dot. Column skips four characters past that dot, so for "$.a.items" the source is
-			// "$.a" and the column is "ems".
+			// dot. Column is the segment after that dot, so for "$.a.items" the source is
+			// "$.a" and the column is "items".
 			return (from path in EnumeratePropertyPaths(GetRootSchema(null, ConnectionTimeout)).ToArray()
 					select new { path, index = path.LastIndexOf(".", StringComparison.InvariantCulture) } into p
 					where p.index >= 0
 					select new { s = p, destination = p.path.Substring(0, p.index) } into p1
-					select new { p = p1, column = p1.s.path.Substring(p1.s.index + 4) } into p2
+					select new { p = p1, column = p1.s.path.Substring(p1.s.index + 1) } into p2
 					select new ForeignKeyInfo { ColumnName = p2.column, DestinationName = p2.p.s.path, SourceName = p2.p.destination }).ToArray();
 		}
 
