@@ -32,7 +32,7 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
 
         public override bool Equals(object obj) => obj is TypedName other && NameEquals(other);
 
-        public override int GetHashCode() => Name.GetHashCode() + Type.GetHashCode();
+        public override int GetHashCode() => Name.GetHashCode();
 
         public bool NameEquals(TypedName other) => other.Name == Name;
     }
