@@ -33,6 +33,7 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
         {
             // The dispose handler runs once, on the first disposing call.
             this.iterator = iterator ?? throw new ArgumentNullException(nameof(iterator));
+            hasRows = iterator.Clone().MoveNext();
             disposeHandler = handler;
             
             if (nsManager != null)
@@ -125,7 +126,7 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
         public override int FieldCount => fieldList?.Count ?? 0;
 
         /// <summary>
-        /// hasRows is never assigned, so this always returns false.
+        /// True when the node set held at least one node at construction.
         /// </summary>
         public override bool HasRows => hasRows;
 
