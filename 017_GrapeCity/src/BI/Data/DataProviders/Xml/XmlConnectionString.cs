@@ -190,7 +190,7 @@ namespace GrapeCity.BI.Data.DataProviders.Xml
 
             public bool IsDeclaration => RawText.StartsWith("<!DOCTYPE", StringComparison.OrdinalIgnoreCase);
 
-            public bool IsClosingTag => RawText.StartsWith("<!--");
+            public bool IsClosingTag => RawText.StartsWith("</") || RawText.StartsWith("<!--");
 
             public bool IsSelfClosing => RawText.EndsWith("/>");
 
