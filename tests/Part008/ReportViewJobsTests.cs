@@ -172,6 +172,18 @@ namespace Tests.Part008
 			Assert.Equal(new[] { "Rows", "Second" }, Sheets(Path.Combine(files, "files.xlsx")).Keys);
 		}
 
+		[Fact]
+		public void MergeExcelGivesATemplateNamedTwiceASheetEachTime()
+		{
+			var folder = NewFolder();
+			var data = DataFolder(3);
+			var second = CopyOfTemplate(folder, "Second", "Second list");
+			Assert.Equal(0, Start("merge", "excel", folder, data, Template, second, Template));
+			var sheets = Sheets(Path.Combine(folder, Path.GetFileName(folder) + ".xlsx"));
+			Assert.Equal(new[] { "Rows", "Second", "Rows(2)" }, sheets.Keys);
+			Assert.Contains("Row 3", sheets["Rows(2)"]);
+		}
+
 		/// <summary>Runs the program's start with these settings in force, as ReportConfig.json gives them.</summary>
 		private static int StartWith(ReportSetting settings, params string[] args)
 		{
