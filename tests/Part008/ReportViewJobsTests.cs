@@ -184,6 +184,14 @@ namespace Tests.Part008
 			Assert.Contains("Row 3", sheets["Rows(2)"]);
 		}
 
+		[Fact]
+		public void SingleTellsOfAMissingTemplate()
+		{
+			var folder = NewFolder();
+			var failure = Assert.Throws<System.Reflection.TargetInvocationException>(() => Start("single", "pdf", Path.Combine(folder, "Missing.rdlx"), Path.Combine(folder, "out.pdf"), folder));
+			Assert.IsType<FileNotFoundException>(failure.InnerException);
+		}
+
 		/// <summary>Runs the program's start with these settings in force, as ReportConfig.json gives them.</summary>
 		private static int StartWith(ReportSetting settings, params string[] args)
 		{
