@@ -77,6 +77,16 @@ namespace Tests.Part003
 		}
 
 		[Fact]
+		public void ACategoryAxisIsOrdinalUnlessItIsScalar()
+		{
+			var chart = BarChart(Classic.ChartType.Column, Classic.ChartSubtype.Plain);
+			Assert.Equal(Dv.ValueScaleType.Ordinal, ChartConverter.Convert(chart).PlotArea.Axes[0].Scale);
+
+			chart.CategoryAxis.Axis.Scalar = true;
+			Assert.Equal(Dv.ValueScaleType.Linear, ChartConverter.Convert(chart).PlotArea.Axes[0].Scale);
+		}
+
+		[Fact]
 		public void ClassicLegendGoesToTheColorShapeAndSizeLegendsOfEveryPlot()
 		{
 			var chart = BarChart(Classic.ChartType.Column, Classic.ChartSubtype.Plain);
