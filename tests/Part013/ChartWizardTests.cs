@@ -155,6 +155,22 @@ namespace Tests.Part013
 		}
 	
 		[Fact]
+		public void ALabelClearedInTheSeriesPageGridLeavesThePointWithoutLabel()
+		{
+			using (var wizard = new WizardForm(TwoSeriesChart(), null))
+			{
+				wizard.Show();
+				var page = wizard.CurrentPage;
+				Find<CollectionEditor>(page, "seriesColEdit").SelectedItem = wizard.PreviewControl.Series[0];
+				var tabs = Find<TabControl>(page, "tabControl1");
+				tabs.SelectedTab = (TabPage)Find<Control>(page, "tabPagePointData");
+				var table = (DataTable)Find<DataGridView>(page, "dataGridPointData").DataSource;
+				table.Rows[1][0] = System.DBNull.Value;
+				Assert.Equal("", wizard.PreviewControl.Series[0].Points[1].XValue);
+			}
+		}
+	
+		[Fact]
 		public void SeriesBoundInTheSeriesPageTakesTheDataSourceColumns()
 		{
 			var chart = TwoSeriesChart();
