@@ -127,6 +127,26 @@ namespace Tests.Part012
 			Assert.Empty(loaded.Series["North"].Points);
 		}
 
+		[Fact]
+		public void AChartFileThatBeginsWithAnXmlDeclarationLoads()
+		{
+			string path = System.IO.Path.GetTempFileName();
+			try
+			{
+				Persistence.ToXml(TwoSeriesChart(), path, true);
+				System.IO.File.WriteAllText(path, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n" + System.IO.File.ReadAllText(path));
+
+				var loaded = new SharpGraphCore();
+				Persistence.FromXml(loaded, path, true);
+
+				Assert.Equal(new[] { "South", "North" }, loaded.Series.Cast<Series>().Select(s => s.Name));
+			}
+			finally
+			{
+				System.IO.File.Delete(path);
+			}
+		}
+
 		private sealed class FrameDrawer : ICustomBorderDrawer
 		{
 			public readonly System.Collections.Generic.List<RectangleF> Drawn = new System.Collections.Generic.List<RectangleF>();
