@@ -13,6 +13,12 @@ namespace Tests.Part016
 			public string Name { get; set; }
 		}
 
+		public class Employee
+		{
+			public string Name { get; set; }
+			public Employee Manager { get; set; }
+		}
+
 		public class Order
 		{
 			public int Id { get; set; }
@@ -38,6 +44,14 @@ namespace Tests.Part016
 			Assert.Null(reader.GetValue(0));
 			Assert.False(reader.Read());
 			Assert.True(reader.IsClosed);
+		}
+
+		[Fact]
+		public void NestedPathThroughANullPropertyGivesNullNotTheRowsOwnValue()
+		{
+			var source = new ListDataSource(new ArrayList { new Employee { Name = "Ann" } });
+			Assert.True(source.DataReader.Read());
+			Assert.Null(source.GetValue("Manager.Name", 0));
 		}
 	}
 }
