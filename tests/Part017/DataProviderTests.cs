@@ -104,6 +104,33 @@ namespace Tests.Part017
 		}
 
 		[Fact]
+		public void JsonPostSendsItsBodyWithTheContentTypeHeaderItNames()
+		{
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			using (var server = new HttpListener())
+			{
+				server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+				server.Start();
+				var served = Task.Run(() =>
+				{
+					var context = server.GetContext();
+					var request = context.Request.HttpMethod + " " + context.Request.ContentType + " " + new StreamReader(context.Request.InputStream).ReadToEnd();
+					var body = Encoding.UTF8.GetBytes(Orders);
+					context.Response.OutputStream.Write(body, 0, body.Length);
+					context.Response.Close();
+					return request;
+				});
+				var reader = Execute(JsonDataProviderFactory.Instance,
+					"jsondoc=http://127.0.0.1:" + port + "/orders;method=POST;headers={\"Content-Type\":\"text/plain\"};body=week=1", "$.orders[*]");
+				Assert.Equal(new List<object[]> { new object[] { "Ann" }, new object[] { "Bob" } }, Rows(reader, "customer.name"));
+				Assert.Equal("POST text/plain; charset=utf-8 week=1", served.Result);
+			}
+		}
+
+		[Fact]
 		public void JsonConnectionStringWithUnknownKeywordIsRefused()
 		{
 			var error = Assert.Throws<JsonDataProviderException>(() => JsonDataProviderFactory.Instance.CreateConnection().ConnectionString = "jsonfile=orders.json");
