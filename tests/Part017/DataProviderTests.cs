@@ -182,6 +182,15 @@ namespace Tests.Part017
 			Assert.Equal(XmlDataProviderException.ErrorCodes.InvalidKeyInConnectionString, error.ErrorCode);
 		}
 
+		[Fact]
+		public void InlineXmlDataEndsAtItsCloseTagSoTheTransformationAfterItApplies()
+		{
+			const string transformation = "<xsl:stylesheet version=\"1.0\" xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\"><xsl:template match=\"/\"><Rows>"
+				+ "<xsl:for-each select=\"//Customer\"><Row><Name><xsl:value-of select=\".\"/></Name></Row></xsl:for-each></Rows></xsl:template></xsl:stylesheet>";
+			var reader = Execute(XmlDataProviderFactory.Instance, "xmldata=" + OrdersXml + ";transformationdata=" + transformation, "//Row");
+			Assert.Equal(new List<object[]> { new object[] { "Ann" }, new object[] { "Bob" } }, Rows(reader, "Name"));
+		}
+
 		private static string DataSetFile()
 		{
 			var dataSet = new System.Data.DataSet("Shop");
