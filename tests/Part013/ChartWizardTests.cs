@@ -149,25 +149,11 @@ namespace Tests.Part013
 				Assert.Equal(5, wizard.PreviewControl.Series[0].Points.Count);
 				Assert.Equal("Q5", wizard.PreviewControl.Series[0].Points[4].XValue);
 				Assert.Equal(8.0, wizard.PreviewControl.Series[0].Points[4].YValues[0]);
+				table.Rows[1][0] = System.DBNull.Value;
+				Assert.Equal("", wizard.PreviewControl.Series[0].Points[1].XValue);
 				wizard.Finish();
 			}
 			Assert.Equal(42.0, chart.Series[0].Points[2].YValues[0]);
-		}
-	
-		[Fact]
-		public void ALabelClearedInTheSeriesPageGridLeavesThePointWithoutLabel()
-		{
-			using (var wizard = new WizardForm(TwoSeriesChart(), null))
-			{
-				wizard.Show();
-				var page = wizard.CurrentPage;
-				Find<CollectionEditor>(page, "seriesColEdit").SelectedItem = wizard.PreviewControl.Series[0];
-				var tabs = Find<TabControl>(page, "tabControl1");
-				tabs.SelectedTab = (TabPage)Find<Control>(page, "tabPagePointData");
-				var table = (DataTable)Find<DataGridView>(page, "dataGridPointData").DataSource;
-				table.Rows[1][0] = System.DBNull.Value;
-				Assert.Equal("", wizard.PreviewControl.Series[0].Points[1].XValue);
-			}
 		}
 	
 		[Fact]

@@ -80,31 +80,23 @@ namespace Tests.Part017
 			var expected = new List<object[]> { new object[] { 1, "Ann", 9.5 }, new object[] { 2, "Bob", 3.0 } };
 			Assert.Equal(expected, Rows(inline, "id", "customer.name", "total"));
 
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			using (var server = new HttpListener())
-			{
-				server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-				server.Start();
-				var served = Task.Run(() =>
-				{
-					var context = server.GetContext();
-					var body = Encoding.UTF8.GetBytes(Orders);
-					context.Response.ContentType = "application/json";
-					context.Response.OutputStream.Write(body, 0, body.Length);
-					context.Response.Close();
-					return context.Request.Url.AbsolutePath;
-				});
-				var fromUrl = Execute(JsonDataProviderFactory.Instance, "jsondoc=http://127.0.0.1:" + port + "/orders.json", "$.orders[*]");
-				Assert.Equal(expected, Rows(fromUrl, "id", "customer.name", "total"));
-				Assert.Equal("/orders.json", served.Result);
-			}
+			var request = ServeOrdersOnce(port =>
+				Assert.Equal(expected, Rows(Execute(JsonDataProviderFactory.Instance, "jsondoc=http://127.0.0.1:" + port + "/orders.json", "$.orders[*]"), "id", "customer.name", "total")));
+			Assert.StartsWith("GET /orders.json ", request);
 		}
 
 		[Fact]
 		public void JsonPostSendsItsBodyWithTheContentTypeHeaderItNames()
+		{
+			var request = ServeOrdersOnce(port =>
+				Assert.Equal(new List<object[]> { new object[] { "Ann" }, new object[] { "Bob" } }, Rows(Execute(JsonDataProviderFactory.Instance,
+					"jsondoc=http://127.0.0.1:" + port + "/orders;method=POST;headers={\"Content-Type\":\"text/plain\"};body=week=1", "$.orders[*]"), "customer.name")));
+			Assert.Equal("POST /orders text/plain; charset=utf-8 week=1", request);
+		}
+
+		// Answers one request on a free loopback port with Orders while fetch runs; gives the request's
+		// method, path, content type and body.
+		private static string ServeOrdersOnce(Action<int> fetch)
 		{
 			var probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
@@ -117,16 +109,15 @@ namespace Tests.Part017
 				var served = Task.Run(() =>
 				{
 					var context = server.GetContext();
-					var request = context.Request.HttpMethod + " " + context.Request.ContentType + " " + new StreamReader(context.Request.InputStream).ReadToEnd();
+					var request = context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + context.Request.ContentType + " " + new StreamReader(context.Request.InputStream).ReadToEnd();
 					var body = Encoding.UTF8.GetBytes(Orders);
+					context.Response.ContentType = "application/json";
 					context.Response.OutputStream.Write(body, 0, body.Length);
 					context.Response.Close();
 					return request;
 				});
-				var reader = Execute(JsonDataProviderFactory.Instance,
-					"jsondoc=http://127.0.0.1:" + port + "/orders;method=POST;headers={\"Content-Type\":\"text/plain\"};body=week=1", "$.orders[*]");
-				Assert.Equal(new List<object[]> { new object[] { "Ann" }, new object[] { "Bob" } }, Rows(reader, "customer.name"));
-				Assert.Equal("POST text/plain; charset=utf-8 week=1", served.Result);
+				fetch(port);
+				return served.Result;
 			}
 		}
 
