@@ -1,335 +1,210 @@
+using System;
 using System.Collections.Generic;
+using GrapeCity.DataVisualization.Chart.Core.Rendering;
+using System.Linq;
+using GrapeCity.ActiveReports.Core.Rdl.Rendering.Fonts;
+using GrapeCity.ActiveReports.Core.Rdl.Rendering.Images;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-
-  internal class CategoryAxisSystemView :
-    CoordinateSystemView2<IPlotView, ICoordinateSystemDefinition, ICartesianRenderable>,
-    IAxisViewHost
-  {
-    #region Private Fields
-
-    private readonly List<IAxisView> horizontalAxisViews;
-    private CoordinateAxisView coordinateAxisView;
-
-    #endregion
-
-    #region Public Constructors
-
-    public CategoryAxisSystemView(IPlotView a, ICoordinateSystemDefinition b) : base(a, b) {
-      this.horizontalAxisViews = new List<IAxisView>();
-    }
-
-    #endregion
-
-    #region Public Methods
-
-    public List<IAxisView> _horizontalAxisViews() {
-      return this.horizontalAxisViews;
-    }
-
-    public IAxisView _horizontalAxisView() {
-      return ArrayExtensions.Get<IAxisView>(this._horizontalAxisViews(), 0);
-    }
-
-    #endregion
-
-    #region Protected Methods
-
-    protected CoordinateAxisView
-      GetCoordinateAxisView() {
-      if (this.coordinateAxisView == null) {
-        this.coordinateAxisView = this.CreateCoordinateAxisView(
-          GrapeCity.DataVisualization.Chart.Orientation.Horizontal);
-      }
-
-      return this.coordinateAxisView;
-    }
-
-    #endregion
-
-    #region Public Methods
-
-    public void _renderCartesianSystem(
-      IRenderSurface a,
-      IRenderState b
-    ) {
-    }
-
-    public override void _resetData() {
-      base._resetData();
-      List<IAxisView> a = this._horizontalAxisViews();
-      System.Action<IAxisView> c = axisView => axisView._resetAxisDataModel();
-
-      ArrayExtensions.forEach<IAxisView>(a, c);
-    }
-
-    public override void _layoutData() {
-      base._layoutData();
-      ArrayExtensions.forEach<IAxisView>(
-        this._horizontalAxisViews(),
-        axisView => axisView._createAxisScale()
-      );
-
-      var plotViews = this._getPlotViews();
-
-      for (int i = 0; i < plotViews.Length; i++) {
-        ( plotViews[i] as ITextGroupView )._initAxis();
-      }
-    }
-
-    public IAxisView _attachAxisView(
-      IAxis2 a,
-      IPlotDefinition2 b
-    ) {
-      var e = this.FindAxisDefinition(this._getDefinition()._axisDefinitions, b, a);
-      if (e == null) {
-        throw new ChartTypeException(GrapeCity.DataVisualization.Chart.ErrorCode.ValueNotSupported);
-      }
-      List<IAxisView> a2 = new List<IAxisView>();
-      if (e._orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal) {
-        var option = e._option;
-        a2 = ArrayExtensions.filter<IAxisView>(this._horizontalAxisViews(),
-          axisView => axisView._getDefinition()._option == option
-        );
-      }
-
-      if (a2.Count > 0)
-        return ArrayExtensions.Get<IAxisView>(a2, 0);
-
-      IAxisView d = null;
-      if (e._option != null) {
-        d = this.BuildAxisView(this, e);
-        if (d != null) {
-          if (e._orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal)
-            ArrayExtensions.Push<IAxisView>(this.horizontalAxisViews, new IAxisView[] { d });
-        }
-      } else if (e._orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal)
-        d = this._horizontalAxisView();
-
-      return d;
-    }
-
-    #endregion
-
-    #region Protected Methods
-
-    protected IAxisDefinition
-      FindAxisDefinition(
-        List<IAxisDefinition> a,
-        IPlotDefinition2 b, IAxis2 c
-    ) {
-      return PolygonHelper.FindFirst<IAxisDefinition>(a,
-        axisDefinition => axisDefinition._option == c
-      );
-    }
-
-    protected IAxisView
-      BuildAxisView(ICoordinateSystemView a, IAxisDefinition b) {
-      var c = b.queryInterface(TextResources.DecodeText("", 60041)) as IAxisViewBuilder;
-      if (c != null) return c.buildAxisView(a, b);
-      return null;
-    }
-
-    protected override ICartesianRenderable CreatePlotListView() {
-      return new CartesianPlotListView(this);
-    }
-
-    #endregion
-
-    #region Public Methods
-
-    public IRectangle
-      _getBox() {
-      IRectangle a = null;
-
-      var plotViews = _getPlotViews();
-      for (int i = 0; i < plotViews.Length; i++) {
-        foreach (var point in plotViews[i]._getPointViews()) {
-          if (!(point is CartesianPointView)) continue;
-
-          IRectangle z = (point as CartesianPointView)._getRectangle();
-          if (z != null)
-            a = a == null ? z : RectangleUtil._unionOfRectangles(new IRectangle[]{a, z});
-          foreach (var b in (point as CartesianPointView)._overlayItemViews()) {
-            var ds = b.queryInterface(TextResources.DecodeText("", 63661)) as IBoundingRectProvider;
-            if (ds == null) continue;
-
-            z = ds._getBoundingRectangle();
-            if (z != null)
-              a = a == null ? z : RectangleUtil._unionOfRectangles(new IRectangle[]{a, z});
-          }
-        }
-      }
-      foreach (var x in this._horizontalAxisViews()) {
-        foreach (var l in x._labelViews()) {
-          if (!(l._isVisible())) continue;
-
-          var abc = l._getRotatedRectangle();
-          var left = MathHelper.hgi(abc.leftTop.X, abc.rightTop.X, abc.rightBottom.X, abc.leftBottom.X);
-          var right = MathHelper.hgf(abc.leftTop.X, abc.rightTop.X, abc.rightBottom.X, abc.leftBottom.X);
-          var top = MathHelper.hgi(abc.leftTop.Y, abc.rightTop.Y, abc.rightBottom.Y, abc.leftBottom.Y);
-          var bottom = MathHelper.hgf(abc.leftTop.Y, abc.rightTop.Y, abc.rightBottom.Y, abc.leftBottom.Y);
-          IRectangle rectangle = new Rectangle(left, top, right - left, bottom - top);
-          a = a == null ? rectangle : RectangleUtil._unionOfRectangles(new IRectangle[]{a, rectangle});
-        }
-      }
-      return a;
-    }
-
-    private IMatrix GetAlignmentTransform() {
-      var abc = this._getBox();
-      if (abc != null) {
-        var dataOffsetX = 0.0;
-        var dataOffsetY = 0.0;
-        System.Nullable<GrapeCity.DataVisualization.Options.HAlign> hAlign = this.definition._hAlign;
-        if (hAlign.HasValue) {
-          switch (hAlign.GetValueOrDefault()) {
-            case GrapeCity.DataVisualization.Options.HAlign.Left:
-              dataOffsetX = this._rectangle().Left - abc.Left;
-              break;
-            case GrapeCity.DataVisualization.Options.HAlign.Right:
-              dataOffsetX = this._rectangle().right - abc.right;
-              break;
-            case GrapeCity.DataVisualization.Options.HAlign.Center:
-              dataOffsetX = this._rectangle().center.X - abc.center.X;
-              break;
-          }
-        }
-        System.Nullable<GrapeCity.DataVisualization.Options.VAlign> vAlign = this.definition._vAlign;
-        if (vAlign.HasValue) {
-          switch (vAlign.GetValueOrDefault()) {
-            case GrapeCity.DataVisualization.Options.VAlign.Top:
-              dataOffsetY = this._rectangle().Top - abc.Top;
-              break;
-            case GrapeCity.DataVisualization.Options.VAlign.Bottom:
-              dataOffsetY = this._rectangle().bottom - abc.bottom;
-              break;
-            case GrapeCity.DataVisualization.Options.VAlign.Middle:
-              dataOffsetY = this._rectangle().center.Y - abc.center.Y;
-              break;
-          }
-        }
-        if (dataOffsetX != 0.0 || dataOffsetY != 0.0) {
-          IMatrix matrix = new Matrix(null);
-          matrix.translate(dataOffsetX, dataOffsetY);
-          return matrix;
-        }
-      }
-      return null;
-    }
-
-    protected override void LayoutCore(
-      IRenderSurface a, IRectangle b, IRenderState c) {
-      this.SetBounds(b);
-      var axisView = this.GetCoordinateAxisView();
-      {
-        { double e = axisView._canScroll() ? this._horizontalViewSize : 1;
-          foreach (var g in this._horizontalAxisViews())
-            g._scaleModel._setRange(new List<double>(){b.Left, b.Left + b.width / e});
-        }
-        { base.LayoutCore(a, b, c); }
-
-        IRectangle f = null;
-
-        var plotViews = this._getPlotViews();
-
-        for (int i = 0; i < plotViews.Length; i++) {
-          IRectangle j = plotViews[i]._rectangle().clone();
-          f = f == null ? j : RectangleUtil._unionOfRectangles(new IRectangle[]{f, j});
-          foreach (var k in this._horizontalAxisViews()) {
-            var l = k._measure(a,
-              new RegionSize(j.width, b.height))._size;
-            var m = f.clone();
-            m.height = l.height;
-            if (k.position == GrapeCity.DataVisualization.Options.AxisPosition.Top) {
-              m.Top = f.Top - m.height;
-              c._lineCartesianCoordinateSystemContent = f.clone();
-              k._layout(a, m, c);
-              c._lineCartesianCoordinateSystemContent = null;
-              continue;
-            }
-            if (k.position == GrapeCity.DataVisualization.Options.AxisPosition.Bottom) {
-              m.Top = f.bottom;
-              c._lineCartesianCoordinateSystemContent = f.clone();
-              k._layout(a, m, c);
-              c._lineCartesianCoordinateSystemContent = null;
-            }
-          }
-        }
-      }
-      axisView._clear();
-      {
-        var positionedViews = ArrayExtensions.filter<IAxisView>(this._horizontalAxisViews(),
-          view => view.position != GrapeCity.DataVisualization.Options.AxisPosition.None
-        );
-        ArrayExtensions.forEach<IAxisView>(positionedViews, view => axisView.AddAxisView(view));
-      }
-      axisView._layout(a, b, c);
-    }
-
-    #endregion
-    public override PlotElementInfo
-      _hitTest(IPoint a, int b, IPredicate<PlotElementInfo> c) {
-      if (this._zLevel != b)
-        return null;
-      var d = base._hitTest(a, b, c);
-      if (d != null) return d;
-      d = this.GetCoordinateAxisView()._hitTest(a, b, c);
-      if (d != null) return d;
-      return null;
-    }
-    #region Protected Methods
-
-    protected override void RenderAfter(IRenderSurface a, IRenderState b) {
-      if (!b._renderLabel) {
-        a.beginTransform();
-
-        var plotViews = this._getPlotViews();
-
-        for (int i = 0; i < plotViews.Length; i++) {
-          plotViews[i]._traversePointView<IEventState>(
-            new IViewVisitor<IChartPointView, IEventState>((e, f) => {
-              if (e is CartesianPointView) {
-                (e as CartesianPointView)._renderBackground(a, b);
-              }
-            }), null);
-        }
-
-        a.restoreTransform();
-      }
-
-      a.drawGroup(null, null, this.GetAlignmentTransform(),
-        new RenderCallback(e => {
-          this.GetCoordinateAxisView()._render(e, b);
-          this.plotListView._render(e, b);
-        })
-      );
-    }
-
-    protected CoordinateAxisView CreateCoordinateAxisView(GrapeCity.DataVisualization.Chart.Orientation a)
+    internal class CartesianSystemView : CartesianSystemBase, ICartesianAxisTraversal, ICartesianCoordinateSystem, ICoordinateSystemView, IView, IInterfaceQuery, IIdentifiable, IDisposableView, IChartBinding, IRectangularBounds, IStyleHolder
     {
-      return new CoordinateAxisView(this, a);
+        public CartesianSystemView(IPlotView plotView, ICoordinateSystemDefinition coordinateSystemDefinition) : base(plotView, coordinateSystemDefinition) { }
+
+        private bool UpdateViewSize()
+        {
+            var horizontalSize = _horizontalViewSize;
+            var verticalSize = _verticalViewSize;
+            var policy = ViewSizeCollection._defaultBuildInViewSizeBuilders()._viewSizePolicy(_getLayoutView(), null, definition._pluginCollection);
+            if (policy == null)
+                return false;
+            var newHorizontalSize = policy.horizontalViewSize(horizontalSize, _getLayoutView(), _plotLogicRect.width);
+            var newVerticalSize = policy.verticalViewSize(verticalSize, _getLayoutView(), _plotLogicRect.height);
+            if (newHorizontalSize == 0 && newVerticalSize == 0)
+                return false;
+            if (newHorizontalSize != horizontalSize || newVerticalSize != verticalSize)
+            {
+                this._horizontalViewSize = newHorizontalSize;
+                this._verticalViewSize = newVerticalSize;
+                return true;
+            }
+            return false;
+        }
+
+        protected override ICoordinateSystemLayoutPolicy CreateFallbackLayoutBuilder()
+        {
+            return new CartesianAxisLayoutProvider();
+        }
+
+        protected override void LayoutCore(IRenderSurface surface, IRectangle rect, IRenderState state)
+        {
+            var layoutPolicy = ResolveLayoutBuilder();
+            IRectangle plotRect;
+            IPlotRects layoutResult;
+            CoordinateAxisView horizontalLayout;
+            CoordinateAxisView verticalLayout;
+            plotRect = rect.clone();
+            layoutResult = layoutPolicy._layoutCoordinateSystem(surface, rect, state, this);
+            this._plotLogicRect = layoutResult._plotLogicRect;
+            if (UpdateViewSize())
+            {
+                layoutResult = layoutPolicy._layoutCoordinateSystem(surface, rect, state, this);
+                this._plotLogicRect = layoutResult._plotLogicRect;
+            }
+            if (layoutResult._plotRect != null)
+            {
+                plotRect = layoutResult._plotRect;
+            }
+            horizontalLayout = GetHorizontalAxisLayout();
+            horizontalLayout._clear();
+            verticalLayout = GetVerticalAxisLayout();
+            verticalLayout._clear();
+            foreach (var axis in ArrayExtensions.filter<IAxisView>(_getHorizontalAxisViews(), e => e._scaleModel._hasScale()))
+            {
+                horizontalLayout.AddAxisView(axis);
+            }
+            foreach (var axis in ArrayExtensions.filter<IAxisView>(_getVerticalAxisViews(), e => e._scaleModel._hasScale()))
+            {
+                verticalLayout.AddAxisView(axis);
+            }
+            if (!_canScroll())
+            {
+                verticalLayout._layout(surface, rect.clone(), state);
+                horizontalLayout._layout(surface, rect.clone(), state);
+            }
+            else
+            {
+                var topMargin = 0.0;
+                foreach (var axis in ArrayExtensions.filter<IAxisView>(_getVerticalAxisViews(), e => e._scaleModel._hasScale()))
+                {
+                    switch (axis)
+                    {
+                        case IAxisLabelMeasure measure:
+                            topMargin = Math.Max(topMargin, measure._getTopMargin());
+                            break;
+                    }
+                }
+                var verticalRect = rect.clone();
+                verticalRect.Top = plotRect.Top - topMargin;
+                verticalRect.height = plotRect.height + topMargin;
+                verticalLayout._layout(surface, verticalRect, state);
+                var horizontalRect = rect.clone();
+                horizontalRect.Left = plotRect.Left;
+                horizontalRect.width = plotRect.width;
+                horizontalLayout._layout(surface, horizontalRect, state);
+            }
+            _renderAxisLines(surface);
+            base.LayoutCore(surface, plotRect, state);
+        }
+
+        private void _renderAxisLines(IRenderSurface surface)
+        {
+            var horizontalAxes = ArrayExtensions.asArray<IAxisLabelMeasure>(_getHorizontalAxisViews());
+            var verticalAxes = ArrayExtensions.asArray<IAxisLabelMeasure>(_getVerticalAxisViews());
+            var verticalLinePositions = new List<double>();
+            var horizontalLinePositions = new List<double>();
+            foreach (var axis in horizontalAxes)
+            {
+                var position = axis._getAxisLinePosition(surface);
+                if (position != null)
+                    horizontalLinePositions.Add(position.Value);
+            }
+            foreach (var axis in verticalAxes)
+            {
+                var position = axis._getAxisLinePosition(surface);
+                if (position != null)
+                    verticalLinePositions.Add(position.Value);
+            }
+            ArrayExtensions.forEach<IAxisLabelMeasure>(horizontalAxes, axis => {
+                ArrayExtensions.forEach<IGridLineView>(axis._majorGridLineViews(), v => v._unvisualizeGridline(verticalLinePositions));
+                ArrayExtensions.forEach<IGridLineView>(axis._minorGridLineViews(), v => v._unvisualizeGridline(verticalLinePositions));
+            });
+            ArrayExtensions.forEach<IAxisLabelMeasure>(verticalAxes, axis => {
+                ArrayExtensions.forEach<IGridLineView>(axis._majorGridLineViews(), v => v._unvisualizeGridline(horizontalLinePositions));
+                ArrayExtensions.forEach<IGridLineView>(axis._minorGridLineViews(), v => v._unvisualizeGridline(horizontalLinePositions));
+            });
+        }
+
+        public override void _renderCartesianSystem(IRenderSurface surface, IRenderState state)
+        {
+            if (state._renderLabel)
+                return;
+            surface.beginTransform();
+            StyleBuilder._clearStyle(surface);
+            StyleBuilder._applyStyle(surface, _getStyle());
+            if (!ColorUtilities._isTransparent(surface.fill) || (surface.strokeWidth != null && surface.strokeWidth > 0))
+            {
+                surface.drawRect(_getLeft(), _getTop(), _getWidth(), _getHeight(), null, null);
+            }
+            surface.restoreTransform();
+        }
+
+        protected override IRectangle GetPlotRectangle()
+        {
+            var rect = plotListView._getRectangle();
+            var horizontalLayout = GetHorizontalAxisLayout();
+            var verticalLayout = GetVerticalAxisLayout();
+            return new Rectangle(
+                rect.Left,
+                rect.Top,
+                rect.width + (verticalLayout._getRectangle().right - rect.right),
+                rect.height + (horizontalLayout._getRectangle().bottom - rect.bottom));
+        }
+
+        public IStyle2 _getStyle()
+        {
+            if (null == this._style)
+            {
+                this._style = StyleBuilder._buildStyle(default(double?), null, default(double?), null, default(double?), null, default(bool?));
+                {
+                    StyleBuilder._applyStrokeStyle(this._style, BorderStyles._defaultBorderStyle());
+                    StyleBuilder._applyFill(this._style, ChartColor.None());
+                    ChartOptionConverter._applyStyleOption(this._style, _getDefinition()._getPlotAreaOption().innerPlotAreaStyle);
+                }
+            }
+            return this._style;
+        }
+
+        public double _getLeft() => _plotLogicRect.Left;
+        public double _getTop() => _plotLogicRect.Top;
+        public double _getWidth() => _plotLogicRect.width;
+        public double _getHeight() => _plotLogicRect.height;
+        public virtual string _getLayoutType() => "RectangularCoordinateSystem";
+
+        public void _traverseHorizontalAxisView<TContext>(IViewVisitor<IAxisLabelMeasure, TContext> visitor, TContext context) where TContext : IEventState
+        {
+            foreach (var axis in _getHorizontalAxisViews())
+            {
+                if (context != null)
+                {
+                    if (context._cancel)
+                        return;
+                }
+                visitor.Invoke(axis as IAxisLabelMeasure, context);
+            }
+        }
+
+        public void _traverseVerticalAxisView<TContext>(IViewVisitor<IAxisLabelMeasure, TContext> visitor, TContext context) where TContext : IEventState
+        {
+            foreach (var axis in _getVerticalAxisViews())
+            {
+                if (context != null)
+                {
+                    if (context._cancel)
+                        return;
+                }
+                visitor.Invoke(axis as IAxisLabelMeasure, context);
+            }
+        }
+
+        public override void _scrollTo(double x, double y)
+        {
+            plotListView._scrollTo(x, y);
+            GetHorizontalAxisLayout()._scrollTo(x, 0);
+            GetVerticalAxisLayout()._scrollTo(0, y);
+        }
+
+        private IStyle2 _style;
+        private IRectangle _plotLogicRect = new Rectangle(0, 0, 0, 0);
     }
-
-    #endregion
-    #region Public Methods
-
-    public bool _canScroll() {
-      if (!this.plotListView._canScroll()) {
-        return false;
-      }
-      if (!this.GetCoordinateAxisView()._canScroll()) {
-        return false;
-      }
-      return true;
-    }
-
-    public void _scrollTo(double a, double b) {
-      this.plotListView._scrollTo(a, b);
-      this.GetCoordinateAxisView()._scrollTo(a, b);
-    }
-
-    #endregion
-  }
 }
