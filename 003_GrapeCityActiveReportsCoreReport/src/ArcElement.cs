@@ -17,18 +17,18 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
          * @param shape
          * @param baseValue
          */
-        public ArcElement(AggregateValue value, IAxisView parent, List<IChartPointView> pointViews, ArcShape3 shape, double baseValue) : base(value, parent, pointViews, shape, baseValue)
+        public ArcElement(AggregateValue value, IAxisView parent, List<IChartPointView> pointViews, SectorShape shape, double baseValue) : base(value, parent, pointViews, shape, baseValue)
         {
         }
 
         protected override IHitTracker BuildTracker(ITracker tracker)
         {
-            var _pieShape = shape as ArcShape3;
+            var _pieShape = shape as SectorShape;
             switch (tracker.type)
             {
                 case (TrackerType.Band):
                     {
-                        var _trackerShape = _pieShape.clone() as ArcShape3;
+                        var _trackerShape = _pieShape.clone() as SectorShape;
                         return new DonutShape(tracker, _trackerShape, _pieShape);
                     }
                 case (TrackerType.Line):

@@ -190,7 +190,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
 
             var sweep = _sweep;
-            return new ArcShape3(new Point2D(CenterX, CenterY), outerRadius, innerRadius, _startAngle(), sweep);
+            return new SectorShape(new Point2D(CenterX, CenterY), outerRadius, innerRadius, _startAngle(), sweep);
         }
 
         protected override List<IAxisTick> CreateCategoryValueViews(IDataTickScale scaleModel)
@@ -250,7 +250,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     }
                 }
 
-                var area = new ArcShape3(new Point2D(CenterX, CenterY),  radius, 
+                var area = new SectorShape(new Point2D(CenterX, CenterY),  radius, 
                                                        innerRadius, startAngle, angleInterval);
                 var result   = new RadialElement(layout, this, chartArcs, area, v);
                 result._setTick(tick);
@@ -281,7 +281,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     
                 var v         = (double) value;
                 var startAngle = v - total / 2.0;
-                var sticker      = new ArcShape3(new Point2D(CenterX, CenterY), radius, innerRadius,
+                var sticker      = new SectorShape(new Point2D(CenterX, CenterY), radius, innerRadius,
                                                       startAngle, total);
                 box._layout(sticker);
             }

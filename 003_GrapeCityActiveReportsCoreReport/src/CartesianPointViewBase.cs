@@ -359,7 +359,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
                 double innerRadius = minValue.HasValue ? minValue.Value : 0;
                 double startAngle = fromValue.HasValue ? fromValue.Value : 0;
                 double sweepAngle = (toValue.HasValue ? toValue.Value : 0) - startAngle;
-                return new ArcShape3(center, radius, innerRadius, startAngle, sweepAngle);
+                return new SectorShape(center, radius, innerRadius, startAngle, sweepAngle);
             }
             double? outerValue = xRadial._scaleModel._value(MathHelper.min(new double?[] { (xScaleValue.HasValue ? xScaleValue.Value : 0) + xRadial._getRadiusOffset() + distance * 0.5, xRadial._scaleModel._maximum }));
             double? innerValue = xRadial._scaleModel._value(MathHelper.max(new double?[] { (xScaleValue.HasValue ? xScaleValue.Value : 0) + xRadial._getRadiusOffset() - distance * 0.5, xRadial._scaleModel._minimum }));
@@ -367,7 +367,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
             double innerEdge = innerValue.HasValue ? innerValue.Value : 0;
             double arcStart = yRadial._startAngle();
             double arcSweep = yRadial._sweep;
-            return new ArcShape3(center, outerRadius, innerEdge, arcStart, arcSweep);
+            return new SectorShape(center, outerRadius, innerEdge, arcStart, arcSweep);
         }
 
         public virtual void _renderBackground(IRenderSurface
@@ -398,13 +398,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
                             surface.drawRect(((RotatedShape)shape).center.X - ((RotatedShape)shape).Size.width / 2, ((RotatedShape)shape).center.Y - ((RotatedShape)shape).Size.height / 2, ((RotatedShape)shape).Size.width, ((RotatedShape)shape).Size.height, null, null);
                         }
                     }
-                    else if (shape is ArcShape3) {
-                        IPath donutPath = ChartShapeBuilder._buildDonutSegmentWithBorderRadius(((ArcShape3)shape).center.X, ((ArcShape3)shape).center.Y, ((ArcShape3)shape).radius, ((ArcShape3)shape).innerRadius, ((ArcShape3)shape).startAngle, ((ArcShape3)shape).sweepAngle, borderRadius);
+                    else if (shape is SectorShape) {
+                        IPath donutPath = ChartShapeBuilder._buildDonutSegmentWithBorderRadius(((SectorShape)shape).center.X, ((SectorShape)shape).center.Y, ((SectorShape)shape).radius, ((SectorShape)shape).innerRadius, ((SectorShape)shape).startAngle, ((SectorShape)shape).sweepAngle, borderRadius);
                         if (donutPath!=null) {
                             surface.drawPath(donutPath, GrapeCity.DataVisualization.Options.PathFillType.Nonzero, GrapeCity.DataVisualization.Options.LineCap.Butt, GrapeCity.DataVisualization.Options.LineJoin.Bevel, null, null);
                         }
                         else {
-                            surface.drawDonut(((ArcShape3)shape).center.X, ((ArcShape3)shape).center.Y, ((ArcShape3)shape).radius, ((ArcShape3)shape).innerRadius, ((ArcShape3)shape).startAngle, ((ArcShape3)shape).sweepAngle, null, null);
+                            surface.drawDonut(((SectorShape)shape).center.X, ((SectorShape)shape).center.Y, ((SectorShape)shape).radius, ((SectorShape)shape).innerRadius, ((SectorShape)shape).startAngle, ((SectorShape)shape).sweepAngle, null, null);
                         }
                     }
                     surface.restoreTransform();

@@ -22,7 +22,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 		public override IShape _shape()
 		{
-			return new ArcShape3(this.__center, this.__radius, this.__innerRadius, this.__startAngle, this.__sweep);
+			return new SectorShape(this.__center, this.__radius, this.__innerRadius, this.__startAngle, this.__sweep);
 		}
 
 		public override IInterfaceQuery queryInterface(string name)

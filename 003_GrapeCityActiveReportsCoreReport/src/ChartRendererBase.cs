@@ -184,8 +184,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if (currentGroup != null)
             {
-                PolygonShape3 item;
-                ArrayExtensions.Push<IElement>(currentGroup.children, item = new PolygonShape3(currentGroup, xs, ys, this, region, matrix));
+                PolygonElement item;
+                ArrayExtensions.Push<IElement>(currentGroup.children, item = new PolygonElement(currentGroup, xs, ys, this, region, matrix));
             }
             else
             {

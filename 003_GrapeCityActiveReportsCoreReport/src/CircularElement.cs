@@ -16,7 +16,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
          * @param shape
          * @param baseValue
          */
-        public CircularElement(AggregateValue value, IAxisView parent, List<IChartPointView> pointViews, ArcShape3 shape, double baseValue) : base(value, parent, pointViews, shape, baseValue)
+        public CircularElement(AggregateValue value, IAxisView parent, List<IChartPointView> pointViews, SectorShape shape, double baseValue) : base(value, parent, pointViews, shape, baseValue)
         {
         }
     }

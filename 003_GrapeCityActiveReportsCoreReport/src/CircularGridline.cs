@@ -24,13 +24,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected override IShape _shape()
         {
-            return new ArcShape2(this.Center, this.Radius, this.Radius, this.strokeWidth, this.StartAngle, this.SweepAngle);
+            return new EllipticalArcShape(this.Center, this.Radius, this.Radius, this.strokeWidth, this.StartAngle, this.SweepAngle);
         }
 
         protected override ShapeBase _hitTestShape()
         {
             double num = this.strokeWidth < ChartDataLoader.GetDoubleValue(31) ? ChartDataLoader.GetDoubleValue(31) : this.strokeWidth;
-            return new ArcShape3(this.Center, this.Radius + num / 2.0, this.Radius - num / 2.0, this.StartAngle, this.SweepAngle);
+            return new SectorShape(this.Center, this.Radius + num / 2.0, this.Radius - num / 2.0, this.StartAngle, this.SweepAngle);
         }
 
         protected override void RenderContent(IRenderSurface g, IRenderState evaluator)

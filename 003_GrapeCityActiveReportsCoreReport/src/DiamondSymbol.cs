@@ -125,7 +125,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         public ISymbol createSymbol(IRectangle boundBox, IStyle2 style, double? rotationAngle = null, GrapeCity.DataVisualization.Chart.SymbolLayout? layoutMode = null)
         {
-            var dot = new ArcShape2(boundBox.center, boundBox.width / 2.0, boundBox.height / 2.0, 0.0, 0.0, MathHelpers.TwoPi);
+            var dot = new EllipticalArcShape(boundBox.center, boundBox.width / 2.0, boundBox.height / 2.0, 0.0, 0.0, MathHelpers.TwoPi);
             var newObj = StyleBuilder._buildStyle(null, null, null, null, 1.0, null, null);
             StyleBuilder._applyAllStyle(newObj, style);
 

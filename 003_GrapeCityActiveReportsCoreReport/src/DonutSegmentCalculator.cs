@@ -114,7 +114,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             // so the shape is passed through unchanged.
             if (this._space == 0 || sweepAngle == 0)
             {
-                return new ArcShape3(new Point2D(centerX, centerY), outerRadius, innerRadius, startAngle, sweepAngle);
+                return new SectorShape(new Point2D(centerX, centerY), outerRadius, innerRadius, startAngle, sweepAngle);
             }
 
             double space_in_pixels = this._space / ChartDataLoader.GetDoubleValue(16);
@@ -140,14 +140,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             double newCenterX = centerX + shift_radius * Math.Cos(centerAngle);
             double newCenterY = centerY + shift_radius * Math.Sin(centerAngle);
 
-            return new ArcShape3(new Point2D(newCenterX, newCenterY), new_outerRadius, new_innerRadius, newStartAngle, newSweepAngle);
+            return new SectorShape(new Point2D(newCenterX, newCenterY), new_outerRadius, new_innerRadius, newStartAngle, newSweepAngle);
         }
 
         public ISectorShape _calculateDonutShapeInfoAfterSpace(double centerX, double centerY, double outerRadius, double innerRadius, double startAngle, double sweepAngle)
         {
             if (this._space == 0 || sweepAngle == 0)
             {
-                return new ArcShape3(new Point2D(centerX, centerY), outerRadius, innerRadius, startAngle, sweepAngle);
+                return new SectorShape(new Point2D(centerX, centerY), outerRadius, innerRadius, startAngle, sweepAngle);
             }
 
             double space_in_pixels = this._space / ChartDataLoader.GetDoubleValue(16);
@@ -168,7 +168,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             double newCenterX = centerX + shift_radius * Math.Cos(centerAngle);
             double newCenterY = centerY + shift_radius * Math.Sin(centerAngle);
 
-            return new ArcShape3(new Point2D(newCenterX, newCenterY), new_outerRadius, new_innerRadius, newStartAngle, newSweepAngle);
+            return new SectorShape(new Point2D(newCenterX, newCenterY), new_outerRadius, new_innerRadius, newStartAngle, newSweepAngle);
         }
 
         public IPoint _getPointCoordOnDonutShapeWithSpace(double x, double y, double centerX, double centerY, double outerRadius, double innerRadius, double startAngle, double sweepAngle)

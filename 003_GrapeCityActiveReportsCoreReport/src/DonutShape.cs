@@ -11,12 +11,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// <summary>
 		/// Specifies the shape used for hit testing.
 		/// </summary>
-		private readonly ArcShape3 _hitTestShape;
+		private readonly SectorShape _hitTestShape;
 
 		/// <summary>
 		/// Specifies the shape to draw.
 		/// </summary>
-		private readonly ArcShape3 _shape;
+		private readonly SectorShape _shape;
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="DonutShape" /> class.
@@ -24,7 +24,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// <param name="option">Specifies the style options.</param>
 		/// <param name="shape">Specifies the shape to draw.</param>
 		/// <param name="contained">Specifies the shape used for hit testing.</param>
-		public DonutShape(ITracker option, ArcShape3 shape, ArcShape3 contained) : base(option)
+		public DonutShape(ITracker option, SectorShape shape, SectorShape contained) : base(option)
 		{
 			this._hitTestShape = contained;
 			this._shape = shape;
@@ -36,7 +36,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// <param name="renderer">Specifies the graphics renderer.</param>
 		public override void Draw(IRenderSurface renderer)
 		{
-			ArcShape3 shape = this._shape;
+			SectorShape shape = this._shape;
 			ITracker option = this.option;
 			renderer.beginTransform();
 			StyleBuilder._applyFillStyle(renderer, this.GetFillStyle());

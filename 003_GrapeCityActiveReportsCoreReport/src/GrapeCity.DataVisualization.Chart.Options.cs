@@ -86,7 +86,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var r = a;
             if (!b && a.sweepAngle == 0)
             {
-                r = new ArcShape3(a.center, a.radius, a.innerRadius, a.startAngle, MathHelper.PI / 10);
+                r = new SectorShape(a.center, a.radius, a.innerRadius, a.startAngle, MathHelper.PI / 10);
             }
 
             return r;

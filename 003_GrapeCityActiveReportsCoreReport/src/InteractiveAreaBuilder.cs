@@ -258,10 +258,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 areaGeometry = RegionEx.CreateRegion(GetPath(model, area));
 
                 var shapeModel = (IChartPointView)model.queryInterface("IShapeModel");
-                // A single-point pie or donut drawn as ArcShape3 is rebuilt as outer disc minus
+                // A single-point pie or donut drawn as SectorShape is rebuilt as outer disc minus
                 // inner disc. A 360° sweep would otherwise close onto the centre or the seam and
                 // not give the expected ring.
-                if (oneItem && shapeModel._shape() is ArcShape3)
+                if (oneItem && shapeModel._shape() is SectorShape)
                 {
                     areaGeometry = new RegionEx();
                     areaGeometry.Union(GetOutside(model, area));
@@ -588,7 +588,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             var path = new PathEx();
 
-            var pieModel = (ArcShape3)((IChartPointView)model.queryInterface("IShapeModel"))._shape();
+            var pieModel = (SectorShape)((IChartPointView)model.queryInterface("IShapeModel"))._shape();
             // Arc angles come in radians and are converted to degrees. The bounding box is the
             // circle's square in pixels, scaled to twips and offset by the region's top-left.
             path.AddArc((float)(pieModel.center.X - pieModel.radius) * TwipsPerPx + area.Left, (float)(pieModel.center.Y - pieModel.radius) * TwipsPerPx + area.Top, (float)pieModel.radius * 2 * TwipsPerPx, (float)pieModel.radius * 2 * TwipsPerPx, (float)(pieModel.startAngle * 180 / Math.PI), (float)(pieModel.sweepAngle * 180 / Math.PI));
@@ -601,7 +601,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             var path = new PathEx();
 
-            var pieModel = (ArcShape3)((IChartPointView)model.queryInterface("IShapeModel"))._shape();
+            var pieModel = (SectorShape)((IChartPointView)model.queryInterface("IShapeModel"))._shape();
             // Traced in reverse from start + sweep, matching the inner edge used by GetPath for
             // donut slices.
             path.AddArc((float)(pieModel.center.X - pieModel.innerRadius) * TwipsPerPx + area.Left, (float)(pieModel.center.Y - pieModel.innerRadius) * TwipsPerPx + area.Top, (float)pieModel.innerRadius * 2 * TwipsPerPx, (float)pieModel.innerRadius * 2 * TwipsPerPx, (float)((pieModel.startAngle + pieModel.sweepAngle) * 180 / Math.PI), (float)(-pieModel.sweepAngle * 180 / Math.PI));
@@ -631,10 +631,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 var lineModel = (PolylineShape)shape;
                 path.AddLines(lineModel.points.Select(a => new System.Numerics.Vector2((float)a.X * TwipsPerPx + area.Left, (float)a.Y * TwipsPerPx + area.Top)).ToArray());
             }
-            else if (shape is ArcShape3)
+            else if (shape is SectorShape)
             {
                 //Pie
-                var pieModel = (ArcShape3)shape;
+                var pieModel = (SectorShape)shape;
 
                 path.AddArc((float)(pieModel.center.X - pieModel.radius) * TwipsPerPx + area.Left, (float)(pieModel.center.Y - pieModel.radius) * TwipsPerPx + area.Top, (float)pieModel.radius * 2 * TwipsPerPx, (float)pieModel.radius * 2 * TwipsPerPx, (float)(pieModel.startAngle * 180 / Math.PI), (float)(pieModel.sweepAngle * 180 / Math.PI));
 

@@ -145,7 +145,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         // the axis edge gets a shorter sweep.
                         double angleSweep = (angleEndValue == null ? 0 : (double)angleEndValue) - angleStart;
 
-                        backgroundShapeValue = new ArcShape3(center, outer, inner, angleStart, angleSweep);
+                        backgroundShapeValue = new SectorShape(center, outer, inner, angleStart, angleSweep);
                     }
                     else
                     {
@@ -160,7 +160,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         double outer = outerValue == null ? 0 : (double)outerValue;
                         double inner = innerValue == null ? 0 : (double)innerValue;
 
-                        backgroundShapeValue = new ArcShape3(center, outer, inner, radialYAxis._startAngle(), radialYAxis._sweep);
+                        backgroundShapeValue = new SectorShape(center, outer, inner, radialYAxis._startAngle(), radialYAxis._sweep);
                     }
                 }
             }

@@ -69,7 +69,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     }
                 }
 
-                var location = new ArcShape3(new Point2D(CenterX, CenterY), cr, r, spanAngle, _sweep);
+                var location = new SectorShape(new Point2D(CenterX, CenterY), cr, r, spanAngle, _sweep);
 
                 var extendRect = new ArcElement(item, this, plotItems, location, center);
                 extendRect._setTick(colorData);
@@ -101,7 +101,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 var center = (double)value.Value;
                 var cr = center + sector / 2.0 > _radius ? _radius : center + sector / 2.0;
                 var r = center - sector / 2.0 > 0 ? (center - sector / 2.0) : 0;
-                var location = new ArcShape3(new Point2D(CenterX, CenterY), cr, r, spanAngle,
+                var location = new SectorShape(new Point2D(CenterX, CenterY), cr, r, spanAngle,
                     _sweep);
                 currentColorExtendRect._layout(location);
             }

@@ -209,7 +209,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				return spacePolicy._calculateDonutShapeInfoAfterSpace(x, y, radius, innerRadius, startAngle, sweep);
 			}
-			return new ArcShape3(new Point2D(x, y), radius, innerRadius, startAngle, sweep);
+			return new SectorShape(new Point2D(x, y), radius, innerRadius, startAngle, sweep);
 		}
 
 		bool IsValidShapeInfo(ISectorShape shapeInfo)
@@ -498,7 +498,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				thickness *= ChartDataLoader.GetDoubleValue(1) - xOffset.Value;
 			}
-			ISectorShape shapeInfo = new ArcShape3(new Point2D(centerX, centerY), innerRadius + thickness, innerRadius, startAngle, sweep);
+			ISectorShape shapeInfo = new SectorShape(new Point2D(centerX, centerY), innerRadius + thickness, innerRadius, startAngle, sweep);
 			if (!IsSwappedAxes())
 			{
 				if (yDomain.MaxValue == yDomain.MinValue && yDomain.MinValue.HasValue && sweep == ChartDataLoader.GetDoubleValue(0))
@@ -595,7 +595,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		protected override List<IHitTracker> BuildTrackers(ITracker tracker)
 		{
-			ArcShape3 pieShapeInfo = _shape() as ArcShape3;
+			SectorShape pieShapeInfo = _shape() as SectorShape;
 			IRadialAxisLayout axis = GetCartesianGroupView()._xAxisView() as IRadialAxisLayout;
 			double innerRadius = axis._innerRadius * axis._radius;
 			double radius = axis._radius;
@@ -641,19 +641,19 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					}
 					if (pointModel is IRangeDataPointModel)
 					{
-						ArcShape3 outSidePieShapeInfo = null;
-						ArcShape3 inSidePieShapeInfo = null;
+						SectorShape outSidePieShapeInfo = null;
+						SectorShape inSidePieShapeInfo = null;
 						if (IsSwappedAxes())
 						{
-							outSidePieShapeInfo = new ArcShape3(centerPoint, radiusValue, innerRadiusValue + (radiusValue - innerRadiusValue) / ChartDataLoader.GetDoubleValue(16), startAngleValue, sweepValue);
-							inSidePieShapeInfo = new ArcShape3(centerPoint, radiusValue - (radiusValue - innerRadiusValue) / ChartDataLoader.GetDoubleValue(16), innerRadiusValue, startAngleValue, sweepValue);
+							outSidePieShapeInfo = new SectorShape(centerPoint, radiusValue, innerRadiusValue + (radiusValue - innerRadiusValue) / ChartDataLoader.GetDoubleValue(16), startAngleValue, sweepValue);
+							inSidePieShapeInfo = new SectorShape(centerPoint, radiusValue - (radiusValue - innerRadiusValue) / ChartDataLoader.GetDoubleValue(16), innerRadiusValue, startAngleValue, sweepValue);
 							return new List<IHitTracker>() { new ArcShape4(tracker, centerPoint.X, centerPoint.Y, radiusValue, axis._startAngle(), axis._sweep, outSidePieShapeInfo), new ArcShape4(tracker, centerPoint.X, centerPoint.Y, innerRadiusValue, axis._startAngle(), axis._sweep, inSidePieShapeInfo) };
 						}
 						double endAngle = startAngleValue + sweepValue - MathHelper.PI * ChartDataLoader.GetDoubleValue(28) / ChartDataLoader.GetDoubleValue(16);
 						IPoint endStart = GetPolarPoint(innerRadius, endAngle);
 						IPoint endEnd = GetPolarPoint(radius, endAngle);
-						inSidePieShapeInfo = new ArcShape3(centerPoint, radiusValue, innerRadiusValue, startAngleValue, sweepValue / ChartDataLoader.GetDoubleValue(16));
-						outSidePieShapeInfo = new ArcShape3(centerPoint, radiusValue, innerRadiusValue, startAngleValue + sweepValue / ChartDataLoader.GetDoubleValue(16), sweepValue / ChartDataLoader.GetDoubleValue(16));
+						inSidePieShapeInfo = new SectorShape(centerPoint, radiusValue, innerRadiusValue, startAngleValue, sweepValue / ChartDataLoader.GetDoubleValue(16));
+						outSidePieShapeInfo = new SectorShape(centerPoint, radiusValue, innerRadiusValue, startAngleValue + sweepValue / ChartDataLoader.GetDoubleValue(16), sweepValue / ChartDataLoader.GetDoubleValue(16));
 						IPoint beginStart = GetPolarPoint(innerRadius, startAngleValue - MathHelper.PI * ChartDataLoader.GetDoubleValue(28) / ChartDataLoader.GetDoubleValue(16));
 						IPoint beginEnd = GetPolarPoint(radius, startAngleValue - MathHelper.PI * ChartDataLoader.GetDoubleValue(28) / ChartDataLoader.GetDoubleValue(16));
 						return new List<IHitTracker>() { new SegmentShape(tracker, endStart, endEnd, outSidePieShapeInfo), new SegmentShape(tracker, beginStart, beginEnd, inSidePieShapeInfo) };

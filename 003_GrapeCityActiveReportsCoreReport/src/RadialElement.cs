@@ -19,18 +19,18 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
          * @param shape
          * @param baseValue
          */
-        public RadialElement(AggregateValue value, IAxisView parent, List<IChartPointView> pointViews, ArcShape3 shape, double baseValue) : base(value, parent, pointViews, shape, baseValue)
+        public RadialElement(AggregateValue value, IAxisView parent, List<IChartPointView> pointViews, SectorShape shape, double baseValue) : base(value, parent, pointViews, shape, baseValue)
         {
         }
 
         protected override IHitTracker BuildTracker(ITracker tracker)
         {
-            var _pieShape = shape as ArcShape3;
+            var _pieShape = shape as SectorShape;
             switch (tracker.type)
             {
                 case (TrackerType.Band):
                     {
-                        var _trackerShape = shape.clone() as ArcShape3;
+                        var _trackerShape = shape.clone() as SectorShape;
                         return new DonutShape(tracker, _trackerShape, _pieShape);
                     }
 
@@ -46,7 +46,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private IPoint _pieInnerOrOuter(double radius)
         {
-            var _pieShape = shape as ArcShape3;
+            var _pieShape = shape as SectorShape;
             double _angle = baseValue - Math.PI * 90 / 180;
             double _x = _pieShape.center.x + Math.Sin(_angle) * radius;
             double _y = _pieShape.center.y - Math.Cos(_angle) * radius;

@@ -56,7 +56,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 					}
 				}
 
-				ArcShape3 shape = new ArcShape3(new Point2D(CenterX, CenterY), outerRadius, innerRadius, startAngle, sweep);
+				SectorShape shape = new SectorShape(new Point2D(CenterX, CenterY), outerRadius, innerRadius, startAngle, sweep);
 				RadialElement element = new RadialElement(itemValue, this, context.Points, shape, scale.value(context.Value).Value);
 				element._setTick(context.Value);
 				ArrayExtensions.Push<IAxisTick>(result, new IAxisTick[] { element });
@@ -80,7 +80,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 
 				if (value.HasValue && !DoubleHelper.isNaN(value)) {
 					double startAngle = value.Value - sweep / 2d;
-					ArcShape3 shape = new ArcShape3(new Point2D(CenterX, CenterY), outerRadius, innerRadius, startAngle, sweep);
+					SectorShape shape = new SectorShape(new Point2D(CenterX, CenterY), outerRadius, innerRadius, startAngle, sweep);
 					tick._layout(shape);
 				}
 			}

@@ -248,7 +248,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			double startRadian = coordinateSystemView._adjustPolarCoordinateRadian(_getLocation())._radian - _getWidthInRadian() / 2;
 			double wedgeRadian = _getWidthInRadian();
 
-			return new ArcShape3(
+			return new SectorShape(
 				center,
 				outerRadius,
 				innerRadius,

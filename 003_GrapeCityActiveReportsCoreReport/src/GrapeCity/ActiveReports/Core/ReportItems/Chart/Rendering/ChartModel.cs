@@ -81,7 +81,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Rendering
 
 					// For a circle with center (10,10) and radius 3, the result is x=7, y=7,
 					// width=6, height=6.
-					case ArcShape3 cr:
+					case SectorShape cr:
 						return new RectangleF((float)(cr.center.x - cr.radius), (float)(cr.center.y - cr.radius),
 							(float)cr.radius * 2, (float)cr.radius * 2);
 				}

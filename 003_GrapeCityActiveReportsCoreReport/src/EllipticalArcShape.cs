@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-internal class ArcShape2 : ShapeBase, IEllipticalArcShape, IShape, IInterfaceQuery, IValueEquatable<IShape>, ICloneable<IShape>
+internal class EllipticalArcShape : ShapeBase, IEllipticalArcShape, IShape, IInterfaceQuery, IValueEquatable<IShape>, ICloneable<IShape>
   {
   private readonly IPoint arcCenter;
   private readonly double arcXRadius;
@@ -42,7 +42,7 @@ internal class ArcShape2 : ShapeBase, IEllipticalArcShape, IShape, IInterfaceQue
     {
     get { return this.arcSweepAngle; }
     }
-  public ArcShape2(IPoint center, double xRadius, double yRadius, double strokeWidth, double startAngle, double sweepAngle)
+  public EllipticalArcShape(IPoint center, double xRadius, double yRadius, double strokeWidth, double startAngle, double sweepAngle)
     {
     this.arcCenter = center;
     this.arcXRadius = xRadius;
@@ -84,9 +84,9 @@ internal class ArcShape2 : ShapeBase, IEllipticalArcShape, IShape, IInterfaceQue
       return true;
       }
 
-    if (geometry is ArcShape2)
+    if (geometry is EllipticalArcShape)
       {
-      ArcShape2 o = (ArcShape2)geometry;
+      EllipticalArcShape o = (EllipticalArcShape)geometry;
 
       if (o.center.equalsWith(this.center) && o.xRadius == this.xRadius && o.yRadius == this.yRadius && o.startAngle == this.startAngle && o.strokeWidth == this.strokeWidth && o.sweepAngle == this.sweepAngle)
         {
@@ -98,7 +98,7 @@ internal class ArcShape2 : ShapeBase, IEllipticalArcShape, IShape, IInterfaceQue
     }
   public override IShape clone()
     {
-    return new ArcShape2(this.center, this.xRadius, this.yRadius, this.strokeWidth, this.startAngle, this.sweepAngle);
+    return new EllipticalArcShape(this.center, this.xRadius, this.yRadius, this.strokeWidth, this.startAngle, this.sweepAngle);
     }
   }
 }

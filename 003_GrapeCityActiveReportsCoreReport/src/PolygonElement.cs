@@ -3,7 +3,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal class PolygonShape3 : ShapeBase2, IPolygonElement
+	internal class PolygonElement : ShapeBase2, IPolygonElement
 	{
 		private List<double> _xs;
 		private List<double> _ys;
@@ -15,7 +15,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		private string _strokeDasharray;
 		private bool? _scalingStroke;
 
-		public PolygonShape3(IContainerElement parent, List<double> xs, List<double> ys, IStyle2 style, IRegion clipping, IMatrix transform) : base(parent, clipping, transform)
+		public PolygonElement(IContainerElement parent, List<double> xs, List<double> ys, IStyle2 style, IRegion clipping, IMatrix transform) : base(parent, clipping, transform)
 		{
 			this.xs = xs;
 			this.stroke = style.stroke;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 	//定义一个圆弧
-	internal class ArcShape3 : ShapeBase, ISectorShape, IShape
+	internal class SectorShape : ShapeBase, ISectorShape, IShape
 	{
 		//圆弧圆心
 		private IPoint _center;
@@ -48,7 +48,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{ return _sweepAngle; }
 		}
 		//圆弧构造函数
-		public ArcShape3(IPoint center, double radius, double innerRadius, double startAngle, double sweepAngle)
+		public SectorShape(IPoint center, double radius, double innerRadius, double startAngle, double sweepAngle)
 		{
 			_center = center;
 			_radius = radius;
@@ -205,9 +205,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				return true;
 			}
-			if (other is ArcShape3)
+			if (other is SectorShape)
 			{
-				var otherSector = other as ArcShape3;
+				var otherSector = other as SectorShape;
 				if (otherSector.center.equalsWith(center)
                     && otherSector.radius == radius
 					&& otherSector.innerRadius == innerRadius
@@ -220,7 +220,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 		public override IShape clone()
 		{
-			return new ArcShape3(center, radius, innerRadius, startAngle, sweepAngle);
+			return new SectorShape(center, radius, innerRadius, startAngle, sweepAngle);
 		}
 	}
 }
