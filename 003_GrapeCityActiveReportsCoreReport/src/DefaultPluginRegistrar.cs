@@ -31,7 +31,7 @@ internal class DefaultPluginRegistrar
 		PluginCollection.defaultPluginCollection.register(ParallelXyPlugin._defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(1)!=0));
 		PluginCollection.defaultPluginCollection.register(ExcelAxisLabelLayoutPolicy.excelAxisLabelLayoutPolicy,null);
 		PluginCollection.defaultPluginCollection.register(ExcelAxisLabelExpandPolicy.excelAxisLabelExpandPolicy,null);
-		PluginCollection.defaultPluginCollection.register(CoordinateSystemPlugin2._defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(1)!=0));
+		PluginCollection.defaultPluginCollection.register(XyCoordinateSystemPlugin._defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(1)!=0));
 		PluginCollection.defaultPluginCollection.register(CoordinateSystemPlugin._defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(1)!=0));
 		PluginCollection.defaultPluginCollection.register(CartesianRadialPlugin._defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(1)!=0));
 		PluginCollection.defaultPluginCollection.register(CartesianPolygonalPlugin._defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(1)!=0));
@@ -77,7 +77,7 @@ internal class DefaultPluginRegistrar
 		PluginCollection.defaultPluginCollection.register(AggregationPlugin._defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(1)!=0));
 		PluginCollection.defaultPluginCollection.register(CalculatedFieldPlugin._defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(1)!=0));
 		PluginCollection.defaultPluginCollection.register(DataTransformPlugin._defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(1)!=0));
-		PluginCollection.defaultPluginCollection.register(ChartPlugin5._defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(1)!=0));
+		PluginCollection.defaultPluginCollection.register(HiLoPlotPlugin._defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(1)!=0));
 		PluginCollection.defaultPluginCollection.register(LabelPlugin._defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(1)!=0));
 		PluginCollection.defaultPluginCollection.register(ReferenceLinePlugin._defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(1)!=0));
 		PluginCollection.defaultPluginCollection.register(TrendlinePlugin._defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(1)!=0));
@@ -110,7 +110,7 @@ internal class DefaultPluginRegistrar
 		PluginCollection.defaultPluginCollection.register(LegendViewPlugin2.defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(0)!=0));
 		PluginCollection.defaultPluginCollection.register(PieLayoutPlugin.defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(0)!=0));
 		PluginCollection.defaultPluginCollection.register(CartesianLayoutPlugin.defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(0)!=0));
-		PluginCollection.defaultPluginCollection.register(CartesianLayoutPlugin2.defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(0)!=0));
+		PluginCollection.defaultPluginCollection.register(CartesianFilterLayoutPlugin.defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(0)!=0));
 		PluginCollection.defaultPluginCollection.register(AxisModePlugin.defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(0)!=0));
 		PluginCollection.defaultPluginCollection.register(RectangleBarLayoutPlugin.defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(0)!=0));
 		PluginCollection.defaultPluginCollection.register(ChartPlugin6.defaultPlugin,new System.Nullable<bool>(ChartDataLoader.GetIntValue(0)!=0));

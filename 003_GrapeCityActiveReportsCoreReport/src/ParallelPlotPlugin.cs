@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             if (option.type == "gXGRJcPseQtMKl98ZciPNfV6t0P2")
             {
-                definition = new ParallelPlotDefinitionFactory<IPlotAreaDefinition>(areaDefinition, areaDefinition._findDataSchema(option.data), option, "gdC1P0DhgQUw0e0KyuX213lfPKI3", new PlotViewFactory7(), new PlotDataBuilder(), new LegendSymbolBuilder(false, false), null);
+                definition = new ParallelPlotDefinitionFactory<IPlotAreaDefinition>(areaDefinition, areaDefinition._findDataSchema(option.data), option, "gdC1P0DhgQUw0e0KyuX213lfPKI3", new ParallelPlotViewBuilder(), new PlotDataBuilder(), new LegendSymbolBuilder(false, false), null);
                 valueDefinitions = definition._getValueDefinitions();
                 if (valueDefinitions != null && valueDefinitions.Length != 0)
                 {

@@ -1,12 +1,12 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     /// <exclude />
-    internal class ChartPlugin5 : IPlotDefinitionFactory, IInterfaceQuery, IPlugin
+    internal class HiLoPlotPlugin : IPlotDefinitionFactory, IInterfaceQuery, IPlugin
     {
         private string _name;
         private string _type;
         private double _priority;
-        public ChartPlugin5()
+        public HiLoPlotPlugin()
         {
             Name = "stockValuePointFactory";
             Type = "stockValuePoint";
@@ -54,6 +54,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return null;
         }
 
-        public static readonly ChartPlugin5 _defaultPlugin = new ChartPlugin5();
+        public static readonly HiLoPlotPlugin _defaultPlugin = new HiLoPlotPlugin();
     }
 } 

@@ -2,15 +2,15 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal class CoordinateSystemPlugin2 : ICoordinateSystemDefinitionBuilder, IInterfaceQuery, IPlugin
+	internal class XyCoordinateSystemPlugin : ICoordinateSystemDefinitionBuilder, IInterfaceQuery, IPlugin
 	{
-		public static readonly CoordinateSystemPlugin2 _defaultPlugin = new CoordinateSystemPlugin2();
+		public static readonly XyCoordinateSystemPlugin _defaultPlugin = new XyCoordinateSystemPlugin();
 
 		public string Name { get; private set; }
 		public string Type { get; private set; }
 		public double priority { get; private set; }
 
-		public CoordinateSystemPlugin2()
+		public XyCoordinateSystemPlugin()
 		{
 			Name = "overlayXy";
 			priority = 1;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    class CartesianLayoutPlugin2 : IPlotLayoutBuilder, IInterfaceQuery, IPlugin
+    class CartesianFilterLayoutPlugin : IPlotLayoutBuilder, IInterfaceQuery, IPlugin
     {
         public string Name { get; private set; }
 
@@ -11,9 +11,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public double priority { get; private set; }
 
-        public static readonly CartesianLayoutPlugin2 defaultPlugin = new CartesianLayoutPlugin2();
+        public static readonly CartesianFilterLayoutPlugin defaultPlugin = new CartesianFilterLayoutPlugin();
 
-        public CartesianLayoutPlugin2()
+        public CartesianFilterLayoutPlugin()
         {
             Name = TextResources.DecodeText("", 59378);
             Type = TextResources.DecodeText("", 60315);

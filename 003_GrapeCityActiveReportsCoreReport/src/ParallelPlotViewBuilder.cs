@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal class PlotViewFactory7 : IPlotViewBuilder
+	internal class ParallelPlotViewBuilder : IPlotViewBuilder
 	{
 		public IPlotViewBase _buildPlotView(IPlotAreaView plotArea, IPlotDefinition2 definition, IPlotData data)
 		{
@@ -15,7 +15,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			}
 			return null;
 		}
-		public PlotViewFactory7()
+		public ParallelPlotViewBuilder()
 		{
 		}
 	}

@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal class PlotViewBuilder3 : IPlotViewBuilder
+	internal class HiLoPlotViewBuilder : IPlotViewBuilder
 	{
 		public IPlotViewBase _buildPlotView(IPlotAreaView a, IPlotDefinition2 b, IPlotData c)
 		{
