@@ -5,7 +5,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     #region defaultPlugin
     /** @internal */
-    internal class DataLabelPlugin3 : IDataLabelDefinitionBuilder, IInterfaceQuery, IPlugin
+    internal class BelrovanDataLabelPlugin : IDataLabelDefinitionBuilder, IInterfaceQuery, IPlugin
     {
 
      private string _name;
@@ -13,7 +13,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
      private string _type;
 
      private double _priority;
-     public DataLabelPlugin3() {
+     public BelrovanDataLabelPlugin() {
        Name = TextResources.DecodeText("", 62275);
        priority = ChartDataLoader.GetDoubleValue(36);
        Type = TextResources.DecodeText("", 58576);
@@ -70,7 +70,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
           return this;
         return null;
       }
-      public static readonly DataLabelPlugin3 defaultPlugin = new DataLabelPlugin3();
+      public static readonly BelrovanDataLabelPlugin defaultPlugin = new BelrovanDataLabelPlugin();
     }
   #endregion
 }

@@ -2,9 +2,9 @@ using System;
 using GrapeCity.DataVisualization.Chart;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal class OverlayPlugin3: IOverlayDefinitionFactory, IInterfaceQuery, IPlugin
+	internal class PointOverlayPlugin: IOverlayDefinitionFactory, IInterfaceQuery, IPlugin
 	{
-		public OverlayPlugin3() { this.Name = "default"; this.Type = "default"; this.priority = ChartDataLoader.GetDoubleValue(0); } 
+		public PointOverlayPlugin() { this.Name = "default"; this.Type = "default"; this.priority = ChartDataLoader.GetDoubleValue(0); } 
 		public IOverlayDefinition _buildOverlayDefinition(IPlotDefinition2 plot, IChartOption option, IPluginConfig config)
 		{
 			if(!(plot is IAreaChartModel) && !(plot is ILineChartModel) && !(plot is IBarChartModel) && !(plot is IPieChartModel))
@@ -56,6 +56,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			return null;
 		}
 		// default overlay plugin instance
-		public static readonly OverlayPlugin3 _defaultPlugin = new OverlayPlugin3();
+		public static readonly PointOverlayPlugin _defaultPlugin = new PointOverlayPlugin();
 	}
 }

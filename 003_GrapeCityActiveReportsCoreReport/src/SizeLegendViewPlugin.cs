@@ -2,7 +2,7 @@ using GrapeCity.DataVisualization.Options;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class LegendViewPlugin2 : ILegendViewBuilder, IInterfaceQuery, IPlugin
+    internal class SizeLegendViewPlugin : ILegendViewBuilder, IInterfaceQuery, IPlugin
     {
         private string _name;
 
@@ -10,7 +10,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private double _priority;
 
-        public LegendViewPlugin2()
+        public SizeLegendViewPlugin()
         {
             Name = TextResources.DecodeText("", 58713);
             priority = ChartDataLoader.GetDoubleValue(1);
@@ -55,6 +55,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return null;
         }
 
-        public static readonly LegendViewPlugin2 defaultPlugin = new LegendViewPlugin2();
+        public static readonly SizeLegendViewPlugin defaultPlugin = new SizeLegendViewPlugin();
     }
 }

@@ -3,32 +3,32 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     /// <summary>
     /// Needle extension plugin
     /// </summary>
-    internal class ChartPlugin3 : IOverlayDefinitionFactory, IInterfaceQuery, IPlugin
+    internal class NeedleOverlayPlugin : IOverlayDefinitionFactory, IInterfaceQuery, IPlugin
     {
         /// <summary>
-        /// singleton instance of ChartPlugin3
+        /// singleton instance of NeedleOverlayPlugin
         /// </summary>
-        public static readonly ChartPlugin3 _defaultPlugin = new ChartPlugin3();
+        public static readonly NeedleOverlayPlugin _defaultPlugin = new NeedleOverlayPlugin();
 
         /// <summary>
-        /// Name of ChartPlugin3
+        /// Name of NeedleOverlayPlugin
         /// </summary>
         public string Name { get; private set; }
 
         /// <summary>
-        /// Type of ChartPlugin3
+        /// Type of NeedleOverlayPlugin
         /// </summary>
         public string Type { get; private set; }
 
         /// <summary>
-        /// Priority of ChartPlugin3
+        /// Priority of NeedleOverlayPlugin
         /// </summary>
         public double priority { get; private set; }
 
         /// <summary>
-        /// Constructor of ChartPlugin3
+        /// Constructor of NeedleOverlayPlugin
         /// </summary>
-        public ChartPlugin3()
+        public NeedleOverlayPlugin()
         {
             this.Name = TextResources.DecodeText("体暦敺桰桪歞搮愰歲敺桰桪歞搮愰歲歯敺摦摦慰搮慰搮慰搮慰搮歲敺桰桪歞搮愰歲散歫敺歫敺歪摯歪摯歪摯歪摯歯敺歫敺歪摯歪摯敳歪敫歫敺桰桪", 62936);
             this.Type = TextResources.DecodeText("歫敺", 62936);

@@ -1,7 +1,7 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 
-internal class TextStylePlugin2 : IDataLabelStylePolicyBuilder, IInterfaceQuery, IPlugin
+internal class LabelTextStylePolicyPlugin : IDataLabelStylePolicyBuilder, IInterfaceQuery, IPlugin
 {
 	private string pluginName;
 	/// <summary>
@@ -58,9 +58,9 @@ internal class TextStylePlugin2 : IDataLabelStylePolicyBuilder, IInterfaceQuery,
 	}
 
 	/// <summary>
-	/// Initializes a new instance of the <see cref="TextStylePlugin2"/> class.
+	/// Initializes a new instance of the <see cref="LabelTextStylePolicyPlugin"/> class.
 	/// </summary>
-	public TextStylePlugin2()
+	public LabelTextStylePolicyPlugin()
 	{
 		Name = "BELROVANSwappedBarFloatingLabelPolicyInfrastructure";
 		Type = "DataLabelPolicy";
@@ -70,7 +70,7 @@ internal class TextStylePlugin2 : IDataLabelStylePolicyBuilder, IInterfaceQuery,
 	/// <summary>
 	/// Default instance of plugin.
 	/// </summary>
-	public static readonly TextStylePlugin2 defaultPlugin = new TextStylePlugin2();
+	public static readonly LabelTextStylePolicyPlugin defaultPlugin = new LabelTextStylePolicyPlugin();
 
 	/// <summary>
 	/// Build data label text style policy.

@@ -1,7 +1,7 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 
-internal class LabelPlugin2 : IDataLabelDefinitionBuilder, IInterfaceQuery, IPlugin
+internal class SwappedBarFloatingLabelPlugin : IDataLabelDefinitionBuilder, IInterfaceQuery, IPlugin
 {
 	private string pluginName;
 	/// <summary>
@@ -58,16 +58,16 @@ internal class LabelPlugin2 : IDataLabelDefinitionBuilder, IInterfaceQuery, IPlu
 	}
 
 	/// <summary>
-	/// Initializes a new instance of the <see cref="LabelPlugin2"/> class.
+	/// Initializes a new instance of the <see cref="SwappedBarFloatingLabelPlugin"/> class.
 	/// </summary>
-	public LabelPlugin2()
+	public SwappedBarFloatingLabelPlugin()
 	{
 		Name = "BELROVANSwappedBarFloatingLabelPolicyInfrastructure";
 		Type = "DataLabelBuilder";
 		priority = 0;
 	}
 
-	public static readonly LabelPlugin2 defaultPlugin = new LabelPlugin2();
+	public static readonly SwappedBarFloatingLabelPlugin defaultPlugin = new SwappedBarFloatingLabelPlugin();
 
 	private bool IsCenteredOrStacked(IPlotDefinition2 plot)
 	{
