@@ -76,7 +76,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     var element = rdl as ConditionOption;
                     var strictMode = (element as IStrictModeOption)?._strictMode;
-                    return new TrendlineOverlay(def, new MovingAverageTrendline4(rdl.option(), strictMode));
+                    return new TrendlineOverlay(def, new FourierTrendline(rdl.option(), strictMode));
                 }
             }
 
@@ -274,7 +274,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     var element = rdl as ConditionOption;
                     var strictMode = (element as IStrictModeOption)?._strictMode;
-                    return new TrendlineOverlay(def, new MovingAverageTrendline2(rdl.option(), strictMode));
+                    return new TrendlineOverlay(def, new MovingAverageTrendline(rdl.option(), strictMode));
                 }
             }
 

@@ -49,7 +49,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     strictMode = strictOption._strictMode;
                 }
-                return new TrendlineOverlayBuilder(owner, new MovingAverageTrendline3(definition.option(), strictMode));
+                return new TrendlineOverlayBuilder(owner, new WeightedMovingAverageTrendline(definition.option(), strictMode));
             }
             return null;
         }

@@ -29,7 +29,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             if (option is ConditionOption && ((ConditionOption)option).type == TextResources.DecodeText("媆敤敲犥括憷攤呣拞搄敆拞搄歾搄", 59818))
             {
-                return new TrendlineOverlay(pc, new MovingAverageTrendline3(option.option(),
+                return new TrendlineOverlay(pc, new WeightedMovingAverageTrendline(option.option(),
                                                !(option is IStrictModeOption) ? null :
                                                ((IStrictModeOption)option)._strictMode));
 

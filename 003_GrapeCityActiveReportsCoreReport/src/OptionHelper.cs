@@ -222,7 +222,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             switch (overlay.Type)
             {
                 case GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.OverlayType.MovingAverageTrendline:
-                    trendline = new MovingAverageTrendline2
+                    trendline = new MovingAverageTrendline
                     {
                         period = overlay.Period
                     };
@@ -240,7 +240,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     };
                     break;
                 case GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.OverlayType.WeightedMovingAverageTrendline:
-                    trendline = new MovingAverageTrendline3
+                    trendline = new WeightedMovingAverageTrendline
                     {
                         period = overlay.Period
                     };
@@ -252,14 +252,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     };
                     break;
                 case GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.OverlayType.FourierTrendline:
-                    trendline = new MovingAverageTrendline4
+                    trendline = new FourierTrendline
                     {
                         order = overlay.Order,
                         forecast = forecast
                     };
                     break;
                 case GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.OverlayType.PolynomialTrendline:
-                    trendline = new PolynomialTrendline2
+                    trendline = new PolynomialTrendline
                     {
                         order = overlay.Order,
                         intercept = overlay.Intercept,
@@ -281,7 +281,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     };
                     break;
                 case GrapeCity.ActiveReports.Core.ReportItems.Chart.Definition.OverlayType.PowerTrendline:
-                    trendline = new PowerTrendline2
+                    trendline = new PowerTrendline
                     {
                         forecast = forecast
                     };

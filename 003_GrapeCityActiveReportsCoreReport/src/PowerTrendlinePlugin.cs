@@ -29,7 +29,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             if (option is ConditionOption && ((ConditionOption)option).type == TextResources.DecodeText("呲棶劸攤犥括憷攤呣拞搄敆拞搄歾搄", 62448))
             {
-                return new TrendlineOverlay(pc, new PowerTrendline2(option.option(),
+                return new TrendlineOverlay(pc, new PowerTrendline(option.option(),
                                                !(option is IStrictModeOption) ? null :
                                                ((IStrictModeOption)option)._strictMode));
 

@@ -161,7 +161,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
                         strictMode = strictOption._strictMode;
                     }
                     
-                    return new TrendlineOverlayBuilder(plotDefinition, new MovingAverageTrendline4(chartOption.option(), strictMode));
+                    return new TrendlineOverlayBuilder(plotDefinition, new FourierTrendline(chartOption.option(), strictMode));
                 }
             }
             

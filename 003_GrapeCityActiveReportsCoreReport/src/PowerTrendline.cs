@@ -2,7 +2,7 @@ using System.Text.Json;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-  internal class PowerTrendline2 : Trendline, AverageOption, TrendlineOption, ConditionOption, IChartOption
+  internal class PowerTrendline : Trendline, AverageOption, TrendlineOption, ConditionOption, IChartOption
   {
     private IForecastOption _forecast;
 
@@ -38,13 +38,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       }
     }
 
-    public PowerTrendline2(JsonElement? json = null, bool? strict = null) : base(null, strict)
+    public PowerTrendline(JsonElement? json = null, bool? strict = null) : base(null, strict)
     {
       typeName = TextResources.DecodeText("", 59563);
       _forecast = new PeriodOptions();
       if (json.HasValue)
       {
-        OptionHelper.LoadOptions<PowerTrendline2>(this, json, strict);
+        OptionHelper.LoadOptions<PowerTrendline>(this, json, strict);
       }
     }
   }

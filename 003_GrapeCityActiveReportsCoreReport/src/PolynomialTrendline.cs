@@ -2,7 +2,7 @@ using System.Text.Json;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-  internal class PolynomialTrendline2 : Trendline, ICartesianOverlay, TrendlineOption, ConditionOption, IChartOption
+  internal class PolynomialTrendline : Trendline, ICartesianOverlay, TrendlineOption, ConditionOption, IChartOption
   {
     private double _order;
     private double? _intercept;
@@ -75,7 +75,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       }
     }
 
-    public PolynomialTrendline2(JsonElement? json = null, bool? strict = null) : base(null, strict)
+    public PolynomialTrendline(JsonElement? json = null, bool? strict = null) : base(null, strict)
     {
       typeName = TextResources.DecodeText("", 57543);
       _order = ChartDataLoader.GetDoubleValue(16);
@@ -83,7 +83,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       _forecast = new PeriodOptions();
       if (json.HasValue)
       {
-        OptionHelper.LoadOptions<PolynomialTrendline2>(this, json, strict);
+        OptionHelper.LoadOptions<PolynomialTrendline>(this, json, strict);
       }
     }
   }

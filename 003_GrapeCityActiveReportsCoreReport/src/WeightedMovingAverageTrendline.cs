@@ -4,7 +4,7 @@ using System.Text.Json;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class MovingAverageTrendline3 : Trendline, ExponentialAverageOption, TrendlineOption, ConditionOption, IChartOption
+    internal class WeightedMovingAverageTrendline : Trendline, ExponentialAverageOption, TrendlineOption, ConditionOption, IChartOption
     {
         private double? periodValue;
 
@@ -37,7 +37,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
         }
 
-        public MovingAverageTrendline3(System.Nullable<System.Text.Json.JsonElement> instance = default, System.Nullable<bool> runtime = default) : base(default(System.Nullable<System.Text.Json.JsonElement>), runtime) {
+        public WeightedMovingAverageTrendline(System.Nullable<System.Text.Json.JsonElement> instance = default, System.Nullable<bool> runtime = default) : base(default(System.Nullable<System.Text.Json.JsonElement>), runtime) {
             this.typeName = TextResources.DecodeText("", 62994);
             this.periodValue = default(double?);
             int num;
@@ -48,7 +48,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 num = 1;
             }
             if (num == 0) {
-                OptionHelper.LoadOptions<MovingAverageTrendline3>(this, instance, runtime);
+                OptionHelper.LoadOptions<WeightedMovingAverageTrendline>(this, instance, runtime);
             }
         }
     }

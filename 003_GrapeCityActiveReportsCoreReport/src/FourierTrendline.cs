@@ -5,7 +5,7 @@ using System.Text.Json.Serialization;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-	internal class MovingAverageTrendline4 : Trendline, IPolynomialTrend, TrendlineOption, ConditionOption, IChartOption
+	internal class FourierTrendline : Trendline, IPolynomialTrend, TrendlineOption, ConditionOption, IChartOption
 	{
 		private int _order = 1;
     private int? _period = null;
@@ -34,14 +34,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			set {
 				if(!(_forecast==value)){if(value==null)value=new PeriodOptions();_forecast=value;}}
 		}
-    public MovingAverageTrendline4(System.Nullable<System.Text.Json.JsonElement> json=null,System.Nullable<bool> strict=null):base(null,strict)
+    public FourierTrendline(System.Nullable<System.Text.Json.JsonElement> json=null,System.Nullable<bool> strict=null):base(null,strict)
 		{
 
       typeName=TextResources.DecodeText("",59221);
       _order=1;
 			_period=null;
     _forecast=new PeriodOptions();
-      if(json.HasValue)OptionHelper.LoadOptions<MovingAverageTrendline4>(this,json,strict);
+      if(json.HasValue)OptionHelper.LoadOptions<FourierTrendline>(this,json,strict);
 		}
   }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text.Json;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class MovingAverageTrendline2 : Trendline, IBandOverlayOption, TrendlineOption, ConditionOption, IChartOption
+    internal class MovingAverageTrendline : Trendline, IBandOverlayOption, TrendlineOption, ConditionOption, IChartOption
     {
         private double? _period;
 
@@ -28,12 +28,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 if ((!(oldValue.GetValueOrDefault() == newValue.GetValueOrDefault() && oldValue.HasValue == newValue.HasValue))) { this._period = value; }
             }
         }
-        public MovingAverageTrendline2(JsonElement? json = null, bool? mutate = null)
+        public MovingAverageTrendline(JsonElement? json = null, bool? mutate = null)
         : base(null, mutate)
         {
             this.typeName = "selection";
             this._period = null;
-            if (json != null) { OptionHelper.LoadOptions<MovingAverageTrendline2>(this, json, mutate); }
+            if (json != null) { OptionHelper.LoadOptions<MovingAverageTrendline>(this, json, mutate); }
         }
     }
 }
