@@ -4,7 +4,7 @@ using GrapeCity.DataVisualization.Chart;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class CategoryEncodingDefinitionBuilder3 : ICategoryEncodingBuilder<ISankeyCategoryEncoding>
+    internal class SankeyCategoryEncodingDefinitionBuilder : ICategoryEncodingBuilder<ISankeyCategoryEncoding>
     {
         public ISankeyCategoryEncoding _buildCategoryEncodingDefinition(IPlotDefinition2 scope, ISortOptions categories)
         {
@@ -50,6 +50,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             return multipleField;
         }
-        public static readonly CategoryEncodingDefinitionBuilder3 _categoryEncodingDefinitionBuilder = new CategoryEncodingDefinitionBuilder3();
+        public static readonly SankeyCategoryEncodingDefinitionBuilder _categoryEncodingDefinitionBuilder = new SankeyCategoryEncodingDefinitionBuilder();
     }
 }
