@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Part016
 {
-	public class SectionJoinTests
+	public class SectionLayoutTests
 	{
 		private static DataTable Column(string name, params string[] values)
 		{
