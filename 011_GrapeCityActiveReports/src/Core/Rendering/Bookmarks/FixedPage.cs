@@ -42,7 +42,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
 
         public IEnumerable<IFixedPageContent> Contents =>
             (string.IsNullOrEmpty(_definition.DataSetName) ? new IDataScopeInternal[] { _scope } : _scope.GetMembers().ToArray<IDataScopeInternal>())
-                .Select(scope => new Content(_definition.Pages.Select(page => (IPage)new biu(RenderingContext, page, scope)).ToList()));
+                .Select(scope => new Content(_definition.Pages.Select(page => (IPage)new ScopedPage(RenderingContext, page, scope)).ToList()));
 
         /// <summary>A fixed page is never hidden.</summary>
         public override bool Hidden => false;

@@ -11,7 +11,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
         public static Size<int> GetSize(RenderContext context, IFixedPage fixedPage) {
             // An explicit section size takes precedence over the page's own bounds. Zero or
             // negative dimensions are recomputed from the report section below.
-            var size = context.SectionSize ?? tv.GetBounds(fixedPage).Size;
+            var size = context.SectionSize ?? LayoutUnits.GetBounds(fixedPage).Size;
             if (size.Width <= 0 || size.Height <= 0) {
                 int width = size.Width,
                     height = size.Height;
@@ -21,17 +21,17 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                     // Width is the section width minus the left and right margins. Height is the
                     // body height minus the top and bottom margins. Only the non-positive
                     // dimension is replaced.
-                    width = tv.ToLayoutUnits(reportSection.Width - reportSection.Page.RightMargin - reportSection.Page.LeftMargin);
+                    width = LayoutUnits.ToLayoutUnits(reportSection.Width - reportSection.Page.RightMargin - reportSection.Page.LeftMargin);
                 }
                 if (height <= 0) {
-                    height = tv.ToLayoutUnits(body.Height - reportSection.Page.TopMargin - reportSection.Page.BottomMargin);
+                    height = LayoutUnits.ToLayoutUnits(body.Height - reportSection.Page.TopMargin - reportSection.Page.BottomMargin);
                 }
                 return new Size<int>(width, height);
             }
             return size;
         }
-        private static readonly LayoutList<LayoutList<LayoutCell>> ZeroLayout = aci.Zero<LayoutList<LayoutCell>>();
-        private static readonly LayoutList<LayoutList<LayoutCell>> EmptyLayout = aci.Empty<LayoutList<LayoutCell>>(aci.Empty<LayoutCell>(EmptyLayoutCell.Instance));
+        private static readonly LayoutList<LayoutList<LayoutCell>> ZeroLayout = LayoutLists.Zero<LayoutList<LayoutCell>>();
+        private static readonly LayoutList<LayoutList<LayoutCell>> EmptyLayout = LayoutLists.Empty<LayoutList<LayoutCell>>(LayoutLists.Empty<LayoutCell>(EmptyLayoutCell.Instance));
         private const Arrangement2 ContentArrangement = (Arrangement2)0xF0;
 
         public static LayoutList<LayoutList<LayoutCell>> FixedPageLayout(this RenderContext context, IFixedPage fixedPage) {
@@ -46,14 +46,14 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                     }
                 }
                 // The caller only sees cell bodies, so each cell is unwrapped to its Body.
-                return aci.Convert<LayoutList<LayoutCell>, LayoutList<LayoutCell>>(x.Invoke(size), _1 => aci.Convert<LayoutCell, LayoutCell>(_1, _2 => _2.Body));
+                return LayoutLists.Convert<LayoutList<LayoutCell>, LayoutList<LayoutCell>>(x.Invoke(size), _1 => LayoutLists.Convert<LayoutCell, LayoutCell>(_1, _2 => _2.Body));
             });
         }
 
         private static LayoutList<LayoutList<LayoutCell>> CreateFixedPage(RenderContext context, IFixedPage fixedPage) {
             var size = GetSize(context, fixedPage);
-            var contents = awu.ToLazyList<LayoutList<LayoutList<LayoutCell>>>(fixedPage.Contents
-                .Select((content, groupIndex) => CreateContentLayout(context, fixedPage, groupIndex, awu.ToLazyList<IPage>(content.Pages), size))
+            var contents = LazyLists.ToLazyList<LayoutList<LayoutList<LayoutCell>>>(fixedPage.Contents
+                .Select((content, groupIndex) => CreateContentLayout(context, fixedPage, groupIndex, LazyLists.ToLazyList<IPage>(content.Pages), size))
                 .Where(layout => !ReferenceEquals(layout, EmptyLayout)));
             // Null means no group produced a layout. The fixed page is then rendered as one plain
             // page so output is never empty.
@@ -61,19 +61,19 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                 contents = CreatePlainFixedPage(context, fixedPage);
             }
             return GridPartitioner.VerticalStack(
-                awu.Select<LayoutList<LayoutList<LayoutCell>>, LayoutList<LayoutList<LayoutCell>>>(contents,
+                LazyLists.Select<LayoutList<LayoutList<LayoutCell>>, LayoutList<LayoutList<LayoutCell>>>(contents,
                     (layout, index) => index != 0 ? GridPartitioner.PageBreak<LayoutCell>(layout, BreakLocation.Start, EndSection.PageBreak) : layout),
                 fixedPage);
         }
-        private static LayoutList<LayoutList<LayoutCell>> CreateContentLayout(RenderContext context, IFixedPage fixedPage, int groupIndex, axm<IPage> pages, Size<int> size) {
-            var visiblePages = awu.Where<IPage>(pages, page => !page.Hidden);
-            return InternalCreate(awu.Select<IPage, PageLayout>(visiblePages, page => CreatePageLayout(context, fixedPage, groupIndex, size, page)));
+        private static LayoutList<LayoutList<LayoutCell>> CreateContentLayout(RenderContext context, IFixedPage fixedPage, int groupIndex, LazyList<IPage> pages, Size<int> size) {
+            var visiblePages = LazyLists.Where<IPage>(pages, page => !page.Hidden);
+            return InternalCreate(LazyLists.Select<IPage, PageLayout>(visiblePages, page => CreatePageLayout(context, fixedPage, groupIndex, size, page)));
         }
         private static PageLayout CreatePageLayout(RenderContext context, IFixedPage fixedPage, int groupIndex, Size<int> size, IPage page) {
-            var contentPage = page as ajw;
+            var contentPage = page as IDefinedPage;
             var range = new ContentRange(fixedPage, groupIndex, contentPage);
-            var width = contentPage != null ? biv.GetContentWidth(contentPage) : Length.Empty;
-            var height = contentPage != null ? biv.GetContentHeight(contentPage) : Length.Empty;
+            var width = contentPage != null ? PageContentSize.GetContentWidth(contentPage) : Length.Empty;
+            var height = contentPage != null ? PageContentSize.GetContentHeight(contentPage) : Length.Empty;
             // If either content dimension is undefined, the whole section size is used rather than
             // mixing the two sources.
             var pageSize = width.IsUndefined || height.IsUndefined ? size : new Size<int>((int)width.ToTwips(), (int)height.ToTwips());
@@ -83,7 +83,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
         /// Lays out the head page. When content is left over, the callback below builds the
         /// following page. A null list means there are no visible pages.
         /// </summary>
-        private static LayoutList<LayoutList<LayoutCell>> InternalCreate(axm<PageLayout> pages) {
+        private static LayoutList<LayoutList<LayoutCell>> InternalCreate(LazyList<PageLayout> pages) {
             if (pages == null) {
                 return EmptyLayout;
             }
@@ -110,7 +110,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                                 // есть overflow
                                 if (OverflowPlaceItemLayout(current, pages.Tail.Head, all) is PageLayout newPage) {
                                     var newTail = pages.Tail.Tail;
-                                    return InternalCreate(awu.Cons(newPage, newTail));
+                                    return InternalCreate(LazyLists.Cons(newPage, newTail));
                                 }
                             }
                         }
@@ -118,14 +118,14 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                     // Otherwise a synthetic continuation page is built from the current page,
                     // using the unfinished layouts. It is pushed in front of the remaining pages.
                     var p = CreateNextPage(current, all);
-                    var next = awu.Cons(p, pages.Tail);
+                    var next = LazyLists.Cons(p, pages.Tail);
                     return InternalCreate(next);
                 },
                 () => {
                     // When nothing on the current page overflowed, pages that exist only to
                     // receive overflow are skipped. Rendering them would show empty placeholder
                     // pages.
-                    var pageTail = awu.SkipWhile(pages.Tail, _ => _.IsOverflow);
+                    var pageTail = LazyLists.SkipWhile(pages.Tail, _ => _.IsOverflow);
                     return pageTail != null ? InternalCreate(pageTail) : null;
                 }
             );
@@ -185,52 +185,52 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
 
         private static LayoutCell CreateFixedPageContainerLayout(PageLayout page, int width, int height, IEnumerable<PositionedEntry<LayoutCell>> entries) {
             if (page.Hierarchy == null) {
-                return new afm(page.Content, width, height, ContentArrangement,
+                return new ContainerCell(page.Content, width, height, ContentArrangement,
                     entries
                         .Where(entry => !(entry.Body is EmptyLayoutCell) || entry.Body.Item != null)
-                        .Select(entry => new afo(entry.Position, entry.Position2, entry.Body)));
+                        .Select(entry => new PlacedCell(entry.Position, entry.Position2, entry.Body)));
             }
             // With a hierarchy, cells are nested by LayoutNode. Entries are therefore indexed by
             // Id so children can be placed inside their parents.
             var map = entries
                 .Where(entry => !(entry.Body is EmptyLayoutCell) || entry.Body.Item != null)
                 .ToDictionary(entry => entry.Id);
-            return new afm(page.Content, width, height, ContentArrangement,
+            return new ContainerCell(page.Content, width, height, ContentArrangement,
                 from node in page.Hierarchy
                 let it = CreateNodeCell(node, map)
                 where it.Content != null
                 select it);
         }
-        private static afo CreateNodeCell(LayoutNode node, IDictionary<int, PositionedEntry<LayoutCell>> items) {
+        private static PlacedCell CreateNodeCell(LayoutNode node, IDictionary<int, PositionedEntry<LayoutCell>> items) {
             if (!items.TryGetValue(node.Id, out var entry)) {
                 // A node with no laid-out entry yields null content, and the callers filter it
                 // out. Its kids are dropped with it.
-                return new afo(0, 0, (LayoutCell)null);
+                return new PlacedCell(0, 0, (LayoutCell)null);
             }
             LayoutCell body = entry.Body;
             if (node.Kids.Count > 0) {
                 // A container's children are placed inside a cell the size of the container entry,
                 // so child positions are relative to the container.
-                body = new afm(entry.Body.Item, entry.Size, entry.Size2, ContentArrangement,
+                body = new ContainerCell(entry.Body.Item, entry.Size, entry.Size2, ContentArrangement,
                     from kid in node.Kids
                     let it = CreateNodeCell(kid, items)
                     where it.Content != null
                     select it);
             }
-            return new afo(entry.Position, entry.Position2, body);
+            return new PlacedCell(entry.Position, entry.Position2, body);
         }
-        private static axm<LayoutList<LayoutList<LayoutCell>>> CreatePlainFixedPage(RenderContext context, IFixedPage fixedPage) {
-            return awu.ToLazyList(new List<LayoutList<LayoutList<LayoutCell>>> {
-                InternalCreate(awu.ToLazyList(new List<PageLayout> { CreatePlainPage(context, fixedPage) }))
+        private static LazyList<LayoutList<LayoutList<LayoutCell>>> CreatePlainFixedPage(RenderContext context, IFixedPage fixedPage) {
+            return LazyLists.ToLazyList(new List<LayoutList<LayoutList<LayoutCell>>> {
+                InternalCreate(LazyLists.ToLazyList(new List<PageLayout> { CreatePlainPage(context, fixedPage) }))
             });
         }
         private static PageLayout CreatePlainPage(RenderContext context, IFixedPage fixedPage) {
             var g = fixedPage as FixedPage;
             var page = new GrapeCity.ActiveReports.PageReportModel.Page {
-                Height = tv.ToLayoutUnits(fixedPage.Height) == 0 ? g.ParentReport.PageHeight : fixedPage.Height,
-                Width = tv.ToLayoutUnits(fixedPage.Width) == 0 ? g.ParentReport.PageWidth : fixedPage.Width
+                Height = LayoutUnits.ToLayoutUnits(fixedPage.Height) == 0 ? g.ParentReport.PageHeight : fixedPage.Height,
+                Width = LayoutUnits.ToLayoutUnits(fixedPage.Width) == 0 ? g.ParentReport.PageWidth : fixedPage.Width
             };
-            var group = new biu(g.RenderingContext, page, g.DataScope);
+            var group = new ScopedPage(g.RenderingContext, page, g.DataScope);
             return new PageLayout(context, group, GetSize(context, fixedPage), new ContentRange(fixedPage, 0, group));
         }
         private static PositionedEntry<T0> CreateEntry<T0>(T0 body, T0 filler, int position, int size, int position2, int size2, string placeHolder, int id, bool isRepeatable) {
@@ -246,7 +246,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
             Func<LayoutList<T1>> makeContinuation) {
             return new LayoutList<T1>(available => LayoutPages(available, canvasSize, items, makeResult, makeTail, makeContinuation));
         }
-        private static aej<T1> LayoutPages<T0, T1>(int available,
+        private static LayoutResult<T1> LayoutPages<T0, T1>(int available,
             int canvasSize,
             IEnumerable<PositionedEntry<LayoutList<T0>>> items,
             Func<int, IEnumerable<PositionedEntry<T0>>, T1> makeResult,
@@ -255,18 +255,18 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
             // No remaining space fails the whole page. Callers see IsFailed and do not place
             // anything.
             if (available <= 0) {
-                return aeh.Fail<T1>();
+                return LayoutResults.Fail<T1>();
             }
             var bodies = new List<PositionedEntry<T0>>();
             var tails = new List<PositionedEntry<LayoutList<T0>>>();
             var hasTail = false;
             var tailPlaceHolders = new HashSet<string>();
-            var combineEndSection = aci.MakeEndSectionCombiner();
+            var combineEndSection = LayoutLists.MakeEndSectionCombiner();
             var endSection = EndSection.None;
-            foreach (var item in items.Where(entry => !aci.IsZero<T0>(entry.Body))) {
+            foreach (var item in items.Where(entry => !LayoutLists.IsZero<T0>(entry.Body))) {
                 // An item that starts at or beyond the available extent fails and is skipped for
                 // this page. It adds no body and no tail, so it is not carried on.
-                var result = available - item.Position <= 0 ? aeh.Fail<T0>() : item.Body.Invoke(item.Size);
+                var result = available - item.Position <= 0 ? LayoutResults.Fail<T0>() : item.Body.Invoke(item.Size);
                 if (!result.IsFailed) {
                     endSection = combineEndSection(result.EndSection);
                     // A page-break result still counts for the end section and the tail, but
@@ -297,13 +297,13 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                 // The inner (column) level has no continuation, so it completes without
                 // end-section flags. Those are reported only at page level.
                 if (makeContinuation == null) {
-                    return aeh.Complete<T1>(size, body, EndSection.None);
+                    return LayoutResults.Complete<T1>(size, body, EndSection.None);
                 }
                 var continuation = makeContinuation();
                 if (continuation == null) {
-                    return aeh.Complete<T1>(size, body, endSection);
+                    return LayoutResults.Complete<T1>(size, body, endSection);
                 }
-                return aeh.Split<T1>(size, body, continuation, endSection);
+                return LayoutResults.Split<T1>(size, body, continuation, endSection);
             }
             var rest = tails
                 .Select(entry => new { it = entry, placeholder = tailPlaceHolders.Contains(entry.PlaceHolder) ? entry.PlaceHolder : null })
@@ -312,7 +312,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
             // makeTail is used only on the first split. Deeper splits recurse with null and reuse
             // this canvas for the remainder.
             var next = makeTail?.Invoke(rest) ?? CreateSplitLayout<T0, T1>(canvasSize, rest, makeResult, null, makeContinuation);
-            return aeh.Split<T1>(size, body, next, endSection);
+            return LayoutResults.Split<T1>(size, body, next, endSection);
         }
 
         private class LayoutNode {
@@ -394,7 +394,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                 foreach (var item in items) {
                     var places = GetPlaces(item, placeHolders);
                     var layout = PlacedItem.BuildLayout(context, item.ReportItem, item.Bounds.Size, item.IsLastPlace);
-                    var table = item.ReportItem as aki;
+                    var table = item.ReportItem as IFixedPageTable;
                     var filler = table != null && table.RepeatBlankRows == RepeatBlankRows.FillPage
                         ? PlacedItem.BuildFillerLayout(context, table, item.Bounds.Size, item.IsLastPlace)
                         : null;
@@ -402,7 +402,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                 }
                 return result;
             }
-            public static IEnumerable<PlacedItem> CreatePageItems(PlacedItem proto, LayoutList<LayoutList<LayoutCell>> layout, LayoutList<LayoutList<LayoutCell>> filler, axm<PlacedItem> places, bool[] isLastPlace) {
+            public static IEnumerable<PlacedItem> CreatePageItems(PlacedItem proto, LayoutList<LayoutList<LayoutCell>> layout, LayoutList<LayoutList<LayoutCell>> filler, LazyList<PlacedItem> places, bool[] isLastPlace) {
                 // The source item comes first, followed by one placeholder item per place. All of
                 // them share the same sequenced layout and the same isLastPlace array.
                 var item = new PlacedItem(proto, layout, filler, places, isLastPlace, false);
@@ -411,19 +411,19 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                     yield return new PlacedItem(place.Head, item.Layout, item.Filler, null, isLastPlace, true);
                 }
             }
-            public static axm<PlacedItem> GetPlaces(PlacedItem item, IDictionary<string, PlacedItem> placeholders) {
-                axm<PlacedItem> places = null;
+            public static LazyList<PlacedItem> GetPlaces(PlacedItem item, IDictionary<string, PlacedItem> placeholders) {
+                LazyList<PlacedItem> places = null;
                 // Follows the overflow chain from item to placeholder to that placeholder's own
                 // overflow name. Each link is removed so a cycle or a shared name cannot be
                 // visited twice.
                 while (!string.IsNullOrEmpty(item.OverflowName) && placeholders.TryGetValue(item.OverflowName, out var place)) {
-                    places = awu.Cons(place, places);
+                    places = LazyLists.Cons(place, places);
                     placeholders.Remove(item.OverflowName);
                     item = place;
                 }
                 // The chain is built by prepending, so it is reversed to return the places in
                 // chain order.
-                return awu.Reverse(places);
+                return LazyLists.Reverse(places);
             }
             public PlacedItem GetItem(int id) {
                 return Items.FirstOrDefault(item => item.Id == id);
@@ -437,7 +437,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
             public readonly string OverflowName;
             public readonly LayoutList<LayoutList<LayoutCell>> Layout;
             public readonly LayoutList<LayoutList<LayoutCell>> Filler;
-            public readonly axm<PlacedItem> PlaceHolders;
+            public readonly LazyList<PlacedItem> PlaceHolders;
             public readonly bool IsRepeatable;
 
             public bool IsRegion { get; private set; }
@@ -446,7 +446,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
 
             public int LastPlaceId {
                 get {
-                    var last = awu.Last(PlaceHolders);
+                    var last = LazyLists.Last(PlaceHolders);
                     if (last == null) {
                         return Id;
                     }
@@ -457,13 +457,13 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
             public static PlacedItem Create(IReportItem reportItem, PlacedItem parent, int id) {
                 // Children of a region are laid out at the region's origin, using its full size,
                 // and inherit its overflow name.
-                if (!(parent?.ReportItem is bjy)) {
+                if (!(parent?.ReportItem is IFixedPageRegion)) {
                     return new PlacedItem(reportItem, id);
                 }
                 return CreateInRegion(reportItem, parent, id);
             }
             private static PlacedItem CreateInRegion(IReportItem reportItem, PlacedItem parent, int id) {
-                var region = parent.ReportItem as bjy;
+                var region = parent.ReportItem as IFixedPageRegion;
                 if (region == null) {
                     throw new ArgumentOutOfRangeException(nameof(parent));
                 }
@@ -473,7 +473,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
             private PlacedItem(IReportItem reportItem, int id, Rect<int> bounds, string overflowName) {
                 Id = id;
                 Bounds = bounds;
-                var overflowItem = bmn.AsOverflowItem(reportItem);
+                var overflowItem = OverflowItems.AsOverflowItem(reportItem);
                 OverflowName = overflowName;
                 IsPlaceHolder = reportItem is IOverflowPlaceHolder;
                 IsRegion = !IsPlaceHolder && overflowItem != null;
@@ -484,7 +484,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
             public PlacedItem(IReportItem reportItem, int id) {
                 Id = id;
                 Bounds = GetItemBounds(reportItem);
-                var overflowItem = bmn.AsOverflowItem(reportItem);
+                var overflowItem = OverflowItems.AsOverflowItem(reportItem);
                 OverflowName = overflowItem?.OverflowName;
                 IsPlaceHolder = reportItem is IOverflowPlaceHolder;
                 IsRegion = !IsPlaceHolder && overflowItem != null;
@@ -492,7 +492,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                 ReportItem = IsPlaceHolder ? null : reportItem;
                 IsRepeatable = !(ReportItem is IDataRegion || ReportItem is IBandedList);
             }
-            public PlacedItem(PlacedItem proto, LayoutList<LayoutList<LayoutCell>> layout, LayoutList<LayoutList<LayoutCell>> filler, axm<PlacedItem> placeholders, bool[] isLastPlace, bool isPlaceHolder) {
+            public PlacedItem(PlacedItem proto, LayoutList<LayoutList<LayoutCell>> layout, LayoutList<LayoutList<LayoutCell>> filler, LazyList<PlacedItem> placeholders, bool[] isLastPlace, bool isPlaceHolder) {
                 Id = proto.Id;
                 Bounds = proto.Bounds;
                 OverflowName = proto.OverflowName;
@@ -506,18 +506,18 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                     IsPlaceHolder = false;
                     // A chained item lays its content out across the source and each place in
                     // turn. Once the content runs out, remaining places get EmptyLayout.
-                    layout = CreatePlaceSequence<LayoutList<LayoutCell>, PlacedItem>(layout, EmptyLayout, awu.Cons(proto, placeholders), isLastPlace);
+                    layout = CreatePlaceSequence<LayoutList<LayoutCell>, PlacedItem>(layout, EmptyLayout, LazyLists.Cons(proto, placeholders), isLastPlace);
                 }
                 this.Layout = layout;
                 Filler = filler;
             }
             private static Rect<int> GetItemBounds(IReportItem reportItem) {
-                var bounds = tv.GetBounds(reportItem);
-                if (reportItem is bjy region) {
+                var bounds = LayoutUnits.GetBounds(reportItem);
+                if (reportItem is IFixedPageRegion region) {
                     // A region that does not fit its content and does not hold a fixed-size item
                     // uses its own location with the inner item's size.
                     if (!region.FitContent && !(region.ReportItem is IFixedSizeItem)) {
-                        return new Rect<int>(tv.Location(region), tv.Size(region.ReportItem));
+                        return new Rect<int>(LayoutUnits.Location(region), LayoutUnits.Size(region.ReportItem));
                     }
                 }
                 if (reportItem is IFixedSizeItem fixedSize) {
@@ -525,9 +525,9 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                     var fixedHeight = fixedSize.FixedHeight;
                     // Fixed sizes only grow the bounds. For example, bounds 500 wide with
                     // FixedWidth 800 become 800, while FixedWidth 300 keeps 500.
-                    return aia.Resize(bounds,
-                        fixedWidth.IsUndefined ? bounds.Width : Math.Max(bounds.Width, tv.ToLayoutUnits(fixedWidth)),
-                        fixedHeight.IsUndefined ? bounds.Height : Math.Max(bounds.Height, tv.ToLayoutUnits(fixedHeight)));
+                    return RectHelper.Resize(bounds,
+                        fixedWidth.IsUndefined ? bounds.Width : Math.Max(bounds.Width, LayoutUnits.ToLayoutUnits(fixedWidth)),
+                        fixedHeight.IsUndefined ? bounds.Height : Math.Max(bounds.Height, LayoutUnits.ToLayoutUnits(fixedHeight)));
                 }
                 return bounds;
             }
@@ -537,18 +537,18 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                 }
                 if (item is IReportItemContainer) {
                     return GridPartitioner.Fixed<LayoutCell>(size.Width, size.Height,
-                        (width, height) => new afm(item, width, height, Arrangement2.All, Enumerable.Empty<afo>()));
+                        (width, height) => new ContainerCell(item, width, height, Arrangement2.All, Enumerable.Empty<PlacedCell>()));
                 }
-                var layout = wv.ComposeLayout(context.EnterFplContext(_ => isLastPlace[0], size, false), item, size.Width, size.Height, default(Size<int>));
+                var layout = ReportItemLayout.ComposeLayout(context.EnterFplContext(_ => isLastPlace[0], size, false), item, size.Width, size.Height, default(Size<int>));
                 // Items that cannot overflow are forced to finish on one page. Page breaks are
                 // followed and the result is always reported Complete.
-                if (bmn.AsOverflowItem(item) == null) {
+                if (OverflowItems.AsOverflowItem(item) == null) {
                     return RunUntilComplete(layout);
                 }
                 return layout;
             }
-            public static LayoutList<LayoutList<LayoutCell>> BuildFillerLayout(RenderContext context, aki item, Size<int> size, bool[] isLastPlace) {
-                return wv.ComposeLayout(context.EnterFplContext(_ => isLastPlace[0], size, true), item, size.Width, size.Height, default(Size<int>));
+            public static LayoutList<LayoutList<LayoutCell>> BuildFillerLayout(RenderContext context, IFixedPageTable item, Size<int> size, bool[] isLastPlace) {
+                return ReportItemLayout.ComposeLayout(context.EnterFplContext(_ => isLastPlace[0], size, true), item, size.Width, size.Height, default(Size<int>));
             }
             private static LayoutList<T0> RunUntilComplete<T0>(LayoutList<T0> layout) {
                 return new LayoutList<T0>(available => {
@@ -559,12 +559,12 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                         result = result.Tail.Invoke(available);
                     }
                     if (!result.IsFailed) {
-                        return aeh.Complete<T0>(result.Size, result.Body, EndSection.None);
+                        return LayoutResults.Complete<T0>(result.Size, result.Body, EndSection.None);
                     }
                     return result;
                 });
             }
-            private static LayoutList<T0> CreatePlaceSequence<T0, T1>(LayoutList<T0> content, LayoutList<T0> empty, axm<T1> places, bool[] isLastPlace) {
+            private static LayoutList<T0> CreatePlaceSequence<T0, T1>(LayoutList<T0> content, LayoutList<T0> empty, LazyList<T1> places, bool[] isLastPlace) {
                 if (content == null) {
                     throw new ArgumentNullException(nameof(content));
                 }
@@ -610,9 +610,9 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
                     // once. The last place returns Split and carries the remaining tail on to the
                     // next page.
                     if (!isLastPlace[0]) {
-                        return aeh.Complete<T0>(result.Size, result.Body, EndSection.None);
+                        return LayoutResults.Complete<T0>(result.Size, result.Body, EndSection.None);
                     }
-                    return aeh.Split<T0>(result.Size, result.Body, tail, EndSection.None);
+                    return LayoutResults.Split<T0>(result.Size, result.Body, tail, EndSection.None);
                 });
             }
         }
@@ -640,15 +640,15 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks {
             }
         }
 
-        public sealed class ContentRange : aju, IFixedPageLayoutRange, IContentRange {
-            public ContentRange(IReportItem item, int groupIndex, ajw page) {
+        public sealed class ContentRange : ContentRangeBase, IFixedPageLayoutRange, IContentRange {
+            public ContentRange(IReportItem item, int groupIndex, IDefinedPage page) {
                 Owner = item;
                 GroupIndex = groupIndex;
                 Page = page;
             }
             public IReportItem Owner { get; private set; }
             public int GroupIndex { get; private set; }
-            public ajw Page { get; private set; }
+            public IDefinedPage Page { get; private set; }
             public override string ToString() {
                 return "@" + Owner.Name;
             }

@@ -27,25 +27,25 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
         public static LayoutList<LayoutList<T>> Fixed<T>(int width, int height, Func<int, int, T> cell)
         {
             return new LayoutList<LayoutList<T>>(availableHeight => availableHeight < height
-                ? aeh.Fail<LayoutList<T>>()
-                : aeh.Complete(height, new LayoutList<T>(availableWidth => availableWidth < width
-                    ? aeh.Fail<T>()
-                    : aeh.Complete(width, cell(width, height), EndSection.None)), EndSection.None));
+                ? LayoutResults.Fail<LayoutList<T>>()
+                : LayoutResults.Complete(height, new LayoutList<T>(availableWidth => availableWidth < width
+                    ? LayoutResults.Fail<T>()
+                    : LayoutResults.Complete(width, cell(width, height), EndSection.None)), EndSection.None));
         }
 
         /// <summary>
         /// Layouts one after another, each from a new place on: the next starts once the one before is
         /// complete. <paramref name="owner"/> is the item they lay out.
         /// </summary>
-        public static LayoutList<LayoutList<T>> VerticalStack<T>(axm<LayoutList<LayoutList<T>>> layouts, IReportItem owner)
+        public static LayoutList<LayoutList<T>> VerticalStack<T>(LazyList<LayoutList<LayoutList<T>>> layouts, IReportItem owner)
         {
             return new LayoutList<LayoutList<T>>(available =>
             {
                 var result = layouts.Head.Invoke(available);
                 if (result.IsFailed)
                     return result;
-                var rest = result.Tail != null ? awu.Cons(result.Tail, layouts.Tail) : layouts.Tail;
-                return aeh.WithTail(result, rest == null ? null : VerticalStack(rest, owner));
+                var rest = result.Tail != null ? LazyLists.Cons(result.Tail, layouts.Tail) : layouts.Tail;
+                return LayoutResults.WithTail(result, rest == null ? null : VerticalStack(rest, owner));
             });
         }
 
@@ -53,7 +53,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
         public static LayoutList<LayoutList<T>> PageBreak<T>(LayoutList<LayoutList<T>> layout, BreakLocation location, EndSection endSection)
         {
             if (location == BreakLocation.Start)
-                return new LayoutList<LayoutList<T>>(available => aeh.PageBreak(layout, endSection));
+                return new LayoutList<LayoutList<T>>(available => LayoutResults.PageBreak(layout, endSection));
             return BreakAfter(layout, endSection);
         }
 
@@ -65,8 +65,8 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
                 if (result.IsFailed)
                     return result;
                 return result.Tail == null
-                    ? new aej<LayoutList<T>>(false, result.IsPageBreak, result.Size, result.Body, null, endSection)
-                    : aeh.WithTail(result, BreakAfter(result.Tail, endSection));
+                    ? new LayoutResult<LayoutList<T>>(false, result.IsPageBreak, result.Size, result.Body, null, endSection)
+                    : LayoutResults.WithTail(result, BreakAfter(result.Tail, endSection));
             });
         }
 
@@ -75,12 +75,12 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
             return new LayoutList<T>(available =>
             {
                 if (available <= 0)
-                    return aeh.Fail<T>();
+                    return LayoutResults.Fail<T>();
                 var size = Math.Min(available, length - offset);
                 var body = piece(offset, size);
                 return offset + size >= length
-                    ? aeh.Complete(size, body, EndSection.None)
-                    : aeh.Split(size, body, Cut(offset + size, length, piece), EndSection.None);
+                    ? LayoutResults.Complete(size, body, EndSection.None)
+                    : LayoutResults.Split(size, body, Cut(offset + size, length, piece), EndSection.None);
             });
         }
 
@@ -121,15 +121,15 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
             return new LayoutList<LayoutList<LayoutCell>>(available =>
             {
                 if (available <= 0)
-                    return aeh.Fail<LayoutList<LayoutCell>>();
+                    return LayoutResults.Fail<LayoutList<LayoutCell>>();
                 var limit = isLastPlace(place) ? rowHeights.Count : Math.Max(first, Math.Min(footerStart, rowHeights.Count));
                 var end = Take(rowHeights, first, limit, available, end2 => cells.Where(c => c.Row >= first && c.Row < end2).Select(c => c.Row + c.RowSpan).DefaultIfEmpty(end2).Max());
                 var height = Sum(rowHeights, first, end);
                 var strip = cells.Where(c => c.Row >= first && c.Row < end).ToList();
                 var body = Columns(owner, rowHeights, columnWidths, strip, first, height, 0);
                 return end >= rowHeights.Count
-                    ? aeh.Complete(height, body, EndSection.None)
-                    : aeh.Split(height, body, Rows(owner, rowHeights, columnWidths, cells, footerStart, isLastPlace, end, place + 1), EndSection.None);
+                    ? LayoutResults.Complete(height, body, EndSection.None)
+                    : LayoutResults.Split(height, body, Rows(owner, rowHeights, columnWidths, cells, footerStart, isLastPlace, end, place + 1), EndSection.None);
             });
         }
 
@@ -138,7 +138,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
             return new LayoutList<LayoutCell>(available =>
             {
                 if (available <= 0)
-                    return aeh.Fail<LayoutCell>();
+                    return LayoutResults.Fail<LayoutCell>();
                 var end = Take(columnWidths, first, columnWidths.Count, available, end2 => strip.Where(c => c.Column >= first && c.Column < end2).Select(c => c.Column + c.ColSpan).DefaultIfEmpty(end2).Max());
                 var width = Sum(columnWidths, first, end);
                 var placed = strip
@@ -147,8 +147,8 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
                         Sum(columnWidths, c.Column, c.Column + c.ColSpan), Sum(rowHeights, c.Row, c.Row + c.RowSpan)));
                 var body = new LayoutCell(owner, 0, 0, width, height, placed);
                 return end >= columnWidths.Count
-                    ? aeh.Complete(width, body, EndSection.None)
-                    : aeh.Split(width, body, Columns(owner, rowHeights, columnWidths, strip, firstRow, height, end), EndSection.None);
+                    ? LayoutResults.Complete(width, body, EndSection.None)
+                    : LayoutResults.Split(width, body, Columns(owner, rowHeights, columnWidths, strip, firstRow, height, end), EndSection.None);
             });
         }
 

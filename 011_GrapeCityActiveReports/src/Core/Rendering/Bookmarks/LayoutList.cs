@@ -8,13 +8,13 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
     /// </summary>
     internal sealed class LayoutList<T>
     {
-        private readonly Func<int, aej<T>> _layout;
+        private readonly Func<int, LayoutResult<T>> _layout;
 
-        public LayoutList(Func<int, aej<T>> layout)
+        public LayoutList(Func<int, LayoutResult<T>> layout)
         {
             _layout = layout ?? throw new ArgumentNullException(nameof(layout));
         }
 
-        public aej<T> Invoke(int available) => _layout(available);
+        public LayoutResult<T> Invoke(int available) => _layout(available);
     }
 }

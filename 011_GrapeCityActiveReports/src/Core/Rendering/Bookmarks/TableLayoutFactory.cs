@@ -42,7 +42,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
         {
             var fill = (_table as ITableRenderItem)?.CreateFillRows(null);
             if (fill == null)
-                return aci.Zero<LayoutList<LayoutCell>>();
+                return LayoutLists.Zero<LayoutList<LayoutCell>>();
             var columns = _table.Columns.ToList();
             return new LayoutList<LayoutList<LayoutCell>>(available =>
             {
@@ -54,9 +54,9 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
                     height += (int)row.Height.ToTwips();
                 }
                 if (rows.Count == 0)
-                    return aeh.Complete(0, aci.Zero<LayoutCell>(), EndSection.None);
+                    return LayoutResults.Complete(0, LayoutLists.Zero<LayoutCell>(), EndSection.None);
                 var strip = GridPartitioner.Grid(_table, rows, columns, rows.Count, place => true).Invoke(available);
-                return aeh.Complete(strip.Size, strip.Body, EndSection.None);
+                return LayoutResults.Complete(strip.Size, strip.Body, EndSection.None);
             });
         }
 

@@ -8,16 +8,16 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
     /// A container cell: a page's piece of content (its range) or an item holding others, with the
     /// cells placed in it.
     /// </summary>
-    internal sealed class afm : LayoutCell
+    internal sealed class ContainerCell : LayoutCell
     {
-        public afm(IContentRange range, int width, int height, Arrangement2 arrangement, IEnumerable<afo> cells)
+        public ContainerCell(IContentRange range, int width, int height, Arrangement2 arrangement, IEnumerable<PlacedCell> cells)
             : base(null, 0, 0, width, height, cells)
         {
             Range = range;
             Arrangement = arrangement;
         }
 
-        public afm(IReportItem item, int width, int height, Arrangement2 arrangement, IEnumerable<afo> cells)
+        public ContainerCell(IReportItem item, int width, int height, Arrangement2 arrangement, IEnumerable<PlacedCell> cells)
             : base(item, 0, 0, width, height, cells)
         {
             Arrangement = arrangement;

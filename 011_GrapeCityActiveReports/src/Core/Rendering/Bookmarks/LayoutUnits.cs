@@ -8,7 +8,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
     /// <summary>
     /// Sizes and places of items in layout units (twips).
     /// </summary>
-    internal static class tv
+    internal static class LayoutUnits
     {
         public static int ToLayoutUnits(Length length) => (int)Math.Round(length.ToTwips());
 

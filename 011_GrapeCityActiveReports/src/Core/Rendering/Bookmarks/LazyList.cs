@@ -8,24 +8,24 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
     /// A list cell: a head and the rest of the list (null at the end), the rest made when first asked for.
     /// A null list is the empty list.
     /// </summary>
-    internal sealed class axm<T> : IEnumerable<T>
+    internal sealed class LazyList<T> : IEnumerable<T>
     {
-        private readonly Lazy<axm<T>> _tail;
+        private readonly Lazy<LazyList<T>> _tail;
 
-        public axm(T head, axm<T> tail)
+        public LazyList(T head, LazyList<T> tail)
             : this(head, () => tail)
         {
         }
 
-        public axm(T head, Func<axm<T>> tail)
+        public LazyList(T head, Func<LazyList<T>> tail)
         {
             Head = head;
-            _tail = new Lazy<axm<T>>(tail);
+            _tail = new Lazy<LazyList<T>>(tail);
         }
 
         public T Head { get; }
 
-        public axm<T> Tail => _tail.Value;
+        public LazyList<T> Tail => _tail.Value;
 
         public IEnumerator<T> GetEnumerator()
         {

@@ -10,12 +10,12 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
     /// <summary>
     /// A page of a fixed page in one content's scope: its items rendered there, each at its place on the page.
     /// </summary>
-    internal sealed class biu : ajw
+    internal sealed class ScopedPage : IDefinedPage
     {
         private readonly IReportRenderingContext _context;
         private readonly IDataScopeInternal _dataScope;
 
-        public biu(IReportRenderingContext context, Page definition, IDataScopeInternal dataScope)
+        public ScopedPage(IReportRenderingContext context, Page definition, IDataScopeInternal dataScope)
         {
             _context = context;
             Definition = definition;

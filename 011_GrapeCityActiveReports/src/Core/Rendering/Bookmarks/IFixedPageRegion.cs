@@ -7,7 +7,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
     /// overflow placeholders; the items in it are laid out over its whole frame. The template model
     /// has no such region, so nothing makes one yet.
     /// </summary>
-    internal interface bjy : IReportItem, IOverflowItem
+    internal interface IFixedPageRegion : IReportItem, IOverflowItem
     {
         /// <summary>Whether the frame takes the size of its content.</summary>
         bool FitContent { get; }

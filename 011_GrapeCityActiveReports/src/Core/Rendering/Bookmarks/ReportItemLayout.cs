@@ -10,7 +10,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
     /// Lays out any report item: a table, tablix, matrix or fixed page by its own layout; any other
     /// item as one cell of its frame's size that is never cut.
     /// </summary>
-    internal static class wv
+    internal static class ReportItemLayout
     {
         /// <param name="extent">Unused by the items laid out here; callers pass the default.</param>
         public static LayoutList<LayoutList<LayoutCell>> ComposeLayout(RenderContext context, IReportItem item, int width, int height, Size<int> extent)

@@ -4,9 +4,9 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
     /// What one place took of a <see cref="LayoutList{T}"/>: the extent used, the piece laid out
     /// there, and the rest for the next place (null once complete).
     /// </summary>
-    internal sealed class aej<T>
+    internal sealed class LayoutResult<T>
     {
-        internal aej(bool failed, bool pageBreak, int size, T body, LayoutList<T> tail, EndSection endSection)
+        internal LayoutResult(bool failed, bool pageBreak, int size, T body, LayoutList<T> tail, EndSection endSection)
         {
             IsFailed = failed;
             IsPageBreak = pageBreak;

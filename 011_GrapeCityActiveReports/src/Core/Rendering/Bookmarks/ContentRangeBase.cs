@@ -5,7 +5,7 @@ namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
     /// <summary>
     /// The base of the content ranges a layout hands its areas.
     /// </summary>
-    internal abstract class aju : IContentRange
+    internal abstract class ContentRangeBase : IContentRange
     {
     }
 }

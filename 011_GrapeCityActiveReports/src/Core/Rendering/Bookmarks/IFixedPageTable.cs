@@ -4,10 +4,10 @@ using GrapeCity.ActiveReports.PageReportModel;
 namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
 {
     /// <summary>
-    /// A page of a fixed page made from the template's page definition.
+    /// A table as a fixed page lays it out: whether it fills the rest of its frame with blank rows.
     /// </summary>
-    internal interface ajw : IPage
+    internal interface IFixedPageTable : IReportItem
     {
-        Page Definition { get; }
+        RepeatBlankRows RepeatBlankRows { get; }
     }
 }

@@ -4,10 +4,10 @@ using GrapeCity.ActiveReports.PageReportModel;
 namespace GrapeCity.ActiveReports.Core.Rendering.Bookmarks
 {
     /// <summary>
-    /// A table as a fixed page lays it out: whether it fills the rest of its frame with blank rows.
+    /// A page of a fixed page made from the template's page definition.
     /// </summary>
-    internal interface aki : IReportItem
+    internal interface IDefinedPage : IPage
     {
-        RepeatBlankRows RepeatBlankRows { get; }
+        Page Definition { get; }
     }
 }
