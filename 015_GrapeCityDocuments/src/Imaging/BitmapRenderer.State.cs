@@ -80,14 +80,6 @@ namespace GrapeCity.Documents.Imaging
 		/// <summary>As BlendPixel, for a pixel the shape covers only in part.</summary>
 		private static uint BlendPixelWeight(uint dst, uint src, bool opaque, PixelBlender.BlendOperation operation, float coverage) => PixelBlender.Blend(dst, src, opaque, operation, coverage);
 
-		private static uint s(uint dst, uint src, bool opaque, PixelBlender.BlendOperation operation) => BlendPixel(dst, src, opaque, operation);
-
-		private static uint r(uint dst, uint src, bool opaque, PixelBlender.BlendOperation operation, float coverage) => BlendPixelWeight(dst, src, opaque, operation, coverage);
-
-		private static uint RenderCbC(uint dst, uint src, bool opaque, PixelBlender.BlendOperation operation) => BlendPixel(dst, src, opaque, operation);
-
-		private static uint RenderVbC(uint dst, uint src, bool opaque, PixelBlender.BlendOperation operation, float coverage) => BlendPixelWeight(dst, src, opaque, operation, coverage);
-
 		/// <summary>
 		/// Fills the path with the brush laid over bounds: a hatch brush by the path's own
 		/// polygons, any other brush through a Region of the path.

@@ -70,7 +70,7 @@ namespace GrapeCity.Documents.Imaging
                   for(int x = start; x < end; x++)
                   {
                     uint srcColor = brushDesc.fz(PixelBlender.ge(0.5f + x, yF, transform));
-                    dstRowPtr[x] = s(srcRowPtr[x], srcColor, opaque, rs);
+                    dstRowPtr[x] = BlendPixel(srcRowPtr[x], srcColor, opaque, rs);
                   }
                 }
               }
@@ -109,7 +109,7 @@ namespace GrapeCity.Documents.Imaging
                     uint srcColor = brushDesc.fz(PixelBlender.ge(0.5f + x, yF, transform));
                     if(PixelBlender.cb(srcColor))
                     {
-                      dstRowPtr[x] = s(srcRowPtr[x], srcColor, opaque, rs);
+                      dstRowPtr[x] = BlendPixel(srcRowPtr[x], srcColor, opaque, rs);
                       maskBitmap.f(maskRowPtr, x);
                     }
                     else if(applyClipAlways)
@@ -182,9 +182,9 @@ namespace GrapeCity.Documents.Imaging
                     else
                     {
                       if(coverage == 9)
-                        *dst2 = s(*src2, srcColor, opaque, rs);
+                        *dst2 = BlendPixel(*src2, srcColor, opaque, rs);
                       else if(coverage != 0)
-                        *dst2 = r(*src2, srcColor, opaque, rs, coverage / 9.0f);
+                        *dst2 = BlendPixelWeight(*src2, srcColor, opaque, rs, coverage / 9.0f);
                     }
 
                     // All four cursors must move together: one pixel, three sub-samples and one
@@ -219,9 +219,9 @@ namespace GrapeCity.Documents.Imaging
                       else
                       {
                         if(coverage == 9)
-                          *dst2 = s(*src2, srcColor, opaque, rs);
+                          *dst2 = BlendPixel(*src2, srcColor, opaque, rs);
                         else if(coverage != 0)
-                          *dst2 = r(*src2, srcColor, opaque, rs, coverage / 9.0f);
+                          *dst2 = BlendPixelWeight(*src2, srcColor, opaque, rs, coverage / 9.0f);
                       }
                       // The mask is only marked where the shape actually covers part of the pixel.
                       // A pixel that passes cb but has zero coverage leaves both dst and the mask
@@ -304,9 +304,9 @@ namespace GrapeCity.Documents.Imaging
                     else
                     {
                       if(coverage == 25)
-                        *dst2 = s(*src2, srcColor, opaque, rs);
+                        *dst2 = BlendPixel(*src2, srcColor, opaque, rs);
                       else if(coverage != 0)
-                        *dst2 = r(*src2, srcColor, opaque, rs, coverage / 25.0f);
+                        *dst2 = BlendPixelWeight(*src2, srcColor, opaque, rs, coverage / 25.0f);
                     }
 
                     src2++;
@@ -341,9 +341,9 @@ namespace GrapeCity.Documents.Imaging
                       else
                       {
                         if(coverage == 25)
-                          *dst2 = s(*src2, srcColor, opaque, rs);
+                          *dst2 = BlendPixel(*src2, srcColor, opaque, rs);
                         else if(coverage != 0)
-                          *dst2 = r(*src2, srcColor, opaque, rs, coverage / 25.0f);
+                          *dst2 = BlendPixelWeight(*src2, srcColor, opaque, rs, coverage / 25.0f);
                       }
                       if(coverage != 0)
                         maskBitmap.f(maskRowPtr, x);
@@ -400,7 +400,7 @@ namespace GrapeCity.Documents.Imaging
                   {
                     uint srcColor = PixelBlender.v(brushDesc.fz(
                         PixelBlender.ge(0.5f + x, yF, transform)), shapeMaskRowPtr[x]);
-                    dstRowPtr[x] = s(srcRowPtr[x], srcColor, opaque, rs);
+                    dstRowPtr[x] = BlendPixel(srcRowPtr[x], srcColor, opaque, rs);
                   }
                 }
               }
@@ -438,7 +438,7 @@ namespace GrapeCity.Documents.Imaging
                         PixelBlender.ge(0.5f + x, yF, transform)), shapeMaskRowPtr[x]);
                     if(PixelBlender.cb(srcColor))
                     {
-                      dstRowPtr[x] = s(srcRowPtr[x], srcColor, opaque, rs);
+                      dstRowPtr[x] = BlendPixel(srcRowPtr[x], srcColor, opaque, rs);
                       maskBitmap.f(maskRowPtr, x);
                     }
                     else if(applyClipAlways)
@@ -506,9 +506,9 @@ namespace GrapeCity.Documents.Imaging
                     else
                     {
                       if(coverage == 9)
-                        *dst2 = s(*src2, srcColor, opaque, rs);
+                        *dst2 = BlendPixel(*src2, srcColor, opaque, rs);
                       else if(coverage != 0)
-                        *dst2 = r(*src2, srcColor, opaque, rs, coverage / 9.0f);
+                        *dst2 = BlendPixelWeight(*src2, srcColor, opaque, rs, coverage / 9.0f);
                     }
 
                     shapeMask2++;
@@ -542,9 +542,9 @@ namespace GrapeCity.Documents.Imaging
                       else
                       {
                         if(coverage == 9)
-                          *dst2 = s(*src2, srcColor, opaque, rs);
+                          *dst2 = BlendPixel(*src2, srcColor, opaque, rs);
                         else if(coverage != 0)
-                          *dst2 = r(*src2, srcColor, opaque, rs, coverage / 9.0f);
+                          *dst2 = BlendPixelWeight(*src2, srcColor, opaque, rs, coverage / 9.0f);
                       }
                       if(coverage != 0)
                         maskBitmap.f(maskRowPtr, x);
@@ -621,9 +621,9 @@ namespace GrapeCity.Documents.Imaging
                     else
                     {
                       if(coverage == 25)
-                        *dst2 = s(*src2, srcColor, opaque, rs);
+                        *dst2 = BlendPixel(*src2, srcColor, opaque, rs);
                       else if(coverage != 0)
-                        *dst2 = r(*src2, srcColor, opaque, rs, coverage / 25.0f);
+                        *dst2 = BlendPixelWeight(*src2, srcColor, opaque, rs, coverage / 25.0f);
                     }
 
                     shapeMask2++;
@@ -661,9 +661,9 @@ namespace GrapeCity.Documents.Imaging
                       else
                       {
                         if(coverage == 25)
-                          *dst2 = s(*src2, srcColor, opaque, rs);
+                          *dst2 = BlendPixel(*src2, srcColor, opaque, rs);
                         else if(coverage != 0)
-                          *dst2 = r(*src2, srcColor, opaque, rs, coverage / 25.0f);
+                          *dst2 = BlendPixelWeight(*src2, srcColor, opaque, rs, coverage / 25.0f);
                       }
                       if(coverage != 0)
                         maskBitmap.f(maskRowPtr, x);

@@ -260,7 +260,7 @@ namespace GrapeCity.Documents.Imaging
                                 else
                                 {
                                     for (int x = x0; x < x1; x++)
-                                        destScan[x] = RenderCbC(sourceScan[x], color, fSrcOpaque, blendModeRenderer);
+                                        destScan[x] = BlendPixel(sourceScan[x], color, fSrcOpaque, blendModeRenderer);
                                 }
                             }
                         }
@@ -284,7 +284,7 @@ namespace GrapeCity.Documents.Imaging
                                     else
                                     {
                                         for (int x = x0; x < x1; x++)
-                                            destScan[x] = RenderCbC(sourceScan[x], color, fSrcOpaque, blendModeRenderer);
+                                            destScan[x] = BlendPixel(sourceScan[x], color, fSrcOpaque, blendModeRenderer);
                                     }
                                     alphaBitmap.i(alphaScan, x0, x1);
                                 }
@@ -366,9 +366,9 @@ namespace GrapeCity.Documents.Imaging
 										else
 										{
 											if (value == 9)
-												*destScanPadded = RenderCbC(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer);
+												*destScanPadded = BlendPixel(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer);
 											else if (value != 0)
-												*destScanPadded = RenderVbC(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer, value / 9f);
+												*destScanPadded = BlendPixelWeight(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer, value / 9f);
 										}
 										sourceScanPadded++;
                                         destScanPadded++;
@@ -404,12 +404,12 @@ namespace GrapeCity.Documents.Imaging
 											{
 												if (value == 9)
 												{
-                                                    *destScanPadded = RenderCbC(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer);
+                                                    *destScanPadded = BlendPixel(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer);
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
-                                                    *destScanPadded = RenderVbC(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer, (value / 9f));
+                                                    *destScanPadded = BlendPixelWeight(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer, (value / 9f));
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 											}
@@ -508,9 +508,9 @@ namespace GrapeCity.Documents.Imaging
 										else
 										{
 											if (value == 25)
-												*destScanPadded = RenderCbC(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer);
+												*destScanPadded = BlendPixel(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer);
 											else if (value != 0)
-												*destScanPadded = RenderVbC(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer, value / 25f);
+												*destScanPadded = BlendPixelWeight(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer, value / 25f);
 										}
                                             sourceScanPadded++;
                                         destScanPadded++;
@@ -546,12 +546,12 @@ namespace GrapeCity.Documents.Imaging
 											{
 												if (value == 25)
 												{
-                                                    *destScanPadded = RenderCbC(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer);
+                                                    *destScanPadded = BlendPixel(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer);
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
-                                                    *destScanPadded = RenderVbC(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer, (value / 25f));
+                                                    *destScanPadded = BlendPixelWeight(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer, (value / 25f));
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 											}
@@ -618,7 +618,7 @@ namespace GrapeCity.Documents.Imaging
                                 else
                                 {
                                     for (int x = x0; x < x1; x++)
-                                        destScan[x] = RenderCbC(sourceScan[x], Factories.PixelBlender.v(color, srcAlpha[x]), fSrcOpaque, blendModeRenderer);
+                                        destScan[x] = BlendPixel(sourceScan[x], Factories.PixelBlender.v(color, srcAlpha[x]), fSrcOpaque, blendModeRenderer);
                                 }
                             }
                         }
@@ -656,7 +656,7 @@ namespace GrapeCity.Documents.Imaging
                                         uint color2 = Factories.PixelBlender.v(color, srcAlpha[x]);
                                         if (Factories.PixelBlender.cb(color2))
                                         {
-                                            destScan[x] = RenderCbC(sourceScan[x], color2, fSrcOpaque, blendModeRenderer);
+                                            destScan[x] = BlendPixel(sourceScan[x], color2, fSrcOpaque, blendModeRenderer);
                                             alphaBitmap.f(alphaScan, x);
                                         }
                                         else if (useSource)
@@ -722,9 +722,9 @@ namespace GrapeCity.Documents.Imaging
 										else
 										{
 											if (value == 9)
-												*destScanPadded = RenderCbC(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer);
+												*destScanPadded = BlendPixel(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer);
 											else if (value != 0)
-												*destScanPadded = RenderVbC(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer, (value / 9f));
+												*destScanPadded = BlendPixelWeight(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer, (value / 9f));
 										}
                                         srcAlphaPadded++;
                                         sourceScanPadded++;
@@ -773,12 +773,12 @@ namespace GrapeCity.Documents.Imaging
 											{
 												if (value == 9)
 												{
-                                                    *destScanPadded = RenderCbC(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer);
+                                                    *destScanPadded = BlendPixel(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer);
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
-                                                    *destScanPadded = RenderVbC(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer, (value / 9f));
+                                                    *destScanPadded = BlendPixelWeight(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer, (value / 9f));
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 											}
@@ -852,9 +852,9 @@ namespace GrapeCity.Documents.Imaging
 										else
 										{
 											if (value == 25)
-												*destScanPadded = RenderCbC(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer);
+												*destScanPadded = BlendPixel(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer);
 											else if (value != 0)
-												*destScanPadded = RenderVbC(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer, value / 25f);
+												*destScanPadded = BlendPixelWeight(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer, value / 25f);
 										}
                                         srcAlphaPadded++;
                                         sourceScanPadded++;
@@ -903,12 +903,12 @@ namespace GrapeCity.Documents.Imaging
 											{
 												if (value == 25)
 												{
-                                                    *destScanPadded = RenderCbC(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer);
+                                                    *destScanPadded = BlendPixel(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer);
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
-                                                    *destScanPadded = RenderVbC(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer, (value / 25f));
+                                                    *destScanPadded = BlendPixelWeight(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer, (value / 25f));
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 											}
