@@ -92,12 +92,10 @@ namespace GrapeCity.Documents.Imaging
 				FillRegion(new Region(path), brush, bounds);
 		}
 
-		private void FillRegionVectorHatchImpl(Region region, HatchBrush brush, Matrix3x2 transform) => l(region, brush, transform);
-
 		/// <summary>
 		/// Fills the region, mapped by transform, with the hatch brush's pattern.
 		/// </summary>
-		private void l(Region region, HatchBrush brush, Matrix3x2 transform)
+		private void FillRegionVectorHatchImpl(Region region, HatchBrush brush, Matrix3x2 transform)
 		{
 			GcBitmap target = sourceBitmap;
 			if (target == null)
@@ -159,7 +157,7 @@ namespace GrapeCity.Documents.Imaging
 		/// reading the backdrop and writing the target, by the rules RenderBlended follows for a
 		/// region. maxIntersections bounds the crossings a row can have.
 		/// </summary>
-		private static unsafe void k(int y1, int y2, int x1, int x2, PointF[][] polygons, PixelSource source, bool winding,
+		private static unsafe void FillHatchedPolygonRows(int y1, int y2, int x1, int x2, PointF[][] polygons, PixelSource source, bool winding,
 			GcBitmap target, GcBitmap backdrop, GrayscaleBitmap shapeMask, BilevelBitmap mask, bool keepBackdrop, bool interpolate,
 			int maxIntersections, BlendMode blendMode, bool aliased, bool quality)
 		{

@@ -707,7 +707,7 @@ namespace GrapeCity.Documents.Imaging
 
         region.CombineWithPath(graphicsPath, RegionCombineMode.Intersect, this.regionTransform);
 
-        this.l(region, brush, new Matrix3x2(1, 0, 0, 1, 0, 0));
+        this.FillRegionVectorHatchImpl(region, brush, new Matrix3x2(1, 0, 0, 1, 0, 0));
       }
       else
       {
@@ -840,13 +840,13 @@ namespace GrapeCity.Documents.Imaging
 
           System.Threading.Tasks.Task[] tasks =
             new System.Threading.Tasks.Task[]{
-              System.Threading.Tasks.Task.Run(()=>k(y1, y2, startX, endX, pointsCollection, descriptor, winding, srcBitmap, dstBitmap,
+              System.Threading.Tasks.Task.Run(()=>FillHatchedPolygonRows(y1, y2, startX, endX, pointsCollection, descriptor, winding, srcBitmap, dstBitmap,
                   shapeMask, mask, keepBackdrop, interpolate, maxIntersections, activeBlendMode, antiAlias, quality)),
-              System.Threading.Tasks.Task.Run(()=>k(y2, y3, startX, endX, pointsCollection, descriptor, winding, srcBitmap, dstBitmap,
+              System.Threading.Tasks.Task.Run(()=>FillHatchedPolygonRows(y2, y3, startX, endX, pointsCollection, descriptor, winding, srcBitmap, dstBitmap,
                   shapeMask, mask, keepBackdrop, interpolate, maxIntersections, activeBlendMode, antiAlias, quality)),
-              System.Threading.Tasks.Task.Run(()=>k(y3, y4, startX, endX, pointsCollection, descriptor, winding, srcBitmap, dstBitmap,
+              System.Threading.Tasks.Task.Run(()=>FillHatchedPolygonRows(y3, y4, startX, endX, pointsCollection, descriptor, winding, srcBitmap, dstBitmap,
                   shapeMask, mask, keepBackdrop, interpolate, maxIntersections, activeBlendMode, antiAlias, quality)),
-              System.Threading.Tasks.Task.Run(()=>k(y4, endY, startX, endX, pointsCollection, descriptor, winding, srcBitmap, dstBitmap,
+              System.Threading.Tasks.Task.Run(()=>FillHatchedPolygonRows(y4, endY, startX, endX, pointsCollection, descriptor, winding, srcBitmap, dstBitmap,
                   shapeMask, mask, keepBackdrop, interpolate, maxIntersections, activeBlendMode, antiAlias, quality))
             };
           // Blocks until every band has finished. If any task faults, WaitAll rethrows the
@@ -855,7 +855,7 @@ namespace GrapeCity.Documents.Imaging
         }
         else
         {
-          k(
+          FillHatchedPolygonRows(
             startY, endY,
             startX, endX,
             pointsCollection,
