@@ -97,7 +97,7 @@ namespace ActiveReports.Chart.Internal
 				return;
 			}
 			GetValueSets(seriesData, out var xValues, out var yValues, out var sizes);
-			jv marker = new jv(MarkerStyles.MarkerType.None, PointF.Empty, 0f);
+			SeriesMarker marker = new SeriesMarker(MarkerStyles.MarkerType.None, PointF.Empty, 0f);
 			for (int i = first; i <= last; i++)
 			{
 				if (yValues == null)

@@ -91,7 +91,7 @@ namespace ActiveReports.Chart.Internal
 				Drawn(corners);
 				return;
 			}
-			jv marker = shape as jv;
+			SeriesMarker marker = shape as SeriesMarker;
 			if (marker != null && marker.fnk != MarkerStyles.MarkerType.None)
 			{
 				PointF center = Project(new[] { marker.fni })[0];

@@ -39,7 +39,7 @@ namespace GrapeCity.ActiveReports.Chart.Win.Wizard
 		/// <summary>The types of the category on the same side (3D or flat); candles only with candles.</summary>
 		public static IEnumerable<ChartTypeDesc> GetDescs(ChartTypeGroup category, int subId, bool isCandle)
 		{
-			foreach (bc item in ChartTypeInfo.GetByGroup(category, subId == 1))
+			foreach (ChartTypeImageItem item in ChartTypeInfo.GetByGroup(category, subId == 1))
 			{
 				var desc = new ChartTypeDesc(item.Info);
 				if (desc.IsCandle == isCandle)

@@ -74,7 +74,7 @@ namespace GrapeCity.ActiveReports.Chart.Win.Wizard
 			{
 				if (previewControl.Series.Count > 0)
 					return ChartTypeDesc.FromSeries(previewControl.Series[0]);
-				return new ChartTypeDesc(VELROVEX.ActiveReports.Chart.Win.I.ChartTypeInfo.GetByGroup(ChartTypeGroup.Bar, true).Cast<VELROVEX.ActiveReports.Chart.Win.I.bc>().First().Info);
+				return new ChartTypeDesc(VELROVEX.ActiveReports.Chart.Win.I.ChartTypeInfo.GetByGroup(ChartTypeGroup.Bar, true).Cast<VELROVEX.ActiveReports.Chart.Win.I.ChartTypeImageItem>().First().Info);
 			}
 		}
 

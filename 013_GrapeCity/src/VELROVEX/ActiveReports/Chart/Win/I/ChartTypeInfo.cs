@@ -254,7 +254,7 @@ namespace VELROVEX.ActiveReports.Chart.Win.I
 					// Copies are handed out so callers never hold the table entries themselves.
 					// Each copy is paired with its own image index.
 					ChartTypeInfo copy = item.Clone();
-					list.Add(new bc(copy, copy.ImageIndex));
+					list.Add(new ChartTypeImageItem(copy, copy.ImageIndex));
 				}
 
 			return list;

@@ -6,9 +6,9 @@ namespace GrapeCity.ActiveReports.Chart.Core.Objects
 	/// <summary>
 	/// A marker: a shape of a size at a point of the layout's current plane.
 	/// </summary>
-	internal sealed class jv : SeriesShape
+	internal sealed class SeriesMarker : SeriesShape
 	{
-		public jv(MarkerStyles.MarkerType type, PointF point, float size)
+		public SeriesMarker(MarkerStyles.MarkerType type, PointF point, float size)
 		{
 			fnk = type;
 			fni = point;
