@@ -24,14 +24,14 @@ namespace ActiveReports.Chart.Internal
 		protected override void LayoutItems(ChartLayout context, ref PlotState grid)
 		{
 			dnq = 0f;
-			dnr = fvf.flc.fju;
+			dnr = fvf.YAxis.Length;
 			foreach (SeriesData data in dpz())
 			{
 				SeriesWrapper values = data.frs[GetSeriesIndex(SeriesIndexes.YValue)];
 				ArrayList curve = new ArrayList();
 				for (int i = firstIndex; i < firstIndex + visibleCount; i++)
 					if (!values.IsPointEmpty(i))
-						curve.Add(new PointF(fvf.flb.civ(i + 0.5), fvf.flc.civ(values[i])));
+						curve.Add(new PointF(fvf.XAxis.ToPixels(i + 0.5), fvf.YAxis.ToPixels(values[i])));
 				if (closeToBase && curve.Count > 0)
 				{
 					curve.Insert(0, new PointF(((PointF)curve[0]).X, dnq));

@@ -52,8 +52,8 @@ namespace ActiveReports.Chart.Internal
 				{
 					marker = new MarkerElement((SeriesElement)null, MarkerStyles.MarkerType.Circle);
 				}
-				// The largest marker is fraction fqi of the smaller fju of the two axes.
-				maxMarkerSize = Math.Min(fvf.flb.fju, fvf.flc.fju) * (float)marker.fqi;
+				// The largest marker is fraction fqi of the smaller Length of the two axes.
+				maxMarkerSize = Math.Min(fvf.XAxis.Length, fvf.YAxis.Length) * (float)marker.fqi;
 				double maxValue = marker.fqj;
 				double minValue = marker.fqk;
 				// A NaN bound falls back to the data minimum or maximum of the Value set.
@@ -116,7 +116,7 @@ namespace ActiveReports.Chart.Internal
 					{
 						style = new MarkerElement(element, MarkerStyles.MarkerType.Circle);
 					}
-					PointF point = new PointF(fvf.flb.civ(xValues[i]), fvf.flc.civ(yValues[i]));
+					PointF point = new PointF(fvf.XAxis.ToPixels(xValues[i]), fvf.YAxis.ToPixels(yValues[i]));
 					marker.fnk = style.fqh;
 					marker.fnm = style.fph;
 					marker.fni = point;

@@ -48,11 +48,11 @@ namespace ActiveReports.Chart.Internal
 			// is drawn.
 			if (!values[0].IsPointEmpty(outerIndex) && !values[1].IsPointEmpty(outerIndex) && !values[2].IsPointEmpty(outerIndex) && !values[3].IsPointEmpty(outerIndex))
 			{
-				Axis2 axis = fvf.flc;
-				double value0 = axis.civ(values[0][outerIndex]);
-				double value1 = axis.civ(values[1][outerIndex]);
-				double value2 = axis.civ(values[2][outerIndex]);
-				double value3 = axis.civ(values[3][outerIndex]);
+				Axis2 axis = fvf.YAxis;
+				double value0 = axis.ToPixels(values[0][outerIndex]);
+				double value1 = axis.ToPixels(values[1][outerIndex]);
+				double value2 = axis.ToPixels(values[2][outerIndex]);
+				double value3 = axis.ToPixels(values[3][outerIndex]);
 				renderer.duf(groupPosition, value0, value1, value2, value3);
 				// The point style is looked up at firstIndex + outerIndex, while the values use
 				// outerIndex as it is.

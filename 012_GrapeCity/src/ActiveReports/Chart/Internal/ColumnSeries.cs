@@ -18,14 +18,14 @@ namespace ActiveReports.Chart.Internal
 		}
 
 		/// <summary>
-		/// X values are generated from the axis range 0.5 to fix + 0.5. Only the Y and size sets
+		/// X values are generated from the axis range 0.5 to Maximum + 0.5. Only the Y and size sets
 		/// are read from the data, so two are needed.
 		/// </summary>
 		protected override void GetValueSets(SeriesData a, out SeriesWrapper b, out SeriesWrapper e, out SeriesWrapper f)
 		{
 			if (a.frs.Count >= 2)
 			{
-				b = new SeriesWrapper(new ValueRange(0.5, (double)fvf.flb.fix + 0.5));
+				b = new SeriesWrapper(new ValueRange(0.5, (double)fvf.XAxis.Maximum + 0.5));
 				e = a.frs[0];
 				f = a.frs[1];
 				return;
@@ -34,13 +34,13 @@ namespace ActiveReports.Chart.Internal
 		}
 
 		/// <summary>
-		/// The window runs from fiw to fix - 1, capped by the point count. For example, fiw 2 and
-		/// fix 10 with 20 points give indexes 2 to 9.
+		/// The window runs from Minimum to Maximum - 1, capped by the point count. For example, Minimum 2 and
+		/// Maximum 10 with 20 points give indexes 2 to 9.
 		/// </summary>
 		protected override void GetIndexRange(SeriesData a, out int b, out int e)
 		{
-			b = Math.Max((int)fvf.flb.fiw, 0);
-			e = Math.Min((int)fvf.flb.fix - 1, a.fru.Count - 1);
+			b = Math.Max((int)fvf.XAxis.Minimum, 0);
+			e = Math.Min((int)fvf.XAxis.Maximum - 1, a.fru.Count - 1);
 		}
 
 		public override int GetSeriesIndex(SeriesIndexes a)

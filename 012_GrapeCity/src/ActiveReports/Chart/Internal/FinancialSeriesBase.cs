@@ -21,7 +21,7 @@ namespace ActiveReports.Chart.Internal
 				for (int outer = 0; outer < visibleCount; outer++)
 				{
 					PointF point;
-					GetCandlePoint(context, fvf.flb.civ(firstIndex + outer + 0.5), outer, out point);
+					GetCandlePoint(context, fvf.XAxis.ToPixels(firstIndex + outer + 0.5), outer, out point);
 				}
 				Detach(context, data);
 			}

@@ -24,13 +24,13 @@ namespace ActiveReports.Chart.Internal
 			}
 			if (seriesCount != 0)
 			{
-				Axis2 axis = fvf.flb;
-				firstIndex = (int)axis.fiw;
-				// The window starts at fiw, and its length is min(fix, largest point count) -
-				// firstIndex. For example, fiw 3, fix 10 and 8 points give 5.
-				visibleCount = Math.Min((int)axis.fix, maxCount) - firstIndex;
-				// An empty window or an axis with fix <= fiw skips layout entirely.
-				if (visibleCount > 0 && !(axis.fix <= axis.fiw))
+				Axis2 axis = fvf.XAxis;
+				firstIndex = (int)axis.Minimum;
+				// The window starts at Minimum, and its length is min(Maximum, largest point count) -
+				// firstIndex. For example, Minimum 3, Maximum 10 and 8 points give 5.
+				visibleCount = Math.Min((int)axis.Maximum, maxCount) - firstIndex;
+				// An empty window or an axis with Maximum <= Minimum skips layout entirely.
+				if (visibleCount > 0 && !(axis.Maximum <= axis.Minimum))
 				{
 					LayoutItems(context, ref grid);
 				}

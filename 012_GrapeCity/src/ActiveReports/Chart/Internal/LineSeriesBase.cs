@@ -22,7 +22,7 @@ namespace ActiveReports.Chart.Internal
 				ArrayList curve = new ArrayList();
 				for (int i = firstIndex; i < firstIndex + visibleCount; i++)
 					if (!values.IsPointEmpty(i))
-						curve.Add(new PointF(fvf.flb.civ(i + 0.5), fvf.flc.civ(values[i])));
+						curve.Add(new PointF(fvf.XAxis.ToPixels(i + 0.5), fvf.YAxis.ToPixels(values[i])));
 				RenderLineSeries(context, curve, data);
 			}
 		}

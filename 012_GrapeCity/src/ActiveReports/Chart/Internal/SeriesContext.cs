@@ -10,15 +10,15 @@ namespace ActiveReports.Chart.Internal
 	{
 		public SeriesContext(Axis2 xAxis, Axis2 yAxis)
 		{
-			flb = xAxis;
-			flc = yAxis;
+			XAxis = xAxis;
+			YAxis = yAxis;
 		}
 
 		/// <summary>The X axis.</summary>
-		public Axis2 flb;
+		public Axis2 XAxis;
 
 		/// <summary>The Y axis.</summary>
-		public Axis2 flc;
+		public Axis2 YAxis;
 
 		public List<SeriesData> Series { get; } = new List<SeriesData>();
 	}

@@ -26,7 +26,7 @@ namespace ActiveReports.Chart.Internal
 				List<PointF> points = new List<PointF>();
 				for (int i = 0; i < data.fru.Count; i++)
 					if (!xValues.IsPointEmpty(i) && !yValues.IsPointEmpty(i))
-						points.Add(new PointF(fvf.flb.civ(xValues[i]), fvf.flc.civ(yValues[i])));
+						points.Add(new PointF(fvf.XAxis.ToPixels(xValues[i]), fvf.YAxis.ToPixels(yValues[i])));
 				LineElement line = data.frz as LineElement;
 				DrawShape(context, shape, points.ToArray(), line != null ? line.fqv : LineJoin.Round);
 			}

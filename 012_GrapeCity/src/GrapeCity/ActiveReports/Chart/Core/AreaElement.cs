@@ -217,7 +217,7 @@ namespace GrapeCity.ActiveReports.Chart.Core
 					xMax = Math.Max(xMax, high);
 				}
 				if (xMin <= xMax)
-					series.flb = new Axis2(xMin - 0.5, xMax + 0.5, state.ebh.Width);
+					series.XAxis = new Axis2(xMin - 0.5, xMax + 0.5, state.ebh.Width);
 			}
 			renderer.LayoutSeries(layout, ref state);
 			return true;

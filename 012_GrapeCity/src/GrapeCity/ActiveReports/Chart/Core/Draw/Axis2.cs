@@ -7,24 +7,24 @@ namespace GrapeCity.ActiveReports.Chart.Core.Draw
 	{
 		public Axis2(double minimum, double maximum, float length)
 		{
-			fiw = minimum;
-			fix = maximum;
-			fju = length;
+			Minimum = minimum;
+			Maximum = maximum;
+			Length = length;
 		}
 
 		/// <summary>The smallest value shown (for an index axis, the first index).</summary>
-		public double fiw;
+		public double Minimum;
 
 		/// <summary>The largest value shown (for an index axis, the end of the indexes).</summary>
-		public double fix;
+		public double Maximum;
 
 		/// <summary>The length of the axis in pixels.</summary>
-		public float fju;
+		public float Length;
 
 		/// <summary>The distance of a value from the axis' start, in pixels.</summary>
-		public float civ(double value)
+		public float ToPixels(double value)
 		{
-			return fix == fiw ? 0f : (float)((value - fiw) / (fix - fiw) * fju);
+			return Maximum == Minimum ? 0f : (float)((value - Minimum) / (Maximum - Minimum) * Length);
 		}
 	}
 }

@@ -35,7 +35,7 @@ namespace GrapeCity.ActiveReports.Chart.Core.Draw
 		/// <summary>Ends the layout of the series: points placed outside the plot lose their anchor.</summary>
 		public void ebp(IEnumerable series)
 		{
-			RectangleF local = new RectangleF(0f, 0f, context.flb.fju, context.flc.fju);
+			RectangleF local = new RectangleF(0f, 0f, context.XAxis.Length, context.YAxis.Length);
 			foreach (PointF[] points in anchors)
 				for (int i = 0; i < points.Length; i++)
 					if (!local.Contains(points[i]))
