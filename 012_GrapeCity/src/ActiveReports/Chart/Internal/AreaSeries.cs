@@ -67,18 +67,18 @@ namespace ActiveReports.Chart.Internal
 				Backdrop backdrop = null;
 				if (area.fpk != null)
 				{
-					backdrop = area.fpk.fks;
+					backdrop = area.fpk.Backdrop;
 				}
-				else if (area.fpi != null)
+				else if (area.Fill != null)
 				{
-					backdrop = area.fpi.fks;
+					backdrop = area.Fill.Backdrop;
 				}
-				CurveShape shape = new CurveShape(area.fpg, backdrop, area.fpm, tension, points);
-				// A zero-weight outline counts as no outline, so the shape is queued only if eow
+				CurveShape shape = new CurveShape(area.Line, backdrop, area.Depth, tension, points);
+				// A zero-weight outline counts as no outline, so the shape is queued only if Fill
 				// is set.
-				if (shape.eov != null && shape.eov.Weight == 0)
+				if (shape.Outline != null && shape.Outline.Weight == 0)
 				{
-					shape.eov = null;
+					shape.Outline = null;
 				}
 				// Passes run from -1 to 3. Passes -1 and 3 draw the bottom face, depending on
 				// whether the view faces OrtY or -OrtY. Passes 0 and 2 draw the end faces. Pass 1
@@ -88,11 +88,11 @@ namespace ActiveReports.Chart.Internal
 				{
 					if (side == 1)
 					{
-						if (shape.eov != null || shape.eow != null)
+						if (shape.Outline != null || shape.Fill != null)
 						{
 							context.anq(shape);
 						}
-						FillCurveArea(context, area.fpg, backdrop, points);
+						FillCurveArea(context, area.Line, backdrop, points);
 					}
 					else if (side == 0 || side == 2)
 					{
@@ -126,7 +126,7 @@ namespace ActiveReports.Chart.Internal
 		}
 
 		/// <summary>
-		/// Draws a face fpm deep, standing at end.X and rising by end.Y - start.Y.
+		/// Draws a face Depth deep, standing at end.X and rising by end.Y - start.Y.
 		/// </summary>
 		private void DrawVerticalEdge(ChartLayout layout, FillSeriesElement area, PointF start, PointF end)
 		{
@@ -135,21 +135,21 @@ namespace ActiveReports.Chart.Internal
 				layout.anm(layout.emp + new Vector3D(end.X, start.Y, 0f), -Vector3D.OrtZ, Vector3D.OrtY);
 				float x = 0f;
 				float y = 0f;
-				float width = area.fpm;
+				float width = area.Depth;
 				float height = dnr - dnq;
 				RectangleF rectangle = new RectangleF(x, y, width, height);
-				Backdrop backdrop = (area.fpi != null) ? area.fpi.fks : area.fpk.fks;
-				// A vertical gradient is replaced by a plain backdrop built from eme; any other
+				Backdrop backdrop = (area.Fill != null) ? area.Fill.Backdrop : area.fpk.Backdrop;
+				// A vertical gradient is replaced by a plain backdrop built from Color; any other
 				// style is fitted to the face rectangle.
-				if (backdrop.emc == BackdropStyle.Gradient && backdrop.Gradient == BackdropGradient.Vertical)
+				if (backdrop.Style == BackdropStyle.Gradient && backdrop.Gradient == BackdropGradient.Vertical)
 				{
-					backdrop = new Backdrop(backdrop.eme);
+					backdrop = new Backdrop(backdrop.Color);
 				}
 				else
 				{
 					backdrop.FitToRectangle(rectangle);
 				}
-				BackdropFill value = new BackdropFill(area.fpg, backdrop, 0f, 0f, area.fpm, end.Y - start.Y);
+				BackdropFill value = new BackdropFill(area.Line, backdrop, 0f, 0f, area.Depth, end.Y - start.Y);
 				layout.anq(value);
 			}
 		}
@@ -162,18 +162,18 @@ namespace ActiveReports.Chart.Internal
 				float x = 0f;
 				float y = 0f;
 				float width = Math.Abs(end.X - start.X);
-				float height = area.fpm;
+				float height = area.Depth;
 				RectangleF rectangle = new RectangleF(x, y, width, height);
-				Backdrop backdrop = (area.fpi != null) ? area.fpi.fks : area.fpk.fks;
-				if (backdrop.emc == BackdropStyle.Gradient && backdrop.Gradient == BackdropGradient.Vertical)
+				Backdrop backdrop = (area.Fill != null) ? area.Fill.Backdrop : area.fpk.Backdrop;
+				if (backdrop.Style == BackdropStyle.Gradient && backdrop.Gradient == BackdropGradient.Vertical)
 				{
-					backdrop = new Backdrop(backdrop.eme);
+					backdrop = new Backdrop(backdrop.Color);
 				}
 				else
 				{
 					backdrop.FitToRectangle(rectangle);
 				}
-				BackdropFill value = new BackdropFill(area.fpg, backdrop, 0f, 0f, end.X - start.X, area.fpm);
+				BackdropFill value = new BackdropFill(area.Line, backdrop, 0f, 0f, end.X - start.X, area.Depth);
 				layout.anq(value);
 			}
 		}

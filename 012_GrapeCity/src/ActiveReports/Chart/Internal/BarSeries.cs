@@ -52,10 +52,10 @@ namespace ActiveReports.Chart.Internal
 				{
 					marker = new MarkerElement((SeriesElement)null, MarkerStyles.MarkerType.Circle);
 				}
-				// The largest marker is fraction fqi of the smaller Length of the two axes.
-				maxMarkerSize = Math.Min(fvf.XAxis.Length, fvf.YAxis.Length) * (float)marker.fqi;
-				double maxValue = marker.fqj;
-				double minValue = marker.fqk;
+				// The largest marker is fraction MaxSize of the smaller Length of the two axes.
+				maxMarkerSize = Math.Min(fvf.XAxis.Length, fvf.YAxis.Length) * (float)marker.MaxSize;
+				double maxValue = marker.MaxValue;
+				double minValue = marker.MinValue;
 				// A NaN bound falls back to the data minimum or maximum of the Value set.
 				if (double.IsNaN(maxValue) || double.IsNaN(minValue))
 				{
@@ -117,21 +117,21 @@ namespace ActiveReports.Chart.Internal
 						style = new MarkerElement(element, MarkerStyles.MarkerType.Circle);
 					}
 					PointF point = new PointF(fvf.XAxis.ToPixels(xValues[i]), fvf.YAxis.ToPixels(yValues[i]));
-					marker.fnk = style.fqh;
-					marker.fnm = style.fph;
-					marker.fni = point;
-					marker.fnj = ScaleMarkerSize(sizes[i]);
-					if (style.fpi != null)
+					marker.MarkerType = style.MarkerType;
+					marker.Outline = style.Outline;
+					marker.Center = point;
+					marker.Size = ScaleMarkerSize(sizes[i]);
+					if (style.Fill != null)
 					{
-						style.fpi.fks.emb = true;
+						style.Fill.Backdrop.FittedToShape = true;
 						RectangleF bounds = new RectangleF(point.X, point.Y, 0f, 0f);
-						bounds.Inflate(marker.fnj / 2f, marker.fnj / 2f);
-						style.fpi.fks.FitToRectangle(bounds);
-						marker.fnl = style.fpi.fks;
+						bounds.Inflate(marker.Size / 2f, marker.Size / 2f);
+						style.Fill.Backdrop.FitToRectangle(bounds);
+						marker.Fill = style.Fill.Backdrop;
 					}
 					// The anchor moves down by half the marker size before it is registered with
 					// the layout.
-					point.Y += marker.fnj / 2f;
+					point.Y += marker.Size / 2f;
 					layout.ebt(seriesIndex, i - first, point);
 					context.anq(marker);
 				}

@@ -56,23 +56,23 @@ namespace ActiveReports.Chart.Internal
 		{
 			System.Drawing.Graphics g = context.Graphics;
 			LineShape line = shape as LineShape;
-			if (line != null && line.eoq != null && line.eoq.Length > 1)
+			if (line != null && line.Points != null && line.Points.Length > 1)
 			{
-				PointF[] points = Project(line.eoq);
-				using (Pen pen = MakePen(line.eor))
+				PointF[] points = Project(line.Points);
+				using (Pen pen = MakePen(line.Line))
 					if (pen != null)
 					{
-						pen.LineJoin = line.eos == LineJoin.Round ? System.Drawing.Drawing2D.LineJoin.Round : line.eos == LineJoin.Bevel ? System.Drawing.Drawing2D.LineJoin.Bevel : System.Drawing.Drawing2D.LineJoin.Miter;
+						pen.LineJoin = line.LineJoin == LineJoin.Round ? System.Drawing.Drawing2D.LineJoin.Round : line.LineJoin == LineJoin.Bevel ? System.Drawing.Drawing2D.LineJoin.Bevel : System.Drawing.Drawing2D.LineJoin.Miter;
 						g.DrawLines(pen, points);
 					}
 				Drawn(points);
 				return;
 			}
 			CurveShape curve = shape as CurveShape;
-			if (curve != null && curve.eot != null && curve.eot.Length > 1)
+			if (curve != null && curve.Points != null && curve.Points.Length > 1)
 			{
-				PointF[] points = Project(curve.eot);
-				using (Pen pen = MakePen(curve.eov))
+				PointF[] points = Project(curve.Points);
+				using (Pen pen = MakePen(curve.Outline))
 					if (pen != null)
 						g.DrawCurve(pen, points, curve.Tension);
 				Drawn(points);
@@ -83,7 +83,7 @@ namespace ActiveReports.Chart.Internal
 			{
 				PointF[] corners = Project(new[] { new PointF(fill.X, fill.Y), new PointF(fill.X + fill.Width, fill.Y), new PointF(fill.X + fill.Width, fill.Y + fill.Height), new PointF(fill.X, fill.Y + fill.Height) });
 				if (fill.Fill != null)
-					using (Brush brush = new SolidBrush(context.Color(fill.Fill.eme)))
+					using (Brush brush = new SolidBrush(context.Color(fill.Fill.Color)))
 						g.FillPolygon(brush, corners);
 				using (Pen pen = MakePen(fill.Outline))
 					if (pen != null)
@@ -92,14 +92,14 @@ namespace ActiveReports.Chart.Internal
 				return;
 			}
 			SeriesMarker marker = shape as SeriesMarker;
-			if (marker != null && marker.fnk != MarkerStyles.MarkerType.None)
+			if (marker != null && marker.MarkerType != MarkerStyles.MarkerType.None)
 			{
-				PointF center = Project(new[] { marker.fni })[0];
-				RectangleF bounds = new RectangleF(center.X - marker.fnj / 2, center.Y - marker.fnj / 2, marker.fnj, marker.fnj);
-				using (Brush brush = new SolidBrush(context.Color(marker.fnl != null ? marker.fnl.eme : Color.Gray)))
-				using (Pen pen = MakePen(marker.fnm))
+				PointF center = Project(new[] { marker.Center })[0];
+				RectangleF bounds = new RectangleF(center.X - marker.Size / 2, center.Y - marker.Size / 2, marker.Size, marker.Size);
+				using (Brush brush = new SolidBrush(context.Color(marker.Fill != null ? marker.Fill.Color : Color.Gray)))
+				using (Pen pen = MakePen(marker.Outline))
 				{
-					if (marker.fnk == MarkerStyles.MarkerType.Circle)
+					if (marker.MarkerType == MarkerStyles.MarkerType.Circle)
 					{
 						g.FillEllipse(brush, bounds);
 						if (pen != null)
@@ -125,7 +125,7 @@ namespace ActiveReports.Chart.Internal
 			PointF[] points = Project(path.PathPoints);
 			if (points.Length < 3)
 				return;
-			using (Brush brush = new SolidBrush(context.Color(backdrop.eme)))
+			using (Brush brush = new SolidBrush(context.Color(backdrop.Color)))
 				context.Graphics.FillPolygon(brush, points);
 			Drawn(points);
 		}

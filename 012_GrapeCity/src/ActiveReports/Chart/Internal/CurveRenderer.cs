@@ -34,7 +34,7 @@ namespace ActiveReports.Chart.Internal
 
 		public void asz(ChartLayout layout)
 		{
-			Line line = fuk != null && fuk.fpg != null ? fuk.fpg : new Line();
+			Line line = fuk != null && fuk.Line != null ? fuk.Line : new Line();
 			layout.anq(new LineShape(line, new[] { new PointF(x, (float)high), new PointF(x, (float)low) }));
 			Backdrop body = new Backdrop(close >= open ? Color.White : line.Color);
 			layout.anq(new BackdropFill(line, body, x - BodyWidth / 2, (float)Math.Min(open, close), BodyWidth, (float)Math.Abs(close - open)));

@@ -23,7 +23,7 @@ namespace ActiveReports.Chart.Internal
 			SeriesShape result = null;
 			if (curve != null)
 			{
-				result = new CurveShape(curve.fpg, curve.fpi.fks, curve.fpm, curve.fqw, null);
+				result = new CurveShape(curve.Line, curve.Fill.Backdrop, curve.Depth, curve.Tension, null);
 			}
 			return result;
 		}
@@ -36,7 +36,7 @@ namespace ActiveReports.Chart.Internal
 			CurveShape curve = shape as CurveShape;
 			if (points.Length > 1)
 			{
-				curve.eot = points;
+				curve.Points = points;
 				context.anq(curve);
 			}
 		}

@@ -20,10 +20,10 @@ namespace ActiveReports.Chart.Internal
 		{
 			LineElement line = item as LineElement;
 			LineShape shape = new LineShape();
-			shape.eos = line.fqv;
+			shape.LineJoin = line.LineJoin;
 			if (line != null)
 			{
-				shape.eor = line.fpg;
+				shape.Line = line.Line;
 			}
 			return shape;
 		}
@@ -39,9 +39,9 @@ namespace ActiveReports.Chart.Internal
 				return;
 			}
 			// The shape is reused, and its points are replaced on each call.
-			if (line.eor != null)
+			if (line.Line != null)
 			{
-				line.eoq = points;
+				line.Points = points;
 				context.anq(line);
 			}
 		}

@@ -31,11 +31,11 @@ namespace ActiveReports.Chart.Internal
 		protected override void RenderLineSeries(ChartLayout context, ArrayList curve, SeriesData seriesData)
 		{
 			LineElement line = seriesData.frz as LineElement;
-			if (line != null && line.fpg != null && curve.Count >= 2)
+			if (line != null && line.Line != null && curve.Count >= 2)
 			{
-				LineShape shape = new LineShape(line.fpg, (PointF[])curve.ToArray(typeof(PointF)));
-				shape.eos = line.fqv;
-				if (shape.eor != null)
+				LineShape shape = new LineShape(line.Line, (PointF[])curve.ToArray(typeof(PointF)));
+				shape.LineJoin = line.LineJoin;
+				if (shape.Line != null)
 				{
 					context.anq(shape);
 				}

@@ -66,7 +66,7 @@ namespace ActiveReports.Chart.Internal
 			if (renderer is BarSeries)
 			{
 				MarkerElement marker = new MarkerElement(null, MarkerStyles.MarkerType.Circle);
-				marker.fpi = new FillElement(new Backdrop(color));
+				marker.Fill = new FillElement(new Backdrop(color));
 				style = marker;
 			}
 			else

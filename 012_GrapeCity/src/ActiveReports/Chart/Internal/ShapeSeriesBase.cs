@@ -28,7 +28,7 @@ namespace ActiveReports.Chart.Internal
 					if (!xValues.IsPointEmpty(i) && !yValues.IsPointEmpty(i))
 						points.Add(new PointF(fvf.XAxis.ToPixels(xValues[i]), fvf.YAxis.ToPixels(yValues[i])));
 				LineElement line = data.frz as LineElement;
-				DrawShape(context, shape, points.ToArray(), line != null ? line.fqv : LineJoin.Round);
+				DrawShape(context, shape, points.ToArray(), line != null ? line.LineJoin : LineJoin.Round);
 			}
 		}
 

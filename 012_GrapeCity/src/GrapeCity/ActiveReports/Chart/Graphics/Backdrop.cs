@@ -19,17 +19,17 @@ namespace GrapeCity.ActiveReports.Chart.Graphics
 
 		public Backdrop(Color color)
 		{
-			eme = color;
+			Color = color;
 		}
 
 		/// <summary>The color.</summary>
-		internal Color eme;
+		internal Color Color;
 
 		/// <summary>Solid or gradient.</summary>
-		internal BackdropStyle emc = BackdropStyle.Solid;
+		internal BackdropStyle Style = BackdropStyle.Solid;
 
 		/// <summary>Set when the fill is fitted to a shape rather than to its area.</summary>
-		internal bool emb;
+		internal bool FittedToShape;
 
 		public BackdropGradient Gradient { get; set; }
 
@@ -61,7 +61,7 @@ namespace GrapeCity.ActiveReports.Chart.Graphics
 			{
 				Backdrop backdrop = value as Backdrop;
 				if (backdrop != null && destinationType == typeof(string))
-					return colors.ConvertToInvariantString(backdrop.eme);
+					return colors.ConvertToInvariantString(backdrop.Color);
 				return base.ConvertTo(context, culture, value, destinationType);
 			}
 		}

@@ -13,6 +13,6 @@ namespace GrapeCity.ActiveReports.Chart.Core.Objects
 		}
 
 		/// <summary>The tension of the curve.</summary>
-		public float fqw = 0.5f;
+		public float Tension = 0.5f;
 	}
 }

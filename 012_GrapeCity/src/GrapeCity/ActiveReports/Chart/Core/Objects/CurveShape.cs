@@ -10,21 +10,21 @@ namespace GrapeCity.ActiveReports.Chart.Core.Objects
 	{
 		public CurveShape(Line outline, Backdrop fill, float depth, float tension, PointF[] points)
 		{
-			eov = outline;
-			eow = fill;
+			Outline = outline;
+			Fill = fill;
 			Depth = depth;
 			Tension = tension;
-			eot = points;
+			Points = points;
 		}
 
 		/// <summary>The outline, or null.</summary>
-		public Line eov;
+		public Line Outline;
 
 		/// <summary>The fill, or null.</summary>
-		public Backdrop eow;
+		public Backdrop Fill;
 
 		/// <summary>The points.</summary>
-		public PointF[] eot;
+		public PointF[] Points;
 
 		public float Depth { get; }
 

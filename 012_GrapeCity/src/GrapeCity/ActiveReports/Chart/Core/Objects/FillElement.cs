@@ -9,10 +9,10 @@ namespace GrapeCity.ActiveReports.Chart.Core.Objects
 	{
 		public FillElement(Backdrop backdrop)
 		{
-			fks = backdrop;
+			Backdrop = backdrop;
 		}
 
 		/// <summary>The backdrop filled with.</summary>
-		public Backdrop fks;
+		public Backdrop Backdrop;
 	}
 }

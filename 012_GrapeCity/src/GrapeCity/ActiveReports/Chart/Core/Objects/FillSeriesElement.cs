@@ -10,16 +10,16 @@ namespace GrapeCity.ActiveReports.Chart.Core.Objects
 		public FillSeriesElement(Line line, Backdrop fill)
 			: base(line)
 		{
-			fpi = new FillElement(fill);
+			Fill = new FillElement(fill);
 		}
 
 		/// <summary>The fill.</summary>
-		public FillElement fpi;
+		public FillElement Fill;
 
-		/// <summary>A fill taking the place of fpi where set.</summary>
+		/// <summary>A fill taking the place of Fill where set.</summary>
 		public FillElement fpk;
 
 		/// <summary>The depth in pixels; 0 is flat.</summary>
-		public float fpm;
+		public float Depth;
 	}
 }

@@ -9,13 +9,13 @@ namespace GrapeCity.ActiveReports.Chart.Core.Objects
 	{
 		public LineElement(Line line)
 		{
-			fpg = line;
+			Line = line;
 		}
 
 		/// <summary>The line.</summary>
-		public Line fpg;
+		public Line Line;
 
 		/// <summary>How its segments meet.</summary>
-		public LineJoin fqv = LineJoin.Round;
+		public LineJoin LineJoin = LineJoin.Round;
 	}
 }

@@ -14,17 +14,17 @@ namespace GrapeCity.ActiveReports.Chart.Core.Objects
 
 		public LineShape(Line line, PointF[] points)
 		{
-			eor = line;
-			eoq = points;
+			Line = line;
+			Points = points;
 		}
 
 		/// <summary>The line drawn with.</summary>
-		public Line eor;
+		public Line Line;
 
 		/// <summary>The points.</summary>
-		public PointF[] eoq;
+		public PointF[] Points;
 
 		/// <summary>How the segments meet.</summary>
-		public LineJoin eos = LineJoin.Round;
+		public LineJoin LineJoin = LineJoin.Round;
 	}
 }

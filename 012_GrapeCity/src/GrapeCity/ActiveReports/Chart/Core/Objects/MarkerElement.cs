@@ -11,33 +11,33 @@ namespace GrapeCity.ActiveReports.Chart.Core.Objects
 		public MarkerElement(SeriesElement parent, MarkerStyles.MarkerType type)
 		{
 			MarkerElement from = parent as MarkerElement;
-			fqh = type;
+			MarkerType = type;
 			if (from != null)
 			{
-				fph = from.fph;
-				fpi = from.fpi;
-				fqi = from.fqi;
-				fqj = from.fqj;
-				fqk = from.fqk;
+				Outline = from.Outline;
+				Fill = from.Fill;
+				MaxSize = from.MaxSize;
+				MaxValue = from.MaxValue;
+				MinValue = from.MinValue;
 			}
 		}
 
 		/// <summary>The shape.</summary>
-		public MarkerStyles.MarkerType fqh;
+		public MarkerStyles.MarkerType MarkerType;
 
 		/// <summary>The outline.</summary>
-		public Line fph;
+		public Line Outline;
 
 		/// <summary>The fill.</summary>
-		public FillElement fpi = new FillElement(new Backdrop(System.Drawing.Color.Gray));
+		public FillElement Fill = new FillElement(new Backdrop(System.Drawing.Color.Gray));
 
 		/// <summary>The largest marker, as a fraction of the shorter axis.</summary>
-		public double fqi = 0.2;
+		public double MaxSize = 0.2;
 
 		/// <summary>The value the largest marker stands for; NaN takes the data's largest.</summary>
-		public double fqj = double.NaN;
+		public double MaxValue = double.NaN;
 
 		/// <summary>The value the smallest marker stands for; NaN takes the data's smallest.</summary>
-		public double fqk = double.NaN;
+		public double MinValue = double.NaN;
 	}
 }

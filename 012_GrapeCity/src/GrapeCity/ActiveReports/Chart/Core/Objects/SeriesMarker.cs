@@ -10,24 +10,24 @@ namespace GrapeCity.ActiveReports.Chart.Core.Objects
 	{
 		public SeriesMarker(MarkerStyles.MarkerType type, PointF point, float size)
 		{
-			fnk = type;
-			fni = point;
-			fnj = size;
+			MarkerType = type;
+			Center = point;
+			Size = size;
 		}
 
 		/// <summary>The shape.</summary>
-		public MarkerStyles.MarkerType fnk;
+		public MarkerStyles.MarkerType MarkerType;
 
 		/// <summary>The center.</summary>
-		public PointF fni;
+		public PointF Center;
 
 		/// <summary>The size in pixels.</summary>
-		public float fnj;
+		public float Size;
 
 		/// <summary>The fill, or null.</summary>
-		public Backdrop fnl;
+		public Backdrop Fill;
 
 		/// <summary>The outline, or null.</summary>
-		public Line fnm;
+		public Line Outline;
 	}
 }
