@@ -27,7 +27,7 @@ namespace ActiveReports.Chart.Internal
 
 		protected override void RenderAreaSeries(ChartLayout context, ArrayList curve, SeriesData seriesData)
 		{
-			FillSeriesElement area = seriesData.frz as FillSeriesElement;
+			FillSeriesElement area = seriesData.Style as FillSeriesElement;
 			if (area == null || curve.Count < 2)
 			{
 				return;
@@ -90,16 +90,16 @@ namespace ActiveReports.Chart.Internal
 					{
 						if (shape.Outline != null || shape.Fill != null)
 						{
-							context.anq(shape);
+							context.Draw(shape);
 						}
 						FillCurveArea(context, area.Line, backdrop, points);
 					}
 					else if (side == 0 || side == 2)
 					{
 						point = (PointF)curve[0];
-						// When aoq(OrtX) holds, pass 0 takes the first point and pass 2 the last;
+						// When IsFacingViewer(OrtX) holds, pass 0 takes the first point and pass 2 the last;
 						// otherwise they swap.
-						int index = ((!context.aoq(Vector3D.OrtX)) ? ((side == 0) ? (count - 1) : 0) : ((side == 0) ? 0 : (count - 1)));
+						int index = ((!context.IsFacingViewer(Vector3D.OrtX)) ? ((side == 0) ? (count - 1) : 0) : ((side == 0) ? 0 : (count - 1)));
 						PointF edgePoint = points[index];
 						// An end face with zero height is skipped.
 						if (edgePoint.Y != point.Y)
@@ -107,7 +107,7 @@ namespace ActiveReports.Chart.Internal
 							DrawVerticalEdge(context, area, point, edgePoint);
 						}
 					}
-					else if ((side == 3 && context.aoq(-Vector3D.OrtY)) || (side == -1 && context.aoq(Vector3D.OrtY)))
+					else if ((side == 3 && context.IsFacingViewer(-Vector3D.OrtY)) || (side == -1 && context.IsFacingViewer(Vector3D.OrtY)))
 					{
 						PointF first = (PointF)curve[0];
 						PointF last = points[count - 1];
@@ -132,11 +132,11 @@ namespace ActiveReports.Chart.Internal
 		{
 			using (new ChartLayout.ClipScope(layout))
 			{
-				layout.anm(layout.emp + new Vector3D(end.X, start.Y, 0f), -Vector3D.OrtZ, Vector3D.OrtY);
+				layout.SetPlane(layout.Origin + new Vector3D(end.X, start.Y, 0f), -Vector3D.OrtZ, Vector3D.OrtY);
 				float x = 0f;
 				float y = 0f;
 				float width = area.Depth;
-				float height = dnr - dnq;
+				float height = PlotTop - PlotBottom;
 				RectangleF rectangle = new RectangleF(x, y, width, height);
 				Backdrop backdrop = (area.Fill != null) ? area.Fill.Backdrop : area.fpk.Backdrop;
 				// A vertical gradient is replaced by a plain backdrop built from Color; any other
@@ -150,7 +150,7 @@ namespace ActiveReports.Chart.Internal
 					backdrop.FitToRectangle(rectangle);
 				}
 				BackdropFill value = new BackdropFill(area.Line, backdrop, 0f, 0f, area.Depth, end.Y - start.Y);
-				layout.anq(value);
+				layout.Draw(value);
 			}
 		}
 
@@ -158,7 +158,7 @@ namespace ActiveReports.Chart.Internal
 		{
 			using (new ChartLayout.ClipScope(layout))
 			{
-				layout.anm(layout.emp + new Vector3D(start.X, 0f, 0f), Vector3D.OrtX, -Vector3D.OrtZ);
+				layout.SetPlane(layout.Origin + new Vector3D(start.X, 0f, 0f), Vector3D.OrtX, -Vector3D.OrtZ);
 				float x = 0f;
 				float y = 0f;
 				float width = Math.Abs(end.X - start.X);
@@ -174,7 +174,7 @@ namespace ActiveReports.Chart.Internal
 					backdrop.FitToRectangle(rectangle);
 				}
 				BackdropFill value = new BackdropFill(area.Line, backdrop, 0f, 0f, end.X - start.X, area.Depth);
-				layout.anq(value);
+				layout.Draw(value);
 			}
 		}
 
@@ -192,13 +192,13 @@ namespace ActiveReports.Chart.Internal
 				path.AddCurve(points, tension);
 				path.AddLine(last.X, last.Y, last.X, 0f);
 				path.CloseFigure();
-				layout.aoe(backdrop, path);
+				layout.FillPath(backdrop, path);
 			}
 		}
 
 		public override LegendItem[] GetLegendItems(SeriesData a)
 		{
-			return dyx(a, StdLegendMarkers.Area);
+			return MakeLegendItems(a, StdLegendMarkers.Area);
 		}
 	}
 }

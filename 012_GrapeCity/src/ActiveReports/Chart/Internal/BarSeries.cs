@@ -33,7 +33,7 @@ namespace ActiveReports.Chart.Internal
 
 		public override void LayoutSeries(ChartLayout context, ref PlotState grid)
 		{
-			IEnumerable series = dpz();
+			IEnumerable series = GetSeries();
 			int count = 0;
 			int maxPoints = 0;
 			foreach (SeriesData item in series)
@@ -42,18 +42,18 @@ namespace ActiveReports.Chart.Internal
 				maxPoints = Math.Max(maxPoints, last - first + 1);
 				count++;
 			}
-			SeriesLayout layout = new SeriesLayout(fvf, grid.ebh, grid.ebi, false);
-			layout.ebr(count, maxPoints);
+			SeriesLayout layout = new SeriesLayout(Group, grid.Plot, grid.Depth, false);
+			layout.Reserve(count, maxPoints);
 			int index = 0;
 			foreach (SeriesData item2 in series)
 			{
-				MarkerElement marker = item2.frz as MarkerElement;
+				MarkerElement marker = item2.Style as MarkerElement;
 				if (marker == null)
 				{
 					marker = new MarkerElement((SeriesElement)null, MarkerStyles.MarkerType.Circle);
 				}
 				// The largest marker is fraction MaxSize of the smaller Length of the two axes.
-				maxMarkerSize = Math.Min(fvf.XAxis.Length, fvf.YAxis.Length) * (float)marker.MaxSize;
+				maxMarkerSize = Math.Min(Group.XAxis.Length, Group.YAxis.Length) * (float)marker.MaxSize;
 				double maxValue = marker.MaxValue;
 				double minValue = marker.MinValue;
 				// A NaN bound falls back to the data minimum or maximum of the Value set.
@@ -61,7 +61,7 @@ namespace ActiveReports.Chart.Internal
 				{
 					double min;
 					double max;
-					item2.frs[GetSeriesIndex(SeriesIndexes.Value)].GetMinMax(out min, out max);
+					item2.ValueSets[GetSeriesIndex(SeriesIndexes.Value)].GetMinMax(out min, out max);
 					if (double.IsNaN(maxValue))
 					{
 						maxValue = max;
@@ -85,8 +85,8 @@ namespace ActiveReports.Chart.Internal
 				}
 				DrawMarker(context, item2, index++, layout);
 			}
-			layout.ebp(dpz());
-			grid.ebf.Add(layout);
+			layout.EndLayout(GetSeries());
+			grid.Layouts.Add(layout);
 		}
 
 		protected void DrawMarker(ChartLayout context, SeriesData seriesData, int seriesIndex, SeriesLayout layout)
@@ -108,15 +108,15 @@ namespace ActiveReports.Chart.Internal
 				{
 					continue;
 				}
-				using (new ChartHelpers.MouseHandlerSession(seriesData.frq, context, i))
+				using (new ChartHelpers.MouseHandlerSession(seriesData.MouseHandler, context, i))
 				{
-					SeriesElement element = seriesData.frx[i].flz as SeriesElement;
+					SeriesElement element = seriesData.PointStyles[i].Style as SeriesElement;
 					MarkerElement style = element as MarkerElement;
 					if (style == null)
 					{
 						style = new MarkerElement(element, MarkerStyles.MarkerType.Circle);
 					}
-					PointF point = new PointF(fvf.XAxis.ToPixels(xValues[i]), fvf.YAxis.ToPixels(yValues[i]));
+					PointF point = new PointF(Group.XAxis.ToPixels(xValues[i]), Group.YAxis.ToPixels(yValues[i]));
 					marker.MarkerType = style.MarkerType;
 					marker.Outline = style.Outline;
 					marker.Center = point;
@@ -132,8 +132,8 @@ namespace ActiveReports.Chart.Internal
 					// The anchor moves down by half the marker size before it is registered with
 					// the layout.
 					point.Y += marker.Size / 2f;
-					layout.ebt(seriesIndex, i - first, point);
-					context.anq(marker);
+					layout.SetAnchor(seriesIndex, i - first, point);
+					context.Draw(marker);
 				}
 			}
 		}
@@ -165,11 +165,11 @@ namespace ActiveReports.Chart.Internal
 		/// </summary>
 		protected virtual void GetValueSets(SeriesData a, out SeriesWrapper b, out SeriesWrapper e, out SeriesWrapper f)
 		{
-			if (a.frs.Count >= 3)
+			if (a.ValueSets.Count >= 3)
 			{
-				b = a.frs[0];
-				e = a.frs[1];
-				f = a.frs[2];
+				b = a.ValueSets[0];
+				e = a.ValueSets[1];
+				f = a.ValueSets[2];
 				return;
 			}
 			throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture, ResourceStrings.GetString(29242), 3));
@@ -181,12 +181,12 @@ namespace ActiveReports.Chart.Internal
 		protected virtual void GetIndexRange(SeriesData a, out int b, out int e)
 		{
 			b = 0;
-			e = a.fru.Count - 1;
+			e = a.Points.Count - 1;
 		}
 
 		public override LegendItem[] GetLegendItems(SeriesData a)
 		{
-			return dyx(a, StdLegendMarkers.Bar);
+			return MakeLegendItems(a, StdLegendMarkers.Bar);
 		}
 	}
 }

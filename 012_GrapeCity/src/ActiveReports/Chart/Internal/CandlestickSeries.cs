@@ -30,7 +30,7 @@ namespace ActiveReports.Chart.Internal
 		/// </summary>
 		protected override void Attach(ChartLayout context, SeriesData seriesData)
 		{
-			values = seriesData.frs;
+			values = seriesData.ValueSets;
 			renderer = new CurveRenderer();
 			currentSeries = seriesData;
 		}
@@ -48,16 +48,16 @@ namespace ActiveReports.Chart.Internal
 			// is drawn.
 			if (!values[0].IsPointEmpty(outerIndex) && !values[1].IsPointEmpty(outerIndex) && !values[2].IsPointEmpty(outerIndex) && !values[3].IsPointEmpty(outerIndex))
 			{
-				Axis2 axis = fvf.YAxis;
+				Axis2 axis = Group.YAxis;
 				double value0 = axis.ToPixels(values[0][outerIndex]);
 				double value1 = axis.ToPixels(values[1][outerIndex]);
 				double value2 = axis.ToPixels(values[2][outerIndex]);
 				double value3 = axis.ToPixels(values[3][outerIndex]);
-				renderer.duf(groupPosition, value0, value1, value2, value3);
+				renderer.SetValues(groupPosition, value0, value1, value2, value3);
 				// The point style is looked up at firstIndex + outerIndex, while the values use
 				// outerIndex as it is.
-				renderer.fuk = currentSeries.frx[firstIndex + outerIndex].flz as PointMarker;
-				renderer.asz(context);
+				renderer.Style = currentSeries.PointStyles[firstIndex + outerIndex].Style as PointMarker;
+				renderer.Draw(context);
 				// The returned point sits at the first value.
 				outValue = new PointF(groupPosition, (float)value0);
 			}
@@ -86,7 +86,7 @@ namespace ActiveReports.Chart.Internal
 		{
 			LegendItem[] array = new LegendItem[1]
 			{
-				new StandardLegendItem(a, dyz(a))
+				new StandardLegendItem(a, GetLegendMarker(a))
 			};
 			return array;
 		}

@@ -6,6 +6,6 @@ namespace ActiveReports.Chart.Internal
 	internal abstract class ChartElement
 	{
 		/// <summary>The element's mouse handler, or null.</summary>
-		public IMouseHandler flm;
+		public IMouseHandler MouseHandler;
 	}
 }

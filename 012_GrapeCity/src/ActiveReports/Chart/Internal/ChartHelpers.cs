@@ -106,7 +106,7 @@ namespace ActiveReports.Chart.Internal
         }
 
         /// <summary>
-        /// Scopes a mouse handler across a drawing step. The constructor calls ann on the layout,
+        /// Scopes a mouse handler across a drawing step. The constructor calls BeginRegion on the layout,
         /// and Dispose makes the matching call, so use it in a using block.
         /// </summary>
         internal sealed class MouseHandlerSession : IDisposable
@@ -132,7 +132,7 @@ namespace ActiveReports.Chart.Internal
                 {
                     if (layout != null)
                     {
-                        chartLayout.ann();
+                        chartLayout.BeginRegion();
                     }
                 }
             }
@@ -154,7 +154,7 @@ namespace ActiveReports.Chart.Internal
             /// A null element gives a null handler, which turns the session into a no-op.
             /// </summary>
             public MouseHandlerSession(ChartElement element, ChartLayout chartLayout)
-                : this(element != null ? element.flm : null, chartLayout)
+                : this(element != null ? element.MouseHandler : null, chartLayout)
             {
             }
 
@@ -177,19 +177,19 @@ namespace ActiveReports.Chart.Internal
                 {
                     if (layout != null)
                     {
-                        // DrawParams takes precedence over an index, and the plain ano overload is
+                        // DrawParams takes precedence over an index, and the plain EndRegion overload is
                         // used only when neither was given.
                         if (drawParams != null)
                         {
-                            layout.ano(handler, drawParams);
+                            layout.EndRegion(handler, drawParams);
                             return;
                         }
                         if (hasIndex)
                         {
-                            layout.anp(handler, index);
+                            layout.EndPointRegion(handler, index);
                             return;
                         }
-                        layout.ano(handler);
+                        layout.EndRegion(handler);
                     }
                 }
             }

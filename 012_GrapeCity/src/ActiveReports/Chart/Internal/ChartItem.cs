@@ -9,10 +9,10 @@ namespace ActiveReports.Chart.Internal
 	{
 		public ChartItem(SeriesElement style)
 		{
-			flz = style;
+			Style = style;
 		}
 
 		/// <summary>The point's style element.</summary>
-		public SeriesElement flz;
+		public SeriesElement Style;
 	}
 }

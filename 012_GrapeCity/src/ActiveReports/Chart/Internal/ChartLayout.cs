@@ -10,9 +10,9 @@ namespace ActiveReports.Chart.Internal
 {
 	/// <summary>
 	/// Draws the shapes series renderers hand it onto a plot. Shapes are given in a plane of the
-	/// plot's space (X right, Y up from the plot's bottom left, Z into the depth) set with anm;
-	/// the view is flat, from the front, so depth does not show. Regions drawn between ann and
-	/// ano/anp are registered for a mouse handler, and go to the image map when there is one.
+	/// plot's space (X right, Y up from the plot's bottom left, Z into the depth) set with SetPlane;
+	/// the view is flat, from the front, so depth does not show. Regions drawn between BeginRegion and
+	/// EndRegion/EndPointRegion are registered for a mouse handler, and go to the image map when there is one.
 	/// </summary>
 	internal sealed class ChartLayout
 	{
@@ -32,27 +32,27 @@ namespace ActiveReports.Chart.Internal
 		}
 
 		/// <summary>The origin of the current plane.</summary>
-		public Vector3D emp;
+		public Vector3D Origin;
 
 		/// <summary>The regions registered for mouse handlers.</summary>
 		public List<KeyValuePair<IMouseHandler, RectangleF>> Regions { get; } = new List<KeyValuePair<IMouseHandler, RectangleF>>();
 
 		/// <summary>Sets the plane shapes are given in: its origin and its X and Y directions.</summary>
-		public void anm(Vector3D origin, Vector3D x, Vector3D y)
+		public void SetPlane(Vector3D origin, Vector3D x, Vector3D y)
 		{
-			emp = origin;
+			Origin = origin;
 			xAxis = x;
 			yAxis = y;
 		}
 
 		/// <summary>Whether faces turned the given way are seen.</summary>
-		public bool aoq(Vector3D direction)
+		public bool IsFacingViewer(Vector3D direction)
 		{
 			return direction.Dot(towardsViewer) > 0f;
 		}
 
 		/// <summary>Draws a shape.</summary>
-		public void anq(object shape)
+		public void Draw(object shape)
 		{
 			System.Drawing.Graphics g = context.Graphics;
 			LineShape line = shape as LineShape;
@@ -117,7 +117,7 @@ namespace ActiveReports.Chart.Internal
 		}
 
 		/// <summary>Fills a path given in the current plane.</summary>
-		public void aoe(Backdrop backdrop, ChartPath path)
+		public void FillPath(Backdrop backdrop, ChartPath path)
 		{
 			if (backdrop == null)
 				return;
@@ -131,24 +131,24 @@ namespace ActiveReports.Chart.Internal
 		}
 
 		/// <summary>Starts a region.</summary>
-		public void ann()
+		public void BeginRegion()
 		{
 			regionStart = drawn.Count;
 		}
 
 		/// <summary>Ends the region, registering it for the handler.</summary>
-		public void ano(IMouseHandler handler)
+		public void EndRegion(IMouseHandler handler)
 		{
 			Register(handler, -1);
 		}
 
-		public void ano(IMouseHandler handler, DrawParams parameters)
+		public void EndRegion(IMouseHandler handler, DrawParams parameters)
 		{
 			Register(handler, -1);
 		}
 
 		/// <summary>Ends the region of one point, registering it for the handler.</summary>
-		public void anp(IMouseHandler handler, int index)
+		public void EndPointRegion(IMouseHandler handler, int index)
 		{
 			Register(handler, index);
 		}
@@ -170,7 +170,7 @@ namespace ActiveReports.Chart.Internal
 			PointF[] result = new PointF[points.Length];
 			for (int i = 0; i < points.Length; i++)
 			{
-				Vector3D world = emp + xAxis * points[i].X + yAxis * points[i].Y;
+				Vector3D world = Origin + xAxis * points[i].X + yAxis * points[i].Y;
 				result[i] = new PointF(plot.Left + world.X, plot.Bottom - world.Y);
 			}
 			return result;
@@ -205,7 +205,7 @@ namespace ActiveReports.Chart.Internal
 			public ClipScope(ChartLayout layout)
 			{
 				this.layout = layout;
-				origin = layout.emp;
+				origin = layout.Origin;
 				x = layout.xAxis;
 				y = layout.yAxis;
 				state = layout.context.Graphics.Save();
@@ -213,7 +213,7 @@ namespace ActiveReports.Chart.Internal
 
 			public void Dispose()
 			{
-				layout.anm(origin, x, y);
+				layout.SetPlane(origin, x, y);
 				layout.context.Graphics.Restore(state);
 			}
 		}

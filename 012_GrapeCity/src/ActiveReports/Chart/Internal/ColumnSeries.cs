@@ -23,11 +23,11 @@ namespace ActiveReports.Chart.Internal
 		/// </summary>
 		protected override void GetValueSets(SeriesData a, out SeriesWrapper b, out SeriesWrapper e, out SeriesWrapper f)
 		{
-			if (a.frs.Count >= 2)
+			if (a.ValueSets.Count >= 2)
 			{
-				b = new SeriesWrapper(new ValueRange(0.5, (double)fvf.XAxis.Maximum + 0.5));
-				e = a.frs[0];
-				f = a.frs[1];
+				b = new SeriesWrapper(new ValueRange(0.5, (double)Group.XAxis.Maximum + 0.5));
+				e = a.ValueSets[0];
+				f = a.ValueSets[1];
 				return;
 			}
 			throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture, ResourceStrings.GetString(29292), 3));
@@ -39,8 +39,8 @@ namespace ActiveReports.Chart.Internal
 		/// </summary>
 		protected override void GetIndexRange(SeriesData a, out int b, out int e)
 		{
-			b = Math.Max((int)fvf.XAxis.Minimum, 0);
-			e = Math.Min((int)fvf.XAxis.Maximum - 1, a.fru.Count - 1);
+			b = Math.Max((int)Group.XAxis.Minimum, 0);
+			e = Math.Min((int)Group.XAxis.Maximum - 1, a.Points.Count - 1);
 		}
 
 		public override int GetSeriesIndex(SeriesIndexes a)

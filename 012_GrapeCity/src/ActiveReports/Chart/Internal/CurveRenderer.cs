@@ -20,10 +20,10 @@ namespace ActiveReports.Chart.Internal
 		private double close;
 
 		/// <summary>The point's style, or null for a black candle.</summary>
-		public PointMarker fuk;
+		public PointMarker Style;
 
 		/// <summary>Takes the candle's place along X and its high, low, open and close along Y.</summary>
-		public void duf(float position, double highValue, double lowValue, double openValue, double closeValue)
+		public void SetValues(float position, double highValue, double lowValue, double openValue, double closeValue)
 		{
 			x = position;
 			high = highValue;
@@ -32,12 +32,12 @@ namespace ActiveReports.Chart.Internal
 			close = closeValue;
 		}
 
-		public void asz(ChartLayout layout)
+		public void Draw(ChartLayout layout)
 		{
-			Line line = fuk != null && fuk.Line != null ? fuk.Line : new Line();
-			layout.anq(new LineShape(line, new[] { new PointF(x, (float)high), new PointF(x, (float)low) }));
+			Line line = Style != null && Style.Line != null ? Style.Line : new Line();
+			layout.Draw(new LineShape(line, new[] { new PointF(x, (float)high), new PointF(x, (float)low) }));
 			Backdrop body = new Backdrop(close >= open ? Color.White : line.Color);
-			layout.anq(new BackdropFill(line, body, x - BodyWidth / 2, (float)Math.Min(open, close), BodyWidth, (float)Math.Abs(close - open)));
+			layout.Draw(new BackdropFill(line, body, x - BodyWidth / 2, (float)Math.Min(open, close), BodyWidth, (float)Math.Abs(close - open)));
 		}
 	}
 }

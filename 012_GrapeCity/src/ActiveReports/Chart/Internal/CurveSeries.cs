@@ -37,7 +37,7 @@ namespace ActiveReports.Chart.Internal
 			if (points.Length > 1)
 			{
 				curve.Points = points;
-				context.anq(curve);
+				context.Draw(curve);
 			}
 		}
 	}

@@ -6,15 +6,15 @@ namespace ActiveReports.Chart.Internal
 	internal sealed class DrawCanvas
 	{
 		/// <summary>Left.</summary>
-		public float cap;
+		public float Left;
 
 		/// <summary>Right.</summary>
-		public float caq;
+		public float Right;
 
 		/// <summary>Top.</summary>
-		public float car;
+		public float Top;
 
 		/// <summary>Bottom.</summary>
-		public float cas;
+		public float Bottom;
 	}
 }

@@ -15,13 +15,13 @@ namespace ActiveReports.Chart.Internal
 
 		protected override void LayoutItems(ChartLayout context, ref PlotState grid)
 		{
-			foreach (SeriesData data in dpz())
+			foreach (SeriesData data in GetSeries())
 			{
 				Attach(context, data);
 				for (int outer = 0; outer < visibleCount; outer++)
 				{
 					PointF point;
-					GetCandlePoint(context, fvf.XAxis.ToPixels(firstIndex + outer + 0.5), outer, out point);
+					GetCandlePoint(context, Group.XAxis.ToPixels(firstIndex + outer + 0.5), outer, out point);
 				}
 				Detach(context, data);
 			}
@@ -29,7 +29,7 @@ namespace ActiveReports.Chart.Internal
 
 		public override LegendItem[] GetLegendItems(SeriesData a)
 		{
-			return dyx(a, dyz(a));
+			return MakeLegendItems(a, GetLegendMarker(a));
 		}
 
 		protected abstract void Attach(ChartLayout context, SeriesData seriesData);

@@ -17,14 +17,14 @@ namespace ActiveReports.Chart.Internal
 		{
 			int maxCount = 0;
 			seriesCount = 0;
-			foreach (SeriesData item in dpz())
+			foreach (SeriesData item in GetSeries())
 			{
 				seriesCount++;
-				maxCount = Math.Max(maxCount, item.fru.Count);
+				maxCount = Math.Max(maxCount, item.Points.Count);
 			}
 			if (seriesCount != 0)
 			{
-				Axis2 axis = fvf.XAxis;
+				Axis2 axis = Group.XAxis;
 				firstIndex = (int)axis.Minimum;
 				// The window starts at Minimum, and its length is min(Maximum, largest point count) -
 				// firstIndex. For example, Minimum 3, Maximum 10 and 8 points give 5.

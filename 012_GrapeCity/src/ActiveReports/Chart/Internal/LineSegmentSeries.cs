@@ -42,7 +42,7 @@ namespace ActiveReports.Chart.Internal
 			if (line.Line != null)
 			{
 				line.Points = points;
-				context.anq(line);
+				context.Draw(line);
 			}
 		}
 	}

@@ -22,7 +22,7 @@ namespace ActiveReports.Chart.Internal
 
 		public override LegendItem[] GetLegendItems(SeriesData a)
 		{
-			return dyx(a, StdLegendMarkers.Line);
+			return MakeLegendItems(a, StdLegendMarkers.Line);
 		}
 
 		/// <summary>
@@ -30,14 +30,14 @@ namespace ActiveReports.Chart.Internal
 		/// </summary>
 		protected override void RenderLineSeries(ChartLayout context, ArrayList curve, SeriesData seriesData)
 		{
-			LineElement line = seriesData.frz as LineElement;
+			LineElement line = seriesData.Style as LineElement;
 			if (line != null && line.Line != null && curve.Count >= 2)
 			{
 				LineShape shape = new LineShape(line.Line, (PointF[])curve.ToArray(typeof(PointF)));
 				shape.LineJoin = line.LineJoin;
 				if (shape.Line != null)
 				{
-					context.anq(shape);
+					context.Draw(shape);
 				}
 			}
 		}

@@ -16,13 +16,13 @@ namespace ActiveReports.Chart.Internal
 
 		protected override void LayoutItems(ChartLayout context, ref PlotState grid)
 		{
-			foreach (SeriesData data in dpz())
+			foreach (SeriesData data in GetSeries())
 			{
-				SeriesWrapper values = data.frs[GetSeriesIndex(SeriesIndexes.YValue)];
+				SeriesWrapper values = data.ValueSets[GetSeriesIndex(SeriesIndexes.YValue)];
 				ArrayList curve = new ArrayList();
 				for (int i = firstIndex; i < firstIndex + visibleCount; i++)
 					if (!values.IsPointEmpty(i))
-						curve.Add(new PointF(fvf.XAxis.ToPixels(i + 0.5), fvf.YAxis.ToPixels(values[i])));
+						curve.Add(new PointF(Group.XAxis.ToPixels(i + 0.5), Group.YAxis.ToPixels(values[i])));
 				RenderLineSeries(context, curve, data);
 			}
 		}

@@ -12,18 +12,18 @@ namespace ActiveReports.Chart.Internal
 	{
 		public PlotState(RectangleF plot, float depth)
 		{
-			ebh = plot;
-			ebi = depth;
-			ebf = new List<SeriesLayout>();
+			Plot = plot;
+			Depth = depth;
+			Layouts = new List<SeriesLayout>();
 		}
 
 		/// <summary>The plot, in pixels.</summary>
-		public RectangleF ebh;
+		public RectangleF Plot;
 
 		/// <summary>The depth, in pixels.</summary>
-		public float ebi;
+		public float Depth;
 
 		/// <summary>The layouts of the groups.</summary>
-		public List<SeriesLayout> ebf;
+		public List<SeriesLayout> Layouts;
 	}
 }

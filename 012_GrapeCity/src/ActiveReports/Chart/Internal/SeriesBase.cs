@@ -8,17 +8,17 @@ namespace ActiveReports.Chart.Internal
 	internal abstract class SeriesBase
 	{
 		/// <summary>The group's series and axes.</summary>
-		protected readonly SeriesContext fvf;
+		protected readonly SeriesContext Group;
 
 		protected SeriesBase(SeriesContext chart)
 		{
-			fvf = chart;
+			Group = chart;
 		}
 
 		/// <summary>The series of the group.</summary>
-		protected IEnumerable dpz()
+		protected IEnumerable GetSeries()
 		{
-			return fvf.Series;
+			return Group.Series;
 		}
 
 		public abstract void LayoutSeries(ChartLayout context, ref PlotState grid);
@@ -28,17 +28,17 @@ namespace ActiveReports.Chart.Internal
 
 		public abstract LegendItem[] GetLegendItems(SeriesData a);
 
-		protected LegendItem[] dyx(SeriesData data, StdLegendMarkers marker)
+		protected LegendItem[] MakeLegendItems(SeriesData data, StdLegendMarkers marker)
 		{
 			return new LegendItem[] { new StandardLegendItem(data, marker) };
 		}
 
 		/// <summary>The mark that fits the series' style.</summary>
-		protected StdLegendMarkers dyz(SeriesData data)
+		protected StdLegendMarkers GetLegendMarker(SeriesData data)
 		{
-			if (data.frz is GrapeCity.ActiveReports.Chart.Core.Objects.FillSeriesElement)
+			if (data.Style is GrapeCity.ActiveReports.Chart.Core.Objects.FillSeriesElement)
 				return StdLegendMarkers.Area;
-			if (data.frz is GrapeCity.ActiveReports.Chart.Core.Objects.LineElement)
+			if (data.Style is GrapeCity.ActiveReports.Chart.Core.Objects.LineElement)
 				return StdLegendMarkers.Line;
 			return StdLegendMarkers.Bar;
 		}

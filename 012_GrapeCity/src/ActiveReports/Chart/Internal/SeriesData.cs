@@ -13,33 +13,33 @@ namespace ActiveReports.Chart.Internal
 		public SeriesData(string name, SeriesElement style, IList points)
 		{
 			Name = name;
-			frz = style;
-			fru = points;
+			Style = style;
+			Points = points;
 		}
 
 		public string Name { get; }
 
 		/// <summary>The series' style.</summary>
-		public SeriesElement frz;
+		public SeriesElement Style;
 
 		/// <summary>The points.</summary>
-		public IList fru;
+		public IList Points;
 
 		/// <summary>The value sets.</summary>
-		public SeriesWrapperCollection frs = new SeriesWrapperCollection();
+		public SeriesWrapperCollection ValueSets = new SeriesWrapperCollection();
 
 		/// <summary>The handler of the regions drawn for the series.</summary>
-		public IMouseHandler frq
+		public IMouseHandler MouseHandler
 		{
 			get { return this; }
 		}
 
 		/// <summary>The points' styles.</summary>
-		public List<ChartItem> frx = new List<ChartItem>();
+		public List<ChartItem> PointStyles = new List<ChartItem>();
 
 		public ChartItem GetItem(int index)
 		{
-			return frx[index];
+			return PointStyles[index];
 		}
 	}
 }

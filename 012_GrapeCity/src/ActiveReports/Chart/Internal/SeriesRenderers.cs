@@ -73,7 +73,7 @@ namespace ActiveReports.Chart.Internal
 				style = new CurveElement(new Line(color, renderer is AreaSeries ? 1 : 3), new Backdrop(color));
 			SeriesData data = new SeriesData(series.Text, style, series.Points);
 			foreach (DataSeries.Point point in series.Points)
-				data.frx.Add(new ChartItem(renderer is CandlestickSeries ? new PointMarker(new Line(color, 1)) : style));
+				data.PointStyles.Add(new ChartItem(renderer is CandlestickSeries ? new PointMarker(new Line(color, 1)) : style));
 
 			int xPlace = renderer.GetSeriesIndex(SeriesIndexes.XValue);
 			int count = renderer.GetSeriesIndex(SeriesIndexes.Count);
@@ -89,7 +89,7 @@ namespace ActiveReports.Chart.Internal
 					else if (valueIndex < point.YValues.Length)
 						values[i] = point.YValues[valueIndex];
 				}
-				data.frs.Add(new SeriesWrapper(new DataValues(values)));
+				data.ValueSets.Add(new SeriesWrapper(new DataValues(values)));
 			}
 			return data;
 		}

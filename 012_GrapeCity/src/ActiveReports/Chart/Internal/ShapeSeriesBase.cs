@@ -16,18 +16,18 @@ namespace ActiveReports.Chart.Internal
 
 		public override void LayoutSeries(ChartLayout context, ref PlotState grid)
 		{
-			foreach (SeriesData data in dpz())
+			foreach (SeriesData data in GetSeries())
 			{
-				SeriesShape shape = CreateShape(data.frz as SeriesItem);
+				SeriesShape shape = CreateShape(data.Style as SeriesItem);
 				if (shape == null)
 					continue;
-				SeriesWrapper xValues = data.frs[GetSeriesIndex(SeriesIndexes.XValue)];
-				SeriesWrapper yValues = data.frs[GetSeriesIndex(SeriesIndexes.YValue)];
+				SeriesWrapper xValues = data.ValueSets[GetSeriesIndex(SeriesIndexes.XValue)];
+				SeriesWrapper yValues = data.ValueSets[GetSeriesIndex(SeriesIndexes.YValue)];
 				List<PointF> points = new List<PointF>();
-				for (int i = 0; i < data.fru.Count; i++)
+				for (int i = 0; i < data.Points.Count; i++)
 					if (!xValues.IsPointEmpty(i) && !yValues.IsPointEmpty(i))
-						points.Add(new PointF(fvf.XAxis.ToPixels(xValues[i]), fvf.YAxis.ToPixels(yValues[i])));
-				LineElement line = data.frz as LineElement;
+						points.Add(new PointF(Group.XAxis.ToPixels(xValues[i]), Group.YAxis.ToPixels(yValues[i])));
+				LineElement line = data.Style as LineElement;
 				DrawShape(context, shape, points.ToArray(), line != null ? line.LineJoin : LineJoin.Round);
 			}
 		}
@@ -46,7 +46,7 @@ namespace ActiveReports.Chart.Internal
 
 		public override LegendItem[] GetLegendItems(SeriesData a)
 		{
-			return dyx(a, StdLegendMarkers.Line);
+			return MakeLegendItems(a, StdLegendMarkers.Line);
 		}
 
 		protected abstract SeriesShape CreateShape(SeriesItem item);

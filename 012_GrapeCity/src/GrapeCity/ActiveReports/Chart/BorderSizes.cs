@@ -108,10 +108,10 @@ namespace GrapeCity.ActiveReports.Chart
 		{
 			return (new DrawCanvas()
 			{
-				cas = Bottom,
-				cap = Left,
-				caq = Right,
-				car = Top
+				Bottom = Bottom,
+				Left = Left,
+				Right = Right,
+				Top = Top
 			});
 		}
 	}

@@ -197,7 +197,7 @@ namespace GrapeCity.ActiveReports.Chart.Core
 		/// </summary>
 		private static bool Render(SeriesElement group, ChartLayout layout, ref PlotState state, int count, double min, double max)
 		{
-			SeriesContext series = new SeriesContext(new Axis2(0, count, state.ebh.Width), new Axis2(min, max, state.ebh.Height));
+			SeriesContext series = new SeriesContext(new Axis2(0, count, state.Plot.Width), new Axis2(min, max, state.Plot.Height));
 			SeriesBase renderer = SeriesRenderers.Create(group.ChartType, series);
 			if (renderer == null)
 				return false;
@@ -212,12 +212,12 @@ namespace GrapeCity.ActiveReports.Chart.Core
 				{
 					double low;
 					double high;
-					data.frs[xPlace].GetMinMax(out low, out high);
+					data.ValueSets[xPlace].GetMinMax(out low, out high);
 					xMin = Math.Min(xMin, low);
 					xMax = Math.Max(xMax, high);
 				}
 				if (xMin <= xMax)
-					series.XAxis = new Axis2(xMin - 0.5, xMax + 0.5, state.ebh.Width);
+					series.XAxis = new Axis2(xMin - 0.5, xMax + 0.5, state.Plot.Width);
 			}
 			renderer.LayoutSeries(layout, ref state);
 			return true;

@@ -48,7 +48,7 @@ namespace GrapeCity.ActiveReports.Chart.Core
 			if (CustomBorder != null)
 			{
 				DrawCanvas sides = CustomBorder.GetCanvas();
-				bounds = RectangleF.FromLTRB(bounds.Left + sides.cap, bounds.Top + sides.car, bounds.Right - sides.caq, bounds.Bottom - sides.cas);
+				bounds = RectangleF.FromLTRB(bounds.Left + sides.Left, bounds.Top + sides.Top, bounds.Right - sides.Right, bounds.Bottom - sides.Bottom);
 			}
 			return bounds;
 		}

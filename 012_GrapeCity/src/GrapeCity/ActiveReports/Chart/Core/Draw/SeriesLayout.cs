@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Chart.Core.Draw
 		}
 
 		/// <summary>Makes room for the given number of series of at most the given points.</summary>
-		public void ebr(int seriesCount, int pointCount)
+		public void Reserve(int seriesCount, int pointCount)
 		{
 			anchors = new PointF[seriesCount][];
 			for (int i = 0; i < seriesCount; i++)
@@ -26,14 +26,14 @@ namespace GrapeCity.ActiveReports.Chart.Core.Draw
 		}
 
 		/// <summary>Records where a point of a series was placed.</summary>
-		public void ebt(int series, int point, PointF anchor)
+		public void SetAnchor(int series, int point, PointF anchor)
 		{
 			if (series < anchors.Length && point >= 0 && point < anchors[series].Length)
 				anchors[series][point] = anchor;
 		}
 
 		/// <summary>Ends the layout of the series: points placed outside the plot lose their anchor.</summary>
-		public void ebp(IEnumerable series)
+		public void EndLayout(IEnumerable series)
 		{
 			RectangleF local = new RectangleF(0f, 0f, context.XAxis.Length, context.YAxis.Length);
 			foreach (PointF[] points in anchors)
