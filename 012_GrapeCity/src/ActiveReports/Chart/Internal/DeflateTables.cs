@@ -9,20 +9,20 @@ namespace ActiveReports.Chart.Internal
 	internal static class DeflateTables
 	{
 		/// <summary>Order in which the code-length code lengths are sent.</summary>
-		internal static readonly int[] egh = { 16, 17, 18, 0, 8, 7, 9, 6, 10, 5, 11, 4, 12, 3, 13, 2, 14, 1, 15 };
+		internal static readonly int[] CodeLengthOrder = { 16, 17, 18, 0, 8, 7, 9, 6, 10, 5, 11, 4, 12, 3, 13, 2, 14, 1, 15 };
 
 		private static readonly int[] lengthBase = { 3, 4, 5, 6, 7, 8, 9, 10, 11, 13, 15, 17, 19, 23, 27, 31, 35, 43, 51, 59, 67, 83, 99, 115, 131, 163, 195, 227, 258 };
 
 		private static readonly int[] lengthExtra = { 0, 0, 0, 0, 0, 0, 0, 0, 1, 1, 1, 1, 2, 2, 2, 2, 3, 3, 3, 3, 4, 4, 4, 4, 5, 5, 5, 5, 0 };
 
 		/// <summary>Base distance of each distance symbol.</summary>
-		internal static readonly int[] egk = { 1, 2, 3, 4, 5, 7, 9, 13, 17, 25, 33, 49, 65, 97, 129, 193, 257, 385, 513, 769, 1025, 1537, 2049, 3073, 4097, 6145, 8193, 12289, 16385, 24577 };
+		internal static readonly int[] DistanceBase = { 1, 2, 3, 4, 5, 7, 9, 13, 17, 25, 33, 49, 65, 97, 129, 193, 257, 385, 513, 769, 1025, 1537, 2049, 3073, 4097, 6145, 8193, 12289, 16385, 24577 };
 
 		/// <summary>Extra bits of each distance symbol.</summary>
-		internal static readonly int[] egl = { 0, 0, 0, 0, 1, 1, 2, 2, 3, 3, 4, 4, 5, 5, 6, 6, 7, 7, 8, 8, 9, 9, 10, 10, 11, 11, 12, 12, 13, 13 };
+		internal static readonly int[] DistanceExtra = { 0, 0, 0, 0, 1, 1, 2, 2, 3, 3, 4, 4, 5, 5, 6, 6, 7, 7, 8, 8, 9, 9, 10, 10, 11, 11, 12, 12, 13, 13 };
 
 		/// <summary>The fixed tables of a block of type 6.</summary>
-		internal static readonly HuffmanTables egg = BuildFixedTables();
+		internal static readonly HuffmanTables FixedTables = BuildFixedTables();
 
 		private static HuffmanTables BuildFixedTables()
 		{
@@ -32,13 +32,13 @@ namespace ActiveReports.Chart.Internal
 			HuffmanCode[] distances = new HuffmanCode[30];
 			for (int i = 0; i < 30; i++)
 				distances[i].Length = 5;
-			egp(literals);
-			egp(distances);
-			return egq(literals, distances);
+			AssignCodes(literals);
+			AssignCodes(distances);
+			return BuildTables(literals, distances);
 		}
 
 		/// <summary>Builds both trees from codes whose values are already assigned.</summary>
-		internal static HuffmanTables egq(HuffmanCode[] literalCodes, HuffmanCode[] distanceCodes)
+		internal static HuffmanTables BuildTables(HuffmanCode[] literalCodes, HuffmanCode[] distanceCodes)
 		{
 			HuffmanTables tables = new HuffmanTables();
 			tables.LiteralLengthTree = BuildTree(literalCodes);
@@ -47,7 +47,7 @@ namespace ActiveReports.Chart.Internal
 		}
 
 		/// <summary>Base length and extra bits of a length symbol (257 to 285).</summary>
-		internal static void egt(int symbol, out int baseLength, out int extraBits)
+		internal static void GetLengthBase(int symbol, out int baseLength, out int extraBits)
 		{
 			if (symbol < 257 || symbol > 285)
 				throw new InvalidDataException();
@@ -56,25 +56,25 @@ namespace ActiveReports.Chart.Internal
 		}
 
 		/// <summary>Builds the tree of the code-length alphabet from its lengths.</summary>
-		internal static HuffmanNode ego(int[] lengths)
+		internal static HuffmanNode BuildCodeLengthTree(int[] lengths)
 		{
 			HuffmanCode[] codes = new HuffmanCode[lengths.Length];
 			for (int i = 0; i < lengths.Length; i++)
 				codes[i].Length = lengths[i];
-			egp(codes);
+			AssignCodes(codes);
 			return BuildTree(codes);
 		}
 
 		/// <summary>Checks that a code-length tree can decode at all.</summary>
-		internal static HuffmanNode egr(HuffmanNode tree)
+		internal static HuffmanNode CheckTree(HuffmanNode tree)
 		{
-			if (tree == null || (!tree.ehn && tree.ehp == null && tree.ehq == null))
+			if (tree == null || (!tree.IsLeaf && tree.Zero == null && tree.One == null))
 				throw new InvalidDataException();
 			return tree;
 		}
 
 		/// <summary>Assigns canonical code values from the lengths: shorter codes first, then by symbol.</summary>
-		internal static void egp(HuffmanCode[] codes)
+		internal static void AssignCodes(HuffmanCode[] codes)
 		{
 			int[] lengthCount = new int[16];
 			foreach (HuffmanCode code in codes)
@@ -105,22 +105,22 @@ namespace ActiveReports.Chart.Internal
 				HuffmanNode node = root;
 				for (int bit = length - 1; bit >= 0; bit--)
 				{
-					if (node.ehn)
+					if (node.IsLeaf)
 						throw new InvalidDataException();
 					bool one = ((codes[symbol].Value >> bit) & 1) != 0;
-					HuffmanNode next = one ? node.ehq : node.ehp;
+					HuffmanNode next = one ? node.One : node.Zero;
 					if (next == null)
 					{
 						next = new HuffmanNode();
 						if (one)
-							node.ehq = next;
+							node.One = next;
 						else
-							node.ehp = next;
+							node.Zero = next;
 					}
 					node = next;
 				}
-				node.ehn = true;
-				node.eho = symbol;
+				node.IsLeaf = true;
+				node.Symbol = symbol;
 			}
 			return root;
 		}

@@ -6,15 +6,15 @@ namespace ActiveReports.Chart.Internal
 	internal sealed class HuffmanNode
 	{
 		/// <summary>True for a leaf.</summary>
-		internal bool ehn;
+		internal bool IsLeaf;
 
 		/// <summary>The symbol of a leaf.</summary>
-		internal int eho;
+		internal int Symbol;
 
 		/// <summary>The branch taken on a 0 bit.</summary>
-		internal HuffmanNode ehp;
+		internal HuffmanNode Zero;
 
 		/// <summary>The branch taken on a 1 bit.</summary>
-		internal HuffmanNode ehq;
+		internal HuffmanNode One;
 	}
 }

@@ -96,7 +96,7 @@ namespace ActiveReports.Chart.Internal
 				else if (this.blockType == 6)
 				{
 					this.storedRemaining = 0;
-					this.tables = DeflateTables.egg;
+					this.tables = DeflateTables.FixedTables;
 					this.blockFinished = false;
 				}
 				else if (this.blockType == 2)
@@ -104,7 +104,7 @@ namespace ActiveReports.Chart.Internal
 					HuffmanCode[] literalCodes;
 					HuffmanCode[] distanceCodes;
 					this.ReadDynamicCodes(this.bitReader, out literalCodes, out distanceCodes);
-					this.tables = DeflateTables.egq(literalCodes, distanceCodes);
+					this.tables = DeflateTables.BuildTables(literalCodes, distanceCodes);
 					this.storedRemaining = 0;
 					this.blockFinished = false;
 				}
@@ -233,22 +233,22 @@ namespace ActiveReports.Chart.Internal
 			/// </summary>
 			private static int DecodeSymbol(Inflater.BitReader reader, HuffmanNode node)
 			{
-				while (node != null && !node.ehn)
+				while (node != null && !node.IsLeaf)
 				{
-					node = ((reader.ReadBits(1) == 0) ? node.ehp : node.ehq);
+					node = ((reader.ReadBits(1) == 0) ? node.Zero : node.One);
 				}
 				if (node == null)
 				{
 					throw new InvalidDataException();
 				}
-				return node.eho;
+				return node.Symbol;
 			}
 
 			private static int DecodeLength(Inflater.BitReader reader, int symbol)
 			{
 				int baseLength;
 				int extraBits;
-				DeflateTables.egt(symbol, out baseLength, out extraBits);
+				DeflateTables.GetLengthBase(symbol, out baseLength, out extraBits);
 				if (extraBits > 0)
 				{
 					return baseLength + reader.ReadBits(extraBits);
@@ -259,8 +259,8 @@ namespace ActiveReports.Chart.Internal
 			private static int DecodeDistance(Inflater.BitReader reader, HuffmanNode tree)
 			{
 				int symbol = Inflater.Decoder.DecodeSymbol(reader, tree);
-				int baseDistance = DeflateTables.egk[symbol];
-				int extraBits = DeflateTables.egl[symbol];
+				int baseDistance = DeflateTables.DistanceBase[symbol];
+				int extraBits = DeflateTables.DistanceExtra[symbol];
 				if (extraBits > 0)
 				{
 					int extra = reader.ReadBits(extraBits);
@@ -276,16 +276,16 @@ namespace ActiveReports.Chart.Internal
 				int literalCount = reader.ReadBits(5) + 257;
 				int distanceCount = reader.ReadBits(5) + 1;
 				int codeLengthCount = reader.ReadBits(4) + 4;
-				int[] order = DeflateTables.egh;
+				int[] order = DeflateTables.CodeLengthOrder;
 				int[] codeLengthLengths = new int[19];
 				for (int i = 0; i < codeLengthCount; i++)
 				{
-					// Code-length lengths arrive in the permuted order of egh, and any not sent
+					// Code-length lengths arrive in the permuted order of CodeLengthOrder, and any not sent
 					// stay 0.
 					codeLengthLengths[order[i]] = reader.ReadBits(3);
 				}
-				HuffmanNode codeLengthTree = DeflateTables.ego(codeLengthLengths);
-				HuffmanNode tree = DeflateTables.egr(codeLengthTree);
+				HuffmanNode codeLengthTree = DeflateTables.BuildCodeLengthTree(codeLengthLengths);
+				HuffmanNode tree = DeflateTables.CheckTree(codeLengthTree);
 				// Literal and distance lengths are read as one run, so repeat codes may cross from
 				// one into the other.
 				int[] lengths = Inflater.Decoder.ReadCodeLengths(reader, tree, literalCount + distanceCount);
@@ -294,13 +294,13 @@ namespace ActiveReports.Chart.Internal
 				{
 					literalCodes[j].Length = lengths[j];
 				}
-				DeflateTables.egp(literalCodes);
+				DeflateTables.AssignCodes(literalCodes);
 				distanceCodes = new HuffmanCode[distanceCount];
 				for (int k = 0; k < distanceCount; k++)
 				{
 					distanceCodes[k].Length = lengths[k + literalCount];
 				}
-				DeflateTables.egp(distanceCodes);
+				DeflateTables.AssignCodes(distanceCodes);
 			}
 
 			private static int[] ReadCodeLengths(Inflater.BitReader reader, HuffmanNode tree, int count)
