@@ -16,7 +16,7 @@ namespace ActiveReports.Chart.Internal
 		private const string ListName = "List";
 		private const string TextName = "Text";
 
-		public TextNode edk(string text)
+		public TextNode Parse(string text)
 		{
 			List<string> parts = Split(text);
 			TextNode list = null;

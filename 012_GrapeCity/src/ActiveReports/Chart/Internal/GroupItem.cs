@@ -8,7 +8,7 @@ namespace ActiveReports.Chart.Internal
 	internal sealed class GroupItem : IItemCollection
 	{
 		/// <summary>The layout of the group.</summary>
-		internal readonly GroupLayout ejk = new GroupLayout();
+		internal readonly GroupLayout Layout = new GroupLayout();
 
 		public int Count => 0;
 
@@ -21,7 +21,7 @@ namespace ActiveReports.Chart.Internal
 			public int Size { get; private set; }
 
 			/// <summary>Lays the group out over the given number of places of the chart.</summary>
-			public void adu(ISharpGraph chart, int size)
+			public void LayOut(ISharpGraph chart, int size)
 			{
 				Chart = chart;
 				Size = size;

@@ -7,6 +7,6 @@ namespace ActiveReports.Chart.Internal
 	/// </summary>
 	internal interface IPointDataHandler
 	{
-		void so(PointData point);
+		void SetPoint(PointData point);
 	}
 }

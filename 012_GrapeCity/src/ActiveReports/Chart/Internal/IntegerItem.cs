@@ -27,7 +27,7 @@ namespace ActiveReports.Chart.Internal
 			}
 		}
 
-		public void so(PointData point)
+		public void SetPoint(PointData point)
 		{
 			this.point = point;
 		}

@@ -12,7 +12,7 @@ namespace ActiveReports.Chart.Internal
 		/// Describes the value as a call of its type's parameterless constructor; the rest of its
 		/// state is left for the designer to set property by property.
 		/// </summary>
-		public static InstanceDescriptor ajq(object value, Type type)
+		public static InstanceDescriptor CreateInstanceDescriptor(object value, Type type)
 		{
 			return new InstanceDescriptor(type.GetConstructor(Type.EmptyTypes), null, false);
 		}

@@ -47,7 +47,7 @@ namespace GrapeCity.ActiveReports.Chart
 
 		internal static IItemCollection ResolveItemByPath(string path, object dataSource, SeriesCollection seriesCollection)
 		{
-			TextNode node = Factory.edk(path);
+			TextNode node = Factory.Parse(path);
 			// A path must parse to exactly one expression; otherwise the exception reports the
 			// child count found.
 			if (node.Children.Count != 1)
@@ -61,7 +61,7 @@ namespace GrapeCity.ActiveReports.Chart
 		{
 			// The series item list is cleared first so items from an earlier binding never linger,
 			// even when no Y members are set.
-			ArrayList seriesItems = series.eku;
+			ArrayList seriesItems = series.BoundItems;
 			seriesItems.Clear();
 			// Null or empty Y members mean no points at all, even if an X member is given.
 			if (string.IsNullOrEmpty(yMembers))
@@ -71,7 +71,7 @@ namespace GrapeCity.ActiveReports.Chart
 			ArrayList allItems = new ArrayList();
 			ArrayList yItems;
 			IItemCollection xItem = ResolveRowItem(xMember, xDataSource, seriesCollection, yMembers, yDataSource, out yItems, allItems);
-			series.eku.AddRange(allItems);
+			series.BoundItems.AddRange(allItems);
 			// The point count is the longest item collection, so shorter ones must tolerate
 			// indexes past their own count.
 			int count = GetMaxCount(allItems);
@@ -102,7 +102,7 @@ namespace GrapeCity.ActiveReports.Chart
 				PointData point = new PointData(xValue, yValues);
 				if (xItem != null && xItem is IPointDataHandler)
 				{
-					((IPointDataHandler)xItem).so(point);
+					((IPointDataHandler)xItem).SetPoint(point);
 					point.XValue = xItem[index];
 				}
 				for (int y = 0; y < yCount; y++)
@@ -110,7 +110,7 @@ namespace GrapeCity.ActiveReports.Chart
 					IItemCollection yItem = (IItemCollection)yItems[y];
 					if (yItem is IPointDataHandler)
 					{
-						((IPointDataHandler)yItem).so(point);
+						((IPointDataHandler)yItem).SetPoint(point);
 						object yValue = yItem[index];
 						yValues[y] = yValue;
 					}
@@ -173,7 +173,7 @@ namespace GrapeCity.ActiveReports.Chart
 			TextNode node = null;
 			if (yMembers != null && yMembers.Trim().Length > 0)
 			{
-				node = Factory.edk(yMembers);
+				node = Factory.Parse(yMembers);
 			}
 			// Walks a chained list: each node holds one member followed optionally by the next
 			// list node as a later child.
@@ -646,7 +646,7 @@ namespace GrapeCity.ActiveReports.Chart
 					continue;
 				}
 				// Each group is laid out with one more than the argument count.
-				group.ejk.adu(sharpGraph, argCount + 1);
+				group.Layout.LayOut(sharpGraph, argCount + 1);
 			}
 		}
 	}

@@ -66,7 +66,7 @@ namespace GrapeCity.ActiveReports.Chart
 
                 if (destinationType == typeof(System.ComponentModel.Design.Serialization.InstanceDescriptor))
 				{
-                    return ObjectFactory.ajq(value, typeof(CustomProperties));
+                    return ObjectFactory.CreateInstanceDescriptor(value, typeof(CustomProperties));
 				}
 
                 #endregion

@@ -30,7 +30,7 @@ namespace GrapeCity.ActiveReports.Chart
 		private readonly DataPointCollection points = new DataPointCollection();
 
 		/// <summary>The item collections of the last binding.</summary>
-		internal ArrayList eku = new ArrayList();
+		internal ArrayList BoundItems = new ArrayList();
 
 		private DataSeries dataSeries;
 		private int dataSeriesSeqNum;
@@ -203,7 +203,7 @@ namespace GrapeCity.ActiveReports.Chart
 		{
 			valueMemberX = null;
 			valueMembersY = null;
-			eku.Clear();
+			BoundItems.Clear();
 			Changed();
 		}
 

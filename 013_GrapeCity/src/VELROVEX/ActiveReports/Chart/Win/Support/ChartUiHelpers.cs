@@ -116,7 +116,7 @@ namespace VELROVEX.ActiveReports.Chart.Win.Support
                 // it.
                 dstControl.DataSource = srcControl.DataSource;
                 dstControl.IsDesignMode = isDesignMode;
-                dstControl.SetCanvasFactory(srcControl.ayx);
+                dstControl.SetCanvasFactory(srcControl.CanvasFactory);
 
             }
             catch(Exception ex)
