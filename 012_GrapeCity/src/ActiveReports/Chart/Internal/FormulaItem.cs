@@ -11,7 +11,7 @@ namespace ActiveReports.Chart.Internal
 		internal string ejl;
 
 		/// <summary>The argument items, by their index in the formula.</summary>
-		internal readonly ArrayList ejm = new ArrayList();
+		internal readonly ArrayList Arguments = new ArrayList();
 
 		private FormulaEngine engine;
 		private int formulaIndex;
@@ -19,12 +19,12 @@ namespace ActiveReports.Chart.Internal
 		/// <summary>Adds an argument, or finds it, and gives its index.</summary>
 		internal int te(IItemCollection item)
 		{
-			int index = ejm.IndexOf(item);
-			return index >= 0 ? index : ejm.Add(item);
+			int index = Arguments.IndexOf(item);
+			return index >= 0 ? index : Arguments.Add(item);
 		}
 
 		/// <summary>Registers the formula with the engine that computes it.</summary>
-		internal void ti(FormulaEngine formulaEngine)
+		internal void Register(FormulaEngine formulaEngine)
 		{
 			engine = formulaEngine;
 			formulaIndex = engine.GetCount();
@@ -37,7 +37,7 @@ namespace ActiveReports.Chart.Internal
 			get
 			{
 				int count = 0;
-				foreach (IItemCollection item in ejm)
+				foreach (IItemCollection item in Arguments)
 					if (item.Count > count)
 						count = item.Count;
 				return count;
@@ -48,9 +48,9 @@ namespace ActiveReports.Chart.Internal
 		{
 			get
 			{
-				object[] arguments = new object[ejm.Count];
+				object[] arguments = new object[Arguments.Count];
 				for (int i = 0; i < arguments.Length; i++)
-					arguments[i] = ((IItemCollection)ejm[i])[index];
+					arguments[i] = ((IItemCollection)Arguments[i])[index];
 				engine.SetIndex(index);
 				object result;
 				engine.GetValues(formulaIndex, arguments, out result);

@@ -149,7 +149,7 @@ namespace GrapeCity.ActiveReports.Chart
 			}
 			foreach (object formula in formulas)
 			{
-				((FormulaItem)formula).ti(engine);
+				((FormulaItem)formula).Register(engine);
 			}
 			if (engine != null)
 			{
@@ -627,7 +627,7 @@ namespace GrapeCity.ActiveReports.Chart
 			FormulaItem formula = root as FormulaItem;
 			if (formula != null)
 			{
-				arrayList.AddRange(formula.ejm);
+				arrayList.AddRange(formula.Arguments);
 			}
 			else if (root is GroupItem)
 			{
