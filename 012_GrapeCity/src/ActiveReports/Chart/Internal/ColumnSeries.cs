@@ -25,7 +25,7 @@ namespace ActiveReports.Chart.Internal
 		{
 			if (a.ValueSets.Count >= 2)
 			{
-				b = new SeriesWrapper(new ValueRange(0.5, (double)Group.XAxis.Maximum + 0.5));
+				b = new SeriesWrapper(new ValueRange(0.5, Group.XAxis.Maximum + 0.5));
 				e = a.ValueSets[0];
 				f = a.ValueSets[1];
 				return;
