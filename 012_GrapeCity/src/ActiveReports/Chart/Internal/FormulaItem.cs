@@ -8,7 +8,7 @@ namespace ActiveReports.Chart.Internal
 	internal sealed class FormulaItem : IItemCollection
 	{
 		/// <summary>The formula's text.</summary>
-		internal string ejl;
+		internal string Formula;
 
 		/// <summary>The argument items, by their index in the formula.</summary>
 		internal readonly ArrayList Arguments = new ArrayList();
@@ -17,7 +17,7 @@ namespace ActiveReports.Chart.Internal
 		private int formulaIndex;
 
 		/// <summary>Adds an argument, or finds it, and gives its index.</summary>
-		internal int te(IItemCollection item)
+		internal int AddArgument(IItemCollection item)
 		{
 			int index = Arguments.IndexOf(item);
 			return index >= 0 ? index : Arguments.Add(item);
@@ -28,7 +28,7 @@ namespace ActiveReports.Chart.Internal
 		{
 			engine = formulaEngine;
 			formulaIndex = engine.GetCount();
-			engine.SetName(formulaIndex, ejl);
+			engine.SetName(formulaIndex, Formula);
 		}
 
 		/// <summary>The longest of the arguments.</summary>

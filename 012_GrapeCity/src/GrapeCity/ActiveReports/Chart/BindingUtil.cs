@@ -262,7 +262,7 @@ namespace GrapeCity.ActiveReports.Chart
 			// References must be replaced before the text is taken, because ToString reflects the
 			// rewritten tree.
 			ReplaceReferences(formula, node, dataSource, seriesCollection);
-			formula.ejl = node.ToString();
+			formula.Formula = node.ToString();
 			return formula;
 		}
 
@@ -277,7 +277,7 @@ namespace GrapeCity.ActiveReports.Chart
 				if (item != null)
 				{
 					descend = false;
-					int index = formula.te(item);
+					int index = formula.AddArgument(item);
 					node.Name = ResourceStrings.GetString(14630);
 					node.Children.Clear();
 					node.Content = string.Format(CultureInfo.InvariantCulture, ResourceStrings.GetString(14610), index);
