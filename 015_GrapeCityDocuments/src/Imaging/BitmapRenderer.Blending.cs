@@ -30,7 +30,7 @@ namespace GrapeCity.Documents.Imaging
             // that clipping.
             float x = left;
             float y = right;
-            Region.RegionScanner regionByc = clipRegion.c();
+            Region.RegionScanner regionByc = clipRegion.CreateScanner();
 
             PixelBlender.BlendOperation blender = null;
             // A null blender means Normal mode. Every branch below tests blendMode first and uses
@@ -62,7 +62,7 @@ namespace GrapeCity.Documents.Imaging
                             // The scan line passes through the pixel centre at iRow + 0.5. The
                             // result is pairs of x values, start and end, so cnt is even and k1
                             // steps by two.
-                            int cnt = regionByc.a(out xxs, iRow + 0.5f, x, y);
+                            int cnt = regionByc.GetSpans(out xxs, iRow + 0.5f, x, y);
 
                             if (clipTest == null)
                             {
@@ -462,7 +462,7 @@ namespace GrapeCity.Documents.Imaging
                         {
                             float[] xxs;
 
-                            int cnt = regionByc.a(out xxs, iRow + 0.5f, x, y);
+                            int cnt = regionByc.GetSpans(out xxs, iRow + 0.5f, x, y);
 
                             if (clipTest == null)
                             {
@@ -836,7 +836,7 @@ namespace GrapeCity.Documents.Imaging
             int iCnt;
             float[] dXs;
             // Three subrows for current row
-            iCnt = scanner.a(out dXs, row + 1.0f / 6, left, right);
+            iCnt = scanner.GetSpans(out dXs, row + 1.0f / 6, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dXs[k] * 3 + 0.5f);
@@ -846,14 +846,14 @@ namespace GrapeCity.Documents.Imaging
                 PixelBlender.fp(sub1 + (iStart - offset), (int)(dXs[k + 1] * 3 + 0.5f) - iStart, true);
             }
 
-            iCnt = scanner.a(out dXs, row + 3.0f / 6, left, right);
+            iCnt = scanner.GetSpans(out dXs, row + 3.0f / 6, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dXs[k] * 3 + 0.5f);
                 PixelBlender.fp(sub2 + (iStart - offset), (int)(dXs[k + 1] * 3 + 0.5f) - iStart, true);
             }
 
-            iCnt = scanner.a(out dXs, row + 5.0f / 6, left, right);
+            iCnt = scanner.GetSpans(out dXs, row + 5.0f / 6, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dXs[k] * 3 + 0.5f);
@@ -903,35 +903,35 @@ namespace GrapeCity.Documents.Imaging
         static unsafe void MarkSpans5(Region.RegionScanner scanner, byte* sub1, byte* sub2, byte* sub3, byte* sub4, byte* sub5, int offset, float row, float left, float right)
         {
             // Five subrows for current row
-            int iCnt = scanner.a(out float[] dxs, row + 1.0f / 10, left, right);
+            int iCnt = scanner.GetSpans(out float[] dxs, row + 1.0f / 10, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dxs[k] * 5 + 0.5f);
                 PixelBlender.fp(sub1 + (iStart - offset), (int)(dxs[k + 1] * 5 + 0.5f) - iStart, true);
             }
 
-            iCnt = scanner.a(out dxs, row + 3.0f / 10, left, right);
+            iCnt = scanner.GetSpans(out dxs, row + 3.0f / 10, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dxs[k] * 5 + 0.5f);
                 PixelBlender.fp(sub2 + (iStart - offset), (int)(dxs[k + 1] * 5 + 0.5f) - iStart, true);
             }
 
-            iCnt = scanner.a(out dxs, row + 5.0f / 10, left, right);
+            iCnt = scanner.GetSpans(out dxs, row + 5.0f / 10, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dxs[k] * 5 + 0.5f);
                 PixelBlender.fp(sub3 + (iStart - offset), (int)(dxs[k + 1] * 5 + 0.5f) - iStart, true);
             }
 
-            iCnt = scanner.a(out dxs, row + 7.0f / 10, left, right);
+            iCnt = scanner.GetSpans(out dxs, row + 7.0f / 10, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dxs[k] * 5 + 0.5f);
                 PixelBlender.fp(sub4 + (iStart - offset), (int)(dxs[k + 1] * 5 + 0.5f) - iStart, true);
             }
 
-            iCnt = scanner.a(out dxs, row + 9.0f / 10, left, right);
+            iCnt = scanner.GetSpans(out dxs, row + 9.0f / 10, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dxs[k] * 5 + 0.5f);

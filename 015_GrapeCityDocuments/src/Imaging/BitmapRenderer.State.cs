@@ -118,15 +118,15 @@ namespace GrapeCity.Documents.Imaging
 				if (backdrop.Premultiplied && !backdrop.Opaque)
 					throw new Exception(Localization.Strings.ab);
 			}
-			if (!region.a(transform))
+			if (!region.MapToBitmap(transform))
 				return;
 			Rectangle bounds = hasClipRect ? clipBounds : new Rectangle(0, 0, target.PixelWidth, target.PixelHeight);
-			int x1 = Math.Max((int)(region.r - 0.995f), bounds.X);
-			int x2 = Math.Min((int)(region.s + 0.995f), bounds.Right);
+			int x1 = Math.Max((int)(region.Left - 0.995f), bounds.X);
+			int x2 = Math.Min((int)(region.Right + 0.995f), bounds.Right);
 			if (x1 >= x2)
 				return;
-			int y1 = Math.Max((int)(region.t - 0.995f), bounds.Y);
-			int y2 = Math.Min((int)(region.u + 0.995f), bounds.Bottom);
+			int y1 = Math.Max((int)(region.Top - 0.995f), bounds.Y);
+			int y2 = Math.Min((int)(region.Bottom + 0.995f), bounds.Bottom);
 			var source = new PixelSource(brush);
 			var shapeMask = grayscaleMask;
 			var mask = bilevelMask;

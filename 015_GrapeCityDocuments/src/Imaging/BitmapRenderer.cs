@@ -22,7 +22,7 @@ namespace GrapeCity.Documents.Imaging
       Drawing.BlendMode blendMode, bool isTotal, bool fineCoverage)
     {
       float ix1 = x1, ix2 = x2;
-      var ri = region.c();
+      var ri = region.CreateScanner();
 
       // Stays null for Normal mode. The s and r calls that take it sit only in the non-Normal
       // branches, so they never receive null.
@@ -47,7 +47,7 @@ namespace GrapeCity.Documents.Imaging
 
             // Returns n crossing positions for row y inside the clip region, taken in pairs as the
             // start and end of each covered span. n is expected to be even.
-            int n = ri.a(out float[] crosses, yF, ix1, ix2);
+            int n = ri.GetSpans(out float[] crosses, yF, ix1, ix2);
             if(maskBitmap == null)
             {
               for(int i = 0; i < n; i += 2)
@@ -377,7 +377,7 @@ namespace GrapeCity.Documents.Imaging
           {
             float yF = 0.5f + y;
 
-            int n = ri.a(out float[] crosses, yF, ix1, ix2);
+            int n = ri.GetSpans(out float[] crosses, yF, ix1, ix2);
             if(maskBitmap == null)
             {
               for(int i = 0; i < n; i += 2)

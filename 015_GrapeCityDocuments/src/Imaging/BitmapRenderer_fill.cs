@@ -71,7 +71,7 @@ namespace GrapeCity.Documents.Imaging
 
 			// When this returns false, the region has nothing to draw and the method leaves before
 			// any filler is created.
-			if (!item.wbBounds.b(wbToBitmapTransform, item.wbToBrushTransform))
+			if (!item.wbBounds.MapToBitmapAndBrush(wbToBitmapTransform, item.wbToBrushTransform))
 			{
 				return;
 			}
@@ -84,13 +84,13 @@ namespace GrapeCity.Documents.Imaging
 				RectangleF brushBoundsR = RectangleF.Empty;
 				// An empty brush-bounds region is passed on as RectangleF.Empty rather than as a
 				// rectangle built from its edges.
-				if (!brushBounds.aa)
+				if (!brushBounds.BrushBoundsEmpty)
 				{
-					float brushBoundsX = brushBounds.v;
-					float brushBoundsY = brushBounds.x;
-					// The width and height are taken from the edge differences, so w and y act as
-					// the right and bottom edges.
-					brushBoundsR = new RectangleF(brushBoundsX, brushBoundsY, (brushBounds.w - brushBoundsX), (brushBounds.y - brushBoundsY));
+					float brushBoundsX = brushBounds.BrushLeft;
+					float brushBoundsY = brushBounds.BrushTop;
+					// The width and height are taken from the edge differences, so BrushRight and
+					// BrushBottom act as the right and bottom edges.
+					brushBoundsR = new RectangleF(brushBoundsX, brushBoundsY, (brushBounds.BrushRight - brushBoundsX), (brushBounds.BrushBottom - brushBoundsY));
 				}
 
 				LinearGradientBrush linearBrush = brush as LinearGradientBrush;
@@ -142,11 +142,11 @@ namespace GrapeCity.Documents.Imaging
 			// For example, r = 10.3 and s = 20.2 give columns 9 to 21. The clip then keeps the
 			// range inside the image or clip rectangle.
 			item.xL = Math.Max(
-						(int)(item.wbBounds.r - 0.995f),
+						(int)(item.wbBounds.Left - 0.995f),
 						imageBounds.X
 					);
 			item.xR = Math.Min(
-						(int)(item.wbBounds.s + 0.995f),
+						(int)(item.wbBounds.Right + 0.995f),
 						imageBounds.Right
 					);
 			// The filler was created or passed in by this point, so it is released even when no
@@ -166,11 +166,11 @@ namespace GrapeCity.Documents.Imaging
 			// The rows are rounded outward and clipped the same way as the columns. yB is
 			// exclusive, like xR.
 			item.yT = Math.Max(
-						(int)(item.wbBounds.t - 0.995f),
+						(int)(item.wbBounds.Top - 0.995f),
 						imageBounds.Y
 					);
 			item.yB = Math.Min(
-						(int)(item.wbBounds.u + 0.995f),
+						(int)(item.wbBounds.Bottom + 0.995f),
 						imageBounds.Bottom
 					);
 			#endregion
@@ -260,7 +260,7 @@ namespace GrapeCity.Documents.Imaging
 				}
 			}
 
-			if (!_this.wbBounds.b(wbToBitmapTransform, _this.wbToBrushTransform))
+			if (!_this.wbBounds.MapToBitmapAndBrush(wbToBitmapTransform, _this.wbToBrushTransform))
 			{
 				return;
 			}
@@ -314,11 +314,11 @@ namespace GrapeCity.Documents.Imaging
 			
 			
 			_this.xL = Math.Max(
-						(int)(_this.wbBounds.r - 0.995f),
+						(int)(_this.wbBounds.Left - 0.995f),
 						imageBounds.X
 					);
 			_this.xR = Math.Min(
-						(int)(_this.wbBounds.s + 0.995f),
+						(int)(_this.wbBounds.Right + 0.995f),
 						imageBounds.Right
 					);
 			if (_this.xL >= _this.xR)
@@ -334,11 +334,11 @@ namespace GrapeCity.Documents.Imaging
 			#region calc yLimit
 
 			_this.yT = Math.Max(
-						(int)(_this.wbBounds.t - 0.995f),
+						(int)(_this.wbBounds.Top - 0.995f),
 						imageBounds.Y
 					);
 			_this.yB = Math.Min(
-						(int)(_this.wbBounds.u + 0.995f),
+						(int)(_this.wbBounds.Bottom + 0.995f),
 						imageBounds.Bottom
 					);
 			#endregion

@@ -65,7 +65,7 @@ namespace GrapeCity.Documents.Imaging
 					// as the bounds region for FillRegion2, while the non-solid path keeps the brush
 					// transform.
 					region2.CombineWithRegion(region, RegionCombineMode.Intersect, regionTransform);
-					region.b(regionTransform, brushTransform);
+					region.MapToBitmapAndBrush(regionTransform, brushTransform);
 					FillRegion2(region2, null, brush, region, Matrix3x2.Identity, brushTransform);
 				}
 			}
@@ -152,9 +152,9 @@ namespace GrapeCity.Documents.Imaging
                     throw new Exception(Localization.Strings.CannotRenderPremultipliedAlpha);
             }
 
-            // When the region's a step fails for this transform, there is nothing to rasterize and
+            // When the region's MapToBitmap step fails for this transform, there is nothing to rasterize and
             // the call returns without changing the bitmap.
-            if (!param.region.a(transform))
+            if (!param.region.MapToBitmap(transform))
                 return;
 
             Rectangle clipRegionBounds;
@@ -165,8 +165,8 @@ namespace GrapeCity.Documents.Imaging
             // Bounds are widened outward by nearly one pixel so a partly covered edge pixel is
             // still scanned, then clamped to the clip rectangle or the bitmap. For example, a left
             // edge of 10.3 gives (int)9.305, which is 9.
-            param.startX = Math.Max((int)(param.region.r - 0.995f), clipRegionBounds.X);
-            param.endX = Math.Min((int)(param.region.s + 0.995f), clipRegionBounds.Right);
+            param.startX = Math.Max((int)(param.region.Left - 0.995f), clipRegionBounds.X);
+            param.endX = Math.Min((int)(param.region.Right + 0.995f), clipRegionBounds.Right);
             // An empty or inverted horizontal span means nothing is visible, so no work is done
             // and no tasks start.
             if (param.startX >= param.endX)
@@ -174,8 +174,8 @@ namespace GrapeCity.Documents.Imaging
 
             param.alphaBitmap = bilevelMask;
             param.grayAlphaBitmap = grayscaleMask;
-            param.startY = Math.Max((int)(param.region.t - 0.995f), clipRegionBounds.Y);
-            param.endY = Math.Min((int)(param.region.u + 0.995f), clipRegionBounds.Bottom);
+            param.startY = Math.Max((int)(param.region.Top - 0.995f), clipRegionBounds.Y);
+            param.endY = Math.Min((int)(param.region.Bottom + 0.995f), clipRegionBounds.Bottom);
             param.doCarry = !this.interpolationDisabled;
             param.clippedSrcAlpha = this.antiAliased;
             param.fSrcOpaque = this.highQuality;
@@ -217,7 +217,7 @@ namespace GrapeCity.Documents.Imaging
         {
             float fstartX = startX;
             float fendX = endX;
-            var rasterizer = region.c();
+            var rasterizer = region.CreateScanner();
 
 			// The blend-mode operation is looked up once per call rather than once per pixel. It
 			// stays null for Normal, and the code branches on that case.
@@ -243,7 +243,7 @@ namespace GrapeCity.Documents.Imaging
                     for (int scanLine = startY; scanLine < endY; scanLine++)
                     {
                         float[] xpos;
-                        int posCount = rasterizer.a(out xpos, scanLine + 0.5f, fstartX, fendX);
+                        int posCount = rasterizer.GetSpans(out xpos, scanLine + 0.5f, fstartX, fendX);
 
                         // Crossings always come in start/end pairs, so posCount is even.
                         if (alphaBitmap == null)
@@ -597,7 +597,7 @@ namespace GrapeCity.Documents.Imaging
                     for (int scanLine = startY; scanLine < endY; scanLine++)
                     {
                         float[] xpos;
-                        int posCount = rasterizer.a(out xpos, scanLine + 0.5f, fstartX, fendX);
+                        int posCount = rasterizer.GetSpans(out xpos, scanLine + 0.5f, fstartX, fendX);
 
                         if (alphaBitmap == null)
                         {

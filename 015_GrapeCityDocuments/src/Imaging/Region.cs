@@ -8,9 +8,9 @@ using GrapeCity.Documents.Factories;
 namespace GrapeCity.Documents.Imaging
 {
 	/// <summary>
-	/// An area to fill: a set of polygons, intersected with any shapes combined into it. a or b
-	/// maps it into bitmap space and finds its bounds (r, s, t, u: left, right, top, bottom); c
-	/// then gives a scanner that returns the covered spans of any row.
+	/// An area to fill: a set of polygons, intersected with any shapes combined into it.
+	/// MapToBitmap or MapToBitmapAndBrush maps it into bitmap space and finds its bounds;
+	/// CreateScanner then gives a scanner that returns the covered spans of any row.
 	/// </summary>
 	public class Region
 	{
@@ -28,11 +28,11 @@ namespace GrapeCity.Documents.Imaging
 
 		private readonly List<Part> parts = new List<Part>();
 
-		internal float r, s, t, u;
+		internal float Left, Right, Top, Bottom;
 
-		internal float v, w, x, y;
+		internal float BrushLeft, BrushRight, BrushTop, BrushBottom;
 
-		internal bool aa;
+		internal bool BrushBoundsEmpty;
 
 		public Region(RectangleF rect)
 		{
@@ -99,7 +99,7 @@ namespace GrapeCity.Documents.Imaging
 		/// Maps the region into bitmap space by transform and sets its bounds; false when it
 		/// covers nothing.
 		/// </summary>
-		internal bool a(Matrix3x2 transform)
+		internal bool MapToBitmap(Matrix3x2 transform)
 		{
 			RectangleF bounds = RectangleF.Empty;
 			for (int i = 0; i < parts.Count; i++)
@@ -125,33 +125,33 @@ namespace GrapeCity.Documents.Imaging
 				p.Bounds = minX <= maxX ? RectangleF.FromLTRB(minX, minY, maxX, maxY) : RectangleF.Empty;
 				bounds = i == 0 ? p.Bounds : RectangleF.Intersect(bounds, p.Bounds);
 			}
-			r = bounds.Left;
-			s = bounds.Right;
-			t = bounds.Top;
-			u = bounds.Bottom;
+			Left = bounds.Left;
+			Right = bounds.Right;
+			Top = bounds.Top;
+			Bottom = bounds.Bottom;
 			return bounds.Width > 0 && bounds.Height > 0;
 		}
 
 		/// <summary>
-		/// As a, and also sets the bounds in brush space (v, x: left, top; w, y: right, bottom)
-		/// by mapping the bitmap-space bounds through toBrush; aa is true when those are empty.
+		/// As MapToBitmap, and also sets the bounds in brush space by mapping the bitmap-space
+		/// bounds through toBrush; BrushBoundsEmpty is true when those are empty.
 		/// </summary>
-		internal bool b(Matrix3x2 toBitmap, Matrix3x2 toBrush)
+		internal bool MapToBitmapAndBrush(Matrix3x2 toBitmap, Matrix3x2 toBrush)
 		{
-			bool any = a(toBitmap);
-			var c0 = Vector2.Transform(new Vector2(r, t), toBrush);
-			var c1 = Vector2.Transform(new Vector2(s, t), toBrush);
-			var c2 = Vector2.Transform(new Vector2(r, u), toBrush);
-			var c3 = Vector2.Transform(new Vector2(s, u), toBrush);
-			v = Math.Min(Math.Min(c0.X, c1.X), Math.Min(c2.X, c3.X));
-			w = Math.Max(Math.Max(c0.X, c1.X), Math.Max(c2.X, c3.X));
-			x = Math.Min(Math.Min(c0.Y, c1.Y), Math.Min(c2.Y, c3.Y));
-			y = Math.Max(Math.Max(c0.Y, c1.Y), Math.Max(c2.Y, c3.Y));
-			aa = !any || w <= v || y <= x;
+			bool any = MapToBitmap(toBitmap);
+			var c0 = Vector2.Transform(new Vector2(Left, Top), toBrush);
+			var c1 = Vector2.Transform(new Vector2(Right, Top), toBrush);
+			var c2 = Vector2.Transform(new Vector2(Left, Bottom), toBrush);
+			var c3 = Vector2.Transform(new Vector2(Right, Bottom), toBrush);
+			BrushLeft = Math.Min(Math.Min(c0.X, c1.X), Math.Min(c2.X, c3.X));
+			BrushRight = Math.Max(Math.Max(c0.X, c1.X), Math.Max(c2.X, c3.X));
+			BrushTop = Math.Min(Math.Min(c0.Y, c1.Y), Math.Min(c2.Y, c3.Y));
+			BrushBottom = Math.Max(Math.Max(c0.Y, c1.Y), Math.Max(c2.Y, c3.Y));
+			BrushBoundsEmpty = !any || BrushRight <= BrushLeft || BrushBottom <= BrushTop;
 			return any;
 		}
 
-		internal RegionScanner c() => new RegionScanner(this);
+		internal RegionScanner CreateScanner() => new RegionScanner(this);
 
 		/// <summary>
 		/// Finds the spans a row of the mapped region covers. Each call gets its own arrays, so
@@ -178,7 +178,7 @@ namespace GrapeCity.Documents.Imaging
 			/// Puts the covered spans of the row at height row, cut to left..right, into xs as
 			/// start, end pairs in order, and returns how many numbers it put.
 			/// </summary>
-			internal int a(out float[] xs, float row, float left, float right)
+			internal int GetSpans(out float[] xs, float row, float left, float right)
 			{
 				xs = new float[Math.Max(maxCrossings * 2, 2)];
 				var flags = new bool[xs.Length];
