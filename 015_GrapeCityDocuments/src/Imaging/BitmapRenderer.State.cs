@@ -42,7 +42,7 @@ namespace GrapeCity.Documents.Imaging
 		internal bool interpolationDisabled;
 
 		/// <summary>When true, pixels are painted whole where their centre is inside, with no partial coverage.</summary>
-		internal bool antiAliased;
+		internal bool aliased;
 
 		/// <summary>When true, coverage is sampled 5x5 a pixel instead of 3x3.</summary>
 		internal bool highQuality;
@@ -59,8 +59,8 @@ namespace GrapeCity.Documents.Imaging
 		/// <summary>Paints pixels whole where their centre is inside a shape, with no partial coverage.</summary>
 		public bool Aliased
 		{
-			get => antiAliased;
-			set => antiAliased = value;
+			get => aliased;
+			set => aliased = value;
 		}
 
 		/// <summary>Samples each edge pixel 5x5 instead of 3x3.</summary>
@@ -130,7 +130,7 @@ namespace GrapeCity.Documents.Imaging
 			var source = new PixelSource(brush);
 			var shapeMask = grayscaleMask;
 			var mask = bilevelMask;
-			bool interpolate = !interpolationDisabled, aliased = antiAliased, quality = highQuality;
+			bool interpolate = !interpolationDisabled, aliased = this.aliased, quality = highQuality;
 			var mode = activeBlendMode;
 			RunBands(y1, y2, (from, to) => RenderBlended(from, to, x1, x2, source, target, backdrop, shapeMask, mask, keepBackdrop, interpolate, region, mode, aliased, quality));
 		}
@@ -239,13 +239,13 @@ namespace GrapeCity.Documents.Imaging
 			internal Matrix3x2 wbToBrushTransform;
 			internal Region wbBounds;
 			internal GcBitmap bd, bs;
-			internal bool InPlace, interpolate, antiAliased, highQuality;
+			internal bool InPlace, interpolate, aliased, highQuality;
 			internal int xL, xR, yT, yB, bTo, cuTo, diTo;
 			internal BilevelBitmap mImage;
 			internal GrayscaleBitmap mBitmap;
 
 			private void Rows(int from, int to) =>
-				RenderScanlines(from, to, xL, xR, fillBrush, wbToBrushTransform, bd, bs, mBitmap, mImage, InPlace, interpolate, wbBounds, thisRenderer.activeBlendMode, antiAliased, highQuality);
+				RenderScanlines(from, to, xL, xR, fillBrush, wbToBrushTransform, bd, bs, mBitmap, mImage, InPlace, interpolate, wbBounds, thisRenderer.activeBlendMode, aliased, highQuality);
 
 			internal void first_task() => Rows(yT, bTo);
 

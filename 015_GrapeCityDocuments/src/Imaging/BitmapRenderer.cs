@@ -823,7 +823,7 @@ namespace GrapeCity.Documents.Imaging
 
         bool interpolate = !interpolationDisabled;
         bool winding = graphicsPath.FillMode == FillMode.Winding;
-        bool antiAlias = antiAliased;
+        bool aliased = this.aliased;
         bool quality = highQuality;
 
         // Splits the rows into four adjacent bands that do not overlap, so each row is written by
@@ -841,13 +841,13 @@ namespace GrapeCity.Documents.Imaging
           System.Threading.Tasks.Task[] tasks =
             new System.Threading.Tasks.Task[]{
               System.Threading.Tasks.Task.Run(()=>FillHatchedPolygonRows(y1, y2, startX, endX, pointsCollection, descriptor, winding, srcBitmap, dstBitmap,
-                  shapeMask, mask, keepBackdrop, interpolate, maxIntersections, activeBlendMode, antiAlias, quality)),
+                  shapeMask, mask, keepBackdrop, interpolate, maxIntersections, activeBlendMode, aliased, quality)),
               System.Threading.Tasks.Task.Run(()=>FillHatchedPolygonRows(y2, y3, startX, endX, pointsCollection, descriptor, winding, srcBitmap, dstBitmap,
-                  shapeMask, mask, keepBackdrop, interpolate, maxIntersections, activeBlendMode, antiAlias, quality)),
+                  shapeMask, mask, keepBackdrop, interpolate, maxIntersections, activeBlendMode, aliased, quality)),
               System.Threading.Tasks.Task.Run(()=>FillHatchedPolygonRows(y3, y4, startX, endX, pointsCollection, descriptor, winding, srcBitmap, dstBitmap,
-                  shapeMask, mask, keepBackdrop, interpolate, maxIntersections, activeBlendMode, antiAlias, quality)),
+                  shapeMask, mask, keepBackdrop, interpolate, maxIntersections, activeBlendMode, aliased, quality)),
               System.Threading.Tasks.Task.Run(()=>FillHatchedPolygonRows(y4, endY, startX, endX, pointsCollection, descriptor, winding, srcBitmap, dstBitmap,
-                  shapeMask, mask, keepBackdrop, interpolate, maxIntersections, activeBlendMode, antiAlias, quality))
+                  shapeMask, mask, keepBackdrop, interpolate, maxIntersections, activeBlendMode, aliased, quality))
             };
           // Blocks until every band has finished. If any task faults, WaitAll rethrows the
           // failures wrapped in an AggregateException.
@@ -867,7 +867,7 @@ namespace GrapeCity.Documents.Imaging
             interpolate,
             maxIntersections,
             activeBlendMode,
-            antiAlias, quality);
+            aliased, quality);
         }
       }
 

@@ -177,14 +177,14 @@ namespace GrapeCity.Documents.Imaging
 
 			item.interpolate = !interpolationDisabled;
 
-			item.antiAliased = antiAliased;
+			item.aliased = aliased;
 			item.highQuality = highQuality;
 
 			// Bands under 8 rows, or parallel rendering switched off, are drawn on the calling
 			// thread, because four tasks would cost more than they save there.
 			if (!allowParallel || item.yB - item.yT < 8)
 			{
-                RenderScanlines(item.yT, item.yB, item.xL, item.xR, item.fillBrush, item.wbToBrushTransform, item.bd, item.bs, item.mBitmap, item.mImage, item.InPlace, item.interpolate, item.wbBounds, activeBlendMode, item.antiAliased, item.highQuality);
+                RenderScanlines(item.yT, item.yB, item.xL, item.xR, item.fillBrush, item.wbToBrushTransform, item.bd, item.bs, item.mBitmap, item.mImage, item.InPlace, item.interpolate, item.wbBounds, activeBlendMode, item.aliased, item.highQuality);
             }
             else
 			{
@@ -345,13 +345,13 @@ namespace GrapeCity.Documents.Imaging
 
 			_this.interpolate = !interpolationDisabled;
 
-			_this.antiAliased = antiAliased;
+			_this.aliased = aliased;
 			_this.highQuality = highQuality;
 
 			// This uses the same serial cut-off and four-way row split as FillRegion2.
 			if (!allowParallel || _this.yB - _this.yT < 8)
 			{
-				RenderScanlines(_this.yT, _this.yB, _this.xL, _this.xR, _this.fillBrush, _this.wbToBrushTransform, _this.bd, _this.bs, _this.mBitmap, _this.mImage, _this.InPlace, _this.interpolate, _this.wbBounds, activeBlendMode, _this.antiAliased, _this.highQuality);
+				RenderScanlines(_this.yT, _this.yB, _this.xL, _this.xR, _this.fillBrush, _this.wbToBrushTransform, _this.bd, _this.bs, _this.mBitmap, _this.mImage, _this.InPlace, _this.interpolate, _this.wbBounds, activeBlendMode, _this.aliased, _this.highQuality);
 			}
 			else
 			{

@@ -177,7 +177,7 @@ namespace GrapeCity.Documents.Imaging
             param.startY = Math.Max((int)(param.region.Top - 0.995f), clipRegionBounds.Y);
             param.endY = Math.Min((int)(param.region.Bottom + 0.995f), clipRegionBounds.Bottom);
             param.doCarry = !this.interpolationDisabled;
-            param.clippedSrcAlpha = this.antiAliased;
+            param.clippedSrcAlpha = this.aliased;
             param.fSrcOpaque = this.highQuality;
             if (this.allowParallel && param.endY - param.startY >= 8)
             {
