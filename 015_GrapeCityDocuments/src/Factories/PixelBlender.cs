@@ -17,16 +17,16 @@ namespace GrapeCity.Documents.Factories
 		internal delegate Vector3 BlendOperation(Vector3 backdrop, Vector3 source);
 
 		/// <summary>Source over an opaque backdrop.</summary>
-		internal static uint by(uint dst, uint src) => Over(dst, src, (src >> 24) / 255f, true);
+		internal static uint SourceOverOpaque(uint dst, uint src) => Over(dst, src, (src >> 24) / 255f, true);
 
 		/// <summary>Source over a backdrop of any alpha.</summary>
-		internal static uint bw(uint dst, uint src) => Over(dst, src, (src >> 24) / 255f, false);
+		internal static uint SourceOver(uint dst, uint src) => Over(dst, src, (src >> 24) / 255f, false);
 
-		/// <summary>As by, with the source alpha scaled by the covered share of the pixel.</summary>
-		internal static uint bx(uint dst, uint src, float coverage) => Over(dst, src, (src >> 24) / 255f * coverage, true);
+		/// <summary>As SourceOverOpaque, with the source alpha scaled by the covered share of the pixel.</summary>
+		internal static uint SourceOverOpaqueCovered(uint dst, uint src, float coverage) => Over(dst, src, (src >> 24) / 255f * coverage, true);
 
-		/// <summary>As bw, with the source alpha scaled by the covered share of the pixel.</summary>
-		internal static uint bv(uint dst, uint src, float coverage) => Over(dst, src, (src >> 24) / 255f * coverage, false);
+		/// <summary>As SourceOver, with the source alpha scaled by the covered share of the pixel.</summary>
+		internal static uint SourceOverCovered(uint dst, uint src, float coverage) => Over(dst, src, (src >> 24) / 255f * coverage, false);
 
 		private static uint Over(uint dst, uint src, float sa, bool opaque)
 		{
@@ -44,16 +44,16 @@ namespace GrapeCity.Documents.Factories
 		}
 
 		/// <summary>True when the colour shows, that is its alpha is not zero.</summary>
-		internal static bool cb(uint color) => (color >> 24) != 0;
+		internal static bool IsVisible(uint color) => (color >> 24) != 0;
 
 		/// <summary>The backdrop pixel carried through unpainted, kept fully opaque on an opaque bitmap.</summary>
-		internal static uint cc(uint pixel, bool opaque) => opaque ? pixel | 0xFF000000u : pixel;
+		internal static uint CarryBackdrop(uint pixel, bool opaque) => opaque ? pixel | 0xFF000000u : pixel;
 
 		/// <summary>The colour with its alpha scaled by a mask byte (255 keeps it).</summary>
-		internal static uint v(uint color, byte mask) => (color & 0xFFFFFFu) | (uint)((color >> 24) * mask / 255) << 24;
+		internal static uint ScaleAlpha(uint color, byte mask) => (color & 0xFFFFFFu) | (uint)((color >> 24) * mask / 255) << 24;
 
 		/// <summary>Sets count bytes from p to 1 (value true) or 0; nothing for count below 1.</summary>
-		internal static unsafe void fp(byte* p, int count, bool value)
+		internal static unsafe void SetFlags(byte* p, int count, bool value)
 		{
 			byte b = value ? (byte)1 : (byte)0;
 			for (int k = 0; k < count; k++)
@@ -61,14 +61,14 @@ namespace GrapeCity.Documents.Factories
 		}
 
 		/// <summary>The point (x, y) mapped by the matrix.</summary>
-		internal static Vector2 ge(float x, float y, Matrix3x2 matrix) => Vector2.Transform(new Vector2(x, y), matrix);
+		internal static Vector2 TransformPoint(float x, float y, Matrix3x2 matrix) => Vector2.Transform(new Vector2(x, y), matrix);
 
 		/// <summary>
 		/// Crossings of the polygons' edges with the line at height y, in order, into xs: by the
 		/// even-odd rule each pair is a covered span. An edge counts its upper end and not its
 		/// lower one, so a vertex is crossed once.
 		/// </summary>
-		internal static int n(PointF[][] polygons, float[] xs, float y)
+		internal static int EvenOddSpans(PointF[][] polygons, float[] xs, float y)
 		{
 			int count = 0;
 			foreach (var poly in polygons)
@@ -90,7 +90,7 @@ namespace GrapeCity.Documents.Factories
 		/// Covered spans at height y by the non-zero winding rule, into xs as start, end pairs;
 		/// flags is scratch space as long as xs for each crossing's direction.
 		/// </summary>
-		internal static int r(PointF[][] polygons, float[] xs, bool[] flags, float y)
+		internal static int WindingSpans(PointF[][] polygons, float[] xs, bool[] flags, float y)
 		{
 			int count = 0;
 			foreach (var poly in polygons)
@@ -122,7 +122,7 @@ namespace GrapeCity.Documents.Factories
 		/// <summary>
 		/// Cuts the spans in xs to left..right, drops those left empty, and returns the new count.
 		/// </summary>
-		internal static int i(float[] xs, int count, float left, float right)
+		internal static int ClipSpans(float[] xs, int count, float left, float right)
 		{
 			int kept = 0;
 			for (int k = 0; k + 1 < count; k += 2)
@@ -138,7 +138,7 @@ namespace GrapeCity.Documents.Factories
 		}
 
 		/// <summary>The mixing function of a blend mode other than Normal.</summary>
-		internal static BlendOperation ak(BlendMode mode)
+		internal static BlendOperation GetBlendOperation(BlendMode mode)
 		{
 			switch (mode)
 			{

@@ -37,7 +37,7 @@ namespace GrapeCity.Documents.Imaging
             // blender only in the non-Normal paths.
             if (blendMode != BlendMode.Normal)
             {
-                blender = PixelBlender.ak(blendMode);
+                blender = PixelBlender.GetBlendOperation(blendMode);
             }
 
             int iBitmapWidth = canvas.PixelWidth;
@@ -80,7 +80,7 @@ namespace GrapeCity.Documents.Imaging
                                         for (int iCol = iStart; iCol < iEnd; iCol++)
                                         {
                                             uint alpha = src.c(iCol, iRow);
-                                            row11[iCol] = og ? PixelBlender.by(rowB[iCol], alpha) : PixelBlender.bw(rowB[iCol], alpha);
+                                            row11[iCol] = og ? PixelBlender.SourceOverOpaque(rowB[iCol], alpha) : PixelBlender.SourceOver(rowB[iCol], alpha);
                                         }
                                     }
                                     else
@@ -109,9 +109,9 @@ namespace GrapeCity.Documents.Imaging
                                             // is only marked in clipTest, as clipVal, when clip is
                                             // set, so clipTest ends up describing both drawn
                                             // pixels and clipped-away pixels.
-                                            if (PixelBlender.cb(alpha))
+                                            if (PixelBlender.IsVisible(alpha))
                                             {
-                                                row11[iCol] = og ? PixelBlender.by(rowB[iCol], alpha) : PixelBlender.bw(rowB[iCol], alpha);
+                                                row11[iCol] = og ? PixelBlender.SourceOverOpaque(rowB[iCol], alpha) : PixelBlender.SourceOver(rowB[iCol], alpha);
                                                 clipTest.f(row6, iCol);
                                             }
                                             else if (clip)
@@ -120,7 +120,7 @@ namespace GrapeCity.Documents.Imaging
                                                 // value computed only from the bitmap pixel and the
                                                 // og flag, so that the canvas stays consistent with
                                                 // the clipVal mark written next.
-                                                row11[iCol] = PixelBlender.cc(rowB[iCol], og);
+                                                row11[iCol] = PixelBlender.CarryBackdrop(rowB[iCol], og);
                                                 clipTest.e(row6, iCol, clipVal);
                                             }
                                         }
@@ -130,14 +130,14 @@ namespace GrapeCity.Documents.Imaging
                                         for (int iCol = iStart; iCol < iEnd; iCol++)
                                         {
                                             uint alpha = src.c(iCol, iRow);
-                                            if (PixelBlender.cb(alpha))
+                                            if (PixelBlender.IsVisible(alpha))
                                             {
                                                 row11[iCol] = BlendPixel(rowB[iCol], alpha, og, blender);
                                                 clipTest.f(row6, iCol);
                                             }
                                             else if (clip)
                                             {
-                                                row11[iCol] = PixelBlender.cc(rowB[iCol], og);
+                                                row11[iCol] = PixelBlender.CarryBackdrop(rowB[iCol], og);
                                                 clipTest.e(row6, iCol, clipVal);
                                             }
                                         }
@@ -176,9 +176,9 @@ namespace GrapeCity.Documents.Imaging
                                     if (iRow != rowStart)
                                     {
                                         // clean buffers from the previous time
-                                        PixelBlender.fp(clip1u, iClipWidth, false);
-                                        PixelBlender.fp(clip2u, iClipWidth, false);
-                                        PixelBlender.fp(clip3u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip1u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip2u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip3u, iClipWidth, false);
                                     }
 
                                     // supersample
@@ -209,11 +209,11 @@ namespace GrapeCity.Documents.Imaging
                                                 // written at all.
                                                 if (sum == 9)
                                                 {
-                                                    *row1u = og ? PixelBlender.by(*rowu, alpha) : PixelBlender.bw(*rowu, alpha);
+                                                    *row1u = og ? PixelBlender.SourceOverOpaque(*rowu, alpha) : PixelBlender.SourceOver(*rowu, alpha);
                                                 }
                                                 else if (sum != 0)
                                                 {
-                                                    *row1u = og ? PixelBlender.bx(*rowu, alpha, ((float)sum) / 9) : PixelBlender.bv(*rowu, alpha, ((float)sum) / 9);
+                                                    *row1u = og ? PixelBlender.SourceOverOpaqueCovered(*rowu, alpha, ((float)sum) / 9) : PixelBlender.SourceOverCovered(*rowu, alpha, ((float)sum) / 9);
                                                 }
                                             }
                                             else
@@ -250,18 +250,18 @@ namespace GrapeCity.Documents.Imaging
                                                 + clip3u[iClipC] + clip3u[iClipC + 1] + clip3u[iClipC + 2];
 
                                             uint alpha = src.c(iCol, iRow);
-                                            if (PixelBlender.cb(alpha))
+                                            if (PixelBlender.IsVisible(alpha))
                                             {
                                                 if (blendMode == BlendMode.Normal)
                                                 {
                                                     if (sum == 9)
                                                     {
-                                                        *row1u = og ? PixelBlender.by(*rowu, alpha) : PixelBlender.bw(*rowu, alpha);
+                                                        *row1u = og ? PixelBlender.SourceOverOpaque(*rowu, alpha) : PixelBlender.SourceOver(*rowu, alpha);
                                                         clipTest.f(row6, iCol);
                                                     }
                                                     else if (sum != 0)
                                                     {
-                                                        *row1u = og ? PixelBlender.bx(*rowu, alpha, ((float)sum) / 9) : PixelBlender.bv(*rowu, alpha, ((float)sum) / 9);
+                                                        *row1u = og ? PixelBlender.SourceOverOpaqueCovered(*rowu, alpha, ((float)sum) / 9) : PixelBlender.SourceOverCovered(*rowu, alpha, ((float)sum) / 9);
                                                         clipTest.f(row6, iCol);
                                                     }
                                                 }
@@ -287,7 +287,7 @@ namespace GrapeCity.Documents.Imaging
                                                 // clipTest bit.
                                                 if (sum != 0)
                                                 {
-                                                    *row1u = PixelBlender.cc(*rowu, og);
+                                                    *row1u = PixelBlender.CarryBackdrop(*rowu, og);
                                                     clipTest.e(row6, iCol, clipVal);
                                                 }
                                             }
@@ -329,11 +329,11 @@ namespace GrapeCity.Documents.Imaging
                                     if (iRow != rowStart)
                                     {
                                         // clean buffers from the previous time
-                                        PixelBlender.fp(clip1u, iClipWidth, false);
-                                        PixelBlender.fp(clip2u, iClipWidth, false);
-                                        PixelBlender.fp(clip3u, iClipWidth, false);
-                                        PixelBlender.fp(clip4u, iClipWidth, false);
-                                        PixelBlender.fp(clip5u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip1u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip2u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip3u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip4u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip5u, iClipWidth, false);
                                     }
 
                                     // supersample
@@ -360,11 +360,11 @@ namespace GrapeCity.Documents.Imaging
                                             {
                                                 if (sum == 25)
                                                 {
-                                                    *row1u = og ? PixelBlender.by(*rowu, alpha) : PixelBlender.bw(*rowu, alpha);
+                                                    *row1u = og ? PixelBlender.SourceOverOpaque(*rowu, alpha) : PixelBlender.SourceOver(*rowu, alpha);
                                                 }
                                                 else if (sum != 0)
                                                 {
-                                                    *row1u = og ? PixelBlender.bx(*rowu, alpha, ((float)sum) / 25) : PixelBlender.bv(*rowu, alpha, ((float)sum) / 25);
+                                                    *row1u = og ? PixelBlender.SourceOverOpaqueCovered(*rowu, alpha, ((float)sum) / 25) : PixelBlender.SourceOverCovered(*rowu, alpha, ((float)sum) / 25);
                                                 }
                                             }
                                             else
@@ -396,18 +396,18 @@ namespace GrapeCity.Documents.Imaging
                                                 + clip5u[iClipC] + clip5u[iClipC + 1] + clip5u[iClipC + 2] + clip5u[iClipC + 3] + clip5u[iClipC + 4];
 
                                             uint alpha = src.c(iCol, iRow);
-                                            if (PixelBlender.cb(alpha))
+                                            if (PixelBlender.IsVisible(alpha))
                                             {
                                                 if (blendMode == BlendMode.Normal)
                                                 {
                                                     if (sum == 25)
                                                     {
-                                                        *row1u = og ? PixelBlender.by(*rowu, alpha) : PixelBlender.bw(*rowu, alpha);
+                                                        *row1u = og ? PixelBlender.SourceOverOpaque(*rowu, alpha) : PixelBlender.SourceOver(*rowu, alpha);
                                                         clipTest.f(row6, iCol);
                                                     }
                                                     else if (sum != 0)
                                                     {
-                                                        *row1u = og ? PixelBlender.bx(*rowu, alpha, ((float)sum) / 25) : PixelBlender.bv(*rowu, alpha, ((float)sum) / 25);
+                                                        *row1u = og ? PixelBlender.SourceOverOpaqueCovered(*rowu, alpha, ((float)sum) / 25) : PixelBlender.SourceOverCovered(*rowu, alpha, ((float)sum) / 25);
                                                         clipTest.f(row6, iCol);
                                                     }
                                                 }
@@ -429,7 +429,7 @@ namespace GrapeCity.Documents.Imaging
                                             {
                                                 if (sum != 0)
                                                 {
-                                                    *row1u = PixelBlender.cc(*rowu, og);
+                                                    *row1u = PixelBlender.CarryBackdrop(*rowu, og);
                                                     clipTest.e(row6, iCol, clipVal);
                                                 }
                                             }
@@ -478,15 +478,15 @@ namespace GrapeCity.Documents.Imaging
                                             // the matte byte at the same pixel. The combined value
                                             // is used both for the blend and for the test that
                                             // decides whether the pixel is drawn.
-                                            uint alpha = PixelBlender.v(src.c(iCol, iRow), *(rowh + iCol));
-                                            row11[iCol] = og ? PixelBlender.by(rowB[iCol], alpha) : PixelBlender.bw(rowB[iCol], alpha);
+                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *(rowh + iCol));
+                                            row11[iCol] = og ? PixelBlender.SourceOverOpaque(rowB[iCol], alpha) : PixelBlender.SourceOver(rowB[iCol], alpha);
                                         }
                                     }
                                     else
                                     {
                                         for (int iCol = iStart; iCol < iEnd; iCol++)
                                         {
-                                            uint alpha = PixelBlender.v(src.c(iCol, iRow), *(rowh + iCol));
+                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *(rowh + iCol));
                                             row11[iCol] = BlendPixel(rowB[iCol], alpha, og, blender);
                                         }
                                     }
@@ -503,15 +503,15 @@ namespace GrapeCity.Documents.Imaging
                                     {
                                         for (int iCol = iStart; iCol < iEnd; iCol++)
                                         {
-                                            uint alpha = PixelBlender.v(src.c(iCol, iRow), *(rowh + iCol));
-                                            if (PixelBlender.cb(alpha))
+                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *(rowh + iCol));
+                                            if (PixelBlender.IsVisible(alpha))
                                             {
-                                                row11[iCol] = og ? PixelBlender.by(rowB[iCol], alpha) : PixelBlender.bw(rowB[iCol], alpha);
+                                                row11[iCol] = og ? PixelBlender.SourceOverOpaque(rowB[iCol], alpha) : PixelBlender.SourceOver(rowB[iCol], alpha);
                                                 clipTest.f(row6, iCol);
                                             }
                                             else if (clip)
                                             {
-                                                row11[iCol] = PixelBlender.cc(rowB[iCol], og);
+                                                row11[iCol] = PixelBlender.CarryBackdrop(rowB[iCol], og);
                                                 clipTest.e(row6, iCol, clipVal);
                                             }
                                         }
@@ -520,15 +520,15 @@ namespace GrapeCity.Documents.Imaging
                                     {
                                         for (int iCol = iStart; iCol < iEnd; iCol++)
                                         {
-                                            uint alpha = PixelBlender.v(src.c(iCol, iRow), *(rowh + iCol));
-                                            if (PixelBlender.cb(alpha))
+                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *(rowh + iCol));
+                                            if (PixelBlender.IsVisible(alpha))
                                             {
                                                 row11[iCol] = BlendPixel(rowB[iCol], alpha, og, blender);
                                                 clipTest.f(row6, iCol);
                                             }
                                             else if (clip)
                                             {
-                                                row11[iCol] = PixelBlender.cc(rowB[iCol], og);
+                                                row11[iCol] = PixelBlender.CarryBackdrop(rowB[iCol], og);
                                                 clipTest.e(row6, iCol, clipVal);
                                             }
                                         }
@@ -563,9 +563,9 @@ namespace GrapeCity.Documents.Imaging
                                     if (iRow != rowStart)
                                     {
                                         // clean buffers from the previous time
-                                        PixelBlender.fp(clip1u, iClipWidth, false);
-                                        PixelBlender.fp(clip2u, iClipWidth, false);
-                                        PixelBlender.fp(clip3u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip1u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip2u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip3u, iClipWidth, false);
                                     }
 
                                     // supersample
@@ -584,7 +584,7 @@ namespace GrapeCity.Documents.Imaging
                                             // In these paths the alpha is computed before the
                                             // coverage sum, but both are independent of each
                                             // other, so their order does not matter.
-                                            uint alpha = PixelBlender.v(src.c(iCol, iRow), *rhm);
+                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *rhm);
                                             int sum = clip1u[iClipC] + clip1u[iClipC + 1] + clip1u[iClipC + 2]
                                                 + clip2u[iClipC] + clip2u[iClipC + 1] + clip2u[iClipC + 2]
                                                 + clip3u[iClipC] + clip3u[iClipC + 1] + clip3u[iClipC + 2];
@@ -593,11 +593,11 @@ namespace GrapeCity.Documents.Imaging
                                             {
                                                 if (sum == 9)
                                                 {
-                                                    *row1u = og ? PixelBlender.by(*rowu, alpha) : PixelBlender.bw(*rowu, alpha);
+                                                    *row1u = og ? PixelBlender.SourceOverOpaque(*rowu, alpha) : PixelBlender.SourceOver(*rowu, alpha);
                                                 }
                                                 else if (sum != 0)
                                                 {
-                                                    *row1u = og ? PixelBlender.bx(*rowu, alpha, ((float)sum) / 9) : PixelBlender.bv(*rowu, alpha, ((float)sum) / 9);
+                                                    *row1u = og ? PixelBlender.SourceOverOpaqueCovered(*rowu, alpha, ((float)sum) / 9) : PixelBlender.SourceOverCovered(*rowu, alpha, ((float)sum) / 9);
                                                 }
                                             }
                                             else
@@ -623,23 +623,23 @@ namespace GrapeCity.Documents.Imaging
                                         byte* row6 = clipTest.c(iRow);
                                         for (int iClipC = 0; iClipC < iClipWidth; iClipC += 3)
                                         {
-                                            uint alpha = PixelBlender.v(src.c(iCol, iRow), *rhm);
+                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *rhm);
                                             int sum = clip1u[iClipC] + clip1u[iClipC + 1] + clip1u[iClipC + 2]
                                                 + clip2u[iClipC] + clip2u[iClipC + 1] + clip2u[iClipC + 2]
                                                 + clip3u[iClipC] + clip3u[iClipC + 1] + clip3u[iClipC + 2];
 
-                                            if (PixelBlender.cb(alpha))
+                                            if (PixelBlender.IsVisible(alpha))
                                             {
                                                 if (blendMode == BlendMode.Normal)
                                                 {
                                                     if (sum == 9)
                                                     {
-                                                        *row1u = og ? PixelBlender.by(*rowu, alpha) : PixelBlender.bw(*rowu, alpha);
+                                                        *row1u = og ? PixelBlender.SourceOverOpaque(*rowu, alpha) : PixelBlender.SourceOver(*rowu, alpha);
                                                         clipTest.f(row6, iCol);
                                                     }
                                                     else if (sum != 0)
                                                     {
-                                                        *row1u = og ? PixelBlender.bx(*rowu, alpha, ((float)sum) / 9) : PixelBlender.bv(*rowu, alpha, ((float)sum) / 9);
+                                                        *row1u = og ? PixelBlender.SourceOverOpaqueCovered(*rowu, alpha, ((float)sum) / 9) : PixelBlender.SourceOverCovered(*rowu, alpha, ((float)sum) / 9);
                                                         clipTest.f(row6, iCol);
                                                     }
                                                 }
@@ -661,7 +661,7 @@ namespace GrapeCity.Documents.Imaging
                                             {
                                                 if (sum != 0)
                                                 {
-                                                    *row1u = PixelBlender.cc(*rowu, og);
+                                                    *row1u = PixelBlender.CarryBackdrop(*rowu, og);
                                                     clipTest.e(row6, iCol, clipVal);
                                                 }
                                             }
@@ -701,11 +701,11 @@ namespace GrapeCity.Documents.Imaging
                                     if (iRow != rowStart)
                                     {
                                         // clean buffers from the previous time
-                                        PixelBlender.fp(clip1u, iClipWidth, false);
-                                        PixelBlender.fp(clip2u, iClipWidth, false);
-                                        PixelBlender.fp(clip3u, iClipWidth, false);
-                                        PixelBlender.fp(clip4u, iClipWidth, false);
-                                        PixelBlender.fp(clip5u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip1u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip2u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip3u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip4u, iClipWidth, false);
+                                        PixelBlender.SetFlags(clip5u, iClipWidth, false);
                                     }
 
                                     // supersample
@@ -720,7 +720,7 @@ namespace GrapeCity.Documents.Imaging
                                     {
                                         for (int iClipC = 0; iClipC < iClipWidth; iClipC += 5)
                                         {
-                                            uint alpha = PixelBlender.v(src.c(iCol, iRow), *rhm);
+                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *rhm);
                                             int sum = clip1u[iClipC] + clip1u[iClipC + 1] + clip1u[iClipC + 2] + clip1u[iClipC + 3] + clip1u[iClipC + 4]
                                                 + clip2u[iClipC] + clip2u[iClipC + 1] + clip2u[iClipC + 2] + clip2u[iClipC + 3] + clip2u[iClipC + 4]
                                                 + clip3u[iClipC] + clip3u[iClipC + 1] + clip3u[iClipC + 2] + clip3u[iClipC + 3] + clip3u[iClipC + 4]
@@ -731,11 +731,11 @@ namespace GrapeCity.Documents.Imaging
                                             {
                                                 if (sum == 25)
                                                 {
-                                                    *row1u = og ? PixelBlender.by(*rowu, alpha) : PixelBlender.bw(*rowu, alpha);
+                                                    *row1u = og ? PixelBlender.SourceOverOpaque(*rowu, alpha) : PixelBlender.SourceOver(*rowu, alpha);
                                                 }
                                                 else if (sum != 0)
                                                 {
-                                                    *row1u = og ? PixelBlender.bx(*rowu, alpha, ((float)sum) / 25) : PixelBlender.bv(*rowu, alpha, ((float)sum) / 25);
+                                                    *row1u = og ? PixelBlender.SourceOverOpaqueCovered(*rowu, alpha, ((float)sum) / 25) : PixelBlender.SourceOverCovered(*rowu, alpha, ((float)sum) / 25);
                                                 }
                                             }
                                             else
@@ -761,25 +761,25 @@ namespace GrapeCity.Documents.Imaging
                                         byte* row6 = clipTest.c(iRow);
                                         for (int iClipC = 0; iClipC < iClipWidth; iClipC += 5)
                                         {
-                                            uint alpha = PixelBlender.v(src.c(iCol, iRow), *rhm);
+                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *rhm);
                                             int sum = clip1u[iClipC] + clip1u[iClipC + 1] + clip1u[iClipC + 2] + clip1u[iClipC + 3] + clip1u[iClipC + 4]
                                                 + clip2u[iClipC] + clip2u[iClipC + 1] + clip2u[iClipC + 2] + clip2u[iClipC + 3] + clip2u[iClipC + 4]
                                                 + clip3u[iClipC] + clip3u[iClipC + 1] + clip3u[iClipC + 2] + clip3u[iClipC + 3] + clip3u[iClipC + 4]
                                                 + clip4u[iClipC] + clip4u[iClipC + 1] + clip4u[iClipC + 2] + clip4u[iClipC + 3] + clip4u[iClipC + 4]
                                                 + clip5u[iClipC] + clip5u[iClipC + 1] + clip5u[iClipC + 2] + clip5u[iClipC + 3] + clip5u[iClipC + 4];
 
-                                            if (PixelBlender.cb(alpha))
+                                            if (PixelBlender.IsVisible(alpha))
                                             {
                                                 if (blendMode == BlendMode.Normal)
                                                 {
                                                     if (sum == 25)
                                                     {
-                                                        *row1u = og ? PixelBlender.by(*rowu, alpha) : PixelBlender.bw(*rowu, alpha);
+                                                        *row1u = og ? PixelBlender.SourceOverOpaque(*rowu, alpha) : PixelBlender.SourceOver(*rowu, alpha);
                                                         clipTest.f(row6, iCol);
                                                     }
                                                     else if (sum != 0)
                                                     {
-                                                        *row1u = og ? PixelBlender.bx(*rowu, alpha, ((float)sum) / 25) : PixelBlender.bv(*rowu, alpha, ((float)sum) / 25);
+                                                        *row1u = og ? PixelBlender.SourceOverOpaqueCovered(*rowu, alpha, ((float)sum) / 25) : PixelBlender.SourceOverCovered(*rowu, alpha, ((float)sum) / 25);
                                                         clipTest.f(row6, iCol);
                                                     }
                                                 }
@@ -801,7 +801,7 @@ namespace GrapeCity.Documents.Imaging
                                             {
                                                 if (sum != 0)
                                                 {
-                                                    *row1u = PixelBlender.cc(*rowu, og);
+                                                    *row1u = PixelBlender.CarryBackdrop(*rowu, og);
                                                     clipTest.e(row6, iCol, clipVal);
                                                 }
                                             }
@@ -843,56 +843,56 @@ namespace GrapeCity.Documents.Imaging
                 // The fill length is the rounded end minus the rounded start, so a span narrower
                 // than half a sample may mark nothing. Spans stay inside the buffer only because
                 // the scanner clips them to left and right.
-                PixelBlender.fp(sub1 + (iStart - offset), (int)(dXs[k + 1] * 3 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub1 + (iStart - offset), (int)(dXs[k + 1] * 3 + 0.5f) - iStart, true);
             }
 
             iCnt = scanner.GetSpans(out dXs, row + 3.0f / 6, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dXs[k] * 3 + 0.5f);
-                PixelBlender.fp(sub2 + (iStart - offset), (int)(dXs[k + 1] * 3 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub2 + (iStart - offset), (int)(dXs[k + 1] * 3 + 0.5f) - iStart, true);
             }
 
             iCnt = scanner.GetSpans(out dXs, row + 5.0f / 6, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dXs[k] * 3 + 0.5f);
-                PixelBlender.fp(sub3 + (iStart - offset), (int)(dXs[k + 1] * 3 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub3 + (iStart - offset), (int)(dXs[k + 1] * 3 + 0.5f) - iStart, true);
             }
         }
         /// <summary>
         /// Same sampling as MarkSpans3, but the spans come from polygon crossings instead of a
         /// region scanner. xs is a caller-owned scratch array that must be large enough for every
-        /// crossing. PixelBlender.i clips the crossings to the range from left to right and returns
+        /// crossing. PixelBlender.ClipSpans clips the crossings to the range from left to right and returns
         /// the new count, which keeps the fills inside the buffers.
         /// </summary>
         static unsafe void MarkPathSpans3(float[] xs, byte* sub1, byte* sub2, byte* sub3, int offset, PointF[][] polygons, bool[] flags, bool useFlags, float row, float left, float right)
         {
             // Three subrows for current row
-            int iCnt = useFlags ? PixelBlender.r(polygons, xs, flags, row + 1.0f / 6) : PixelBlender.n(polygons, xs, row + 1.0f / 6);
+            int iCnt = useFlags ? PixelBlender.WindingSpans(polygons, xs, flags, row + 1.0f / 6) : PixelBlender.EvenOddSpans(polygons, xs, row + 1.0f / 6);
             // The clipping must happen before the scale and fill below. Unclipped crossings would
             // write outside the sample buffers.
-            iCnt = PixelBlender.i(xs, iCnt, left, right);
+            iCnt = PixelBlender.ClipSpans(xs, iCnt, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(xs[k] * 3 + 0.5f);
-                PixelBlender.fp(sub1 + (iStart - offset), (int)(xs[k + 1] * 3 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub1 + (iStart - offset), (int)(xs[k + 1] * 3 + 0.5f) - iStart, true);
             }
 
-            iCnt = useFlags ? PixelBlender.r(polygons, xs, flags, row + 3.0f / 6) : PixelBlender.n(polygons, xs, row + 3.0f / 6);
-            iCnt = PixelBlender.i(xs, iCnt, left, right);
+            iCnt = useFlags ? PixelBlender.WindingSpans(polygons, xs, flags, row + 3.0f / 6) : PixelBlender.EvenOddSpans(polygons, xs, row + 3.0f / 6);
+            iCnt = PixelBlender.ClipSpans(xs, iCnt, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(xs[k] * 3 + 0.5f);
-                PixelBlender.fp(sub2 + (iStart - offset), (int)(xs[k + 1] * 3 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub2 + (iStart - offset), (int)(xs[k + 1] * 3 + 0.5f) - iStart, true);
             }
 
-            iCnt = useFlags ? PixelBlender.r(polygons, xs, flags, row + 5.0f / 6) : PixelBlender.n(polygons, xs, row + 5.0f / 6);
-            iCnt = PixelBlender.i(xs, iCnt, left, right);
+            iCnt = useFlags ? PixelBlender.WindingSpans(polygons, xs, flags, row + 5.0f / 6) : PixelBlender.EvenOddSpans(polygons, xs, row + 5.0f / 6);
+            iCnt = PixelBlender.ClipSpans(xs, iCnt, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(xs[k] * 3 + 0.5f);
-                PixelBlender.fp(sub3 + (iStart - offset), (int)(xs[k + 1] * 3 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub3 + (iStart - offset), (int)(xs[k + 1] * 3 + 0.5f) - iStart, true);
             }
         }
         /// <summary>
@@ -907,35 +907,35 @@ namespace GrapeCity.Documents.Imaging
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dxs[k] * 5 + 0.5f);
-                PixelBlender.fp(sub1 + (iStart - offset), (int)(dxs[k + 1] * 5 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub1 + (iStart - offset), (int)(dxs[k + 1] * 5 + 0.5f) - iStart, true);
             }
 
             iCnt = scanner.GetSpans(out dxs, row + 3.0f / 10, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dxs[k] * 5 + 0.5f);
-                PixelBlender.fp(sub2 + (iStart - offset), (int)(dxs[k + 1] * 5 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub2 + (iStart - offset), (int)(dxs[k + 1] * 5 + 0.5f) - iStart, true);
             }
 
             iCnt = scanner.GetSpans(out dxs, row + 5.0f / 10, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dxs[k] * 5 + 0.5f);
-                PixelBlender.fp(sub3 + (iStart - offset), (int)(dxs[k + 1] * 5 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub3 + (iStart - offset), (int)(dxs[k + 1] * 5 + 0.5f) - iStart, true);
             }
 
             iCnt = scanner.GetSpans(out dxs, row + 7.0f / 10, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dxs[k] * 5 + 0.5f);
-                PixelBlender.fp(sub4 + (iStart - offset), (int)(dxs[k + 1] * 5 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub4 + (iStart - offset), (int)(dxs[k + 1] * 5 + 0.5f) - iStart, true);
             }
 
             iCnt = scanner.GetSpans(out dxs, row + 9.0f / 10, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(dxs[k] * 5 + 0.5f);
-                PixelBlender.fp(sub5 + (iStart - offset), (int)(dxs[k + 1] * 5 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub5 + (iStart - offset), (int)(dxs[k + 1] * 5 + 0.5f) - iStart, true);
             }
         }
         /// <summary>
@@ -945,44 +945,44 @@ namespace GrapeCity.Documents.Imaging
         static unsafe void MarkPathSpans5(float[] xs, byte* sub1, byte* sub2, byte* sub3, byte* sub4, byte* sub5, int offset, PointF[][] polygons, bool[] flags, bool useFlags, float row, float left, float right)
         {
             // Five subrows for current row
-            int iCnt = useFlags ? PixelBlender.r(polygons, xs, flags, row + 1.0f / 10) : PixelBlender.n(polygons, xs, row + 1.0f / 10);
-            iCnt = PixelBlender.i(xs, iCnt, left, right);
+            int iCnt = useFlags ? PixelBlender.WindingSpans(polygons, xs, flags, row + 1.0f / 10) : PixelBlender.EvenOddSpans(polygons, xs, row + 1.0f / 10);
+            iCnt = PixelBlender.ClipSpans(xs, iCnt, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(xs[k] * 5 + 0.5f);
-                PixelBlender.fp(sub1 + (iStart - offset), (int)(xs[k + 1] * 5 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub1 + (iStart - offset), (int)(xs[k + 1] * 5 + 0.5f) - iStart, true);
             }
 
-            iCnt = useFlags ? PixelBlender.r(polygons, xs, flags, row + 3.0f / 10) : PixelBlender.n(polygons, xs, row + 3.0f / 10);
-            iCnt = PixelBlender.i(xs, iCnt, left, right);
+            iCnt = useFlags ? PixelBlender.WindingSpans(polygons, xs, flags, row + 3.0f / 10) : PixelBlender.EvenOddSpans(polygons, xs, row + 3.0f / 10);
+            iCnt = PixelBlender.ClipSpans(xs, iCnt, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(xs[k] * 5 + 0.5f);
-                PixelBlender.fp(sub2 + (iStart - offset), (int)(xs[k + 1] * 5 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub2 + (iStart - offset), (int)(xs[k + 1] * 5 + 0.5f) - iStart, true);
             }
 
-            iCnt = useFlags ? PixelBlender.r(polygons, xs, flags, row + 5.0f / 10) : PixelBlender.n(polygons, xs, row + 5.0f / 10);
-            iCnt = PixelBlender.i(xs, iCnt, left, right);
+            iCnt = useFlags ? PixelBlender.WindingSpans(polygons, xs, flags, row + 5.0f / 10) : PixelBlender.EvenOddSpans(polygons, xs, row + 5.0f / 10);
+            iCnt = PixelBlender.ClipSpans(xs, iCnt, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(xs[k] * 5 + 0.5f);
-                PixelBlender.fp(sub3 + (iStart - offset), (int)(xs[k + 1] * 5 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub3 + (iStart - offset), (int)(xs[k + 1] * 5 + 0.5f) - iStart, true);
             }
 
-            iCnt = useFlags ? PixelBlender.r(polygons, xs, flags, row + 7.0f / 10) : PixelBlender.n(polygons, xs, row + 7.0f / 10);
-            iCnt = PixelBlender.i(xs, iCnt, left, right);
+            iCnt = useFlags ? PixelBlender.WindingSpans(polygons, xs, flags, row + 7.0f / 10) : PixelBlender.EvenOddSpans(polygons, xs, row + 7.0f / 10);
+            iCnt = PixelBlender.ClipSpans(xs, iCnt, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(xs[k] * 5 + 0.5f);
-                PixelBlender.fp(sub4 + (iStart - offset), (int)(xs[k + 1] * 5 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub4 + (iStart - offset), (int)(xs[k + 1] * 5 + 0.5f) - iStart, true);
             }
 
-            iCnt = useFlags ? PixelBlender.r(polygons, xs, flags, row + 9.0f / 10) : PixelBlender.n(polygons, xs, row + 9.0f / 10);
-            iCnt = PixelBlender.i(xs, iCnt, left, right);
+            iCnt = useFlags ? PixelBlender.WindingSpans(polygons, xs, flags, row + 9.0f / 10) : PixelBlender.EvenOddSpans(polygons, xs, row + 9.0f / 10);
+            iCnt = PixelBlender.ClipSpans(xs, iCnt, left, right);
             for (int k = 0; k < iCnt; k += 2)
             {
                 int iStart = (int)(xs[k] * 5 + 0.5f);
-                PixelBlender.fp(sub5 + (iStart - offset), (int)(xs[k + 1] * 5 + 0.5f) - iStart, true);
+                PixelBlender.SetFlags(sub5 + (iStart - offset), (int)(xs[k + 1] * 5 + 0.5f) - iStart, true);
             }
         }
     }

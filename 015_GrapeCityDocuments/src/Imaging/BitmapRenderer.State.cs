@@ -161,7 +161,7 @@ namespace GrapeCity.Documents.Imaging
 			GcBitmap target, GcBitmap backdrop, GrayscaleBitmap shapeMask, BilevelBitmap mask, bool keepBackdrop, bool interpolate,
 			int maxIntersections, BlendMode blendMode, bool aliased, bool quality)
 		{
-			PixelBlender.BlendOperation operation = blendMode != BlendMode.Normal ? PixelBlender.ak(blendMode) : null;
+			PixelBlender.BlendOperation operation = blendMode != BlendMode.Normal ? PixelBlender.GetBlendOperation(blendMode) : null;
 			int width = target.PixelWidth;
 			bool opaque = backdrop.Opaque;
 			var xs = new float[Math.Max(maxIntersections, 2)];
@@ -182,20 +182,20 @@ namespace GrapeCity.Documents.Imaging
 					{
 						uint color = source.c(x, y);
 						if (shapeRow != null)
-							color = PixelBlender.v(color, shapeRow[x]);
-						if (mask != null && !PixelBlender.cb(color))
+							color = PixelBlender.ScaleAlpha(color, shapeRow[x]);
+						if (mask != null && !PixelBlender.IsVisible(color))
 						{
 							if (keepBackdrop)
 							{
-								dstRow[x] = PixelBlender.cc(srcRow[x], opaque);
+								dstRow[x] = PixelBlender.CarryBackdrop(srcRow[x], opaque);
 								mask.e(maskRow, x, interpolate);
 							}
 							return;
 						}
 						if (covered == total)
-							dstRow[x] = operation == null ? (opaque ? PixelBlender.by(srcRow[x], color) : PixelBlender.bw(srcRow[x], color)) : BlendPixel(srcRow[x], color, opaque, operation);
+							dstRow[x] = operation == null ? (opaque ? PixelBlender.SourceOverOpaque(srcRow[x], color) : PixelBlender.SourceOver(srcRow[x], color)) : BlendPixel(srcRow[x], color, opaque, operation);
 						else
-							dstRow[x] = operation == null ? (opaque ? PixelBlender.bx(srcRow[x], color, (float)covered / total) : PixelBlender.bv(srcRow[x], color, (float)covered / total))
+							dstRow[x] = operation == null ? (opaque ? PixelBlender.SourceOverOpaqueCovered(srcRow[x], color, (float)covered / total) : PixelBlender.SourceOverCovered(srcRow[x], color, (float)covered / total))
 								: BlendPixelWeight(srcRow[x], color, opaque, operation, (float)covered / total);
 						if (mask != null)
 							mask.f(maskRow, x);
@@ -203,14 +203,14 @@ namespace GrapeCity.Documents.Imaging
 
 					if (aliased)
 					{
-						int n = winding ? PixelBlender.r(polygons, xs, flags, y + 0.5f) : PixelBlender.n(polygons, xs, y + 0.5f);
-						n = PixelBlender.i(xs, n, x1, x2);
+						int n = winding ? PixelBlender.WindingSpans(polygons, xs, flags, y + 0.5f) : PixelBlender.EvenOddSpans(polygons, xs, y + 0.5f);
+						n = PixelBlender.ClipSpans(xs, n, x1, x2);
 						for (int k = 0; k < n; k += 2)
 							for (int x = (int)(xs[k] + 0.5f); x < (int)(xs[k + 1] + 0.5f); x++)
 								Paint(x, 1, 1);
 						continue;
 					}
-					PixelBlender.fp(c, coverage.Length, false);
+					PixelBlender.SetFlags(c, coverage.Length, false);
 					if (quality)
 						MarkPathSpans5(xs, c, c + len, c + 2 * len, c + 3 * len, c + 4 * len, x1 * 5, polygons, flags, winding, y, x1, x2);
 					else

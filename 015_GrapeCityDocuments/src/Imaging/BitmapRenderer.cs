@@ -28,7 +28,7 @@ namespace GrapeCity.Documents.Imaging
       // branches, so they never receive null.
       PixelBlender.BlendOperation rs = null;
       if(blendMode != Drawing.BlendMode.Normal)
-        rs = PixelBlender.ak(blendMode);
+        rs = PixelBlender.GetBlendOperation(blendMode);
         
       int width = dst.PixelWidth;
       // Both pointers start at row y1 and move forward one full row at the end of each loop pass.
@@ -61,15 +61,15 @@ namespace GrapeCity.Documents.Imaging
                 {
                   for(int x = start; x < end; x++)
                   {
-                    uint srcColor = brushDesc.fz(PixelBlender.ge(0.5f + x, yF, transform));
-                    dstRowPtr[x] = opaque ? PixelBlender.by(srcRowPtr[x], srcColor) : PixelBlender.bw(srcRowPtr[x], srcColor);
+                    uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, yF, transform));
+                    dstRowPtr[x] = opaque ? PixelBlender.SourceOverOpaque(srcRowPtr[x], srcColor) : PixelBlender.SourceOver(srcRowPtr[x], srcColor);
                   }
                 }
                 else
                 {
                   for(int x = start; x < end; x++)
                   {
-                    uint srcColor = brushDesc.fz(PixelBlender.ge(0.5f + x, yF, transform));
+                    uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, yF, transform));
                     dstRowPtr[x] = BlendPixel(srcRowPtr[x], srcColor, opaque, rs);
                   }
                 }
@@ -86,18 +86,18 @@ namespace GrapeCity.Documents.Imaging
                 {
                   for(int x = start; x < end; x++)
                   {
-                    uint srcColor = brushDesc.fz(PixelBlender.ge(0.5f + x, yF, transform));
-                    // Only pixels that pass the cb test are blended and marked with f in the mask.
-                    // With applyClipAlways the others still get the cc value and the e mark;
+                    uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, yF, transform));
+                    // Only pixels that pass the IsVisible test are blended and marked with f in the mask.
+                    // With applyClipAlways the others still get the CarryBackdrop value and the e mark;
                     // without it they are left untouched.
-                    if(PixelBlender.cb(srcColor))
+                    if(PixelBlender.IsVisible(srcColor))
                     {
-                      dstRowPtr[x] = opaque ? PixelBlender.by(srcRowPtr[x], srcColor) : PixelBlender.bw(srcRowPtr[x], srcColor);
+                      dstRowPtr[x] = opaque ? PixelBlender.SourceOverOpaque(srcRowPtr[x], srcColor) : PixelBlender.SourceOver(srcRowPtr[x], srcColor);
                       maskBitmap.f(maskRowPtr, x);
                     }
                     else if(applyClipAlways)
                     {
-                      dstRowPtr[x] = PixelBlender.cc(srcRowPtr[x], opaque);
+                      dstRowPtr[x] = PixelBlender.CarryBackdrop(srcRowPtr[x], opaque);
                       maskBitmap.e(maskRowPtr, x, applyClipToMask);
                     }
                   }
@@ -106,15 +106,15 @@ namespace GrapeCity.Documents.Imaging
                 {
                   for(int x = start; x < end; x++)
                   {
-                    uint srcColor = brushDesc.fz(PixelBlender.ge(0.5f + x, yF, transform));
-                    if(PixelBlender.cb(srcColor))
+                    uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, yF, transform));
+                    if(PixelBlender.IsVisible(srcColor))
                     {
                       dstRowPtr[x] = BlendPixel(srcRowPtr[x], srcColor, opaque, rs);
                       maskBitmap.f(maskRowPtr, x);
                     }
                     else if(applyClipAlways)
                     {
-                      dstRowPtr[x] = PixelBlender.cc(srcRowPtr[x], opaque);
+                      dstRowPtr[x] = PixelBlender.CarryBackdrop(srcRowPtr[x], opaque);
                       maskBitmap.e(maskRowPtr, x, applyClipToMask);
                     }
                   }
@@ -148,9 +148,9 @@ namespace GrapeCity.Documents.Imaging
                 // coverage leak into this one.
                 if(ny != y1)
                 {
-                  PixelBlender.fp(p0, olen3, false);
-                  PixelBlender.fp(p1, olen3, false);
-                  PixelBlender.fp(p2, olen3, false);
+                  PixelBlender.SetFlags(p0, olen3, false);
+                  PixelBlender.SetFlags(p1, olen3, false);
+                  PixelBlender.SetFlags(p2, olen3, false);
                 }
                 MarkSpans3(ri, p0, p1, p2, len3, ny, ix1, ix2);
 
@@ -170,14 +170,14 @@ namespace GrapeCity.Documents.Imaging
                         + p1[k] + p1[k + 1] + p1[k + 2]
                         + p2[k] + p2[k + 1] + p2[k + 2];
 
-                    uint srcColor = brushDesc.fz(PixelBlender.ge(0.5f + x, 0.5f + ny, transform));
+                    uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform));
 
                     if(blendMode == Drawing.BlendMode.Normal)
                     {
                       if(coverage == 9)
-                        *dst2 = opaque ? PixelBlender.by(*src2, srcColor) : PixelBlender.bw(*src2, srcColor);
+                        *dst2 = opaque ? PixelBlender.SourceOverOpaque(*src2, srcColor) : PixelBlender.SourceOver(*src2, srcColor);
                       else if(coverage != 0)
-                        *dst2 = opaque ? PixelBlender.bx(*src2, srcColor, coverage / 9.0f) : PixelBlender.bv(*src2, srcColor, coverage / 9.0f);
+                        *dst2 = opaque ? PixelBlender.SourceOverOpaqueCovered(*src2, srcColor, coverage / 9.0f) : PixelBlender.SourceOverCovered(*src2, srcColor, coverage / 9.0f);
                     }
                     else
                     {
@@ -206,15 +206,15 @@ namespace GrapeCity.Documents.Imaging
                         + p2[k] + p2[k + 1] + p2[k + 2];
 
                     uint srcColor = brushDesc.fz(
-                        PixelBlender.ge(0.5f + x, 0.5f + ny, transform));
-                    if(PixelBlender.cb(srcColor))
+                        PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform));
+                    if(PixelBlender.IsVisible(srcColor))
                     {
                       if(blendMode == Drawing.BlendMode.Normal)
                       {
                         if(coverage == 9)
-                          *dst2 = opaque ? PixelBlender.by(*src2, srcColor) : PixelBlender.bw(*src2, srcColor);
+                          *dst2 = opaque ? PixelBlender.SourceOverOpaque(*src2, srcColor) : PixelBlender.SourceOver(*src2, srcColor);
                         else if(coverage != 0)
-                          *dst2 = opaque ? PixelBlender.bx(*src2, srcColor, coverage / 9.0f) : PixelBlender.bv(*src2, srcColor, coverage / 9.0f);
+                          *dst2 = opaque ? PixelBlender.SourceOverOpaqueCovered(*src2, srcColor, coverage / 9.0f) : PixelBlender.SourceOverCovered(*src2, srcColor, coverage / 9.0f);
                       }
                       else
                       {
@@ -224,14 +224,14 @@ namespace GrapeCity.Documents.Imaging
                           *dst2 = BlendPixelWeight(*src2, srcColor, opaque, rs, coverage / 9.0f);
                       }
                       // The mask is only marked where the shape actually covers part of the pixel.
-                      // A pixel that passes cb but has zero coverage leaves both dst and the mask
+                      // A pixel that passes IsVisible but has zero coverage leaves both dst and the mask
                       // alone.
                       if(coverage != 0)
                         maskBitmap.f(maskRowPtr, x);
                     }
                     else if(applyClipAlways && coverage != 0)
                     {
-                      *dst2 = PixelBlender.cc(*src2, opaque);
+                      *dst2 = PixelBlender.CarryBackdrop(*src2, opaque);
                       maskBitmap.e(maskRowPtr, x, applyClipToMask);
                     }
 
@@ -266,11 +266,11 @@ namespace GrapeCity.Documents.Imaging
               {
                 if(ny != y1)
                 {
-                  PixelBlender.fp(p0, olen5, false);
-                  PixelBlender.fp(p1, olen5, false);
-                  PixelBlender.fp(p2, olen5, false);
-                  PixelBlender.fp(p3, olen5, false);
-                  PixelBlender.fp(p4, olen5, false);
+                  PixelBlender.SetFlags(p0, olen5, false);
+                  PixelBlender.SetFlags(p1, olen5, false);
+                  PixelBlender.SetFlags(p2, olen5, false);
+                  PixelBlender.SetFlags(p3, olen5, false);
+                  PixelBlender.SetFlags(p4, olen5, false);
                 }
                 MarkSpans5(ri, p0, p1, p2, p3, p4, len5, ny, ix1, ix2);
 
@@ -292,14 +292,14 @@ namespace GrapeCity.Documents.Imaging
                       + p3[k] + p3[k + 1] + p3[k + 2] + p3[k + 3] + p3[k + 4]
                       + p4[k] + p4[k + 1] + p4[k + 2] + p4[k + 3] + p4[k + 4];
 
-                    uint srcColor = brushDesc.fz(PixelBlender.ge(0.5f + x, 0.5f + ny, transform));
+                    uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform));
 
                     if(blendMode == Drawing.BlendMode.Normal)
                     {
                       if(coverage == 25)
-                        *dst2 = opaque ? PixelBlender.by(*src2, srcColor) : PixelBlender.bw(*src2, srcColor);
+                        *dst2 = opaque ? PixelBlender.SourceOverOpaque(*src2, srcColor) : PixelBlender.SourceOver(*src2, srcColor);
                       else if(coverage != 0)
-                        *dst2 = opaque ? PixelBlender.bx(*src2, srcColor, coverage / 25.0f) : PixelBlender.bv(*src2, srcColor, coverage / 25.0f);
+                        *dst2 = opaque ? PixelBlender.SourceOverOpaqueCovered(*src2, srcColor, coverage / 25.0f) : PixelBlender.SourceOverCovered(*src2, srcColor, coverage / 25.0f);
                     }
                     else
                     {
@@ -328,15 +328,15 @@ namespace GrapeCity.Documents.Imaging
                         + p3[k] + p3[k + 1] + p3[k + 2] + p3[k + 3] + p3[k + 4]
                         + p4[k] + p4[k + 1] + p4[k + 2] + p4[k + 3] + p4[k + 4];
 
-                    uint srcColor = brushDesc.fz(PixelBlender.ge(0.5f + x, 0.5f + ny, transform));
-                    if(PixelBlender.cb(srcColor))
+                    uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform));
+                    if(PixelBlender.IsVisible(srcColor))
                     {
                       if(blendMode == Drawing.BlendMode.Normal)
                       {
                         if(coverage == 25)
-                          *dst2 = opaque ? PixelBlender.by(*src2, srcColor) : PixelBlender.bw(*src2, srcColor);
+                          *dst2 = opaque ? PixelBlender.SourceOverOpaque(*src2, srcColor) : PixelBlender.SourceOver(*src2, srcColor);
                         else if(coverage != 0)
-                          *dst2 = opaque ? PixelBlender.bx(*src2, srcColor, coverage / 25.0f) : PixelBlender.bv(*src2, srcColor, coverage / 25.0f);
+                          *dst2 = opaque ? PixelBlender.SourceOverOpaqueCovered(*src2, srcColor, coverage / 25.0f) : PixelBlender.SourceOverCovered(*src2, srcColor, coverage / 25.0f);
                       }
                       else
                       {
@@ -350,7 +350,7 @@ namespace GrapeCity.Documents.Imaging
                     }
                     else if(applyClipAlways && coverage != 0)
                     {
-                      *dst2 = PixelBlender.cc(*src2, opaque);
+                      *dst2 = PixelBlender.CarryBackdrop(*src2, opaque);
                       maskBitmap.e(maskRowPtr, x, applyClipToMask);
                     }
                     src2++;
@@ -389,17 +389,17 @@ namespace GrapeCity.Documents.Imaging
                   for(int x = start; x < end; x++)
                   {
                     // In this branch the brush colour is first combined with the shape mask byte
-                    // for the pixel, through v, before any blending or cb test.
-                    uint srcColor = PixelBlender.v(brushDesc.fz(PixelBlender.ge(0.5f + x, yF, transform)), shapeMaskRowPtr[x]);
-                    dstRowPtr[x] = opaque ? PixelBlender.by(srcRowPtr[x], srcColor) : PixelBlender.bw(srcRowPtr[x], srcColor);
+                    // for the pixel, through ScaleAlpha, before any blending or IsVisible test.
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, yF, transform)), shapeMaskRowPtr[x]);
+                    dstRowPtr[x] = opaque ? PixelBlender.SourceOverOpaque(srcRowPtr[x], srcColor) : PixelBlender.SourceOver(srcRowPtr[x], srcColor);
                   }
                 }
                 else
                 {
                   for(int x = start; x < end; x++)
                   {
-                    uint srcColor = PixelBlender.v(brushDesc.fz(
-                        PixelBlender.ge(0.5f + x, yF, transform)), shapeMaskRowPtr[x]);
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(
+                        PixelBlender.TransformPoint(0.5f + x, yF, transform)), shapeMaskRowPtr[x]);
                     dstRowPtr[x] = BlendPixel(srcRowPtr[x], srcColor, opaque, rs);
                   }
                 }
@@ -416,16 +416,16 @@ namespace GrapeCity.Documents.Imaging
                 {
                   for(int x = start; x < end; x++)
                   {
-                    uint srcColor = PixelBlender.v(brushDesc.fz(PixelBlender.ge(
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(PixelBlender.TransformPoint(
                         0.5f + x, yF, transform)), shapeMaskRowPtr[x]);
-                    if(PixelBlender.cb(srcColor))
+                    if(PixelBlender.IsVisible(srcColor))
                     {
-                      dstRowPtr[x] = opaque ? PixelBlender.by(srcRowPtr[x], srcColor) : PixelBlender.bw(srcRowPtr[x], srcColor);
+                      dstRowPtr[x] = opaque ? PixelBlender.SourceOverOpaque(srcRowPtr[x], srcColor) : PixelBlender.SourceOver(srcRowPtr[x], srcColor);
                       maskBitmap.f(maskRowPtr, x);
                     }
                     else if(applyClipAlways)
                     {
-                      dstRowPtr[x] = PixelBlender.cc(srcRowPtr[x], opaque);
+                      dstRowPtr[x] = PixelBlender.CarryBackdrop(srcRowPtr[x], opaque);
                       maskBitmap.e(maskRowPtr, x, applyClipToMask);
                     }
                   }
@@ -434,16 +434,16 @@ namespace GrapeCity.Documents.Imaging
                 {
                   for(int x = start; x < end; x++)
                   {
-                    uint srcColor = PixelBlender.v(brushDesc.fz(
-                        PixelBlender.ge(0.5f + x, yF, transform)), shapeMaskRowPtr[x]);
-                    if(PixelBlender.cb(srcColor))
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(
+                        PixelBlender.TransformPoint(0.5f + x, yF, transform)), shapeMaskRowPtr[x]);
+                    if(PixelBlender.IsVisible(srcColor))
                     {
                       dstRowPtr[x] = BlendPixel(srcRowPtr[x], srcColor, opaque, rs);
                       maskBitmap.f(maskRowPtr, x);
                     }
                     else if(applyClipAlways)
                     {
-                      dstRowPtr[x] = PixelBlender.cc(srcRowPtr[x], opaque);
+                      dstRowPtr[x] = PixelBlender.CarryBackdrop(srcRowPtr[x], opaque);
                       maskBitmap.e(maskRowPtr, x, applyClipToMask);
                     }
                   }
@@ -472,9 +472,9 @@ namespace GrapeCity.Documents.Imaging
               {
                 if(ny != y1)
                 {
-                  PixelBlender.fp(p0, olen3, false);
-                  PixelBlender.fp(p1, olen3, false);
-                  PixelBlender.fp(p2, olen3, false);
+                  PixelBlender.SetFlags(p0, olen3, false);
+                  PixelBlender.SetFlags(p1, olen3, false);
+                  PixelBlender.SetFlags(p2, olen3, false);
                 }
                 MarkSpans3(ri, p0, p1, p2, len3, ny, ix1, ix2);
 
@@ -490,8 +490,8 @@ namespace GrapeCity.Documents.Imaging
                   int k = 0;
                   while(k < olen3)
                   {
-                    uint srcColor = PixelBlender.v(brushDesc.fz(
-                        PixelBlender.ge(0.5f + x, 0.5f + ny, transform)), *shapeMask2);
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(
+                        PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform)), *shapeMask2);
                     int coverage = p0[k] + p0[k + 1] + p0[k + 2]
                         + p1[k] + p1[k + 1] + p1[k + 2]
                         + p2[k] + p2[k + 1] + p2[k + 2];
@@ -499,9 +499,9 @@ namespace GrapeCity.Documents.Imaging
                     if(blendMode == Drawing.BlendMode.Normal)
                     {
                       if(coverage == 9)
-                        *dst2 = opaque ? PixelBlender.by(*src2, srcColor) : PixelBlender.bw(*src2, srcColor);
+                        *dst2 = opaque ? PixelBlender.SourceOverOpaque(*src2, srcColor) : PixelBlender.SourceOver(*src2, srcColor);
                       else if(coverage != 0)
-                        *dst2 = opaque ? PixelBlender.bx(*src2, srcColor, coverage / 9.0f) : PixelBlender.bv(*src2, srcColor, coverage / 9.0f);
+                        *dst2 = opaque ? PixelBlender.SourceOverOpaqueCovered(*src2, srcColor, coverage / 9.0f) : PixelBlender.SourceOverCovered(*src2, srcColor, coverage / 9.0f);
                     }
                     else
                     {
@@ -524,20 +524,20 @@ namespace GrapeCity.Documents.Imaging
                   int k = 0;
                   while(k < olen3)
                   {
-                    uint srcColor = PixelBlender.v(brushDesc.fz(
-                      PixelBlender.ge(0.5f + x, 0.5f + ny, transform)), *shapeMask2);
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(
+                      PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform)), *shapeMask2);
                     int coverage = p0[k] + p0[k + 1] + p0[k + 2]
                       + p1[k] + p1[k + 1] + p1[k + 2]
                       + p2[k] + p2[k + 1] + p2[k + 2];
 
-                    if(PixelBlender.cb(srcColor))
+                    if(PixelBlender.IsVisible(srcColor))
                     {
                       if(blendMode == Drawing.BlendMode.Normal)
                       {
                         if(coverage == 9)
-                          *dst2 = opaque ? PixelBlender.by(*src2, srcColor) : PixelBlender.bw(*src2, srcColor);
+                          *dst2 = opaque ? PixelBlender.SourceOverOpaque(*src2, srcColor) : PixelBlender.SourceOver(*src2, srcColor);
                         else if(coverage != 0)
-                          *dst2 = opaque ? PixelBlender.bx(*src2, srcColor, coverage / 9.0f) : PixelBlender.bv(*src2, srcColor, coverage / 9.0f);
+                          *dst2 = opaque ? PixelBlender.SourceOverOpaqueCovered(*src2, srcColor, coverage / 9.0f) : PixelBlender.SourceOverCovered(*src2, srcColor, coverage / 9.0f);
                       }
                       else
                       {
@@ -551,7 +551,7 @@ namespace GrapeCity.Documents.Imaging
                     }
                     else if(applyClipAlways && coverage != 0)
                     {
-                      *dst2 = PixelBlender.cc(*src2, opaque);
+                      *dst2 = PixelBlender.CarryBackdrop(*src2, opaque);
                       maskBitmap.e(maskRowPtr, x, applyClipToMask);
                     }
 
@@ -585,11 +585,11 @@ namespace GrapeCity.Documents.Imaging
               {
                 if(ny != y1)
                 {
-                  PixelBlender.fp(p0, olen5, false);
-                  PixelBlender.fp(p1, olen5, false);
-                  PixelBlender.fp(p2, olen5, false);
-                  PixelBlender.fp(p3, olen5, false);
-                  PixelBlender.fp(p4, olen5, false);
+                  PixelBlender.SetFlags(p0, olen5, false);
+                  PixelBlender.SetFlags(p1, olen5, false);
+                  PixelBlender.SetFlags(p2, olen5, false);
+                  PixelBlender.SetFlags(p3, olen5, false);
+                  PixelBlender.SetFlags(p4, olen5, false);
                 }
                 MarkSpans5(ri, p0, p1, p2, p3, p4, len5, ny, ix1, ix2);
 
@@ -603,7 +603,7 @@ namespace GrapeCity.Documents.Imaging
                   int k = 0;
                   while(k < olen5)
                   {
-                    uint srcColor = PixelBlender.v(brushDesc.fz(PixelBlender.ge(0.5f + x, 0.5f + ny, transform)), *shapeMask2);
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform)), *shapeMask2);
                     int coverage =
                       p0[k] + p0[k + 1] + p0[k + 2] + p0[k + 3] + p0[k + 4]
                       + p1[k] + p1[k + 1] + p1[k + 2] + p1[k + 3] + p1[k + 4]
@@ -614,9 +614,9 @@ namespace GrapeCity.Documents.Imaging
                     if(blendMode == Drawing.BlendMode.Normal)
                     {
                       if(coverage == 25)
-                        *dst2 = opaque ? PixelBlender.by(*src2, srcColor) : PixelBlender.bw(*src2, srcColor);
+                        *dst2 = opaque ? PixelBlender.SourceOverOpaque(*src2, srcColor) : PixelBlender.SourceOver(*src2, srcColor);
                       else if(coverage != 0)
-                        *dst2 = opaque ? PixelBlender.bx(*src2, srcColor, coverage / 25.0f) : PixelBlender.bv(*src2, srcColor, coverage / 25.0f);
+                        *dst2 = opaque ? PixelBlender.SourceOverOpaqueCovered(*src2, srcColor, coverage / 25.0f) : PixelBlender.SourceOverCovered(*src2, srcColor, coverage / 25.0f);
                     }
                     else
                     {
@@ -640,8 +640,8 @@ namespace GrapeCity.Documents.Imaging
                   while(k < olen5)
                   {
 
-                    uint srcColor = PixelBlender.v(brushDesc.fz(
-                        PixelBlender.ge(0.5f + x, 0.5f + ny, transform)), *shapeMask2);
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(
+                        PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform)), *shapeMask2);
                     int coverage =
                       p0[k] + p0[k + 1] + p0[k + 2] + p0[k + 3] + p0[k + 4]
                       + p1[k] + p1[k + 1] + p1[k + 2] + p1[k + 3] + p1[k + 4]
@@ -649,14 +649,14 @@ namespace GrapeCity.Documents.Imaging
                       + p3[k] + p3[k + 1] + p3[k + 2] + p3[k + 3] + p3[k + 4]
                       + p4[k] + p4[k + 1] + p4[k + 2] + p4[k + 3] + p4[k + 4];
 
-                    if(PixelBlender.cb(srcColor))
+                    if(PixelBlender.IsVisible(srcColor))
                     {
                       if(blendMode == Drawing.BlendMode.Normal)
                       {
                         if(coverage == 25)
-                          *dst2 = opaque ? PixelBlender.by(*src2, srcColor) : PixelBlender.bw(*src2, srcColor);
+                          *dst2 = opaque ? PixelBlender.SourceOverOpaque(*src2, srcColor) : PixelBlender.SourceOver(*src2, srcColor);
                         else if(coverage != 0)
-                          *dst2 = opaque ? PixelBlender.bx(*src2, srcColor, coverage / 25.0f) : PixelBlender.bv(*src2, srcColor, coverage / 25.0f);
+                          *dst2 = opaque ? PixelBlender.SourceOverOpaqueCovered(*src2, srcColor, coverage / 25.0f) : PixelBlender.SourceOverCovered(*src2, srcColor, coverage / 25.0f);
                       }
                       else
                       {
@@ -670,7 +670,7 @@ namespace GrapeCity.Documents.Imaging
                     }
                     else if(applyClipAlways && coverage != 0)
                     {
-                      *dst2 = PixelBlender.cc(*src2, opaque);
+                      *dst2 = PixelBlender.CarryBackdrop(*src2, opaque);
                       maskBitmap.e(maskRowPtr, x, applyClipToMask);
                     }
 

@@ -129,13 +129,13 @@ namespace GrapeCity.Documents.Imaging
 			if (param.bitmap.Premultiplied && !param.bitmap.Opaque)
 				throw new Exception(Localization.Strings.CannotRenderPremultipliedAlpha);
 			// With a mask bitmap set, pixels are read from it and written to the target. Without
-			// one, the target acts as its own source, and a colour that fails the cb test ends the
+			// one, the target acts as its own source, and a colour that fails the IsVisible test ends the
 			// call early, because there is no source to copy through.
 			param.sourceBitmap = maskBitmap;
             param.useSource = true;
             if (param.sourceBitmap == null)
             {
-                if (!Factories.PixelBlender.cb(param.color))
+                if (!Factories.PixelBlender.IsVisible(param.color))
                     return;
                 param.sourceBitmap = param.bitmap;
                 param.useSource = false;
@@ -223,7 +223,7 @@ namespace GrapeCity.Documents.Imaging
 			// stays null for Normal, and the code branches on that case.
 			Factories.PixelBlender.BlendOperation blendModeRenderer = null;
 			if (blendMode != Drawing.BlendMode.Normal)
-				blendModeRenderer = Factories.PixelBlender.ak(blendMode);
+				blendModeRenderer = Factories.PixelBlender.GetBlendOperation(blendMode);
 
             // Row stride is taken as the pixel width, so every bitmap touched here must use one
             // 32-bit value per pixel with no row padding. Grey alpha is indexed with the same
@@ -255,7 +255,7 @@ namespace GrapeCity.Documents.Imaging
                                 if (blendMode == Drawing.BlendMode.Normal)
                                 {
                                     for (int x = x0; x < x1; x++)
-                                        destScan[x] = fSrcOpaque ? Factories.PixelBlender.by(sourceScan[x], color) : Factories.PixelBlender.bw(sourceScan[x], color);
+                                        destScan[x] = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(sourceScan[x], color) : Factories.PixelBlender.SourceOver(sourceScan[x], color);
                                 }
                                 else
                                 {
@@ -268,9 +268,9 @@ namespace GrapeCity.Documents.Imaging
                         {
                             byte* alphaScan = alphaBitmap.c(scanLine);
                             // When a bilevel mask is present, pixels the colour blends into are
-                            // also marked in the mask. When cb rejects the colour, source pixels
-                            // are copied through with cc and the mask is updated with carry.
-                            if (Factories.PixelBlender.cb(color))
+                            // also marked in the mask. When IsVisible rejects the colour, source pixels
+                            // are copied through with CarryBackdrop and the mask is updated with carry.
+                            if (Factories.PixelBlender.IsVisible(color))
                             {
                                 for (int i = 0; i < posCount; i += 2)
                                 {
@@ -279,7 +279,7 @@ namespace GrapeCity.Documents.Imaging
                                     if (blendMode == Drawing.BlendMode.Normal)
                                     {
                                         for (int x = x0; x < x1; x++)
-                                            destScan[x] = fSrcOpaque ? Factories.PixelBlender.by(sourceScan[x], color) : Factories.PixelBlender.bw(sourceScan[x], color);
+                                            destScan[x] = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(sourceScan[x], color) : Factories.PixelBlender.SourceOver(sourceScan[x], color);
                                     }
                                     else
                                     {
@@ -296,7 +296,7 @@ namespace GrapeCity.Documents.Imaging
                                     int x0 = (int)(xpos[i] + 0.5f);
                                     int x1 = (int)(xpos[i + 1] + 0.5f);
                                     for (int x = x0; x < x1; x++)
-                                        destScan[x] = Factories.PixelBlender.cc(sourceScan[x], fSrcOpaque);
+                                        destScan[x] = Factories.PixelBlender.CarryBackdrop(sourceScan[x], fSrcOpaque);
                                     alphaBitmap.h(alphaScan, x0, x1, doCarry);
                                 }
                             }
@@ -333,9 +333,9 @@ namespace GrapeCity.Documents.Imaging
                                 // would carry over.
                                 if (scanLine != startY)
                                 {
-                                    Factories.PixelBlender.fp(prevScanCoverage, len, false);
-                                    Factories.PixelBlender.fp(currScanCoverage, len, false);
-                                    Factories.PixelBlender.fp(nextScanCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(prevScanCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(currScanCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(nextScanCoverage, len, false);
                                 }
 
                                 MarkSpans3(rasterizer, prevScanCoverage, currScanCoverage, nextScanCoverage, startXMultiplied, scanLine, fstartX, fendX);
@@ -359,9 +359,9 @@ namespace GrapeCity.Documents.Imaging
 										if (blendMode == Drawing.BlendMode.Normal)
 										{
 											if (value == 9)
-												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.by(*sourceScanPadded, color) : Factories.PixelBlender.bw(*sourceScanPadded, color);
+												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(*sourceScanPadded, color) : Factories.PixelBlender.SourceOver(*sourceScanPadded, color);
 											else if (value != 0)
-												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.bx(*sourceScanPadded, color, value / 9f) : Factories.PixelBlender.bv(*sourceScanPadded, color, value / 9f);
+												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaqueCovered(*sourceScanPadded, color, value / 9f) : Factories.PixelBlender.SourceOverCovered(*sourceScanPadded, color, value / 9f);
 										}
 										else
 										{
@@ -380,7 +380,7 @@ namespace GrapeCity.Documents.Imaging
                                     // xAlpha follows the pixel column, so the mask is addressed in
                                     // pixel units while i counts subsamples.
                                     int xAlpha = startX;
-                                    if (Factories.PixelBlender.cb(color))
+                                    if (Factories.PixelBlender.IsVisible(color))
                                     {
                                         for (int i = 0; i < len; i += 3)
                                         {
@@ -391,12 +391,12 @@ namespace GrapeCity.Documents.Imaging
 											{
 												if (value == 9)
 												{
-													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.by(*sourceScanPadded, color) : Factories.PixelBlender.bw(*sourceScanPadded, color);
+													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(*sourceScanPadded, color) : Factories.PixelBlender.SourceOver(*sourceScanPadded, color);
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
-													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.bx(*sourceScanPadded, color, (value / 9f)) : Factories.PixelBlender.bv(*sourceScanPadded, color, (value / 9f));
+													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaqueCovered(*sourceScanPadded, color, (value / 9f)) : Factories.PixelBlender.SourceOverCovered(*sourceScanPadded, color, (value / 9f));
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 											}
@@ -430,7 +430,7 @@ namespace GrapeCity.Documents.Imaging
                                             // weighting by coverage.
                                             if (value != 0)
                                             {
-                                                *destScanPadded = Factories.PixelBlender.cc(*sourceScanPadded, fSrcOpaque);
+                                                *destScanPadded = Factories.PixelBlender.CarryBackdrop(*sourceScanPadded, fSrcOpaque);
                                                 alphaBitmap.e(alphaScanPadded, xAlpha, doCarry);
                                             }
                                             sourceScanPadded++;
@@ -475,11 +475,11 @@ namespace GrapeCity.Documents.Imaging
                                 // clear old ones.
                                 if (scanLine != startY)
                                 {
-                                    Factories.PixelBlender.fp(firstCoverage, len, false);
-                                    Factories.PixelBlender.fp(secondCoverage, len, false);
-                                    Factories.PixelBlender.fp(middleCoverage, len, false);
-                                    Factories.PixelBlender.fp(secondLastCoverage, len, false);
-                                    Factories.PixelBlender.fp(lastCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(firstCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(secondCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(middleCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(secondLastCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(lastCoverage, len, false);
                                 }
 
                                 MarkSpans5(rasterizer, firstCoverage, secondCoverage, middleCoverage, secondLastCoverage, lastCoverage, startXMultiplied, scanLine, fstartX, fendX);
@@ -501,9 +501,9 @@ namespace GrapeCity.Documents.Imaging
 										if (blendMode == Drawing.BlendMode.Normal)
 										{
 											if (value == 25)
-												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.by(*sourceScanPadded, color) : Factories.PixelBlender.bw(*sourceScanPadded, color);
+												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(*sourceScanPadded, color) : Factories.PixelBlender.SourceOver(*sourceScanPadded, color);
 											else if (value != 0)
-												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.bx(*sourceScanPadded, color, value / 25f) : Factories.PixelBlender.bv(*sourceScanPadded, color, value / 25f);
+												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaqueCovered(*sourceScanPadded, color, value / 25f) : Factories.PixelBlender.SourceOverCovered(*sourceScanPadded, color, value / 25f);
 										}
 										else
 										{
@@ -520,7 +520,7 @@ namespace GrapeCity.Documents.Imaging
                                 {
                                     byte* alphaScanPadded = alphaBitmap.c(scanLine);
                                     int xAlpha = startX;
-                                    if (Factories.PixelBlender.cb(color))
+                                    if (Factories.PixelBlender.IsVisible(color))
                                     {
                                         for (int i = 0; i < len; i += 5)
                                         {
@@ -533,12 +533,12 @@ namespace GrapeCity.Documents.Imaging
 											{
 												if (value == 25)
 												{
-													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.by(*sourceScanPadded, color) : Factories.PixelBlender.bw(*sourceScanPadded, color);
+													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(*sourceScanPadded, color) : Factories.PixelBlender.SourceOver(*sourceScanPadded, color);
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
-													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.bx(*sourceScanPadded, color, value / 25f) : Factories.PixelBlender.bv(*sourceScanPadded, color, value / 25f);
+													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaqueCovered(*sourceScanPadded, color, value / 25f) : Factories.PixelBlender.SourceOverCovered(*sourceScanPadded, color, value / 25f);
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 											}
@@ -571,7 +571,7 @@ namespace GrapeCity.Documents.Imaging
                                                 + lastCoverage[i]  + lastCoverage[i + 1] + lastCoverage[i + 2] + lastCoverage[i + 3] + lastCoverage[i + 4];
                                             if (value != 0)
                                             {
-                                                *destScanPadded = Factories.PixelBlender.cc(*sourceScanPadded, fSrcOpaque);
+                                                *destScanPadded = Factories.PixelBlender.CarryBackdrop(*sourceScanPadded, fSrcOpaque);
                                                 alphaBitmap.e(alphaScanPadded, xAlpha, doCarry);
                                             }
                                             sourceScanPadded++;
@@ -611,14 +611,14 @@ namespace GrapeCity.Documents.Imaging
                                     {
                                         // The colour's alpha is modulated by the grey mask value
                                         // at this pixel before blending.
-                                        uint color2 = Factories.PixelBlender.v(color, srcAlpha[x]);
-                                        destScan[x] = fSrcOpaque ? Factories.PixelBlender.by(sourceScan[x], color2) : Factories.PixelBlender.bw(sourceScan[x], color2);
+                                        uint color2 = Factories.PixelBlender.ScaleAlpha(color, srcAlpha[x]);
+                                        destScan[x] = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(sourceScan[x], color2) : Factories.PixelBlender.SourceOver(sourceScan[x], color2);
                                     }
                                 }
                                 else
                                 {
                                     for (int x = x0; x < x1; x++)
-                                        destScan[x] = BlendPixel(sourceScan[x], Factories.PixelBlender.v(color, srcAlpha[x]), fSrcOpaque, blendModeRenderer);
+                                        destScan[x] = BlendPixel(sourceScan[x], Factories.PixelBlender.ScaleAlpha(color, srcAlpha[x]), fSrcOpaque, blendModeRenderer);
                                 }
                             }
                         }
@@ -633,18 +633,18 @@ namespace GrapeCity.Documents.Imaging
                                 {
                                     for (int x = x0; x < x1; x++)
                                     {
-                                        uint color2 = Factories.PixelBlender.v(color, srcAlpha[x]);
-                                        // A pixel whose masked colour fails cb is copied from the
+                                        uint color2 = Factories.PixelBlender.ScaleAlpha(color, srcAlpha[x]);
+                                        // A pixel whose masked colour fails IsVisible is copied from the
                                         // source only when a separate source bitmap exists.
                                         // Otherwise the pixel is left unchanged.
-                                        if (Factories.PixelBlender.cb(color2))
+                                        if (Factories.PixelBlender.IsVisible(color2))
                                         {
-                                            destScan[x] = fSrcOpaque ? Factories.PixelBlender.by(sourceScan[x], color2) : Factories.PixelBlender.bw(sourceScan[x], color2);
+                                            destScan[x] = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(sourceScan[x], color2) : Factories.PixelBlender.SourceOver(sourceScan[x], color2);
                                             alphaBitmap.f(alphaScan, x);
                                         }
                                         else if (useSource)
                                         {
-                                            destScan[x] = Factories.PixelBlender.cc(sourceScan[x], fSrcOpaque);
+                                            destScan[x] = Factories.PixelBlender.CarryBackdrop(sourceScan[x], fSrcOpaque);
                                             alphaBitmap.e(alphaScan, x, doCarry);
                                         }
                                     }
@@ -653,15 +653,15 @@ namespace GrapeCity.Documents.Imaging
                                 {
                                     for (int x = x0; x < x1; x++)
                                     {
-                                        uint color2 = Factories.PixelBlender.v(color, srcAlpha[x]);
-                                        if (Factories.PixelBlender.cb(color2))
+                                        uint color2 = Factories.PixelBlender.ScaleAlpha(color, srcAlpha[x]);
+                                        if (Factories.PixelBlender.IsVisible(color2))
                                         {
                                             destScan[x] = BlendPixel(sourceScan[x], color2, fSrcOpaque, blendModeRenderer);
                                             alphaBitmap.f(alphaScan, x);
                                         }
                                         else if (useSource)
                                         {
-                                            destScan[x] = Factories.PixelBlender.cc(sourceScan[x], fSrcOpaque);
+                                            destScan[x] = Factories.PixelBlender.CarryBackdrop(sourceScan[x], fSrcOpaque);
                                             alphaBitmap.e(alphaScan, x, doCarry);
                                         }
                                     }
@@ -695,9 +695,9 @@ namespace GrapeCity.Documents.Imaging
                             {
                                 if (scanLine != startY)
                                 {
-                                    Factories.PixelBlender.fp(prevScanCoverage, len, false);
-                                    Factories.PixelBlender.fp(currScanCoverage, len, false);
-                                    Factories.PixelBlender.fp(nextScanCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(prevScanCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(currScanCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(nextScanCoverage, len, false);
                                 }
 
                                 MarkSpans3(rasterizer, prevScanCoverage, currScanCoverage, nextScanCoverage, startXMultiplied, scanLine, fstartX, fendX);
@@ -708,16 +708,16 @@ namespace GrapeCity.Documents.Imaging
                                 {
                                     for (int i = 0; i < len; i += 3)
                                     {
-                                        uint color2 = Factories.PixelBlender.v(color, *srcAlphaPadded);
+                                        uint color2 = Factories.PixelBlender.ScaleAlpha(color, *srcAlphaPadded);
                                         int value = prevScanCoverage[i] + prevScanCoverage[i+1] + prevScanCoverage[i+2]
                                             + currScanCoverage[i] + currScanCoverage[i+1] + currScanCoverage[i+2]
                                             + nextScanCoverage[i] + nextScanCoverage[i+1] + nextScanCoverage[i+2];
 										if (blendMode == Drawing.BlendMode.Normal)
 										{
 											if (value == 9)
-												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.by(*sourceScanPadded, color2) : Factories.PixelBlender.bw(*sourceScanPadded, color2);
+												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(*sourceScanPadded, color2) : Factories.PixelBlender.SourceOver(*sourceScanPadded, color2);
 											else if (value != 0)
-												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.bx(*sourceScanPadded, color2, (value / 9f)) : Factories.PixelBlender.bv(*sourceScanPadded, color2, (value / 9f));
+												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaqueCovered(*sourceScanPadded, color2, (value / 9f)) : Factories.PixelBlender.SourceOverCovered(*sourceScanPadded, color2, (value / 9f));
 										}
 										else
 										{
@@ -737,19 +737,19 @@ namespace GrapeCity.Documents.Imaging
                                     int xAlpha = startX;
                                     for (int i = 0; i < len; i += 3)
                                     {
-                                        uint color2 = Factories.PixelBlender.v(color, *srcAlphaPadded);
+                                        uint color2 = Factories.PixelBlender.ScaleAlpha(color, *srcAlphaPadded);
                                         int value = prevScanCoverage[i] + prevScanCoverage[i+1] + prevScanCoverage[i+2]
                                             + currScanCoverage[i] + currScanCoverage[i+1] + currScanCoverage[i+2]
                                             + nextScanCoverage[i] + nextScanCoverage[i+1] + nextScanCoverage[i+2];
                                         // The per-pixel masked colour decides between a plain copy
                                         // from the source and a coverage-weighted blend.
-                                        if (!Factories.PixelBlender.cb(color2))
+                                        if (!Factories.PixelBlender.IsVisible(color2))
                                         {
                                             if (useSource)
                                             {
                                                 if (value != 0)
                                                 {
-                                                    *destScanPadded = Factories.PixelBlender.cc(*sourceScanPadded, fSrcOpaque);
+                                                    *destScanPadded = Factories.PixelBlender.CarryBackdrop(*sourceScanPadded, fSrcOpaque);
                                                     alphaBitmap.e(alphaScanPadded, xAlpha, doCarry);
                                                 }
                                             }
@@ -760,12 +760,12 @@ namespace GrapeCity.Documents.Imaging
 											{
 												if (value == 9)
 												{
-													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.by(*sourceScanPadded, color2) : Factories.PixelBlender.bw(*sourceScanPadded, color2);
+													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(*sourceScanPadded, color2) : Factories.PixelBlender.SourceOver(*sourceScanPadded, color2);
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
-													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.bx(*sourceScanPadded, color2, (value / 9f)) : Factories.PixelBlender.bv(*sourceScanPadded, color2, (value / 9f));
+													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaqueCovered(*sourceScanPadded, color2, (value / 9f)) : Factories.PixelBlender.SourceOverCovered(*sourceScanPadded, color2, (value / 9f));
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 											}
@@ -821,11 +821,11 @@ namespace GrapeCity.Documents.Imaging
                             {
                                 if (scanLine != startY)
                                 {
-                                    Factories.PixelBlender.fp(firstCoverage, len, false);
-                                    Factories.PixelBlender.fp(secondCoverage, len, false);
-                                    Factories.PixelBlender.fp(middleCoverage, len, false);
-                                    Factories.PixelBlender.fp(secondLastCoverage, len, false);
-                                    Factories.PixelBlender.fp(lastCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(firstCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(secondCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(middleCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(secondLastCoverage, len, false);
+                                    Factories.PixelBlender.SetFlags(lastCoverage, len, false);
                                 }
 
                                 MarkSpans5(rasterizer, firstCoverage, secondCoverage, middleCoverage, secondLastCoverage, lastCoverage, startXMultiplied, scanLine, fstartX, fendX);
@@ -836,7 +836,7 @@ namespace GrapeCity.Documents.Imaging
                                 {
                                     for (int i = 0; i < len; i += 5)
                                     {
-                                        uint color2 = Factories.PixelBlender.v(color, *srcAlphaPadded);
+                                        uint color2 = Factories.PixelBlender.ScaleAlpha(color, *srcAlphaPadded);
                                         int value = firstCoverage[i] + firstCoverage[i + 1] + firstCoverage[i + 2] + firstCoverage[i + 3] + firstCoverage[i + 4]
                                             + secondCoverage[i]  + secondCoverage[i + 1] + secondCoverage[i + 2] + secondCoverage[i + 3] + +secondCoverage[i + 4]
                                             + middleCoverage[i] + middleCoverage[i + 1] + middleCoverage[i + 2] + middleCoverage[i + 3] + middleCoverage[i + 4]
@@ -845,9 +845,9 @@ namespace GrapeCity.Documents.Imaging
 										if (blendMode == Drawing.BlendMode.Normal)
 										{
 											if (value == 25)
-												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.by(*sourceScanPadded, color2) : Factories.PixelBlender.bw(*sourceScanPadded, color2);
+												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(*sourceScanPadded, color2) : Factories.PixelBlender.SourceOver(*sourceScanPadded, color2);
 											else if (value != 0)
-												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.bx(*sourceScanPadded, color2, value / 25f) : Factories.PixelBlender.bv(*sourceScanPadded, color2, value / 25f);
+												*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaqueCovered(*sourceScanPadded, color2, value / 25f) : Factories.PixelBlender.SourceOverCovered(*sourceScanPadded, color2, value / 25f);
 										}
 										else
 										{
@@ -867,19 +867,19 @@ namespace GrapeCity.Documents.Imaging
                                     int xAlpha = startX;
                                     for (int i = 0; i < len; i += 5)
                                     {
-                                        uint color2 = Factories.PixelBlender.v(color, *srcAlphaPadded);
+                                        uint color2 = Factories.PixelBlender.ScaleAlpha(color, *srcAlphaPadded);
                                         int value = firstCoverage[i] + firstCoverage[i + 1] + firstCoverage[i + 2] + firstCoverage[i + 3] + firstCoverage[i + 4]
                                             + secondCoverage[i]  + secondCoverage[i + 1] + secondCoverage[i + 2] + secondCoverage[i + 3] + +secondCoverage[i + 4]
                                             + middleCoverage[i] + middleCoverage[i + 1] + middleCoverage[i + 2] + middleCoverage[i + 3] + middleCoverage[i + 4]
                                             + secondLastCoverage[i]  + secondLastCoverage[i + 1] + secondLastCoverage[i + 2] + secondLastCoverage[i + 3] + secondLastCoverage[i + 4]
                                             + lastCoverage[i]  + lastCoverage[i + 1] + lastCoverage[i + 2] + lastCoverage[i + 3] + lastCoverage[i + 4];
-                                        if (!Factories.PixelBlender.cb(color2))
+                                        if (!Factories.PixelBlender.IsVisible(color2))
                                         {
                                             if (useSource)
                                             {
                                                 if (value != 0)
                                                 {
-                                                    *destScanPadded = Factories.PixelBlender.cc(*sourceScanPadded, fSrcOpaque);
+                                                    *destScanPadded = Factories.PixelBlender.CarryBackdrop(*sourceScanPadded, fSrcOpaque);
                                                     alphaBitmap.e(alphaScanPadded, xAlpha, doCarry);
                                                 }
                                             }
@@ -890,12 +890,12 @@ namespace GrapeCity.Documents.Imaging
 											{
 												if (value == 25)
 												{
-													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.by(*sourceScanPadded, color2) : Factories.PixelBlender.bw(*sourceScanPadded, color2);
+													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(*sourceScanPadded, color2) : Factories.PixelBlender.SourceOver(*sourceScanPadded, color2);
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
-													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.bx(*sourceScanPadded, color2, (value / 25f)) : Factories.PixelBlender.bv(*sourceScanPadded, color2, (value / 25f));
+													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaqueCovered(*sourceScanPadded, color2, (value / 25f)) : Factories.PixelBlender.SourceOverCovered(*sourceScanPadded, color2, (value / 25f));
 													alphaBitmap.f(alphaScanPadded, xAlpha);
 												}
 											}

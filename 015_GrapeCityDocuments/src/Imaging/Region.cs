@@ -188,8 +188,8 @@ namespace GrapeCity.Documents.Imaging
 				{
 					var p = region.parts[i];
 					var target = i == 0 ? xs : other;
-					int n = p.Winding ? PixelBlender.r(p.Device, target, flags, row) : PixelBlender.n(p.Device, target, row);
-					n = PixelBlender.i(target, n, left, right);
+					int n = p.Winding ? PixelBlender.WindingSpans(p.Device, target, flags, row) : PixelBlender.EvenOddSpans(p.Device, target, row);
+					n = PixelBlender.ClipSpans(target, n, left, right);
 					count = i == 0 ? n : Intersect(xs, count, other, n);
 				}
 				return count;
