@@ -27,35 +27,35 @@ namespace GrapeCity.Documents.Imaging
 
 		public int PixelHeight { get; }
 
-		public unsafe bool this[int x, int y] => (c(y)[x >> 3] & (0x80 >> (x & 7))) != 0;
+		public unsafe bool this[int x, int y] => (GetRow(y)[x >> 3] & (0x80 >> (x & 7))) != 0;
 
 		/// <summary>The first byte of row y.</summary>
-		internal unsafe byte* c(int y) => bits + y * stride;
+		internal unsafe byte* GetRow(int y) => bits + y * stride;
 
 		/// <summary>Sets the bit of pixel x in the row.</summary>
-		internal unsafe void f(byte* row, int x) => row[x >> 3] |= (byte)(0x80 >> (x & 7));
+		internal unsafe void SetBit(byte* row, int x) => row[x >> 3] |= (byte)(0x80 >> (x & 7));
 
 		/// <summary>Sets the bit of pixel x in the row to value.</summary>
-		internal unsafe void e(byte* row, int x, bool value)
+		internal unsafe void WriteBit(byte* row, int x, bool value)
 		{
 			if (value)
-				f(row, x);
+				SetBit(row, x);
 			else
 				row[x >> 3] &= (byte)~(0x80 >> (x & 7));
 		}
 
 		/// <summary>Sets the bits of pixels x0 (inclusive) to x1 (exclusive).</summary>
-		internal unsafe void i(byte* row, int x0, int x1)
+		internal unsafe void SetBits(byte* row, int x0, int x1)
 		{
 			for (int x = x0; x < x1; x++)
-				f(row, x);
+				SetBit(row, x);
 		}
 
 		/// <summary>Sets the bits of pixels x0 (inclusive) to x1 (exclusive) to value.</summary>
-		internal unsafe void h(byte* row, int x0, int x1, bool value)
+		internal unsafe void WriteBits(byte* row, int x0, int x1, bool value)
 		{
 			for (int x = x0; x < x1; x++)
-				e(row, x, value);
+				WriteBit(row, x, value);
 		}
 
 		public unsafe void Dispose()

@@ -79,7 +79,7 @@ namespace GrapeCity.Documents.Imaging
                                     {
                                         for (int iCol = iStart; iCol < iEnd; iCol++)
                                         {
-                                            uint alpha = src.c(iCol, iRow);
+                                            uint alpha = src.ColorAt(iCol, iRow);
                                             row11[iCol] = og ? PixelBlender.SourceOverOpaque(rowB[iCol], alpha) : PixelBlender.SourceOver(rowB[iCol], alpha);
                                         }
                                     }
@@ -87,7 +87,7 @@ namespace GrapeCity.Documents.Imaging
                                     {
                                         for (int iCol = iStart; iCol < iEnd; iCol++)
                                         {
-                                            uint alpha = src.c(iCol, iRow);
+                                            uint alpha = src.ColorAt(iCol, iRow);
                                             row11[iCol] = BlendPixel(rowB[iCol], alpha, og, blender);
                                         }
                                     }
@@ -95,7 +95,7 @@ namespace GrapeCity.Documents.Imaging
                             }
                             else
                             {
-                                byte* row6 = clipTest.c(iRow);
+                                byte* row6 = clipTest.GetRow(iRow);
                                 for (int k2 = 0; k2 < cnt; k2 += 2)
                                 {
                                     int iStart = (int)(xxs[k2] + 0.5f);
@@ -104,7 +104,7 @@ namespace GrapeCity.Documents.Imaging
                                     {
                                         for (int iCol = iStart; iCol < iEnd; iCol++)
                                         {
-                                            uint alpha = src.c(iCol, iRow);
+                                            uint alpha = src.ColorAt(iCol, iRow);
                                             // A pixel whose alpha fails this test is not drawn. It
                                             // is only marked in clipTest, as clipVal, when clip is
                                             // set, so clipTest ends up describing both drawn
@@ -112,7 +112,7 @@ namespace GrapeCity.Documents.Imaging
                                             if (PixelBlender.IsVisible(alpha))
                                             {
                                                 row11[iCol] = og ? PixelBlender.SourceOverOpaque(rowB[iCol], alpha) : PixelBlender.SourceOver(rowB[iCol], alpha);
-                                                clipTest.f(row6, iCol);
+                                                clipTest.SetBit(row6, iCol);
                                             }
                                             else if (clip)
                                             {
@@ -121,7 +121,7 @@ namespace GrapeCity.Documents.Imaging
                                                 // og flag, so that the canvas stays consistent with
                                                 // the clipVal mark written next.
                                                 row11[iCol] = PixelBlender.CarryBackdrop(rowB[iCol], og);
-                                                clipTest.e(row6, iCol, clipVal);
+                                                clipTest.WriteBit(row6, iCol, clipVal);
                                             }
                                         }
                                     }
@@ -129,16 +129,16 @@ namespace GrapeCity.Documents.Imaging
                                     {
                                         for (int iCol = iStart; iCol < iEnd; iCol++)
                                         {
-                                            uint alpha = src.c(iCol, iRow);
+                                            uint alpha = src.ColorAt(iCol, iRow);
                                             if (PixelBlender.IsVisible(alpha))
                                             {
                                                 row11[iCol] = BlendPixel(rowB[iCol], alpha, og, blender);
-                                                clipTest.f(row6, iCol);
+                                                clipTest.SetBit(row6, iCol);
                                             }
                                             else if (clip)
                                             {
                                                 row11[iCol] = PixelBlender.CarryBackdrop(rowB[iCol], og);
-                                                clipTest.e(row6, iCol, clipVal);
+                                                clipTest.WriteBit(row6, iCol, clipVal);
                                             }
                                         }
                                     }
@@ -200,7 +200,7 @@ namespace GrapeCity.Documents.Imaging
                                                 + clip2u[iClipC] + clip2u[iClipC + 1] + clip2u[iClipC + 2]
                                                 + clip3u[iClipC] + clip3u[iClipC + 1] + clip3u[iClipC + 2];
 
-                                            uint alpha = src.c(iCol, iRow);
+                                            uint alpha = src.ColorAt(iCol, iRow);
                                             if (blendMode == BlendMode.Normal)
                                             {
                                                 // A fully covered pixel takes the plain unweighted
@@ -242,14 +242,14 @@ namespace GrapeCity.Documents.Imaging
                                         // over coverage. A pixel is marked as written whenever any
                                         // of its samples is covered, which includes partially
                                         // covered edge pixels.
-                                        byte* row6 = clipTest.c(iRow);
+                                        byte* row6 = clipTest.GetRow(iRow);
                                         for (int iClipC = 0; iClipC < iClipWidth; iClipC += 3)
                                         {
                                             int sum = clip1u[iClipC] + clip1u[iClipC + 1] + clip1u[iClipC + 2]
                                                 + clip2u[iClipC] + clip2u[iClipC + 1] + clip2u[iClipC + 2]
                                                 + clip3u[iClipC] + clip3u[iClipC + 1] + clip3u[iClipC + 2];
 
-                                            uint alpha = src.c(iCol, iRow);
+                                            uint alpha = src.ColorAt(iCol, iRow);
                                             if (PixelBlender.IsVisible(alpha))
                                             {
                                                 if (blendMode == BlendMode.Normal)
@@ -257,12 +257,12 @@ namespace GrapeCity.Documents.Imaging
                                                     if (sum == 9)
                                                     {
                                                         *row1u = og ? PixelBlender.SourceOverOpaque(*rowu, alpha) : PixelBlender.SourceOver(*rowu, alpha);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                     else if (sum != 0)
                                                     {
                                                         *row1u = og ? PixelBlender.SourceOverOpaqueCovered(*rowu, alpha, ((float)sum) / 9) : PixelBlender.SourceOverCovered(*rowu, alpha, ((float)sum) / 9);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                 }
                                                 else
@@ -270,12 +270,12 @@ namespace GrapeCity.Documents.Imaging
                                                     if (sum == 9)
                                                     {
                                                         *row1u = BlendPixel(*rowu, alpha, og, blender);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                     else if (sum != 0)
                                                     {
                                                         *row1u = BlendPixelWeight(*rowu, alpha, og, blender, ((float)sum) / 9);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                 }
                                             }
@@ -288,7 +288,7 @@ namespace GrapeCity.Documents.Imaging
                                                 if (sum != 0)
                                                 {
                                                     *row1u = PixelBlender.CarryBackdrop(*rowu, og);
-                                                    clipTest.e(row6, iCol, clipVal);
+                                                    clipTest.WriteBit(row6, iCol, clipVal);
                                                 }
                                             }
 
@@ -355,7 +355,7 @@ namespace GrapeCity.Documents.Imaging
                                                 + clip4u[iClipC] + clip4u[iClipC + 1] + clip4u[iClipC + 2] + clip4u[iClipC + 3] + clip4u[iClipC + 4]
                                                 + clip5u[iClipC] + clip5u[iClipC + 1] + clip5u[iClipC + 2] + clip5u[iClipC + 3] + clip5u[iClipC + 4];
 
-                                            uint alpha = src.c(iCol, iRow);
+                                            uint alpha = src.ColorAt(iCol, iRow);
                                             if (blendMode == BlendMode.Normal)
                                             {
                                                 if (sum == 25)
@@ -386,7 +386,7 @@ namespace GrapeCity.Documents.Imaging
                                     }
                                     else
                                     {
-                                        byte* row6 = clipTest.c(iRow);
+                                        byte* row6 = clipTest.GetRow(iRow);
                                         for (int iClipC = 0; iClipC < iClipWidth; iClipC += 5)
                                         {
                                             int sum = clip1u[iClipC] + clip1u[iClipC + 1] + clip1u[iClipC + 2] + clip1u[iClipC + 3] + clip1u[iClipC + 4]
@@ -395,7 +395,7 @@ namespace GrapeCity.Documents.Imaging
                                                 + clip4u[iClipC] + clip4u[iClipC + 1] + clip4u[iClipC + 2] + clip4u[iClipC + 3] + clip4u[iClipC + 4]
                                                 + clip5u[iClipC] + clip5u[iClipC + 1] + clip5u[iClipC + 2] + clip5u[iClipC + 3] + clip5u[iClipC + 4];
 
-                                            uint alpha = src.c(iCol, iRow);
+                                            uint alpha = src.ColorAt(iCol, iRow);
                                             if (PixelBlender.IsVisible(alpha))
                                             {
                                                 if (blendMode == BlendMode.Normal)
@@ -403,12 +403,12 @@ namespace GrapeCity.Documents.Imaging
                                                     if (sum == 25)
                                                     {
                                                         *row1u = og ? PixelBlender.SourceOverOpaque(*rowu, alpha) : PixelBlender.SourceOver(*rowu, alpha);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                     else if (sum != 0)
                                                     {
                                                         *row1u = og ? PixelBlender.SourceOverOpaqueCovered(*rowu, alpha, ((float)sum) / 25) : PixelBlender.SourceOverCovered(*rowu, alpha, ((float)sum) / 25);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                 }
                                                 else
@@ -416,12 +416,12 @@ namespace GrapeCity.Documents.Imaging
                                                     if (sum == 25)
                                                     {
                                                         *row1u = BlendPixel(*rowu, alpha, og, blender);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                     else if (sum != 0)
                                                     {
                                                         *row1u = BlendPixelWeight(*rowu, alpha, og, blender, ((float)sum) / 25);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                 }
                                             }
@@ -430,7 +430,7 @@ namespace GrapeCity.Documents.Imaging
                                                 if (sum != 0)
                                                 {
                                                     *row1u = PixelBlender.CarryBackdrop(*rowu, og);
-                                                    clipTest.e(row6, iCol, clipVal);
+                                                    clipTest.WriteBit(row6, iCol, clipVal);
                                                 }
                                             }
 
@@ -478,7 +478,7 @@ namespace GrapeCity.Documents.Imaging
                                             // the matte byte at the same pixel. The combined value
                                             // is used both for the blend and for the test that
                                             // decides whether the pixel is drawn.
-                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *(rowh + iCol));
+                                            uint alpha = PixelBlender.ScaleAlpha(src.ColorAt(iCol, iRow), *(rowh + iCol));
                                             row11[iCol] = og ? PixelBlender.SourceOverOpaque(rowB[iCol], alpha) : PixelBlender.SourceOver(rowB[iCol], alpha);
                                         }
                                     }
@@ -486,7 +486,7 @@ namespace GrapeCity.Documents.Imaging
                                     {
                                         for (int iCol = iStart; iCol < iEnd; iCol++)
                                         {
-                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *(rowh + iCol));
+                                            uint alpha = PixelBlender.ScaleAlpha(src.ColorAt(iCol, iRow), *(rowh + iCol));
                                             row11[iCol] = BlendPixel(rowB[iCol], alpha, og, blender);
                                         }
                                     }
@@ -494,7 +494,7 @@ namespace GrapeCity.Documents.Imaging
                             }
                             else
                             {
-                                byte* row6 = clipTest.c(iRow);
+                                byte* row6 = clipTest.GetRow(iRow);
                                 for (int k2 = 0; k2 < cnt; k2 += 2)
                                 {
                                     int iStart = (int)(xxs[k2] + 0.5f);
@@ -503,16 +503,16 @@ namespace GrapeCity.Documents.Imaging
                                     {
                                         for (int iCol = iStart; iCol < iEnd; iCol++)
                                         {
-                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *(rowh + iCol));
+                                            uint alpha = PixelBlender.ScaleAlpha(src.ColorAt(iCol, iRow), *(rowh + iCol));
                                             if (PixelBlender.IsVisible(alpha))
                                             {
                                                 row11[iCol] = og ? PixelBlender.SourceOverOpaque(rowB[iCol], alpha) : PixelBlender.SourceOver(rowB[iCol], alpha);
-                                                clipTest.f(row6, iCol);
+                                                clipTest.SetBit(row6, iCol);
                                             }
                                             else if (clip)
                                             {
                                                 row11[iCol] = PixelBlender.CarryBackdrop(rowB[iCol], og);
-                                                clipTest.e(row6, iCol, clipVal);
+                                                clipTest.WriteBit(row6, iCol, clipVal);
                                             }
                                         }
                                     }
@@ -520,16 +520,16 @@ namespace GrapeCity.Documents.Imaging
                                     {
                                         for (int iCol = iStart; iCol < iEnd; iCol++)
                                         {
-                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *(rowh + iCol));
+                                            uint alpha = PixelBlender.ScaleAlpha(src.ColorAt(iCol, iRow), *(rowh + iCol));
                                             if (PixelBlender.IsVisible(alpha))
                                             {
                                                 row11[iCol] = BlendPixel(rowB[iCol], alpha, og, blender);
-                                                clipTest.f(row6, iCol);
+                                                clipTest.SetBit(row6, iCol);
                                             }
                                             else if (clip)
                                             {
                                                 row11[iCol] = PixelBlender.CarryBackdrop(rowB[iCol], og);
-                                                clipTest.e(row6, iCol, clipVal);
+                                                clipTest.WriteBit(row6, iCol, clipVal);
                                             }
                                         }
                                     }
@@ -584,7 +584,7 @@ namespace GrapeCity.Documents.Imaging
                                             // In these paths the alpha is computed before the
                                             // coverage sum, but both are independent of each
                                             // other, so their order does not matter.
-                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *rhm);
+                                            uint alpha = PixelBlender.ScaleAlpha(src.ColorAt(iCol, iRow), *rhm);
                                             int sum = clip1u[iClipC] + clip1u[iClipC + 1] + clip1u[iClipC + 2]
                                                 + clip2u[iClipC] + clip2u[iClipC + 1] + clip2u[iClipC + 2]
                                                 + clip3u[iClipC] + clip3u[iClipC + 1] + clip3u[iClipC + 2];
@@ -620,10 +620,10 @@ namespace GrapeCity.Documents.Imaging
                                     }
                                     else
                                     {
-                                        byte* row6 = clipTest.c(iRow);
+                                        byte* row6 = clipTest.GetRow(iRow);
                                         for (int iClipC = 0; iClipC < iClipWidth; iClipC += 3)
                                         {
-                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *rhm);
+                                            uint alpha = PixelBlender.ScaleAlpha(src.ColorAt(iCol, iRow), *rhm);
                                             int sum = clip1u[iClipC] + clip1u[iClipC + 1] + clip1u[iClipC + 2]
                                                 + clip2u[iClipC] + clip2u[iClipC + 1] + clip2u[iClipC + 2]
                                                 + clip3u[iClipC] + clip3u[iClipC + 1] + clip3u[iClipC + 2];
@@ -635,12 +635,12 @@ namespace GrapeCity.Documents.Imaging
                                                     if (sum == 9)
                                                     {
                                                         *row1u = og ? PixelBlender.SourceOverOpaque(*rowu, alpha) : PixelBlender.SourceOver(*rowu, alpha);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                     else if (sum != 0)
                                                     {
                                                         *row1u = og ? PixelBlender.SourceOverOpaqueCovered(*rowu, alpha, ((float)sum) / 9) : PixelBlender.SourceOverCovered(*rowu, alpha, ((float)sum) / 9);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                 }
                                                 else
@@ -648,12 +648,12 @@ namespace GrapeCity.Documents.Imaging
                                                     if (sum == 9)
                                                     {
                                                         *row1u = BlendPixel(*rowu, alpha, og, blender);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                     else if (sum != 0)
                                                     {
                                                         *row1u = BlendPixelWeight(*rowu, alpha, og, blender, ((float)sum) / 9);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                 }
                                             }
@@ -662,7 +662,7 @@ namespace GrapeCity.Documents.Imaging
                                                 if (sum != 0)
                                                 {
                                                     *row1u = PixelBlender.CarryBackdrop(*rowu, og);
-                                                    clipTest.e(row6, iCol, clipVal);
+                                                    clipTest.WriteBit(row6, iCol, clipVal);
                                                 }
                                             }
 
@@ -720,7 +720,7 @@ namespace GrapeCity.Documents.Imaging
                                     {
                                         for (int iClipC = 0; iClipC < iClipWidth; iClipC += 5)
                                         {
-                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *rhm);
+                                            uint alpha = PixelBlender.ScaleAlpha(src.ColorAt(iCol, iRow), *rhm);
                                             int sum = clip1u[iClipC] + clip1u[iClipC + 1] + clip1u[iClipC + 2] + clip1u[iClipC + 3] + clip1u[iClipC + 4]
                                                 + clip2u[iClipC] + clip2u[iClipC + 1] + clip2u[iClipC + 2] + clip2u[iClipC + 3] + clip2u[iClipC + 4]
                                                 + clip3u[iClipC] + clip3u[iClipC + 1] + clip3u[iClipC + 2] + clip3u[iClipC + 3] + clip3u[iClipC + 4]
@@ -758,10 +758,10 @@ namespace GrapeCity.Documents.Imaging
                                     }
                                     else
                                     {
-                                        byte* row6 = clipTest.c(iRow);
+                                        byte* row6 = clipTest.GetRow(iRow);
                                         for (int iClipC = 0; iClipC < iClipWidth; iClipC += 5)
                                         {
-                                            uint alpha = PixelBlender.ScaleAlpha(src.c(iCol, iRow), *rhm);
+                                            uint alpha = PixelBlender.ScaleAlpha(src.ColorAt(iCol, iRow), *rhm);
                                             int sum = clip1u[iClipC] + clip1u[iClipC + 1] + clip1u[iClipC + 2] + clip1u[iClipC + 3] + clip1u[iClipC + 4]
                                                 + clip2u[iClipC] + clip2u[iClipC + 1] + clip2u[iClipC + 2] + clip2u[iClipC + 3] + clip2u[iClipC + 4]
                                                 + clip3u[iClipC] + clip3u[iClipC + 1] + clip3u[iClipC + 2] + clip3u[iClipC + 3] + clip3u[iClipC + 4]
@@ -775,12 +775,12 @@ namespace GrapeCity.Documents.Imaging
                                                     if (sum == 25)
                                                     {
                                                         *row1u = og ? PixelBlender.SourceOverOpaque(*rowu, alpha) : PixelBlender.SourceOver(*rowu, alpha);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                     else if (sum != 0)
                                                     {
                                                         *row1u = og ? PixelBlender.SourceOverOpaqueCovered(*rowu, alpha, ((float)sum) / 25) : PixelBlender.SourceOverCovered(*rowu, alpha, ((float)sum) / 25);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                 }
                                                 else
@@ -788,12 +788,12 @@ namespace GrapeCity.Documents.Imaging
                                                     if (sum == 25)
                                                     {
                                                         *row1u = BlendPixel(*rowu, alpha, og, blender);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                     else if (sum != 0)
                                                     {
                                                         *row1u = BlendPixelWeight(*rowu, alpha, og, blender, ((float)sum) / 25);
-                                                        clipTest.f(row6, iCol);
+                                                        clipTest.SetBit(row6, iCol);
                                                     }
                                                 }
                                             }
@@ -802,7 +802,7 @@ namespace GrapeCity.Documents.Imaging
                                                 if (sum != 0)
                                                 {
                                                     *row1u = PixelBlender.CarryBackdrop(*rowu, og);
-                                                    clipTest.e(row6, iCol, clipVal);
+                                                    clipTest.WriteBit(row6, iCol, clipVal);
                                                 }
                                             }
 

@@ -176,11 +176,11 @@ namespace GrapeCity.Documents.Imaging
 					uint* dstRow = target.bb_ + y * width;
 					uint* srcRow = backdrop.bb_ + y * width;
 					byte* shapeRow = shapeMask == null ? null : shapeMask.bf_ + y * width;
-					byte* maskRow = mask == null ? null : mask.c(y);
+					byte* maskRow = mask == null ? null : mask.GetRow(y);
 
 					void Paint(int x, int covered, int total)
 					{
-						uint color = source.c(x, y);
+						uint color = source.ColorAt(x, y);
 						if (shapeRow != null)
 							color = PixelBlender.ScaleAlpha(color, shapeRow[x]);
 						if (mask != null && !PixelBlender.IsVisible(color))
@@ -188,7 +188,7 @@ namespace GrapeCity.Documents.Imaging
 							if (keepBackdrop)
 							{
 								dstRow[x] = PixelBlender.CarryBackdrop(srcRow[x], opaque);
-								mask.e(maskRow, x, interpolate);
+								mask.WriteBit(maskRow, x, interpolate);
 							}
 							return;
 						}
@@ -198,7 +198,7 @@ namespace GrapeCity.Documents.Imaging
 							dstRow[x] = operation == null ? (opaque ? PixelBlender.SourceOverOpaqueCovered(srcRow[x], color, (float)covered / total) : PixelBlender.SourceOverCovered(srcRow[x], color, (float)covered / total))
 								: BlendPixelWeight(srcRow[x], color, opaque, operation, (float)covered / total);
 						if (mask != null)
-							mask.f(maskRow, x);
+							mask.SetBit(maskRow, x);
 					}
 
 					if (aliased)

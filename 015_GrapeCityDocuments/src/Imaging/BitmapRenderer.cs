@@ -77,7 +77,7 @@ namespace GrapeCity.Documents.Imaging
             }
             else
             {
-              byte* maskRowPtr = maskBitmap.c(y);
+              byte* maskRowPtr = maskBitmap.GetRow(y);
               for(int i = 0; i < n; i += 2)
               {
                 int start = (int)(crosses[i] + 0.5f);
@@ -87,18 +87,18 @@ namespace GrapeCity.Documents.Imaging
                   for(int x = start; x < end; x++)
                   {
                     uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, yF, transform));
-                    // Only pixels that pass the IsVisible test are blended and marked with f in the mask.
-                    // With applyClipAlways the others still get the CarryBackdrop value and the e mark;
+                    // Only pixels that pass the IsVisible test are blended and marked with SetBit in the mask.
+                    // With applyClipAlways the others still get the CarryBackdrop value and the WriteBit mark;
                     // without it they are left untouched.
                     if(PixelBlender.IsVisible(srcColor))
                     {
                       dstRowPtr[x] = opaque ? PixelBlender.SourceOverOpaque(srcRowPtr[x], srcColor) : PixelBlender.SourceOver(srcRowPtr[x], srcColor);
-                      maskBitmap.f(maskRowPtr, x);
+                      maskBitmap.SetBit(maskRowPtr, x);
                     }
                     else if(applyClipAlways)
                     {
                       dstRowPtr[x] = PixelBlender.CarryBackdrop(srcRowPtr[x], opaque);
-                      maskBitmap.e(maskRowPtr, x, applyClipToMask);
+                      maskBitmap.WriteBit(maskRowPtr, x, applyClipToMask);
                     }
                   }
                 }
@@ -110,12 +110,12 @@ namespace GrapeCity.Documents.Imaging
                     if(PixelBlender.IsVisible(srcColor))
                     {
                       dstRowPtr[x] = BlendPixel(srcRowPtr[x], srcColor, opaque, rs);
-                      maskBitmap.f(maskRowPtr, x);
+                      maskBitmap.SetBit(maskRowPtr, x);
                     }
                     else if(applyClipAlways)
                     {
                       dstRowPtr[x] = PixelBlender.CarryBackdrop(srcRowPtr[x], opaque);
-                      maskBitmap.e(maskRowPtr, x, applyClipToMask);
+                      maskBitmap.WriteBit(maskRowPtr, x, applyClipToMask);
                     }
                   }
                 }
@@ -197,7 +197,7 @@ namespace GrapeCity.Documents.Imaging
                 }
                 else
                 {
-                  byte* maskRowPtr = maskBitmap.c(ny);
+                  byte* maskRowPtr = maskBitmap.GetRow(ny);
                   int k = 0;
                   while(k < olen3)
                   {
@@ -227,12 +227,12 @@ namespace GrapeCity.Documents.Imaging
                       // A pixel that passes IsVisible but has zero coverage leaves both dst and the mask
                       // alone.
                       if(coverage != 0)
-                        maskBitmap.f(maskRowPtr, x);
+                        maskBitmap.SetBit(maskRowPtr, x);
                     }
                     else if(applyClipAlways && coverage != 0)
                     {
                       *dst2 = PixelBlender.CarryBackdrop(*src2, opaque);
-                      maskBitmap.e(maskRowPtr, x, applyClipToMask);
+                      maskBitmap.WriteBit(maskRowPtr, x, applyClipToMask);
                     }
 
                     src2++;
@@ -317,7 +317,7 @@ namespace GrapeCity.Documents.Imaging
                 }
                 else
                 {
-                  byte* maskRowPtr = maskBitmap.c(ny);
+                  byte* maskRowPtr = maskBitmap.GetRow(ny);
                   int k = 0;
                   while(k < olen5)
                   {
@@ -346,12 +346,12 @@ namespace GrapeCity.Documents.Imaging
                           *dst2 = BlendPixelWeight(*src2, srcColor, opaque, rs, coverage / 25.0f);
                       }
                       if(coverage != 0)
-                        maskBitmap.f(maskRowPtr, x);
+                        maskBitmap.SetBit(maskRowPtr, x);
                     }
                     else if(applyClipAlways && coverage != 0)
                     {
                       *dst2 = PixelBlender.CarryBackdrop(*src2, opaque);
-                      maskBitmap.e(maskRowPtr, x, applyClipToMask);
+                      maskBitmap.WriteBit(maskRowPtr, x, applyClipToMask);
                     }
                     src2++;
                     dst2++;
@@ -407,7 +407,7 @@ namespace GrapeCity.Documents.Imaging
             }
             else
             {
-              byte* maskRowPtr = maskBitmap.c(y);
+              byte* maskRowPtr = maskBitmap.GetRow(y);
               for(int i = 0; i < n; i += 2)
               {
                 int start = (int)(crosses[i] + 0.5f);
@@ -421,12 +421,12 @@ namespace GrapeCity.Documents.Imaging
                     if(PixelBlender.IsVisible(srcColor))
                     {
                       dstRowPtr[x] = opaque ? PixelBlender.SourceOverOpaque(srcRowPtr[x], srcColor) : PixelBlender.SourceOver(srcRowPtr[x], srcColor);
-                      maskBitmap.f(maskRowPtr, x);
+                      maskBitmap.SetBit(maskRowPtr, x);
                     }
                     else if(applyClipAlways)
                     {
                       dstRowPtr[x] = PixelBlender.CarryBackdrop(srcRowPtr[x], opaque);
-                      maskBitmap.e(maskRowPtr, x, applyClipToMask);
+                      maskBitmap.WriteBit(maskRowPtr, x, applyClipToMask);
                     }
                   }
                 }
@@ -439,12 +439,12 @@ namespace GrapeCity.Documents.Imaging
                     if(PixelBlender.IsVisible(srcColor))
                     {
                       dstRowPtr[x] = BlendPixel(srcRowPtr[x], srcColor, opaque, rs);
-                      maskBitmap.f(maskRowPtr, x);
+                      maskBitmap.SetBit(maskRowPtr, x);
                     }
                     else if(applyClipAlways)
                     {
                       dstRowPtr[x] = PixelBlender.CarryBackdrop(srcRowPtr[x], opaque);
-                      maskBitmap.e(maskRowPtr, x, applyClipToMask);
+                      maskBitmap.WriteBit(maskRowPtr, x, applyClipToMask);
                     }
                   }
                 }
@@ -520,7 +520,7 @@ namespace GrapeCity.Documents.Imaging
                 }
                 else
                 {
-                  byte* maskRowPtr = maskBitmap.c(ny);
+                  byte* maskRowPtr = maskBitmap.GetRow(ny);
                   int k = 0;
                   while(k < olen3)
                   {
@@ -547,12 +547,12 @@ namespace GrapeCity.Documents.Imaging
                           *dst2 = BlendPixelWeight(*src2, srcColor, opaque, rs, coverage / 9.0f);
                       }
                       if(coverage != 0)
-                        maskBitmap.f(maskRowPtr, x);
+                        maskBitmap.SetBit(maskRowPtr, x);
                     }
                     else if(applyClipAlways && coverage != 0)
                     {
                       *dst2 = PixelBlender.CarryBackdrop(*src2, opaque);
-                      maskBitmap.e(maskRowPtr, x, applyClipToMask);
+                      maskBitmap.WriteBit(maskRowPtr, x, applyClipToMask);
                     }
 
                     shapeMask2++;
@@ -635,7 +635,7 @@ namespace GrapeCity.Documents.Imaging
                 }
                 else
                 {
-                  byte* maskRowPtr = maskBitmap.c(ny);
+                  byte* maskRowPtr = maskBitmap.GetRow(ny);
                   int k = 0;
                   while(k < olen5)
                   {
@@ -666,12 +666,12 @@ namespace GrapeCity.Documents.Imaging
                           *dst2 = BlendPixelWeight(*src2, srcColor, opaque, rs, coverage / 25.0f);
                       }
                       if(coverage != 0)
-                        maskBitmap.f(maskRowPtr, x);
+                        maskBitmap.SetBit(maskRowPtr, x);
                     }
                     else if(applyClipAlways && coverage != 0)
                     {
                       *dst2 = PixelBlender.CarryBackdrop(*src2, opaque);
-                      maskBitmap.e(maskRowPtr, x, applyClipToMask);
+                      maskBitmap.WriteBit(maskRowPtr, x, applyClipToMask);
                     }
 
                     shapeMask2++;

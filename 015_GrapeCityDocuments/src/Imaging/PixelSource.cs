@@ -18,6 +18,6 @@ namespace GrapeCity.Documents.Imaging
 			back = (uint)brush.BackColor.ToArgb();
 		}
 
-		internal uint c(int x, int y) => brush.IsSet(x, y) ? fore : back;
+		internal uint ColorAt(int x, int y) => brush.IsSet(x, y) ? fore : back;
 	}
 }

@@ -266,7 +266,7 @@ namespace GrapeCity.Documents.Imaging
                         }
                         else
                         {
-                            byte* alphaScan = alphaBitmap.c(scanLine);
+                            byte* alphaScan = alphaBitmap.GetRow(scanLine);
                             // When a bilevel mask is present, pixels the colour blends into are
                             // also marked in the mask. When IsVisible rejects the colour, source pixels
                             // are copied through with CarryBackdrop and the mask is updated with carry.
@@ -286,7 +286,7 @@ namespace GrapeCity.Documents.Imaging
                                         for (int x = x0; x < x1; x++)
                                             destScan[x] = BlendPixel(sourceScan[x], color, fSrcOpaque, blendModeRenderer);
                                     }
-                                    alphaBitmap.i(alphaScan, x0, x1);
+                                    alphaBitmap.SetBits(alphaScan, x0, x1);
                                 }
                             }
                             else
@@ -297,7 +297,7 @@ namespace GrapeCity.Documents.Imaging
                                     int x1 = (int)(xpos[i + 1] + 0.5f);
                                     for (int x = x0; x < x1; x++)
                                         destScan[x] = Factories.PixelBlender.CarryBackdrop(sourceScan[x], fSrcOpaque);
-                                    alphaBitmap.h(alphaScan, x0, x1, doCarry);
+                                    alphaBitmap.WriteBits(alphaScan, x0, x1, doCarry);
                                 }
                             }
                         }
@@ -376,7 +376,7 @@ namespace GrapeCity.Documents.Imaging
                                 }
                                 else
                                 {
-                                    byte* alphaScanPadded = alphaBitmap.c(scanLine);
+                                    byte* alphaScanPadded = alphaBitmap.GetRow(scanLine);
                                     // xAlpha follows the pixel column, so the mask is addressed in
                                     // pixel units while i counts subsamples.
                                     int xAlpha = startX;
@@ -392,12 +392,12 @@ namespace GrapeCity.Documents.Imaging
 												if (value == 9)
 												{
 													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(*sourceScanPadded, color) : Factories.PixelBlender.SourceOver(*sourceScanPadded, color);
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
 													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaqueCovered(*sourceScanPadded, color, (value / 9f)) : Factories.PixelBlender.SourceOverCovered(*sourceScanPadded, color, (value / 9f));
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 											}
 											else
@@ -405,12 +405,12 @@ namespace GrapeCity.Documents.Imaging
 												if (value == 9)
 												{
                                                     *destScanPadded = BlendPixel(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer);
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
                                                     *destScanPadded = BlendPixelWeight(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer, (value / 9f));
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 											}
 											sourceScanPadded++;
@@ -431,7 +431,7 @@ namespace GrapeCity.Documents.Imaging
                                             if (value != 0)
                                             {
                                                 *destScanPadded = Factories.PixelBlender.CarryBackdrop(*sourceScanPadded, fSrcOpaque);
-                                                alphaBitmap.e(alphaScanPadded, xAlpha, doCarry);
+                                                alphaBitmap.WriteBit(alphaScanPadded, xAlpha, doCarry);
                                             }
                                             sourceScanPadded++;
                                             destScanPadded++;
@@ -518,7 +518,7 @@ namespace GrapeCity.Documents.Imaging
                                 }
                                 else
                                 {
-                                    byte* alphaScanPadded = alphaBitmap.c(scanLine);
+                                    byte* alphaScanPadded = alphaBitmap.GetRow(scanLine);
                                     int xAlpha = startX;
                                     if (Factories.PixelBlender.IsVisible(color))
                                     {
@@ -534,12 +534,12 @@ namespace GrapeCity.Documents.Imaging
 												if (value == 25)
 												{
 													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(*sourceScanPadded, color) : Factories.PixelBlender.SourceOver(*sourceScanPadded, color);
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
 													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaqueCovered(*sourceScanPadded, color, value / 25f) : Factories.PixelBlender.SourceOverCovered(*sourceScanPadded, color, value / 25f);
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 											}
 											else
@@ -547,12 +547,12 @@ namespace GrapeCity.Documents.Imaging
 												if (value == 25)
 												{
                                                     *destScanPadded = BlendPixel(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer);
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
                                                     *destScanPadded = BlendPixelWeight(*sourceScanPadded, color, fSrcOpaque, blendModeRenderer, (value / 25f));
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 											}
 											sourceScanPadded++;
@@ -572,7 +572,7 @@ namespace GrapeCity.Documents.Imaging
                                             if (value != 0)
                                             {
                                                 *destScanPadded = Factories.PixelBlender.CarryBackdrop(*sourceScanPadded, fSrcOpaque);
-                                                alphaBitmap.e(alphaScanPadded, xAlpha, doCarry);
+                                                alphaBitmap.WriteBit(alphaScanPadded, xAlpha, doCarry);
                                             }
                                             sourceScanPadded++;
                                             destScanPadded++;
@@ -624,7 +624,7 @@ namespace GrapeCity.Documents.Imaging
                         }
                         else
                         {
-                            byte* alphaScan = alphaBitmap.c(scanLine);
+                            byte* alphaScan = alphaBitmap.GetRow(scanLine);
                             for (int i = 0; i < posCount; i += 2)
                             {
                                 int x0 = (int)(xpos[i] + 0.5f);
@@ -640,12 +640,12 @@ namespace GrapeCity.Documents.Imaging
                                         if (Factories.PixelBlender.IsVisible(color2))
                                         {
                                             destScan[x] = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(sourceScan[x], color2) : Factories.PixelBlender.SourceOver(sourceScan[x], color2);
-                                            alphaBitmap.f(alphaScan, x);
+                                            alphaBitmap.SetBit(alphaScan, x);
                                         }
                                         else if (useSource)
                                         {
                                             destScan[x] = Factories.PixelBlender.CarryBackdrop(sourceScan[x], fSrcOpaque);
-                                            alphaBitmap.e(alphaScan, x, doCarry);
+                                            alphaBitmap.WriteBit(alphaScan, x, doCarry);
                                         }
                                     }
                                 }
@@ -657,12 +657,12 @@ namespace GrapeCity.Documents.Imaging
                                         if (Factories.PixelBlender.IsVisible(color2))
                                         {
                                             destScan[x] = BlendPixel(sourceScan[x], color2, fSrcOpaque, blendModeRenderer);
-                                            alphaBitmap.f(alphaScan, x);
+                                            alphaBitmap.SetBit(alphaScan, x);
                                         }
                                         else if (useSource)
                                         {
                                             destScan[x] = Factories.PixelBlender.CarryBackdrop(sourceScan[x], fSrcOpaque);
-                                            alphaBitmap.e(alphaScan, x, doCarry);
+                                            alphaBitmap.WriteBit(alphaScan, x, doCarry);
                                         }
                                     }
                                 }
@@ -733,7 +733,7 @@ namespace GrapeCity.Documents.Imaging
                                 }
                                 else
                                 {
-                                    byte* alphaScanPadded = alphaBitmap.c(scanLine);
+                                    byte* alphaScanPadded = alphaBitmap.GetRow(scanLine);
                                     int xAlpha = startX;
                                     for (int i = 0; i < len; i += 3)
                                     {
@@ -750,7 +750,7 @@ namespace GrapeCity.Documents.Imaging
                                                 if (value != 0)
                                                 {
                                                     *destScanPadded = Factories.PixelBlender.CarryBackdrop(*sourceScanPadded, fSrcOpaque);
-                                                    alphaBitmap.e(alphaScanPadded, xAlpha, doCarry);
+                                                    alphaBitmap.WriteBit(alphaScanPadded, xAlpha, doCarry);
                                                 }
                                             }
                                         }
@@ -761,12 +761,12 @@ namespace GrapeCity.Documents.Imaging
 												if (value == 9)
 												{
 													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(*sourceScanPadded, color2) : Factories.PixelBlender.SourceOver(*sourceScanPadded, color2);
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
 													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaqueCovered(*sourceScanPadded, color2, (value / 9f)) : Factories.PixelBlender.SourceOverCovered(*sourceScanPadded, color2, (value / 9f));
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 											}
 											else
@@ -774,12 +774,12 @@ namespace GrapeCity.Documents.Imaging
 												if (value == 9)
 												{
                                                     *destScanPadded = BlendPixel(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer);
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
                                                     *destScanPadded = BlendPixelWeight(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer, (value / 9f));
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 											}
 										}
@@ -863,7 +863,7 @@ namespace GrapeCity.Documents.Imaging
                                 }
                                 else
                                 {
-                                    byte* alphaScanPadded = alphaBitmap.c(scanLine);
+                                    byte* alphaScanPadded = alphaBitmap.GetRow(scanLine);
                                     int xAlpha = startX;
                                     for (int i = 0; i < len; i += 5)
                                     {
@@ -880,7 +880,7 @@ namespace GrapeCity.Documents.Imaging
                                                 if (value != 0)
                                                 {
                                                     *destScanPadded = Factories.PixelBlender.CarryBackdrop(*sourceScanPadded, fSrcOpaque);
-                                                    alphaBitmap.e(alphaScanPadded, xAlpha, doCarry);
+                                                    alphaBitmap.WriteBit(alphaScanPadded, xAlpha, doCarry);
                                                 }
                                             }
                                         }
@@ -891,12 +891,12 @@ namespace GrapeCity.Documents.Imaging
 												if (value == 25)
 												{
 													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaque(*sourceScanPadded, color2) : Factories.PixelBlender.SourceOver(*sourceScanPadded, color2);
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
 													*destScanPadded = fSrcOpaque ? Factories.PixelBlender.SourceOverOpaqueCovered(*sourceScanPadded, color2, (value / 25f)) : Factories.PixelBlender.SourceOverCovered(*sourceScanPadded, color2, (value / 25f));
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 											}
 											else
@@ -904,12 +904,12 @@ namespace GrapeCity.Documents.Imaging
 												if (value == 25)
 												{
                                                     *destScanPadded = BlendPixel(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer);
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 												else if (value != 0)
 												{
                                                     *destScanPadded = BlendPixelWeight(*sourceScanPadded, color2, fSrcOpaque, blendModeRenderer, (value / 25f));
-													alphaBitmap.f(alphaScanPadded, xAlpha);
+													alphaBitmap.SetBit(alphaScanPadded, xAlpha);
 												}
 											}
 										}
