@@ -45,8 +45,8 @@ namespace GrapeCity.Documents.Imaging
             {
                 // canvas and bitmap are addressed with the same row stride, canvas.PixelWidth, so
                 // both must have the same width. The same applies to the matte further down.
-                uint* row11 = canvas.bb_ + rowStart * iBitmapWidth;
-                uint* rowB = bitmap.bb_ + rowStart * iBitmapWidth;
+                uint* row11 = canvas.pixels + rowStart * iBitmapWidth;
+                uint* rowB = bitmap.pixels + rowStart * iBitmapWidth;
                 // og selects the opaque or non-opaque variant of each blend helper. It is read
                 // once because the opacity of the bitmap cannot change partway through a call.
                 bool og = bitmap.Opaque;
@@ -452,7 +452,7 @@ namespace GrapeCity.Documents.Imaging
                     // The matte is one byte per pixel, but it is stepped with the same stride as
                     // the 32-bit canvas. It must therefore be exactly canvas.PixelWidth bytes
                     // wide, and it advances in step with rowB and row11.
-                    byte* rowh = matte.bf_ + rowStart * iBitmapWidth;
+                    byte* rowh = matte.pixels + rowStart * iBitmapWidth;
 
                     if (mono)
                     {

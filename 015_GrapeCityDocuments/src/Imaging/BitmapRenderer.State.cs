@@ -173,9 +173,9 @@ namespace GrapeCity.Documents.Imaging
 			{
 				for (int y = y1; y < y2; y++)
 				{
-					uint* dstRow = target.bb_ + y * width;
-					uint* srcRow = backdrop.bb_ + y * width;
-					byte* shapeRow = shapeMask == null ? null : shapeMask.bf_ + y * width;
+					uint* dstRow = target.pixels + y * width;
+					uint* srcRow = backdrop.pixels + y * width;
+					byte* shapeRow = shapeMask == null ? null : shapeMask.pixels + y * width;
 					byte* maskRow = mask == null ? null : mask.GetRow(y);
 
 					void Paint(int x, int covered, int total)

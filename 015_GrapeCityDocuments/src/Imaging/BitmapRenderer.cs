@@ -33,8 +33,8 @@ namespace GrapeCity.Documents.Imaging
       int width = dst.PixelWidth;
       // Both pointers start at row y1 and move forward one full row at the end of each loop pass.
       // Every branch below must advance them exactly once per row.
-      uint* dstRowPtr = dst.bb_ + y1 * width;
-      uint* srcRowPtr = src.bb_ + y1 * width;
+      uint* dstRowPtr = dst.pixels + y1 * width;
+      uint* srcRowPtr = src.pixels + y1 * width;
       bool opaque = src.Opaque;
 
       if(shapeMask == null)
@@ -370,7 +370,7 @@ namespace GrapeCity.Documents.Imaging
       {
         // The shape mask is indexed with the destination width and starts at row y1, so it must
         // have the same row layout as dst. It is advanced together with the pixel rows.
-        byte* shapeMaskRowPtr = shapeMask.bf_ + y1 * width;
+        byte* shapeMaskRowPtr = shapeMask.pixels + y1 * width;
         if(isTotal)
         {
           for(int y = y1; y < y2; y++)

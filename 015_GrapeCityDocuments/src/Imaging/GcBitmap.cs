@@ -9,11 +9,11 @@ namespace GrapeCity.Documents.Imaging
 {
 	/// <summary>
 	/// A 32-bit bitmap held in unmanaged memory, one straight-alpha ARGB uint a pixel, rows of
-	/// PixelWidth pixels one after another; bb_ points at the first pixel.
+	/// PixelWidth pixels one after another; pixels points at the first pixel.
 	/// </summary>
 	public class GcBitmap : IDisposable
 	{
-		internal unsafe uint* bb_;
+		internal unsafe uint* pixels;
 
 		public GcBitmap()
 		{
@@ -39,7 +39,7 @@ namespace GrapeCity.Documents.Imaging
 
 		public float DpiY { get; private set; } = 96f;
 
-		public unsafe bool HasImage => bb_ != null;
+		public unsafe bool HasImage => pixels != null;
 
 		/// <summary>
 		/// The pixel at column x and row y as 0xAARRGGBB.
@@ -49,12 +49,12 @@ namespace GrapeCity.Documents.Imaging
 			get
 			{
 				CheckPixel(x, y);
-				return bb_[y * PixelWidth + x];
+				return pixels[y * PixelWidth + x];
 			}
 			set
 			{
 				CheckPixel(x, y);
-				bb_[y * PixelWidth + x] = value;
+				pixels[y * PixelWidth + x] = value;
 			}
 		}
 
@@ -70,7 +70,7 @@ namespace GrapeCity.Documents.Imaging
 			{
 				uint fill = (uint)backColor.Value.ToArgb();
 				for (long i = 0, n = (long)PixelWidth * PixelHeight; i < n; i++)
-					bb_[i] = fill;
+					pixels[i] = fill;
 			}
 			return new GcBitmapGraphics(this);
 		}
@@ -124,7 +124,7 @@ namespace GrapeCity.Documents.Imaging
 			try
 			{
 				for (int y = 0; y < PixelHeight; y++)
-					Buffer.MemoryCopy((byte*)data.Scan0 + y * data.Stride, bb_ + y * PixelWidth, PixelWidth * 4L, PixelWidth * 4L);
+					Buffer.MemoryCopy((byte*)data.Scan0 + y * data.Stride, pixels + y * PixelWidth, PixelWidth * 4L, PixelWidth * 4L);
 			}
 			finally
 			{
@@ -172,7 +172,7 @@ namespace GrapeCity.Documents.Imaging
 			image.SetResolution(DpiX, DpiY);
 			var data = image.LockBits(new Rectangle(0, 0, PixelWidth, PixelHeight), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
 			for (int y = 0; y < PixelHeight; y++)
-				Buffer.MemoryCopy(bb_ + y * PixelWidth, (byte*)data.Scan0 + y * data.Stride, PixelWidth * 4L, PixelWidth * 4L);
+				Buffer.MemoryCopy(pixels + y * PixelWidth, (byte*)data.Scan0 + y * data.Stride, PixelWidth * 4L, PixelWidth * 4L);
 			image.UnlockBits(data);
 			return image;
 		}
@@ -184,11 +184,11 @@ namespace GrapeCity.Documents.Imaging
 			PixelHeight = pixelHeight;
 			Opaque = opaque;
 			long bytes = (long)pixelWidth * pixelHeight * 4;
-			bb_ = (uint*)Marshal.AllocHGlobal((IntPtr)Math.Max(bytes, 4));
+			pixels = (uint*)Marshal.AllocHGlobal((IntPtr)Math.Max(bytes, 4));
 			// A new opaque bitmap starts white, any other transparent.
 			uint fill = opaque ? 0xFFFFFFFFu : 0u;
 			for (long i = 0; i < bytes / 4; i++)
-				bb_[i] = fill;
+				pixels[i] = fill;
 		}
 
 		private void CheckPixel(int x, int y)
@@ -199,10 +199,10 @@ namespace GrapeCity.Documents.Imaging
 
 		public unsafe void Dispose()
 		{
-			if (bb_ != null)
+			if (pixels != null)
 			{
-				Marshal.FreeHGlobal((IntPtr)bb_);
-				bb_ = null;
+				Marshal.FreeHGlobal((IntPtr)pixels);
+				pixels = null;
 			}
 		}
 	}

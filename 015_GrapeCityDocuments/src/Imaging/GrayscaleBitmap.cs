@@ -4,21 +4,21 @@ using System.Runtime.InteropServices;
 namespace GrapeCity.Documents.Imaging
 {
 	/// <summary>
-	/// One byte a pixel, 0 (clear) to 255 (full), rows of PixelWidth bytes from bf_. Used as a
+	/// One byte a pixel, 0 (clear) to 255 (full), rows of PixelWidth bytes from pixels. Used as a
 	/// soft mask: each drawn colour's alpha is scaled by the byte under it.
 	/// </summary>
 	public class GrayscaleBitmap : IDisposable
 	{
-		internal unsafe byte* bf_;
+		internal unsafe byte* pixels;
 
 		public unsafe GrayscaleBitmap(int pixelWidth, int pixelHeight)
 		{
 			PixelWidth = pixelWidth;
 			PixelHeight = pixelHeight;
 			int bytes = Math.Max(pixelWidth * pixelHeight, 1);
-			bf_ = (byte*)Marshal.AllocHGlobal(bytes);
+			pixels = (byte*)Marshal.AllocHGlobal(bytes);
 			for (int i = 0; i < bytes; i++)
-				bf_[i] = 0;
+				pixels[i] = 0;
 		}
 
 		public int PixelWidth { get; }
@@ -27,16 +27,16 @@ namespace GrapeCity.Documents.Imaging
 
 		public unsafe byte this[int x, int y]
 		{
-			get => bf_[y * PixelWidth + x];
-			set => bf_[y * PixelWidth + x] = value;
+			get => pixels[y * PixelWidth + x];
+			set => pixels[y * PixelWidth + x] = value;
 		}
 
 		public unsafe void Dispose()
 		{
-			if (bf_ != null)
+			if (pixels != null)
 			{
-				Marshal.FreeHGlobal((IntPtr)bf_);
-				bf_ = null;
+				Marshal.FreeHGlobal((IntPtr)pixels);
+				pixels = null;
 			}
 		}
 	}

@@ -229,8 +229,8 @@ namespace GrapeCity.Documents.Imaging
             // 32-bit value per pixel with no row padding. Grey alpha is indexed with the same
             // stride.
             int stride = bitmap.PixelWidth;
-            uint* destScan = bitmap.bb_ + startY * stride;
-            uint* sourceScan = sourceBitmap.bb_ + startY * stride;
+            uint* destScan = bitmap.pixels + startY * stride;
+            uint* sourceScan = sourceBitmap.pixels + startY * stride;
             bool fSrcOpaque = sourceBitmap.Opaque;
 
             if (grayAlphaBitmap == null)
@@ -591,7 +591,7 @@ namespace GrapeCity.Documents.Imaging
             {
                 // Grey alpha is read row by row alongside the colour rows, with the same stride,
                 // and it scales the fill colour per pixel.
-                byte* srcAlpha = grayAlphaBitmap.bf_ + startY * stride;
+                byte* srcAlpha = grayAlphaBitmap.pixels + startY * stride;
                 if (clipped)
                 {
                     for (int scanLine = startY; scanLine < endY; scanLine++)
