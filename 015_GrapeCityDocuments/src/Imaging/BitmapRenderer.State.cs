@@ -238,14 +238,14 @@ namespace GrapeCity.Documents.Imaging
 			internal BrushFiller fillBrush;
 			internal Matrix3x2 wbToBrushTransform;
 			internal Region wbBounds;
-			internal GcBitmap bd, bs;
+			internal GcBitmap target, source;
 			internal bool InPlace, interpolate, aliased, highQuality;
 			internal int xL, xR, yT, yB, bTo, cuTo, diTo;
 			internal BilevelBitmap mImage;
 			internal GrayscaleBitmap mBitmap;
 
 			private void Rows(int from, int to) =>
-				RenderScanlines(from, to, xL, xR, fillBrush, wbToBrushTransform, bd, bs, mBitmap, mImage, InPlace, interpolate, wbBounds, thisRenderer.activeBlendMode, aliased, highQuality);
+				RenderScanlines(from, to, xL, xR, fillBrush, wbToBrushTransform, target, source, mBitmap, mImage, InPlace, interpolate, wbBounds, thisRenderer.activeBlendMode, aliased, highQuality);
 
 			internal void first_task() => Rows(yT, bTo);
 

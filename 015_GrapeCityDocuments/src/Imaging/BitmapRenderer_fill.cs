@@ -29,41 +29,41 @@ namespace GrapeCity.Documents.Imaging
             item.wbBounds = wbBounds;
             item.thisRenderer = this;
 
-			item.bd = sourceBitmap;
-			if (item.bd == null)
+			item.target = sourceBitmap;
+			if (item.target == null)
 			{
 				throw new Exception(Strings.q);
 			}
-			bool isOpaque = item.bd.Opaque;
+			bool isOpaque = item.target.Opaque;
 			// A premultiplied target is accepted only when it is opaque.
-			if (!isOpaque && item.bd.Premultiplied)
+			if (!isOpaque && item.target.Premultiplied)
 			{
 				throw new Exception(Strings.ab);
 			}
 
-			item.bs = maskBitmap;
+			item.source = maskBitmap;
 			// With a mask, the masked bitmap is kept apart from the target. Without one, the
 			// target is also the source, and InPlace is false.
 			item.InPlace = true;
-			if (item.bs == null)
+			if (item.source == null)
 			{
 				//no mask, rendering directly onto image
-				item.bs = item.bd;
+				item.source = item.target;
 				item.InPlace = false;
 			}
 			else
 			{
-				if (!item.bs.HasImage)
+				if (!item.source.HasImage)
 				{
 					throw new Exception(Strings.r);
 				}
 				// The mask is indexed with the same pixel coordinates as the target, so both must
 				// have identical dimensions.
-				if (item.bs.PixelWidth != item.bd.PixelWidth || item.bs.PixelHeight != item.bd.PixelHeight)
+				if (item.source.PixelWidth != item.target.PixelWidth || item.source.PixelHeight != item.target.PixelHeight)
 				{
 					throw new Exception(Strings.gp);
 				}
-				if (item.bs.Premultiplied && !item.bs.Opaque)
+				if (item.source.Premultiplied && !item.source.Opaque)
 				{
 					throw new Exception(Strings.ab);
 				}
@@ -130,7 +130,7 @@ namespace GrapeCity.Documents.Imaging
 
 			if (!hasClipRect)
 			{
-				imageBounds = new Rectangle(0, 0, item.bd.PixelWidth, item.bd.PixelHeight);
+				imageBounds = new Rectangle(0, 0, item.target.PixelWidth, item.target.PixelHeight);
 			}
 			else
 			{
@@ -184,7 +184,7 @@ namespace GrapeCity.Documents.Imaging
 			// thread, because four tasks would cost more than they save there.
 			if (!allowParallel || item.yB - item.yT < 8)
 			{
-                RenderScanlines(item.yT, item.yB, item.xL, item.xR, item.fillBrush, item.wbToBrushTransform, item.bd, item.bs, item.mBitmap, item.mImage, item.InPlace, item.interpolate, item.wbBounds, activeBlendMode, item.aliased, item.highQuality);
+                RenderScanlines(item.yT, item.yB, item.xL, item.xR, item.fillBrush, item.wbToBrushTransform, item.target, item.source, item.mBitmap, item.mImage, item.InPlace, item.interpolate, item.wbBounds, activeBlendMode, item.aliased, item.highQuality);
             }
             else
 			{
@@ -223,38 +223,38 @@ namespace GrapeCity.Documents.Imaging
             _this.thisRenderer = this;
 
 			
-			_this.bd = sourceBitmap;
-			if (_this.bd == null)
+			_this.target = sourceBitmap;
+			if (_this.target == null)
 			{
 				throw new Exception(Strings.q);
 			}
 
-			bool isOpaque = _this.bd.Opaque;
-			if (!isOpaque && _this.bd.Premultiplied)
+			bool isOpaque = _this.target.Opaque;
+			if (!isOpaque && _this.target.Premultiplied)
 			{
 				throw new Exception(Strings.ab);
 			}
 			
 
-			_this.bs = maskBitmap;
+			_this.source = maskBitmap;
 			_this.InPlace = true;
-			if (_this.bs == null)
+			if (_this.source == null)
 			{
 				//no mask, rendering directly onto image
-				_this.bs = _this.bd;
+				_this.source = _this.target;
 				_this.InPlace = false;
 			}
 			else
 			{
-				if (!_this.bs.HasImage)
+				if (!_this.source.HasImage)
 				{
 					throw new Exception(Strings.r);
 				}
-				if (_this.bs.PixelWidth != _this.bd.PixelWidth || _this.bs.PixelHeight != _this.bd.PixelHeight)
+				if (_this.source.PixelWidth != _this.target.PixelWidth || _this.source.PixelHeight != _this.target.PixelHeight)
 				{
 					throw new Exception(Strings.gp);
 				}
-				if (_this.bs.Premultiplied && !_this.bs.Opaque)
+				if (_this.source.Premultiplied && !_this.source.Opaque)
 				{
 					throw new Exception(Strings.ab);
 				}
@@ -305,7 +305,7 @@ namespace GrapeCity.Documents.Imaging
 			
 			if (!hasClipRect)
 			{
-				imageBounds = new Rectangle(0, 0, _this.bd.PixelWidth, _this.bd.PixelHeight);
+				imageBounds = new Rectangle(0, 0, _this.target.PixelWidth, _this.target.PixelHeight);
 			}
 			else
 			{
@@ -351,7 +351,7 @@ namespace GrapeCity.Documents.Imaging
 			// This uses the same serial cut-off and four-way row split as FillRegion2.
 			if (!allowParallel || _this.yB - _this.yT < 8)
 			{
-				RenderScanlines(_this.yT, _this.yB, _this.xL, _this.xR, _this.fillBrush, _this.wbToBrushTransform, _this.bd, _this.bs, _this.mBitmap, _this.mImage, _this.InPlace, _this.interpolate, _this.wbBounds, activeBlendMode, _this.aliased, _this.highQuality);
+				RenderScanlines(_this.yT, _this.yB, _this.xL, _this.xR, _this.fillBrush, _this.wbToBrushTransform, _this.target, _this.source, _this.mBitmap, _this.mImage, _this.InPlace, _this.interpolate, _this.wbBounds, activeBlendMode, _this.aliased, _this.highQuality);
 			}
 			else
 			{
