@@ -99,9 +99,9 @@ namespace GrapeCity.Documents.Imaging
 		{
 			GcBitmap target = sourceBitmap;
 			if (target == null)
-				throw new Exception(Localization.Strings.q);
+				throw new Exception(Localization.Strings.GcBitmapNotInit);
 			if (target.Premultiplied && !target.Opaque)
-				throw new Exception(Localization.Strings.ab);
+				throw new Exception(Localization.Strings.CannotRenderPremultipliedAlpha);
 			GcBitmap backdrop = maskBitmap;
 			bool keepBackdrop = true;
 			if (backdrop == null)
@@ -112,11 +112,11 @@ namespace GrapeCity.Documents.Imaging
 			else
 			{
 				if (!backdrop.HasImage)
-					throw new Exception(Localization.Strings.r);
+					throw new Exception(Localization.Strings.EmptySourceBitmap);
 				if (backdrop.PixelWidth != target.PixelWidth || backdrop.PixelHeight != target.PixelHeight)
-					throw new Exception(Localization.Strings.gp);
+					throw new Exception(Localization.Strings.SourceBitmapHasDifferentSize);
 				if (backdrop.Premultiplied && !backdrop.Opaque)
-					throw new Exception(Localization.Strings.ab);
+					throw new Exception(Localization.Strings.CannotRenderPremultipliedAlpha);
 			}
 			if (!region.MapToBitmap(transform))
 				return;

@@ -714,12 +714,12 @@ namespace GrapeCity.Documents.Imaging
         GcBitmap srcBitmap = sourceBitmap;
 
         if(srcBitmap == null)
-          throw new System.Exception(Localization.Strings.q);
+          throw new System.Exception(Localization.Strings.GcBitmapNotInit);
 
         // A bitmap that is premultiplied but not opaque is rejected, both for the source here and
         // for the destination below.
         if(srcBitmap.Premultiplied && !srcBitmap.Opaque)
-          throw new System.Exception(Localization.Strings.ab);
+          throw new System.Exception(Localization.Strings.CannotRenderPremultipliedAlpha);
 
         // With no separate target bitmap, drawing happens in place on the source and keepBackdrop
         // is false. A separate target must already hold an image and match the source's pixel
@@ -734,12 +734,12 @@ namespace GrapeCity.Documents.Imaging
         else
         {
           if(!dstBitmap.HasImage)
-            throw new System.Exception(Localization.Strings.r);
+            throw new System.Exception(Localization.Strings.EmptySourceBitmap);
           if(dstBitmap.PixelWidth != srcBitmap.PixelWidth ||
               dstBitmap.PixelHeight != srcBitmap.PixelHeight)
-            throw new System.Exception(Localization.Strings.gp);
+            throw new System.Exception(Localization.Strings.SourceBitmapHasDifferentSize);
           if(dstBitmap.Premultiplied && !dstBitmap.Opaque)
-            throw new System.Exception(Localization.Strings.ab);
+            throw new System.Exception(Localization.Strings.CannotRenderPremultipliedAlpha);
         }
 
         // This widens the truncated bounding box by just under one pixel on each side. For

@@ -32,13 +32,13 @@ namespace GrapeCity.Documents.Imaging
 			item.target = sourceBitmap;
 			if (item.target == null)
 			{
-				throw new Exception(Strings.q);
+				throw new Exception(Strings.GcBitmapNotInit);
 			}
 			bool isOpaque = item.target.Opaque;
 			// A premultiplied target is accepted only when it is opaque.
 			if (!isOpaque && item.target.Premultiplied)
 			{
-				throw new Exception(Strings.ab);
+				throw new Exception(Strings.CannotRenderPremultipliedAlpha);
 			}
 
 			item.source = maskBitmap;
@@ -55,17 +55,17 @@ namespace GrapeCity.Documents.Imaging
 			{
 				if (!item.source.HasImage)
 				{
-					throw new Exception(Strings.r);
+					throw new Exception(Strings.EmptySourceBitmap);
 				}
 				// The mask is indexed with the same pixel coordinates as the target, so both must
 				// have identical dimensions.
 				if (item.source.PixelWidth != item.target.PixelWidth || item.source.PixelHeight != item.target.PixelHeight)
 				{
-					throw new Exception(Strings.gp);
+					throw new Exception(Strings.SourceBitmapHasDifferentSize);
 				}
 				if (item.source.Premultiplied && !item.source.Opaque)
 				{
-					throw new Exception(Strings.ab);
+					throw new Exception(Strings.CannotRenderPremultipliedAlpha);
 				}
 			}
 
@@ -226,13 +226,13 @@ namespace GrapeCity.Documents.Imaging
 			_this.target = sourceBitmap;
 			if (_this.target == null)
 			{
-				throw new Exception(Strings.q);
+				throw new Exception(Strings.GcBitmapNotInit);
 			}
 
 			bool isOpaque = _this.target.Opaque;
 			if (!isOpaque && _this.target.Premultiplied)
 			{
-				throw new Exception(Strings.ab);
+				throw new Exception(Strings.CannotRenderPremultipliedAlpha);
 			}
 			
 
@@ -248,15 +248,15 @@ namespace GrapeCity.Documents.Imaging
 			{
 				if (!_this.source.HasImage)
 				{
-					throw new Exception(Strings.r);
+					throw new Exception(Strings.EmptySourceBitmap);
 				}
 				if (_this.source.PixelWidth != _this.target.PixelWidth || _this.source.PixelHeight != _this.target.PixelHeight)
 				{
-					throw new Exception(Strings.gp);
+					throw new Exception(Strings.SourceBitmapHasDifferentSize);
 				}
 				if (_this.source.Premultiplied && !_this.source.Opaque)
 				{
-					throw new Exception(Strings.ab);
+					throw new Exception(Strings.CannotRenderPremultipliedAlpha);
 				}
 			}
 

@@ -1,7 +1,7 @@
 namespace GrapeCity.Documents.Imaging.Localization
 {
 	/// <summary>
-	/// Messages of the bitmap renderer's errors; the short names stand for the same messages.
+	/// Messages of the bitmap renderer's errors.
 	/// </summary>
 	internal static class Strings
 	{
@@ -12,13 +12,5 @@ namespace GrapeCity.Documents.Imaging.Localization
 		internal const string EmptySourceBitmap = "The source bitmap has no image.";
 
 		internal const string SourceBitmapHasDifferentSize = "The source bitmap differs in size from the target bitmap.";
-
-		internal const string q = GcBitmapNotInit;
-
-		internal const string ab = CannotRenderPremultipliedAlpha;
-
-		internal const string r = EmptySourceBitmap;
-
-		internal const string gp = SourceBitmapHasDifferentSize;
 	}
 }
