@@ -16,7 +16,7 @@ namespace GrapeCity.Documents.Factories
 
 		internal unsafe TableBlock(byte* data, int length, GrapeCity.Documents.Text.TableTag tableTag)
 		{
-			bytes = UnsafeBytes.k(data, length);
+			bytes = UnsafeBytes.Copy(data, length);
 			tag = tableTag;
 		}
 
@@ -34,13 +34,13 @@ namespace GrapeCity.Documents.Factories
 			TableRecord record = new TableRecord
 			{
 				Tag = tag,
-				Offset = writer.l_
+				Offset = writer.Position
 			};
-			writer.t(Bytes);
+			writer.Write(Bytes);
 			// Length is taken before g() runs, so it counts only what t wrote.
-			record.Length = writer.l_ - record.Offset;
+			record.Length = writer.Position - record.Offset;
 			records.Add(record);
-			writer.g();
+			writer.PadToFourBytes();
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace GrapeCity.Documents.Factories
 	internal static class UnsafeBytes
 	{
 		/// <summary>A new array holding the length bytes from data.</summary>
-		internal static unsafe byte[] k(byte* data, int length)
+		internal static unsafe byte[] Copy(byte* data, int length)
 		{
 			var bytes = new byte[length];
 			Marshal.Copy((System.IntPtr)data, bytes, 0, length);

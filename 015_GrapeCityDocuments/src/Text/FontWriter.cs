@@ -3,8 +3,9 @@ using System.IO;
 namespace GrapeCity.Documents.Text
 {
 	/// <summary>
-	/// Writes a font file to a stream: l_ is the position reached, t writes bytes and g pads
-	/// with zeros to the next four-byte boundary, where every table of a font starts.
+	/// Writes a font file to a stream: Position is the position reached, Write writes bytes
+	/// and PadToFourBytes pads with zeros to the next four-byte boundary, where every table of
+	/// a font starts.
 	/// </summary>
 	internal class FontWriter
 	{
@@ -15,20 +16,20 @@ namespace GrapeCity.Documents.Text
 			this.stream = stream;
 		}
 
-		internal int l_;
+		internal int Position;
 
-		internal void t(byte[] bytes)
+		internal void Write(byte[] bytes)
 		{
 			stream.Write(bytes, 0, bytes.Length);
-			l_ += bytes.Length;
+			Position += bytes.Length;
 		}
 
-		internal void g()
+		internal void PadToFourBytes()
 		{
-			while ((l_ & 3) != 0)
+			while ((Position & 3) != 0)
 			{
 				stream.WriteByte(0);
-				l_++;
+				Position++;
 			}
 		}
 	}
