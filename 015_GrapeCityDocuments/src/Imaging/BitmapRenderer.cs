@@ -61,7 +61,7 @@ namespace GrapeCity.Documents.Imaging
                 {
                   for(int x = start; x < end; x++)
                   {
-                    uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, yF, transform));
+                    uint srcColor = brushDesc.ColorAt(PixelBlender.TransformPoint(0.5f + x, yF, transform));
                     dstRowPtr[x] = opaque ? PixelBlender.SourceOverOpaque(srcRowPtr[x], srcColor) : PixelBlender.SourceOver(srcRowPtr[x], srcColor);
                   }
                 }
@@ -69,7 +69,7 @@ namespace GrapeCity.Documents.Imaging
                 {
                   for(int x = start; x < end; x++)
                   {
-                    uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, yF, transform));
+                    uint srcColor = brushDesc.ColorAt(PixelBlender.TransformPoint(0.5f + x, yF, transform));
                     dstRowPtr[x] = BlendPixel(srcRowPtr[x], srcColor, opaque, rs);
                   }
                 }
@@ -86,7 +86,7 @@ namespace GrapeCity.Documents.Imaging
                 {
                   for(int x = start; x < end; x++)
                   {
-                    uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, yF, transform));
+                    uint srcColor = brushDesc.ColorAt(PixelBlender.TransformPoint(0.5f + x, yF, transform));
                     // Only pixels that pass the IsVisible test are blended and marked with SetBit in the mask.
                     // With applyClipAlways the others still get the CarryBackdrop value and the WriteBit mark;
                     // without it they are left untouched.
@@ -106,7 +106,7 @@ namespace GrapeCity.Documents.Imaging
                 {
                   for(int x = start; x < end; x++)
                   {
-                    uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, yF, transform));
+                    uint srcColor = brushDesc.ColorAt(PixelBlender.TransformPoint(0.5f + x, yF, transform));
                     if(PixelBlender.IsVisible(srcColor))
                     {
                       dstRowPtr[x] = BlendPixel(srcRowPtr[x], srcColor, opaque, rs);
@@ -170,7 +170,7 @@ namespace GrapeCity.Documents.Imaging
                         + p1[k] + p1[k + 1] + p1[k + 2]
                         + p2[k] + p2[k + 1] + p2[k + 2];
 
-                    uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform));
+                    uint srcColor = brushDesc.ColorAt(PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform));
 
                     if(blendMode == Drawing.BlendMode.Normal)
                     {
@@ -205,7 +205,7 @@ namespace GrapeCity.Documents.Imaging
                         + p1[k] + p1[k + 1] + p1[k + 2]
                         + p2[k] + p2[k + 1] + p2[k + 2];
 
-                    uint srcColor = brushDesc.fz(
+                    uint srcColor = brushDesc.ColorAt(
                         PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform));
                     if(PixelBlender.IsVisible(srcColor))
                     {
@@ -292,7 +292,7 @@ namespace GrapeCity.Documents.Imaging
                       + p3[k] + p3[k + 1] + p3[k + 2] + p3[k + 3] + p3[k + 4]
                       + p4[k] + p4[k + 1] + p4[k + 2] + p4[k + 3] + p4[k + 4];
 
-                    uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform));
+                    uint srcColor = brushDesc.ColorAt(PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform));
 
                     if(blendMode == Drawing.BlendMode.Normal)
                     {
@@ -328,7 +328,7 @@ namespace GrapeCity.Documents.Imaging
                         + p3[k] + p3[k + 1] + p3[k + 2] + p3[k + 3] + p3[k + 4]
                         + p4[k] + p4[k + 1] + p4[k + 2] + p4[k + 3] + p4[k + 4];
 
-                    uint srcColor = brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform));
+                    uint srcColor = brushDesc.ColorAt(PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform));
                     if(PixelBlender.IsVisible(srcColor))
                     {
                       if(blendMode == Drawing.BlendMode.Normal)
@@ -390,7 +390,7 @@ namespace GrapeCity.Documents.Imaging
                   {
                     // In this branch the brush colour is first combined with the shape mask byte
                     // for the pixel, through ScaleAlpha, before any blending or IsVisible test.
-                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, yF, transform)), shapeMaskRowPtr[x]);
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.ColorAt(PixelBlender.TransformPoint(0.5f + x, yF, transform)), shapeMaskRowPtr[x]);
                     dstRowPtr[x] = opaque ? PixelBlender.SourceOverOpaque(srcRowPtr[x], srcColor) : PixelBlender.SourceOver(srcRowPtr[x], srcColor);
                   }
                 }
@@ -398,7 +398,7 @@ namespace GrapeCity.Documents.Imaging
                 {
                   for(int x = start; x < end; x++)
                   {
-                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.ColorAt(
                         PixelBlender.TransformPoint(0.5f + x, yF, transform)), shapeMaskRowPtr[x]);
                     dstRowPtr[x] = BlendPixel(srcRowPtr[x], srcColor, opaque, rs);
                   }
@@ -416,7 +416,7 @@ namespace GrapeCity.Documents.Imaging
                 {
                   for(int x = start; x < end; x++)
                   {
-                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(PixelBlender.TransformPoint(
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.ColorAt(PixelBlender.TransformPoint(
                         0.5f + x, yF, transform)), shapeMaskRowPtr[x]);
                     if(PixelBlender.IsVisible(srcColor))
                     {
@@ -434,7 +434,7 @@ namespace GrapeCity.Documents.Imaging
                 {
                   for(int x = start; x < end; x++)
                   {
-                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.ColorAt(
                         PixelBlender.TransformPoint(0.5f + x, yF, transform)), shapeMaskRowPtr[x]);
                     if(PixelBlender.IsVisible(srcColor))
                     {
@@ -490,7 +490,7 @@ namespace GrapeCity.Documents.Imaging
                   int k = 0;
                   while(k < olen3)
                   {
-                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.ColorAt(
                         PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform)), *shapeMask2);
                     int coverage = p0[k] + p0[k + 1] + p0[k + 2]
                         + p1[k] + p1[k + 1] + p1[k + 2]
@@ -524,7 +524,7 @@ namespace GrapeCity.Documents.Imaging
                   int k = 0;
                   while(k < olen3)
                   {
-                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.ColorAt(
                       PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform)), *shapeMask2);
                     int coverage = p0[k] + p0[k + 1] + p0[k + 2]
                       + p1[k] + p1[k + 1] + p1[k + 2]
@@ -603,7 +603,7 @@ namespace GrapeCity.Documents.Imaging
                   int k = 0;
                   while(k < olen5)
                   {
-                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform)), *shapeMask2);
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.ColorAt(PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform)), *shapeMask2);
                     int coverage =
                       p0[k] + p0[k + 1] + p0[k + 2] + p0[k + 3] + p0[k + 4]
                       + p1[k] + p1[k + 1] + p1[k + 2] + p1[k + 3] + p1[k + 4]
@@ -640,7 +640,7 @@ namespace GrapeCity.Documents.Imaging
                   while(k < olen5)
                   {
 
-                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.fz(
+                    uint srcColor = PixelBlender.ScaleAlpha(brushDesc.ColorAt(
                         PixelBlender.TransformPoint(0.5f + x, 0.5f + ny, transform)), *shapeMask2);
                     int coverage =
                       p0[k] + p0[k + 1] + p0[k + 2] + p0[k + 3] + p0[k + 4]

@@ -154,7 +154,7 @@ namespace GrapeCity.Documents.Imaging
 			if (item.xL >= item.xR)
 			{
 				// no pixels left to draw
-				item.fillBrush.ga();
+				item.fillBrush.Release();
 				return;
 			}
 
@@ -205,7 +205,7 @@ namespace GrapeCity.Documents.Imaging
 				// be reading it.
 				Task.WaitAll(loops);
 			}
-			item.fillBrush.ga();
+			item.fillBrush.Release();
             return;
 		}
 
@@ -324,7 +324,7 @@ namespace GrapeCity.Documents.Imaging
 			if (_this.xL >= _this.xR)
 			{
 				// no pixels left to draw
-				_this.fillBrush.ga();
+				_this.fillBrush.Release();
 				return;
 			}
 
@@ -369,7 +369,7 @@ namespace GrapeCity.Documents.Imaging
 			}
 
 			// The filler is released on every path that created it.
-			_this.fillBrush.ga();
+			_this.fillBrush.Release();
 
 		}
 	}

@@ -31,7 +31,7 @@ namespace GrapeCity.Documents.Imaging.Internal
 		/// Solves |p - (f + t(c - f))| = t for the largest t: the circle at t has its centre
 		/// moved t of the way from the focus f to the centre c, and radius t.
 		/// </summary>
-		internal override uint fz(Vector2 point)
+		internal override uint ColorAt(Vector2 point)
 		{
 			var p = point / scale - focus;
 			var d = center - focus;

@@ -16,7 +16,7 @@ namespace GrapeCity.Documents.Imaging.Internal
 			image = brush.Image;
 		}
 
-		internal override uint fz(Vector2 point)
+		internal override uint ColorAt(Vector2 point)
 		{
 			int w = image.PixelWidth, h = image.PixelHeight;
 			int x = (int)Math.Floor(point.X) % w, y = (int)Math.Floor(point.Y) % h;

@@ -23,6 +23,6 @@ namespace GrapeCity.Documents.Imaging.Internal
 			direction = d.LengthSquared() > 0 ? d / d.LengthSquared() : Vector2.Zero;
 		}
 
-		internal override uint fz(Vector2 point) => ramp.At(Vector2.Dot(point - start, direction));
+		internal override uint ColorAt(Vector2 point) => ramp.At(Vector2.Dot(point - start, direction));
 	}
 }

@@ -22,6 +22,6 @@ namespace GrapeCity.Documents.Imaging.Internal
 			radius = new Vector2(Math.Max(bounds.Width / 2, 1e-6f), Math.Max(bounds.Height / 2, 1e-6f));
 		}
 
-		internal override uint fz(Vector2 point) => ramp.At(((point - center) / radius).Length());
+		internal override uint ColorAt(Vector2 point) => ramp.At(((point - center) / radius).Length());
 	}
 }
