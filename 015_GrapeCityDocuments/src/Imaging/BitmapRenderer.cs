@@ -24,7 +24,7 @@ namespace GrapeCity.Documents.Imaging
       float ix1 = x1, ix2 = x2;
       var ri = region.CreateScanner();
 
-      // Stays null for Normal mode. The s and r calls that take it sit only in the non-Normal
+      // Stays null for Normal mode. The BlendPixel and BlendPixelWeight calls that take it sit only in the non-Normal
       // branches, so they never receive null.
       PixelBlender.BlendOperation rs = null;
       if(blendMode != Drawing.BlendMode.Normal)
@@ -699,8 +699,8 @@ namespace GrapeCity.Documents.Imaging
     private void FillPath(GraphicsPath graphicsPath, HatchBrush brush)
     {
       // With a clip region, the path is intersected into a copy of that region. The copy keeps the
-      // stored clip region unchanged. regionTransform is already applied during the combine, so l
-      // receives the identity matrix.
+      // stored clip region unchanged. regionTransform is already applied during the combine, so
+      // FillRegionVectorHatchImpl receives the identity matrix.
       if(clipRegion != null)
       {
         Region region = clipRegion.Clone();
@@ -815,7 +815,7 @@ namespace GrapeCity.Documents.Imaging
         var shapeMask = grayscaleMask;
         var mask = bilevelMask;
         // There is no early return for an empty vertical range. When startY >= endY, the parallel
-        // test fails and k is called with an empty row range.
+        // test fails and FillHatchedPolygonRows is called with an empty row range.
         int startY = Math.Max((int)(minY - ADJ), bounds.Y);
         int endY = Math.Min((int)(maxY + ADJ), bounds.Bottom);
 
