@@ -30,7 +30,7 @@ namespace GrapeCity.Documents.Imaging
             // that clipping.
             float x = left;
             float y = right;
-            Region.RegionScanner regionByc = clipRegion.CreateScanner();
+            Region.RegionScanner clipScanner = clipRegion.CreateScanner();
 
             PixelBlender.BlendOperation blender = null;
             // A null blender means Normal mode. Every branch below tests blendMode first and uses
@@ -62,7 +62,7 @@ namespace GrapeCity.Documents.Imaging
                             // The scan line passes through the pixel centre at iRow + 0.5. The
                             // result is pairs of x values, start and end, so cnt is even and k1
                             // steps by two.
-                            int cnt = regionByc.GetSpans(out xxs, iRow + 0.5f, x, y);
+                            int cnt = clipScanner.GetSpans(out xxs, iRow + 0.5f, x, y);
 
                             if (clipTest == null)
                             {
@@ -182,7 +182,7 @@ namespace GrapeCity.Documents.Imaging
                                     }
 
                                     // supersample
-                                    BitmapRenderer.MarkSpans3(regionByc, clip1u, clip2u, clip3u, iClipLeft, iRow, x, y);
+                                    BitmapRenderer.MarkSpans3(clipScanner, clip1u, clip2u, clip3u, iClipLeft, iRow, x, y);
 
                                     uint* rowu = rowB + left;
                                     uint* row1u = row11 + left;
@@ -337,7 +337,7 @@ namespace GrapeCity.Documents.Imaging
                                     }
 
                                     // supersample
-                                    BitmapRenderer.MarkSpans5(regionByc, clip1u, clip2u, clip3u, clip4u, clip5u, iClipLeft, iRow, x, y);
+                                    BitmapRenderer.MarkSpans5(clipScanner, clip1u, clip2u, clip3u, clip4u, clip5u, iClipLeft, iRow, x, y);
 
                                     uint* rowu = rowB + left;
                                     uint* row1u = row11 + left;
@@ -462,7 +462,7 @@ namespace GrapeCity.Documents.Imaging
                         {
                             float[] xxs;
 
-                            int cnt = regionByc.GetSpans(out xxs, iRow + 0.5f, x, y);
+                            int cnt = clipScanner.GetSpans(out xxs, iRow + 0.5f, x, y);
 
                             if (clipTest == null)
                             {
@@ -569,7 +569,7 @@ namespace GrapeCity.Documents.Imaging
                                     }
 
                                     // supersample
-                                    BitmapRenderer.MarkSpans3(regionByc, clip1u, clip2u, clip3u, iClipLeft, iRow, x, y);
+                                    BitmapRenderer.MarkSpans3(clipScanner, clip1u, clip2u, clip3u, iClipLeft, iRow, x, y);
 
                                     // rhm walks the matte row in step with rowu and row1u. It is
                                     // advanced once per pixel at the bottom of the loop.
@@ -709,7 +709,7 @@ namespace GrapeCity.Documents.Imaging
                                     }
 
                                     // supersample
-                                    BitmapRenderer.MarkSpans5(regionByc, clip1u, clip2u, clip3u, clip4u, clip5u, iClipLeft, iRow, x, y);
+                                    BitmapRenderer.MarkSpans5(clipScanner, clip1u, clip2u, clip3u, clip4u, clip5u, iClipLeft, iRow, x, y);
 
                                     byte* rhm = rowh + left;
                                     uint* rowu = rowB + left;

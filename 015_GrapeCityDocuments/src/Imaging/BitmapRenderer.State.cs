@@ -229,7 +229,7 @@ namespace GrapeCity.Documents.Imaging
 		}
 
 		/// <summary>
-		/// One fill of a region with a brush filler, cut into four row bands bTo, cuTo and diTo
+		/// One fill of a region with a brush filler, cut into four row bands band1End, band2End and band3End
 		/// apart, each run by one of the task methods.
 		/// </summary>
 		private class FillPassContext
@@ -240,20 +240,20 @@ namespace GrapeCity.Documents.Imaging
 			internal Region wbBounds;
 			internal GcBitmap target, source;
 			internal bool InPlace, interpolate, aliased, highQuality;
-			internal int xL, xR, yT, yB, bTo, cuTo, diTo;
+			internal int xL, xR, yT, yB, band1End, band2End, band3End;
 			internal BilevelBitmap mImage;
 			internal GrayscaleBitmap mBitmap;
 
 			private void Rows(int from, int to) =>
 				RenderScanlines(from, to, xL, xR, fillBrush, wbToBrushTransform, target, source, mBitmap, mImage, InPlace, interpolate, wbBounds, thisRenderer.activeBlendMode, aliased, highQuality);
 
-			internal void first_task() => Rows(yT, bTo);
+			internal void first_task() => Rows(yT, band1End);
 
-			internal void second_task() => Rows(bTo, cuTo);
+			internal void second_task() => Rows(band1End, band2End);
 
-			internal void third_task() => Rows(cuTo, diTo);
+			internal void third_task() => Rows(band2End, band3End);
 
-			internal void fourth_task() => Rows(diTo, yB);
+			internal void fourth_task() => Rows(band3End, yB);
 		}
 
 		/// <summary>The same pass for a brush laid over given bounds.</summary>

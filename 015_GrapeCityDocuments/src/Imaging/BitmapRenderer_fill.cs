@@ -190,10 +190,10 @@ namespace GrapeCity.Documents.Imaging
 			{
 				// The band is split into four slices by shifting and dividing; subtraction binds
 				// tighter than the shift, so this is (yB - yT) >> 2. For yT = 0 and yB = 100 the
-				// bounds are bTo = 25, cuTo = 50 and diTo = 75, giving four 25-row slices.
-				item.bTo = (item.yB - item.yT >> 2) + item.yT;
-				item.cuTo = (item.yB - item.bTo) / 3 + item.bTo;
-				item.diTo = (item.yB - item.cuTo >> 1) + item.cuTo;
+				// bounds are band1End = 25, band2End = 50 and band3End = 75, giving four 25-row slices.
+				item.band1End = (item.yB - item.yT >> 2) + item.yT;
+				item.band2End = (item.yB - item.band1End) / 3 + item.band1End;
+				item.band3End = (item.yB - item.band2End >> 1) + item.band2End;
 				Task[] loops = new Task[]
 				{
                     Task.Run(new Action(item.first_task)),
@@ -355,9 +355,9 @@ namespace GrapeCity.Documents.Imaging
 			}
 			else
 			{
-				_this.bTo = (_this.yB - _this.yT >> 2) + _this.yT;
-				_this.cuTo = (_this.yB - _this.bTo) / 3 + _this.bTo;
-				_this.diTo = (_this.yB - _this.cuTo >> 1) + _this.cuTo;
+				_this.band1End = (_this.yB - _this.yT >> 2) + _this.yT;
+				_this.band2End = (_this.yB - _this.band1End) / 3 + _this.band1End;
+				_this.band3End = (_this.yB - _this.band2End >> 1) + _this.band2End;
 				Task[] loops = new Task[]
 				{
                     Task.Run(new Action(_this.first_task)),
