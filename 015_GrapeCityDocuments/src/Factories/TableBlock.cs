@@ -37,7 +37,7 @@ namespace GrapeCity.Documents.Factories
 				Offset = writer.Position
 			};
 			writer.Write(Bytes);
-			// Length is taken before g() runs, so it counts only what t wrote.
+			// Length is taken before PadToFourBytes() runs, so it counts only what Write wrote.
 			record.Length = writer.Position - record.Offset;
 			records.Add(record);
 			writer.PadToFourBytes();

@@ -939,7 +939,7 @@ namespace GrapeCity.Documents.Imaging
             }
         }
         /// <summary>
-        /// The five-row version of MarkPathSpans3, with the same clipping through PixelBlender.i,
+        /// The five-row version of MarkPathSpans3, with the same clipping through PixelBlender.ClipSpans,
         /// and with xs reused for every sub-row.
         /// </summary>
         static unsafe void MarkPathSpans5(float[] xs, byte* sub1, byte* sub2, byte* sub3, byte* sub4, byte* sub5, int offset, PointF[][] polygons, bool[] flags, bool useFlags, float row, float left, float right)
