@@ -183,7 +183,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
         public static readonly CustomLegendBuilder _defaultPlugin = new CustomLegendBuilder();
     }
 
-    class LegendDefinition : ChartElement<IPlotDefinition2>, crh, ILegendDescriptor, IChartPluginHost, IPlotDefinitionHost {
+    class LegendDefinition : ChartElement<IPlotDefinition2>, ILegendOverlayDefinition, ILegendDescriptor, IChartPluginHost, IPlotDefinitionHost {
 
         private LegendOption3 legendOption;
 

@@ -6,7 +6,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
         public ILegend _buildOverlayLegendDataModel(IPlotDefinition2 plotDefinition)
         {
-            crh overlayDefinition = FindLegendOverlayDefinition(plotDefinition._overlayDefinitions());
+            ILegendOverlayDefinition overlayDefinition = FindLegendOverlayDefinition(plotDefinition._overlayDefinitions());
             if (overlayDefinition != null)
             {
                 return new LegendItemsView(overlayDefinition);
@@ -14,20 +14,20 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return null;
         }
 
-        protected crh FindLegendOverlayDefinition(List<IOverlayDefinition> overlays)
+        protected ILegendOverlayDefinition FindLegendOverlayDefinition(List<IOverlayDefinition> overlays)
         {
-            List<crh> definitions = new List<crh>();
+            List<ILegendOverlayDefinition> definitions = new List<ILegendOverlayDefinition>();
             foreach (IOverlayDefinition overlay in overlays)
             {
                 if (overlay is ILegendOverlayHost legendOverlay)
                 {
-                    ArrayExtensions.Push(definitions, new crh[] { legendOverlay._legendOverlayDefinition as crh });
+                    ArrayExtensions.Push(definitions, new ILegendOverlayDefinition[] { legendOverlay._legendOverlayDefinition as ILegendOverlayDefinition });
                 }
             }
             return FirstOrNull(definitions);
         }
 
-        private crh FirstOrNull(List<crh> definitions)
+        private ILegendOverlayDefinition FirstOrNull(List<ILegendOverlayDefinition> definitions)
         {
             if (definitions.Count == 0)
             {

@@ -1,15 +1,15 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
 #pragma warning disable CS1591
-    internal class LegendItemsView : LegendItemContainer<crh>
+    internal class LegendItemsView : LegendItemContainer<ILegendOverlayDefinition>
     {
-        public LegendItemsView(crh args) : base(args)
+        public LegendItemsView(ILegendOverlayDefinition args) : base(args)
         {
         }
 
         protected override ILegendInitializer CreateInitializer()
         {
-            return new buk(this, definition);
+            return new LegendItemsViewBuilder(this, definition);
         }
     }
 }

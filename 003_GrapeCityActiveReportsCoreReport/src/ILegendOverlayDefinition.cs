@@ -1,6 +1,6 @@
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal interface crh : ILegendDescriptor
+    internal interface ILegendOverlayDefinition : ILegendDescriptor
     {
     }
 }

@@ -2,9 +2,9 @@ using GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends;
 
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
-    internal class buk : LegendBuilderBase<LegendItemsView, ILegendDescriptor>
+    internal class LegendItemsViewBuilder : LegendBuilderBase<LegendItemsView, ILegendDescriptor>
     {
-        public buk(LegendItemsView view, ILegendDescriptor descriptor) : base(view, descriptor)
+        public LegendItemsViewBuilder(LegendItemsView view, ILegendDescriptor descriptor) : base(view, descriptor)
         {
         }
 
