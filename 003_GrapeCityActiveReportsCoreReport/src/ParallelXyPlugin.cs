@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				return null;
 			}
-			return new ekl(plotArea, coordinateSystemType, hAlign, vAlign, null);
+			return new ParallelCoordinateSystemDefinition(plotArea, coordinateSystemType, hAlign, vAlign, null);
 		}
 
 		public string Name

@@ -4,9 +4,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     /// Definition of a parallel coordinate system (vertical or horizontal parallel axes, by its type). Its views are
     /// built by the view builder given, else by ParallelXyViewBuilder.
     /// </summary>
-    internal class ekl : ParallelAxisHost
+    internal class ParallelCoordinateSystemDefinition : ParallelAxisHost
     {
-        public ekl(IPlotAreaDefinition plotArea, string coordinateSystemType, GrapeCity.DataVisualization.Options.HAlign? horizontalAlignment, GrapeCity.DataVisualization.Options.VAlign? verticalAlignment, ICoordinateSystemViewBuilder viewBuilder)
+        public ParallelCoordinateSystemDefinition(IPlotAreaDefinition plotArea, string coordinateSystemType, GrapeCity.DataVisualization.Options.HAlign? horizontalAlignment, GrapeCity.DataVisualization.Options.VAlign? verticalAlignment, ICoordinateSystemViewBuilder viewBuilder)
             : base(plotArea, coordinateSystemType, horizontalAlignment, verticalAlignment, viewBuilder ?? ParallelXyViewBuilder._viewBuilder)
         {
         }
