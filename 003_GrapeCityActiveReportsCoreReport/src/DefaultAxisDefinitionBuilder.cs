@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             var axisDefinition = (coordinateSystem._getCoordinateSystemType() == TextResources.DecodeText("Carte", 58565)
                 || coordinateSystem._getCoordinateSystemType() == TextResources.DecodeText("Gantt", 62764))
-                ? new afq(parent, axis, (Orientation)ChartDataLoader.GetIntValue(0), null) as IAxisDefinition
+                ? new CartesianAxisDefinition(parent, axis, (Orientation)ChartDataLoader.GetIntValue(0), null) as IAxisDefinition
                 : null;
             return axisDefinition;
         }

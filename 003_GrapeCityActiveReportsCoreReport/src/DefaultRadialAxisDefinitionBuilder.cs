@@ -19,7 +19,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 var orientation = (Orientation)((false == coordinateSystem._plotConfigOption.swapAxes)
                     ? (axis.type == 0 ? ChartDataLoader.GetIntValue(0) : ChartDataLoader.GetIntValue(1))
                     : (axis.type == 0 ? ChartDataLoader.GetIntValue(1) : ChartDataLoader.GetIntValue(0)));
-                var axisDefinition = new afn(parent, axis, orientation, null);
+                var axisDefinition = new RadialAxisDefinition(parent, axis, orientation, null);
                 return axisDefinition;
             }
             return null;

@@ -3,9 +3,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     /// <summary>
     /// Definition of an axis of a rectangular (cartesian) coordinate system. Its views are built by the view builder given, else by DefaultAxisViewBuilder.
     /// </summary>
-    internal class afq : ChartElement2
+    internal class CartesianAxisDefinition : ChartElement2
     {
-        public afq(ICoordinateSystemDefinition coordinateSystem, IAxis2 axis, GrapeCity.DataVisualization.Chart.Orientation orientation, IAxisViewBuilder viewBuilder)
+        public CartesianAxisDefinition(ICoordinateSystemDefinition coordinateSystem, IAxis2 axis, GrapeCity.DataVisualization.Chart.Orientation orientation, IAxisViewBuilder viewBuilder)
             : base(coordinateSystem, axis, orientation, viewBuilder ?? new DefaultAxisViewBuilder())
         {
         }
