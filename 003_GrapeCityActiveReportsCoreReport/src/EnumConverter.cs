@@ -14,7 +14,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			=> Enum.TryParse(value.ToString(), out TOut result) ? result : fallback;
 
 		/// <summary>The plot type that a legacy plot's chart type names; a custom plot or an unknown type gives a column plot.</summary>
-		public static Definition.PlotType ConvertPlotType(hr type, LegacyDef.PlotChartType chartType)
+		public static Definition.PlotType ConvertPlotType(LegacyPlotKind type, LegacyDef.PlotChartType chartType)
 			=> ByName(chartType, Definition.PlotType.Column);
 
 		/// <summary>Stacked series stack; clustered ones, and those with no grouping, stand side by side.</summary>

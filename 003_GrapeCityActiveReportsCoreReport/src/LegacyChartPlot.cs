@@ -12,7 +12,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	{
 		public string Name { get; set; }
 
-		public hr Type { get; set; }
+		public LegacyPlotKind Type { get; set; }
 
 		public LegacyDef.PlotChartType PlotChartType { get; set; }
 

@@ -29,7 +29,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			plot.Config.SeriesArrangement = EnumConverter.ConvertArrangement(source.Encodings.Details.FirstOrDefault()?.Group ?? LegacyEncodings.LegacySeriesEncoding.GroupType.None);
 			// Legacy pie, pyramid and funnel plots that group their series are forced to stack, so
 			// a grouped arrangement never reaches these plot types.
-			if (source.Type == hr.Legacy && plot.Config.SeriesArrangement == Arrangement.Group && (source.PlotChartType == p.Pie || source.PlotChartType == p.Pyramid || source.PlotChartType == p.Funnel))
+			if (source.Type == LegacyPlotKind.Legacy && plot.Config.SeriesArrangement == Arrangement.Group && (source.PlotChartType == p.Pie || source.PlotChartType == p.Pyramid || source.PlotChartType == p.Funnel))
 				plot.Config.SeriesArrangement = Arrangement.Stack;
 			var valueField3 = source.Encodings.Values.FirstOrDefault()?.Field as LegacyDictionaryField;
 			// A first value field that is a dictionary with exactly two items is read as a

@@ -4,7 +4,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	/// The kind of a plot of the legacy chart definition: a plot whose type its PlotChartType names (Legacy), or a
 	/// custom plot.
 	/// </summary>
-	internal enum hr
+	internal enum LegacyPlotKind
 	{
 		Custom,
 		Legacy
