@@ -32,7 +32,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     {
                         var g = f.GetType().GetMethod("FromJsonObject");
                         var h = g.Invoke(f, new object[] { properties.Value, c });
-                        h = clj.ConvertValue(h, e.PropertyType);
+                        h = OptionReflectionHelper.ConvertValue(h, e.PropertyType);
                         e.SetValue(a, h);
                     }
                     else
@@ -69,12 +69,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return default(T);
             }
             var b = (ValueConverterAttribute) d;
-            var c = clj.FindMatchingConstructor(b.ConverterType, b.ConverterArguments);
+            var c = OptionReflectionHelper.FindMatchingConstructor(b.ConverterType, b.ConverterArguments);
             var e = c.GetParameters();
             var f = new List<object>(b.ConverterArguments);
             for (var g = 0; g < f.Count; ++g)
             {
-                f[g] = clj.ConvertValue(f[g], e[g].ParameterType);
+                f[g] = OptionReflectionHelper.ConvertValue(f[g], e[g].ParameterType);
             }
             if (f.Count < e.Length)
             {
@@ -103,7 +103,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     return a.GetDouble();
                 }
-                if (b == typeof(int) || b == typeof(int?) || clj.IsEnumType(b))
+                if (b == typeof(int) || b == typeof(int?) || OptionReflectionHelper.IsEnumType(b))
                 {
                     return a.GetInt32();
                 }
@@ -122,9 +122,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             if (a.ValueKind == JsonValueKind.String)
             {
-                if (clj.IsEnumType(b))
+                if (OptionReflectionHelper.IsEnumType(b))
                 {
-                    return Enum.Parse(clj.GetEnumType(b), a.GetString());
+                    return Enum.Parse(OptionReflectionHelper.GetEnumType(b), a.GetString());
                 }
                 if (b == typeof(string) || b == typeof(object))
                 {

@@ -5,7 +5,7 @@ using System;
 namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 {
     // Reflection helpers of the option loader: value conversion to a property's type, and the converter constructor that takes given arguments.
-    internal static class clj
+    internal static class OptionReflectionHelper
     {
         public static bool IsEnumType(Type type) => GetEnumType(type) != null;
 
