@@ -92,9 +92,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 switch (a.GetString())
                 {
-                    case bjg.rw: return double.NaN;
-                    case bjg.pw: return double.NegativeInfinity;
-                    case bjg.nw: return double.PositiveInfinity;
+                    case JsonNonFiniteNumbers.NaN: return double.NaN;
+                    case JsonNonFiniteNumbers.NegativeInfinity: return double.NegativeInfinity;
+                    case JsonNonFiniteNumbers.PositiveInfinity: return double.PositiveInfinity;
                 }
             }
             if (a.ValueKind == JsonValueKind.Number)
