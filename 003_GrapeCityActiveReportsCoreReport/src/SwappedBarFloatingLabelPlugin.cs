@@ -71,7 +71,7 @@ internal class SwappedBarFloatingLabelPlugin : IDataLabelDefinitionBuilder, IInt
 
 	private bool IsCenteredOrStacked(IPlotDefinition2 plot)
 	{
-		return plot._plotConfigOption.axisMode == abx.throughCenter || plot._plotConfigOption.axisMode == abx.stacked;
+		return plot._plotConfigOption.axisMode == GrapeCity.DataVisualization.Options.AxisMode.throughCenter || plot._plotConfigOption.axisMode == GrapeCity.DataVisualization.Options.AxisMode.stacked;
 	}
 
 	public IDataLabelDefinition _buildDataLabelDefinition(IPlotDefinition2 plot, DataLabelOptions2 options, IPluginConfig config)
