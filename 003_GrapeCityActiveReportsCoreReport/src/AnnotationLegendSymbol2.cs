@@ -53,8 +53,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             double size;
             IStyle2 style;
             surface.beginTransform();
-            size = MathHelper.hgh((bounds.width / ChartDataLoader.GetDoubleValue(16)), (bounds.height / ChartDataLoader.GetDoubleValue(16)));
-            strokeWidth = MathHelper.hgh(size * ChartDataLoader.GetDoubleValue(98), strokeWidth);
+            size = MathHelper.smaller((bounds.width / ChartDataLoader.GetDoubleValue(16)), (bounds.height / ChartDataLoader.GetDoubleValue(16)));
+            strokeWidth = MathHelper.smaller(size * ChartDataLoader.GetDoubleValue(98), strokeWidth);
             style = symbolStyleBuilder._buildLegendSymbolStyle(this, state, ChartDataLoader.GetIntValue(0) != 0);
             _annotationStyle.strokeWidth = strokeWidth;
             StyleBuilder._applyStyle(surface, style);

@@ -30,8 +30,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			List<double> upperYs = upperLine != null ? this.FlattenSegments(upperLine._getSegmentYs()) : new List<double>();
 			List<double> lowerXs = lowerLine != null ? this.FlattenSegments(lowerLine._getSegmentXs()) : new List<double>();
 			List<double> lowerYs = lowerLine != null ? this.FlattenSegments(lowerLine._getSegmentYs()) : new List<double>();
-			int upperLength = (int) MathHelper.hgg(upperXs.Count, upperYs.Count);
-			int lowerLength = (int) MathHelper.hgg(lowerXs.Count, lowerYs.Count);
+			int upperLength = (int) MathHelper.smaller(upperXs.Count, upperYs.Count);
+			int lowerLength = (int) MathHelper.smaller(lowerXs.Count, lowerYs.Count);
 			// Both lines are checked against loader thresholds before anything is drawn. A piece
 			// below both thresholds draws nothing: neither fill nor borders.
 			if (upperLength < ChartDataLoader.GetIntValue(3) && lowerLength < ChartDataLoader.GetIntValue(1))
@@ -182,8 +182,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			List<double> upperYs = upperLine != null ? this.FlattenSegments(upperLine._getSegmentYs()) : new List<double>();
 			List<double> lowerXs = lowerLine != null ? this.FlattenSegments(lowerLine._getSegmentXs()) : new List<double>();
 			List<double> lowerYs = lowerLine != null ? this.FlattenSegments(lowerLine._getSegmentYs()) : new List<double>();
-			int upperLength = (int) MathHelper.hgg(upperXs.Count, upperYs.Count);
-			int lowerLength = (int) MathHelper.hgg(lowerXs.Count, lowerYs.Count);
+			int upperLength = (int) MathHelper.smaller(upperXs.Count, upperYs.Count);
+			int lowerLength = (int) MathHelper.smaller(lowerXs.Count, lowerYs.Count);
 			// Returns null only when both lines fall below the loader threshold. When only the
 			// lower line does, the upper points alone form the shape.
 			if (upperLength < ChartDataLoader.GetIntValue(1) && lowerLength < ChartDataLoader.GetIntValue(1))
@@ -397,7 +397,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			List<IPoint> points = new List<IPoint>();
 			// Pairs are taken up to the length derived from both counts, so unmatched trailing x
 			// or y values are never read.
-			double length = MathHelper.hgg(xs.Count, ys.Count);
+			double length = MathHelper.smaller(xs.Count, ys.Count);
 			for (int i = ChartDataLoader.GetIntValue(0);
 					i < length;
 					i += ChartDataLoader.GetIntValue(1))

@@ -31,7 +31,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             collector.YValues = new List<double>();
             points.ForEach(collector.CollectPoint);
-            countDiff = MathHelper.hgg(collector.XValues.Count, collector.YValues.Count);
+            countDiff = MathHelper.smaller(collector.XValues.Count, collector.YValues.Count);
             if (start != null && (countDiff <= 0 || countDiff > 0 && (start.X != ArrayExtensions.Get(collector.XValues, 0) || start.Y != ArrayExtensions.Get(collector.YValues, 0))))
             {
                 ArrayExtensions.unshift(collector.XValues, new[] { start.X });

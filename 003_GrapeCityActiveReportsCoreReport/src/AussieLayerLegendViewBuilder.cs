@@ -117,7 +117,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			renderSurface.fontSize = GetScaledFontSize(scale, style.fontSize);
 			double height = renderSurface.measureSingleLineString(TextResources.DecodeText("", 59309)).height;
 			renderSurface.restoreTransform();
-			return new RegionSize(MathHelper.hge(height * ChartDataLoader.GetDoubleValue(42), ChartDataLoader.GetDoubleValue(43)), height);
+			return new RegionSize(MathHelper.larger(height * ChartDataLoader.GetDoubleValue(42), ChartDataLoader.GetDoubleValue(43)), height);
 		}
 
 		public override void render(IRenderSurface renderSurface, IRectangle bounds, IRenderState state)

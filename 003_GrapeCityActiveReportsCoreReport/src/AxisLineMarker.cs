@@ -30,7 +30,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			if (this._startPoint.X == this._endPoint.X)
 			{
 				double x = this._startPoint.X - this._getWidth() * ChartDataLoader.GetDoubleValue(29);
-				double y = MathHelper.hgh<double>(this._startPoint.Y, this._endPoint.Y);
+				double y = MathHelper.smaller<double>(this._startPoint.Y, this._endPoint.Y);
 				double width = this._getWidth();
 				double height = MathHelper.abs(new double?(this._endPoint.Y - this._startPoint.Y));
 				return new Rectangle(x, y, width, height);
@@ -39,7 +39,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			// A horizontal line, handled the same way with the axes swapped.
 			if (this._startPoint.Y == this._endPoint.Y)
 			{
-				double x = MathHelper.hgh<double>(this._startPoint.X, this._endPoint.X);
+				double x = MathHelper.smaller<double>(this._startPoint.X, this._endPoint.X);
 				double y = this._startPoint.Y - this._getWidth() * ChartDataLoader.GetDoubleValue(29);
 				double length = MathHelper.abs(new double?(this._startPoint.X - this._endPoint.X));
 				double width = this._getWidth();

@@ -174,7 +174,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             double width = ChartDataLoader.GetDoubleValue(1);
             if (_labels() != AxisPosition.Hide)
             {
-                width = MathHelper.hge(labelBounds.width, labelBounds.height);
+                width = MathHelper.larger(labelBounds.width, labelBounds.height);
             }
 
             double innerRadius = _radius;

@@ -54,7 +54,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             double? width = null;
             if (!this._isFunnel() || (int)this._globalBarOption().funnelType == 0)
             {
-                width = MathHelper.hge(this._barBottom(), this._barTop());
+                width = MathHelper.larger(this._barBottom(), this._barTop());
             }
             if ((this._plotBarOption().width != null) && !DoubleHelper.isNaN(this._plotBarOption().width))
             {

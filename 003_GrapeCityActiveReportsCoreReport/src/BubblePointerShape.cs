@@ -288,7 +288,7 @@ internal class BubblePointerShape : HitTestableShape, ChartItemBase, IShapeGeome
         double lineWidth = strokeWidthValue.Value;
         ISize pointer = GetPointerSize(surface);
         double padding = GetLineHeight(surface);
-        padding = MathHelper.hgh(_bubbleSize.height / 2 - pointer.width / 2, padding);
+        padding = MathHelper.smaller(_bubbleSize.height / 2 - pointer.width / 2, padding);
         _padding = padding;
 
         _bubbleSize.width += lineWidth * 2 + padding * 2;

@@ -403,13 +403,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             if (orientation == GrapeCity.DataVisualization.Chart.Orientation.Horizontal)
             {
-                var overflow = MathHelper.hge(0, plotRectangle.right - listRectangle.right);
+                var overflow = MathHelper.larger(0, plotRectangle.right - listRectangle.right);
 
                 scrollRectangle = new Rectangle(plotRectangle.Left, plotRectangle.Top, plotRectangle.width - overflow, plotRectangle.height);
             }
             else
             {
-                var overflow = MathHelper.hge(0, plotRectangle.bottom - listRectangle.bottom);
+                var overflow = MathHelper.larger(0, plotRectangle.bottom - listRectangle.bottom);
 
                 scrollRectangle = new Rectangle(plotRectangle.Left, plotRectangle.Top, plotRectangle.width, plotRectangle.height - overflow);
             }

@@ -230,7 +230,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
                 item.preview(surface, ResolveTextStyle());
                 IRectangle itemBounds = item.CloneBounds();
-                maxWidth = MathHelper.hge(maxWidth, itemBounds.width);
+                maxWidth = MathHelper.larger(maxWidth, itemBounds.width);
                 item.translate(ChartDataLoader.GetDoubleValue(0), totalHeight + itemBounds.height);
                 totalHeight += itemBounds.height;
             }

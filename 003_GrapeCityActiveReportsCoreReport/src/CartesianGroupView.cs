@@ -116,12 +116,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                                 }
                                 else 
                                 {
-                                    p = MathHelper.hge(p, r.height);
+                                    p = MathHelper.larger(p, r.height);
                                 }
                                 ArrayExtensions.Push<ISize>(o.Labels, r);
                             }
 
-                            g = MathHelper.hge(g, p);
+                            g = MathHelper.larger(g, p);
                         }
                     }
 
@@ -166,7 +166,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                                             {
                                                 ISize am = ArrayExtensions.Get<ISize>(u.Labels, al);
                                                 ah += am.width;
-                                                ai = MathHelper.hge(ai, am.height);
+                                                ai = MathHelper.larger(ai, am.height);
                                             }
 
                                             ah += (u.Encodings.Count - ChartDataLoader.GetIntValue(1)) * labelSpacing;

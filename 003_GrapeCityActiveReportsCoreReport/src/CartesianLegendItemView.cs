@@ -59,7 +59,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			if (maxSize.height > ChartDataLoader.GetDoubleValue(0))
 			{
 				num = maxSize.height * ChartDataLoader.GetDoubleValue(44);
-				return new RegionSize(MathHelper.hge(ChartDataLoader.GetDoubleValue(16) * num, ChartDataLoader.GetDoubleValue(43)), num);
+				return new RegionSize(MathHelper.larger(ChartDataLoader.GetDoubleValue(16) * num, ChartDataLoader.GetDoubleValue(43)), num);
 			}
 
 			return new RegionSize(num, num);

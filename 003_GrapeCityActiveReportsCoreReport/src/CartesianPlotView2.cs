@@ -927,15 +927,15 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 var xPadding = cf1._xRangePadding();
                 if (xPadding != null)
                 {
-                    ArrayExtensions.Set(xRangePadding, 0, MathHelper.hgh(ArrayExtensions.Get(xRangePadding, 0), ArrayExtensions.Get(xPadding, 0)));
-                    ArrayExtensions.Set(xRangePadding, 1, MathHelper.hge(ArrayExtensions.Get(xRangePadding, 1), ArrayExtensions.Get(xPadding, 1)));
+                    ArrayExtensions.Set(xRangePadding, 0, MathHelper.smaller(ArrayExtensions.Get(xRangePadding, 0), ArrayExtensions.Get(xPadding, 0)));
+                    ArrayExtensions.Set(xRangePadding, 1, MathHelper.larger(ArrayExtensions.Get(xRangePadding, 1), ArrayExtensions.Get(xPadding, 1)));
                 }
 
                 var yPadding = cf1._yRangePadding();
                 if (yPadding != null)
                 {
-                    ArrayExtensions.Set(yRangePadding, 0, MathHelper.hgh(ArrayExtensions.Get(yRangePadding, 0), ArrayExtensions.Get(yPadding, 0)));
-                    ArrayExtensions.Set(yRangePadding, 1, MathHelper.hge(ArrayExtensions.Get(yRangePadding, 1), ArrayExtensions.Get(yPadding, 1)));
+                    ArrayExtensions.Set(yRangePadding, 0, MathHelper.smaller(ArrayExtensions.Get(yRangePadding, 0), ArrayExtensions.Get(yPadding, 0)));
+                    ArrayExtensions.Set(yRangePadding, 1, MathHelper.larger(ArrayExtensions.Get(yRangePadding, 1), ArrayExtensions.Get(yPadding, 1)));
                 }
             },
             null);

@@ -499,16 +499,16 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// </summary>
 		private static double _extentFromKeyword(GradientExtentKeyword a, IPoint b)
 		{
-			double _width = MathHelper.hgh(b.X, 1 - b.X);
-			double _height = MathHelper.hgh(b.Y, 1 - b.Y);
+			double _width = MathHelper.smaller(b.X, 1 - b.X);
+			double _height = MathHelper.smaller(b.Y, 1 - b.Y);
 			switch (a)
 			{
 				case GradientExtentKeyword.ClosestSide:
-					return MathHelper.hgh(_width, _height);
+					return MathHelper.smaller(_width, _height);
 				case GradientExtentKeyword.ClosestCorner:
 					return MathHelper.sqrt(_width * _width + _height * _height);
 				case GradientExtentKeyword.FarthestSide:
-					return MathHelper.hge(1 - _width, 1 - _height);
+					return MathHelper.larger(1 - _width, 1 - _height);
 				case GradientExtentKeyword.FarthestCorner:
 					return MathHelper.sqrt((1 - _width) * (1 - _width) + (1 - _height) * (1 - _height));
 				default:

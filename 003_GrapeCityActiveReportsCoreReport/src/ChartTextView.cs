@@ -218,11 +218,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 if (GetWritingMode() == default(TextWritingMode))
                 {
                     total.height += line.size.height;
-                    total.width = MathHelper.hge(total.width, line.size.width);
+                    total.width = MathHelper.larger(total.width, line.size.width);
                 }
                 else
                 {
-                    total.height = MathHelper.hge(total.height, line.size.height);
+                    total.height = MathHelper.larger(total.height, line.size.height);
                     total.width += line.size.width;
                 }
             }

@@ -269,7 +269,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             if (isHorizontal)
             {
-                var horizontalSize = new RegionSize(measuredSize.width, MathHelper.hge(textSize.height, measuredSize.height));
+                var horizontalSize = new RegionSize(measuredSize.width, MathHelper.larger(textSize.height, measuredSize.height));
                 left = bounds.Left + ((bounds.width - horizontalSize.width) / 2);
                 top = bounds.Top;
 
@@ -292,7 +292,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             else
             {
-                var verticalSize = new RegionSize(measuredSize.height, MathHelper.hge(textSize.height, measuredSize.width));
+                var verticalSize = new RegionSize(measuredSize.height, MathHelper.larger(textSize.height, measuredSize.width));
                 centerX = bounds.Left + ((verticalSize.height) / 2);
                 centerY = bounds.Top + (bounds.height / 2);
 

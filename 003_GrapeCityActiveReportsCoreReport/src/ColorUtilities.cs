@@ -254,9 +254,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         static string GetRadialExtentKeyword(IPoint center, double radius)
         {
-            var horizontal = MathHelper.hgh(center.X, ChartDataLoader.GetDoubleValue(1) - center.X);
-            var vertical = MathHelper.hgh(center.Y, ChartDataLoader.GetDoubleValue(1) - center.Y);
-            var side = MathHelper.hgh(horizontal, vertical);
+            var horizontal = MathHelper.smaller(center.X, ChartDataLoader.GetDoubleValue(1) - center.X);
+            var vertical = MathHelper.smaller(center.Y, ChartDataLoader.GetDoubleValue(1) - center.Y);
+            var side = MathHelper.smaller(horizontal, vertical);
             if (IsNearlyEqual(radius, side))
             {
                 return TextResources.DecodeText("", 59315);
@@ -268,7 +268,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return TextResources.DecodeText("", 63522);
             }
 
-            var farSide = MathHelper.hge(ChartDataLoader.GetDoubleValue(1) - horizontal, ChartDataLoader.GetDoubleValue(1) - vertical);
+            var farSide = MathHelper.larger(ChartDataLoader.GetDoubleValue(1) - horizontal, ChartDataLoader.GetDoubleValue(1) - vertical);
             if (IsNearlyEqual(radius, farSide))
             {
                 return TextResources.DecodeText("", 60196);

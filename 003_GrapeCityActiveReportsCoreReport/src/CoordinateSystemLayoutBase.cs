@@ -21,24 +21,24 @@ internal abstract class CoordinateSystemLayoutBase<TView> : ICoordinateSystemLay
 		if (rect.Left < bounds.Left)
 		{
 			double overflow = bounds.Left - rect.Left;
-			rect.width = MathHelper.hge(0.0, rect.width - overflow);
+			rect.width = MathHelper.larger(0.0, rect.width - overflow);
 			rect.Left = bounds.Left;
 		}
 		if (rect.right > bounds.right)
 		{
 			double overflow = rect.right - bounds.right;
-			rect.width = MathHelper.hge(0.0, rect.width - overflow);
+			rect.width = MathHelper.larger(0.0, rect.width - overflow);
 		}
 		if (rect.Top < bounds.Top)
 		{
 			double overflow = bounds.Top - rect.Top;
-			rect.height = MathHelper.hge(0.0, rect.height - overflow);
+			rect.height = MathHelper.larger(0.0, rect.height - overflow);
 			rect.Top = bounds.Top;
 		}
 		if (rect.bottom > bounds.bottom)
 		{
 			double overflow = rect.bottom - bounds.bottom;
-			rect.height = MathHelper.hge(0.0, rect.height - overflow);
+			rect.height = MathHelper.larger(0.0, rect.height - overflow);
 		}
 	}
 }

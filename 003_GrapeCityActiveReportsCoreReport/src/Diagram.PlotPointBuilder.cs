@@ -80,7 +80,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             AreaShapeWithCap segments = new AreaShapeWithCap(xs, ys, null, null);
             List<double> curveXs = segments.Xs;
             List<double> curveYs = segments.Ys;
-            double count = MathHelper.hgg(curveXs.Count, curveYs.Count);
+            double count = MathHelper.smaller(curveXs.Count, curveYs.Count);
             for (int index = ChartDataLoader.GetIntValue(0); index < count; index++)
             {
                 ArrayExtensions.Push(points, new Point2D(ArrayExtensions.Get(curveXs, index), ArrayExtensions.Get(curveYs, index)));

@@ -291,7 +291,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 double division = (i - 1) / 2.0 + 1;
                 double trigArg = division * this._frequency;
-                double digits = MathHelper.hgh(division + 1, ChartDataLoader.GetDoubleValue(40));
+                double digits = MathHelper.smaller(division + 1, ChartDataLoader.GetDoubleValue(40));
 
                 if (i == 1)
                 {

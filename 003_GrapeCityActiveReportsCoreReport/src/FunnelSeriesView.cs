@@ -140,7 +140,7 @@ internal class FunnelSeriesView: BarSeriesBase<ICartesianPointDataModel>, IFunne
 	{
 		var xpos = _getXs();
 		var ypos = _getYs();
-		var length = (int) (MathHelper.hgg(xpos.Count , ypos.Count));
+		var length = (int) (MathHelper.smaller(xpos.Count , ypos.Count));
 		var list = new List<IPoint>();
 		for (var i = 0; i < length; i++)
 		{
@@ -261,7 +261,7 @@ public void _refresh()
 	protected override double GetBarWidth()
 	{
 		IBarSeriesView plotView = _getPlotView() as IBarSeriesView;
-		return MathHelper.hge(plotView._barBottom(), plotView._barTop());
+		return MathHelper.larger(plotView._barBottom(), plotView._barTop());
 	}
 
 	protected override void ResetLayoutData(IRenderSurface surface, IRenderState state)

@@ -29,7 +29,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     ArrayExtensions.Push<double>(ys, new double[] { (double)y.Value });
                 }
             });
-            double num = MathHelper.hgg((double)xs.Count, (double)ys.Count);
+            double num = MathHelper.smaller((double)xs.Count, (double)ys.Count);
             if ((prePoint != null) && (num <= ChartDataLoader.GetDoubleValue(0) || num > ChartDataLoader.GetDoubleValue(0) && (prePoint.X != ArrayExtensions.Get<double>(xs, ChartDataLoader.GetIntValue(0)) || prePoint.Y != ArrayExtensions.Get<double>(ys, ChartDataLoader.GetIntValue(0)))))
             {
                 ArrayExtensions.unshift<double>(xs, new double[] { prePoint.X });
@@ -40,7 +40,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 ArrayExtensions.Push<double>(xs, new double[] { nextPoint.X });
                 ArrayExtensions.Push<double>(ys, new double[] { nextPoint.Y });
             }
-            num = MathHelper.hgg((double)xs.Count, (double)ys.Count);
+            num = MathHelper.smaller((double)xs.Count, (double)ys.Count);
             List<List<double>> xSections = new List<List<double>>(), ySections = new List<List<double>>();
             for (int i = ChartDataLoader.GetIntValue(0); i < num - ChartDataLoader.GetDoubleValue(1); i += ChartDataLoader.GetIntValue(1))
             {

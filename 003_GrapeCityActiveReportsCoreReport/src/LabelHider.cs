@@ -77,7 +77,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			var labelAverageArea = ((labelArea)/(labels.Count));
 			var center = plotView._rectangle().center;
 			var axisMode = plotView._getDefinition()._plotConfigOption.axisMode;
-			double radius = MathHelper.hgh((plotView._rectangle().width), (plotView._rectangle().height))/2;
+			double radius = MathHelper.smaller((plotView._rectangle().width), (plotView._rectangle().height))/2;
 			if (((object)(plotView) is ICartesianPlotView))
 			{
 				if (((((int)(axisMode) == 3)) || (((int)(axisMode) == 1))))
@@ -90,7 +90,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 			// Number of angular sectors is the circumference divided by average label size, never
 			// below 10; with radius 100 and size 30 that is about 20.9.
-			var labelCount = MathHelper.hgh(((MathHelper.PI*2)*(radius))/labelAverageArea, 10);
+			var labelCount = MathHelper.smaller(((MathHelper.PI*2)*(radius))/labelAverageArea, 10);
 			// Thinning by sector only applies to axis mode 1 or 3 Cartesian plots and to sunburst
 			// hierarchical plots; all others return here.
 			if ((!((object)(plotView) is ICartesianPlotView)) || ((((int)(axisMode) != 3)) && (((int)(axisMode) != 1))))

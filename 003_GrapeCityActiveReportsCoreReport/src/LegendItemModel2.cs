@@ -385,7 +385,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             ApplyStyles(a);
             b = a.measureSingleLineString("90427");
             a.restoreTransform();
-            double c = MathHelper.hge(b.width, b.height);
+            double c = MathHelper.larger(b.width, b.height);
             return new RegionSize(c, c);
         }
         
@@ -440,7 +440,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 case dv83::Position.Left:
                     double l;
-                    l = MathHelper.hge(f.height, h.height);
+                    l = MathHelper.larger(f.height, h.height);
                     if ((int)Owner._orientation() == 0)
                     {
                         l = e.height;
@@ -453,7 +453,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     break;
                 case dv83::Position.Right:
                     double m;
-                    m = MathHelper.hge(f.height, h.height);
+                    m = MathHelper.larger(f.height, h.height);
                     if ((int)Owner._orientation() == 0)
                     {
                         m = e.height;
@@ -466,7 +466,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     break;
                 case dv83::Position.Top:
                     double n;
-                    n = MathHelper.hge(f.width, h.width);
+                    n = MathHelper.larger(f.width, h.width);
                     if ((int)Owner._orientation() == 0)
                     {
                         if(!(i is null)) {
@@ -481,7 +481,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     break;
                 case dv83::Position.Bottom:
                     double o;
-                    o = MathHelper.hge(f.width, h.width);
+                    o = MathHelper.larger(f.width, h.width);
                     if ((int)Owner._orientation() == 0)
                     {
                         if(!(i is null)) {
@@ -579,7 +579,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (b.height > 0)
             {
                 c = b.height * 0.5;
-                return new RegionSize(MathHelper.hge(2 * c, 0.7), c);
+                return new RegionSize(MathHelper.larger(2 * c, 0.7), c);
             }
             return new RegionSize(c, c);
         }

@@ -92,8 +92,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             double totalWidth = ChartDataLoader.GetDoubleValue(0);
             foreach (var size in sizes)
             {
-                maxWidth = MathHelper.hge(maxWidth, size.width);
-                maxHeight = MathHelper.hge(maxHeight, size.height);
+                maxWidth = MathHelper.larger(maxWidth, size.width);
+                maxHeight = MathHelper.larger(maxHeight, size.height);
                 totalWidth += size.width;
             }
 
@@ -115,7 +115,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                             columns = ChartDataLoader.GetDoubleValue(1);
                         }
 
-                        columns = MathHelper.hgh(columns, sizes.Count);
+                        columns = MathHelper.smaller(columns, sizes.Count);
                         // Rows and columns are balanced so that no trailing column is left empty.
                         // For example, 5 items in 4 columns give rows = ceil(5/4) = 2, then
                         // columns = ceil(5/2) = 3.
@@ -125,7 +125,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     }
                     else
                     {
-                        available = new RegionSize(MathHelper.hgh(totalWidth + sizes.Count * GetItemPadding(), width), maxHeight + GetItemPadding());
+                        available = new RegionSize(MathHelper.smaller(totalWidth + sizes.Count * GetItemPadding(), width), maxHeight + GetItemPadding());
                     }
                 }
                 else
@@ -137,7 +137,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                         rows = ChartDataLoader.GetDoubleValue(1);
                     }
 
-                    rows = MathHelper.hgh(rows, sizes.Count);
+                    rows = MathHelper.smaller(rows, sizes.Count);
                     var columns = MathHelper.ceil(sizes.Count / rows);
                     rows = MathHelper.ceil(sizes.Count / columns);
                     available = new RegionSize(columns * maxWidth, maxHeight * rows);
@@ -145,7 +145,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     // gets extra item padding. All other grids use the tight cell size.
                     if (columns == ChartDataLoader.GetDoubleValue(1) && rows == sizes.Count)
                     {
-                        available.height = MathHelper.hgh(available.height + sizes.Count * GetItemPadding(), height);
+                        available.height = MathHelper.smaller(available.height + sizes.Count * GetItemPadding(), height);
                         available.width += GetItemPadding();
                     }
                 }
@@ -181,8 +181,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             double totalWidth = ChartDataLoader.GetDoubleValue(0);
             foreach (var itemSize in sizes)
             {
-                maxWidth = MathHelper.hge(maxWidth, itemSize.width);
-                maxHeight = MathHelper.hge(maxHeight, itemSize.height);
+                maxWidth = MathHelper.larger(maxWidth, itemSize.width);
+                maxHeight = MathHelper.larger(maxHeight, itemSize.height);
                 totalWidth += itemSize.width;
             }
 
@@ -208,12 +208,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 maxHeight = size.height;
             }
 
-            columns = MathHelper.hgh(columns, items.Count);
+            columns = MathHelper.smaller(columns, items.Count);
             // Rows are capped by how many are actually needed for the item count. Columns are then
             // raised, if necessary, so that rows * columns still covers every item when the height
             // limits the rows.
-            rows = MathHelper.hgh(rows, MathHelper.ceil(items.Count / columns));
-            columns = MathHelper.hgh(MathHelper.ceil(items.Count / rows), columns);
+            rows = MathHelper.smaller(rows, MathHelper.ceil(items.Count / columns));
+            columns = MathHelper.smaller(MathHelper.ceil(items.Count / rows), columns);
             var horizontalGap = (size.width - columns * maxWidth) / columns;
             var verticalGap = (size.height - rows * maxHeight) / rows;
             var top = verticalGap / ChartDataLoader.GetDoubleValue(16);
@@ -238,7 +238,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             // Bounds beyond the grid's capacity are cut off. Items without a cell are not laid
             // out.
-            ArrayExtensions.setLength<IRectangle>(bounds, (int)MathHelper.hgh(rows * columns, items.Count));
+            ArrayExtensions.setLength<IRectangle>(bounds, (int)MathHelper.smaller(rows * columns, items.Count));
             return bounds;
         }
         private double CountFitting(double available, double itemSize)

@@ -79,12 +79,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 if (_isVertical())
                 {
                     total += size.height;
-                    maxWidth = MathHelper.hge(size.width + margin.left + margin.right, maxWidth);
+                    maxWidth = MathHelper.larger(size.width + margin.left + margin.right, maxWidth);
                 }
                 else
                 {
                     total += size.width;
-                    maxHeight = MathHelper.hge(size.height + margin.top + margin.bottom, maxHeight);
+                    maxHeight = MathHelper.larger(size.height + margin.top + margin.bottom, maxHeight);
                 }
             }
 

@@ -43,12 +43,12 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 if (_isVertical())
                 {
                     mainSize += itemSize.height;
-                    crossSize = MathHelper.hge(itemSize.width + margin.left + margin.right, crossSize);
+                    crossSize = MathHelper.larger(itemSize.width + margin.left + margin.right, crossSize);
                 }
                 else
                 {
                     mainSize += itemSize.width;
-                    crossSize = MathHelper.hge(itemSize.height + margin.top + margin.bottom, crossSize);
+                    crossSize = MathHelper.larger(itemSize.height + margin.top + margin.bottom, crossSize);
                 }
             }
             ISize legendSize;
@@ -60,14 +60,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     var groupWidth = _groupWidth();
                     if (groupMaxWidth.HasValue)
                     {
-                        crossSize = MathHelper.hgh(groupMaxWidth.Value, crossSize);
+                        crossSize = MathHelper.smaller(groupMaxWidth.Value, crossSize);
                     }
                     else if (groupWidth.HasValue)
                     {
                         crossSize = groupWidth.Value;
                     }
                 }
-                legendSize = new RegionSize(crossSize, MathHelper.hgh(mainSize, rect.height));
+                legendSize = new RegionSize(crossSize, MathHelper.smaller(mainSize, rect.height));
             }
             else
             {
@@ -77,14 +77,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     var groupHeight = _groupHeight();
                     if (groupMaxHeight.HasValue)
                     {
-                        crossSize = MathHelper.hgh(groupMaxHeight.Value, crossSize);
+                        crossSize = MathHelper.smaller(groupMaxHeight.Value, crossSize);
                     }
                     else if (groupHeight.HasValue)
                     {
                         crossSize = groupHeight.Value;
                     }
                 }
-                legendSize = new RegionSize(MathHelper.hgh(mainSize, rect.width), crossSize);
+                legendSize = new RegionSize(MathHelper.smaller(mainSize, rect.width), crossSize);
             }
             var rectangle = rect.clone();
             switch (_position)

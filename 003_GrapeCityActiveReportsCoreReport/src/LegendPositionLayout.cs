@@ -35,19 +35,19 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         if (_isVertical())
         {
           length += size.height;
-          maxThickness = MathHelper.hge(size.width + margin.left + margin.right, maxThickness);
+          maxThickness = MathHelper.larger(size.width + margin.left + margin.right, maxThickness);
         }
         else
         {
           length += size.width;
-          maxThickness = MathHelper.hge(size.height + margin.top + margin.bottom, maxThickness);
+          maxThickness = MathHelper.larger(size.height + margin.top + margin.bottom, maxThickness);
         }
       }
       ISize legendSize;
       if (_isVertical())
-        legendSize = new RegionSize(maxThickness, MathHelper.hgh(length, bounds.height));
+        legendSize = new RegionSize(maxThickness, MathHelper.smaller(length, bounds.height));
       else
-        legendSize = new RegionSize(MathHelper.hgh(length, bounds.width), maxThickness);
+        legendSize = new RegionSize(MathHelper.smaller(length, bounds.width), maxThickness);
       SjsLegendPosition position = _position;
       IRectangle rectangle = bounds.clone();
       switch (position)

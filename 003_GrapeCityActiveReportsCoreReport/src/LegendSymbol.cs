@@ -85,7 +85,7 @@ internal class LegendSymbol : ILegendSymbol
         }
 
         double magnifiedSize = size * nonMagnifiedSize;
-        return new RegionSize(MathHelper.hge(magnifiedSize * ChartDataLoader.GetDoubleValue(42), ChartDataLoader.GetDoubleValue(43)), magnifiedSize);
+        return new RegionSize(MathHelper.larger(magnifiedSize * ChartDataLoader.GetDoubleValue(42), ChartDataLoader.GetDoubleValue(43)), magnifiedSize);
     }
 
     public IMarkerStyle _getDataPointStyleOption()

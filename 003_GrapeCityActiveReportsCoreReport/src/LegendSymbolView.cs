@@ -51,7 +51,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     // Width is computed by the helper from the configured width and the height,
                     // with the height already overridden.
-                    symbolWidth = MathHelper.hge(symbolSize.width.Value, symbolHeight);
+                    symbolWidth = MathHelper.larger(symbolSize.width.Value, symbolHeight);
                 }
             }
             // Line-type symbols use the wide shape; all other symbols are square, with their side

@@ -296,7 +296,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 var maxWidth = _groupMaxWidth();
                 if (maxWidth != null)
                 {
-                    legendWidth.width = MathHelper.hgh(legendWidth.width, maxWidth.Value);
+                    legendWidth.width = MathHelper.smaller(legendWidth.width, maxWidth.Value);
                 }
                 else if (width != null)
                 {
@@ -309,7 +309,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 var maxHeight = _groupMaxHeight();
                 if (maxHeight != null)
                 {
-                    legendWidth.height = MathHelper.hgh(legendWidth.height, maxHeight.Value);
+                    legendWidth.height = MathHelper.smaller(legendWidth.height, maxHeight.Value);
                 }
                 else if (height != null)
                 {
@@ -393,8 +393,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 var eR = view._getRectangle();
                 var m = view._margin();
-                width = MathHelper.hge(width, eR.right + m.right - x);
-                height = MathHelper.hge(height, eR.bottom + m.bottom - y);
+                width = MathHelper.larger(width, eR.right + m.right - x);
+                height = MathHelper.larger(height, eR.bottom + m.bottom - y);
             }
             return new RegionSize(width, height);
         }

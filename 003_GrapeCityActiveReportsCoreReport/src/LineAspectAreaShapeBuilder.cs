@@ -42,7 +42,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     ArrayExtensions.Push<double>(ys, new double[] { (double)y.Value });
                 }
             });
-            double num = MathHelper.hgg((double)xs.Count, (double)ys.Count);
+            double num = MathHelper.smaller((double)xs.Count, (double)ys.Count);
             if ((prePoint != null) && (num <= ChartDataLoader.GetDoubleValue(0) || num > ChartDataLoader.GetDoubleValue(0) && (prePoint.X != ArrayExtensions.Get<double>(xs, ChartDataLoader.GetIntValue(0)) || prePoint.Y != ArrayExtensions.Get<double>(ys, ChartDataLoader.GetIntValue(0)))))
             {
                 ArrayExtensions.unshift<double>(xs, new double[] { prePoint.X });

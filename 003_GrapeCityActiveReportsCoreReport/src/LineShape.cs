@@ -23,7 +23,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// </summary>
         private void GenerateSteps()
         {
-            double countOfPoint = MathHelper.hgg(SourceXs.Count, SourceYs.Count);
+            double countOfPoint = MathHelper.smaller(SourceXs.Count, SourceYs.Count);
             if (countOfPoint < 2)
             {
                 ArrayExtensions.Push(SegmentXLists, new[] { SourceXs });

@@ -439,7 +439,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 double top3 = this._getRectangle().Top + this._getRectangle().height / 2.0;
                 if (openRect != null && closeRect != null)
                 {
-                    top3 = MathHelper.hgh(openRect.Top, closeRect.Top);
+                    top3 = MathHelper.smaller(openRect.Top, closeRect.Top);
                 }
                 else if (openRect != null || closeRect != null)
                 {
@@ -468,7 +468,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 double middle = this._getRectangle().Top + this._getRectangle().height / 2.0;
                 double openBottom = ((openRect == null) ? 0.0 : openRect.bottom);
                 double closeBottom = ((closeRect == null) ? 0.0 : closeRect.bottom);
-                double top4 = MathHelper.hge(openBottom, closeBottom);
+                double top4 = MathHelper.larger(openBottom, closeBottom);
                 if (top4 == 0.0)
                 {
                     top4 = middle;

@@ -16,7 +16,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			IAxisSizeView firstSize = ArrayExtensions.Get<ICategoryAxisLineView>(axes, ChartDataLoader.GetIntValue(0))._measure(surface, new RegionSize(bounds.width, bounds.height));
 			IAxisSizeView lastSize = ArrayExtensions.Get<ICategoryAxisLineView>(axes, count - ChartDataLoader.GetIntValue(1))._measure(surface, new RegionSize(bounds.width, bounds.height));
 			double leftSpace = firstSize._titleSize.width / ChartDataLoader.GetDoubleValue(16);
-			double rightSpace = MathHelper.hge(lastSize._titleSize.width / ChartDataLoader.GetDoubleValue(16), lastSize._lablesSize.height + lastSize._linesSize.height);
+			double rightSpace = MathHelper.larger(lastSize._titleSize.width / ChartDataLoader.GetDoubleValue(16), lastSize._lablesSize.height + lastSize._linesSize.height);
 			plotRect.Left = bounds.Left + leftSpace;
 			plotRect.width = bounds.width - leftSpace - rightSpace;
 			double minWidth = bounds.width * ChartDataLoader.GetDoubleValue(34);
@@ -51,17 +51,17 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					{
 						ISize available = new RegionSize(plotRect.Left - bounds.Left + spacing / ChartDataLoader.GetDoubleValue(16), bounds.height);
 						IMeasureInfo titleMeasure = titleView._measure(surface, available);
-						titleHeight = MathHelper.hge(titleHeight, titleMeasure.Size.height);
+						titleHeight = MathHelper.larger(titleHeight, titleMeasure.Size.height);
 					}
 					else if (index == count - ChartDataLoader.GetIntValue(1))
 					{
 						ISize available = new RegionSize(bounds.right - plotRect.right + spacing / ChartDataLoader.GetDoubleValue(16), bounds.height);
 						IMeasureInfo titleMeasure = titleView._measure(surface, available);
-						titleHeight = MathHelper.hge(titleHeight, titleMeasure.Size.height);
+						titleHeight = MathHelper.larger(titleHeight, titleMeasure.Size.height);
 					}
 					else
 					{
-						titleHeight = MathHelper.hge(titleHeight, axisSize._titleSize.height);
+						titleHeight = MathHelper.larger(titleHeight, axisSize._titleSize.height);
 					}
 				}
 
@@ -83,18 +83,18 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 						ISize bottomLabelSize = axis._measureLabelSize(surface, new RegionSize(axisWidth, bounds.height), bottomLabel);
 						if (angle == ChartDataLoader.GetDoubleValue(0))
 						{
-							topOverhang = MathHelper.hge(topOverhang, topLabelSize.height / ChartDataLoader.GetDoubleValue(16));
-							bottomOverhang = MathHelper.hge(bottomOverhang, bottomLabelSize.height / ChartDataLoader.GetDoubleValue(16));
+							topOverhang = MathHelper.larger(topOverhang, topLabelSize.height / ChartDataLoader.GetDoubleValue(16));
+							bottomOverhang = MathHelper.larger(bottomOverhang, bottomLabelSize.height / ChartDataLoader.GetDoubleValue(16));
 						}
 						else if (angle >= ChartDataLoader.GetDoubleValue(18) || angle <= ChartDataLoader.GetDoubleValue(91))
 						{
-							topOverhang = MathHelper.hge(topOverhang, topLabelSize.width / ChartDataLoader.GetDoubleValue(16));
-							bottomOverhang = MathHelper.hge(bottomOverhang, bottomLabelSize.width / ChartDataLoader.GetDoubleValue(16));
+							topOverhang = MathHelper.larger(topOverhang, topLabelSize.width / ChartDataLoader.GetDoubleValue(16));
+							bottomOverhang = MathHelper.larger(bottomOverhang, bottomLabelSize.width / ChartDataLoader.GetDoubleValue(16));
 						}
 						else
 						{
-							topOverhang = MathHelper.hge(topOverhang, angle > ChartDataLoader.GetDoubleValue(0) == outside ? MathHelper.sin(MathHelpers._degreeToRadian(MathHelper.abs(angle))) * topLabelSize.width : MathHelper.cos(MathHelpers._degreeToRadian(MathHelper.abs(angle))) * topLabelSize.height);
-							bottomOverhang = MathHelper.hge(bottomOverhang, angle > ChartDataLoader.GetDoubleValue(0) == outside ? MathHelper.cos(MathHelpers._degreeToRadian(MathHelper.abs(angle))) * bottomLabelSize.height : MathHelper.sin(MathHelpers._degreeToRadian(MathHelper.abs(angle))) * bottomLabelSize.width);
+							topOverhang = MathHelper.larger(topOverhang, angle > ChartDataLoader.GetDoubleValue(0) == outside ? MathHelper.sin(MathHelpers._degreeToRadian(MathHelper.abs(angle))) * topLabelSize.width : MathHelper.cos(MathHelpers._degreeToRadian(MathHelper.abs(angle))) * topLabelSize.height);
+							bottomOverhang = MathHelper.larger(bottomOverhang, angle > ChartDataLoader.GetDoubleValue(0) == outside ? MathHelper.cos(MathHelpers._degreeToRadian(MathHelper.abs(angle))) * bottomLabelSize.height : MathHelper.sin(MathHelpers._degreeToRadian(MathHelper.abs(angle))) * bottomLabelSize.width);
 						}
 					}
 				}
@@ -113,7 +113,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				{
 					double missingHeight = minHeight - plotRect.height;
 					plotRect.height = minHeight;
-					plotRect.Top = MathHelper.hge(bounds.Top, plotRect.Top - missingHeight);
+					plotRect.Top = MathHelper.larger(bounds.Top, plotRect.Top - missingHeight);
 				}
 			}
 			else
@@ -183,7 +183,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			if (rect.width < minWidth)
 			{
 				double missingWidth = minWidth - rect.width;
-				rect.Left = MathHelper.hge(bounds.Left, rect.Left - missingWidth);
+				rect.Left = MathHelper.larger(bounds.Left, rect.Left - missingWidth);
 				rect.width += missingWidth;
 			}
 			double minHeight = minSize.height;

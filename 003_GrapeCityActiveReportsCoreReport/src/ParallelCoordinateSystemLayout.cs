@@ -25,7 +25,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var plotHeight = a.clone();
 
             var titleOffset = firstAxisMeasureResult._titleSize.height / ChartDataLoader.GetDoubleValue(16);
-            var bottomOffset = (lastAxisMeasureResult._titleSize.height / ChartDataLoader.GetDoubleValue(16)).hge(lastAxisMeasureResult._lablesSize.height + lastAxisMeasureResult._linesSize.height);
+            var bottomOffset = (lastAxisMeasureResult._titleSize.height / ChartDataLoader.GetDoubleValue(16)).larger(lastAxisMeasureResult._lablesSize.height + lastAxisMeasureResult._linesSize.height);
             plotHeight.Top += titleOffset;
             plotHeight.height -= titleOffset;
             plotHeight.height -= bottomOffset;
@@ -66,17 +66,17 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     {
                         var tb = new RegionSize(a.width, plotHeight.Top - a.Top + minHeight / ChartDataLoader.GetDoubleValue(16));
                         var mtr = tv._measure(b, tb);
-                        lineMaxWidth = lineMaxWidth.hge(mtr.Size.width);
+                        lineMaxWidth = lineMaxWidth.larger(mtr.Size.width);
                     }
                     else if (i == lastAxisIndex)
                     {
                         var tb = new RegionSize(a.width, a.bottom - plotHeight.bottom + minHeight / ChartDataLoader.GetDoubleValue(16));
                         var mtr = tv._measure(b, tb);
-                        lineMaxWidth = lineMaxWidth.hge(mtr.Size.width);
+                        lineMaxWidth = lineMaxWidth.larger(mtr.Size.width);
                     }
                     else
                     {
-                        lineMaxWidth = lineMaxWidth.hge(mr._titleSize.width);
+                        lineMaxWidth = lineMaxWidth.larger(mr._titleSize.width);
                     }
                 }
 
@@ -98,18 +98,18 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
                         if (theta == ChartDataLoader.GetDoubleValue(0))
                         {
-                            radLabelsMaxHeight = radLabelsMaxHeight.hge(firstLabelSize.width / ChartDataLoader.GetDoubleValue(16));
-                            radLabelsMaxWidth = radLabelsMaxWidth.hge(lastLabelSize.width / ChartDataLoader.GetDoubleValue(16));
+                            radLabelsMaxHeight = radLabelsMaxHeight.larger(firstLabelSize.width / ChartDataLoader.GetDoubleValue(16));
+                            radLabelsMaxWidth = radLabelsMaxWidth.larger(lastLabelSize.width / ChartDataLoader.GetDoubleValue(16));
                         }
                         else if (theta >= ChartDataLoader.GetDoubleValue(18) || theta <= ChartDataLoader.GetDoubleValue(91))
                         {
-                            radLabelsMaxHeight = radLabelsMaxHeight.hge(firstLabelSize.height / ChartDataLoader.GetDoubleValue(16));
-                            radLabelsMaxWidth = radLabelsMaxWidth.hge(lastLabelSize.height / ChartDataLoader.GetDoubleValue(16));
+                            radLabelsMaxHeight = radLabelsMaxHeight.larger(firstLabelSize.height / ChartDataLoader.GetDoubleValue(16));
+                            radLabelsMaxWidth = radLabelsMaxWidth.larger(lastLabelSize.height / ChartDataLoader.GetDoubleValue(16));
                         }
                         else
                         {
-                            radLabelsMaxHeight = radLabelsMaxHeight.hge(theta > ChartDataLoader.GetDoubleValue(0) == reverse ? MathHelper.sin(MathHelpers._degreeToRadian(MathHelper.abs(theta))) * firstLabelSize.height : MathHelper.cos(MathHelpers._degreeToRadian(MathHelper.abs(theta))) * firstLabelSize.width);
-                            radLabelsMaxWidth = radLabelsMaxWidth.hge(theta > ChartDataLoader.GetDoubleValue(0) == reverse ? MathHelper.cos(MathHelpers._degreeToRadian(MathHelper.abs(theta))) * lastLabelSize.width : MathHelper.sin(MathHelpers._degreeToRadian(MathHelper.abs(theta))) * lastLabelSize.height);
+                            radLabelsMaxHeight = radLabelsMaxHeight.larger(theta > ChartDataLoader.GetDoubleValue(0) == reverse ? MathHelper.sin(MathHelpers._degreeToRadian(MathHelper.abs(theta))) * firstLabelSize.height : MathHelper.cos(MathHelpers._degreeToRadian(MathHelper.abs(theta))) * firstLabelSize.width);
+                            radLabelsMaxWidth = radLabelsMaxWidth.larger(theta > ChartDataLoader.GetDoubleValue(0) == reverse ? MathHelper.cos(MathHelpers._degreeToRadian(MathHelper.abs(theta))) * lastLabelSize.width : MathHelper.sin(MathHelpers._degreeToRadian(MathHelper.abs(theta))) * lastLabelSize.height);
                         }
                     }
                 }
@@ -128,7 +128,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     var widthDiff = minPlotWidth - plotHeight.width;
                     plotHeight.width = minPlotWidth;
-                    plotHeight.Left = a.Left.hge(plotHeight.Left - widthDiff);
+                    plotHeight.Left = a.Left.larger(plotHeight.Left - widthDiff);
                 }
             }
             else if ((int)d == ChartDataLoader.GetIntValue(1))
@@ -215,7 +215,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 var preferedHeight = b.height;
                 var hDiff = preferedHeight - a.height;
-                a.Top = c.Top.hge(a.Top - hDiff);
+                a.Top = c.Top.larger(a.Top - hDiff);
                 a.height += hDiff;
             }
         }
@@ -258,7 +258,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             for (var i = ChartDataLoader.GetIntValue(0); i < count; i += ChartDataLoader.GetIntValue(1))
             {
                 var single = plotContentRectangle1 + i * finalHeight;
-                var single1 = (i == (count - ChartDataLoader.GetIntValue(1)) ? (d.bottom - single).hge(finalHeight) : finalHeight);
+                var single1 = (i == (count - ChartDataLoader.GetIntValue(1)) ? (d.bottom - single).larger(finalHeight) : finalHeight);
                 double titleHeight;
                 double titleTop;
                 if (i == 0)

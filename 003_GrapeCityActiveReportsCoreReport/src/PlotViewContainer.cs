@@ -253,7 +253,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 ICategoryAxisView nextAxisView = null;
                 // This looks ahead, starting two places on, for the first axis that has plots and
                 // an attached view matched by its definition option. That view's index bounds the
-                // next category's new index through MathHelper.hgg.
+                // next category's new index through MathHelper.smaller.
                 for (int searchIndex = nextIndex + ChartDataLoader.GetIntValue(1); searchIndex < count; searchIndex += ChartDataLoader.GetIntValue(1))
                 {
                     IAxis2 searchAxis = searchIndex < axes.Count ? ArrayExtensions.Get<IAxis2>(axes, searchIndex) : null;
@@ -280,7 +280,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
                 if (nextAxisView != null)
                 {
-                    nextValue._updateIndex((int)MathHelper.hgg(currentValue._getIndex() + ChartDataLoader.GetIntValue(1), nextAxisView._getCategoryValue()._getIndex() - ChartDataLoader.GetIntValue(1)));
+                    nextValue._updateIndex((int)MathHelper.smaller(currentValue._getIndex() + ChartDataLoader.GetIntValue(1), nextAxisView._getCategoryValue()._getIndex() - ChartDataLoader.GetIntValue(1)));
                 }
                 else
                 {

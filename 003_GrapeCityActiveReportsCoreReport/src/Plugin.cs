@@ -23,7 +23,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             double radius = ChartDataLoader.GetDoubleValue(25);
             IRectangle bounds = rect.clone();
             IRectangle estimate = ComputeArcBounds(view, center, radius);
-            double maxRadius = MathHelper.hgh(bounds.width / estimate.width, bounds.height / estimate.height) * radius;
+            double maxRadius = MathHelper.smaller(bounds.width / estimate.width, bounds.height / estimate.height) * radius;
             double minRadius = ChartDataLoader.GetDoubleValue(0);
             List<object> fit = FitRadius(surface, bounds, state, center, minRadius, maxRadius, view);
             radius = (double)ArrayExtensions.Get<object>(fit, 0);
@@ -43,7 +43,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     double width = plotRect.right - plotRect.Left;
                     double height = plotRect.bottom - plotRect.Top;
-                    radius = MathHelper.hgh(width, height) * ChartDataLoader.GetDoubleValue(29);
+                    radius = MathHelper.smaller(width, height) * ChartDataLoader.GetDoubleValue(29);
                     if (width > height)
                     {
                         center.X = plotRect.Left + plotRect.width * ChartDataLoader.GetDoubleValue(29);
@@ -61,7 +61,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 ClampRect(plotRect, margin);
                 double width = plotRect.right - plotRect.Left;
                 double height = plotRect.bottom - plotRect.Top;
-                radius = MathHelper.hgh(width, height) * ChartDataLoader.GetDoubleValue(29);
+                radius = MathHelper.smaller(width, height) * ChartDataLoader.GetDoubleValue(29);
                 if (width > height)
                 {
                     center.X = plotRect.Left + plotRect.width * ChartDataLoader.GetDoubleValue(29);
@@ -162,10 +162,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             double maxY = ChartDataLoader.GetDoubleValue(2);
             foreach (IPoint point in points)
             {
-                minX = DoubleHelper.isNaN(minX) ? point.X : MathHelper.hgh(point.X, minX);
-                maxX = DoubleHelper.isNaN(maxX) ? point.X : MathHelper.hge(point.X, maxX);
-                minY = DoubleHelper.isNaN(minY) ? point.Y : MathHelper.hgh(point.Y, minY);
-                maxY = DoubleHelper.isNaN(maxY) ? point.Y : MathHelper.hge(point.Y, maxY);
+                minX = DoubleHelper.isNaN(minX) ? point.X : MathHelper.smaller(point.X, minX);
+                maxX = DoubleHelper.isNaN(maxX) ? point.X : MathHelper.larger(point.X, maxX);
+                minY = DoubleHelper.isNaN(minY) ? point.Y : MathHelper.smaller(point.Y, minY);
+                maxY = DoubleHelper.isNaN(maxY) ? point.Y : MathHelper.larger(point.Y, maxY);
             }
             return new Rectangle(minX, minY, maxX - minX, maxY - minY);
         }

@@ -41,10 +41,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
       double right = ChartDataLoader.GetDoubleValue(2);
       double bottom = ChartDataLoader.GetDoubleValue(2);
       foreach (IPoint point in points) {
-        left = DoubleHelper.isNaN(left) ? point.X : MathHelper.hgh(point.X, left);
-        right = DoubleHelper.isNaN(right) ? point.X : MathHelper.hge(point.X, right);
-        top = DoubleHelper.isNaN(top) ? point.Y : MathHelper.hgh(point.Y, top);
-        bottom = DoubleHelper.isNaN(bottom) ? point.Y : MathHelper.hge(point.Y, bottom);
+        left = DoubleHelper.isNaN(left) ? point.X : MathHelper.smaller(point.X, left);
+        right = DoubleHelper.isNaN(right) ? point.X : MathHelper.larger(point.X, right);
+        top = DoubleHelper.isNaN(top) ? point.Y : MathHelper.smaller(point.Y, top);
+        bottom = DoubleHelper.isNaN(bottom) ? point.Y : MathHelper.larger(point.Y, bottom);
       }
       return new Rectangle(left, top, right - left, bottom - top);
     }
@@ -129,7 +129,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
       IRectangle available = bounds.clone();
       double radius = ChartDataLoader.GetDoubleValue(25);
       IRectangle initial = GetArcBounds(center, radius, startAngle, sweep, innerRadiusRatio * radius);
-      double maxRadius = MathHelper.hgh(available.width / initial.width, available.height / initial.height) * radius;
+      double maxRadius = MathHelper.smaller(available.width / initial.width, available.height / initial.height) * radius;
       double minRadius = ChartDataLoader.GetDoubleValue(0);
       List<object> fit = FitRadius(surface, available, state, center, minRadius, maxRadius, root, startAngle, sweep, innerRadiusRatio, optionalValue);
       radius = (double)ArrayExtensions.Get<object>(fit, ChartDataLoader.GetIntValue(0));

@@ -10,7 +10,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 
     public void _layout(IRenderSurface surface, IRectangle bounds, IRenderState state, IHierarchyPointView root, double startAngle, double sweep, double innerRadiusRatio, double? optionalValue) {
       IPoint center = new Point2D(bounds.Left + bounds.width / ChartDataLoader.GetDoubleValue(16), bounds.Top + bounds.height / ChartDataLoader.GetDoubleValue(16));
-      double radius = MathHelper.hgh(bounds.width / ChartDataLoader.GetDoubleValue(16), bounds.height / ChartDataLoader.GetDoubleValue(16)) * radiusFactor;
+      double radius = MathHelper.smaller(bounds.width / ChartDataLoader.GetDoubleValue(16), bounds.height / ChartDataLoader.GetDoubleValue(16)) * radiusFactor;
       SunburstLayout layout = new SunburstLayout();
       layout.covert(root, center.X, center.Y, startAngle, sweep, innerRadiusRatio * radius, radius, optionalValue, surface);
     }

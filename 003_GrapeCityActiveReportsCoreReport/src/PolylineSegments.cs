@@ -21,7 +21,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 		public double _getSegmentCount()
 		{
-			return MathHelper.hgg(segmentXs.Count, segmentYs.Count);
+			return MathHelper.smaller(segmentXs.Count, segmentYs.Count);
 		}
 		public bool _isEmpty()
 		{

@@ -53,7 +53,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IPoint grid = new Point2D(d.Left + d.width / ChartDataLoader.GetDoubleValue(16), d.Top + d.height / ChartDataLoader.GetDoubleValue(16));
             double radiusSize = ChartDataLoader.GetDoubleValue(25);
             IRectangle radarViewRect = _computeRadarStyleViewSize(angleAxisViews, grid, radiusSize);
-            double maxRadius = MathHelper.hgh(coordSysRect.width / radarViewRect.width, coordSysRect.height / radarViewRect.height) * radiusSize;
+            double maxRadius = MathHelper.smaller(coordSysRect.width / radarViewRect.width, coordSysRect.height / radarViewRect.height) * radiusSize;
             double minRadius = ChartDataLoader.GetDoubleValue(0);
 
             List<object> searchResult = searchRadius(b, coordSysRect, c, grid, minRadius, maxRadius, radiusAxisViews, angleAxisViews, plotViewArr, plotView);
@@ -77,7 +77,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     {
                         width = innerMinSizeRect.right - innerMinSizeRect.Left;
                         height = innerMinSizeRect.bottom - innerMinSizeRect.Top;
-                        radiusSize = MathHelper.hgh(width, height) * ChartDataLoader.GetDoubleValue(29);
+                        radiusSize = MathHelper.smaller(width, height) * ChartDataLoader.GetDoubleValue(29);
                         if (width > height)
                         {
                             grid.X = innerMinSizeRect.Left + innerMinSizeRect.width * ChartDataLoader.GetDoubleValue(29);
@@ -96,7 +96,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     ClampRect(innerMinSizeRect, plotsMarginRect);
                     width = innerMinSizeRect.right - innerMinSizeRect.Left;
                     height = innerMinSizeRect.bottom - innerMinSizeRect.Top;
-                    radiusSize = MathHelper.hgh(width, height) * ChartDataLoader.GetDoubleValue(29);
+                    radiusSize = MathHelper.smaller(width, height) * ChartDataLoader.GetDoubleValue(29);
                     if (width > height)
                     {
                         grid.X = innerMinSizeRect.Left + innerMinSizeRect.width * ChartDataLoader.GetDoubleValue(29);
@@ -239,10 +239,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             double bottom = ChartDataLoader.GetDoubleValue(2);
             foreach (IPoint point in rects)
             {
-                left = DoubleHelper.isNaN(left) ? point.X : MathHelper.hgh(point.X, left);
-                right = DoubleHelper.isNaN(right) ? point.X : MathHelper.hge(point.X, right);
-                top = DoubleHelper.isNaN(top) ? point.Y : MathHelper.hgh(point.Y, top);
-                bottom = DoubleHelper.isNaN(bottom) ? point.Y : MathHelper.hge(point.Y, bottom);
+                left = DoubleHelper.isNaN(left) ? point.X : MathHelper.smaller(point.X, left);
+                right = DoubleHelper.isNaN(right) ? point.X : MathHelper.larger(point.X, right);
+                top = DoubleHelper.isNaN(top) ? point.Y : MathHelper.smaller(point.Y, top);
+                bottom = DoubleHelper.isNaN(bottom) ? point.Y : MathHelper.larger(point.Y, bottom);
             }
 
             return new Rectangle(left, top, right - left, bottom - top);

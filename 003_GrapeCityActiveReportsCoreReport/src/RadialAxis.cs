@@ -136,7 +136,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			double labelExtent = labelBounds.width * MathHelper.abs(MathHelper.sin(rotation)) + labelBounds.height * MathHelper.abs(MathHelper.cos(rotation));
 			// Only the longer of the major and minor ticks is added, because both sit at the same
 			// place on the axis.
-			double tickExtent = MathHelper.hge(majorLength, minorLength) + labelPadding;
+			double tickExtent = MathHelper.larger(majorLength, minorLength) + labelPadding;
 			return labelExtent + tickExtent;
 		}
 
@@ -332,7 +332,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				_axisLabelHeight = ChartDataLoader.GetDoubleValue(0);
 			}
 			size.height += _getAxisLineWidth();
-			double tickLength = MathHelper.hge(GetTickLength(GetMajorTickMark(), GetMajorTickSize()), GetTickLength(GetMinorTickMark(), GetMinorTickSize()));
+			double tickLength = MathHelper.larger(GetTickLength(GetMajorTickMark(), GetMajorTickSize()), GetTickLength(GetMinorTickMark(), GetMinorTickSize()));
 			size.height += tickLength;
 			_axisLabelHeight += tickLength;
 			surface.restoreTransform();
@@ -432,7 +432,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			bool inside = (int)_position() == ChartDataLoader.GetIntValue(1);
 			double majorLength = GetTickLength(GetMajorTickMark(), GetMajorTickSize());
 			double minorLength = GetTickLength(GetMinorTickMark(), GetMinorTickSize());
-			double tickLength = MathHelper.hge(majorLength, minorLength);
+			double tickLength = MathHelper.larger(majorLength, minorLength);
 			PaddingOption3 padding = GetLabelStyle().padding;
 			double lineWidth = _getAxisLineWidth();
 			bool isRadial = (int)GetOrientation() == ChartDataLoader.GetIntValue(0);

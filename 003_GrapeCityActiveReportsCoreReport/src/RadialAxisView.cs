@@ -57,7 +57,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             AxisPosition hidden = AxisPosition.None;
             if (labels != hidden)
             {
-                extent = MathHelper.hge(this.labelBounds.width, this.labelBounds.height);
+                extent = MathHelper.larger(this.labelBounds.width, this.labelBounds.height);
             }
 
             double innerRadius = this._radius;

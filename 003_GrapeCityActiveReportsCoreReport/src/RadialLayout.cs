@@ -53,7 +53,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			// Label room is removed before the radius is derived, so the circle is sized from what
 			// is left.
 			source_.height -= totalAxisLabelHeight;
-			double radius_ = MathHelper.hgh(source_.width, source_.height) * ChartDataLoader.GetDoubleValue(29) * zoom;
+			double radius_ = MathHelper.smaller(source_.width, source_.height) * ChartDataLoader.GetDoubleValue(29) * zoom;
 			IPoint vec2_ = new Point2D(
 				source_.Left + source_.width / ChartDataLoader.GetDoubleValue(16),
 				source_.Top + source_.height / ChartDataLoader.GetDoubleValue(16));

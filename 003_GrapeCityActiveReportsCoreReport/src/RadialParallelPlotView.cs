@@ -23,9 +23,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IPoint center = new Point2D(
                 (bounds.Left + bounds.right) / ChartDataLoader.GetDoubleValue(16),
                 (bounds.Top + bounds.bottom) / ChartDataLoader.GetDoubleValue(16));
-            // The radius is the result of MathHelper.hgh over the scaled width and height. The
+            // The radius is the result of MathHelper.smaller over the scaled width and height. The
             // square bounds built from it are passed to every axis.
-            double radius = MathHelper.hgh(bounds.width / ChartDataLoader.GetDoubleValue(16), bounds.height / ChartDataLoader.GetDoubleValue(16));
+            double radius = MathHelper.smaller(bounds.width / ChartDataLoader.GetDoubleValue(16), bounds.height / ChartDataLoader.GetDoubleValue(16));
             IRectangle axisBounds = new Rectangle(center.X - radius, center.Y - radius, radius * ChartDataLoader.GetDoubleValue(16), radius * ChartDataLoader.GetDoubleValue(16));
 
             if (axisViews.Count > ChartDataLoader.GetIntValue(0))

@@ -128,7 +128,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
       List<RangeLegendItem> items = new List<RangeLegendItem>();
       double num2 = 0.0;
-      double from1 = MathHelper.hgh(from, ArrayExtensions.Get<double>(steps, 0));
+      double from1 = MathHelper.smaller(from, ArrayExtensions.Get<double>(steps, 0));
       foreach (double current in steps)
       {
         if (current > from1)

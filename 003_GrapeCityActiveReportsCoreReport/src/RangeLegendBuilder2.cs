@@ -192,7 +192,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         private List<RangeLegendItem> CreateStepBins(double mn, double mx, List<double> st)
         {
             var output = new List<RangeLegendItem>();
-            var min = MathHelper.hgh(mn, st.Get(0));
+            var min = MathHelper.smaller(mn, st.Get(0));
             var index = 0.0;
 
             foreach (var step in st)

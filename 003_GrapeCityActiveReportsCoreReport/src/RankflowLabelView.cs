@@ -17,7 +17,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 if (maxWidth != null)
                 {
-                    available.width = MathHelper.hgh(width.Value, maxWidth.Value);
+                    available.width = MathHelper.smaller(width.Value, maxWidth.Value);
                 }
                 else
                 {
@@ -31,11 +31,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             if (maxWidth != null)
             {
-                available.width = MathHelper.hgh(available.width, maxWidth.Value);
+                available.width = MathHelper.smaller(available.width, maxWidth.Value);
             }
 
             var measure = base._measure(surface, available);
-            var labelWidth = ChartDataLoader.GetDoubleValue(16) * MathHelper.hge(measure.Size.height, ChartDataLoader.GetDoubleValue(87));
+            var labelWidth = ChartDataLoader.GetDoubleValue(16) * MathHelper.larger(measure.Size.height, ChartDataLoader.GetDoubleValue(87));
             if (maxWidth != null && labelWidth > maxWidth.Value)
             {
                 labelWidth = maxWidth.Value;

@@ -38,7 +38,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 				if (viewInfo._maxNodeSize != null || viewInfo._maxFlowTitleSize != null)
 				{
-					defaultFlowSize.height = MathHelper.hge(
+					defaultFlowSize.height = MathHelper.larger(
 						viewInfo._maxNodeSize != null ? viewInfo._maxNodeSize.height : ChartDataLoader.GetDoubleValue(0),
 						viewInfo._maxFlowTitleSize != null ? viewInfo._maxFlowTitleSize.height : ChartDataLoader.GetDoubleValue(0));
 				}
@@ -91,7 +91,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					args._cancel = ChartDataLoader.GetIntValue(1) != 0;
 				}, new CancelableIndexArgs());
 
-				double titleHeight = MathHelper.hge(
+				double titleHeight = MathHelper.larger(
 					viewInfo._titleSize != null ? viewInfo._titleSize.height : ChartDataLoader.GetDoubleValue(0),
 					viewInfo._maxCategoryTitleSize != null ? viewInfo._maxCategoryTitleSize.height : ChartDataLoader.GetDoubleValue(0));
 				RegionSize categoryTitleSize = new RegionSize(defaultFlowSize.width, titleHeight);
@@ -251,7 +251,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			double? maxWidth = textOption?.maxWidth;
 			if (isHeadRank)
 			{
-				size.width = ChartDataLoader.GetDoubleValue(16) * MathHelper.hge(size.height, ChartDataLoader.GetDoubleValue(87));
+				size.width = ChartDataLoader.GetDoubleValue(16) * MathHelper.larger(size.height, ChartDataLoader.GetDoubleValue(87));
 				if (textWidth != null)
 				{
 					size.width = (double)textWidth.Value;
@@ -262,7 +262,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				}
 				return;
 			}
-			size.width = MathHelper.hge(size.height, ChartDataLoader.GetDoubleValue(87));
+			size.width = MathHelper.larger(size.height, ChartDataLoader.GetDoubleValue(87));
 			if (maxWidth != null && size.width > maxWidth)
 			{
 				size.width = (double)maxWidth.Value;

@@ -135,8 +135,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
           {
             maxHeadRankSize = new RegionSize(ChartDataLoader.GetDoubleValue(0), ChartDataLoader.GetDoubleValue(0));
           }
-          maxHeadRankSize.width = MathHelper.hge(maxHeadRankSize.width, currentSize.width);
-          maxHeadRankSize.height = MathHelper.hge(maxHeadRankSize.height, currentSize.height);
+          maxHeadRankSize.width = MathHelper.larger(maxHeadRankSize.width, currentSize.width);
+          maxHeadRankSize.height = MathHelper.larger(maxHeadRankSize.height, currentSize.height);
         }
         var flowTitleView = stack._getFlowTitleView();
         if (flowTitleView != null)
@@ -146,8 +146,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
           {
             maxFlowTitleSize = new RegionSize(ChartDataLoader.GetDoubleValue(0), ChartDataLoader.GetDoubleValue(0));
           }
-          maxFlowTitleSize.width = MathHelper.hge(maxFlowTitleSize.width, currentSize.width);
-          maxFlowTitleSize.height = MathHelper.hge(maxFlowTitleSize.height, currentSize.height);
+          maxFlowTitleSize.width = MathHelper.larger(maxFlowTitleSize.width, currentSize.width);
+          maxFlowTitleSize.height = MathHelper.larger(maxFlowTitleSize.height, currentSize.height);
         }
         var flowLeftRankView = stack._getFlowLeftRankView();
         if (flowLeftRankView != null)
@@ -157,8 +157,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
           {
             maxLeftRankSize = new RegionSize(ChartDataLoader.GetDoubleValue(0), ChartDataLoader.GetDoubleValue(0));
           }
-          maxLeftRankSize.width = MathHelper.hge(maxLeftRankSize.width, currentSize.width);
-          maxLeftRankSize.height = MathHelper.hge(maxLeftRankSize.height, currentSize.height);
+          maxLeftRankSize.width = MathHelper.larger(maxLeftRankSize.width, currentSize.width);
+          maxLeftRankSize.height = MathHelper.larger(maxLeftRankSize.height, currentSize.height);
         }
         var flowRightRankview = stack._getFlowRightRankView();
         if (flowRightRankview != null)
@@ -168,16 +168,16 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
           {
             maxRightRankSize = new RegionSize(ChartDataLoader.GetDoubleValue(0), ChartDataLoader.GetDoubleValue(0));
           }
-          maxRightRankSize.width = MathHelper.hge(maxRightRankSize.width, currentSize.width);
-          maxRightRankSize.height = MathHelper.hge(maxRightRankSize.height, currentSize.height);
+          maxRightRankSize.width = MathHelper.larger(maxRightRankSize.width, currentSize.width);
+          maxRightRankSize.height = MathHelper.larger(maxRightRankSize.height, currentSize.height);
         }
         stack._traverseNodeView<IEventState>(new IViewVisitor<IRankflowNode, IEventState>((node, _) =>
         {
           ISize currentSize = node._measure(ctx, size)?.Size;
           if (currentSize != null)
           {
-            maxNodeSize.width = MathHelper.hge(maxNodeSize.width, currentSize.width);
-            maxNodeSize.height = MathHelper.hge(maxNodeSize.height, currentSize.height);
+            maxNodeSize.width = MathHelper.larger(maxNodeSize.width, currentSize.width);
+            maxNodeSize.height = MathHelper.larger(maxNodeSize.height, currentSize.height);
           }
         }), null);
       }
@@ -194,8 +194,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
           maxCategoryTitle = new RegionSize(ChartDataLoader.GetDoubleValue(0), ChartDataLoader.GetDoubleValue(0));
         }
-        maxCategoryTitle.height = MathHelper.hge(maxCategoryTitle.height, currentSize.height);
-        maxCategoryTitle.width = MathHelper.hge(maxCategoryTitle.width, currentSize.width);
+        maxCategoryTitle.height = MathHelper.larger(maxCategoryTitle.height, currentSize.height);
+        maxCategoryTitle.width = MathHelper.larger(maxCategoryTitle.width, currentSize.width);
       }
       return new RankflowLayoutSizes(size, maxNodeSize.width >= ChartDataLoader.GetDoubleValue(0) && maxNodeSize.height >= ChartDataLoader.GetDoubleValue(0) ? maxNodeSize : null, maxHeadRankSize, maxLeftRankSize, maxRightRankSize, titleSize, maxCategoryTitle, maxFlowTitleSize);
     }

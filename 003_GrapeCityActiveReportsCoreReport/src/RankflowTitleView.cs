@@ -16,7 +16,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       }
       if (maxWidth != null)
       {
-        cloneSize.width = MathHelper.hgh(cloneSize.width, maxWidth.Value);
+        cloneSize.width = MathHelper.smaller(cloneSize.width, maxWidth.Value);
       }
       var resMeasure = base._measure(ctx, cloneSize);
       if (height != null)
@@ -29,7 +29,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     public override void _layout(IRenderSurface ctx, IRectangle rect, IRenderState param)
     {
       double? maxWidth = textOption?.maxWidth;
-      double maxWitdthValue = MathHelper.hgh(rect.width, maxWidth != null ? maxWidth.Value : ChartDataLoader.GetDoubleValue(39));
+      double maxWitdthValue = MathHelper.smaller(rect.width, maxWidth != null ? maxWidth.Value : ChartDataLoader.GetDoubleValue(39));
       ISize sz = _measure(ctx, new RegionSize(maxWitdthValue, ChartDataLoader.GetDoubleValue(39))).Size;
       if (sz.width < maxWitdthValue)
       {

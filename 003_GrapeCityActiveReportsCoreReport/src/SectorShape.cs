@@ -150,14 +150,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			var intersectPoint = GeometryUtils.endPoint(point, v, dis); //相交点
 
 			var checkPoint = intersectPoint;
-			if (checkPoint.X >= MathHelper.hgh(x1, x2) && checkPoint.X <= MathHelper.hge(x1, x2) && checkPoint.Y >= MathHelper.hgh(y1, y2) && checkPoint.Y <= MathHelper.hge(y1, y2))
+			if (checkPoint.X >= MathHelper.smaller(x1, x2) && checkPoint.X <= MathHelper.larger(x1, x2) && checkPoint.Y >= MathHelper.smaller(y1, y2) && checkPoint.Y <= MathHelper.larger(y1, y2))
 			{
 				if (IsAngleInSweep(angle, sweepAngle, GeometryUtils.sweep(this.center, checkPoint)))
 					return true;
 			}
 			var intersectPoint2 = GeometryUtils.endPoint(point, v, -dis); //相交点
 			checkPoint = intersectPoint2;
-			if (checkPoint.X >= MathHelper.hgh(x1, x2) && checkPoint.X <= MathHelper.hge(x1, x2) && checkPoint.Y >= MathHelper.hgh(y1, y2) && checkPoint.Y <= MathHelper.hge(y1, y2))
+			if (checkPoint.X >= MathHelper.smaller(x1, x2) && checkPoint.X <= MathHelper.larger(x1, x2) && checkPoint.Y >= MathHelper.smaller(y1, y2) && checkPoint.Y <= MathHelper.larger(y1, y2))
 			{
 				var angle1 = GeometryUtils.sweep(this.center, checkPoint);
 				if (IsAngleInSweep(angle, sweepAngle, angle1))

@@ -20,11 +20,11 @@ System . Collections . Generic . List < double > Ys { get { return YValues ; } }
 public System . Collections . Generic . List < System . Collections . Generic .
 List < double >> _getSegmentXs ( ) { return SegmentXLists ; } public System . Collections
 . Generic . List < System . Collections . Generic . List < double >> _getSegmentYs
-( ) { return SegmentYLists ; } public double _getSegmentCount ( ) { return MathHelper . hgg (
+( ) { return SegmentYLists ; } public double _getSegmentCount ( ) { return MathHelper . smaller (
 SegmentXLists . Count , SegmentYLists . Count ) ; } public bool _isEmpty ( ) { return
 SegmentXLists . every < List < double >> ( ( list ) => list . Count == 0 ) &&
 SegmentYLists . every < List < double >> ( ( list ) => list . Count == 0 ) ; }
-protected virtual void Init ( ) { double pointCount = MathHelper . hgg ( SourceXs . Count ,
+protected virtual void Init ( ) { double pointCount = MathHelper . smaller ( SourceXs . Count ,
 SourceYs . Count ) ; if ( pointCount < 2 ) { SegmentXLists . Push ( SourceXs ) ;
 SegmentYLists . Push ( SourceYs ) ; XValues = SourceXs ; YValues = SourceYs ; return ; }
 if ( ( Reversed && SeriesKind == TextResources . DecodeText ( "" , 61241 ) ) || ( ! Reversed &&

@@ -79,7 +79,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var startAngle = view.InnerRadius;
             var visualValueSum = view.VisibleNodes.reduce<double, IHierarchyPointView>(
                 (sum, node) => sum + layoutPolicy._getLayoutVisualValue(node), 0d);
-            visualValueSum = MathHelper.hge(visualValueSum, view.Depth);
+            visualValueSum = MathHelper.larger(visualValueSum, view.Depth);
             var percent = visualValueSum != 0 ? view.RingWidth / visualValueSum : 0;
 
             for (int i = 0; i < view.VisibleNodes.Count; i++)

@@ -266,7 +266,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				if ((maxUnitCount > ChartDataLoader.GetDoubleValue(0)))
 				{
-					unit = MathHelper.hge(ChartDataLoader.GetDoubleValue(1), MathHelper.floor(new System.Nullable<double>(range / maxUnitCount)));
+					unit = MathHelper.larger(ChartDataLoader.GetDoubleValue(1), MathHelper.floor(new System.Nullable<double>(range / maxUnitCount)));
 				}
 			}
 			return unit;

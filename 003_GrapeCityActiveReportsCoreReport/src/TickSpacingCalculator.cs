@@ -95,7 +95,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             foreach (var tick in this.__ticks)
             {
                 tick.actualDistance = totalDistance * (tick.value - space) / range;
-                maxSide = MathHelper.hge(tick._maxSide(), maxSide);
+                maxSide = MathHelper.larger(tick._maxSide(), maxSide);
             }
             maxSide += ChartDataLoader.GetDoubleValue(36);
             totalDistance += this.__frontMargin() + this.__backMargin();

@@ -245,7 +245,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				return StartOf(index);
 			if (index == _margins.Count)
 				return EndOf(index - ChartDataLoader.GetDoubleValue(1));
-			return MathHelper.hge(EndOf(index - ChartDataLoader.GetDoubleValue(1)), StartOf(index));
+			return MathHelper.larger(EndOf(index - ChartDataLoader.GetDoubleValue(1)), StartOf(index));
 		}
 
 		private double StartOf(double index)
