@@ -312,25 +312,25 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     {
                         RotatedShape rect =
                             current._getRotatedRectangle();
-                        double minX = MathHelper.hgi(
+                        double minX = MathHelper.min(
                             rect.leftTop.X,
                             rect.rightTop.X,
                             rect.rightBottom.X,
                             rect.leftBottom.X
                         );
-                        double maxY = MathHelper.hgf(
+                        double maxY = MathHelper.max(
                             rect.leftTop.Y,
                             rect.rightTop.Y,
                             rect.rightBottom.Y,
                             rect.leftBottom.Y
                         );
-                        double maxX = MathHelper.hgf(
+                        double maxX = MathHelper.max(
                             rect.leftTop.X,
                             rect.rightTop.X,
                             rect.rightBottom.X,
                             rect.leftBottom.X
                         );
-                        double minY = MathHelper.hgi(
+                        double minY = MathHelper.min(
                             rect.leftTop.Y,
                             rect.rightTop.Y,
                             rect.rightBottom.Y,
@@ -358,7 +358,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                                 .textStyle.padding;
                         RotatedShape tickLabelRect =
                             group._getRotatedRectangle();
-                        double minTickLabelX = MathHelper.hgi(
+                        double minTickLabelX = MathHelper.min(
                             tickLabelRect
                                 .leftTop.X,
                             tickLabelRect
@@ -368,7 +368,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                             tickLabelRect
                                 .leftBottom.X
                         );
-                        double maxTickLabelX = MathHelper.hgf(
+                        double maxTickLabelX = MathHelper.max(
                             tickLabelRect
                                 .leftTop.X,
                             tickLabelRect
@@ -378,7 +378,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                             tickLabelRect
                                 .leftBottom.X
                         );
-                        double minTickLabelY = MathHelper.hgi(
+                        double minTickLabelY = MathHelper.min(
                             tickLabelRect
                                 .leftTop.Y,
                             tickLabelRect
@@ -388,7 +388,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                             tickLabelRect
                                 .leftBottom.Y
                         );
-                        double maxTickLabelY = MathHelper.hgf(
+                        double maxTickLabelY = MathHelper.max(
                             tickLabelRect
                                 .leftTop.Y,
                             tickLabelRect

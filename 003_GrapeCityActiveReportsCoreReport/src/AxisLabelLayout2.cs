@@ -246,10 +246,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     if (label._isVisible() && _labels() != default(GrapeCity.DataVisualization.Options.AxisPosition))
                     {
                         RotatedShape labelShape = label._getRotatedRectangle();
-                        double labelLeft = MathHelper.hgi(labelShape.leftTop.X, labelShape.rightTop.X, labelShape.rightBottom.X, labelShape.leftBottom.X);
-                        double labelRight = MathHelper.hgf(labelShape.leftTop.X, labelShape.rightTop.X, labelShape.rightBottom.X, labelShape.leftBottom.X);
-                        double labelTop = MathHelper.hgi(labelShape.leftTop.Y, labelShape.rightTop.Y, labelShape.rightBottom.Y, labelShape.leftBottom.Y);
-                        double labelBottom = MathHelper.hgf(labelShape.leftTop.Y, labelShape.rightTop.Y, labelShape.rightBottom.Y, labelShape.leftBottom.Y);
+                        double labelLeft = MathHelper.min(labelShape.leftTop.X, labelShape.rightTop.X, labelShape.rightBottom.X, labelShape.leftBottom.X);
+                        double labelRight = MathHelper.max(labelShape.leftTop.X, labelShape.rightTop.X, labelShape.rightBottom.X, labelShape.leftBottom.X);
+                        double labelTop = MathHelper.min(labelShape.leftTop.Y, labelShape.rightTop.Y, labelShape.rightBottom.Y, labelShape.leftBottom.Y);
+                        double labelBottom = MathHelper.max(labelShape.leftTop.Y, labelShape.rightTop.Y, labelShape.rightBottom.Y, labelShape.leftBottom.Y);
                         clipRect = RectangleUtil._unionOfRectangles(new IRectangle[] { clipRect, new Rectangle(labelLeft, labelTop, labelRight - labelLeft, labelBottom - labelTop) });
                     }
                 }
@@ -258,10 +258,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     PaddingOption3 padding = unitLabel._getOption().textStyle.padding;
                     RotatedShape titleShape = unitLabel._getRotatedRectangle();
-                    double titleLeft = MathHelper.hgi(titleShape.leftTop.X, titleShape.rightTop.X, titleShape.rightBottom.X, titleShape.leftBottom.X);
-                    double titleRight = MathHelper.hgf(titleShape.leftTop.X, titleShape.rightTop.X, titleShape.rightBottom.X, titleShape.leftBottom.X);
-                    double titleTop = MathHelper.hgi(titleShape.leftTop.Y, titleShape.rightTop.Y, titleShape.rightBottom.Y, titleShape.leftBottom.Y);
-                    double titleBottom = MathHelper.hgf(titleShape.leftTop.Y, titleShape.rightTop.Y, titleShape.rightBottom.Y, titleShape.leftBottom.Y);
+                    double titleLeft = MathHelper.min(titleShape.leftTop.X, titleShape.rightTop.X, titleShape.rightBottom.X, titleShape.leftBottom.X);
+                    double titleRight = MathHelper.max(titleShape.leftTop.X, titleShape.rightTop.X, titleShape.rightBottom.X, titleShape.leftBottom.X);
+                    double titleTop = MathHelper.min(titleShape.leftTop.Y, titleShape.rightTop.Y, titleShape.rightBottom.Y, titleShape.leftBottom.Y);
+                    double titleBottom = MathHelper.max(titleShape.leftTop.Y, titleShape.rightTop.Y, titleShape.rightBottom.Y, titleShape.leftBottom.Y);
                     Rectangle titleBounds = new Rectangle(titleLeft, titleTop, titleRight - titleLeft, titleBottom - titleTop);
                     if ((int)GetOrientation() == 1)
                     {

@@ -166,10 +166,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
           if (!(l._isVisible())) continue;
 
           var abc = l._getRotatedRectangle();
-          var left = MathHelper.hgi(abc.leftTop.X, abc.rightTop.X, abc.rightBottom.X, abc.leftBottom.X);
-          var right = MathHelper.hgf(abc.leftTop.X, abc.rightTop.X, abc.rightBottom.X, abc.leftBottom.X);
-          var top = MathHelper.hgi(abc.leftTop.Y, abc.rightTop.Y, abc.rightBottom.Y, abc.leftBottom.Y);
-          var bottom = MathHelper.hgf(abc.leftTop.Y, abc.rightTop.Y, abc.rightBottom.Y, abc.leftBottom.Y);
+          var left = MathHelper.min(abc.leftTop.X, abc.rightTop.X, abc.rightBottom.X, abc.leftBottom.X);
+          var right = MathHelper.max(abc.leftTop.X, abc.rightTop.X, abc.rightBottom.X, abc.leftBottom.X);
+          var top = MathHelper.min(abc.leftTop.Y, abc.rightTop.Y, abc.rightBottom.Y, abc.leftBottom.Y);
+          var bottom = MathHelper.max(abc.leftTop.Y, abc.rightTop.Y, abc.rightBottom.Y, abc.leftBottom.Y);
           IRectangle rectangle = new Rectangle(left, top, right - left, bottom - top);
           a = a == null ? rectangle : RectangleUtil._unionOfRectangles(new IRectangle[]{a, rectangle});
         }

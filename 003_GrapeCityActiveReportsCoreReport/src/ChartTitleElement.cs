@@ -134,10 +134,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		public virtual IRectangle _rectangle()
 		{
 			RotatedShape rotated = this._rotatedRectangle();
-			double left = MathHelper.hgi(rotated.leftTop.X, rotated.rightTop.X, rotated.rightBottom.X, rotated.leftBottom.X);
-			double right = MathHelper.hgf(rotated.leftTop.X, rotated.rightTop.X, rotated.rightBottom.X, rotated.leftBottom.X);
-			double top = MathHelper.hgi(rotated.leftTop.Y, rotated.rightTop.Y, rotated.rightBottom.Y, rotated.leftBottom.Y);
-			double bottom = MathHelper.hgf(rotated.leftTop.Y, rotated.rightTop.Y, rotated.rightBottom.Y, rotated.leftBottom.Y);
+			double left = MathHelper.min(rotated.leftTop.X, rotated.rightTop.X, rotated.rightBottom.X, rotated.leftBottom.X);
+			double right = MathHelper.max(rotated.leftTop.X, rotated.rightTop.X, rotated.rightBottom.X, rotated.leftBottom.X);
+			double top = MathHelper.min(rotated.leftTop.Y, rotated.rightTop.Y, rotated.rightBottom.Y, rotated.leftBottom.Y);
+			double bottom = MathHelper.max(rotated.leftTop.Y, rotated.rightTop.Y, rotated.rightBottom.Y, rotated.leftBottom.Y);
 			return new Rectangle(left, top, right - left, bottom - top);
 		}
 

@@ -9,10 +9,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public static T smaller<T>(T first, T second) where T : IComparable<T> => first.CompareTo(second) <= 0 ? first : second;
 
-        public static double hgf(params double[] values) => max(values);
-
-        public static double hgi(params double[] values) => min(values);
-
         public static double larger(this double first, double second) => Math.Max(first, second);
 
         public static double Limit(double limit, double value) => Math.Min(limit, value);

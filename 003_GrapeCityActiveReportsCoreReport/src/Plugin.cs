@@ -238,10 +238,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IRectangle result = arcBounds.clone();
             foreach (RotatedShape shape in shapes)
             {
-                double right = MathHelper.hgf(shape.leftTop.X, shape.rightTop.X, shape.rightBottom.X, shape.leftBottom.X);
-                double bottom = MathHelper.hgf(shape.leftTop.Y, shape.rightTop.Y, shape.rightBottom.Y, shape.leftBottom.Y);
-                double left = MathHelper.hgi(shape.leftTop.X, shape.rightTop.X, shape.rightBottom.X, shape.leftBottom.X);
-                double top = MathHelper.hgi(shape.leftTop.Y, shape.rightTop.Y, shape.rightBottom.Y, shape.leftBottom.Y);
+                double right = MathHelper.max(shape.leftTop.X, shape.rightTop.X, shape.rightBottom.X, shape.leftBottom.X);
+                double bottom = MathHelper.max(shape.leftTop.Y, shape.rightTop.Y, shape.rightBottom.Y, shape.leftBottom.Y);
+                double left = MathHelper.min(shape.leftTop.X, shape.rightTop.X, shape.rightBottom.X, shape.leftBottom.X);
+                double top = MathHelper.min(shape.leftTop.Y, shape.rightTop.Y, shape.rightBottom.Y, shape.leftBottom.Y);
                 var rects = new IRectangle[ChartDataLoader.GetIntValue(3)];
                 rects[0] = result;
                 rects[1] = new Rectangle(left, top, right - left, bottom - top);

@@ -393,20 +393,20 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             IRectangle axisRect = coordSysRect.clone();
             foreach (RotatedShape shape in seriesAxisLabels)
             {
-                double left = MathHelper.hgi(shape.leftTop.X, shape.rightTop.X, shape.rightBottom.X, shape.leftBottom.X);
-                double right = MathHelper.hgf(shape.leftTop.X, shape.rightTop.X, shape.rightBottom.X, shape.leftBottom.X);
-                double top = MathHelper.hgi(shape.leftTop.Y, shape.rightTop.Y, shape.rightBottom.Y, shape.leftBottom.Y);
-                double bottom = MathHelper.hgf(shape.leftTop.Y, shape.rightTop.Y, shape.rightBottom.Y, shape.leftBottom.Y);
+                double left = MathHelper.min(shape.leftTop.X, shape.rightTop.X, shape.rightBottom.X, shape.leftBottom.X);
+                double right = MathHelper.max(shape.leftTop.X, shape.rightTop.X, shape.rightBottom.X, shape.leftBottom.X);
+                double top = MathHelper.min(shape.leftTop.Y, shape.rightTop.Y, shape.rightBottom.Y, shape.leftBottom.Y);
+                double bottom = MathHelper.max(shape.leftTop.Y, shape.rightTop.Y, shape.rightBottom.Y, shape.leftBottom.Y);
                 axisRect = RectangleUtil._unionOfRectangles(new IRectangle[] { axisRect, new Rectangle(left, top, right - left, bottom - top) });
             }
 
             IRectangle resultRect = axisRect.clone();
             foreach (RotatedShape shape in plotLabels)
             {
-                double left = MathHelper.hgi(shape.leftTop.X, shape.rightTop.X, shape.rightBottom.X, shape.leftBottom.X);
-                double right = MathHelper.hgf(shape.leftTop.X, shape.rightTop.X, shape.rightBottom.X, shape.leftBottom.X);
-                double top = MathHelper.hgi(shape.leftTop.Y, shape.rightTop.Y, shape.rightBottom.Y, shape.leftBottom.Y);
-                double bottom = MathHelper.hgf(shape.leftTop.Y, shape.rightTop.Y, shape.rightBottom.Y, shape.leftBottom.Y);
+                double left = MathHelper.min(shape.leftTop.X, shape.rightTop.X, shape.rightBottom.X, shape.leftBottom.X);
+                double right = MathHelper.max(shape.leftTop.X, shape.rightTop.X, shape.rightBottom.X, shape.leftBottom.X);
+                double top = MathHelper.min(shape.leftTop.Y, shape.rightTop.Y, shape.rightBottom.Y, shape.leftBottom.Y);
+                double bottom = MathHelper.max(shape.leftTop.Y, shape.rightTop.Y, shape.rightBottom.Y, shape.leftBottom.Y);
                 resultRect = RectangleUtil._unionOfRectangles(new IRectangle[] { resultRect, new Rectangle(left, top, right - left, bottom - top) });
             }
 

@@ -29,7 +29,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 				if (viewInfo._maxNodeSize != null || viewInfo._maxFlowTitleSize != null || viewInfo._maxCategoryTitleSize != null || width != null)
 				{
-					defaultFlowSize.width = MathHelper.hgf(
+					defaultFlowSize.width = MathHelper.max(
 						viewInfo._maxNodeSize != null ? viewInfo._maxNodeSize.width : ChartDataLoader.GetDoubleValue(0),
 						viewInfo._maxFlowTitleSize != null ? viewInfo._maxFlowTitleSize.width : ChartDataLoader.GetDoubleValue(0),
 						viewInfo._maxCategoryTitleSize != null ? viewInfo._maxCategoryTitleSize.width : ChartDataLoader.GetDoubleValue(0),
