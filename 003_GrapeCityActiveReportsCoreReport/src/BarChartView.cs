@@ -39,11 +39,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         public IChartOptionsSerializable _plotBarOption()
         {
-            return ojw._plotConfigOption.bar;
+            return _plotDefinition_._plotConfigOption.bar;
         }
         public IFunnelShape _globalBarOption()
         {
-            return ojw._getDvConfigOption().bar;
+            return _plotDefinition_._getDvConfigOption().bar;
         }
         public double _barWidth()
         {
@@ -70,7 +70,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 widths[ChartDataLoader.GetIntValue(1)] = width;
                 width = MathHelper.max(widths);
             }
-            var policy = BarWidthOptionPolicyRegistry._defaultBuildInBarWidthOptionPolicyBuilders()._barWidthOptionPolicy(this.ojw._plotConfigOption.plugins, this.ojw._pluginCollection);
+            var policy = BarWidthOptionPolicyRegistry._defaultBuildInBarWidthOptionPolicyBuilders()._barWidthOptionPolicy(this._plotDefinition_._plotConfigOption.plugins, this._plotDefinition_._pluginCollection);
             this.cachedBarWidth = policy.buildBarWidthOption(this, width);
             return (double)this.cachedBarWidth.Value;
         }
@@ -196,8 +196,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         public void _analysisClusterGroups(IValueStore<string, IValueStore<string, double>> clusterGroups)
         {
-            var plugins = this.ojw._plotConfigOption.plugins;
-            var pluginCollection = this.ojw._pluginCollection;
+            var plugins = this._plotDefinition_._plotConfigOption.plugins;
+            var pluginCollection = this._plotDefinition_._pluginCollection;
             var keyBuilders = ClusterKeyBuilderRegistry._defaultBuildInClusterKeyBuilders()._clusterKeyBuilders(plugins, pluginCollection);
             ClusterKeyFactory buildClusterKey = (seriesView, seriesModel) =>
             {
@@ -346,11 +346,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     {
                         return ChartDataLoader.GetIntValue(0) != 0;
                     }
-                    if (this.ojx is ICategoryPlotModel)
+                    if (this._plotDataModel_ is ICategoryPlotModel)
                     {
                         return ChartDataLoader.GetIntValue(0) != 0;
                     }
-                    var valueDefinitions = this.ojw._valueDefinitions();
+                    var valueDefinitions = this._plotDefinition_._valueDefinitions();
                     for (var index = ChartDataLoader.GetIntValue(0); index < valueDefinitions.Length; index += ChartDataLoader.GetIntValue(1))
                     {
                         var valueDefinition = valueDefinitions[index];
@@ -394,7 +394,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if (this._isPercentage())
             {
-                foreach (var group in this.ojx._groups())
+                foreach (var group in this._plotDataModel_._groups())
                 {
                     var dimension = group._y();
                     var domain = DomainCalculator._calculateDomain(dimension);
@@ -445,7 +445,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return ChartDataLoader.GetIntValue(0) != 0;
             }
             bool hasSingleDataPoint = ChartDataLoader.GetIntValue(0) != 0;
-            foreach (var group in this.ojx._groups())
+            foreach (var group in this._plotDataModel_._groups())
             {
                 var dimension = this._isSwapedAxes() ? group._y() : group._x();
                 EncodingDefinition encoding;
@@ -479,7 +479,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if ((barPointViewRender == null))
             {
-                barPointViewRender = ViewRenderBuilders._defaultBuildInViewRenderBuilders()._viewRender("bar", this, ojw._plotOption.config.plugins, ojw._pluginCollection);
+                barPointViewRender = ViewRenderBuilders._defaultBuildInViewRenderBuilders()._viewRender("bar", this, _plotDefinition_._plotOption.config.plugins, _plotDefinition_._pluginCollection);
             }
             return barPointViewRender;
         }
@@ -593,8 +593,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         protected override void BuildVisualViews(IRenderSurface surface, IRectangle bounds, IRenderState state)
         {
-            var plugins = ojw._plotConfigOption.plugins;
-            var pluginCollection = ojw._pluginCollection;
+            var plugins = _plotDefinition_._plotConfigOption.plugins;
+            var pluginCollection = _plotDefinition_._pluginCollection;
             this.pointSpacePolicy = PointSpacePolicyRegistry._buildInPointSpacePolicyBuilders()._pointSpacePolicy(this, plugins, pluginCollection);
             base.BuildVisualViews(surface, bounds, state);
         }

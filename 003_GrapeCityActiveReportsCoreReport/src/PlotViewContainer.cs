@@ -36,7 +36,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 if (!(lastRectangle is null))
                 {
-                    plotData = ojw;
+                    plotData = _plotDefinition_;
                     // With swapped axes the lines are stacked vertically, so the span runs from
                     // the first top to the last bottom. Otherwise it runs from the first left to
                     // the last right.
@@ -53,7 +53,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             if (!(clipRectangle is null))
             {
-                plotData = ojw;
+                plotData = _plotDefinition_;
                 if ((int)plotData._plotConfigOption.clippingMode == ChartDataLoader.GetIntValue(3))
                 {
                     return RegionBuilder.defaultRegionBuilder.buildRectangleRegion(new double?(clipRectangle.Left), new double?(clipRectangle.Top), new double?(clipRectangle.width), new double?(clipRectangle.height));
@@ -62,7 +62,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 // This flag is set once any point location falls outside the span. If it is never
                 // set, the method returns null and no clipping is applied.
                 bool hasPointOutside = ChartDataLoader.GetIntValue(0) != 0;
-                plotData = ojw;
+                plotData = _plotDefinition_;
                 bool showSymbols = EnumHelpers._toNonNullBoolean(plotData._plotConfigOption.symbols, ChartDataLoader.GetIntValue(0) != 0);
                 // The union starts as the span. It grows only by marker rectangles that overlap
                 // the span without fitting inside it, so partly visible markers are not cut.
@@ -219,7 +219,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
 
             IAxisContainerView container = coordinateSystemView as IAxisContainerView;
-            T3 plotData = ojx;
+            T3 plotData = _plotDataModel_;
             ICategoryValue[] categoryValues = plotData._getCategoryValues();
             int count = categoryValues.Length;
 
@@ -227,7 +227,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 ICategoryValue categoryValue = ArrayExtensions.Get<ICategoryValue>(categoryValues, index);
                 IAxis2 axis = index < axes.Count ? ArrayExtensions.Get<IAxis2>(axes, index) : null;
-                ICategoryAxisView axisView = container._attachAxisView(axis, (IPlotDefinition2)ojw, categoryValue);
+                ICategoryAxisView axisView = container._attachAxisView(axis, (IPlotDefinition2)_plotDefinition_, categoryValue);
                 // Every category must produce a line view, otherwise a ChartTypeException is
                 // thrown. Because of this, axisLineViews ends up with exactly one entry per
                 // category, in category order, which the second loop relies on when it indexes by
@@ -337,7 +337,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 if (normalize)
                 {
                     ICategoryValue categoryValue = axisView._getCategoryValue();
-                    List<IParallelPointDataModel> points = GetPointsAtCategory(ojx, categoryValue);
+                    List<IParallelPointDataModel> points = GetPointsAtCategory(_plotDataModel_, categoryValue);
                     NormalizeToPercentages(points);
                 }
             }

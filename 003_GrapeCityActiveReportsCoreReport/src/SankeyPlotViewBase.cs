@@ -49,7 +49,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 if (rule != null)
                 {
-                    var srule = ConditionalFormattingRuleBuilderSet._defaultBuildInConditionalFormattingRuleBuilders()._conditionalFormattingRule(rule, ojw._plotConfigOption.plugins, ojw._pluginCollection);
+                    var srule = ConditionalFormattingRuleBuilderSet._defaultBuildInConditionalFormattingRuleBuilders()._conditionalFormattingRule(rule, _plotDefinition_._plotConfigOption.plugins, _plotDefinition_._pluginCollection);
                     if (srule != null)
                     {
                         ArrayExtensions.Push(list, srule);
@@ -57,11 +57,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     else if (rule.type == TextResources.DecodeText("ۚۨۚۙۤۜۡۤۘۨۘ۠۬ۡۥۘۚۙ۬ۢۚۖ۟۠ۥۡۥۤۨۗۢ۫ۧۖۢ۠ۗ۲", 63389) ||
                         rule.type == TextResources.DecodeText("ۢۘۗۤۢۨۢۜۡۤۙۤۘۛۙ۠ۨۛۦۜۗۨۖۘۥۘۨۘۘ۱", 58347))
                     {
-                        ArrayExtensions.Push(list, new ElementBinderBase<IChartPointView>(rule, ojw._plotConfigOption.plugins, ojw._pluginCollection));
+                        ArrayExtensions.Push(list, new ElementBinderBase<IChartPointView>(rule, _plotDefinition_._plotConfigOption.plugins, _plotDefinition_._pluginCollection));
                     }
                     else if (rule.type == TextResources.DecodeText("۟ۤۘۛۡۥۧ۬ۜۘۡۥۧ۟ۡۗۚۘۙۥۦۥۘۖۘ۠ۘۡ۟ۨۖۡۘۦۨۡۜ۲", 61625))
                     {
-                        ArrayExtensions.Push(list, new ElementBinderBase<ISankeyNodeView>(rule, ojw._plotConfigOption.plugins, ojw._pluginCollection));
+                        ArrayExtensions.Push(list, new ElementBinderBase<ISankeyNodeView>(rule, _plotDefinition_._plotConfigOption.plugins, _plotDefinition_._pluginCollection));
                     }
                 }
             }
@@ -114,7 +114,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected override IDataLabelView _makeLabelContainerView_(IDataLabelDefinition label)
         {
-            if (ojw._getNodeTextOption() is DataLabelOptions2 datalabelOption && ReferenceEquals(datalabelOption, label._getDataLabelOption()))
+            if (_plotDefinition_._getNodeTextOption() is DataLabelOptions2 datalabelOption && ReferenceEquals(datalabelOption, label._getDataLabelOption()))
             {
                 if (datalabelOption.overlappingLabels == OverlappingLabels.Default)
                 {

@@ -397,7 +397,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// </summary>
         protected override double GetDefaultPadding()
         {
-            if (ojx is ICategoryPlotModel)
+            if (_plotDataModel_ is ICategoryPlotModel)
             {
                 if (_xAxisView() != null)
                 {

@@ -37,7 +37,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if (_maxArcPercentOfWholeRange is null)
             {
-                var offsets = this.ojw._plotConfigOption.offset;
+                var offsets = this._plotDefinition_._plotConfigOption.offset;
                 if (offsets.Count > 0)
                 {
                     var offset = offsets.Get(0);
@@ -63,7 +63,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         protected double GetInnerRadius()
         {
-            var innerRadius = this.ojw._plotConfigOption.innerRadius;
+            var innerRadius = this._plotDefinition_._plotConfigOption.innerRadius;
             if (innerRadius != null)
             {
                 return innerRadius.Value;
@@ -74,7 +74,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public override List<IChartPointView> _query(string expression)
         {
-            PluginCollection collection = this.ojw._pluginCollection;
+            PluginCollection collection = this._plotDefinition_._pluginCollection;
             var visualStore = new ExpressionFilter(expression, collection);
             var matches = new List<IChartPointView>();
 
@@ -91,14 +91,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         protected double GetStartAngle()
         {
-            return (this.ojw._plotConfigOption.startAngle * MathHelper.PI / ChartDataLoader.GetDoubleValue(20))
+            return (this._plotDefinition_._plotConfigOption.startAngle * MathHelper.PI / ChartDataLoader.GetDoubleValue(20))
                 + (MathHelper.PI * ChartDataLoader.GetDoubleValue(28) / ChartDataLoader.GetDoubleValue(16));
 
         }
 
         protected double GetSweepAngle()
         {
-            return (this.ojw._plotConfigOption.sweep) * MathHelper.PI / ChartDataLoader.GetDoubleValue(20);
+            return (this._plotDefinition_._plotConfigOption.sweep) * MathHelper.PI / ChartDataLoader.GetDoubleValue(20);
 
         }
 
@@ -137,14 +137,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 surface.beginTransform();
                 ChartOptionConverter._applyTextStyleOption(surface,
-                    this.ojw._plotConfigOption.textStyle);
+                    this._plotDefinition_._plotConfigOption.textStyle);
                 ChartOptionConverter._applyDataPointStyleOption(surface,
-                    this.ojw._plotConfigOption.style);
+                    this._plotDefinition_._plotConfigOption.style);
 
 
                 var layout = SunburstPlotViewLayoutBuilders._defaultBuildInSunburstPlotViewLayoutBuilderCollection()
-                    ._sunburstPlotViewLayout(this, ojw._plotConfigOption.plugins,
-                        ojw._pluginCollection);
+                    ._sunburstPlotViewLayout(this, _plotDefinition_._plotConfigOption.plugins,
+                        _plotDefinition_._pluginCollection);
 
                 if (layout != null)
                 {
@@ -205,19 +205,19 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var _floatedPointViews = new List<IPointView>();
             var _selectionPointViews = new List<IPointView>();
             surface.beginTransform();
-            ChartOptionConverter._applyTextStyleOption(surface, this.ojw._plotConfigOption.textStyle);
+            ChartOptionConverter._applyTextStyleOption(surface, this._plotDefinition_._plotConfigOption.textStyle);
             ChartOptionConverter._applyDataPointStyleOption(surface,
-                this.ojw._plotConfigOption.style);
+                this._plotDefinition_._plotConfigOption.style);
 
 
             this._traverseVisualPointView<IEventState>(
                 (pointView, context) =>
                 {
-                    if (pointView._isHover() && this.ojw._hoverBehaviorPolicy._changeVisualViewOrder)
+                    if (pointView._isHover() && this._plotDefinition_._hoverBehaviorPolicy._changeVisualViewOrder)
                     {
                         _hoverPointViews.Push(pointView);
                     }
-                    else if (pointView._floated && this.ojw._hoverBehaviorPolicy._changeVisualViewOrder)
+                    else if (pointView._floated && this._plotDefinition_._hoverBehaviorPolicy._changeVisualViewOrder)
                     {
                         _floatedPointViews.Push(pointView);
                     }
