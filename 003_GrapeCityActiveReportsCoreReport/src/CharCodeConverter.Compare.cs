@@ -5,7 +5,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// <summary>
 		/// Compares two texts in the current culture's order (a text's localeCompare).
 		/// </summary>
-		public static int hgv(string text, string other)
+		public static int _localeCompare(string text, string other)
 		{
 			return string.Compare(text, other, System.StringComparison.CurrentCulture);
 		}

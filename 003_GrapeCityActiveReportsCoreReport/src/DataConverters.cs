@@ -263,7 +263,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		public static string SerializeOption<T>(T codePair) where T : IChartOption
 		{
 			System.Nullable<System.Text.Json.JsonElement> option = codePair.option();
-			if (option.HasValue) return EnumHelpers.kzp((object)option);
+			if (option.HasValue) return EnumHelpers._toJsonText((object)option);
 
 			var writer = new Utf8JsonValueWriter();
 			var converters = new List<IJsonConverter>() { (IJsonConverter)ChartOptionJsonConverter._defaultConverter };

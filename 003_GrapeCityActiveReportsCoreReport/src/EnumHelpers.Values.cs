@@ -10,7 +10,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		/// <summary>
 		/// The value as JSON text (a JSON element as it was read).
 		/// </summary>
-		public static string kzp(object value)
+		public static string _toJsonText(object value)
 		{
 			if (value is JsonElement element)
 				return element.GetRawText();

@@ -334,7 +334,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
         }
 
         public static int localeCompare(this string @this, string that) {
-            return CharCodeConverter.hgv(@this, that);
+            return CharCodeConverter._localeCompare(@this, that);
         }
 
         public static string trim(this string @this) {
