@@ -355,8 +355,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 { "pathCurve", new ChartItemInfo("pathCurve", "coneDown", new Point2D(ChartDataLoader.GetDoubleValue(54), ChartDataLoader.GetDoubleValue(27))) },
                 { "coniNull_imak", new ChartItemInfo("coniNull_imak", "coniMap", new Point2D(ChartDataLoader.GetDoubleValue(54), 0)) }
             };
-            jir();
-            jiq();
+            BuildPaths();
+            UpdatePathsAnnotation();
         }
 
         public double height {
@@ -417,7 +417,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             };
         }
 
-        private void jiq() {
+        private void UpdatePathsAnnotation() {
             var a = Owner._getAnnotationOverlayDefinition()._getAnnotationOverlayOption() as IPathsAnnotationOption;
             var b = _pathsAnnotation();
             b.join = GetJoin();
@@ -427,7 +427,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             b.lineJoin = a.lineJoin;
         }
 
-        private void jir() {
+        private void BuildPaths() {
             IPath d;
             var a = Owner._getAnnotationOverlayDefinition()._getAnnotationOverlayOption() as IPathsAnnotationOption;
             var b = a.path;

@@ -35,7 +35,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
       var r = new List<PaletteColor>();
       foreach (System.Text.Json.JsonElement s in q) {
         do {
-          PaletteColor t = hom(s, b);
+          PaletteColor t = ReadPaletteColor(s, b);
           if (t != null) {
             ArrayExtensions.Push(r, t);
           }
@@ -43,7 +43,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
       }
       return r;
     }
-    private PaletteColor hom(System.Text.Json.JsonElement a, ExpressionOptions b) {
+    private PaletteColor ReadPaletteColor(System.Text.Json.JsonElement a, ExpressionOptions b) {
       if (JsonElementReader.IsNull(a)) {
         return null;
       }
