@@ -5,6 +5,6 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <summary>
         /// The point view the error bar is attached to, set once its agents attach it.
         /// </summary>
-        private ICartesianPointView itd;
+        private ICartesianPointView attachedPointView;
     }
 }

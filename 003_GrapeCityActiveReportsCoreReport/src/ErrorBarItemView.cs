@@ -36,9 +36,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         public bool _attached()
         {
-            if (itd is IChartPointView)
+            if (attachedPointView is IChartPointView)
             {
-                return itd is ICartesianPointView;
+                return attachedPointView is ICartesianPointView;
             }
             return ChartDataLoader.GetIntValue(0) != 0;
         }
@@ -131,7 +131,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
         public override bool _isVisible()
         {
-            var view = itd;
+            var view = attachedPointView;
             if (view != null)
             {
                 if (!view._isVisible())
@@ -243,7 +243,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 if (plusAgent != null && plusAgent == minusAgent)
                 {
                     plusAgent._onAttached(this);
-                    itd = pointView;
+                    attachedPointView = pointView;
                 }
             }
         }
