@@ -10,13 +10,13 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
 		internal static string InternetDataRetrievalError => "Data could not be retrieved from the internet: ";
 
 		/// <summary>No data and no locate data source handler set.</summary>
-		internal static string atr => "The DataSet provider has no data and no locate data source handler.";
+		internal static string DataSetProviderNoDataNoLocateDataSource => "The DataSet provider has no data and no locate data source handler.";
 
 		/// <summary>The source DataSet holds no data.</summary>
-		internal static string atl => "The source DataSet holds no data.";
+		internal static string DataSetProviderNoData => "The source DataSet holds no data.";
 
 		/// <summary>The source DataSet holds several tables and the main table is not named.</summary>
-		internal static string atm => "The source DataSet holds several tables; name the main table in the command text.";
+		internal static string DataSetProviderNotSpecifiedMainTable => "The source DataSet holds several tables; name the main table in the command text.";
 
 		/// <summary>
 		/// Matches a colon with the white space around it, so "ns : name" becomes "ns:name" in an

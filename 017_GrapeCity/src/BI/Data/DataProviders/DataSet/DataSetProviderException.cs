@@ -79,7 +79,7 @@ namespace GrapeCity.BI.Data.DataProviders.DataSet
       get
       {
         return new DataSetProviderException(ErrorCodes.DataSetProviderNoDataNoLocateDataSource,
-                                            Resources.atr);
+                                            Resources.DataSetProviderNoDataNoLocateDataSource);
       }
     }
 
@@ -91,7 +91,7 @@ namespace GrapeCity.BI.Data.DataProviders.DataSet
       get
       {
         return new DataSetProviderException(ErrorCodes.DataSetProviderNoData,
-                                            Resources.atl);
+                                            Resources.DataSetProviderNoData);
       }
     }
 
@@ -103,7 +103,7 @@ namespace GrapeCity.BI.Data.DataProviders.DataSet
       get
       {
         return new DataSetProviderException(ErrorCodes.DataSetProviderNotSpecifiedMainTable,
-                                            Resources.atm);
+                                            Resources.DataSetProviderNotSpecifiedMainTable);
       }
     }
     #endregion Internal exceptions
