@@ -12,7 +12,7 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
 		/// <summary>
 		/// The data source given to the connection, if any.
 		/// </summary>
-		internal readonly object arj;
+		internal readonly object GivenDataSource;
 
 		public LocatingConnection()
 		{
@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
 
 		public LocatingConnection(object dataSource)
 		{
-			arj = dataSource;
+			GivenDataSource = dataSource;
 		}
 
 		protected override DbCommand CreateDbCommand() => new ObjectCommand(this);

@@ -14,10 +14,10 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
 
         public ObjectCommand(LocatingConnection connection)
         {
-            // A value already held in arj becomes the source, and the locator is then never asked.
+            // A value already held in GivenDataSource becomes the source, and the locator is then never asked.
             DbConnection = connection ?? throw new ArgumentNullException(nameof(connection));
-            if (connection.arj != null)
-                dataSource = connection.arj;
+            if (connection.GivenDataSource != null)
+                dataSource = connection.GivenDataSource;
         }
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
@@ -26,9 +26,9 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
             // clears it.
             if (dataSource == null)
             {
-                if (dataSourceLocator == null) throw ObjectProviderException.ark;
+                if (dataSourceLocator == null) throw ObjectProviderException.NoDataNoLocateException;
                 dataSource = dataSourceLocator();
-                if (dataSource == null) throw ObjectProviderException.arl;
+                if (dataSource == null) throw ObjectProviderException.LocatedNoDataException;
             }
 
             // With empty CommandText the source object itself must be enumerable. A property is
@@ -43,7 +43,7 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
                     // It is a property.
                     if (p.GetIndexParameters().Length == 0)
                         dataSource = p.GetValue(dataSource, null);
-                    else throw ObjectProviderException.mt(CommandText);
+                    else throw ObjectProviderException.MemberWithParametersException(CommandText);
                 }
                 else
                 {
@@ -55,7 +55,7 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
                         // It is a method.
                         if (m.GetParameters().Length == 0)
                             dataSource = m.Invoke(dataSource, null);
-                        else throw ObjectProviderException.mt(CommandText);
+                        else throw ObjectProviderException.MemberWithParametersException(CommandText);
                     }
                 }
             }
@@ -63,7 +63,7 @@ namespace GrapeCity.ActiveReports.Core.DataProviders.Implementation
             // A null result also fails here. A string result passes, because a string enumerates
             // its characters.
             if (!(dataSource is System.Collections.IEnumerable e))
-                throw ObjectProviderException.arm;
+                throw ObjectProviderException.NotEnumerableException;
             return new ObjectDataReader(e);
         }
 

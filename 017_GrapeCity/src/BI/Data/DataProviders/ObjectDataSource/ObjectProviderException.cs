@@ -15,16 +15,16 @@ namespace GrapeCity.BI.Data.DataProviders.ObjectDataSource
 		}
 
 		/// <summary>No data and no locate data source handler set.</summary>
-		internal static Exception ark => new ObjectProviderException("The object provider has no data and no locate data source handler.");
+		internal static Exception NoDataNoLocateException => new ObjectProviderException("The object provider has no data and no locate data source handler.");
 
 		/// <summary>The locate data source handler gave no data.</summary>
-		internal static Exception arl => new ObjectProviderException("The locate data source handler gave no data.");
+		internal static Exception LocatedNoDataException => new ObjectProviderException("The locate data source handler gave no data.");
 
 		/// <summary>The data source, or the member that the command text names, is not a collection.</summary>
-		internal static Exception arm => new ObjectProviderException("The object data source is not enumerable.");
+		internal static Exception NotEnumerableException => new ObjectProviderException("The object data source is not enumerable.");
 
 		/// <summary>The member that the command text names takes parameters.</summary>
-		internal static Exception mt(string member)
+		internal static Exception MemberWithParametersException(string member)
 		{
 			return new ObjectProviderException("The member '" + member + "' takes parameters.");
 		}
