@@ -258,7 +258,7 @@ namespace GrapeCity.ActiveReports.PageReportModel
         private static Chart ReadChart(XElement e)
         {
             var chart = new Chart { Type = EnumValue(e, "Type", ChartType.Column), Subtype = EnumValue(e, "Subtype", ChartSubtype.Plain), Palette = EnumValue(e, "Palette", ChartPalette.Default) };
-            chart.PointWidth = int.TryParse(Text(e, "PointWidth"), out var width) ? width : (int?)null;
+            chart.PointWidth = int.TryParse(Text(e, "PointWidth"), out var width) ? width : null;
             chart.ChartCustomPaletteColors.AddRange(Children(e, "ChartCustomPaletteColors", "ChartCustomPaletteColor").Select(c => new ExpressionInfo(c.Value)));
             chart.ChartData.AddRange(Children(e, "ChartData", "ChartSeries").Select(s =>
             {

@@ -72,7 +72,7 @@ namespace GrapeCity.ActiveReports.SectionReportModel
             base.QuickSave(binWriter);
             // The number of the page the section is laid out on is kept with it, for a footer drawn later (a fix-up),
             // unless a running page count gave it.
-            binWriter.Write(_pageNGiven ? _pageN : (double)((Report?.GetRunningPageNo() ?? 0) + 1));
+            binWriter.Write(_pageNGiven ? _pageN : (Report?.GetRunningPageNo() ?? 0) + 1);
             binWriter.Write(_pageM);
             binWriter.Write(_pageNGiven);
         }

@@ -30,7 +30,7 @@ namespace GrapeCity.ActiveReports.Core.Scripting
                 GenerateExecutable = false,
                 IncludeDebugInformation = enableDebug
             };
-            using (CodeDomProvider provider = language == Language.VB ? (CodeDomProvider)new Microsoft.VisualBasic.VBCodeProvider() : new Microsoft.CSharp.CSharpCodeProvider())
+            using (CodeDomProvider provider = language == Language.VB ? new Microsoft.VisualBasic.VBCodeProvider() : new Microsoft.CSharp.CSharpCodeProvider())
             {
                 var results = provider.CompileAssemblyFromSource(parameters, sourceCode);
                 compilationResults = results.Errors.Cast<CompilerError>()

@@ -67,7 +67,7 @@ namespace GrapeCity.Enterprise.Data.Expressions
                 case "count":
                     return Aggregate(args, values => values.Count);
                 case "avg":
-                    return Aggregate(args, values => values.Count == 0 ? (object)null : values.Average(v => Convert.ToDecimal(v, CultureInfo.InvariantCulture)));
+                    return Aggregate(args, values => values.Count == 0 ? null : values.Average(v => Convert.ToDecimal(v, CultureInfo.InvariantCulture)));
                 case "min":
                     return Aggregate(args, values => values.Count == 0 ? null : values.OrderBy(v => v, Comparer<object>.Create(Comparer.Default.Compare)).First());
                 case "max":
