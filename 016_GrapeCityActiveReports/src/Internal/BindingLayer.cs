@@ -711,7 +711,7 @@ namespace GrapeCity.ActiveReports.Internal
                 }
                 // Null and DBNull values are skipped, unless the total counts nulls or is a count
                 // without a data field.
-                if ((value == null || value == DBNull.Value) && !item.GetCountNullValuesCR11787() && !item.IsCountWithoutDataField())
+                if ((value == null || value == DBNull.Value) && !item.GetCountNullValues() && !item.IsCountWithoutDataField())
                 {
                     continue;
                 }

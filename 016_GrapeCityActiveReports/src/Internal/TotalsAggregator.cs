@@ -281,7 +281,7 @@ namespace GrapeCity.ActiveReports.Internal
             public int GetSMRunning() => (int)(m_pField?.SummaryRunning ?? _running);
 
             /// <summary>Whether null values count as records; only for counts.</summary>
-            public bool GetCountNullValuesCR11787() => false;
+            public bool GetCountNullValues() => false;
 
             /// <summary>A count with no data field counts every record.</summary>
             public bool IsCountWithoutDataField()
