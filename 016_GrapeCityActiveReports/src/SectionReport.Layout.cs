@@ -438,23 +438,23 @@ namespace GrapeCity.ActiveReports
 			{
 				// Lock-free add: retry until no other thread has replaced the delegate between the
 				// read and the swap.
-				EventHandler d = layoutLoadedHandler2;
+				EventHandler d = layoutLoadedHandler;
 				EventHandler c;
 				do
 				{
 					c = d;
-					d = System.Threading.Interlocked.CompareExchange(ref layoutLoadedHandler2, (EventHandler)Delegate.Combine(c, value), c);
+					d = System.Threading.Interlocked.CompareExchange(ref layoutLoadedHandler, (EventHandler)Delegate.Combine(c, value), c);
 				} while (d != c);
 			}
 			remove
 			{
 				// Same compare-and-swap loop as add, using Delegate.Remove.
-				EventHandler d = layoutLoadedHandler2;
+				EventHandler d = layoutLoadedHandler;
 				EventHandler c;
 				do
 				{
 					c = d;
-					d = System.Threading.Interlocked.CompareExchange(ref layoutLoadedHandler2, (EventHandler)Delegate.Remove(c, value), c);
+					d = System.Threading.Interlocked.CompareExchange(ref layoutLoadedHandler, (EventHandler)Delegate.Remove(c, value), c);
 				} while (d != c);
 			}
 		}
@@ -634,7 +634,7 @@ namespace GrapeCity.ActiveReports
             // a finished load fail.
             try
             {
-                EventHandler eh = layoutLoadedHandler2;
+                EventHandler eh = layoutLoadedHandler;
 				if (eh != null)
 					eh(this, args);
 			}

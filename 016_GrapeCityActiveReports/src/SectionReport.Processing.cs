@@ -321,8 +321,8 @@ namespace GrapeCity.ActiveReports
 
         internal void RaiseReportStart()
         {
-            if (reportEndHandler != null)
-                reportEndHandler(this, new EventArgs());
+            if (reportStartHandler != null)
+                reportStartHandler(this, new EventArgs());
         }
 
         internal void RaiseReportStartScript()
@@ -333,8 +333,8 @@ namespace GrapeCity.ActiveReports
 
         internal void RaiseReportEnd()
         {
-            if (pageStartHandler != null)
-                pageStartHandler(this, new EventArgs());
+            if (reportEndHandler != null)
+                reportEndHandler(this, new EventArgs());
             if (m_scriptEngine != null)
             {
                 m_scriptEngine.ExecuteMethod("ActiveReport_ReportEnd");
@@ -344,8 +344,8 @@ namespace GrapeCity.ActiveReports
 
         internal void RaiseReportEnd2()
         {
-            if (pageStartHandler != null)
-                pageStartHandler(this, new EventArgs());
+            if (reportEndHandler != null)
+                reportEndHandler(this, new EventArgs());
             if (m_scriptEngine != null)
                 m_scriptEngine.ExecuteMethod("ActiveReport_ReportEnd");
             if (m_process != null && IsSubReport())
@@ -354,38 +354,38 @@ namespace GrapeCity.ActiveReports
 
         internal void RaisePageStart()
         {
-            if (pageEndHandler != null)
-                pageEndHandler(this, new EventArgs());
+            if (pageStartHandler != null)
+                pageStartHandler(this, new EventArgs());
             if (m_scriptEngine != null)
                 m_scriptEngine.ExecuteMethod("ActiveReport_PageStart");
         }
 
         internal void RaisePageEnd()
         {
-            if (detailFormatHandler != null)
-                detailFormatHandler(this, new EventArgs());
+            if (pageEndHandler != null)
+                pageEndHandler(this, new EventArgs());
             if (m_scriptEngine != null)
                 m_scriptEngine.ExecuteMethod("ActiveReport_PageEnd");
         }
 
         internal void RaiseDataInitialize()
         {
-            if (backFormatHandler != null)
-                backFormatHandler(this, new EventArgs());
+            if (dataInitializeHandler != null)
+                dataInitializeHandler(this, new EventArgs());
             if (m_scriptEngine != null)
                 m_scriptEngine.ExecuteMethod("ActiveReport_DataInitialize");
         }
 
         protected void PrintProgressEventHandler(object sender, EventArgs e)
         {
-            if (noDataHandler != null)
-                noDataHandler(this, EventArgs.Empty);
+            if (printProgressHandler != null)
+                printProgressHandler(this, EventArgs.Empty);
         }
 
         protected void PrintAbortedEventHandler(object sender, EventArgs e)
         {
-            if (layoutLoadedHandler != null)
-                layoutLoadedHandler(this, EventArgs.Empty);
+            if (printAbortedHandler != null)
+                printAbortedHandler(this, EventArgs.Empty);
         }
 
         [Browsable(false)]
@@ -399,8 +399,8 @@ namespace GrapeCity.ActiveReports
 
         internal void RaiseNoData()
         {
-            if (dataInitializedHandler != null)
-                dataInitializedHandler(this, new EventArgs());
+            if (noDataHandler != null)
+                noDataHandler(this, new EventArgs());
             if (m_scriptEngine != null)
             {
                 bool executed = false;

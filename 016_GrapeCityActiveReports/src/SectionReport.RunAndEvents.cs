@@ -253,6 +253,36 @@ namespace GrapeCity.ActiveReports
 		{
 			add
 			{
+				var sub = reportStartHandler;
+				EventHandler tmp;
+				do
+				{
+					tmp = sub;
+					sub = Interlocked.CompareExchange(ref reportStartHandler, tmp + value, tmp);
+				}
+				while ((object)sub != (object)tmp);
+			}
+			remove
+			{
+				var sub = reportStartHandler;
+				EventHandler tmp;
+				do
+				{
+					tmp = sub;
+					sub = Interlocked.CompareExchange(ref reportStartHandler, tmp - value, tmp);
+				}
+				while ((object)sub != (object)tmp);
+			}
+		}
+
+		/// <summary>
+		/// Occurs when report generation is completed.
+		/// </summary>
+		[LocalizedDescription("Desc_ActiveReport_ReportEnd")]
+		public event EventHandler ReportEnd
+		{
+			add
+			{
 				var sub = reportEndHandler;
 				EventHandler tmp;
 				do
@@ -276,10 +306,10 @@ namespace GrapeCity.ActiveReports
 		}
 
 		/// <summary>
-		/// Occurs when report generation is completed.
+		/// Occurs when report generation is started for a new page.
 		/// </summary>
-		[LocalizedDescription("Desc_ActiveReport_ReportEnd")]
-		public event EventHandler ReportEnd
+		[LocalizedDescription("Desc_ActiveReport_PageStart")]
+		public event EventHandler PageStart
 		{
 			add
 			{
@@ -306,10 +336,10 @@ namespace GrapeCity.ActiveReports
 		}
 
 		/// <summary>
-		/// Occurs when report generation is started for a new page.
+		/// Occurs when report generation is completed for a new page.
 		/// </summary>
-		[LocalizedDescription("Desc_ActiveReport_PageStart")]
-		public event EventHandler PageStart
+		[LocalizedDescription("Desc_ActiveReport_PageEnd")]
+		public event EventHandler PageEnd
 		{
 			add
 			{
@@ -336,36 +366,6 @@ namespace GrapeCity.ActiveReports
 		}
 
 		/// <summary>
-		/// Occurs when report generation is completed for a new page.
-		/// </summary>
-		[LocalizedDescription("Desc_ActiveReport_PageEnd")]
-		public event EventHandler PageEnd
-		{
-			add
-			{
-				var sub = detailFormatHandler;
-				EventHandler tmp;
-				do
-				{
-					tmp = sub;
-					sub = Interlocked.CompareExchange(ref detailFormatHandler, tmp + value, tmp);
-				}
-				while ((object)sub != (object)tmp);
-			}
-			remove
-			{
-				var sub = detailFormatHandler;
-				EventHandler tmp;
-				do
-				{
-					tmp = sub;
-					sub = Interlocked.CompareExchange(ref detailFormatHandler, tmp - value, tmp);
-				}
-				while ((object)sub != (object)tmp);
-			}
-		}
-
-		/// <summary>
 		/// Occurs when report processing is started.
 		/// </summary>
 		[LocalizedDescription("Desc_ActiveReport_DataInitialize")]
@@ -373,23 +373,23 @@ namespace GrapeCity.ActiveReports
 		{
 			add
 			{
-				var sub = backFormatHandler;
+				var sub = dataInitializeHandler;
 				EventHandler tmp;
 				do
 				{
 					tmp = sub;
-					sub = Interlocked.CompareExchange(ref backFormatHandler, tmp + value, tmp);
+					sub = Interlocked.CompareExchange(ref dataInitializeHandler, tmp + value, tmp);
 				}
 				while ((object)sub != (object)tmp);
 			}
 			remove
 			{
-				var sub = backFormatHandler;
+				var sub = dataInitializeHandler;
 				EventHandler tmp;
 				do
 				{
 					tmp = sub;
-					sub = Interlocked.CompareExchange(ref backFormatHandler, tmp - value, tmp);
+					sub = Interlocked.CompareExchange(ref dataInitializeHandler, tmp - value, tmp);
 				}
 				while ((object)sub != (object)tmp);
 			}
@@ -400,6 +400,66 @@ namespace GrapeCity.ActiveReports
 		/// </summary>
 		[LocalizedDescription("Desc_ActiveReport_PrintProgress")]
 		public event EventHandler PrintProgress
+		{
+			add
+			{
+				var sub = printProgressHandler;
+				EventHandler tmp;
+				do
+				{
+					tmp = sub;
+					sub = Interlocked.CompareExchange(ref printProgressHandler, tmp + value, tmp);
+				}
+				while ((object)sub != (object)tmp);
+			}
+			remove
+			{
+				var sub = printProgressHandler;
+				EventHandler tmp;
+				do
+				{
+					tmp = sub;
+					sub = Interlocked.CompareExchange(ref printProgressHandler, tmp - value, tmp);
+				}
+				while ((object)sub != (object)tmp);
+			}
+		}
+
+		/// <summary>
+		/// Occurs when report processing is stopped.
+		/// </summary>
+		[LocalizedDescription("Desc_ActiveReport_PrintAborted")]
+		public event EventHandler PrintAborted
+		{
+			add
+			{
+				var sub = printAbortedHandler;
+				EventHandler tmp;
+				do
+				{
+					tmp = sub;
+					sub = Interlocked.CompareExchange(ref printAbortedHandler, tmp + value, tmp);
+				}
+				while ((object)sub != (object)tmp);
+			}
+			remove
+			{
+				var sub = printAbortedHandler;
+				EventHandler tmp;
+				do
+				{
+					tmp = sub;
+					sub = Interlocked.CompareExchange(ref printAbortedHandler, tmp - value, tmp);
+				}
+				while ((object)sub != (object)tmp);
+			}
+		}
+
+		/// <summary>
+		/// Occurs when no data is available to process.
+		/// </summary>
+		[LocalizedDescription("Desc_ActiveReport_NoData")]
+		public event EventHandler NoData
 		{
 			add
 			{
@@ -420,66 +480,6 @@ namespace GrapeCity.ActiveReports
 				{
 					tmp = sub;
 					sub = Interlocked.CompareExchange(ref noDataHandler, tmp - value, tmp);
-				}
-				while ((object)sub != (object)tmp);
-			}
-		}
-
-		/// <summary>
-		/// Occurs when report processing is stopped.
-		/// </summary>
-		[LocalizedDescription("Desc_ActiveReport_PrintAborted")]
-		public event EventHandler PrintAborted
-		{
-			add
-			{
-				var sub = layoutLoadedHandler;
-				EventHandler tmp;
-				do
-				{
-					tmp = sub;
-					sub = Interlocked.CompareExchange(ref layoutLoadedHandler, tmp + value, tmp);
-				}
-				while ((object)sub != (object)tmp);
-			}
-			remove
-			{
-				var sub = layoutLoadedHandler;
-				EventHandler tmp;
-				do
-				{
-					tmp = sub;
-					sub = Interlocked.CompareExchange(ref layoutLoadedHandler, tmp - value, tmp);
-				}
-				while ((object)sub != (object)tmp);
-			}
-		}
-
-		/// <summary>
-		/// Occurs when no data is available to process.
-		/// </summary>
-		[LocalizedDescription("Desc_ActiveReport_NoData")]
-		public event EventHandler NoData
-		{
-			add
-			{
-				var sub = dataInitializedHandler;
-				EventHandler tmp;
-				do
-				{
-					tmp = sub;
-					sub = Interlocked.CompareExchange(ref dataInitializedHandler, tmp + value, tmp);
-				}
-				while ((object)sub != (object)tmp);
-			}
-			remove
-			{
-				var sub = dataInitializedHandler;
-				EventHandler tmp;
-				do
-				{
-					tmp = sub;
-					sub = Interlocked.CompareExchange(ref dataInitializedHandler, tmp - value, tmp);
 				}
 				while ((object)sub != (object)tmp);
 			}

@@ -416,8 +416,8 @@ namespace GrapeCity.ActiveReports
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
         public event SectionEventHandler SectionRemoved
         {
-            add { sectionEndHandler += value; }
-            remove { sectionEndHandler -= value; }
+            add { sectionRemovedHandler += value; }
+            remove { sectionRemovedHandler -= value; }
         }
 
         /// <summary>
@@ -427,8 +427,8 @@ namespace GrapeCity.ActiveReports
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
         public event SectionEventHandler SectionRemoving
         {
-            add { sectionFormatHandler += value; }
-            remove { sectionFormatHandler -= value; }
+            add { sectionRemovingHandler += value; }
+            remove { sectionRemovingHandler -= value; }
         }
         internal void OnSectionAdded(SectionEventArgs sectionEventArgs)
         {
@@ -437,12 +437,12 @@ namespace GrapeCity.ActiveReports
 
         internal void OnSectionRemoved(SectionEventArgs sectionEventArgs)
         {
-            sectionEndHandler?.Invoke(this, sectionEventArgs);
+            sectionRemovedHandler?.Invoke(this, sectionEventArgs);
         }
 
         internal void OnSectionRemoving(SectionEventArgs sectionEventArgs)
         {
-            sectionFormatHandler?.Invoke(this, sectionEventArgs);
+            sectionRemovingHandler?.Invoke(this, sectionEventArgs);
         }
 
         /// <summary>

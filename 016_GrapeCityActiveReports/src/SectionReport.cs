@@ -79,21 +79,21 @@ namespace GrapeCity.ActiveReports
 
         private FetchEventHandler fetchDataHandler;
 
+        private EventHandler reportStartHandler;
+
         private EventHandler reportEndHandler;
 
         private EventHandler pageStartHandler;
 
         private EventHandler pageEndHandler;
 
-        private EventHandler detailFormatHandler;
+        private EventHandler dataInitializeHandler;
 
-        private EventHandler backFormatHandler;
+        private EventHandler printProgressHandler;
+
+        private EventHandler printAbortedHandler;
 
         private EventHandler noDataHandler;
-
-        private EventHandler layoutLoadedHandler;
-
-        private EventHandler dataInitializedHandler;
 
         private ParameterUIClosedHandler parameterUIClosedHandler;
         /// <summary>
@@ -198,8 +198,8 @@ namespace GrapeCity.ActiveReports
         #region Events
         private SectionEventHandler sectionAddedHandler;
 
-        private SectionEventHandler sectionEndHandler;
-        private SectionEventHandler sectionFormatHandler;
+        private SectionEventHandler sectionRemovedHandler;
+        private SectionEventHandler sectionRemovingHandler;
         #endregion
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace GrapeCity.ActiveReports
         #endregion
 
         #region Events
-        private EventHandler layoutLoadedHandler2;
+        private EventHandler layoutLoadedHandler;
 
         private EventHandler layoutLoadingHandler;
         #endregion
