@@ -180,9 +180,9 @@ namespace GrapeCity.ActiveReports
                     if (s != null && s.Count == 0)
                         CurrentMasterReportQueue.Clear();
                 }
-                // The handler stored in reportCancelledHandler is raised here, before the style
+                // The handler stored in initializationStartedHandler is raised here, before the style
                 // sheet is cleared and before Initializing becomes true.
-                EventHandler beginInit = reportCancelledHandler;
+                EventHandler beginInit = initializationStartedHandler;
                 beginInit?.Invoke(this, EventArgs.Empty);
                 // This runs on every call, including a nested one.
                 StyleSheet.Clear();
@@ -206,7 +206,7 @@ namespace GrapeCity.ActiveReports
 
                     bool useLocalDetail = ValidateInheritance();
 
-                    EventHandler<InitializationArgs> endInit = userDataChangedHandler;
+                    EventHandler<InitializationArgs> endInit = initializationCompletedHandler;
                     endInit?.Invoke(this, new InitializationArgs(useLocalDetail));
                 }
             }

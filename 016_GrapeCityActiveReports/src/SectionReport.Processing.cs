@@ -223,14 +223,14 @@ namespace GrapeCity.ActiveReports
 
         internal event EventHandler InitializationStarted
         {
-            add { reportCancelledHandler += value; }
-            remove { reportCancelledHandler -= value; }
+            add { initializationStartedHandler += value; }
+            remove { initializationStartedHandler -= value; }
         }
 
         internal event EventHandler<InitializationArgs> InitializationCompleted
         {
-            add { userDataChangedHandler += value; }
-            remove { userDataChangedHandler -= value; }
+            add { initializationCompletedHandler += value; }
+            remove { initializationCompletedHandler -= value; }
         }
 
         internal bool OnFetchData(bool eof)

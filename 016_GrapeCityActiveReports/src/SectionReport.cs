@@ -249,9 +249,9 @@ namespace GrapeCity.ActiveReports
         internal GrapeCity.ActiveReports.Document.Section.Page m_page;
         private GrapeCity.ActiveReports.Document.Section.Page m_currentPage;
 
-        private EventHandler reportCancelledHandler;
+        private EventHandler initializationStartedHandler;
 
-        private EventHandler<InitializationArgs> userDataChangedHandler;
+        private EventHandler<InitializationArgs> initializationCompletedHandler;
 
         internal GrapeCity.ActiveReports.Internal.ScriptEngine m_scriptEngine;
 
