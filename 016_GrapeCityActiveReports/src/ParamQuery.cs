@@ -1,5 +1,8 @@
 using System;
 using System.ComponentModel;
+using System.Data;
+using System.Data.Odbc;
+using System.Data.OleDb;
 using System.Resources;
 using System.Text;
 using System.Xml.Serialization;
@@ -19,8 +22,9 @@ namespace GrapeCity.ActiveReports
         /// </summary>
         /// <param name="report">The report to get the Parameter information from</param>
         /// <param name="sql">The SQL to parse</param>
+        /// <param name="command">The command the SQL is to run on, which then takes the values as its parameters</param>
         /// <returns>Parsed SQL built from the SQL and the Parameters to execute</returns>
-        public static string Build( SectionReport report, string sql, bool bDesignTime )
+        public static string Build( SectionReport report, string sql, bool bDesignTime, IDbCommand command = null )
         {
             if (sql == null)
                 return sql;
@@ -44,11 +48,12 @@ namespace GrapeCity.ActiveReports
             ShowParametersUI( report , bDesignTime);
 	
 	    // then go process each parameter to build the built-up query string
-	    return ProcessQueryString( sql, pc );
+	    return ProcessQueryString( sql, pc, command );
         }
 
-        // Replaces each parameter placeholder in the query with the parameter's value.
-        internal static string ProcessQueryString( string sql, ParameterCollection parameters )
+        // Replaces each parameter placeholder in the query with the parameter's value; given a command, with a
+        // marker of a command parameter that holds the value.
+        internal static string ProcessQueryString( string sql, ParameterCollection parameters, IDbCommand command = null )
         {
             int pIndex;
             StringBuilder builtQuery = new StringBuilder();
@@ -102,7 +107,24 @@ namespace GrapeCity.ActiveReports
 				    }
 			    }
 
-			    builtQuery.Append(paramValue);
+			    if (command == null)
+			    {
+				    builtQuery.Append(paramValue);
+				    continue;
+			    }
+			    // the quotes (or Access's #) that made the value a literal go, as the parameter holds it
+			    char delimiter = builtQuery.Length > 0 ? builtQuery[builtQuery.Length - 1] : ' ';
+			    if ((delimiter == '\'' || delimiter == '#') && sql.Length > 0 && sql[0] == delimiter)
+			    {
+				    builtQuery.Length--;
+				    sql = sql.Substring(1);
+			    }
+			    IDbDataParameter dbParameter = command.CreateParameter();
+			    dbParameter.ParameterName = "@p" + command.Parameters.Count;
+			    dbParameter.Value = paramValue;
+			    command.Parameters.Add(dbParameter);
+			    // OLE DB and ODBC take positional markers only
+			    builtQuery.Append(command is OleDbCommand || command is OdbcCommand ? "?" : dbParameter.ParameterName);
             }
 		
             // finally, add the text remaining after the last parameter

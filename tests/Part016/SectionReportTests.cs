@@ -5,8 +5,11 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using GrapeCity.ActiveReports;
+using GrapeCity.ActiveReports.Configuration;
+using GrapeCity.ActiveReports.Data;
 using GrapeCity.ActiveReports.Document.Section;
 using GrapeCity.ActiveReports.Export.Pdf.Section;
+using GrapeCity.ActiveReports.ReportsCore.Data;
 using Xunit;
 
 namespace Tests.Part016
@@ -113,6 +116,39 @@ namespace Tests.Part016
 				ParamQuery.Build(report, "SELECT * FROM Orders WHERE Region = '<%Region%>' AND Day >= '<%From%>'", false));
 			report.Parameters.Parse("SELECT '<%Open");
 			Assert.Throws<ReportDataException>(() => ParamQuery.Build(report, "SELECT 1", false));
+		}
+
+		private class SqliteSource : DbDataSource
+		{
+			public override IDbConnection CreateConnection()
+			{
+				var connection = new CustomDataProvidersFactory(new ReportingConfiguration().DataProviders).GetFactory("SQLITE").CreateConnection();
+				connection.ConnectionString = ConnectionString;
+				return connection;
+			}
+		}
+
+		[Fact]
+		public void AQueryParameterValueWithAQuoteIsTakenAsData()
+		{
+			var file = Path.Combine(Path.GetTempPath(), "orders-" + Guid.NewGuid().ToString("N") + ".db");
+			var source = new SqliteSource { ConnectionString = "Data Source=" + file, SQL = "SELECT Customer, Total FROM Orders WHERE Customer = '<%Customer%>'" };
+			using (var connection = source.CreateConnection())
+			{
+				connection.Open();
+				var command = connection.CreateCommand();
+				command.CommandText = "CREATE TABLE Orders (Customer text, Total real); INSERT INTO Orders VALUES ('O''Brien', 40.5), ('Ann', 12)";
+				command.ExecuteNonQuery();
+			}
+			var report = Load(null);
+			report.ShowParameterUI = false;
+			report.DataSource = source;
+			report.Parameters["Customer"].Value = "O'Brien";
+			report.Run();
+			File.Delete(file);
+			var texts = Texts(report.Document.Pages[0]);
+			Assert.Contains("O'Brien", texts);
+			Assert.DoesNotContain("Ann", texts);
 		}
 
 		[Fact]

@@ -280,9 +280,9 @@ namespace GrapeCity.ActiveReports.Internal
 				return _report.Parameters.AtLeastOneQueryCreated();
 			}
 
-			public string ParamQueryBuild(string sql, bool designTime)
+			public string ParamQueryBuild(string sql, bool designTime, IDbCommand command = null)
 			{
-				return ParamQuery.Build(_report, sql, designTime);
+				return ParamQuery.Build(_report, sql, designTime, command);
 			}
 		}
 
@@ -291,7 +291,7 @@ namespace GrapeCity.ActiveReports.Internal
 			void SetParameterQueryAsCustom();
 			void ClearQueryCreated();
 			bool AtLeastOneQueryCreated();
-			string ParamQueryBuild(string dataSourceSql, bool designTime);
+			string ParamQueryBuild(string dataSourceSql, bool designTime, IDbCommand command = null);
 		}
 
 		private abstract class DataLayerBase : IDisposable
@@ -840,13 +840,16 @@ namespace GrapeCity.ActiveReports.Internal
 						}
 						_connToClose = connectionToClose;
 						// When parameter queries have been created the SQL is rewritten with
-						// parameter values; otherwise the command runs with no explicit text.
+						// markers of command parameters that hold the values; otherwise the command
+						// runs with no explicit text.
 						if (_parametersProvider.AtLeastOneQueryCreated())
 						{
-							var sql = _parametersProvider.ParamQueryBuild(_dataSource.SQL, false);
+							var command = ((ICommandDataSource)_dataSource).CreateCommand(null, connectionToClose);
+							var sql = _parametersProvider.ParamQueryBuild(_dataSource.SQL, false, command);
 							try
 							{
-								_dataReader = ((ICommandDataSource)_dataSource).CreateCommand(sql, connectionToClose).ExecuteReader();
+								command.CommandText = sql;
+								_dataReader = command.ExecuteReader();
 							}
 							catch (Exception)
 							{
