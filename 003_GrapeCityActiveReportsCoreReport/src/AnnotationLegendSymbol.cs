@@ -41,12 +41,12 @@ internal class AnnotationLegendSymbol : LegendSymbol, IAnnotationStyleHolder, IL
         var dst = symbolStyleBuilder._buildLegendSymbolStyle(this, rp, false);
 
         snapshot.beginTransform();
+        // The style is applied before the line is issued, inside the same transform block, and the
+        // transform is restored last.
+        StyleBuilder._applyAllStyle(snapshot, dst);
         // The symbol is a horizontal line across the middle of the legend cell, running from its
         // left edge to its right edge.
         snapshot.drawLine(rect.Left, rect.Top + rect.height / 2d, rect.right, rect.Top + rect.height / 2d, null, null);
-        // The style is applied after the line is issued, inside the same transform block, and the
-        // transform is restored last.
-        StyleBuilder._applyAllStyle(snapshot, dst);
         snapshot.restoreTransform();
     }
 }
