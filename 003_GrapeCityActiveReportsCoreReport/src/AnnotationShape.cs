@@ -78,14 +78,14 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return this.TargetPadding != null ? this.TargetPadding.bottom.value : 0;
         }
 
-        protected virtual double GetTargetTopEdge()
+        protected virtual double GetTargetLeft()
         {
-            return this.TargetPadding != null ? this.TargetPadding.top.value : 0;
+            return this.TargetPadding != null ? this.TargetPadding.left.value : 0;
         }
 
         protected double ComputeWidth(IShapeBox box)
         {
-            return box._getWidth() + this.GetTargetTopEdge() + this.GetTargetRight();
+            return box._getWidth() + this.GetTargetLeft() + this.GetTargetRight();
         }
 
         protected double ComputeHeight(IShapeBox box)

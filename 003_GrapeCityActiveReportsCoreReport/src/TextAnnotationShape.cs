@@ -55,7 +55,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return annotationText;
         }
 
-        protected override double GetTargetTopEdge()
+        protected override double GetTargetLeft()
         {
             double num = 0.0;
             if (TargetPadding != null)
@@ -195,7 +195,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     double num = GetStrokeWidth();
                     TextOverflow overflow = GetTextOverflow();
                     double top = InsetTop + num / 16.0 + GetTargetTop();
-                    double x = InsetLeft + num / 16.0 + GetTargetTopEdge();
+                    double x = InsetLeft + num / 16.0 + GetTargetLeft();
                     double num2 = shape._getWidth() - num + 70.0;
                     double height = shape._getHeight() - num + 70.0;
                     ITextMetricsResult metrics = context.measureMultiLineString(shape._getText(), num2, overflow, null);
