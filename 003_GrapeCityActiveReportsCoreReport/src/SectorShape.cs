@@ -169,7 +169,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		//角度是否在圆弧的角度范围内
 		private bool IsAngleInSweep(double startAngle, double sweepAngle, double angle)
 		{
-			startAngle %= MathHelpers.TwoPi;
+			if ((startAngle %= MathHelpers.TwoPi) < 0) startAngle += MathHelpers.TwoPi;
 			angle %= MathHelpers.TwoPi;
 			if (sweepAngle >= MathHelpers.TwoPi)
 				return true;
