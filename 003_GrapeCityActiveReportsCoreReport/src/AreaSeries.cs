@@ -471,7 +471,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                                 }
                             }
                             xValues.Push(xValue.Value);
-                            upperValues.Push(new double[] { yValue.upperY.Value });
+                            upperValues.Push(new double[] { yValue.upperY ?? double.NaN });
                         }
                     }
                 }
