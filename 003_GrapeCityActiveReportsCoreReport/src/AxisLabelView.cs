@@ -267,7 +267,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public bool _canLabelWrap(ILabelLayoutPolicy textMeasurement, IRenderSurface dc, ISize availableSize)
         {
-            return !textMeasurement._canWordWrap(label, availableSize.width, dc);
+            return textMeasurement._canWordWrap(label, availableSize.width, dc);
         }
 
         public TextOverflow? _getAutoOverflow()
