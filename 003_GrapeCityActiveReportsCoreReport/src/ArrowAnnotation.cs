@@ -28,6 +28,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public ArrowAnnotation(double? width = null, double? endOffset = null)
         {
+            if (width != null) this.width = width.Value;
             this.endOffset = endOffset;
         }
 
