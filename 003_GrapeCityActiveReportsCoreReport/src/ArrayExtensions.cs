@@ -219,15 +219,17 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             return a.Count;
         }
 
+        public static T reduce<T>(this List<T> a, Func<T, T, T> b) => a.ReduceCore<T, T>(b, default(T), true);
         public static T reduce<T>(this List<T> a, Func<T, T, T> b, T initVal = default(T)) => a.ReduceCore<T, T>(b, initVal);
         /// <remarks>初始值为不同类型（具有父类关系）时需要调用此泛型方法</remarks>
         public static T1 reduce<T1, T>(this List<T> a, Func<T1, T, T1> b, T1 initVal = default(T1)) => a.ReduceCore<T1, T>(b, initVal);
+        public static T1 reduce<T1, T>(this List<T> a, Func<T1, T, T1> b) => a.ReduceCore<T1, T>(b, default(T1), true);
 
-        private static T0 ReduceCore<T0, T1>(this List<T1> a, Func<T0, T1, T0> b, T0 initVal = default(T0))
+        private static T0 ReduceCore<T0, T1>(this List<T1> a, Func<T0, T1, T0> b, T0 initVal = default(T0), bool fromFirst = false)
         {
             var list = a;
 
-            if (initVal == null)
+            if (fromFirst || initVal == null)
             {
                 if (list.Count == 0)
                     throw new InvalidOperationException();
@@ -235,7 +237,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             int i = 0;
 
-            if (initVal == null && list.Count > 0)
+            if ((fromFirst || initVal == null) && list.Count > 0)
             {
                 if (typeof(T0).IsAssignableFrom(list[0].GetType()))
                     initVal = (T0)(object)list[0];
@@ -258,11 +260,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <param name="b">用于向上一次的值添加新值,回调函数中可获取当前循环的索引</param>
         /// <param name="initVal">如果initVal值为空则自动从list中获取第一个元素</param>
         /// <remarks>对应JS中传入索引的reduce</remarks>
-        public static T reduce<T>(this List<T> a, Func<T, T, int, T> b, T initVal = default(T))
+        public static T reduce<T>(this List<T> a, Func<T, T, int, T> b, T initVal = default(T), bool fromFirst = false)
         {
             var list = a;
 
-            if (initVal == null)
+            if (fromFirst || initVal == null)
             {
                 if (list.Count == 0)
                     throw new InvalidOperationException();
@@ -270,7 +272,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             int i = 0;
 
-            if (initVal == null && list.Count > 0)
+            if ((fromFirst || initVal == null) && list.Count > 0)
             {
                 initVal = list[0];
                 i += 1;
@@ -284,6 +286,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             return result;
         }
+        public static T reduce<T>(this List<T> a, Func<T, T, int, T> b) => a.reduce(b, default(T), true);
 
         /// <summary>对应于ReduceLeft方法，返回累积结果,枚举list</summary>
         /// <param name="b">用于向上一次的值添加新值,回调函数中可获取当前循环的索引</param>
@@ -310,11 +313,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         }
 
         /// <params name="T">泛型参数T表明list参数的类型和Func的第二个参数类型是完全匹配的</params>
-        public static T reduceRight<T>(this List<T> a, Func<T, T, T> b, T initVal = default(T))
+        public static T reduceRight<T>(this List<T> a, Func<T, T, T> b, T initVal = default(T), bool fromFirst = false)
         {
             var list = a;
 
-            if (initVal == null)
+            if (fromFirst || initVal == null)
             {
                 if (list.Count == 0)
                     throw new InvalidOperationException();
@@ -322,7 +325,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             int i = list.Count - 1;
 
-            if (initVal == null && list.Count > 0)
+            if ((fromFirst || initVal == null) && list.Count > 0)
             {
                 initVal = list[list.Count - 1];
                 i -= 1;
@@ -336,6 +339,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             return result;
         }
+        public static T reduceRight<T>(this List<T> a, Func<T, T, T> b) => a.reduceRight(b, default(T), true);
 
         /// <summary>
         /// 对应于ReduceRight方法，不同在于该方法返回累积结果并且可以获取索引
@@ -344,11 +348,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         /// <param name="initVal">如果initVal值为空则自动从list中获取最后一个元素</param>
         /// <remarks>对应JS中传入索引的reduceRight</remarks>
         /// <params name="T">泛型参数T表明list参数的类型和Func的第二个参数类型是完全匹配的</params>
-        public static T reduceRight<T>(this List<T> a, Func<T, T, int, T> b, T initVal = default(T))
+        public static T reduceRight<T>(this List<T> a, Func<T, T, int, T> b, T initVal = default(T), bool fromFirst = false)
         {
             var list = a;
 
-            if (initVal == null)
+            if (fromFirst || initVal == null)
             {
                 if (list.Count == 0)
                     throw new InvalidOperationException();
@@ -356,7 +360,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             int i = list.Count - 1;
 
-            if (initVal == null && list.Count > 0)
+            if ((fromFirst || initVal == null) && list.Count > 0)
             {
                 initVal = list[list.Count - 1];
                 i -= 1;
@@ -370,6 +374,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             return result;
         }
+        public static T reduceRight<T>(this List<T> a, Func<T, T, int, T> b) => a.reduceRight(b, default(T), true);
 
         /// <summary>
         /// 对应于ReduceRight方法，不同在于该方法返回累积结果并且可以获取索引
