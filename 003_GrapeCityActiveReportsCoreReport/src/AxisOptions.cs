@@ -112,7 +112,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             set { 
 				if (Object.ReferenceEquals(this._tooltip, value))
 					return; 
-				if (value.scope == default)
+				if (value != null && value.scope == default)
 					value.scope = "axis"; 
 				this._tooltip = value; }
         }
