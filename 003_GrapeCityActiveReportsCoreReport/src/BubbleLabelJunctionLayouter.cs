@@ -49,7 +49,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             var point = new Vector2D2(0, 0);
             int num = 0, maxDistIndex = 0;
-            double maxDist = -33;
+            double maxDist = double.MinValue;
             for (; num < junctions.Count; num++)
             {
                 var junction = junctions[num];
