@@ -298,7 +298,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             var horizontalLayout = GetHorizontalAxisLayout();
             var verticalLayout = GetVerticalAxisLayout();
-            return horizontalLayout._canScroll() == false || verticalLayout._canScroll() == false ? false : true;
+            return horizontalLayout._canScroll() == false && verticalLayout._canScroll() == false ? false : true;
         }
 
         /// <summary>
