@@ -111,7 +111,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             GrapeCity.DataVisualization.Options.AxisMode axisMode = groupView._getCartesianPlotView()._getCartesianPlotDefinition()._getAxisMode();
             IRadialAxisLayout radialLayout;
-            if (axisMode == GrapeCity.DataVisualization.Options.AxisMode.CARTESIAN || axisMode == GrapeCity.DataVisualization.Options.AxisMode.XY)
+            if (axisMode != GrapeCity.DataVisualization.Options.AxisMode.CARTESIAN && axisMode != GrapeCity.DataVisualization.Options.AxisMode.XY)
             {
                 radialLayout = xAxisView as IRadialAxisLayout;
                 _translate(target.X - anchor.X, target.Y - anchor.Y);
