@@ -54,8 +54,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         protected override void LayoutText(IRenderSurface surface, IRectangle bounds, IRenderState state)
         {
             GrapeCity.DataVisualization.Options.Placement placement = __option.placement;
-            // Fixed placements use the base layout. This override only changes where the anchor
-            // lies for auto placement.
+            // Fixed placements use the base layout.
             if (placement != GrapeCity.DataVisualization.Options.Placement.auto)
             {
                 base.LayoutText(surface, bounds, state);
@@ -76,12 +75,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             if (position == GrapeCity.DataVisualization.Options.Position.top)
             {
-                // At the top end, inside anchors at bounds.bottom and moves the label down by
-                // offset. The base layout instead anchors at the top edge and moves down from
-                // there.
+                // At the top end, inside anchors at the top edge and moves the label down into
+                // the bar by offset. Outside anchors at the top edge and moves the label up.
                 if (textPosition == GrapeCity.DataVisualization.Options.TextPosition.inside)
                 {
-                    anchor.Y = bounds.bottom;
+                    anchor.Y = bounds.Top;
                     label = anchor.clone();
                     label.Y += offset;
                     if (label.Y + size.height > labelsRect.bottom)
@@ -100,11 +98,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             else if (position == GrapeCity.DataVisualization.Options.Position.bottom)
             {
-                // At the bottom end, inside anchors at the top edge and moves the label up.
+                // At the bottom end, inside anchors at the bottom edge and moves the label up.
                 // Outside anchors at the bottom edge and moves the label down.
                 if (textPosition == GrapeCity.DataVisualization.Options.TextPosition.inside)
                 {
-                    anchor.Y = bounds.Top;
+                    anchor.Y = bounds.bottom;
                     label = anchor.clone();
                     label.Y -= offset;
                     if (label.Y - size.height < labelsRect.Top)
@@ -124,10 +122,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             else if (position == GrapeCity.DataVisualization.Options.Position.right)
             {
                 // Right and left mirror the top and bottom cases horizontally. The inside case
-                // anchors at the far edge, and the label grows back toward the bar.
+                // anchors at the same edge, and the label grows back into the bar.
                 if (textPosition == GrapeCity.DataVisualization.Options.TextPosition.inside)
                 {
-                    anchor.X = bounds.Left;
+                    anchor.X = bounds.right;
                     label = anchor.clone();
                     label.X -= offset;
                     if (label.X - size.width < labelsRect.Left)
@@ -148,7 +146,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 if (textPosition == GrapeCity.DataVisualization.Options.TextPosition.inside)
                 {
-                    anchor.X = bounds.right;
+                    anchor.X = bounds.Left;
                     label = anchor.clone();
                     label.X += offset;
                     if (label.X + size.width > labelsRect.right)
