@@ -232,9 +232,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		protected void ApplyStyles(IStyle2 style, IRenderState plr)
 		{
 			StyleBuilder._applyStyle(style, CreateDefaultStyle());
-			ApplyPointStyle(style, plr);
 			_applyItemSelector(style);
 			ApplySeriesStyle(style, plr);
+			ApplyPointStyle(style, plr);
 		}
 		public List<ICartesianPointView> _filterPointViews()
 		{

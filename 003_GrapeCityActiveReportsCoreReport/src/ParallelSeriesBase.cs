@@ -121,8 +121,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             ApplyDefaultStyles(style);
             ApplyCustomStyles(style);
-            ApplySelectionStyles(style, state);
             ApplySeriesStyles(style);
+            ApplySelectionStyles(style, state);
         }
         protected virtual void ApplyDefaultStyles(IStyle2 style)
         {
