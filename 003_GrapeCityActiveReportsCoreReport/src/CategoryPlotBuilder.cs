@@ -173,7 +173,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
         }
 
         public override IInterfaceQuery queryInterface(string name) {
-            if (name == "plotBuilder" || name == "ILayerParallelPlotDefinitionBuilder") {
+            if (name == "IPlugin" || name == "ILegendDefinitionBuilder") {
                 return this;
             }
 
