@@ -79,9 +79,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
       return ArrayExtensions.Pop(mContexts);
     }
     public IInterfaceQuery queryInterface(String name) {
-      foreach(var context in ArrayExtensions.reverse(mContexts)) {
-        if(context.queryInterface(name) != null)
-          return context;
+      foreach(var context in ArrayExtensions.reverse(ArrayExtensions.slice(mContexts))) {
+        var result = context.queryInterface(name);
+        if(result != null)
+          return result;
       }
       return null;
     }
