@@ -55,8 +55,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (_textStyle == null)
             {
                 var style = StyleBuilder._buildStyle(default(double?), null, default(double?), null, default(double?), null, default(bool?));
-                ChartOptionConverter._applyTextStyleOption(style, _option.textStyle);
                 ChartOptionConverter._applyTextStyleOption(style, _getConfigOption().textStyle);
+                ChartOptionConverter._applyTextStyleOption(style, _option.textStyle);
                 _textStyle = style;
             }
             return _textStyle;
