@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var pattern = new PatternMatcher(TextResources.DecodeText("", 59897), TextResources.DecodeText("", 60891));
             return StringExtensions.replace(expression, pattern, (match, decimals) =>
             {
-                var value = values[index++];
+                var value = index < values.Count ? values[index++] : default(double?);
                 value = value.HasValue ? value : 0;
                 double digits;
                 if (mode == 1)
