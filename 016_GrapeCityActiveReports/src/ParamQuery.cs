@@ -53,7 +53,7 @@ namespace GrapeCity.ActiveReports
 
         // Replaces each parameter placeholder in the query with the parameter's value; given a command, with a
         // marker of a command parameter that holds the value.
-        internal static string ProcessQueryString( string sql, ParameterCollection parameters, IDbCommand command = null )
+        internal static string ProcessQueryString( string sql, ParameterCollection parameters, IDbCommand command )
         {
             int pIndex;
             StringBuilder builtQuery = new StringBuilder();

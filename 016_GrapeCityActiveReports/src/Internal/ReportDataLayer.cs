@@ -280,7 +280,7 @@ namespace GrapeCity.ActiveReports.Internal
 				return _report.Parameters.AtLeastOneQueryCreated();
 			}
 
-			public string ParamQueryBuild(string sql, bool designTime, IDbCommand command = null)
+			public string ParamQueryBuild(string sql, bool designTime, IDbCommand command)
 			{
 				return ParamQuery.Build(_report, sql, designTime, command);
 			}
