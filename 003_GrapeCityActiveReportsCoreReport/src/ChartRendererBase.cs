@@ -94,8 +94,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (currentGroup != null)
             {
                 GroupItem group = new GroupItem(currentGroup, className, region, matrix);
-                currentGroup = group;
                 ArrayExtensions.Push<IElement>(currentGroup.children, group);
+                currentGroup = group;
             }
             else
             {
