@@ -123,7 +123,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 							}
 							if (categoryDefinition != null)
 							{
-								ArrayExtensions.Push(coordinateSystem._axisDefinitions, categoryDefinition);
+								if (ArrayExtensions.indexOf(coordinateSystem._axisDefinitions, categoryDefinition) == -1)
+								{
+									ArrayExtensions.Push(coordinateSystem._axisDefinitions, categoryDefinition);
+								}
 								ArrayExtensions.Push(plotDefinition._axisOptions, categoryAxis);
 							}
 						}
@@ -136,7 +139,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 							}
 							if (valueDefinition != null)
 							{
-								ArrayExtensions.Push(coordinateSystem._axisDefinitions, valueDefinition);
+								if (ArrayExtensions.indexOf(coordinateSystem._axisDefinitions, valueDefinition) == -1)
+								{
+									ArrayExtensions.Push(coordinateSystem._axisDefinitions, valueDefinition);
+								}
 								ArrayExtensions.Push(plotDefinition._axisOptions, valueAxis);
 							}
 						}
