@@ -98,7 +98,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             StyleBuilder._applyStyle(context, _getStyle());
             if (!ColorUtilities._isTransparent(context.Fill) || context.strokeWidth != null && context.strokeWidth > 0)
             {
-                var borderWidth = (double) context.strokeWidth;
+                var borderWidth = context.strokeWidth.GetValueOrDefault();
                 if (_zLevel == tooltipper._currentZLevel)
                 {
                     context.drawRect(_getLeft() + borderWidth / 2, _getTop() + borderWidth / 2,
