@@ -54,10 +54,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             }
             var intPart = System.Math.Floor(index);
 
-            if (intPart >= 0 && intPart < s.Count - 1)
+            if (intPart >= 0 && index <= s.Count - 1)
             {
                 var b1 = ArrayExtensions.Get(s, intPart);
-                var b2 = ArrayExtensions.Get(s, intPart + 1);
+                var b2 = ArrayExtensions.Get(s, System.Math.Min(intPart + 1, s.Count - 1));
                 var fract = index - intPart;
                 if (b1 == null || b2 == null)
                 {
