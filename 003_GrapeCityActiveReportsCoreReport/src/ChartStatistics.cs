@@ -78,7 +78,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return 0d;
             }
             var members = ArrayExtensions.filter(array, a => a != null && !double.IsNaN((double)a));
-            return ArrayExtensions.reduce(members, (a, b) => a + b, null) ?? 0d;
+            return ArrayExtensions.reduce(members, (a, b) => a + b, 0d) ?? 0d;
         }
 
         /// <summary>

@@ -13,5 +13,11 @@ namespace Tests.Part003
 			Assert.Equal(3, ChartStatistics.PercentileEXC(new List<double?> { 3, 1, 2 }, 0.75));
 			Assert.Null(ChartStatistics.PercentileEXC(new List<double?> { 3, 1, 2 }, 0.9));
 		}
+
+		[Fact]
+		public void SumOfValuesThatAreNoNumbersIsZero()
+		{
+			Assert.Equal(0, ChartStatistics.Sum(new List<double?> { double.NaN }));
+		}
 	}
 }
