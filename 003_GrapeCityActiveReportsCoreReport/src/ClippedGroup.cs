@@ -109,10 +109,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             if (keys.Count > 0)
             {
                 var node = new KeyNode(ArrayExtensions.concat<AggregateValue>(parent.Keys, ArrayExtensions.Get<AggregateValue>(keys, 0)));
+                node._setParent(parent);
 
                 if (keys.Count == 1)
                 {
-                    node._setParent(parent);
                     return node;
                 }
                 else
