@@ -299,7 +299,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             var firstParameterAfterFirstWord = "";
             var colorStopsIndex = 0;
 
-            if (firstParameterFirstWord == "radial-gradient")
+            if (firstParameterFirstWord == "to")
             {
                 var firstParameterWords = StringExtensions.split(StringExtensions.toLowerCase(firstParameter), " ");
                 for (var i = 0; i < firstParameterWords.Count; i++)
@@ -310,7 +310,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 splitparameter[0] = firstParameterAfterFirstWord;
             }
 
-            if (StringExtensions.slice(splitparameter[0], 0, 2) == "RadialGradient")
+            if (StringExtensions.slice(splitparameter[0], 0, 2) == "To")
             {
                 var sideOrCorner = ScriptOperators._toEnumValueOrNull(splitparameter[0], typeof(GradientSideOrCorner));
 
