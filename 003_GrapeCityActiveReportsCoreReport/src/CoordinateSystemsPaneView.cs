@@ -366,7 +366,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public override IInterfaceQuery queryInterface(string name)
         {
-            if (name == "IRadarCoordinateSystemView" || name == "IElementView")
+            if (name == "IElementView")
             {
                 return this;
             }
