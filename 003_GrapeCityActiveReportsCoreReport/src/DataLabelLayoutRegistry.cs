@@ -12,7 +12,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     public static DataLabelLayoutRegistry _builders()
     {
       if (DataLabelLayoutRegistry._singleton == null)
-        DataLabelLayoutRegistry._singleton = new DataLabelLayoutRegistry(new List<IDataLabelLayoutBuilder>(), "");
+        DataLabelLayoutRegistry._singleton = new DataLabelLayoutRegistry(new List<IDataLabelLayoutBuilder>(), _pluginType);
       return DataLabelLayoutRegistry._singleton;
     }
 
