@@ -33,9 +33,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 double value = ArrayExtensions.Get(resultYs, 0);
                 for(double index = length; index < (xs.Count); index += ChartDataLoader.GetDoubleValue(1))
                 {
+                    value = value + ArrayExtensions.Get(ys, index) - ArrayExtensions.Get(ys, index - length);
                     ArrayExtensions.Push(resultXs, ArrayExtensions.Get(xs, index));
                     ArrayExtensions.Push(resultYs, value);
-                    value = value + ArrayExtensions.Get(ys, index) - ArrayExtensions.Get(ys, index - length);
                 }
                 return new PointSeries2(resultXs, resultYs);
             }

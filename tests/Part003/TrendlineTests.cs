@@ -57,6 +57,10 @@ namespace Tests.Part003
 			// Weights 1, 2 over the window, divided by their total: (3 + 2·6) / 3 = 5, then 8, 11.
 			var weighted = new ExponentialAverageModel(2).Calculate(xs, new List<double> { 3, 6, 9, 12 });
 			Assert.Equal(new List<double> { 5, 8, 11 }, weighted.Ys);
+
+			var sum = new MovingSumIndicator(2).Calculate(xs, new List<double> { 1, 2, 3, 4 });
+			Assert.Equal(new List<double> { 2, 3, 4 }, sum.Xs);
+			Assert.Equal(new List<double> { 3, 5, 7 }, sum.Ys);
 		}
 	}
 }
