@@ -33,9 +33,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 double value = ArrayExtensions.Get(resultYs, 0);
                 for(double index = length; index < (xs.Count); index += ChartDataLoader.GetDoubleValue(1))
                 {
+                    value += (ArrayExtensions.Get(ys, index) - value) / (index + ChartDataLoader.GetDoubleValue(1));
                     ArrayExtensions.Push(resultXs, ArrayExtensions.Get(xs, index));
                     ArrayExtensions.Push(resultYs, value);
-                    value += (ArrayExtensions.Get(ys, index) - value) / (index + ChartDataLoader.GetDoubleValue(1));
                 }
                 return new PointSeries2(resultXs, resultYs);
             }

@@ -61,6 +61,10 @@ namespace Tests.Part003
 			var sum = new MovingSumIndicator(2).Calculate(xs, new List<double> { 1, 2, 3, 4 });
 			Assert.Equal(new List<double> { 2, 3, 4 }, sum.Xs);
 			Assert.Equal(new List<double> { 3, 5, 7 }, sum.Ys);
+
+			// The cumulative average: the mean of every point up to each x, from the first full window on.
+			var cumulative = new SimpleMovingAverage(2).Calculate(xs, new List<double> { 1, 2, 3, 4 });
+			Assert.Equal(new List<double> { 1.5, 2, 2.5 }, cumulative.Ys);
 		}
 	}
 }
