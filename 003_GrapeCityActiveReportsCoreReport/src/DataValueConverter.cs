@@ -55,7 +55,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 		public static bool IsStringValue(GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.AggregateValue value)
 		{
-			return DoubleHelper.TypeOf(value) == "number";
+			return DoubleHelper.TypeOf(value) == "string";
 		}
 		public static bool IsDateTimeValue(GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.AggregateValue value)
 		{

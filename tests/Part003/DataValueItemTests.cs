@@ -1,0 +1,14 @@
+using GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends;
+using Xunit;
+
+namespace Tests.Part003
+{
+	public class DataValueItemTests
+	{
+		[Fact]
+		public void ANumberKeepsItsValue()
+		{
+			Assert.Equal(5, new DataValueItem(new AggregateValue(5.0, "number"))._value());
+		}
+	}
+}
