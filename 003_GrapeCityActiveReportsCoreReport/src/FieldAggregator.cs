@@ -109,7 +109,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
           }
           return false;
         }
-        if (e == f)
+        if (e.Equals(f))
         {
           continue;
         }
