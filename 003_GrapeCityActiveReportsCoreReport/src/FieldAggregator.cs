@@ -113,7 +113,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
           continue;
         }
-        if (!(e.Value is ScriptDate) || !(f.Value is ScriptDate))
+        if (!(e.Value is ScriptDate) || !(f?.Value is ScriptDate))
         {
           return false;
         }
