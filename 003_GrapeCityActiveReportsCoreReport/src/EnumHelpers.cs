@@ -79,7 +79,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 			Type obj = args.GetType();
 			BindingFlags binding = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-			if (ignoreCase)
+			if (!ignoreCase)
 				return obj.GetProperty(property, binding) != null || obj.GetField(property, binding) != null;
 			return obj.GetProperty(property, binding | BindingFlags.IgnoreCase) != null || obj.GetField(property, binding | BindingFlags.IgnoreCase) != null;
 		}
