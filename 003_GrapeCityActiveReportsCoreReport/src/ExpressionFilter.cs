@@ -114,13 +114,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 return null;
             }
 
-            var vals = StringExtensions.split(("[" + text + "]"), ",");
+            var vals = StringExtensions.split(StringExtensions.slice(text, 1, text.Length - 1), ",");
             foreach(var val in vals)
             {
                 var iden = StringExtensions.trim(val);
                 if(iden != null && iden != "")
                 {
-                    ArrayExtensions.Push(ret, new[] { val });
+                    ArrayExtensions.Push(ret, new[] { iden });
                 }
             }
 
