@@ -95,7 +95,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     bool isContained = drawable._contains(point);
                     if (cutOff)
                     {
-                        break;
+                        return isContained;
                     }
                     if (!isContained)
                     {
