@@ -451,8 +451,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public bool test(string a)
 		{
-			if(string.IsNullOrEmpty(a))
+			if(string.IsNullOrEmpty(a) || lastIndex > a.Length)
 			{
+				lastIndex = 0;
 				return false;
 			}
 			int num = lastIndex;
@@ -467,8 +468,9 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public PatternMatch exec(string a)
 		{
-			if(string.IsNullOrEmpty(a))
+			if(string.IsNullOrEmpty(a) || lastIndex > a.Length)
 			{
+				lastIndex = 0;
 				return null;
 			}
 			int num = lastIndex;
