@@ -16,7 +16,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		public void _append(ITypedValue item)
 		{
 			if (item.Type == BaseLineItem.ElementStyleItemView)
-				_htmlPage += $@"<p style=""{WebUtility.HtmlEncode(item.value)}""";
+				_htmlPage += $@"<p style=""{WebUtility.HtmlEncode(item.value)}"">";
 			else
 			if (item.Type == BaseLineItem.TextItemView)
 				_htmlPage += AddText(item.value);
