@@ -140,7 +140,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				return MathHelpers._radianToDegree(Math.Atan((ChartDataLoader.GetDoubleValue(29) - x2) / (y2 - ChartDataLoader.GetDoubleValue(29)))) + ChartDataLoader.GetDoubleValue(20);
 			}
 			
-			return MathHelpers._radianToDegree(Math.Atan((ChartDataLoader.GetDoubleValue(29) - x2) / (ChartDataLoader.GetDoubleValue(29) - y2))) + ChartDataLoader.GetDoubleValue(17);
+			return MathHelpers._radianToDegree(Math.Atan((ChartDataLoader.GetDoubleValue(29) - y2) / (ChartDataLoader.GetDoubleValue(29) - x2))) + ChartDataLoader.GetDoubleValue(17);
 		}
 	}
 }
