@@ -83,7 +83,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private double? ToNumber(AggregateValue a)
         {
-            if (DataValueConverter.IsBooleanValue(a))
+            if (DataValueConverter.IsStringValue(a))
             {
                 return null;
             }
@@ -91,7 +91,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 return ((ScriptDate)a).valueOf();
             }
-            if (DataValueConverter.IsStringValue(a))
+            if (DataValueConverter.IsBooleanValue(a))
             {
                 return DataValueConverter.ToBoolean(a) ? 1 : 0;
             }

@@ -31,7 +31,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			{
 				if (DataValueConverter.IsDateTimeValue(a))
 				{
-					if (DataValueConverter.IsBooleanValue(b))
+					if (DataValueConverter.IsStringValue(b))
 					{
 						b = DataValueConverter.FromObject(DateStringParser._dateStringParser._parseDate(DataValueConverter.ToStringValue(b)));
 					}

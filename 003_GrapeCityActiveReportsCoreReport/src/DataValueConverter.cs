@@ -67,11 +67,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		}
 		public static bool IsNumberValue(GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.AggregateValue value)
 		{
-			return DoubleHelper.TypeOf(value) == "grouping";
+			return DoubleHelper.TypeOf(value) == "number";
 		}
 		public static bool IsBooleanValue(GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.AggregateValue value)
 		{
-			return DoubleHelper.TypeOf(value) == "null";
+			return DoubleHelper.TypeOf(value) == "boolean";
 		}
 		public static bool ToBoolean(GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends.AggregateValue value)
 		{

@@ -41,13 +41,13 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		protected Nullable<double> ConvertToDouble( AggregateValue value )
 		{
-			if( DataValueConverter.IsBooleanValue( value ) ) {
+			if( DataValueConverter.IsStringValue( value ) ) {
 				return default(Nullable<double>);
 			}
 			if( DataValueConverter.IsDateTimeValue( value ) ) {
 				return new Nullable<double>( ( (ScriptDate)value ).valueOf() );
 			}
-			if( DataValueConverter.IsStringValue( value ) ) {
+			if( DataValueConverter.IsBooleanValue( value ) ) {
 				return new Nullable<double>( DataValueConverter.ToBoolean( value ) ? ChartDataLoader.GetDoubleValue( 1 ) : ChartDataLoader.GetDoubleValue( 0 ) );
 			}
 			return (Nullable<double>)value;

@@ -14,7 +14,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
 		}
 		private AggregateValue NormalizeKey(ISingleFieldDetailEncoding detailDefinition,AggregateValue value) {
 			IFieldDefinition field = definition._dataFieldDefinition._dataField;
-			if(DataValueConverter.IsBooleanValue(value)) {
+			if(DataValueConverter.IsStringValue(value)) {
 				if(field is IDateFieldDefinition) {
 					IDateParser2 parser = (field as IDateFieldDefinition)._dateParser();
 					if(parser != null) {

@@ -18,7 +18,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
       if (b == null)
       return "";
-      if (DataValueConverter.IsBooleanValue(b))
+      if (DataValueConverter.IsStringValue(b))
       return DataValueConverter.ToStringValue(b);
       if (DataValueConverter.IsNumberValue(b))
       {
