@@ -11,7 +11,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 return definition._format;
             }
-            if (definition._dataField is INumericDataField)
+            if (definition._dataField is IDateFieldDefinition)
             {
                 return "DateTime";
             }
