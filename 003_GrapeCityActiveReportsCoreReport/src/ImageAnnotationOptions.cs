@@ -34,8 +34,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 var matrixInfo = _getMatrixTransformInfo() as IShapeBox;
                 double width = 0, height = 0;
-                height = EnumHelpers._toNonNullNumber(image.height, 0);
-                width = EnumHelpers._toNonNullNumber(image.width, 0);
+                height = EnumHelpers._toNonNullNumber(image.height, EnumHelpers._toNonNullNumber(imageHeight, 0));
+                width = EnumHelpers._toNonNullNumber(image.width, EnumHelpers._toNonNullNumber(imageWidth, 0));
                 if (width > 0 && height > 0)
                 {
                     double ratio = width / height;
