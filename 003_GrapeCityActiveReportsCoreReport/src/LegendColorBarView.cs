@@ -41,8 +41,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             bool isHorizontal = false;
             ApplyBarStyle(a);
             a.beginTransform();
-            measuredTicks = ArrayExtensions.Map(values, new System.Func<double, LegendTick>(value => new LegendTick(value, FormatValue((AggregateValue)value), isHorizontal)));
             isHorizontal = ((int)GetOwnerView()._orientation() == 0);
+            measuredTicks = ArrayExtensions.Map(values, new System.Func<double, LegendTick>(value => new LegendTick(value, FormatValue((AggregateValue)value), isHorizontal)));
             ApplyTextStyle(a);
             foreach (var tick in measuredTicks)
             {
