@@ -20,7 +20,7 @@ internal class ConstrainedLabelView : TextLabelBase<IRankflowSeriesView>
 		if (maxWidth != null)
 			size.width = System.Math.Min(size.width, maxWidth.Value);
 		var ret = base._measure(renderer, size);
-		var width = System.Math.Max(ret.Size.height, 87);
+		var width = System.Math.Max(ret.Size.width, 87);
 		if (maxWidth != null && width > maxWidth.Value)
 			width = maxWidth.Value;
 		ret.Size.width = width;
