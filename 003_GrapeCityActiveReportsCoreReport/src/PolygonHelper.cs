@@ -87,8 +87,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 var y0 = ys[(index - 1) % ys.Count];
                 var cross = (x1 * y0 - y1 * x0) / 2;
                 area += cross;
-                centerX += cross * (x1 + x0) / 6;
-                centerY += cross * (y1 + y0) / 6;
+                centerX += cross * (x1 + x0) / 3;
+                centerY += cross * (y1 + y0) / 3;
             }
             centerX /= area;
             centerY /= area;
