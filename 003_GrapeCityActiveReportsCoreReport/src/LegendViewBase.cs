@@ -313,7 +313,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			System.Nullable<double> groupWidth = this._legendListView()._groupWidth();
 			System.Nullable<double> groupMaxWidth = this._legendListView()._groupMaxWidth();
 			if ((groupMaxWidth != null)) {
-				System.Nullable<double>[] values = new System.Nullable<double>[2] {groupWidth, size.width};
+				System.Nullable<double>[] values = new System.Nullable<double>[2] {groupMaxWidth, size.width};
 				width = MathHelper.min(values);
 			} else if ((groupWidth != null)) {
 				width = groupWidth;

@@ -300,7 +300,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 				{
 					double?[] source = new double?[2]
 					{
-						num2,
+						num3,
 						b.width
 					};
 					num = MathHelper.min(source);
