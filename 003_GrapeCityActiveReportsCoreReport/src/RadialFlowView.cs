@@ -105,7 +105,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             if (GetCircleIntersections(center, End._radius, y).Count != 0)
             {
-                foreach (double crossingX in startCrossings)
+                foreach (double crossingX in GetCircleIntersections(center, End._radius, y))
                 {
                     if (crossingX > x &&
                         IsWithinAngleRange(coordinateView, new Point2D(crossingX, y), End._radian))
