@@ -155,12 +155,11 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			axisView._radius = radius;
 			axisView.CenterX = _vec2.X;
 			axisView.CenterY = _vec2.Y;
+			axisView._layout(measurer, _rect, dx);
 			IAxisTitleView titleView = axisView._titleView();
-			// Axis and title layout run only when a title view exists; otherwise only the radius
-			// and centre are stored.
+			// The title is laid out only when a title view exists.
 			if (titleView != null)
 			{
-				axisView._layout(measurer, _rect, dx);
 				titleView._layout(measurer, _rect, dx);
 			}
 		}
