@@ -14,9 +14,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		protected override IRadialAxisTraversal FilterView(ICoordinateSystemView viewModel)
 		{
-			// Cartesian views are turned away before the cast, so a view that implements both
-			// interfaces is not laid out radially.
-			if (viewModel is ICartesianCoordinateSystem) return default(IRadialAxisTraversal);
+			// Only cartesian views that also traverse radial axes are laid out radially.
+			if (!(viewModel is ICartesianCoordinateSystem)) return default(IRadialAxisTraversal);
 			return viewModel is IRadialAxisTraversal convertedVM ? convertedVM : null;
 		}
 
