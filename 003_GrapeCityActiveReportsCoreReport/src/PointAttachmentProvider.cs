@@ -69,7 +69,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 					double? radiusValue = this.ToAxisValue(horizontalAxis, y);
 					if (radiusValue.HasValue)
 					{
-						radius = MathHelper.PI / 2.0 + radiusValue.Value;
+						radius = radiusValue.Value;
 					}
 				}
 				else
