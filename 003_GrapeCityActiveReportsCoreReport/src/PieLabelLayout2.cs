@@ -61,10 +61,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 dataLabelViewData._setSmartLabelPosition(context, dataLabelViewDataArray);
             }
             var dataLabelViewList = _getDataLabelViewItemList(dataLabelViewDataArray);
-            // Layout is applied before spreading, so the spread step works on rectangles already
-            // set by the smart position.
-            _doLayout(context, dataLabelViewDataArray, layoutContext);
+            // Spreading works on the rectangles set by the smart position; layout comes after it, so
+            // the views take the spread positions.
             _doSpread(dataLabelViewList);
+            _doLayout(context, dataLabelViewDataArray, layoutContext);
         }
         private PieLabel _getPieDataLabelViewData(ILabelView dataLabelView)
         {
