@@ -145,6 +145,10 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                 {
                     _angle = Math.Acos((_startPoint.X - GetCenterX()) / _offset.Value);
                     var previousY = _startPoint.Y;
+                    if (previousY < GetCenterY())
+                    {
+                        _angle = MathHelpers.TwoPi - _angle.Value;
+                    }
                     _startPoint.Y = Math.Sin(_angle.Value) * _offset.Value + GetCenterY();
                     rect.Top += (_startPoint.Y - (previousY));
                     SetRectangle(rect);
