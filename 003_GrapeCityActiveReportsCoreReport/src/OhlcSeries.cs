@@ -176,7 +176,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 while (enumerator.MoveNext())
                 {
-                    if (enumerator.Current.contains(pt))
+                    if (enumerator.Current != null && enumerator.Current.contains(pt))
                     {
                         return true;
                     }
