@@ -30,7 +30,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     var f = ObjectPopulator.CreateConverter<object>(e);
                     if (f != null)
                     {
-                        var g = f.GetType().GetMethod("FromJsonObject");
+                        var g = f.GetType().GetMethod("_fromJson");
                         var h = g.Invoke(f, new object[] { properties.Value, c });
                         h = OptionReflectionHelper.ConvertValue(h, e.PropertyType);
                         e.SetValue(a, h);
