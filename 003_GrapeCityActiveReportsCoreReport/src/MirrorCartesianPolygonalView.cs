@@ -7,7 +7,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         public const string _type = "MirrorCartesianPolygonal";
 
         public MirrorCartesianPolygonalView(IPlotAreaDefinition viewInfo, HAlign? hAlign, VAlign? vAlign)
-            : base(viewInfo, "MirrorCartesianPolygonalView", hAlign, vAlign, ForwardDirectionViewBuilder._viewBuilder)
+            : base(viewInfo, _type, hAlign, vAlign, ForwardDirectionViewBuilder._viewBuilder)
         {
         }
     }
