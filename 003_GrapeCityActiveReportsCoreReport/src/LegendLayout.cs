@@ -101,7 +101,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public void AppendItem(LayoutRow row)
         {
-            height = row._height();
+            height += row._height();
             if (row.width > width)
             {
                 width = row.width;
