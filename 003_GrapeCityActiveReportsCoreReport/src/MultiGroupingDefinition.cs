@@ -398,7 +398,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 								MathHelpers._assignValueToArray(lines, lineIndex, ArrayExtensions.Get(pieces, 0), null);
 								lineIndex += 1.0;
 							}
-							if (pieces.Count >= 3)
+							if (pieces.Count >= 2)
 							{
 								MathHelpers._assignValueToArray(segments, segmentIndex, ArrayExtensions.Get(pieces, pieces.Count - 1), null);
 							}
