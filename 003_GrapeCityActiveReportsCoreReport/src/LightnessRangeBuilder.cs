@@ -63,7 +63,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
     {
       double num1 = (max - min) / count;
       if (num1 == 0.0)
-        num1 = max;
+        num1 = max != 0.0 ? Math.Abs(max) : 1.0;
       double x = Math.Pow(10.0, Math.Floor(Math.Log(num1) / MathHelper.LN10));
       double num2 = num1 / x;
       if (num2 >= Math.Sqrt(50.0))
