@@ -44,7 +44,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     double shift = ChartDataLoader.GetDoubleValue(0);
                     if (xIndex.HasValue)
                     {
-                        for (double index = xIndex.Value - ChartDataLoader.GetDoubleValue(1); index > ChartDataLoader.GetDoubleValue(0); index -= ChartDataLoader.GetDoubleValue(1))
+                        for (double index = xIndex.Value - ChartDataLoader.GetDoubleValue(1); index >= ChartDataLoader.GetDoubleValue(0); index -= ChartDataLoader.GetDoubleValue(1))
                         {
                             double? categoryTotal = accumulator.runningTotals._get(index);
                             if (categoryTotal.HasValue) shift += categoryTotal.Value;
