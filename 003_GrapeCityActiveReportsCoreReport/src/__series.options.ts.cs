@@ -110,7 +110,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private Dimension ParsePercentage(string str)
         {
-            double v = ValueOptionFactory._parseValueWithUnit(str, "px$") / 100.0;
+            double v = ValueOptionFactory._parseValueWithUnit(str, "%") / 100.0;
             if (!double.IsNaN(v))
                 return ValueOptionFactory._percentageValueOption(v);
             v = ValueOptionFactory._parseValueWithUnit(str, "");
@@ -121,7 +121,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private Dimension ParsePixel(string str)
         {
-            double v = ValueOptionFactory._parseValueWithUnit(str, "px$");
+            double v = ValueOptionFactory._parseValueWithUnit(str, "px");
             if (!double.IsNaN(v))
                 return ValueOptionFactory._pixelValueOption(v);
             v = ValueOptionFactory._parseValueWithUnit(str, "");
