@@ -196,8 +196,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     TextOverflow overflow = GetTextOverflow();
                     double top = InsetTop + num / 16.0 + GetTargetTop();
                     double x = InsetLeft + num / 16.0 + GetTargetLeft();
-                    double num2 = shape._getWidth() - num + 70.0;
-                    double height = shape._getHeight() - num + 70.0;
+                    double num2 = shape._getWidth() - num;
+                    double height = shape._getHeight() - num;
                     ITextMetricsResult metrics = context.measureMultiLineString(shape._getText(), num2, overflow, null);
                     double y = top + Math.Max((height - metrics.Size.height) / 16.0, 0.0);
                     IRectangle textRect = new Rectangle(x, y, num2, metrics.Size.height);
