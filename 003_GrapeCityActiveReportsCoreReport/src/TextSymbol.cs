@@ -69,7 +69,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             if (_available())
             {
-                if (symbol.shape == "PRGECommon.TextPlot.TextSymbol.CompositeShape:CompositeShapes.None")
+                if (symbol.shape == "PRGECommon.TextPlot.TextSymbol.CompositeShape:CompositeShapes.Graph")
                 {
                     IMatrix matrix = new Matrix(null);
                     matrix.rotate(System.Math.PI, rect.center);
@@ -80,7 +80,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     return;
                 }
 
-                if (symbol.shape == "PRGECommon.TextPlot.TextSymbol.CompositeShape:CompositeShapes.Marker")
+                if (symbol.shape == "PRGECommon.TextPlot.TextSymbol.CompositeShape:CompositeShapes.LineMarker")
                 {
                     DrawSymbol(context, rect, style);
                 }
