@@ -72,7 +72,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         public void _init(IRenderSurface context)
         {
-            if (this.__ticks.Count == 0)
+            if (this.__ticks.Count < 2)
             {
                 this.size = new RegionSize(this.__barWidth, this.__barWidth);
                 return;
@@ -174,7 +174,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private double __frontMargin()
         {
-            if (this.__ticks.Count == 0)
+            if (this.__ticks.Count < 2)
             {
                 return 0;
             }
@@ -183,7 +183,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         private double __backMargin()
         {
-            if (this.__ticks.Count == 0)
+            if (this.__ticks.Count < 2)
             {
                 return 0;
             }
