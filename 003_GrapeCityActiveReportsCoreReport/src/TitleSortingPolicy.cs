@@ -31,7 +31,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
         {
             switch (opts.sortOrder)
             {
-                case SortOrder.Descending:
+                case SortOrder.Reverse:
                     ArrayExtensions.reverse(items);
                     break;
 
@@ -46,6 +46,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
                     });
                     break;
 
+                case SortOrder.Descending:
                 case SortOrder.SpecifiedOrder:
                     ArrayExtensions.Sort(items, (a,
                         b) =>
