@@ -229,7 +229,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
         List<ISankeyXyFlowView> _computeIncomeOrder(List<ISankeyXyFlowView> _incomes, bool _bSource, List<ISankeyXyNodeView> _nodes)
         {
-            if (_incomes.Count < 3)
+            if (_incomes.Count < 2)
             {
                 return _incomes;
             }
