@@ -13,7 +13,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             if ( _isExcelExpression( expression ) )
             {
-                return new ExcelExpression( StringExtensions.substring( expression, 1 ) );
+                return new ExcelExpression( StringExtensions.substring( expression, "[/@xlsx]".Length ) );
             }
 
             return null;
