@@ -5,6 +5,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 	internal abstract class ReferenceLineElement : OverlayElementBase<IReferenceLineOverlay> , IReferenceLineView , IChartElement , IOverlayView2 , IView , IInterfaceQuery , IHoverable , IIdentifiable , IConditionalFormattingHost , IElementView , IChartBinding , ISeriesElement , ITokenValueResolver , IIdentifierResolver , IDefaultFormatProvider , IShapeContainer
 	{
 		private string label;
+		private string labelText;
 		private string legendLabel;
 		private string legendText;
 		private CartesianReferenceLineLabelView labelView;
@@ -66,6 +67,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		{
 			if ( value != null )
 			{
+				this.labelText = value;
 				this.label = value;
 			}
 			
@@ -97,7 +99,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 		{
 			this.lineValue = value;
 			this.legendLabel = this.EvaluateTemplate( this.legendText );
-			this.label = this.EvaluateTemplate( this.label );
+			this.label = this.EvaluateTemplate( this.labelText );
 		}
 
 		public CartesianReferenceLineLabelView _labelView()
