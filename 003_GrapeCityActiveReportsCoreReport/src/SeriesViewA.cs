@@ -283,6 +283,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			switch (group._yValueDefinition())
 			{
 				case IStockFieldDefinitions _:
+				case ITransactionFieldDefinition _:
 					{
 						var formatter = StringFormatBuilders._defaultBuildInstringFormatBuilders()._stringFormating(null, _definition()._pluginCollection);
 						return new OhlcPoint(this, group, slice, categoryValue, values, keyProvider, formatter, fieldValues);
