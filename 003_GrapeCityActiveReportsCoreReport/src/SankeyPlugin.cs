@@ -13,7 +13,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
 		public IPlotDefinition2 _buildPlotDefinition(IPlotAreaDefinition data, PlotOption2 conf, ICoordinateSystemHolder resolver)
 		{
-			if (conf.type == "pie" && (int)conf.config.axisMode == ChartDataLoader.GetIntValue(1))
+			if (conf.type == "sankey" && (int)conf.config.axisMode == ChartDataLoader.GetIntValue(1))
 				return new SankeyPlotDefinition<IPlotAreaDefinition>(data, data._findDataSchema(conf.data), conf);
 
 			return null;
