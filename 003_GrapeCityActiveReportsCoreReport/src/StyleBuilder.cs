@@ -306,7 +306,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 
             var result = r.exec(str);
             if (result != null)
-                return StringExtensions.substring(str, result.index);
+                return ArrayExtensions.Get(result, 2);
 
             return "";
         }
