@@ -114,7 +114,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			List<ISymbolWithData> list = new List<ISymbolWithData>();
 			foreach (ChartDataItem item in items)
 			{
-				if ((int)item.type == 0)
+				if ((int)item.type == 1)
 				{
 					ISymbolDefinition definition = ResolveSymbolDefinition(item, definitions);
 					if (definition != null)
