@@ -81,8 +81,8 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends{
 /// <param name="options">更新オプション</param>
         protected override void ResetLayoutData(IRenderSurface graphics, IRenderState options){
             base.ResetLayoutData(graphics, options);
-            IPoint location = _getLocation();
             cachedLocation = null;
+            IPoint location = _getLocation();
             if(location != null) {
                 if(!(DoubleHelper.isNaN(location.X))) {
                     if(!(DoubleHelper.isNaN(location.Y))) {
