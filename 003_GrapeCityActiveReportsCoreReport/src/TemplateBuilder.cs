@@ -33,16 +33,16 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
 			PatternMatcher regex = new PatternMatcher(@"(?<=^|\s)([^\s{}]*?[{(][^{}()]*?[}\)])(?=$|\s)", "g");
 			List<string> tokenAtBorder = null;
 			PatternMatcher regex2 = new PatternMatcher(@"^[.\d\s%]*t[^\w\^]", "");
-			while ((tokenAtBorder = (List<string>)regex.exec(newValue)) != null)
+			while ((tokenAtBorder = (List<string>)regex.exec(value)) != null)
 			{
 				if (regex2.test(tokenAtBorder[0]))
 				{
-					newValue = StringExtensions.replace(value, tokenAtBorder[0], @".""," +
+					newValue = StringExtensions.replace(newValue, tokenAtBorder[0], @".""," +
 						StringExtensions.substring(tokenAtBorder[0], 1));
 				}
 				else
 				{
-					newValue = StringExtensions.replace(value, tokenAtBorder[0], @""".""," + tokenAtBorder[0]);
+					newValue = StringExtensions.replace(newValue, tokenAtBorder[0], @""".""," + tokenAtBorder[0]);
 				}
 			}
 			return newValue;
