@@ -172,7 +172,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends
             {
                 var component = ArrayExtensions.Get(s, y);
                 component = _parseTemplate(component, extraArgs, _escape, false);
-                var p = StringExtensions.split(component, new PatternMatcher(@"\s*[^{]*})\s*", ""));
+                var p = StringExtensions.split(component, new PatternMatcher(@"\s*([^{]*})\s*", ""));
                 p = ArrayExtensions.filter(p, v => v != null && v != "");
                 if (p.Count > 0)
                 {
