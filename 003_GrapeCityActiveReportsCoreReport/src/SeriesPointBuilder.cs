@@ -227,6 +227,7 @@ namespace GrapeCity.ActiveReports.Core.ReportItems.Chart.Legends {
                         }
 
                         ArrayExtensions.Push<IChartPointView>(n, new IChartPointView[]{i});
+                        continue;
                     }
 
                     AggregateValue a2 = LegendItemKey._generateKey(m, j);
